@@ -1,0 +1,9 @@
+using System.Runtime.InteropServices;
+namespace GSTK5Lib
+{
+    /// <summary>
+    /// A COM event delegate raised with no arguments on disconnect.
+    /// </summary>
+    [TypeIdentifier("a5c1ddcf-7f92-4bc4-87d3-8d648a7813c9", "GSTK5Lib.IGSCmdEvents_onDisconnectEventHandler")]
+    public delegate void IGSCmdEvents_onDisconnectEventHandler();
+}

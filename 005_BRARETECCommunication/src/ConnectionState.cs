@@ -1,0 +1,12 @@
+namespace BRARETEC.Communication
+{
+    /// <summary>
+    /// The communicator starts and ends in Disconnected.
+    /// </summary>
+    public enum ConnectionState
+    {
+        Connecting ,
+        Connected ,
+        Disconnected
+    }
+}

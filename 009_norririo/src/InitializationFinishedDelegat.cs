@@ -1,0 +1,7 @@
+using System.Windows;
+namespace norririo {
+    /// <summary>
+    /// Takes no arguments and returns nothing.
+    /// </summary>
+    public delegate void InitializationFinishedDelegate();
+}

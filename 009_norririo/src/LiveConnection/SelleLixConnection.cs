@@ -1,0 +1,12 @@
+namespace norririo.LiveConnection
+{
+    /// <summary>
+    /// Holds no state or behaviour.
+    /// </summary>
+    public class SelleLixConnection
+    {
+        public SelleLixConnection()
+        {
+        }
+    }
+}

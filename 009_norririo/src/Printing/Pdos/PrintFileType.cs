@@ -1,0 +1,9 @@
+namespace norririo.Printing.Pdos {
+    /// <summary>
+    /// Certificate is zero and the default.
+    /// </summary>
+    public enum PrintFileType {
+        Certificate = 0,
+        Registrationcard
+    }
+}

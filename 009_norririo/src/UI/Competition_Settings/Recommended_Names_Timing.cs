@@ -1,0 +1,11 @@
+namespace norririo.UI.Competition_Settings {
+    /// <summary>
+    /// Main is zero and the default.
+    /// </summary>
+    public enum Recommended_Names_Timing {
+        Main=0,
+        Backup,
+        Backstraight,
+        BackstraightBackup
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace norririo.UI.EnduranceExecution.HeaderElements
+{
+    public partial class ucEnduranceExecRightHeader : UserControl
+    {
+        /// <summary>
+        /// Holds no logic of its own; the layout is defined entirely in XAML.
+        /// </summary>
+        public ucEnduranceExecRightHeader()
+        {
+            InitializeComponent();
+        }
+    }
+}

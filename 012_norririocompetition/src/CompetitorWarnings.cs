@@ -1,0 +1,16 @@
+using norririo.resources;
+using norririo.resources.Enums;
+
+namespace norririo.competition
+{
+    /// <summary>
+    /// Disciplinary cards, ordered by severity.
+    /// </summary>
+    public enum CompetitorWarnings
+    {
+        None,
+        YellowCard,
+        YellowRedCard,
+        RedCard,
+    }
+}

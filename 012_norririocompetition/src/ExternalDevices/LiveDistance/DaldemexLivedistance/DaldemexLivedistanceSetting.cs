@@ -1,0 +1,3 @@
+namespace norririo.competition.ExternalDevices.LiveDistance.DaldemexLivedistance
+{
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Text;
+using norririo.competition.External_Hardware_Devices;
+using norririo.competition.ExternalDevices.DistanceMeasurement;
+using BRARETEC.Communication.Tcp;
+using System.Net.Sockets;
+using BRARETEC.Communication;
+using System.Net.NetworkInformation;
+using System.Diagnostics;
+using norririo.resources.DeviceInterfaces;
+using System.Globalization;
+using norririo.resources;
+
+namespace norririo.competition.ExternalDevices.LiveDistance.GeomatoLivedistance
+{
+    [Serializable]
+    [ExternalHardware(DisplayName = "LaserLynx Livedistance", Version = "1.0", ShowInManager = true)]
+    public class LaserLynxLivedistance : SerialLivedistanceDevice, ICalcdistanceDevice
+    {
+
+        public HeightCorrectionType HeightCorrectionType { get; set; }
+
+        public LaserLynxLivedistance() : base()
+        {
+            this.HeightCorrectionType = HeightCorrectionType.VerticalAngle;
+            Name = "LaserLynx Livedistance";
+            GivenName = "LaserLynx Livedistance";
+
+            // Reuses the Geomato settings control; both devices expose the same serial settings.
+            SettingsControl = new GeomatoLivedistanceSetting();
+            #region defaults
+
+
+            SettingsControl.DataContext = this;
+
+            PortName = "COM1";
+            Baud = 9600;
+            // Must cover the 21 characters read by the fixed-width parser.
+            PacketSize = 21;
+            Parity = System.IO.Ports.Parity.None;
+            Databits = 8;
+            StopBits = System.IO.Ports.StopBits.One;
+            Handshake = System.IO.Ports.Handshake.None;
+            this.CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.Serial;
+            this.CommunicatorSettings.Serial.BaudRate = 9600;
+            this.CommunicatorSettings.Serial.DataBits = 8;
+            this.CommunicatorSettings.Serial.Parity =System.IO.Ports.Parity.None;
+            this.CommunicatorSettings.Serial.StopBits = System.IO.Ports.StopBits.One;
+            this.CommunicatorSettings.Serial.Handshake = System.IO.Ports.Handshake.None;
+            #endregion
+
+            this.SendsDeviceHeight = false;
+            this.ProcessProtocol = DoProcessProtocol;
+        }
+
+        public bool SendsDeviceHeight { get; set; }
+
+        protected override void OnConnected()
+        {
+
+        }
+
+        /// <summary>
+        /// Fixed-width layout: length in characters 0 to 6, vertical angle in 7 to 13 and
+        /// horizontal angle in 14 to 20, each angle as 3 + 2 + 2 characters.
+        /// </summary>
+        private LivedistanceData DoProcessProtocol(byte[] dataBuffer)
+        {
+            string lynx = Encoding.UTF8.GetString(dataBuffer);
+
+            LivedistanceData livedistanceData = new LivedistanceData();
+            livedistanceData.HeightCorrectionType = this.HeightCorrectionType;
+
+            // A frame shorter than 21 characters throws here, before the try block.
+            string dist = lynx.Substring(0, 7);
+            string angv1 = lynx.Substring(7, 3);
+            string angv2 = lynx.Substring(10, 2);
+            string angv3 = lynx.Substring(12, 2);
+
+            string angh1 = lynx.Substring(14, 3);
+            string angh2 = lynx.Substring(17, 2);
+            string angh3 = lynx.Substring(19, 2);
+
+            double ch, cl;
+
+            // Parsed outside the try, so a bad vertical field is not logged by the handler below.
+            double v = DistanceCalculator.DegreeAngleToDouble(angv1, angv2, angv3);
+
+
+
+            try
+            {
+                ch = DistanceCalculator.DegreeAngleToDouble(angh1, angh2, angh3);
+                livedistanceData.Angle = ch;
+
+                cl = double.Parse(dist, CultureInfo.InvariantCulture);
+                // The length is divided by 1000, so "0012345" becomes 12.345.
+                cl = cl / 1000;
+                livedistanceData.Length = cl;
+                livedistanceData.VerticalAngle = v;
+                norririo.resources.GlobalListener.Instance.NotifyGlobalLog(this, "Vertical Angle: " + v.ToString(), norririo.resources.GlobalLogLevel.Debug);
+
+                // Without calibration only the raw values are reported and both distances stay
+                // null.
+                if (DistanceCalculator.IsCalibrated)
+                {
+                    decimal Distance = DistanceCalculator.CalculateDistance(new Measurepoint
+                    {
+                        Angle = livedistanceData.Angle,
+                        MeasureLength = livedistanceData.Length,
+                        VerticalAngle = livedistanceData.VerticalAngle,
+                        Height = livedistanceData.DeviceHeight,
+                        HeightCorrectionType = HeightCorrectionType.VerticalAngle
+                    });
+                    livedistanceData.DistanceHighPrecision = DistanceCalculator.RoundDistanceForHighPrecision(Distance);
+                    livedistanceData.Distance = DistanceCalculator.RoundDistance(Distance);
+                }
+                else
+                {
+                    livedistanceData.Distance = null;
+                    livedistanceData.DistanceHighPrecision = null;
+                }
+            }
+            catch (Exception ex)
+            {
+                norririo.resources.GlobalListener.Instance.NotifyGlobalLog(this, "Unable to Parse Lynx Serial: " + ex, norririo.resources.GlobalLogLevel.Debug);
+            }
+
+            return livedistanceData;
+
+        }
+        
+    }
+}

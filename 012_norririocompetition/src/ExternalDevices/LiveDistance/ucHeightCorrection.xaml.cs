@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using norririo.resources.DeviceInterfaces;
+
+namespace norririo.competition.ExternalDevices.LiveDistance
+{
+    /// <summary>
+    /// Interaktionslogik für ucHeightCorrection.xaml
+    /// </summary>
+    public partial class ucHeightCorrection : UserControl
+    {
+        /// <summary>
+        /// Code-behind for an empty height correction view; it only loads the XAML.
+        /// </summary>
+        public ucHeightCorrection()
+        {
+            InitializeComponent();
+        }
+    }
+}

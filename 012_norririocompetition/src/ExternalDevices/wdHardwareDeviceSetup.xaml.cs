@@ -1,0 +1,15 @@
+using System.Windows;
+using norririo.resources;
+using norririo.resources.DeviceInterfaces;
+using YG.Core.Modules;
+
+namespace norririo.competition.ExternalDevices {
+  /// <summary>
+  /// Interaction logic for wdHardwareDeviceSetup.xaml
+  /// </summary>
+  public partial class wdHardwareDeviceSetup: Window {
+    public wdHardwareDeviceSetup() {
+      InitializeComponent();
+    }
+  }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace norririo.competition
+{
+    /// <summary>
+    /// Key/value row for free-form settings; Value is stored as ntext with no length limit.
+    /// </summary>
+    [System.Serializable]
+    [Table("GenericStoreLines")]
+    public class GenericStoreLine
+    {
+        public int Id
+        {
+            get;
+            set;
+        }
+
+        public bool AllowNetworkSync { get; set; }
+
+        [Required]
+        public String Key { get; set; }
+
+        [Column(TypeName = "ntext")]
+        [MaxLength]
+        public String Value { get; set; }
+
+        public Guid ObjId { get; set; }
+        public Guid ReferenceObject { get; set; }
+
+        /// <summary>
+        /// Each line gets a fresh ObjId; network sync is off until enabled.
+        /// </summary>
+        public GenericStoreLine()
+        {
+            ObjId = Guid.NewGuid();
+            AllowNetworkSync = false;
+        }
+    }
+
+}

@@ -1,0 +1,223 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Collections;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using System.ComponentModel.DataAnnotations;
+using SwaggerDateConverter = IO.Swagger.Client.SwaggerDateConverter;
+
+namespace IO.Swagger.Model
+{
+    /// <summary>
+    /// PlacingsRoot
+    /// </summary>
+    [DataContract]
+    public class PlacingsRoot :  IEquatable<PlacingsRoot>, IValidatableObject
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PlacingsRoot" /> class.
+        /// </summary>
+        /// <param name="documentKey">documentKey.</param>
+        /// <param name="documentKeyType">documentKeyType.</param>
+        /// <param name="rankingCode">rankingCode.</param>
+        /// <param name="resultStatus">resultStatus.</param>
+        /// <param name="relatedNodes">relatedNodes.</param>
+        /// <param name="rankingInformation">rankingInformation.</param>
+        /// <param name="rankingResults">rankingResults.</param>
+        public PlacingsRoot(string documentKey = null, DocumentKeyType documentKeyType = default(DocumentKeyType), string rankingCode = null, ResultStatus resultStatus = default(ResultStatus), List<RelatedTournamentNode> relatedNodes = null, RankingInformation rankingInformation = null, List<RankingResult> rankingResults = null)
+        {
+            // Every argument is optional. DocumentKeyType and ResultStatus fall back to their
+            // type's default value, and the other members to null. The lists and
+            // RankingInformation are stored by reference.
+            this.DocumentKey = documentKey;
+            this.DocumentKeyType = documentKeyType;
+            this.RankingCode = rankingCode;
+            this.ResultStatus = resultStatus;
+            this.RelatedNodes = relatedNodes;
+            this.RankingInformation = rankingInformation;
+            this.RankingResults = rankingResults;
+        }
+        
+        /// <summary>
+        /// Gets or Sets DocumentKey
+        /// </summary>
+        [DataMember(Name="documentKey", EmitDefaultValue=false)]
+        public string DocumentKey { get; set; }
+
+        /// <summary>
+        /// Gets or Sets DocumentKeyType
+        /// </summary>
+        [DataMember(Name="documentKeyType", EmitDefaultValue=false)]
+        public DocumentKeyType DocumentKeyType { get; set; }
+
+        /// <summary>
+        /// Gets or Sets RankingCode
+        /// </summary>
+        [DataMember(Name="rankingCode", EmitDefaultValue=false)]
+        public string RankingCode { get; set; }
+
+        /// <summary>
+        /// Gets or Sets ResultStatus
+        /// </summary>
+        [DataMember(Name="resultStatus", EmitDefaultValue=false)]
+        public ResultStatus ResultStatus { get; set; }
+
+        /// <summary>
+        /// Gets or Sets RelatedNodes
+        /// </summary>
+        [DataMember(Name="relatedNodes", EmitDefaultValue=false)]
+        public List<RelatedTournamentNode> RelatedNodes { get; set; }
+
+        /// <summary>
+        /// Gets or Sets RankingInformation
+        /// </summary>
+        [DataMember(Name="rankingInformation", EmitDefaultValue=false)]
+        public RankingInformation RankingInformation { get; set; }
+
+        /// <summary>
+        /// Gets or Sets RankingResults
+        /// </summary>
+        [DataMember(Name="rankingResults", EmitDefaultValue=false)]
+        public List<RankingResult> RankingResults { get; set; }
+
+        /// <summary>
+        /// Returns the string presentation of the object
+        /// </summary>
+        /// <returns>String presentation of the object</returns>
+        public override string ToString()
+        {
+            var sb = new StringBuilder();
+            sb.Append("class PlacingsRoot {\n");
+            sb.Append("  DocumentKey: ").Append(DocumentKey).Append("\n");
+            sb.Append("  DocumentKeyType: ").Append(DocumentKeyType).Append("\n");
+            sb.Append("  RankingCode: ").Append(RankingCode).Append("\n");
+            sb.Append("  ResultStatus: ").Append(ResultStatus).Append("\n");
+            sb.Append("  RelatedNodes: ").Append(RelatedNodes).Append("\n");
+            sb.Append("  RankingInformation: ").Append(RankingInformation).Append("\n");
+            sb.Append("  RankingResults: ").Append(RankingResults).Append("\n");
+            sb.Append("}\n");
+            return sb.ToString();
+        }
+  
+        /// <summary>
+        /// Returns the JSON string presentation of the object
+        /// </summary>
+        /// <returns>JSON string presentation of the object</returns>
+        public virtual string ToJson()
+        {
+            // Keys follow the DataMember names, such as "rankingResults". Null members are left
+            // out, and DocumentKeyType and ResultStatus are left out while they hold their default
+            // value.
+            return Newtonsoft.Json.JsonConvert.SerializeObject(this, Newtonsoft.Json.Formatting.Indented);
+        }
+
+        /// <summary>
+        /// Returns true if objects are equal
+        /// </summary>
+        /// <param name="input">Object to be compared</param>
+        /// <returns>Boolean</returns>
+        public override bool Equals(object input)
+        {
+            // A PlacingTableRoot with identical values is still unequal, because the cast to
+            // PlacingsRoot yields null.
+            return this.Equals(input as PlacingsRoot);
+        }
+
+        /// <summary>
+        /// Returns true if PlacingsRoot instances are equal
+        /// </summary>
+        /// <param name="input">Instance of PlacingsRoot to be compared</param>
+        /// <returns>Boolean</returns>
+        public bool Equals(PlacingsRoot input)
+        {
+            // A null argument is never equal.
+            if (input == null)
+                return false;
+
+            // All seven members must match, checked in declaration order and stopping at the first
+            // difference. RankingInformation uses its own Equals. RelatedNodes and RankingResults
+            // must hold equal elements in the same order, so reordering the results makes two
+            // otherwise identical placings unequal. A null list never equals an empty one.
+            return 
+                (
+                    this.DocumentKey == input.DocumentKey ||
+                    (this.DocumentKey != null &&
+                    this.DocumentKey.Equals(input.DocumentKey))
+                ) && 
+                (
+                    this.DocumentKeyType == input.DocumentKeyType ||
+                    (this.DocumentKeyType != null &&
+                    this.DocumentKeyType.Equals(input.DocumentKeyType))
+                ) && 
+                (
+                    this.RankingCode == input.RankingCode ||
+                    (this.RankingCode != null &&
+                    this.RankingCode.Equals(input.RankingCode))
+                ) && 
+                (
+                    this.ResultStatus == input.ResultStatus ||
+                    (this.ResultStatus != null &&
+                    this.ResultStatus.Equals(input.ResultStatus))
+                ) && 
+                (
+                    this.RelatedNodes == input.RelatedNodes ||
+                    this.RelatedNodes != null &&
+                    input.RelatedNodes != null &&
+                    this.RelatedNodes.SequenceEqual(input.RelatedNodes)
+                ) && 
+                (
+                    this.RankingInformation == input.RankingInformation ||
+                    (this.RankingInformation != null &&
+                    this.RankingInformation.Equals(input.RankingInformation))
+                ) && 
+                (
+                    this.RankingResults == input.RankingResults ||
+                    this.RankingResults != null &&
+                    input.RankingResults != null &&
+                    this.RankingResults.SequenceEqual(input.RankingResults)
+                );
+        }
+
+        /// <summary>
+        /// Gets the hash code
+        /// </summary>
+        /// <returns>Hash code</returns>
+        public override int GetHashCode()
+        {
+            unchecked // Overflow is fine, just wrap
+            {
+                // Seed 41, multiplier 59. Non-null members are folded in declaration order, so
+                // with every member null the result is 41. With only RankingCode set, the result
+                // is 41 * 59 + h = 2419 + h.
+                int hashCode = 41;
+                if (this.DocumentKey != null)
+                    hashCode = hashCode * 59 + this.DocumentKey.GetHashCode();
+                if (this.DocumentKeyType != null)
+                    hashCode = hashCode * 59 + this.DocumentKeyType.GetHashCode();
+                if (this.RankingCode != null)
+                    hashCode = hashCode * 59 + this.RankingCode.GetHashCode();
+                if (this.ResultStatus != null)
+                    hashCode = hashCode * 59 + this.ResultStatus.GetHashCode();
+                if (this.RelatedNodes != null)
+                    hashCode = hashCode * 59 + this.RelatedNodes.GetHashCode();
+                if (this.RankingInformation != null)
+                    hashCode = hashCode * 59 + this.RankingInformation.GetHashCode();
+                if (this.RankingResults != null)
+                    hashCode = hashCode * 59 + this.RankingResults.GetHashCode();
+                return hashCode;
+            }
+        }
+
+        /// <summary>
+        /// To validate all properties of the instance
+        /// </summary>
+        /// <param name="validationContext">Validation context</param>
+        /// <returns>Validation Result</returns>
+        IEnumerable<System.ComponentModel.DataAnnotations.ValidationResult> IValidatableObject.Validate(ValidationContext validationContext)
+        {
+            // No rule is checked here, so every instance passes this method whatever it holds.
+            yield break;
+        }
+    }
+}

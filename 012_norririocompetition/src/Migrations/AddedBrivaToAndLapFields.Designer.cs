@@ -1,0 +1,23 @@
+namespace norririo.competition.Migrations {
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
+    public sealed partial class AddedBrivaToAndLapFields : IMigrationMetadata {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(AddedBrivaToAndLapFields));
+        
+        string IMigrationMetadata.Id {
+            get { return "201707310918498_AddedBrivaToAndLapFields"; }
+        }
+        
+        string IMigrationMetadata.Source {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

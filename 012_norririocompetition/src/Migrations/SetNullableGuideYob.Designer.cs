@@ -1,0 +1,28 @@
+namespace norririo.competition.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.5.1")]
+    public sealed partial class SetNullableGuideYob : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(SetNullableGuideYob));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202507091521501_SetNullableGuideYob"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

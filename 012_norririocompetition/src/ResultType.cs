@@ -1,0 +1,13 @@
+namespace norririo.competition
+{
+    /// <summary>
+    /// Unit in which a result is measured.
+    /// </summary>
+    public enum ResultType
+    {
+        Time,
+        Meters,
+        Points,
+        
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+using YG.Serialization;
+using YG.Core;
+
+namespace Dradetra.Timing.Dradetra.FisTicker.Messages
+{
+    /// <summary>
+    /// Carries a bib going on track; a set IRM turns it into a status message.
+    /// </summary>
+    [Serializable]
+    public class OnTrack : YG.SimpleBindableBase, IFisTickerMessage
+    {
+        public const string MessageID = "OnTrack";
+
+        public string Bib { get; set; }
+        public string IRM { get; set; }
+
+        public string GetMessageID() { return MessageID; }
+    }
+}

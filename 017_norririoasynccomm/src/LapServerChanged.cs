@@ -1,0 +1,9 @@
+using norririo.resources.Enums;
+
+namespace norririo.asynccomm
+{
+    /// <summary>
+    /// Handler signature for notification of a changed LapServer value.
+    /// </summary>
+    public delegate void LapServerChanged(LapServer ls);
+}

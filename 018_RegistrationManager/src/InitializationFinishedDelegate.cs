@@ -1,0 +1,8 @@
+namespace RegistrationManager
+{
+    /// <summary>
+    /// Takes no arguments, so handlers learn only that initialisation finished, not whether it
+    /// succeeded.
+    /// </summary>
+    public delegate void InitializationFinishedDelegate();
+}

@@ -1,0 +1,10 @@
+namespace norririo.resources.Controls
+{
+    /// <summary>
+    /// Filter options; only Everything exists.
+    /// </summary>
+    public enum Filter
+    {
+        Everything
+    }
+}

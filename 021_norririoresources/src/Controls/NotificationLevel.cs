@@ -1,0 +1,13 @@
+namespace norririo.resources.Controls
+{
+    /// <summary>
+    /// Severity of a notification shown to the user.
+    /// </summary>
+    public enum NotificationLevel
+    {
+        Update,
+        Information,
+        Warning,
+        Error
+    }
+}

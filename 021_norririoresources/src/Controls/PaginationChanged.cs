@@ -1,0 +1,7 @@
+namespace norririo.resources.Controls
+{
+    /// <summary>
+    /// Raised when the current page changes.
+    /// </summary>
+    public delegate void PaginationChanged();
+}

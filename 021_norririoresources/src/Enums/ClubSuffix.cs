@@ -1,0 +1,13 @@
+namespace norririo.resources.Enums
+{
+    /// <summary>
+    /// Suffix added to a club name.
+    /// </summary>
+    public enum ClubSuffix
+    {
+        None,
+        Region,
+        District,
+        Area
+    }
+}

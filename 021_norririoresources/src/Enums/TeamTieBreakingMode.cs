@@ -1,0 +1,8 @@
+namespace norririo.resources.Enums
+{
+    public enum TeamTieBreakingMode
+    {
+        None = 0,
+        MostWins = 1
+    }
+}

@@ -1,0 +1,15 @@
+using System.Net.Http;
+using norririo.resources.ExternalInterfaces.WorldAthletics;
+
+namespace norririo.resources
+{
+    /// <summary>
+    /// Exposes only a client short number, which implementers must be able to read and set.
+    /// </summary>
+    public interface INetworkApplication
+    {
+        int ClientShortNumber { get; set; }
+    }
+
+    
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace GfxRemote.Communication.MessagesToServer
+{
+    [Serializable]
+    public class RequestContent
+    {
+    }
+}

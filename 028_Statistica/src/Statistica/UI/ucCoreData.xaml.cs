@@ -1,0 +1,27 @@
+using Newtonsoft.Json;
+using Statistica.Datamodel;
+using System.Windows;
+using System.Windows.Controls;
+using norririo;
+using norririo.Properties;
+using norririo.resources;
+using norririo.resources.Enums;
+using norririo.resources.Functions;
+using UserControl = System.Windows.Controls.UserControl;
+
+namespace Statistica.UI
+{
+    /// <summary>
+    /// Interaction logic for ucCoreData.xaml
+    /// </summary>
+    public partial class ucCoreData : ucPerformanceBase
+    {
+        /// <summary>
+        /// Adds nothing to its base class; the markup holds only an empty Grid.
+        /// </summary>
+        public ucCoreData()
+        {
+            this.InitializeComponent();
+        }
+    }
+}
