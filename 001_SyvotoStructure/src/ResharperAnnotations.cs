@@ -184,6 +184,13 @@ namespace SyvotoStructure
     public sealed class AspMvcModelTypeAttribute : Attribute { }
 
     /// <summary>
+    ///   Indicates that the marked parameter, field, or property is a path to a file or folder
+    ///   (base of the MVC view attributes below).
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.Method)]
+    public class PathReferenceAttribute : Attribute { }
+
+    /// <summary>
     ///   ASP.NET MVC attribute. Indicates that the marked parameter contains the name of an MVC partial view.
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.Method)]

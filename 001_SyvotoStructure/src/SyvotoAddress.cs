@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using Newtonsoft.Json;
-using SyvotoStructure.Helpers;
 
 namespace SyvotoStructure
 {

@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using SyvotoStructure.Enums;
-using SyvotoStructure.Helpers;
 
 namespace SyvotoStructure
 {

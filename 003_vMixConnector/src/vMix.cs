@@ -10,11 +10,11 @@ using System.Threading;
 using System.Timers;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using YG;
-using YG.Collections;
+using BRARETEC;
+using BRARETEC.Collections;
 using BRARETEC.Communication;
 using BRARETEC.Communication.Tcp;
-using YG.Exceptions;
+using BRARETEC.Exceptions;
 
 namespace vMixConnector
 {
@@ -276,9 +276,9 @@ namespace vMixConnector
                 AutoReconnect = true,
                 Name = "vMixApiConnection",
                 ServerAddress = new NetEndPoint(ServerAddress, 8099),
-                Serialisation = YG.Serialization.SerializationMode.Xml,
+                Serialisation = BRARETEC.Serialization.SerializationMode.Xml,
                 UseCompression = false,
-                Buffer = { Mode = YG.Buffer.ByteBufferMode.Packaged }
+                Buffer = { Mode = BRARETEC.Buffer.ByteBufferMode.Packaged }
             });
 
             TcpClient.ConnectionChanged += TcpClient_ConnectionChanged;

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
-using YG;
+using BRARETEC;
 
 namespace vMixConnector
 {

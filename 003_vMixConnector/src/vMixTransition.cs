@@ -1,5 +1,5 @@
 using System.Linq;
-using YG;
+using BRARETEC;
 namespace vMixConnector
 {
     /// <summary>

@@ -18,9 +18,26 @@ namespace BRARETEC.WelleNo
         public Queue<int> PreviewChannelIds;
         public TitleManagerSettings Settings;
 
+        public TitleManager(GStudio gStudio, TitleManagerSettings settings)
+        {
+            GStudio = gStudio;
+            Settings = settings;
+            ConnectionState = TitleManagerSettings.ConnectionTypes.NoConnection;
+            PreviewChannelIds = new Queue<int>();
+
+            _GsTitleManager = new GSTK5Lib.TitleManager();
+            _GsTitleManager.onCommand += titleManager_onCommand;
+            _GsTitleManager.onDisconnect += titleManager_onDisconnect;
+        }
+
         private void titleManager_onDisconnect()
         {
             OnConnectionStateChanged();
+        }
+
+        internal Title CreateTitle(Scene scene, bool endTransaction)
+        {
+            return CreateTitle(scene, endTransaction, false);
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using ExternalInterfaces.WorldAthletics.Results;
 using Newtonsoft.Json;
 using NLog;
 using norririo.resources;
+using Enums = norririo.resources.Enums;
 
 namespace ExternalInterfaces.WorldAthletics
 {

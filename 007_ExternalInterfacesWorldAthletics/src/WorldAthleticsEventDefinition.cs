@@ -6,6 +6,7 @@ using Newtonsoft.Json;
 using NLog;
 using NLog.LayoutRenderers;
 using norririo.resources;
+using Enums = norririo.resources.Enums;
 
 namespace ExternalInterfaces.WorldAthletics
 {
@@ -91,10 +92,10 @@ namespace ExternalInterfaces.WorldAthletics
             string gendr = "X";
             switch (gender)
             {
-                case Enums.Gender.Men:
+                case Enums.Gender.Male:
                     gendr = "M";
                     break;
-                case Enums.Gender.Women:
+                case Enums.Gender.Female:
                     gendr = "W";
                     break;
             }

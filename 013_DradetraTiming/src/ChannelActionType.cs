@@ -13,6 +13,8 @@ namespace Dradetra.Timing
         Manually,
         Memory,
         Blocked,
-        Flanke
+        Flanke,
+        // Quantum: a start or chrono time sent again (IsNew false)
+        Restart
     }
 }

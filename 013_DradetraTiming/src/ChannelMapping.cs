@@ -1,4 +1,4 @@
-using YG;
+using BRARETEC;
 
 namespace Dradetra.Timing
 {

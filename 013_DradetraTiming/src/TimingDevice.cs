@@ -2,11 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using YG;
-using YG.Collections;
+using BRARETEC;
+using BRARETEC.Buffer;
+using BRARETEC.Collections;
+using BRARETEC.Communication;
 using BRARETEC.Communication.Communicator;
-using YG.Serialization;
-using YG.SportTime;
+using BRARETEC.Serialization;
+using BRARETEC.SportTime;
 using Dradetra.Timing.Daldemex.TDC8001;
 using Dradetra.Timing.Daldemex.Timy;
 using Dradetra.Timing.DradeZa.Quantum;
@@ -186,7 +188,7 @@ namespace Dradetra.Timing
             // Defaults for plain text lines: each message ends at a carriage return, which stays
             // in the string because CutOffSignature is false.
             if (Settings?.Communicator == null) return;
-            Settings.Communicator.Layer = CommunicationLayer.SerialCommunication;
+            Settings.Communicator.Layer = CommunicationLayer.Serial;
             Settings.Communicator.Serial.BaudRate = 9600;
             Settings.Communicator.Buffer.StartSignature = new byte[]{ };
             Settings.Communicator.Buffer.Signature = new[]{Convert.ToByte('\r')};

@@ -5,8 +5,8 @@ using System.Net;
 using GfxRemote.Communication;
 using GfxRemote.Communication.MessagesFromServer;
 using GfxRemote.Communication.MessagesToServer;
-using YG;
-using YG.Collections;
+using BRARETEC;
+using BRARETEC.Collections;
 using BRARETEC.Communication;
 using BRARETEC.Communication.Tcp;
 

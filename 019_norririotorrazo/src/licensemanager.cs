@@ -1,5 +1,6 @@
 using System;
 using norririo.torrazo.LegacyLicense;
+using norririo.resources;
 
 namespace norririo.torrazo
 {

@@ -1,5 +1,5 @@
-using YG.Buffer;
-using YG.Serialization;
+using BRARETEC.Buffer;
+using BRARETEC.Serialization;
 
 namespace GfxRemote.Communication
 {

@@ -1,6 +1,6 @@
 using System;
 using Newtonsoft.Json;
-using YG.Exceptions;
+using BRARETEC.Exceptions;
 
 namespace GfxRemote.Communication
 {

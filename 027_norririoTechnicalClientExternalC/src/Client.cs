@@ -1,10 +1,8 @@
 using System;
 using norririo.TechnicalClient.ExternalCommunication.Messages;
-using YG;
-using YG.Buffer;
+using BRARETEC;
 using BRARETEC.Communication;
 using BRARETEC.Communication.Tcp;
-using YG.Serialization;
 
 namespace norririo.TechnicalClient.ExternalCommunication
 {

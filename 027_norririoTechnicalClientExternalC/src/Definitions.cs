@@ -1,6 +1,6 @@
 using System;
-using YG.Buffer;
-using YG.Serialization;
+using BRARETEC.Buffer;
+using BRARETEC.Serialization;
 
 namespace norririo.TechnicalClient.ExternalCommunication
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using YG;
 using BRARETEC.WelleNo;
-using BRARETEC.WelleNo.Auxiliary;
 using YG.Core;
 using norririo.competition;
 using norririo.liveboard.LorvelioGS2.Scenes;

@@ -35,7 +35,7 @@ namespace BRARETEC.Communication.Tcp
             Name = ((IPEndPoint)tcpsocket.RemoteEndPoint).Address.ToString();
 
 
-            Console.WriteLine(_tcpsocket.GetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.KeepAlive));
+            Console.WriteLine(_tcpsocket.GetSocketOption(SocketOptionLevel.Socket, SocketOptionName.KeepAlive));
 
             _tcpsocket.BeginReceive(_databuffer.ReceiveBuffer, 0, _databuffer.ReceiveBuffer.Length, SocketFlags.None, OnReceive, _tcpsocket);
         }

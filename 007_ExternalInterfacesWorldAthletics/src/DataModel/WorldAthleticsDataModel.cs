@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Net.Http;
-using NORRIRIO.TimingCommand.ExternalInterfaces;
 
 namespace ExternalInterfaces.WorldAthletics.DataModel
 {

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Net.Http;
-using NORRIRIO.TimingCommand.ExternalInterfaces;
 
 namespace ExternalInterfaces.WorldAthletics.FinalConfirmation
 {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using System.Net.Http;
-using NORRIRIO.TimingCommand.ExternalInterfaces;
 
 namespace ExternalInterfaces.WorldAthletics.FinalEntry
 {

@@ -1,5 +1,5 @@
 using System;
-using YG.SportTime;
+using BRARETEC.SportTime;
 
 namespace Dradetra.Timing.Daldemex
 {

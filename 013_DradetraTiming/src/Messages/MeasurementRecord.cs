@@ -2,8 +2,7 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-using YG.SportTime;
-using YG.Core.Utils.EnumUtils;
+using BRARETEC.SportTime;
 
 namespace Dradetra.Timing.Messages
 {

@@ -5,6 +5,8 @@ using System.IO;
 using System.Text;
 using System.Linq;
 using MoreLinq;
+using norririo.resources;
+using norririo.resources.Helper;
 
 namespace norririo.torrazo.LegacyLicense
 {

@@ -70,7 +70,7 @@ namespace norririo.resources.Controls
             
         }
 
-        internal override void SetType(Type type)
+        public override void SetType(Type type)
         {
             NorririoLicense norririoLicense = null;
             ILicenseModuleCheck NorririoLicenseChecker = null;

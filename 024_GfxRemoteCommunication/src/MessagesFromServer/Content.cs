@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 
-using YG;
-using YG.Collections;
+using BRARETEC;
+using BRARETEC.Collections;
 
 namespace GfxRemote.Communication.MessagesFromServer
 {

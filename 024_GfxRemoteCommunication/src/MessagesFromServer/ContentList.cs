@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using YG;
+using BRARETEC;
 
 namespace GfxRemote.Communication.MessagesFromServer
 {

@@ -1,5 +1,5 @@
 using System;
-using YG.Exceptions;
+using BRARETEC.Exceptions;
 using Newtonsoft.Json;
 using norririo.TechnicalClient.ExternalCommunication.Messages.MessagesFromTechnicalClient;
 using norririo.TechnicalClient.ExternalCommunication.Messages.MessagesToTechnicalClient;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
-using YG.SportTime;
+using BRARETEC.SportTime;
 using Dradetra.Timing.Messages;
 
 namespace Dradetra.Timing.Daldemex.TDC8001

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using YG;
-using YG.SportTime;
+using BRARETEC;
+using BRARETEC.SportTime;
 using Dradetra.Timing.Messages;
 
 namespace Dradetra.Timing.Daldemex.Timy

@@ -4,13 +4,12 @@ using System.ComponentModel;
 using System.Linq;
 using Dradetra.Timing.Messages;
 using Dradetra.Timing.DradeZa.Quantum.Messages;
-using YG;
-using YG.Buffer;
+using BRARETEC.Buffer;
+using BRARETEC.Communication;
 using BRARETEC.Communication.Communicator;
-using YG.Exceptions;
-using YG.Serialization;
-using YG.SportTime;
-using YG.Types;
+using BRARETEC.Exceptions;
+using BRARETEC.Serialization;
+using BRARETEC.SportTime;
 
 namespace Dradetra.Timing.DradeZa.Quantum
 {
@@ -55,7 +54,7 @@ namespace Dradetra.Timing.DradeZa.Quantum
         public override void SetDefaultCommunicatorSettings()
         {
             if (Settings?.Communicator == null) return;
-            Settings.Communicator.Layer = CommunicationLayer.SerialCommunication;
+            Settings.Communicator.Layer = CommunicationLayer.Serial;
             Settings.Communicator.Serial.BaudRate = 115200;
             // Each message is framed between a start byte and an end byte; as they are kept in the
             // string, ParseString strips them.
@@ -122,7 +121,7 @@ namespace Dradetra.Timing.DradeZa.Quantum
                                 {
                                     break;
                                 }
-                                if (rtme.Type == RunningTimeMessage.MessageTypes.RunningTime)
+                                if (rtme.Type == RunningTimeMessage.RunningType.NetTime)
                                 {
                                     // Running times are decoded anyway but raised only when this
                                     // device has them enabled.
@@ -152,7 +151,7 @@ namespace Dradetra.Timing.DradeZa.Quantum
                                 // One start message can hold up to three bibs; a bib of 0 marks an
                                 // empty slot and raises no record.
                                 int[] bibs = new[] { st.Bib1, st.Bib2, st.Bib3 };
-                                ChannelActionType action = st.IsNew ? ChannelActionType.Started : ChannelActionType.Restart;
+                                ChannelActionType action = st.IsNew ? ChannelActionType.Regular : ChannelActionType.Restart;
                                 var channel = "0";
                                 var simplifiedChannel = GetSimplifiedChannel(channel);
                                 foreach (var bib in bibs)
@@ -189,7 +188,7 @@ namespace Dradetra.Timing.DradeZa.Quantum
                                 mr2.SimplifiedChannel = GetSimplifiedChannel(mr2.DeviceChannel);
                                 mr2.BibInteger = ct.Bib;
                                 mr2.Bib = ct.Bib.ToString();
-                                mr2.Action = ct.IsNew ? ChannelActionType.Started : ChannelActionType.Restart;
+                                mr2.Action = ct.IsNew ? ChannelActionType.Regular : ChannelActionType.Restart;
                                 mr2.TotalTime = ct.NetTime;
                                 mr2.TimeOfDay = ct.DayTime;
                                 mr2.Heat = ct.Heat;

@@ -1,6 +1,6 @@
 using System;
 
-using YG.Buffer;
+using BRARETEC.Buffer;
 
 namespace Dradetra.Timing.Dradetra.FisTicker
 {
@@ -33,7 +33,7 @@ namespace Dradetra.Timing.Dradetra.FisTicker
 
         public static readonly string Separator = '\u0002'.ToString();
 
-        public static readonly YG.Serialization.SerializationMode SerializationMode = YG.Serialization.SerializationMode.StringSerialization;
+        public static readonly BRARETEC.Serialization.SerializationMode SerializationMode = BRARETEC.Serialization.SerializationMode.StringSerialization;
 
         #endregion
 

@@ -5,13 +5,8 @@ using System.ComponentModel;
 
 using Newtonsoft.Json;
 
-using YG.SportTime;
-using YG.Core;
-using YG.Configuration;
-using YG.Files.Ini;
-using YG.Session;
+using BRARETEC.SportTime;
 using BRARETEC.Communication;
-using YG.Core.Utils.EnumUtils;
 
 using Dradetra.Timing.Messages;
 
@@ -102,7 +97,7 @@ namespace Dradetra.Timing.Dradetra.FisTicker
             if (Settings?.Communicator == null)
                 return;
 
-            Settings.Communicator.Layer = BRARETEC.Communication.CommunicationLayer.Tcp;
+            Settings.Communicator.Layer = BRARETEC.Communication.CommunicationLayer.TcpClient;
             Settings.Communicator.TcpClient.ServerAddress.Port = Definitions.ServerPort;
             Settings.Communicator.Udp.LocalEndPoint.Port = Definitions.BroadcastPort;
 
@@ -270,7 +265,7 @@ namespace Dradetra.Timing.Dradetra.FisTicker
                         {
                             if (IrmFilter.Contains(end.IRM.Trim().ToUpperInvariant()))
                             {
-                                SendIRM(YG.NumberConverter.ToInt(end.Bib), end.IRM);
+                                SendIRM(BRARETEC.NumberConverter.ToInt(end.Bib), end.IRM);
                             }
 
                             return;
@@ -283,9 +278,9 @@ namespace Dradetra.Timing.Dradetra.FisTicker
                         // is the local receive time, not a time taken from the message.
                         measurement.DeviceChannel = "Start";
                         measurement.SimplifiedChannel = GetSimplifiedChannel(measurement.DeviceChannel);
-                        measurement.BibInteger = YG.NumberConverter.ToInt(end.Bib);
+                        measurement.BibInteger = BRARETEC.NumberConverter.ToInt(end.Bib);
                         measurement.Bib = end.Bib;
-                        measurement.Action = YG.Core.Utils.EnumUtils.ChannelActionType.Regular;
+                        measurement.Action = ChannelActionType.Regular;
                         measurement.TimeOfDay = SportTime.Now;
 
                         this.Events.OnMeasurementRecord(this, measurement);
@@ -302,7 +297,7 @@ namespace Dradetra.Timing.Dradetra.FisTicker
                         // or Trim throws here.
                         if (IrmFilter.Contains(timing.Time.Trim().ToUpperInvariant()))
                         {
-                            SendIRM(YG.NumberConverter.ToInt(timing.Bib), timing.Time.Trim());
+                            SendIRM(BRARETEC.NumberConverter.ToInt(timing.Bib), timing.Time.Trim());
                         }
                         else
                         {
@@ -313,9 +308,9 @@ namespace Dradetra.Timing.Dradetra.FisTicker
                             // that is not among the available channels.
                             measurement.DeviceChannel = (timing.isFinish ? "Finish" : ("I" + timing.Order));
                             measurement.SimplifiedChannel = GetSimplifiedChannel(measurement.DeviceChannel);
-                            measurement.BibInteger = YG.NumberConverter.ToInt(timing.Bib);
+                            measurement.BibInteger = BRARETEC.NumberConverter.ToInt(timing.Bib);
                             measurement.Bib = timing.Bib;
-                            measurement.Action = YG.Core.Utils.EnumUtils.ChannelActionType.Regular;
+                            measurement.Action = ChannelActionType.Regular;
                             // Any Time value that is not in the filter is parsed as a total time.
                             measurement.TotalTime = SportTime.Parse(timing.Time);
 
@@ -336,9 +331,9 @@ namespace Dradetra.Timing.Dradetra.FisTicker
                         // Order 2 gives "S2", which maps to channel 22 by default.
                         measurement.DeviceChannel = ("S" + speed.Order);
                         measurement.SimplifiedChannel = GetSimplifiedChannel(measurement.DeviceChannel);
-                        measurement.BibInteger = YG.NumberConverter.ToInt(speed.Bib);
+                        measurement.BibInteger = BRARETEC.NumberConverter.ToInt(speed.Bib);
                         measurement.Bib = speed.Bib;
-                        measurement.Action = YG.Core.Utils.EnumUtils.ChannelActionType.Regular;
+                        measurement.Action = ChannelActionType.Regular;
                         measurement.Speed = speed.Value;
 
                         this.Events.OnMeasurementRecord(this, measurement);

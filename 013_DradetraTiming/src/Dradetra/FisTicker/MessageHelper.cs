@@ -2,7 +2,6 @@ using System;
 
 using Newtonsoft.Json;
 
-using YG.Serialization;
 
 using Dradetra.Timing.Dradetra.FisTicker.Messages;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
-using YG.Exceptions;
-using YG.SportTime;
+using BRARETEC.Exceptions;
+using BRARETEC.SportTime;
 
 namespace Dradetra.Timing.DradeZa.Quantum.Messages
 {

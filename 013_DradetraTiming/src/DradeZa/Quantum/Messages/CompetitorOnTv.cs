@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 
-using YG.SportTime;
-using YG.Buffer;
-using YG.Exceptions;
+using BRARETEC.Exceptions;
 
 namespace Dradetra.Timing.DradeZa.Quantum.Messages
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using YG.Exceptions;
+using BRARETEC.Exceptions;
 
 namespace Dradetra.Timing.DradeZa.Quantum.Messages
 {

@@ -1,7 +1,5 @@
 using System;
 
-using YG.Serialization;
-using YG.Core;
 
 namespace Dradetra.Timing.Dradetra.FisTicker.Messages
 {
@@ -9,7 +7,7 @@ namespace Dradetra.Timing.Dradetra.FisTicker.Messages
     /// Carries a bib going on track; a set IRM turns it into a status message.
     /// </summary>
     [Serializable]
-    public class OnTrack : YG.SimpleBindableBase, IFisTickerMessage
+    public class OnTrack : BRARETEC.SimpleBindableBase, IFisTickerMessage
     {
         public const string MessageID = "OnTrack";
 

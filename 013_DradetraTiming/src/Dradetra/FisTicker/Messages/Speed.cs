@@ -1,7 +1,5 @@
 using System;
 
-using YG.Serialization;
-using YG.Core;
 
 namespace Dradetra.Timing.Dradetra.FisTicker.Messages
 {
@@ -9,7 +7,7 @@ namespace Dradetra.Timing.Dradetra.FisTicker.Messages
     /// Speed reading at measuring point Order; the units of Value come from the source.
     /// </summary>
     [Serializable]
-    public class Speed : YG.SimpleBindableBase, IFisTickerMessage
+    public class Speed : BRARETEC.SimpleBindableBase, IFisTickerMessage
     {
         public const string MessageID = "Speed";
 

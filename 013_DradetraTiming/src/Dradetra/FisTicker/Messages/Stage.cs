@@ -1,7 +1,5 @@
 using System;
 
-using YG.Serialization;
-using YG.Core;
 
 namespace Dradetra.Timing.Dradetra.FisTicker.Messages
 {
@@ -9,7 +7,7 @@ namespace Dradetra.Timing.Dradetra.FisTicker.Messages
     /// Stage start naming a single bib as text.
     /// </summary>
     [Serializable]
-    public class Stage : YG.SimpleBindableBase, IFisTickerMessage
+    public class Stage : BRARETEC.SimpleBindableBase, IFisTickerMessage
     {
         public const string MessageID = "Stage";
 

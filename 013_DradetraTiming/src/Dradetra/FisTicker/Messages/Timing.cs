@@ -1,7 +1,5 @@
 using System;
 
-using YG.Serialization;
-using YG.Core;
 
 namespace Dradetra.Timing.Dradetra.FisTicker.Messages
 {
@@ -9,7 +7,7 @@ namespace Dradetra.Timing.Dradetra.FisTicker.Messages
     /// Timing record; Time holds either a time or a status code such as DNF.
     /// </summary>
     [Serializable]
-    public class Timing : YG.SimpleBindableBase, IFisTickerMessage
+    public class Timing : BRARETEC.SimpleBindableBase, IFisTickerMessage
     {
         public const string MessageID = "Timing";
 

@@ -2,5 +2,5 @@ namespace norririo.resources {
     /// <summary>
     /// Possible outcomes of a licence check, from no result to Valid.
     /// </summary>
-    public enum LicenseState { None, Invalid, Expired, ModuleMissing, Valid }
+    public enum LicenseState { None, Invalid, Expired, ModuleMissing, Valid, NotAuthorized }
 }

@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Data;
+using System.Xml.Serialization;
+
+namespace norririo.resources
+{
+    /// <summary>
+    /// The program's list: an ObservableCollection with a shared DefaultView and a family of
+    /// "WithoutNotification" changes that raise nothing until SendGuiRefresh sends one Reset.
+    /// The view is held as object so that the list loads where WPF is absent; only reading
+    /// DefaultView needs WPF.
+    /// </summary>
+    [Serializable]
+    public class ObservableList<T> : ObservableCollection<T>
+    {
+        [NonSerialized]
+        private object _defaultView;
+
+        public ObservableList()
+        {
+        }
+
+        public ObservableList(IEnumerable<T> items) : base(items ?? Enumerable.Empty<T>())
+        {
+        }
+
+        /// <summary>
+        /// One view per list, created on first use and shared by everyone who binds to it, so a
+        /// filter or sort set by one user shows for all.
+        /// </summary>
+        [XmlIgnore]
+        public ListCollectionView DefaultView => (ListCollectionView)(_defaultView ?? (_defaultView = new ListCollectionView(this)));
+
+        public void AddIfNotExists(T item)
+        {
+            if (!Contains(item)) Add(item);
+        }
+
+        /// <summary>
+        /// A null sequence is ignored; duplicates inside items are added once.
+        /// </summary>
+        public void AddIfNotExists(IEnumerable<T> items)
+        {
+            if (items == null) return;
+            foreach (var item in items.ToList()) AddIfNotExists(item);
+        }
+
+        public void AddRange(IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList()) Add(item);
+        }
+
+        public void AddWithoutNotification(T item)
+        {
+            Items.Add(item);
+        }
+
+        public void AddWithoutNotificationIfNotExists(T item)
+        {
+            if (!Items.Contains(item)) Items.Add(item);
+        }
+
+        public bool RemoveWithoutNotification(T item)
+        {
+            return Items.Remove(item);
+        }
+
+        public void UpdateAtPositionWithoutNotification(int index, T item)
+        {
+            Items[index] = item;
+        }
+
+        /// <summary>
+        /// Removes every item that matches. With oneReset the items go silently and a single Reset
+        /// follows (if anything was removed) instead of one Remove event per item.
+        /// </summary>
+        public int RemoveAll(Func<T, bool> match, bool oneReset = false)
+        {
+            var toRemove = Items.Where(match).ToList();
+            foreach (var item in toRemove)
+            {
+                if (oneReset) Items.Remove(item);
+                else Remove(item);
+            }
+            if (oneReset && toRemove.Count > 0) SendGuiRefresh();
+            return toRemove.Count;
+        }
+
+        /// <summary>
+        /// Replaces oldItem by newItem at its position; does nothing if oldItem is not in the list.
+        /// </summary>
+        public void Replace(T oldItem, T newItem)
+        {
+            int index = IndexOf(oldItem);
+            if (index >= 0) this[index] = newItem;
+        }
+
+        public int FindIndex(Predicate<T> match)
+        {
+            for (int i = 0; i < Count; i++)
+            {
+                if (match(this[i])) return i;
+            }
+            return -1;
+        }
+
+        public void ForEach(Action<T> action)
+        {
+            foreach (var item in this.ToList()) action(item);
+        }
+
+        /// <summary>
+        /// Runs body for every item at once and completes when all have completed.
+        /// </summary>
+        public Task ParallelForEachAsync(Func<T, Task> body)
+        {
+            return Task.WhenAll(this.ToList().Select(body));
+        }
+
+        /// <summary>
+        /// Tells bindings and views that the list changed as a whole (after silent changes).
+        /// With countChanged the Count and indexer properties are announced as well.
+        /// </summary>
+        public void SendGuiRefresh(bool countChanged = true)
+        {
+            if (countChanged)
+            {
+                OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+                OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
+            }
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+    }
+}

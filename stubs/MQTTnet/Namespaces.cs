@@ -1,0 +1,23 @@
+// Stand-in for MQTTnet 4 (MQTTnet, MQTTnet.Diagnostics.Logger, MQTTnet.Extensions.ManagedClient,
+// MQTTnet.Packets): 017 LapUploadManager.cs imports these namespaces and uses no type from them. The served
+// MQTTnet 5 targets net8.0/net10.0 only, so net48 cannot take it. One internal marker each lets the using
+// lines resolve; the client types come when a caller (BrokerClient) uses them.
+namespace MQTTnet
+{
+    internal static class NamespaceMarker { }
+}
+
+namespace MQTTnet.Diagnostics.Logger
+{
+    internal static class NamespaceMarker { }
+}
+
+namespace MQTTnet.Extensions.ManagedClient
+{
+    internal static class NamespaceMarker { }
+}
+
+namespace MQTTnet.Packets
+{
+    internal static class NamespaceMarker { }
+}
