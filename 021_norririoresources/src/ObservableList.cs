@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
@@ -11,13 +10,13 @@ using System.Xml.Serialization;
 namespace norririo.resources
 {
     /// <summary>
-    /// The program's list: an ObservableCollection with a shared DefaultView and a family of
+    /// The program's list: the framework's list (LoadFrom, Sort, Replace) with a shared DefaultView and a family of
     /// "WithoutNotification" changes that raise nothing until SendGuiRefresh sends one Reset.
     /// The view is held as object so that the list loads where WPF is absent; only reading
     /// DefaultView needs WPF.
     /// </summary>
     [Serializable]
-    public class ObservableList<T> : ObservableCollection<T>
+    public class ObservableList<T> : BRARETEC.Collections.ObservableList<T>
     {
         [NonSerialized]
         private object _defaultView;
@@ -90,15 +89,6 @@ namespace norririo.resources
             }
             if (oneReset && toRemove.Count > 0) SendGuiRefresh();
             return toRemove.Count;
-        }
-
-        /// <summary>
-        /// Replaces oldItem by newItem at its position; does nothing if oldItem is not in the list.
-        /// </summary>
-        public void Replace(T oldItem, T newItem)
-        {
-            int index = IndexOf(oldItem);
-            if (index >= 0) this[index] = newItem;
         }
 
         public int FindIndex(Predicate<T> match)

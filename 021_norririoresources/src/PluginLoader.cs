@@ -36,7 +36,7 @@ namespace norririo.resources
         public ObservableList<IExternalHardware> PluginList
         {
             get => _pluginList;
-            private set => _pluginList = value;
+            set => _pluginList = value;
         }
 
         private void _pluginList_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)

@@ -39,6 +39,10 @@ namespace norririo.resources
         AFI = 29,
         SPV = 30,
         LBFA = 31,
+        /// <summary>
+        /// A native tenant (TenantHelper.IsNativeTenant); the next free value, as 5 and 6 stay unused.
+        /// </summary>
+        ATF = 32,
         World = 99
     }
 }

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using BRARETEC.Core.Dispatcher;
 
 namespace norririo.resources
 {

@@ -4,8 +4,8 @@ using System.ComponentModel;
 using System.IO;
 using System.Text;
 using System.Xml.Serialization;
-using Garvotix.Exceptions;
-using YG.Serialization;
+using BRARETEC.Exceptions;
+using BRARETEC.Serialization;
 
 namespace norririo.resources
 {

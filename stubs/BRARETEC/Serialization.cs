@@ -5,10 +5,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Runtime.Remoting.Messaging;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization.Formatters.Soap;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Serialization;
 using BRARETEC.Exceptions;
@@ -65,6 +66,8 @@ namespace BRARETEC.Serialization
             TypeNameHandling = TypeNameHandling.Auto
         };
 
+        private readonly OrderedQueue _queue = new OrderedQueue();
+
         public void Serialize(MemoryStream stream, object data, SerializationMode mode)
         {
             switch (Effective(mode))
@@ -112,12 +115,11 @@ namespace BRARETEC.Serialization
 
         public IAsyncResult BeginSerialize(MemoryStream stream, object data, SerializationMode mode, object state, AsyncCallback callback)
         {
-            Func<MemoryStream> work = () =>
+            return _queue.Enqueue<object>(() =>
             {
                 Serialize(stream, data, mode);
                 return stream;
-            };
-            return work.BeginInvoke(callback, state);
+            }, callback, state);
         }
 
         /// <summary>Returns the stream given to BeginSerialize, holding the data.</summary>
@@ -125,7 +127,7 @@ namespace BRARETEC.Serialization
         {
             try
             {
-                return ((Func<MemoryStream>)((AsyncResult)result).AsyncDelegate).EndInvoke(result);
+                return OrderedQueue.End<object>(result);
             }
             catch (Exception ex)
             {
@@ -136,8 +138,7 @@ namespace BRARETEC.Serialization
 
         public IAsyncResult BeginDeserialize(MemoryStream stream, SerializationMode mode, object state, AsyncCallback callback)
         {
-            Func<object> work = () => Deserialize(stream, mode);
-            return work.BeginInvoke(callback, state);
+            return _queue.Enqueue(() => Deserialize(stream, mode), callback, state);
         }
 
         /// <summary>The object read; null (reported to the ExceptionHandler) when the data could not be read.</summary>
@@ -145,7 +146,7 @@ namespace BRARETEC.Serialization
         {
             try
             {
-                return ((Func<object>)((AsyncResult)result).AsyncDelegate).EndInvoke(result);
+                return OrderedQueue.End<object>(result);
             }
             catch (Exception ex)
             {
@@ -258,6 +259,75 @@ namespace BRARETEC.Serialization
             return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(fullName)).FirstOrDefault(t => t != null);
         }
     }
+
+    /// <summary>
+    /// Runs the Begin... work of one instance on the thread pool one after the other, in the order of the calls,
+    /// so messages sent back to back leave in that order.
+    /// </summary>
+    internal class OrderedQueue
+    {
+        private readonly object _gate = new object();
+        private Task _tail = Task.FromResult(0);
+
+        public IAsyncResult Enqueue<T>(Func<T> work, AsyncCallback callback, object state)
+        {
+            var result = new QueuedResult<T>(state);
+            lock (_gate)
+            {
+                _tail = _tail.ContinueWith(_ =>
+                {
+                    result.Run(work);
+                    callback?.Invoke(result);
+                }, TaskScheduler.Default);
+            }
+            return result;
+        }
+
+        public static T End<T>(IAsyncResult result)
+        {
+            var queued = (QueuedResult<T>)result;
+            queued.AsyncWaitHandle.WaitOne();
+            if (queued.Error != null)
+                throw new InvalidOperationException(queued.Error.Message, queued.Error);
+            return queued.Value;
+        }
+
+        private class QueuedResult<T> : IAsyncResult
+        {
+            private readonly ManualResetEvent _done = new ManualResetEvent(false);
+
+            public QueuedResult(object state)
+            {
+                AsyncState = state;
+            }
+
+            public T Value { get; private set; }
+
+            public Exception Error { get; private set; }
+
+            public object AsyncState { get; }
+
+            public WaitHandle AsyncWaitHandle => _done;
+
+            public bool CompletedSynchronously => false;
+
+            public bool IsCompleted { get; private set; }
+
+            public void Run(Func<T> work)
+            {
+                try
+                {
+                    Value = work();
+                }
+                catch (Exception ex)
+                {
+                    Error = ex;
+                }
+                IsCompleted = true;
+                _done.Set();
+            }
+        }
+    }
 }
 
 namespace BRARETEC.Compression
@@ -265,6 +335,8 @@ namespace BRARETEC.Compression
     /// <summary>GZip compression of whole messages (both ends must use it).</summary>
     public class Compression
     {
+        private readonly BRARETEC.Serialization.OrderedQueue _queue = new BRARETEC.Serialization.OrderedQueue();
+
         public byte[] Compress(MemoryStream stream)
         {
             var data = stream.ToArray();
@@ -291,15 +363,14 @@ namespace BRARETEC.Compression
 
         public IAsyncResult BeginCompress(MemoryStream stream, AsyncCallback callback)
         {
-            Func<byte[]> work = () => Compress(stream);
-            return work.BeginInvoke(callback, null);
+            return _queue.Enqueue(() => Compress(stream), callback, null);
         }
 
         public byte[] EndCompress(IAsyncResult result)
         {
             try
             {
-                return ((Func<byte[]>)((AsyncResult)result).AsyncDelegate).EndInvoke(result);
+                return BRARETEC.Serialization.OrderedQueue.End<byte[]>(result);
             }
             catch (Exception ex)
             {
@@ -310,15 +381,14 @@ namespace BRARETEC.Compression
 
         public IAsyncResult BeginDecompress(MemoryStream stream, AsyncCallback callback)
         {
-            Func<byte[]> work = () => Decompress(stream);
-            return work.BeginInvoke(callback, null);
+            return _queue.Enqueue(() => Decompress(stream), callback, null);
         }
 
         public byte[] EndDecompress(IAsyncResult result)
         {
             try
             {
-                return ((Func<byte[]>)((AsyncResult)result).AsyncDelegate).EndInvoke(result);
+                return BRARETEC.Serialization.OrderedQueue.End<byte[]>(result);
             }
             catch (Exception ex)
             {

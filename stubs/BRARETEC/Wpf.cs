@@ -54,6 +54,19 @@ namespace BRARETEC.Core.Dispatcher
             else
                 dispatcher.Invoke(action);
         }
+
+        /// <summary>Lets the current dispatcher process its pending work (e.g. repaint) before going on.</summary>
+        public static void DoEvents()
+        {
+            var frame = new System.Windows.Threading.DispatcherFrame();
+            WpfDispatcher.CurrentDispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background,
+                new System.Windows.Threading.DispatcherOperationCallback(f =>
+                {
+                    ((System.Windows.Threading.DispatcherFrame)f).Continue = false;
+                    return null;
+                }), frame);
+            WpfDispatcher.PushFrame(frame);
+        }
     }
 }
 
@@ -75,6 +88,22 @@ namespace BRARETEC.WPF.FileDialogs
                 return true;
             }
         }
+    }
+}
+
+namespace BRARETEC.Controls
+{
+    /// <summary>A property grid showing the control's DataContext (settings pages).</summary>
+    public class ucSettings : System.Windows.Controls.UserControl
+    {
+        public ucSettings()
+        {
+            PropertyGrid = new System.Windows.Forms.PropertyGrid();
+            Content = new System.Windows.Forms.Integration.WindowsFormsHost { Child = PropertyGrid };
+            DataContextChanged += (s, e) => PropertyGrid.SelectedObject = e.NewValue;
+        }
+
+        public System.Windows.Forms.PropertyGrid PropertyGrid { get; }
     }
 }
 

@@ -49,7 +49,7 @@ namespace norririo.resources.Controls
                                 var modules = (value as Enum).GetModules();
                                 // Values are hidden only when a license is known and none of their
                                 // modules is licensed.
-                                if(modules != null && License != null && !License.IsAnyModuleLicensed(modules))
+                                if(modules != null && License != null && !License.IsAnyModuleLicensed(modules.ToList()))
                                 {
                                     continue;
                                 }

@@ -81,7 +81,7 @@ namespace norririo.resources.Controls
                                     // known, and none of those modules is licensed. An exception
                                     // here keeps the value visible.
                                     var modules = (value as Enum).GetModules();
-                                    if(modules != null && License != null && !License.IsAnyModuleLicensed(modules))
+                                    if(modules != null && License != null && !License.IsAnyModuleLicensed(modules.ToList()))
                                     {
                                         continue;
                                     }

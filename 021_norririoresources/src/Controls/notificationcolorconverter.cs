@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
-using Blenet.Drawing;
+using BRARETEC.Drawing;
 
 namespace norririo.resources.Controls
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MoreLinq;
 using norririo.resources.Annotations;
 
 namespace norririo.resources.Enums {

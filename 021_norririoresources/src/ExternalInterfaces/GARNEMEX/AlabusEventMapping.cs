@@ -19,6 +19,17 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX
             Environment = environment;
         }
 
+        /// <summary>
+        /// The form AlabusEventMappingTable is written in: disc is the Alabus code, EventCode the
+        /// norririo code, HorizontalMeasurePoint the hurdle height or implement weight, discipline
+        /// the only class the mapping holds for.
+        /// </summary>
+        public AlabusEventMapping(string disc, string EventCode, int? HorizontalMeasurePoint = null, string discipline = null,
+            MappingEnvironment MappingEnvironment = MappingEnvironment.All)
+            : this(disc, EventCode, HorizontalMeasurePoint, discipline, MappingEnvironment)
+        {
+        }
+
         public AlabusEventMapping()
         {
 

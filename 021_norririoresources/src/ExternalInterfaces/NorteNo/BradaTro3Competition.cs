@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Media;
 
-using SyvotoStructure.EntryMessages;
-using SyvotoStructure.ExternalIdentifier;
 
 using Dradetra.Athletics.Enums;
 

@@ -14,6 +14,7 @@ using norririo.resources.Helper;
 using MoreLinq;
 using WPFLocalizeExtension.Extensions;
 using Relay = norririo.resources.ExternalInterfaces.InternalFormats.BaseData.Relay;
+using Team = norririo.resources.ExternalInterfaces.InternalFormats.BaseData.Team;
 
 namespace norririo.resources.ExternalInterfaces.GARNEMEX.BaseData
 {

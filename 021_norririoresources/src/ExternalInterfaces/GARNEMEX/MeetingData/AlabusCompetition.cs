@@ -4,7 +4,6 @@ using System.Windows.Media;
 using Dradetra.Athletics.Enums;
 using norririo.resources;
 using norririo.resources.Enums;
-using norririo.resources.ExternalInterfaces.InternalFormats.CompetitionItems;
 namespace norririo.resources.ExternalInterfaces.GARNEMEX.MeetingData
 {
     /// <summary>

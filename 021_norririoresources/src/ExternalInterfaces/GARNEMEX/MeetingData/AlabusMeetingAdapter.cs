@@ -128,9 +128,9 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX.MeetingData
                         // Dates must be "dd.MM.yyyy" with two-digit day and month, or ParseExact
                         // throws. A name or date list shorter than the id list throws
                         // IndexOutOfRangeException.
-                        var item = new AlabusCompetition() { id = ids[i], Name = name[i]  ,datStart = DateTime.ParseExact(datum[i],"dd.MM.yyyy", System.Globalization.CultureInfo.InvariantCulture)};
+                        var item = new AlabusCompetition() { id = ids[i], EventName = name[i]  ,StartDate = DateTime.ParseExact(datum[i],"dd.MM.yyyy", System.Globalization.CultureInfo.InvariantCulture)};
                         // Only quotes at the ends are removed; inner quotes stay.
-                        item.Name = item.Name.Trim(new char[] { '"' });
+                        item.EventName = item.EventName.Trim(new char[] { '"' });
                         ret.Add(item);
                     }
                 }

@@ -1,0 +1,23 @@
+using System.Globalization;
+
+namespace norririo.resources
+{
+    public static class StringExtensions
+    {
+        /// <summary>
+        /// "Proper case": each word (split at blanks and hyphens) starts upper case, the rest is
+        /// lower case ("MÜLLER-lüdenscheid" gives "Müller-Lüdenscheid").
+        /// </summary>
+        public static string ToProper(this string text)
+        {
+            if (string.IsNullOrEmpty(text)) return text;
+            char[] chars = text.ToLower(CultureInfo.CurrentCulture).ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+            {
+                if (i == 0 || chars[i - 1] == ' ' || chars[i - 1] == '-')
+                    chars[i] = char.ToUpper(chars[i], CultureInfo.CurrentCulture);
+            }
+            return new string(chars);
+        }
+    }
+}
