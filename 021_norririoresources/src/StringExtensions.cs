@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace norririo.resources
 {
@@ -18,6 +20,15 @@ namespace norririo.resources
                     chars[i] = char.ToUpper(chars[i], CultureInfo.CurrentCulture);
             }
             return new string(chars);
+        }
+
+        /// <summary>
+        /// Joins the values with the delimiter, leaving out null values (skipNull) and empty ones
+        /// (skipEmpty).
+        /// </summary>
+        public static string ToDelimitedString(this IEnumerable<string> values, string delimiter, bool skipNull, bool skipEmpty)
+        {
+            return string.Join(delimiter, values.Where(v => !(skipNull && v == null) && !(skipEmpty && v == string.Empty)));
         }
     }
 }

@@ -8,6 +8,7 @@ namespace norririo.resources.Controls
         DownloadDatabase,
         OpenDatabase,
         Disconnect,
-        Cancel
+        Cancel,
+        Ignore
     }
 }

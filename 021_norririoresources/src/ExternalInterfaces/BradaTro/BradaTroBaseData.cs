@@ -73,7 +73,7 @@ namespace norririo.resources.ExternalInterfaces.BradaTro
 
     public class BradaTroCompetition : IExternalCompetition
     {
-        public ExternalIdProvider? Provider { get { return ExternalIdProvider.BradaTro; } }
+        public ExternalIdProvider? Provider { get { return ExternalIdProvider.BradaTro2; } }
         public string id { get; set; }
         public string strName { get; set; }
         public DateTime? datStart { get; set; }

@@ -26,7 +26,7 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX
         /// </summary>
         public AlabusEventMapping(string disc, string EventCode, int? HorizontalMeasurePoint = null, string discipline = null,
             MappingEnvironment MappingEnvironment = MappingEnvironment.All)
-            : this(disc, EventCode, HorizontalMeasurePoint, discipline, MappingEnvironment)
+            : this(disc, EventCode, (decimal?)HorizontalMeasurePoint, discipline, MappingEnvironment)
         {
         }
 

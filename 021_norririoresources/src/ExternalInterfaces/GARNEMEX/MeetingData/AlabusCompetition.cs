@@ -11,7 +11,7 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX.MeetingData
     /// </summary>
     public class AlabusCompetition_ALT : IExternalCompetition
     {
-        public ExternalIdProvider? Provider { get { return ExternalIdProvider.SWISS_ATHLETICS_LOAD_BALANCER; } }
+        public ExternalIdProvider? Provider { get { return ExternalIdProvider.GARNEMEX_Alabus; } }
 
         public string id { get; set; }
         public string Name { get; set; }
@@ -65,22 +65,22 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX.MeetingData
                     case AlabusEventType.Unknown:
                     case AlabusEventType.Normal:
                     case AlabusEventType.SVM:
-                        return ExternalIdProvider.SWISS_ATHLETICS_LOAD_BALANCER;
+                        return ExternalIdProvider.GARNEMEX_Alabus;
 
                     case AlabusEventType.VisanaSprint:
-                        return ExternalIdProvider.VISANA_SPRINT;
+                        return ExternalIdProvider.GARNEMEX_Nachwuchssprint;
 
                     case AlabusEventType.MilleGruyere:
-                        return ExternalIdProvider.MILLE_GRUYERE;
+                        return ExternalIdProvider.GARNEMEX_Nachwuchs1000;
 
                     case AlabusEventType.AthleticCup:
-                        return ExternalIdProvider.ATHLETIC_CUP;
+                        return ExternalIdProvider.GARNEMEX_AthleticCup;
 
                     case AlabusEventType.UbsKidsCup:
-                        return ExternalIdProvider.UBS_KIDS_CUP;
+                        return ExternalIdProvider.GARNEMEX_UKC;
 
                     default:
-                        return ExternalIdProvider.SWISS_ATHLETICS_LOAD_BALANCER;
+                        return ExternalIdProvider.GARNEMEX_Alabus;
 
                 }
             }
