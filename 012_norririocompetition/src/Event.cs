@@ -377,13 +377,40 @@ namespace norririo.competition
         }
 
         /// <summary>
-        /// Change of a team's standing since the given points (live board): points and rank
-        /// difference to the previous state of the team's entry.
+        /// Team standings after the given child event compared with those before it (live board):
+        /// points of each team counted over the children up to (and without) that child, ranks
+        /// by points, and the rank move of each team.
         /// </summary>
-        public TeamStandingDelta CalcDelta(TeamStandingEntry previous)
+        public TeamStandingDelta CalcDelta(Event untilChild)
         {
-            var entry = GetNationsCupEntries().FirstOrDefault(e => previous != null && e.Competitor == previous.Competitor);
-            return new TeamStandingDelta(previous, entry);
+            var ordered = Children.OrderBy(c => c.Order).ToList();
+            int untilOrder = ordered.FirstOrDefault(c => c.Child == untilChild)?.Order ?? (ordered.Any() ? ordered.Max(c => c.Order) : 0);
+            var finished = ordered.Where(c => c.Child?.LastRound != null && c.Child.LastRound.State >= RoundState.Finished).Select(c => c.Child).ToList();
+            var delta = new TeamStandingDelta
+            {
+                AllFinishedEvents = finished,
+                FinishedEventsIncludingDelta = ordered.Where(c => c.Order <= untilOrder && finished.Contains(c.Child)).Select(c => c.Child).ToList(),
+                FinishedEventsBeforeDelta = ordered.Where(c => c.Order < untilOrder && finished.Contains(c.Child)).Select(c => c.Child).ToList(),
+                Entries = new List<TeamStandingEntryDelta>()
+            };
+            var teams = FirstRound?.MultiEntries.ToList() ?? new List<MultiEntry>();
+            var after = teams.Select(t => new TeamStandingEntry(t) { Points = t.getMultiPoints(untilOrder) }).ToList();
+            var before = teams.Select(t => new TeamStandingEntry(t) { Points = t.getMultiPoints(untilOrder - 1) }).ToList();
+            RankStandings(after);
+            RankStandings(before);
+            foreach (var a in after.OrderBy(a => a.Rank ?? int.MaxValue))
+            {
+                var b = before.First(x => x.MultiEntry == a.MultiEntry);
+                delta.Entries.Add(new TeamStandingEntryDelta { TeamStanding = a, TeamStandingBefore = b, RankMove = a.Rank.HasValue && b.Rank.HasValue ? b.Rank - a.Rank : null });
+            }
+            return delta;
+        }
+
+        private static void RankStandings(List<TeamStandingEntry> list)
+        {
+            var ordered = list.Where(s => !s.MultiEntry.HasFailState()).OrderByDescending(s => s.Points).ToList();
+            for (int i = 0; i < ordered.Count; i++)
+                ordered[i].Rank = i > 0 && ordered[i].Points == ordered[i - 1].Points ? ordered[i - 1].Rank : i + 1;
         }
         #endregion
 
@@ -762,13 +789,13 @@ namespace norririo.competition
         public bool IsAutoExistingAvailable() => GetMultiEventDefinitionChildList().Any(d => FindExistingChild(d) != null);
 
         /// <summary>The child event definitions of this combined event (by short name and class).</summary>
-        public List<JsonEvaluationEvent> GetMultiEventDefinitionChildList()
+        public List<EvaluationEvent> GetMultiEventDefinitionChildList()
         {
             var classShorts = Classes.Select(c => c.Short).ToList();
-            return StaticJsonStore.JEvaluationEvents?.Values?.Where(jee => jee.Multi == Short && classShorts.Contains(jee.MultiEventClass)).ToList() ?? new List<JsonEvaluationEvent>();
+            return StaticJsonStore.JEvaluationEvents?.Values?.Where(jee => jee.Multi == Short && classShorts.Contains(jee.MultiEventClass)).ToList() ?? new List<EvaluationEvent>();
         }
 
-        private Event FindExistingChild(JsonEvaluationEvent def)
+        private Event FindExistingChild(EvaluationEvent def)
         {
             return Competition?.Events.FirstOrDefault(e => e != this && EventTypeHelper.isSingleEvent(e.Type) && e.Short == def.Event && e.MatchClasses(this) > 0);
         }
@@ -818,7 +845,7 @@ namespace norririo.competition
         }
 
         /// <summary>Children from the wizard: definitions of the combined event, then BuildMultiEventChildren.</summary>
-        public void GenerateChildren(IEnumerable<JsonEvaluationEvent> definitions, JsonEventsClasses eventsClasses, object parameters)
+        public void GenerateChildren(IEnumerable<EvaluationEvent> definitions, JsonEventsClasses eventsClasses, object parameters)
         {
             if (definitions == null || !definitions.Any()) return;
             BuildMultiEventChildren(true, false);

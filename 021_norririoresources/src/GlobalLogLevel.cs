@@ -15,6 +15,12 @@ namespace norririo.resources
         BrivaToError,
         ImportantNotification,
         ImportInformation,
-        ImportError
+        ImportError,
+        // plain severities of the general (Core) log
+        Error,
+        Warning,
+        Info,
+        Debug,
+        Trace
     }
 }

@@ -42,6 +42,10 @@ namespace norririo.resources.Logging
                 case GlobalLogLevel.ImportantNotification: return new Mapping("Import", LogLevel.Error);
                 case GlobalLogLevel.ImportInformation: return new Mapping("Import", LogLevel.Information);
                 case GlobalLogLevel.ImportError:       return new Mapping("Import", LogLevel.Error);
+                case GlobalLogLevel.Error:             return new Mapping("Core", LogLevel.Error);
+                case GlobalLogLevel.Warning:           return new Mapping("Core", LogLevel.Warning);
+                case GlobalLogLevel.Debug:             return new Mapping("Core", LogLevel.Debug);
+                case GlobalLogLevel.Trace:             return new Mapping("Core", LogLevel.Trace);
                 default:                               return new Mapping("Core", LogLevel.Information);
             }
         }

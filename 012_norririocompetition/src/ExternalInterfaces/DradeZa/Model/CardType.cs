@@ -5,6 +5,33 @@ using System.Text.Json.Serialization;
 namespace norririo.competition.ExternalInterfaces.DradeZa.Model
 {
     /// <summary>
+    /// Defines CardType
+    /// </summary>
+    [JsonConverter(typeof(CardTypeJsonConverter))]
+    public enum CardType
+    {
+        /// <summary>
+        /// Enum None for value: None
+        /// </summary>
+        None = 1,
+
+        /// <summary>
+        /// Enum Red for value: Red
+        /// </summary>
+        Red = 2,
+
+        /// <summary>
+        /// Enum Yellow for value: Yellow
+        /// </summary>
+        Yellow = 3,
+
+        /// <summary>
+        /// Enum YellowRed for value: YellowRed
+        /// </summary>
+        YellowRed = 4
+    }
+
+    /// <summary>
     /// Maps CardType values to and from the strings used in JSON. Matching is exact and
     /// case-sensitive, so "red" does not match Red.
     /// </summary>

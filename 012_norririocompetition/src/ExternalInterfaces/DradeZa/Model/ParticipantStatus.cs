@@ -5,6 +5,33 @@ using System.Text.Json.Serialization;
 namespace norririo.competition.ExternalInterfaces.DradeZa.Model
 {
     /// <summary>
+    /// Defines ParticipantStatus
+    /// </summary>
+    [JsonConverter(typeof(ParticipantStatusJsonConverter))]
+    public enum ParticipantStatus
+    {
+        /// <summary>
+        /// Enum Undefined for value: Undefined
+        /// </summary>
+        Undefined = 1,
+
+        /// <summary>
+        /// Enum Active for value: Active
+        /// </summary>
+        Active = 2,
+
+        /// <summary>
+        /// Enum Historical for value: Historical
+        /// </summary>
+        Historical = 3,
+
+        /// <summary>
+        /// Enum Cancelled for value: Cancelled
+        /// </summary>
+        Cancelled = 4
+    }
+
+    /// <summary>
     /// Maps participant status to and from its JSON text; matching is ordinal and case-sensitive,
     /// so "active" is not accepted.
     /// </summary>

@@ -5,6 +5,33 @@ using System.Text.Json.Serialization;
 namespace norririo.competition.ExternalInterfaces.DradeZa.Model
 {
     /// <summary>
+    /// Defines ParticipantType
+    /// </summary>
+    [JsonConverter(typeof(ParticipantTypeJsonConverter))]
+    public enum ParticipantType
+    {
+        /// <summary>
+        /// Enum Undefined for value: Undefined
+        /// </summary>
+        Undefined = 1,
+
+        /// <summary>
+        /// Enum Athlete for value: Athlete
+        /// </summary>
+        Athlete = 2,
+
+        /// <summary>
+        /// Enum Team for value: Team
+        /// </summary>
+        Team = 3,
+
+        /// <summary>
+        /// Enum Organization for value: Organization
+        /// </summary>
+        Organization = 4
+    }
+
+    /// <summary>
     /// Maps participant type to and from its JSON text; matching is ordinal and case-sensitive, so
     /// "team" is not accepted.
     /// </summary>

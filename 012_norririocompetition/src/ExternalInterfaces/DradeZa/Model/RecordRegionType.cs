@@ -8,6 +8,48 @@ using norririo.competition.ExternalInterfaces.DradeZa.Client;
 namespace norririo.competition.ExternalInterfaces.DradeZa.Model
 {
     /// <summary>
+    /// Defines RecordRegionType
+    /// </summary>
+    [JsonConverter(typeof(RecordRegionTypeJsonConverter))]
+    public enum RecordRegionType
+    {
+        /// <summary>
+        /// Enum WORLD for value: WORLD
+        /// </summary>
+        WORLD = 1,
+
+        /// <summary>
+        /// Enum NATIONAL for value: NATIONAL
+        /// </summary>
+        NATIONAL = 2,
+
+        /// <summary>
+        /// Enum AREA for value: AREA
+        /// </summary>
+        AREA = 3,
+
+        /// <summary>
+        /// Enum EUROPE for value: EUROPE
+        /// </summary>
+        EUROPE = 4,
+
+        /// <summary>
+        /// Enum MEETING for value: MEETING
+        /// </summary>
+        MEETING = 5,
+
+        /// <summary>
+        /// Enum STADIUM for value: STADIUM
+        /// </summary>
+        STADIUM = 6,
+
+        /// <summary>
+        /// Enum PERSONAL for value: PERSONAL
+        /// </summary>
+        PERSONAL = 7
+    }
+
+    /// <summary>
     /// Maps RecordRegionType to and from its upper-case text. The match is ordinal and
     /// case-sensitive, so "world" does not match WORLD.
     /// </summary>

@@ -3,6 +3,63 @@ using System.Text.Json.Serialization;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa.Model
   {
+    /// <summary>
+    /// Defines TournamentNodeStatus
+    /// </summary>
+    [JsonConverter(typeof(TournamentNodeStatusJsonConverter))]
+    public enum TournamentNodeStatus
+    {
+        /// <summary>
+        /// Enum Unscheduled for value: Unscheduled
+        /// </summary>
+        Unscheduled = 1,
+
+        /// <summary>
+        /// Enum Scheduled for value: Scheduled
+        /// </summary>
+        Scheduled = 2,
+
+        /// <summary>
+        /// Enum GettingReady for value: GettingReady
+        /// </summary>
+        GettingReady = 3,
+
+        /// <summary>
+        /// Enum Running for value: Running
+        /// </summary>
+        Running = 4,
+
+        /// <summary>
+        /// Enum Finished for value: Finished
+        /// </summary>
+        Finished = 5,
+
+        /// <summary>
+        /// Enum Delayed for value: Delayed
+        /// </summary>
+        Delayed = 6,
+
+        /// <summary>
+        /// Enum Cancelled for value: Cancelled
+        /// </summary>
+        Cancelled = 7,
+
+        /// <summary>
+        /// Enum Postponed for value: Postponed
+        /// </summary>
+        Postponed = 8,
+
+        /// <summary>
+        /// Enum Rescheduled for value: Rescheduled
+        /// </summary>
+        Rescheduled = 9,
+
+        /// <summary>
+        /// Enum Interrupted for value: Interrupted
+        /// </summary>
+        Interrupted = 10
+    }
+
       /// <summary>
       /// Maps TournamentNodeStatus to and from the exact, case-sensitive strings used on the wire.
       /// </summary>
