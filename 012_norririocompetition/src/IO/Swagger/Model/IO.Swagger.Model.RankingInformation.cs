@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
 
-namespace IO.Swagger.Model {
+namespace norririo.competition.ExternalInterfaces.DradeZa.Model {
     /// <summary>
     /// Both counts are nullable, so an unset count is null rather than 0 and is left out of the
     /// JSON. Details is kept by reference as passed.

@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
 
-namespace IO.Swagger.Model {
+namespace norririo.competition.ExternalInterfaces.DradeZa.Model {
     /// <summary>
     /// Rank, result, diff and the marks are carried as strings and kept as given, with no parsing
     /// or format check. The numeric members are nullable, so unset means null and is omitted from

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.ComponentModel.DataAnnotations;
 
-namespace IO.Swagger.Model
+namespace norririo.competition.ExternalInterfaces.DradeZa.Model
 {
     /// <summary>
     /// RaceResult

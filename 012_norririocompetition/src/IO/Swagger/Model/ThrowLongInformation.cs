@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 using System.ComponentModel.DataAnnotations;
 using Newtonsoft.Json;
 
-namespace IO.Swagger.Model
+namespace norririo.competition.ExternalInterfaces.DradeZa.Model
 {
     /// <summary>
     /// Longjump Information
