@@ -1,4 +1,5 @@
 using norririo.competition;
+using norririo.competition.Events;
 
 namespace norririo
 {
@@ -9,5 +10,6 @@ namespace norririo
     {
         DataBase DataBase { get; set; }
         Competition CurrentCompetition { get; set; }
+        event CurrentCompetitionChangedEventHandler CurrentCompetitionChanged;
     }
 }

@@ -1,4 +1,3 @@
-using norririo.competition.dsBlDbTableAdapters;
 using norririo.resources;
 using System;
 using System.ComponentModel;
@@ -7,7 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Web;
 using System.Windows;
 using System.Xml.Serialization;
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.resources.Enums;
 
 namespace norririo

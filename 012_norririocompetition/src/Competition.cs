@@ -2,8 +2,6 @@ using System;
 using System.Drawing.Printing;
 using System.Security.Policy;
 using System.Xml.Serialization;
-using garvotix.Base;
-using norririo.calc;
 using norririo.resources;
 
 namespace norririo.competition

@@ -281,3 +281,467 @@ namespace norririo.competition
         private int? _selleLixId;
         public int? SelleLixId { get => _selleLixId; set => SetProperty(ref _selleLixId, value); }
         #endregion
+
+        #region settings kept in the generic store
+        [NotMapped, JsonIgnore]
+        public CompetitionLevel? Level { get => RetrieveGenericStoreItem<CompetitionLevel?>(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool AllowDuplicateEntries { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string ExternalId { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public Dictionary<string, string> Reportdata { get => RetrieveGenericStoreItem<Dictionary<string, string>>(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public TimingDevice Timingdevice { get => RetrieveGenericStoreItem<TimingDevice>(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string Timingdevicemanufacturer { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string Winddevicemanufacturerrun { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string Winddevicemanufacturerjump { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string PhotoFinishImagesFolderPath { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string VerilynxOutputPath { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string VtoImagePath { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public int SwissKidsQsCount { get => RetrieveGenericStoreItem<int>(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool WorldRankingCompetition { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string DefaultTechStartlistMode { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string LastBrivaToPassword { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public int LastOmegaExportID { get => RetrieveGenericStoreItem<int>(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string Printing_image_EventIcon { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string WorldAthletics_VenueId { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public DateTime DigiRegmanDeadlineDate { get => RetrieveGenericStoreItem<DateTime>(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public LanvitorCompetitionCategory? GermanCompetitionCategory { get => RetrieveGenericStoreItem<LanvitorCompetitionCategory?>(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool LockedCompetitionCategory { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public string NED_ClubCompetition_Poule { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
+        /// <summary>Lanes the starter keeps free, per kind of lane race.</summary>
+        [NotMapped, JsonIgnore]
+        public Dictionary<BlocklaneType, List<int>> BlockedLanes
+        {
+            get
+            {
+                var d = RetrieveGenericStoreItem<Dictionary<BlocklaneType, List<int>>>() ?? new Dictionary<BlocklaneType, List<int>>();
+                foreach (BlocklaneType t in Enum.GetValues(typeof(BlocklaneType)))
+                    if (!d.ContainsKey(t)) d[t] = new List<int>();
+                return d;
+            }
+            set => UpsertGenericStoreItem(value);
+        }
+        /// <summary>Event types the competition holds (individual, combined, team, kids).</summary>
+        [NotMapped, JsonIgnore]
+        public ObservableList<CompetitionType> Types
+        {
+            get
+            {
+                if (_types == null)
+                {
+                    _types = RetrieveGenericStoreItem<ObservableList<CompetitionType>>() ?? new ObservableList<CompetitionType>();
+                    _types.CollectionChanged += (s, e) => UpsertGenericStoreItem(new ObservableList<CompetitionType>(_types), nameof(Types));
+                }
+                return _types;
+            }
+        }
+        private ObservableList<CompetitionType> _types;
+
+        /// <summary>Minutes of one award ceremony (default 5).</summary>
+        [NotMapped, JsonIgnore]
+        public double AwardCeremonyDuration { get => RetrieveGenericStoreItem<double?>() ?? 5; set => UpsertGenericStoreItem(value); }
+        /// <summary>Default break between an event's end and its ceremony, for new events (minutes).</summary>
+        [NotMapped, JsonIgnore]
+        public int BreakToAwardCeremony { get => RetrieveGenericStoreItem<int?>() ?? 15; set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool LastnameUppercase { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool FirstnameFirst { get => RetrieveGenericStoreItem<bool?>() ?? true; set => UpsertGenericStoreItem(value); }
+        /// <summary>UTC offset as printed in exports ("+01:00"); the local one when not set.</summary>
+        [NotMapped, JsonIgnore]
+        public string Timezone
+        {
+            get
+            {
+                var tz = RetrieveGenericStoreItemString();
+                if (!string.IsNullOrEmpty(tz)) return tz;
+                var off = TimeZoneInfo.Local.GetUtcOffset(Start);
+                return (off < TimeSpan.Zero ? "-" : "+") + off.ToString("hh\\:mm");
+            }
+            set => UpsertGenericStoreItem(value);
+        }
+        [NotMapped, JsonIgnore]
+        public bool UseOfficialTimestamping { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool AllowFreshSeasonBest { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool CalcKiLaTeamFeePerAthlete { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool CheckRecordHits { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool CountSimplifiedPosition { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool UseFullBirthdateIfAvailable { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool UseWaitinglist { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool ShowAllBreakableRecords { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        #endregion
+
+        #region event lists (cached; callers reset a list by setting it to null)
+        private List<Event> _multiEvents, _multiEventsWithoutKiLa, _teamEvents, _teamEventsWithoutKiLa, _teamAndMultiEvents,
+            _possibleSquadEvents, _possibleMultiTeamEventBaseEvents, _kiLaMultiEvents;
+
+        private List<Event> Ordered(IEnumerable<Event> evs) => evs.OrderBy(e => e.Order).ThenBy(e => e.Name).ToList();
+
+        [NotMapped, JsonIgnore]
+        public List<Event> SingleEvents => Ordered(Events.Where(e => EventTypeHelper.isSingleEvent(e.Type)));
+        [NotMapped, JsonIgnore]
+        public List<Event> SingleEventsWithoutRelay => SingleEvents.Where(e => !e.IsRelayEvent).ToList();
+        [NotMapped, JsonIgnore]
+        public List<Event> RelayEvents => SingleEvents.Where(e => e.IsRelayEvent).ToList();
+        [NotMapped, JsonIgnore]
+        public List<Event> EnduranceEvents => Ordered(Events.Where(e => EventTypeHelper.isEndurance(e.Type)));
+        [NotMapped, JsonIgnore]
+        public List<Event> MultiEvents { get => _multiEvents ??= Ordered(Events.Where(e => EventTypeHelper.isMultiEvent(e.Type))); set => _multiEvents = value; }
+        [NotMapped, JsonIgnore]
+        public List<Event> MultiEventsWithoutKiLa { get => _multiEventsWithoutKiLa ??= MultiEvents.Where(e => !e.IsKiLaEvent).ToList(); set => _multiEventsWithoutKiLa = value; }
+        [NotMapped, JsonIgnore]
+        public List<Event> KiLaMultiEvents { get => _kiLaMultiEvents ??= Ordered(Events.Where(e => e.IsKiLaEvent && !e.IsKiLaSingleEvent)); set => _kiLaMultiEvents = value; }
+        [NotMapped, JsonIgnore]
+        public List<Event> TeamEvents { get => _teamEvents ??= Ordered(Events.Where(e => EventTypeHelper.isTeamEvent(e.Type))); set => _teamEvents = value; }
+        [NotMapped, JsonIgnore]
+        public List<Event> TeamEventsWithoutKiLa { get => _teamEventsWithoutKiLa ??= TeamEvents.Where(e => !e.IsKiLaEvent).ToList(); set => _teamEventsWithoutKiLa = value; }
+        [NotMapped, JsonIgnore]
+        public List<Event> TeamAndMultiEvents { get => _teamAndMultiEvents ??= Ordered(Events.Where(e => EventTypeHelper.isTeamOrMultiEvent(e.Type))); set => _teamAndMultiEvents = value; }
+        /// <summary>Events that may be split into squads: combined and team events.</summary>
+        [NotMapped, JsonIgnore]
+        public List<Event> PossibleSquadEvents { get => _possibleSquadEvents ??= Ordered(Events.Where(e => e.IsSquadsApplicable)); set => _possibleSquadEvents = value; }
+        /// <summary>Combined events that a multi-team evaluation can be built on.</summary>
+        [NotMapped, JsonIgnore]
+        public List<Event> PossibleMultiTeamEventBaseEvents { get => _possibleMultiTeamEventBaseEvents ??= MultiEventsWithoutKiLa.ToList(); set => _possibleMultiTeamEventBaseEvents = value; }
+        /// <summary>Events an alternative evaluation can use: single events without parent and combined events.</summary>
+        [NotMapped, JsonIgnore]
+        public List<Event> PossibleAlternativeEvaluationBaseEvents => Ordered(Events.Where(e => (EventTypeHelper.isSingleEvent(e.Type) && e.HasNoParent) || EventTypeHelper.isMultiEvent(e.Type)));
+        /// <summary>Combined events without parent; kids' events after a separator entry (null).</summary>
+        [NotMapped, JsonIgnore]
+        public List<Event> ParentlessMultiEventsWithSeperator
+        {
+            get
+            {
+                var list = MultiEvents.Where(e => e.HasNoParent && !e.IsKiLaEvent).ToList();
+                var kila = MultiEvents.Where(e => e.HasNoParent && e.IsKiLaEvent).ToList();
+                if (kila.Any()) { list.Add(null); list.AddRange(kila); }
+                return list;
+            }
+        }
+        /// <summary>Technical event heat groups that are not kids' athletics (for the live link).</summary>
+        [NotMapped, JsonIgnore]
+        public List<HeatGroup> NonKiLaTechnicalGroups => Events.Where(e => EventTypeHelper.isTechnicalEvent(e.Type) && !e.IsKiLaEvent)
+            .SelectMany(e => e.Rounds).SelectMany(r => r.HeatGroups).ToList();
+        /// <summary>Events on the time schedule: events without parent plus children that have their own rounds.</summary>
+        [NotMapped, JsonIgnore]
+        public List<Event> ScheduledEvents => Ordered(Events.Where(e => e.Rounds.Any() && (e.HasNoParent || EventTypeHelper.isSingleEvent(e.Type))));
+        #endregion
+
+        #region classes / categories
+        /// <summary>The classes and, for each category, a pseudo class (its classes as one).</summary>
+        [NotMapped, JsonIgnore]
+        public List<Class> CatClasses => _catClasses ??= GenerateCatClasses();
+        private List<Class> _catClasses;
+
+        /// <summary>
+        /// Rebuilds CatClasses: every class of the competition in class order, each category
+        /// after them as an unstored class named after it.
+        /// </summary>
+        public List<Class> GenerateCatClasses()
+        {
+            var list = RankingAndOrdering.GetClassesOrdered(Classes).ToList();
+            foreach (var cat in Categories)
+            {
+                if (list.Any(c => c.Name == cat.Name)) continue;
+                var pseudo = new Class(null) { Name = cat.Name, Short = cat.Name };
+                list.Add(pseudo);
+            }
+            _catClasses = list;
+            Notify(nameof(CatClasses));
+            return list;
+        }
+        #endregion
+
+        #region schedule
+        /// <summary>The schedule: one item per round of a single event, per squad when the round has squads, per timeslot when it has timeslots.</summary>
+        [NotMapped, JsonIgnore]
+        public ObservableList<RoundItem> SingleRounds { get; private set; }
+
+        /// <summary>
+        /// Rebuilds SingleRounds from the rounds of the scheduled events (squads, else
+        /// timeslots, else the round), ordered by date and start time.
+        /// </summary>
+        public void GenerateSingleRounds()
+        {
+            var items = new List<RoundItem>();
+            foreach (var ev in Events.Where(e => e.Rounds.Any()))
+            {
+                foreach (var r in ev.Rounds)
+                {
+                    if (r.RoundSquads.Any())
+                        items.AddRange(r.RoundSquads.Select(rs => new RoundItem { Round = r, Squad = rs.SquadStart }));
+                    else if (r.Timeslots.Any())
+                        items.AddRange(r.Timeslots.Select(ts => new RoundItem { Round = r, Timeslot = ts }));
+                    else
+                        items.Add(new RoundItem { Round = r });
+                }
+            }
+            SingleRounds = new ObservableList<RoundItem>(items.OrderBy(i => i.Date).ThenBy(i => i.StartTime).ThenBy(i => i.Round.Event.Order));
+            Notify(nameof(SingleRounds));
+            NotifyRoundDatesChange();
+        }
+
+        /// <summary>Days with rounds (or round squads), in order.</summary>
+        [NotMapped, JsonIgnore]
+        public List<DateTime> RoundDates => Events.SelectMany(e => e.Rounds).Select(r => r.Date.Date)
+            .Concat(Events.SelectMany(e => e.Rounds).SelectMany(r => r.RoundSquads).Where(rs => rs.DateOverride.HasValue).Select(rs => rs.DateOverride.Value.Date))
+            .Distinct().OrderBy(d => d).ToList();
+
+        public void NotifyRoundDatesChange() => Notify(nameof(RoundDates));
+        #endregion
+
+        #region external ids
+        public string GetExternalId(ExternalIdProvider provider) => ExternalIds.FirstOrDefault(e => e.Provider == provider)?.ExternalId;
+
+        /// <summary>Sets (or, with an empty id, removes) the id of an outside system.</summary>
+        public void SetExternalId(ExternalIdProvider provider, string id)
+        {
+            var existing = ExternalIds.FirstOrDefault(e => e.Provider == provider);
+            if (string.IsNullOrWhiteSpace(id))
+            {
+                existing?.DeleteNavigations();
+                return;
+            }
+            if (existing == null)
+            {
+                existing = new CompetitionExternalId(Serie) { Competition = this, Provider = provider };
+                existing.UpdateNavigation();
+            }
+            existing.ExternalId = id;
+        }
+        #endregion
+
+        #region defaults
+        /// <summary>Country, governing body and organiser from the licence.</summary>
+        public void ApplyLicenseDefaults(NorririoLicense license)
+        {
+            if (license == null) return;
+            if (!string.IsNullOrWhiteSpace(license.Country)) Country = license.Country;
+            if (!string.IsNullOrWhiteSpace(license.GoverningBody)) GoverningBody = license.GoverningBody;
+            if (!string.IsNullOrWhiteSpace(license.Organisation)) Contact_Organisation = license.Organisation;
+            if (string.IsNullOrWhiteSpace(Contact_Mail)) Contact_Mail = license.Email;
+        }
+
+        /// <summary>Regulations and country of the federation whose definitions are used.</summary>
+        public void ApplyDefinitionDefaults(DefinitionFederation federation)
+        {
+            switch (federation)
+            {
+                case DefinitionFederation.Germany: Regulation = Regulations.Lanvitor; Country = "GER"; break;
+                case DefinitionFederation.Austria: Regulation = Regulations.Oelv; Country = "AUT"; break;
+                case DefinitionFederation.Luxembourg: Regulation = Regulations.LuxFLA; Country = "LUX"; break;
+                case DefinitionFederation.Switzerland:
+                case DefinitionFederation.SwissPara: Regulation = Regulations.Garnemex; Country = "SUI"; break;
+                case DefinitionFederation.Netherlands: Regulation = Regulations.Knau; Country = "NED"; break;
+                case DefinitionFederation.Sweden: Regulation = Regulations.International; Country = "SWE"; break;
+                case DefinitionFederation.Norway: Regulation = Regulations.International; Country = "NOR"; break;
+                case DefinitionFederation.India: Regulation = Regulations.International; Country = "IND"; break;
+                case DefinitionFederation.BelgiumFrancophone: Regulation = Regulations.International; Country = "BEL"; break;
+                default: Regulation = Regulations.International; break;
+            }
+            IsInternationalPrintout = federation == DefinitionFederation.International;
+        }
+
+        /// <summary>
+        /// Takes the entry values of all entries from their competitors' season/personal bests;
+        /// overrule also replaces values typed by hand.
+        /// </summary>
+        public void UpdateAllEntryValues(bool overrule)
+        {
+            foreach (var se in Events.SelectMany(e => e.Rounds).SelectMany(r => r.SingleEntries).ToList())
+            {
+                if (se.EntryValueIsManual && !overrule) continue;
+                double best = se.Seasonbest > 0 ? se.Seasonbest : se.Personalbest;
+                if (best > 0)
+                {
+                    se.EntryValue = best;
+                    se.EntryValueIsManual = false;
+                }
+            }
+        }
+
+        /// <summary>The extra fee for a fee item in an event/class: exact match first, then event only, class only, neither.</summary>
+        public ExtraFee GetExtraFee(FeeItem feeItem, Class cls, Event ev)
+        {
+            var fees = ExtraFees.Where(f => f.FeeItem == feeItem).ToList();
+            return fees.FirstOrDefault(f => f.Event == ev && f.Class == cls)
+                ?? fees.FirstOrDefault(f => f.Event == ev && f.Class == null)
+                ?? fees.FirstOrDefault(f => f.Event == null && f.Class == cls)
+                ?? fees.FirstOrDefault(f => f.Event == null && f.Class == null && f.AlternativeEvaluation == null);
+        }
+        #endregion
+
+        #region interviews, records, medals
+        public List<Communication> GetInterviews() => Communications.Where(c => c.CommunicationType == CommunicationType.Interview).ToList();
+
+        /// <summary>Records set in this competition (those linked to one of its entries), by date.</summary>
+        public List<Record> GetRecordsSetList() => Records.Where(r => r.Entry != null).OrderBy(r => r.Date).ToList();
+
+        /// <summary>
+        /// Records that apply to the events/classes at the given moment: same event (short or
+        /// international short) and class, set before the moment, with a tracker that outputs
+        /// for the caller; per tracker and class only the best (latest) one.
+        /// </summary>
+        public List<Record> GetRecordsList(List<EventsClasses> eventsClasses, DateTime searchStart, RecordTrackCaller caller)
+        {
+            var evShorts = eventsClasses.Where(ec => ec.Event != null).SelectMany(ec => new[] { ec.Event.Short, ec.Event.InternationalShort }).Where(s => !string.IsNullOrEmpty(s)).ToList();
+            var clShorts = eventsClasses.Where(ec => ec.Class != null).Select(ec => ec.Class.Short).ToList();
+            var list = Records.Where(r => (evShorts.Contains(r.EventShort) || evShorts.Contains(r.EventShortInternational))
+                                          && (string.IsNullOrEmpty(r.ClassShort) || clShorts.Contains(r.ClassShort))
+                                          && r.Date < searchStart
+                                          && OutputsFor(r.ResolverTracker, caller)).ToList();
+            return list.GroupBy(r => new { r.ResolverTracker, r.ClassShort, r.TypeValue })
+                .Select(g => g.OrderByDescending(r => r.Date).First())
+                .OrderBy(r => r.ResolverTracker?.Priority ?? int.MaxValue).ToList();
+        }
+
+        private static bool OutputsFor(TrackingRecordItem t, RecordTrackCaller caller)
+        {
+            if (t == null) return true;
+            switch (caller)
+            {
+                case RecordTrackCaller.Gfx: return t.Output_TVRecord;
+                case RecordTrackCaller.GfxTime: return t.Output_TVRecordTime;
+                case RecordTrackCaller.Cis: return t.Output_ViewCIS;
+                case RecordTrackCaller.PrintHeader:
+                case RecordTrackCaller.PrintTag: return t.Output_PrintRecord;
+                case RecordTrackCaller.RulerBoard: return t.Output_RulerBoard;
+                default: return true;
+            }
+        }
+
+        /// <summary>
+        /// One tracker per record code held (WR, NR, CR ...) that has none yet, and every
+        /// record without a tracker linked to the one of its code.
+        /// </summary>
+        public void GenerateRecordTrackers()
+        {
+            foreach (var g in Records.Where(r => !string.IsNullOrEmpty(r.Code)).GroupBy(r => r.Code))
+            {
+                var tracker = TrackingRecordItems.FirstOrDefault(t => t.Code == g.Key);
+                if (tracker == null)
+                {
+                    tracker = new TrackingRecordItem(Serie) { Competition = this, Code = g.Key, PrintCode = g.Key, Shortname = g.Key, Longname = g.Key, Priority = TrackingRecordItems.Count + 1 };
+                    tracker.UpdateNavigation();
+                }
+                foreach (var r in g.Where(r => r.ResolverTracker == null)) r.ResolverTracker = tracker;
+            }
+        }
+
+        /// <summary>
+        /// Medals (ranks 1-3 of the last round of medal events, by round or class rank) per club,
+        /// split by gender of the event; ranked by gold, silver, bronze. onlyOfficial counts only
+        /// rounds with official results.
+        /// </summary>
+        public List<MedalStanding> GetMedalStandings(bool useClassRank, bool onlyOfficial)
+        {
+            var standings = new Dictionary<Club, MedalStanding>();
+            foreach (var ev in Events.Where(e => e.IsMedalEvent && e.HasNoParent))
+            {
+                var round = ev.LastRound;
+                if (round == null || (onlyOfficial && round.State < RoundState.Finished)) continue;
+                IEnumerable<Entry> entries = EventTypeHelper.isSingleEvent(ev.Type) ? round.RealCompetingSingleEntries.Cast<Entry>() : round.MultiEntries;
+                foreach (var e in entries.Where(x => !x.HasFailState()))
+                {
+                    int? rank = useClassRank ? e.Classrank : e.Roundrank;
+                    if (rank == null || rank < 1 || rank > 3) continue;
+                    var club = e.Club ?? e.Competitor?.Club;
+                    if (club == null) continue;
+                    if (!standings.TryGetValue(club, out var ms)) standings[club] = ms = new MedalStanding { Club = club };
+                    var g = ev.Gender;
+                    if (rank == 1) { ms.Gold++; if (g == Gender.Male) ms.Male_Gold++; else if (g == Gender.Female) ms.Female_Gold++; else ms.Mixed_Gold++; }
+                    if (rank == 2) { ms.Silver++; if (g == Gender.Male) ms.Male_Silver++; else if (g == Gender.Female) ms.Female_Silver++; else ms.Mixed_Silver++; }
+                    if (rank == 3) { ms.Bronze++; if (g == Gender.Male) ms.Male_Bronze++; else if (g == Gender.Female) ms.Female_Bronze++; else ms.Mixed_Bronze++; }
+                }
+            }
+            var ordered = standings.Values.OrderByDescending(s => s.Gold).ThenByDescending(s => s.Silver).ThenByDescending(s => s.Bronze).ThenBy(s => s.Club.Name).ToList();
+            for (int i = 0; i < ordered.Count; i++)
+            {
+                bool tie = i > 0 && ordered[i].Gold == ordered[i - 1].Gold && ordered[i].Silver == ordered[i - 1].Silver && ordered[i].Bronze == ordered[i - 1].Bronze;
+                ordered[i].Rank = tie ? ordered[i - 1].Rank : i + 1;
+            }
+            foreach (var s in ordered)
+                s.RankUnique = ordered.Count(o => o.Rank == s.Rank) == 1;
+            return ordered;
+        }
+
+        /// <summary>Competitors with more than one medal (ranks 1-3 in medal events), ranked by gold, silver, bronze.</summary>
+        public List<Medalist> GetMultiMedalistStandings()
+        {
+            var medalists = new Dictionary<Competitor, Medalist>();
+            foreach (var ev in Events.Where(e => e.IsMedalEvent && e.HasNoParent))
+            {
+                var round = ev.LastRound;
+                if (round == null) continue;
+                IEnumerable<Entry> entries = EventTypeHelper.isSingleEvent(ev.Type) ? round.RealCompetingSingleEntries.Cast<Entry>() : round.MultiEntries;
+                foreach (var e in entries.Where(x => !x.HasFailState() && x.Roundrank >= 1 && x.Roundrank <= 3 && x.Competitor != null))
+                {
+                    var people = e.Competitor.Type == CompetitorType.Single ? new List<Competitor> { e.Competitor } : e.RelayMembers.Select(rm => rm.Competitor).Where(c => c != null).ToList();
+                    foreach (var c in people)
+                    {
+                        if (!medalists.TryGetValue(c, out var m)) medalists[c] = m = new Medalist { Competitor = c, MedalEvents = new List<MedalistEvent>() };
+                        m.MedalEvents.Add(new MedalistEvent { Event = ev, Rank = e.Roundrank.Value });
+                    }
+                }
+            }
+            var ordered = medalists.Values.Where(m => m.Total > 1).OrderByDescending(m => m.Gold).ThenByDescending(m => m.Silver).ThenByDescending(m => m.Bronze).ToList();
+            for (int i = 0; i < ordered.Count; i++)
+            {
+                bool tie = i > 0 && ordered[i].Gold == ordered[i - 1].Gold && ordered[i].Silver == ordered[i - 1].Silver && ordered[i].Bronze == ordered[i - 1].Bronze;
+                ordered[i].Rank = tie ? ordered[i - 1].Rank : i + 1;
+            }
+            foreach (var m in ordered) m.RankUnique = ordered.Count(o => o.Rank == m.Rank) == 1;
+            return ordered;
+        }
+        #endregion
+
+        #region navigation
+        public override void UpdateNavigation()
+        {
+            Serie?.Competitions.AddIfNotExists(this);
+        }
+
+        public override bool DeleteNavigations()
+        {
+            foreach (var e in Events.ToList()) e.DeleteNavigations();
+            foreach (var c in Competitors.ToList()) c.DeleteNavigations();
+            foreach (var c in Clubs.ToList()) c.DeleteNavigations();
+            foreach (var c in Classes.ToList()) c.DeleteNavigations();
+            foreach (var a in AlternativeEvaluations.ToList()) a.DeleteNavigations();
+            foreach (var x in ExternalIds.ToList()) x.DeleteNavigations();
+            if (Serie?.CurrentCompetition == this) Serie.CurrentCompetition = null;
+            Serie?.Competitions.Remove(this);
+            Serie = null;
+            return true;
+        }
+
+        public override string ToString() => Name;
+        #endregion
+    }
+}

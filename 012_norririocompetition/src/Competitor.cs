@@ -10,7 +10,6 @@ using norririo.resources.Annotations;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
-using norririo.resources.Properties;
 using norririo.competition.Helper;
 using Newtonsoft.Json;
 using MoreLinq;

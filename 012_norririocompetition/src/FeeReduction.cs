@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
-using norririo.competition.xtc;
 using norririo.resources;
 
 namespace norririo.competition

@@ -16,8 +16,8 @@ using norririo.resources.Enums;
 using norririo.resources.Helper;
 using BrivaTo2.LinkObjects.Enums;
 using WPFLocalizeExtension.Extensions;
-using YG;
-using YG.Core.Comparer;
+using BRARETEC;
+using BRARETEC.Core.Comparer;
 using EventType = norririo.resources.Enums.EventType;
 
 namespace norririo.competition

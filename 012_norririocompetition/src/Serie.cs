@@ -172,7 +172,7 @@ namespace norririo.competition
             AssignShortIds(Competitors, c => c.ShortID, (c, v) => c.ShortID = v, clientShortNumber);
             AssignShortIds(Events, e => e.ShortID, (e, v) => e.ShortID = v, clientShortNumber);
             GenerateSingleEntryIDs(clientShortNumber);
-            AssignShortIds(MultiEntries, e => e.ShortID ?? 0, (e, v) => e.ShortID = v, clientShortNumber);
+            AssignShortIds(MultiEntries, e => e.ShortID, (e, v) => e.ShortID = v, clientShortNumber);
         }
 
         /// <summary>

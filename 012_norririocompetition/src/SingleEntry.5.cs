@@ -4,7 +4,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
-using norririo.calc;
+using NCalc;
 using norririo.competition.Infos;
 using norririo.competition.Helper;
 
@@ -14,7 +14,6 @@ using norririo.resources.Comparer;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
 using norririo.resources.ManualEntries;
-using norririo.resources.Properties;
 using norririo.resources.Runtime_Parameters;
 
 namespace norririo.competition

@@ -10,7 +10,6 @@ using norririo.resources;
 using norririo.jsondata;
 using Newtonsoft.Json;
 using norririo.competition.Helper;
-using norririo.calc;
 using static norririo.competition.Helper.RankingAndOrdering;
 using static norririo.competition.Helper.RankingAndOrdering.HelperModels;
 using norririo.resources.Enums;

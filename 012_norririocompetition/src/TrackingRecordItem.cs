@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
-using norririo.calc;
 using norririo.competition;
 using norririo.jsondata;
 using norririo.resources;

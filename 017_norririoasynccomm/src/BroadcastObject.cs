@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using norririo.resources;
+using SocketServerLib.Message;
+using SocketServerLib.SocketHandler;
 
 namespace norririo.asynccomm
 {
@@ -11,5 +13,8 @@ namespace norririo.asynccomm
 		public EntityBase Entity;
 		public List<EntityBase> EntityList;
 		public NetworkChangeHandleType HandlerType;
+		// Received message and the connection it came from (server side), so answers skip or target it.
+		public AbstractMessage Message;
+		public AbstractTcpSocketClientHandler ExceptHandler;
 	}
 }

@@ -20,16 +20,11 @@ using Newtonsoft.Json.Linq;
 using NLog.Config;
 using NLog.Targets;
 using norririo.asynccomm.Annotations;
-using norririo.asynccomm.Converter;
-using norririo.asynccomm.NetworkNode;
 using norririo.competition;
-using norririo.competition.NetworkDto;
-using norririo.competition.Race;
 using norririo.resources;
 using norririo.resources.Dto.LiveResultsLink;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
-using norririo.resources.Tasks;
 
 namespace norririo.asynccomm
 {
@@ -76,7 +71,7 @@ namespace norririo.asynccomm
 			lu.ActivateLapSender = this.ActivateLapSender;
 			// Forwarded so listeners subscribe once on the manager, not on each uploader.
 			lu.LapMessageReceived += Lu_LapMessageReceived;
-			lu.LapServer = LapServer.LapPortal;
+			lu.LapServer = LapServer.LapLive;
 			LapUploaders.Add(lu);
 		}
 

@@ -412,6 +412,19 @@ namespace norririo.asynccomm
             }
         }
 
+        public EntityBase DeleteEntity(Serie serie)
+        {
+            return DeleteEntity(serie, out _);
+        }
+
+        /// <summary>
+        /// Blocking form for the worker threads of the LAN nodes (no synchronization context there).
+        /// </summary>
+        public List<EntityBase> GetEntityCollection(Serie serie)
+        {
+            return GetEntityCollectionAsync(serie).GetAwaiter().GetResult();
+        }
+
         public async System.Threading.Tasks.Task<List<EntityBase>> GetEntityCollectionAsync(Serie serie)
         {
             var converterSettings = new List<JsonConverter>();

@@ -84,6 +84,8 @@ namespace norririo.asynccomm
         DeleteCommunication,
         SendParaGuide,
         SendReportHardwareDevice,
-        DeleteReportHardwareDevice
+        DeleteReportHardwareDevice,
+        // Broker: the server's answer to a client that joined its universe.
+        AckConnectResponse
     }
 }

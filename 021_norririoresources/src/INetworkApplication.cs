@@ -1,5 +1,4 @@
 using System.Net.Http;
-using norririo.resources.ExternalInterfaces.WorldAthletics;
 
 namespace norririo.resources
 {

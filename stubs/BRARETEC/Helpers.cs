@@ -209,6 +209,12 @@ namespace BRARETEC
             return s != null && endings != null && endings.Any(e => !string.IsNullOrEmpty(e) && s.EndsWith(e, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>True when the string starts with one of the given beginnings (ordinal, case-sensitive).</summary>
+        public static bool StartsWithAny(this string s, params string[] beginnings)
+        {
+            return s != null && beginnings != null && beginnings.Any(b => !string.IsNullOrEmpty(b) && s.StartsWith(b, StringComparison.Ordinal));
+        }
+
         /// <summary>
         /// Makes a CSV field: quoted (inner quotes doubled) when it contains the delimiter, a quote or a line break,
         /// or always when alwaysQuote is set.

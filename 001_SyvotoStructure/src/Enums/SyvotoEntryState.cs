@@ -32,6 +32,14 @@ namespace SyvotoStructure.Enums
         /// <summary>
         /// Entrystate is: Disqualified
         /// </summary>
-        Dsq = 6
+        Dsq = 6,
+        /// <summary>
+        /// Entrystate is: Not admitted (entry exists, but is in no heat)
+        /// </summary>
+        NotAdmitted = 7,
+        /// <summary>
+        /// Entrystate is: Was running (started and scored, without a time or mark of its own)
+        /// </summary>
+        WasRunning = 8
     }
 }

@@ -4,7 +4,6 @@ using System.Windows.Data;
 using norririo.resources;
 using norririo.resources.Helper;
 using norririo.resources.Enums;
-using norririo.resources.User;
 using norririo.competition;
 using norririo.competition.Helper;
 using C1.WPF.DataGrid;

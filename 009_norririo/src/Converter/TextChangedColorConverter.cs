@@ -5,7 +5,6 @@ using System.Windows.Data;
 using System.Windows.Media;
 
 
-using Blenet.Drawing;
 
 namespace norririo.Converter
 {
@@ -28,16 +27,16 @@ namespace norririo.Converter
         {
             // Unresolved bindings show the neutral grey, just like unchanged text.
             if (values.Any(v => v == DependencyProperty.UnsetValue))
-                return new SolidColorBrush(Blenet.Drawing.Imaging.HexToColor("#ACACAC"));
+                return new SolidColorBrush(BRARETEC.Drawing.Imaging.HexToColor("#ACACAC"));
 
             // A null on either side counts as unchanged, not as an edit.
             if ((values[0] == null) || (values[1] == null))
-                return new SolidColorBrush(Blenet.Drawing.Imaging.HexToColor("#ACACAC"));
+                return new SolidColorBrush(BRARETEC.Drawing.Imaging.HexToColor("#ACACAC"));
 
             // Compares the string forms, so values that differ in type but print the same count as
             // unchanged; only a real difference turns the text orange.
             if ((values[0] != null) && (values[1] != null) && (values[0].ToString().Equals(values[1].ToString())))
-                return new SolidColorBrush(Blenet.Drawing.Imaging.HexToColor("#ACACAC"));
+                return new SolidColorBrush(BRARETEC.Drawing.Imaging.HexToColor("#ACACAC"));
             else
                 return new SolidColorBrush(Colors.DarkOrange);
         }

@@ -14,9 +14,9 @@ namespace norririo.Converter
             string format = "";
             if (parameter != null)
                 format = parameter.ToString();
-            if (value == null || !(value is Blenet.ETimeSpan))
+            if (value == null || !(value is BRARETEC.ETimeSpan))
                 return null;
-            return ((Blenet.ETimeSpan)value).ToString(format);
+            return ((BRARETEC.ETimeSpan)value).ToString(format);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -28,7 +28,7 @@ namespace norririo.Converter
                 val = val.Insert(val.Length - 2, ":");
             try
             {
-                return new Blenet.ETimeSpan() { BaseSpan = TimeSpan.Parse(val) };
+                return new BRARETEC.ETimeSpan() { BaseSpan = TimeSpan.Parse(val) };
             }
             catch (Exception)
             {

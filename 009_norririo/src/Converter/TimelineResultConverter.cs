@@ -4,7 +4,6 @@ using System.Windows.Data;
 
 using norririo.competition;
 using norririo.resources;
-using norririo.resources.Handler;
 
 namespace norririo.Converter
 {

@@ -15,7 +15,6 @@ using norririo.resources;
 using norririo.resources.ExternalInterfaces.InternalFormats.BaseData;
 using norririo.resources.ExternalInterfaces.NorteNo;
 using norririo.resources.Helper;
-using norririo.resources.utilities;
 using norririo.UI.BradaTroConnection;
 using WPFLocalizeExtension.Extensions;
 using Hc = System.Net.Http.HttpContent;

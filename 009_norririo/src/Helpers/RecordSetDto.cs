@@ -1,7 +1,7 @@
 using System;
 using norririo.resources;
 using norririo.resources.Enums;
-using YG;
+using BRARETEC;
 
 namespace norririo.Helpers
 {

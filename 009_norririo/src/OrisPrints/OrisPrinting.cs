@@ -13,7 +13,7 @@ using norririo.resources.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
-using YG;
+using BRARETEC;
 using EnduranceTeamResultsHeaderBlock = norririo.OrisPrints.EnduranceTeamResult.OrisEnduranceTeamResultHeaderBlock;
 using EnduranceTeamResultsContentBlock = norririo.OrisPrints.EnduranceTeamResult.OrisEnduranceTeamResultContentBlock;
 

@@ -3,7 +3,7 @@ using System.Linq;
 using C1.C1Preview;
 using norririo.resources.Printing;
 using norririo.competition;
-using norririo.Printings;
+using static norririo.Printing.Printings;
 using WPFLocalizeExtension.Extensions;
 using norririo.UI;
 

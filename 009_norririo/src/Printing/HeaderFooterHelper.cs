@@ -1,6 +1,5 @@
 using norririo.competition;
 using norririo.competition.Helper;
-using norririo.competition.Helper.EvaluationHelper;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;

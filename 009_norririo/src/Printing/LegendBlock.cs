@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Printings;
+using static norririo.Printing.Printings;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;

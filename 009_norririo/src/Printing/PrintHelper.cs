@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using norririo.resources;
-using YG;
+using BRARETEC;
 
 namespace norririo.Printing
 {

@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using norririo.competition;
-using norririo.resources.GeneralCompetition;
-using norririo.chipreading;
 using norririo.jsondata;
-using norririo.resources.Windows;
-using norririo.resources.Windows.Resultdisplays;
 using norririo.resources.Printing;
 using norririo.resources;
 using norririo.resources.Enums;
@@ -15,11 +11,9 @@ using norririo.resources.Internationalization;
 using norririo.competition.Helper;
 using C1.WPF.C1Report;
 using norririo.torrazo;
-using norririo.classlib;
 using C1.C1Preview;
 using System.Windows.Media.Effects;
 using System.Windows.Controls;
-using norririo.resources.IO;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.Printing

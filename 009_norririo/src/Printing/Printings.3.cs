@@ -1,6 +1,4 @@
 using C1.C1Preview;
-using ExternalInterfaces.WorldAthletics.StartListExchange.Enums;
-using ExternalInterfaces.WorldAthletics.StartListExchange.Models;
 using System.Windows;
 using norririo.resources;
 using norririo.resources.Enums;
@@ -14,17 +12,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using norririo.competition.Helper;
-using norririo.MVVM.Interfaces;
-using norririo.resources.Printing.Teamgroupovercard;
-using norririo.resources.Printing.Multievententryformcard;
-using norririo.resources.Printing.Recordcards;
-using norririo.UI.Output;
 using BrivaTo2.LinkObjects;
 using norririo.jsondata;
-using mMiscProcDB = ExternalInterfaces.WorldAthletics.StartListExchange.Models.misc_proceeding;
-using mResult = ExternalInterfaces.WorldAthletics.StartListExchange.Models.result;
-using mMiscProcOrg = ExternalInterfaces.WorldAthletics.StartListExchange.Models.misc_proceeding_organisation;
-using mOrg = ExternalInterfaces.WorldAthletics.StartListExchange.Models.organisation;
 using norririo.Printing.EnduranceResultlist;
 using norririo.Printing.EnduranceTeamResultlist;
 
@@ -47,13 +36,13 @@ namespace norririo.Printing
             {
                 if (ri.Round.Event.Type == EventType.Multi)
                 {
-                    header = norririo.resources.Printing.HeaderFooterHelper.getPortraitHeader(items[0].Round.Event.Competition, NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:multi_results").ToUpper(), true);
+                    header = HeaderFooterHelper.getPortraitHeader(items[0].Round.Event.Competition, NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:multi_results").ToUpper(), true);
                 }
                 else
                 {
-                    header = norririo.resources.Printing.HeaderFooterHelper.getPortraitHeader(items[0].Round.Event.Competition, NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:team_results").ToUpper(), true);
+                    header = HeaderFooterHelper.getPortraitHeader(items[0].Round.Event.Competition, NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:team_results").ToUpper(), true);
                 }
-                footer = norririo.resources.Printing.HeaderFooterHelper.getPortraitFooter(items[0].Round.Event.Competition, false, true);
+                footer = HeaderFooterHelper.getPortraitFooter(items[0].Round.Event.Competition, false, true);
             }
             else
             {

@@ -16,12 +16,11 @@ using norririo.Printing.Printtypes;
 using MoreLinq;
 using System.Windows.Forms;
 using norririo.UI;
-using norririo.Printing.SettingsPage;
 
 
 namespace norririo.Printing
 {
-    public class Printings : Printmanager
+    public partial class Printings : Printmanager
     {
         public void printEntryOverviewlist(List<Club> clubs, Competition competition, bool pageBreak, CompetitorSorting cs, bool printRegion, wdSplash splash = null, ucPrintpreview previewer = null)
         {          

@@ -4,7 +4,6 @@ using norririo.competition;
 using norririo.OrisPrints.FlashQuotes;
 using norririo.Printing.CompetitionReport;
 using norririo.Printing.Competitorlist;
-using norririo.Printing.Fullpreview;
 using norririo.Printing.Medalstanding;
 using norririo.Printing.RecordsSet;
 using norririo.Printing.Timetable;

@@ -1,6 +1,5 @@
 #region Using Directives
 
-using GarvotixWF.Helpers.Printing;
 using C1.C1Preview;
 using System;
 using System.Collections.Generic;

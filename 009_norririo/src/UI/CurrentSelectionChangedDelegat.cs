@@ -5,11 +5,8 @@ namespace norririo.UI
     /// heat group.
     /// </summary>
     public delegate void CurrentSelectionChanged(competition.HeatGroup hg, bool current);
-    public delegate void IntermediateTimeValueChangedDelegate(ucIntermediateTimeRow sender, competition.IntermediateTimeValue itv);
     public delegate void ProceedNextFocus(competition.Entry ent, ucIntermediateTimeRow sender);
-    public delegate void CallroomEventListHeatChange(competition.HeatGroup hg);
     public delegate void ExecutionEventListHeatChange(competition.HeatGroup hg);
-    public delegate void InterviewEventListHeatSelected(competition.HeatGroup hg);
     public delegate void DetailsSave(competition.Competitor c);
     public delegate void RoundItemChanged(competition.RoundItem ri);
     public delegate void RoundStateChanged(competition.RoundItem ri);

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Data.SqlServerCe;
 using System.IO;
 using System.Runtime.CompilerServices;
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.resources;
 
 namespace norririo.UI

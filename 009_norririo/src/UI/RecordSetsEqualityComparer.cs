@@ -35,7 +35,7 @@ namespace norririo.UI
         public int GetHashCode(norririo.competition.Record r1) => r1.GetHashCode();
     }
 
-    public class RecordDbRecordSet : YG.SimpleBindableBase
+    public class RecordDbRecordSet : BRARETEC.SimpleBindableBase
     {
         private bool _useForDownload;
 

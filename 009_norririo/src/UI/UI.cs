@@ -3,7 +3,6 @@ using System.Windows.Controls;
 
 using norririo.competition;
 using norririo.resources;
-using BRARETEC.WPF;
 
 namespace norririo.UI
 {

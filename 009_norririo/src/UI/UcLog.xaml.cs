@@ -4,12 +4,11 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
-using Garvotix.Logging;
-using Garvotix.Exceptions;
-using Garvotix.Controls;
+using BRARETEC.Logging;
+using BRARETEC.Exceptions;
 using System.Xml.Serialization;
 using System.CodeDom;
-using Exception = Garvotix.Exceptions.Exception;
+using Exception = BRARETEC.Exceptions.HandledException;
 
 
 namespace norririo.UI

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Garvotix.Controls;
 using System.ComponentModel;
-using Garvotix.UI;
 using norririo.resources;
 
 namespace norririo.UI

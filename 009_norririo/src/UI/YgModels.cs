@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Data;
 using System.Windows.Media;
 using norririo.competition;
-using YG;
+using BRARETEC;
 
 namespace norririo.UI {
     public class EventItemCheck : SimpleBindableBase {

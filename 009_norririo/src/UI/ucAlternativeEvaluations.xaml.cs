@@ -1,4 +1,3 @@
-using Blenet.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -6,14 +6,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media.Animation;
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.competition;
 using norririo.interop;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Dto.LiveResultsLink;
 using norririo.resources.Helper;
-using norririo.resources.TimingProtocol.Timing;
 using norririo.UI.Helper;
 using WPFLocalizeExtension.Extensions;
 

@@ -12,7 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
-using BRARETEC.WPF;
 using System.Windows.Threading;
 using WPFLocalizeExtension.Extensions;
 

@@ -1,11 +1,6 @@
 using norririo.competition;
 using norririo.competition.Events;
 using Dradetra.Athletics;
-using norririo.TorrazoRestriction;
-using norririo.src.athletics;
-using norririo.Unity.Plugins;
-using norririo.Unity;
-using norririo.src;
 
 namespace norririo.UI
 {

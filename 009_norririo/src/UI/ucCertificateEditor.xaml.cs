@@ -11,16 +11,13 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
-using norririo.UI.Settings;
 
 using norririo.Printing.Pdos;
 
 using norririo.competition;
 using norririo.competition.Comparer;
-using norririo.competition.Entities;
 using norririo.competition.Events;
 using norririo.competition.Helper;
-using norririo.competition.WorldAthleticsIO;
 
 using WPFLocalizeExtension.Extensions;
 

@@ -9,9 +9,6 @@ using System.Linq;
 using norririo.interop;
 using norririo.resources.Enums;
 using norririo.torrazo;
-using norririo.Unity.Plugins;
-using norririo.Unity;
-using norririo.src;
 
 namespace norririo.UI
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using Blenet.Collections;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.jsondata;

@@ -5,19 +5,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using norririo.resources.Interfaces;
 using norririo.resources.Controls;
-using norririo.resources.Extensions;
-using norririo.resources.Competition;
-using norririo.app;
 using norririo.competition;
-using norririo.competition.StaticJsonStore;
-using norririo.resources.Helpers;
 using norririo.resources.Enums;
 using norririo.resources;
-using garvotix.controls;
 using WPFLocalizeExtension.Extensions;
-using garvotix.bl.wcf.Competition;
 using Microsoft.Win32;
 
 namespace norririo.UI

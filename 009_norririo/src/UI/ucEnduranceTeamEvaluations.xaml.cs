@@ -8,9 +8,7 @@ namespace norririo.UI
 
 	using System.Windows.Input;
 	using norririo.competition;
-	using norririo.UI.Converters;
 
-	using norririo.UI.Localization;
 	using System;
 	using System.Linq;
 	using System.Windows.Threading;

@@ -17,7 +17,6 @@ using norririo.resources.Enums;
 using norririo.resources.Helper;
 
 using WPFLocalizeExtension.Extensions;
-using BRARETEC.WPF.Helper;
 
 namespace norririo.UI
 {

@@ -1,4 +1,4 @@
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.competition;
 using System.Collections.Specialized;
 using System.ComponentModel;

@@ -5,13 +5,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using norririo.competition;
-using Excel;
 using norririo.competition.Helper;
 using norririo.resources;
-using Blenet.Collections;
-using norririo.Unity.Plugins;
-using norririo.Unity;
-using norririo.src;
 
 namespace norririo.UI
 {

@@ -119,7 +119,7 @@ namespace norririo.UI {
     /// One row of a summary list: the event class, its competing entry count, and whether the user
     /// marked it.
     /// </summary>
-    public class EventMarkModel : Blenet.Assorted.EntityBase {
+    public class EventMarkModel : BRARETEC.Assorted.EntityBase {
         public EventMarkModel() {
             Marked = false;
             Eventclass = null;

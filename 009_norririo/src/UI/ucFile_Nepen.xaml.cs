@@ -17,7 +17,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Documents;
 using System.Windows.Navigation;
 using System.Xml;
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.asynccomm.BrokerModel;
 using norririo.interop;
 using norririo.resources.Controls;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Blenet;
 using norririo.resources;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Engine;

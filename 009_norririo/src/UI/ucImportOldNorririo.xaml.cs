@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using Blenet;
+using BRARETEC.Core.Dispatcher;
 using norririo.competition;
 using norririo.resources;
 using WPFLocalizeExtension.Extensions;

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using MoreLinq;
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;

@@ -2,11 +2,6 @@
 
 using System.Windows;
 using System.Windows.Controls;
-using norririo.cls;
-using norririo.competitiondata.dm;
-using norririo.tafcomponents;
-using norririo.tafcomponents.liveserver;
-using norririo.UI.tajobs;
 using OleDbConnection = System.Data.OleDb.OleDbConnection;
 
 #endregion

@@ -7,7 +7,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using norririo.competition;
 using norririo.competition.Helper;
-using norririo.competition.Round.Rounds;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Controls;

@@ -1,4 +1,3 @@
-using Garvotix.UserInterface;
 using System;
 using System.Windows;
 using System.Windows.Controls;

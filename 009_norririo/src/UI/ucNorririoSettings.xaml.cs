@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ExternalInterface;
 using GongSolutions.Wpf.DragDrop.Utilities;
 using norririo.ExternalInterface;
 using norririo.resources;

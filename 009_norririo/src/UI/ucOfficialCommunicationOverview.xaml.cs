@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using norririo.competition;
 using norririo.competition.Events;
-using norririo.resources.Entities;
-using norririo.UI.Commands;
 
 namespace norririo.UI {
     /// <summary>

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
-using WPFLocalizeExtension.Engine;
+using norririo.resources.Controls;
 
 namespace norririo.UI
 {

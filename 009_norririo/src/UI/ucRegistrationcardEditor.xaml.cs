@@ -14,7 +14,6 @@ using norririo.resources.Helper;
 using norririo.Sorter;
 using System.Windows.Media;
 using System.Windows.Threading;
-using norririo.MessageBus;
 using norririo.Printing.Pdos;
 using norririo.UI.Helper;
 using WPFLocalizeExtension.Extensions;

@@ -6,7 +6,6 @@ using norririo.resources;
 using norririo.competition;
 using norririo.resources.Helper;
 using norririo.default_values;
-using norririo.interop.EventScore;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.UI

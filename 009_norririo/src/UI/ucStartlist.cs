@@ -23,7 +23,7 @@ using norririo.resources.Enums;
 using norririo.resources.Helper;
 using norririo.UI.Printing;
 using WPFLocalizeExtension.Extensions;
-using YG;
+using BRARETEC;
 
 namespace norririo.UI
 {
@@ -423,7 +423,7 @@ namespace norririo.UI
             _entries = new ObservableList<EntryItem>();
             allModes = new ObservableList<IStartlistMode>();
             // One instance of every IStartlistMode type in the assembly is created.
-            foreach (var modeType in Garvotix.Reflection.Reflector.GetTypesForInterface(typeof(IStartlistMode),
+            foreach (var modeType in BRARETEC.Reflection.Reflector.GetTypesForInterface(typeof(IStartlistMode),
                 Assembly.GetAssembly(typeof(IStartlistMode))))
             {
                 allModes.Add((IStartlistMode)Activator.CreateInstance(modeType));

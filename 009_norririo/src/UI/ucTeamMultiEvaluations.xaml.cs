@@ -12,15 +12,14 @@ namespace norririo.UI {
     using WPFLocalizeExtension.Extensions;
     using norririo.competition;
     using norririo.competition.Helper;
-    using norririo.torrazo.ioc;
     using norririo.jsondata;
     using norririo.resources;
     using norririo.resources.Enums;
 
     public partial class ucTeamMultiEvaluations : ucNorririoBase
     {
-        private Blenet.Collections.ObservableList<ClassItem> _classitems = new Blenet.Collections.ObservableList<ClassItem>();
-        private Blenet.Collections.ObservableList<EventItem> _eventitems = new Blenet.Collections.ObservableList<EventItem>();
+        private ObservableList<ClassItem> _classitems = new ObservableList<ClassItem>();
+        private ObservableList<EventItem> _eventitems = new ObservableList<EventItem>();
 
         public ucTeamMultiEvaluations()
         {
@@ -63,7 +62,7 @@ namespace norririo.UI {
         private void generateClassItemSource()
         {
             if (_classitems == null)
-                _classitems = new Blenet.Collections.ObservableList<ClassItem>();
+                _classitems = new ObservableList<ClassItem>();
 
             _classitems.Clear();
 
@@ -93,7 +92,7 @@ namespace norririo.UI {
         private void generateEventItemSource()
         {
             if (_eventitems == null)
-                _eventitems = new Blenet.Collections.ObservableList<EventItem>();
+                _eventitems = new ObservableList<EventItem>();
 
             _eventitems.Clear();
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.competition.JsonHelper;

@@ -13,7 +13,7 @@ using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
 using norririo.UI.Extras;
-using YG;
+using BRARETEC;
 
 namespace norririo.UI
 {

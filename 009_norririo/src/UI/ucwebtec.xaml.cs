@@ -12,7 +12,7 @@ using GongSolutions.Wpf.DragDrop.Utilities;
 using Microsoft.AspNet.SignalR.Client;
 using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json;
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.Converter;
 using norririo.resources;
 using norririo.resources.Enums;

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 
 using norririo.competition;
 using norririo.resources;

@@ -5,13 +5,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using norririo.competition;
-using norririo.competition.DataCollection;
 using norririo.competition.Helper;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
-using norririo.resources.Hardware;
-using norririo.resources.UI.Helper;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.UI

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using norririo.competition;
-using norririo.UI.ViewModel;
-using norririo.resources.Entities;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.UI {

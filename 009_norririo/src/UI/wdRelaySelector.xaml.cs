@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;

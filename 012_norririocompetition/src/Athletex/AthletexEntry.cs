@@ -26,7 +26,7 @@ namespace norririo.competition.Athletex
         /// Export constructor: writes ids as the local ObjId values, and the entry type as "0", "1"
         /// or "2"; any other EntryType is written as "0".
         /// </summary>
-        public AthletexEntry(SingleEntry entry, Helper.setStatusDelegate setStatus)
+        public AthletexEntry(SingleEntry entry, resources.Helper.setStatusDelegate setStatus)
             : base(entry)
         {
 
@@ -75,7 +75,7 @@ namespace norririo.competition.Athletex
         /// date, venue and members onto it, and links it to a parent multi-event entry when
         /// idParent is set. Returns null only when no round can be found.
         /// </summary>
-        public override EntityBase getEntity(Competition competition, EntityBase eb = null, Helper.setStatusDelegate setStatus = null)
+        public override EntityBase getEntity(Competition competition, EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
             Entry e;
 

@@ -22,7 +22,7 @@ namespace norririo.competition.Athletex
         /// Export of an alternative evaluation: its event ids are joined as a comma list and it
         /// gets a single "MUT" round.
         /// </summary>
-        public AthletexEvent(AlternativeEvaluation e, Helper.setStatusDelegate setStatus = null) : base(e)
+        public AthletexEvent(AlternativeEvaluation e, resources.Helper.setStatusDelegate setStatus = null) : base(e)
         {
             setStatus("Creating AthletexEvent " + e.Name, 5);
 
@@ -49,7 +49,7 @@ namespace norririo.competition.Athletex
             ROUNDS.Add(new AthletexRound() { name = e.Name, type="MUT" });
         }
 
-        public AthletexEvent(Event e, Helper.setStatusDelegate setStatus = null)
+        public AthletexEvent(Event e, resources.Helper.setStatusDelegate setStatus = null)
             : base(e)
         {
 
@@ -119,7 +119,7 @@ namespace norririo.competition.Athletex
         /// events or when an age group id is unknown; an event created before that point stays in
         /// the model.
         /// </summary>
-        public override EntityBase getEntity(Competition comp, EntityBase eb = null, Helper.setStatusDelegate setStatus = null)
+        public override EntityBase getEntity(Competition comp, EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
 
             // Exclude MK-M

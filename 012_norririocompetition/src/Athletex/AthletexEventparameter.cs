@@ -12,7 +12,7 @@ namespace norririo.competition.Athletex
 
         public AthletexEventparameter() : base() { }
 
-        public AthletexEventparameter(EventsClasses e, Helper.setStatusDelegate setStatus = null) : base(e)
+        public AthletexEventparameter(EventsClasses e, resources.Helper.setStatusDelegate setStatus = null) : base(e)
         {
             setStatus("Creating AthletexEventparameter " + e, 5);
             this.agegroupid = e.Class.ObjId.ToString();
@@ -20,7 +20,7 @@ namespace norririo.competition.Athletex
             this.height = (double)e.Height;
         }
 
-        public override EntityBase getEntity(Competition comp, EntityBase eb = null, Helper.setStatusDelegate setStatus = null)
+        public override EntityBase getEntity(Competition comp, EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
             // Looks up an existing event setting by the exchange id held in lanetid, so a repeated
             // import updates rather than duplicates it.

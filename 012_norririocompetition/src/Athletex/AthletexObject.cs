@@ -32,7 +32,7 @@ namespace norririo.competition.Athletex
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public string tafid { get; set; }
         [JsonIgnore]
-        public Helper.setStatusDelegate setStatus { get; set; }
+        public resources.Helper.setStatusDelegate setStatus { get; set; }
         #endregion attributes
         #region constructors
         public AthletexObject()
@@ -53,7 +53,7 @@ namespace norririo.competition.Athletex
         /// <summary>
         /// Convert object from BradaTro format to norririo format
         /// </summary>
-        public virtual EntityBase getEntity(Competition comp, EntityBase eb = null, Helper.setStatusDelegate setStatus = null)
+        public virtual EntityBase getEntity(Competition comp, EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
             return null;
         }

@@ -14,7 +14,7 @@ namespace norririo.competition.Athletex
 
         #region Konstruktoren
         public AthletexRound() { }
-        public AthletexRound(Round r, Helper.setStatusDelegate setStatus = null) : base(r)
+        public AthletexRound(Round r, resources.Helper.setStatusDelegate setStatus = null) : base(r)
         {
             // Reports progress at 5 so the later import step at 30 reads as further along.
             setStatus?.Invoke("Creating AthletexRound "+r,5);
@@ -71,7 +71,7 @@ namespace norririo.competition.Athletex
         /// Finds or creates the Round linked to this id and overwrites its name, date, time, type
         /// and tries; returns null when the id is empty.
         /// </summary>
-        public override EntityBase getEntity(Competition comp, EntityBase eb = null, Helper.setStatusDelegate setStatus = null)
+        public override EntityBase getEntity(Competition comp, EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
             if (string.IsNullOrEmpty(this.id))
                 return null;
@@ -193,7 +193,7 @@ namespace norririo.competition.Athletex
             {
                 if (!ee.HasNoParent)
                 {
-                    if (Helper.EventTypeHelper.isTechnicalEvent(ee.Type))
+                    if (resources.Helper.EventTypeHelper.isTechnicalEvent(ee.Type))
                     {
                         if (ee.Parents.Any(p => p.Parent.Type == EventType.MultiEvent) || ee.Type == EventType.Combined)
                         {
@@ -205,7 +205,7 @@ namespace norririo.competition.Athletex
                         }
                     }
                 }
-                else if (Helper.EventTypeHelper.isTechnicalEvent(ee.Type))
+                else if (resources.Helper.EventTypeHelper.isTechnicalEvent(ee.Type))
                 {
                     if (ee.Type == EventType.Combined)
                         rr.Tries = 3;

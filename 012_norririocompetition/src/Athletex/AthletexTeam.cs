@@ -24,7 +24,7 @@ namespace norririo.competition.Athletex
         /// <summary>
         /// eb is expected to be the team's Club; any other type clears the competitor's club.
         /// </summary>
-        public override EntityBase getEntity(Competition competition, EntityBase eb = null, Helper.setStatusDelegate setStatus = null)
+        public override EntityBase getEntity(Competition competition, EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
             // An existing competitor is matched by id across the whole competition and is updated
             // in place.

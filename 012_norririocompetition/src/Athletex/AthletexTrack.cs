@@ -24,7 +24,7 @@ namespace norririo.competition.Athletex
         /// <summary>
         /// Writes into the competition directly and returns null, because no entity is created.
         /// </summary>
-        public override EntityBase getEntity(Competition competition,EntityBase eb = null, Helper.setStatusDelegate setStatus = null)
+        public override EntityBase getEntity(Competition competition,EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
             // Lane counts are overwritten when present; hurldeslanesmax is not applied here.
             if (lanemax.HasValue)

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Data;
-using norririo.competition.Services;
 using norririo.resources;
 
 namespace norririo.competition.Converter

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using norririo.resources;
 using norririo.resources.Enums;
-using norririo.resources.Helpers;
 
 namespace norririo.competition.DigiRegman
 {

@@ -4,10 +4,9 @@ using System.IO.Ports;
 using System.Threading;
 using MoreLinq;
 using norririo.resources;
-using YG.Buffer;
+using BRARETEC.Buffer;
 using BRARETEC.Communication;
 using BRARETEC.Communication.Communicator;
-using BRARETEC.Communication.Layer;
 
 namespace norririo.competition.ExternalDevices
 {

@@ -4,7 +4,7 @@ namespace norririo.competition.ExternalDevices
     /// Bindable wrapper over a device; the values are read live from the device, so the owner must
     /// call the Notify methods for a bound view to refresh.
     /// </summary>
-    public class CommunicationDeviceStatus: YG.SimpleBindableBase
+    public class CommunicationDeviceStatus: BRARETEC.SimpleBindableBase
     {
         public ICommunicationDevice CommunicationDevice { get; protected set; }
 

@@ -120,9 +120,9 @@ namespace norririo.competition.ExternalDevices
                     return false;
                 }
 
-                this.EventNr = YG.NumberConverter.ToIntInvariant(this.FullId.Substring(0, 3));
-                this.RoundNr = YG.NumberConverter.ToIntInvariant(this.FullId.Substring(3, 2));
-                this.HeatNr = YG.NumberConverter.ToIntInvariant(this.FullId.Substring(5, 3));
+                this.EventNr = BRARETEC.NumberConverter.ToIntInvariant(this.FullId.Substring(0, 3));
+                this.RoundNr = BRARETEC.NumberConverter.ToIntInvariant(this.FullId.Substring(3, 2));
+                this.HeatNr = BRARETEC.NumberConverter.ToIntInvariant(this.FullId.Substring(5, 3));
 
                 return true;
             }

@@ -5,10 +5,6 @@ using GongSolutions.Wpf.DragDrop;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.competition.ExternalDevices.Fotofinish;
-using norririo.resources.Base;
-using YG.Core.Modules;
-using YG.Core.WpfWinFormsHelper;
-using norririo.resources.Extensions;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.competition.ExternalDevices {

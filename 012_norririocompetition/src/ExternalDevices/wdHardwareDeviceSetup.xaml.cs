@@ -1,7 +1,6 @@
 using System.Windows;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
-using YG.Core.Modules;
 
 namespace norririo.competition.ExternalDevices {
   /// <summary>

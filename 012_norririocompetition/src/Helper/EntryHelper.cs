@@ -4,7 +4,7 @@ using norririo.competition.Data.Enum;
 using norririo.resources;
 using norririo.resources.ExternalInterfaces.InternalFormats.BaseData;
 using norririo.resources.Helper;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.Helper 
 {
@@ -56,7 +56,7 @@ namespace norririo.competition.Helper
             return entry.Round.Date.Add(entry.Round.Time);
         }
 
-        public static DateTime GetEntryStartDateTime(Entry entry)
+        public static DateTime GetEntryStartDateTime(this Entry entry)
         {
             if (entry is SingleEntry) return GetSingleEntryStartDateTime((SingleEntry)entry);
             if (entry is MultiEntry) return GetMultiEntryStartDateTime((MultiEntry)entry);
@@ -69,7 +69,7 @@ namespace norririo.competition.Helper
         /// gives the event start rather than the round start. Multi entries use their earliest
         /// child instead.
         /// </summary>
-        public static DateTime GetEventStartDateTime(Entry entry)
+        public static DateTime GetEventStartDateTime(this Entry entry)
         {
             if (entry is MultiEntry)
             {
@@ -96,7 +96,7 @@ namespace norririo.competition.Helper
             return entry.Round.Date.Add(entry.Round.Time);
         }
 
-        public static DateTime GetRegistrationDateTime(Entry entry)
+        public static DateTime GetRegistrationDateTime(this Entry entry)
         {
             return GetRegistrationDateTime(entry.Round, GetEntryStartDateTime(entry));
         }

@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Threading;
 using norririo.competition.Events;
 using norririo.resources;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.Helper
 {

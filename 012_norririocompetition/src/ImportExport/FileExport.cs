@@ -2,7 +2,7 @@ using MoreLinq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using YG;
+using BRARETEC;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
 

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using YG;
+using BRARETEC;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
 

@@ -6,7 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ImportExport {
 	public static class UkcFinisherExporter {

@@ -17,13 +17,18 @@ namespace norririo.competition.Ladv
         }
     }
 
+    /// <summary>
+    /// Raised when an import into the target competition has finished.
+    /// </summary>
+    public delegate void LadvImportFinished();
+
     public class LadvCommunicator
     {
         private readonly WebClient wc = new WebClient();
 
         public string SettingsPath { get; set; }
 
-        public Helper.setStatusDelegate setStatus { get; set; }
+        public resources.Helper.setStatusDelegate setStatus { get; set; }
 
         private registration import_source;
 

@@ -8,10 +8,8 @@ namespace norririo.competition.Ladv
     using System.Data;
     using Dradetra.Athletics.Enums;
     using System.Linq;
-    using norririo.resources.Resources;
     using System.Globalization;
     using System.Diagnostics;
-    using norririo.resources.JsonData;
     using norririo.resources.Helper;
     using MoreLinq;
 

@@ -9,7 +9,7 @@ namespace norririo.competition.Ladv
     public class LadvObject
     {
         [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public Helper.setStatusDelegate setStatus { get; set; }
+        public resources.Helper.setStatusDelegate setStatus { get; set; }
 
         [XmlAttribute(DataType = "ID")]
         public string id { get; set; }
@@ -26,7 +26,7 @@ namespace norririo.competition.Ladv
 
         }
 
-        public virtual EntityBase getEntity(Competition comp, EntityBase eb = null, Helper.setStatusDelegate setStatus = null)
+        public virtual EntityBase getEntity(Competition comp, EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
             return null;
         }
@@ -38,12 +38,12 @@ namespace norririo.competition.Ladv
         /// </summary>
         protected double ConvertPerformanceFields(Event norririoEv, string value)
         {
-            if (Helper.EventTypeHelper.isRun(norririoEv.Type)
+            if (resources.Helper.EventTypeHelper.isRun(norririoEv.Type)
             && !norririoEv.ValueFormatIsMeterOrPoints)
             {
                 return TextHelper.TimestringToMilliseconds(value);
             }
-            else if (Helper.EventTypeHelper.isSingleEvent(norririoEv.Type))
+            else if (resources.Helper.EventTypeHelper.isSingleEvent(norririoEv.Type))
             {
                 return TextHelper.TechStringToValue(value, norririoEv.ValueFormat);
             }

@@ -16,7 +16,7 @@ namespace norririo.competition.Ladv
         /// </summary>
         public static int generateRelaysInTeamEvents = 0;
 
-        public override EntityBase getEntity(Competition comp, EntityBase eb = null, Helper.setStatusDelegate setStatus = null)
+        public override EntityBase getEntity(Competition comp, EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
             return getEntity(comp, eb, setStatus, null);
         }
@@ -28,7 +28,7 @@ namespace norririo.competition.Ladv
         /// null for relay events, where the athlete becomes a relay member instead of getting an
         /// entry of their own.
         /// </summary>
-        public EntityBase getEntity(Competition comp, EntityBase eb, Helper.setStatusDelegate setStatus, registration parentRegistration)
+        public EntityBase getEntity(Competition comp, EntityBase eb, resources.Helper.setStatusDelegate setStatus, registration parentRegistration)
         {
             Entry entry = null;
             List<EntityBase> ebList = new List<EntityBase>();
@@ -117,7 +117,7 @@ namespace norririo.competition.Ladv
                 // For a combined event, each child event gets a single entry in its first round,
                 // linked to the parent through a MultiPoint. Existing child entries and links are
                 // reused, so a repeated import does not duplicate them.
-                if (entry.Round.Event.Children.Count > 0 && !Helper.EventTypeHelper.isTeamEvent(entry.Round.Event.Type))
+                if (entry.Round.Event.Children.Count > 0 && !resources.Helper.EventTypeHelper.isTeamEvent(entry.Round.Event.Type))
                 {
                     foreach (Subevent ev in entry.Round.Event.Children)
                     {
@@ -163,7 +163,7 @@ namespace norririo.competition.Ladv
             else
             {
                 #region multiple participants for REL events
-                if (Helper.EventTypeHelper.isTeamEvent(norririoEv.Type))
+                if (resources.Helper.EventTypeHelper.isTeamEvent(norririoEv.Type))
                 {
                     // A relay team's year of birth is the end of the event's first class. Teams
                     // are matched on type, gender, club and that year, so athletes of the same
@@ -241,7 +241,7 @@ namespace norririo.competition.Ladv
                     entry.EntryValue = ConvertPerformanceFields(norririoEv, this.performance.value);
 
                     // The hand-time flag only matters for events measured as a time.
-                    if (Helper.EventTypeHelper.isRun(norririoEv.Type)
+                    if (resources.Helper.EventTypeHelper.isRun(norririoEv.Type)
                         && !norririoEv.ValueFormatIsMeterOrPoints)
                     {
                         entry.EntryValueIsManual = this.performance.handTime;

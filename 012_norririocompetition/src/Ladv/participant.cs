@@ -26,12 +26,12 @@ namespace norririo.competition.Ladv
             }
         }
 
-        public override EntityBase getEntity(Competition comp, EntityBase eb = null, Helper.setStatusDelegate setStatus = null)
+        public override EntityBase getEntity(Competition comp, EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
             return getEntity(comp, eb, setStatus, null);
         }
 
-        public EntityBase getEntity(Competition comp, EntityBase eb, Helper.setStatusDelegate setStatus, registration parentRegistration)
+        public EntityBase getEntity(Competition comp, EntityBase eb, resources.Helper.setStatusDelegate setStatus, registration parentRegistration)
         {
             return null;
         }

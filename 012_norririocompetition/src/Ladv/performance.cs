@@ -144,7 +144,7 @@ namespace norririo.competition.Ladv
             }
         }
 
-        public override EntityBase getEntity(Competition comp, EntityBase eb = null, Helper.setStatusDelegate setStatus = null)
+        public override EntityBase getEntity(Competition comp, EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
             return getEntity(comp, eb, setStatus, null);
         }
@@ -152,7 +152,7 @@ namespace norririo.competition.Ladv
         /// <summary>
         /// Returns null; performances are applied to entries by individual.getEntity.
         /// </summary>
-        public EntityBase getEntity(Competition comp, EntityBase eb, Helper.setStatusDelegate setStatus, registration parentRegistration)
+        public EntityBase getEntity(Competition comp, EntityBase eb, resources.Helper.setStatusDelegate setStatus, registration parentRegistration)
         {
             return null;
         }

@@ -1,22 +1,18 @@
 using System;
 using PM = Dradetra.Athletics.Enums;
 using Newtonsoft.Json;
-using YG;
+using BRARETEC;
 using BRARETEC.Communication;
 using BRARETEC.Communication.Udp;
-using YG.Serialization;
-using YG.SportTime;
+using BRARETEC.Serialization;
+using BRARETEC.SportTime;
 using Newtonsoft.Json.Linq;
-using norririo.competition.Gfx;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using norririo.resources;
-using YG.Core;
+using BRARETEC.Core;
 using System.Collections;
-using YG.Resources;
-using YG.SimpleDataAccess;
-using norririo.resources.DbFlat;
 using MoreLinq.Extensions;
 using norririo.torrazo;
 using System.ComponentModel;
@@ -204,7 +200,7 @@ namespace norririo.competition.LiveCommunicator
             UdpSettings settings = new UdpSettings();
             settings.Enabled = true;
             settings.LocalEndPoint = new NetEndPoint(System.Net.IPAddress.Any, _port);
-            settings.Serialisation = YG.Serialization.SerializationMode.String;
+            settings.Serialisation = BRARETEC.Serialization.SerializationMode.String;
             settings.UseCompression = false;
             settings.Name = "LiveTimingReceiver";
 

@@ -5,7 +5,7 @@ using System.Windows;
 using norririo.competition.ExternalDevices.Livetime;
 using norririo.competition.ExternalDevices.Livewind;
 using norririo.resources;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.LiveCommunicator
 {

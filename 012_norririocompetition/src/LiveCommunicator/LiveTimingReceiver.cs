@@ -4,10 +4,10 @@ using System.Globalization;
 using System.Net;
 using norririo.competition.ExternalDevices.Livetime;
 using norririo.competition.ExternalDevices.Livewind;
-using YG.Buffer;
+using BRARETEC.Buffer;
 using BRARETEC.Communication;
 using BRARETEC.Communication.Udp;
-using YG.Serialization;
+using BRARETEC.Serialization;
 
 namespace norririo.competition.LiveCommunicator
 {

@@ -2,10 +2,10 @@ using System;
 using System.Globalization;
 using System.Net;
 using norririo.competition.ExternalDevices.Livetime;
-using YG.Buffer;
+using BRARETEC.Buffer;
 using BRARETEC.Communication;
 using BRARETEC.Communication.Udp;
-using YG.Serialization;
+using BRARETEC.Serialization;
 
 namespace norririo.competition.LiveCommunicator
 {

@@ -272,7 +272,7 @@ namespace norririo.competition.NetworkJson
 		/// series, and UpdateNavigation runs after ObjId is set so that links are resolved against
 		/// the final id. With allowCreate false, an unknown id returns null.
 		/// </summary>
-		internal static MultiEntry GetMultiEntry(Serie serie, Guid ID, bool allowCreate = true)
+		internal static MultiEntry GetMultiEntry(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.MultiEntries.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -289,7 +289,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static SingleEntry GetSingleEntry(Serie serie, Guid ID, bool allowCreate = true)
+		internal static SingleEntry GetSingleEntry(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.SingleEntries.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -304,7 +304,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Session GetSession(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Session GetSession(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Sessions.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -318,7 +318,7 @@ namespace norririo.competition.NetworkJson
 
 			return obj;
 		}
-		internal static Height GetHeight(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Height GetHeight(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Heights.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -332,7 +332,7 @@ namespace norririo.competition.NetworkJson
 
 			return obj;
 		}
-		internal static IntermediateTime GetIntermediateTime(Serie serie, Guid ID, bool allowCreate = true)
+		internal static IntermediateTime GetIntermediateTime(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.IntermediateTimes.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -346,7 +346,7 @@ namespace norririo.competition.NetworkJson
 
 			return obj;
 		}
-		internal static IntermediateTimeValue GetIntermediateTimeValue(Serie serie, Guid ID, bool allowCreate = true)
+		internal static IntermediateTimeValue GetIntermediateTimeValue(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.IntermediateTimeValues.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -360,7 +360,7 @@ namespace norririo.competition.NetworkJson
 
 			return obj;
 		}
-		internal static HeatGroup GetHeatGroup(Serie serie, Guid ID, bool allowCreate = true)
+		internal static HeatGroup GetHeatGroup(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.HeatGroups.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -374,7 +374,7 @@ namespace norririo.competition.NetworkJson
 
 			return obj;
 		}
-		internal static Club GetClub(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Club GetClub(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Clubs.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -389,7 +389,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static CompetitionExternalId GetCompetitionExternalId(Serie serie, Guid ID, bool allowCreate = true)
+		internal static CompetitionExternalId GetCompetitionExternalId(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.CompetitionExternalIds.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -404,7 +404,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static EntryExtraFee GetEntryExtraFee(Serie serie, Guid ID, bool allowCreate = true)
+		internal static EntryExtraFee GetEntryExtraFee(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.EntryExtraFees.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -419,7 +419,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Competition GetCompetition(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Competition GetCompetition(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Competitions.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -434,7 +434,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Fee GetFee(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Fee GetFee(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Fees.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -449,7 +449,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Record GetRecord(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Record GetRecord(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Records.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -465,7 +465,7 @@ namespace norririo.competition.NetworkJson
 		}
 
 
-		internal static TrackingRecordItem GetTrackingRecordItem(Serie serie, Guid ID, bool allowCreate = true)
+		internal static TrackingRecordItem GetTrackingRecordItem(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.TrackingRecordItems.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -480,7 +480,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 		
-		internal static MultiPoint GetMultiPoint(Serie serie, Guid ID, bool allowCreate = true)
+		internal static MultiPoint GetMultiPoint(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.MultiPoints.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -495,7 +495,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static RoundSquad GetRoundSquad(Serie serie, Guid ID, bool allowCreate = true)
+		internal static RoundSquad GetRoundSquad(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.RoundSquads.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -510,7 +510,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static AlternativeEvaluation GetAlternativeEvaluation(Serie serie, Guid ID, bool allowCreate = true)
+		internal static AlternativeEvaluation GetAlternativeEvaluation(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.AlternativeEvaluations.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -525,7 +525,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static CompetitorFeeItem GetCompetitorFeeItem(Serie serie, Guid ID, bool allowCreate = true)
+		internal static CompetitorFeeItem GetCompetitorFeeItem(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.CompetitorFeeItems.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -540,7 +540,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static AlternativeEvaluationValue GetAlternativeEvaluationValue(Serie serie, Guid ID, bool allowCreate = true)
+		internal static AlternativeEvaluationValue GetAlternativeEvaluationValue(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.AlternativeEvaluationsValues.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -556,7 +556,7 @@ namespace norririo.competition.NetworkJson
 		}
 
 
-		internal static Helper.EventItem GetEventItem(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Helper.EventItem GetEventItem(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.EventItems.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -571,7 +571,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Weather GetWeather(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Weather GetWeather(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Weathers.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -592,7 +592,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static RelayMember GetRelayMember(Serie serie, Guid ID, bool allowCreate = true)
+		internal static RelayMember GetRelayMember(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Relaymembers.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -613,7 +613,7 @@ namespace norririo.competition.NetworkJson
 		/// matching falls back to entry and Order alone. No result is created when EntryID is null
 		/// or the entry does not exist locally; null is returned instead.
 		/// </summary>
-		internal static Result GetResult(Serie serie, NetworkJsonResult result)
+		internal static Result GetResult(this Serie serie, NetworkJsonResult result)
 		{
 			var obj = serie.Results.FirstOrDefault(o => o.ObjId == (result as NetworkJsonEntity).ObjID);
 			if (obj == null)
@@ -674,7 +674,7 @@ namespace norririo.competition.NetworkJson
 		/// Unlike GetResult, this matches by id alone and can create a result without a known
 		/// entry.
 		/// </summary>
-		internal static Result GetResultById(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Result GetResultById(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Results.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -689,7 +689,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 		
-		internal static EventsClasses GetEventsClasses(Serie serie, Guid ID, bool allowCreate = true)
+		internal static EventsClasses GetEventsClasses(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.EventsClasses.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -704,7 +704,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 		
-		internal static Category GetCategory(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Category GetCategory(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Categories.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -719,7 +719,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Class GetClass(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Class GetClass(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Classes.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -734,7 +734,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static FeeItem GetFeeItem(Serie serie, Guid ID, bool allowCreate = true)
+		internal static FeeItem GetFeeItem(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.FeeItems.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -749,7 +749,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Competitor GetCompetitor(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Competitor GetCompetitor(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Competitors.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -764,7 +764,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Subevent GetSubevent(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Subevent GetSubevent(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Subevents.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -779,7 +779,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Timeline GetTimeline(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Timeline GetTimeline(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Timelines.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -794,7 +794,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static ExtraFee GetExtraFee(Serie serie, Guid ID, bool allowCreate = true)
+		internal static ExtraFee GetExtraFee(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.ExtraFees.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -809,7 +809,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Communication GetCommunication(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Communication GetCommunication(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Communications.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -824,7 +824,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static ReportHardwareDevice GetReportHardwareDevice(Serie serie, Guid ID, bool allowCreate = true)
+		internal static ReportHardwareDevice GetReportHardwareDevice(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.HardwareDevices.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -839,7 +839,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Event GetEvent(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Event GetEvent(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Events.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -854,7 +854,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Round GetRound(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Round GetRound(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Rounds.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -869,7 +869,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static ParaGuide GetParaGuide(Serie serie, Guid ID, bool allowCreate = true)
+		internal static ParaGuide GetParaGuide(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.ParaGuides.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -884,7 +884,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static Timeslot GetTimeslot(Serie serie, Guid ID, bool allowCreate = true)
+		internal static Timeslot GetTimeslot(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Timeslots.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -899,7 +899,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static FeeReduction GetFeeReduction(Serie serie, Guid ID, bool allowCreate = true)
+		internal static FeeReduction GetFeeReduction(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.FeeReductions.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)
@@ -914,7 +914,7 @@ namespace norririo.competition.NetworkJson
 			return obj;
 		}
 
-		internal static SquadStart GetSquad(Serie serie, Guid ID, bool allowCreate = true)
+		internal static SquadStart GetSquad(this Serie serie, Guid ID, bool allowCreate = true)
 		{
 			var obj = serie.Squads.FirstOrDefault(c => c.ObjId == ID);
 			if (obj == null && allowCreate)

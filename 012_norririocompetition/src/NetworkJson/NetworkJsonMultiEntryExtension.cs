@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using norririo.competition;
-using static norririo.competition.NetworkJsonCompetition;
+using norririo.competition.NetworkJsonCompetition;
 using norririo.competition.NetworkJson;
 
 namespace norririo.competition.NetworkJson

@@ -1,6 +1,6 @@
 using System;
 using norririo.competition;
-using static norririo.competition.NetworkJsonCompetition;
+using norririo.competition.NetworkJsonCompetition;
 using norririo.competition.NetworkJson;
 
 namespace norririo.competition.NetworkJson

@@ -1,5 +1,5 @@
 using norririo.competition;
-using static norririo.competition.NetworkJsonCompetition;
+using norririo.competition.NetworkJsonCompetition;
 using norririo.competition.NetworkJson;
 
 namespace norririo.competition.NetworkJson

@@ -1,4 +1,5 @@
 using System;
+using norririo.resources;
 using System.Collections.Generic;
 
 namespace norririo.competition.NetworkJson

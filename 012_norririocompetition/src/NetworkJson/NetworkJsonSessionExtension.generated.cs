@@ -1,4 +1,5 @@
 using System;
+using norririo.resources;
 
 
 namespace norririo.competition.NetworkJson

@@ -1,4 +1,5 @@
 using System;
+using norririo.resources;
 using norririo.competition.Helper;
 
 namespace norririo.competition.NetworkJson

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
-using static norririo.resources.Enums;
+using norririo.resources.Enums;
 
 namespace norririo.competition.StartlistModes {
 

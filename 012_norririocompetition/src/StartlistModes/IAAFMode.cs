@@ -19,8 +19,12 @@ namespace norririo.competition.StartlistModes
 
         public string InternalName { get { return "IAAF"; } }
         public bool isCompetitionApplicable(Competition competition) { return true; }
-        public bool isRunApplicable() { return true; }
-        public bool isTechApplicable() { return false; }
+        public bool isRunApplicable => true;
+        public bool isTechApplicable => false;
+        public bool setsEntryOrder => false;
+        public bool setsHeatOrder => true;
+        public bool setsFreeInnerlane => false;
+        public EntryValueSelection? forcedEntryValueSelection(Round rd) { return null; }
         public String Name { get; set; }
 
         public bool isRoundApplicable(Round destination)

@@ -4,7 +4,7 @@ using System.Linq;
 using norririo.resources;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
-using static norririo.resources.Enums;
+using norririo.resources.Enums;
 
 namespace norririo.competition.StartlistModes {
 

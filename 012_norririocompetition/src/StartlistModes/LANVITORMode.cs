@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
-using static norririo.resources.Enums;
+using norririo.resources.Enums;
 
 namespace norririo.competition.StartlistModes {
 

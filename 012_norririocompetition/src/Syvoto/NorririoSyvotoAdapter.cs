@@ -1,7 +1,6 @@
 using SyvotoStructure;
 using SyvotoStructure.Enums;
 using MoreLinq;
-using Dradetra.Athletics.Database.Web;
 using Dradetra.Athletics.Enums;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using norririo.resources;
 using norririo.resources.SyvotoHelpers;
 using norririo.resources.Enums;
-using norririo.resources.Extensions;
 using norririo.resources.Helper;
 
 namespace norririo.competition.Syvoto

@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
 
-namespace norririo.competition.Syvoto
+namespace norririo.competition.ExternalInterfaces.ODF
 {
     public class OdfEventMapper
     {
@@ -48,17 +49,17 @@ namespace norririo.competition.Syvoto
 
             switch (ev.Gender)
             {
-                case Gender.mens:
+                case Gender.Male:
                     code += "M";
                     break;
-                case Gender.womens:
+                case Gender.Female:
                     code += "W";
                     break;
-                case Gender.all_genders:
+                case Gender.Mixed:
                     code += "X";
                     break;
                 default:
-                    // Only mens, womens and all_genders have a code letter; any other gender value
+                    // Only Male, Female and Mixed have a code letter; any other gender value
                     // stops code generation instead of producing a malformed prefix.
                     throw new ArgumentOutOfRangeException();
             }
@@ -76,26 +77,26 @@ namespace norririo.competition.Syvoto
 
             return code;
         }
-        private string GetCodePrefixForRound(Round rd)
+        public string GetCodePrefixForRound(Round rd)
         {
             string code = GetCodePrefixForEvent(rd.Event);
 
             switch (rd.Type)
             {
-                case RoundType.preliminary:
-                case RoundType.prequalifying:
-                case RoundType.postqualifying:
+                case RoundType.Run_PreliminaryHeats:
+                case RoundType.Tech_PreEndRound:
                     // add round number
                     code += "RND" + rd.Order;
                     break;
-                case RoundType.qualifying:
+                case RoundType.Tech_Qualification:
                     code += "QUAL";
                     break;
-                case RoundType.semifinal:
+                case RoundType.Run_IntermediateHeats:
                     code += "SFNL";
                     break;
-                case RoundType.final:
-                case RoundType.timetrial:
+                case RoundType.Final:
+                case RoundType.Run_ABFinal:
+                case RoundType.Run_TimedHeats:
                     code += "FNL";
                     break;
             }
@@ -141,6 +142,69 @@ namespace norririo.competition.Syvoto
             code = code.PadRight(34, '-');
 
             return code;
+        }
+
+        /// <summary>
+        /// The ranking of a team event (cup): the event prefix with the phase "CUP-".
+        /// </summary>
+        public string GetCodeForTeamRanking(Event ev)
+        {
+            return (GetCodePrefixForEvent(ev) + "CUP-").PadRight(34, '-');
+        }
+
+        /// <summary>
+        /// The victory ceremony phase of an event: the event prefix with the phase "VICT".
+        /// </summary>
+        public string GetVictCodeForEvent(Event ev)
+        {
+            return (GetCodePrefixForEvent(ev) + "VICT").PadRight(34, '-');
+        }
+
+        /// <summary>
+        /// The ceremony unit of an event: unit 1 of its victory ceremony phase.
+        /// </summary>
+        public string GetVictoryCeremonyCodeForEvent(Event ev)
+        {
+            return (GetCodePrefixForEvent(ev) + "VICT" + "000100").PadRight(34, '-');
+        }
+
+        /// <summary>
+        /// An evaluation's ceremony belongs to the victory ceremony phase of its first event.
+        /// </summary>
+        public string GetVictCodeForAlternativeEvaluation(AlternativeEvaluation ae)
+        {
+            return GetVictCodeForEvent(ae.Events.First());
+        }
+
+        /// <summary>
+        /// The ceremony unit of an evaluation: unit 2 of the victory ceremony phase of its first
+        /// event, next to the event's own ceremony.
+        /// </summary>
+        public string GetVictoryCeremonyCodeForAlternativeEvaluation(AlternativeEvaluation ae)
+        {
+            return (GetCodePrefixForEvent(ae.Events.First()) + "VICT" + "000200").PadRight(34, '-');
+        }
+
+        /// <summary>
+        /// Reads gender and discipline back from an event code ("ATHM100M----..."): the gender
+        /// letter becomes the class code, the discipline name the InternationalShort. Null when
+        /// the code is not an athletics code or names no known discipline.
+        /// </summary>
+        public EventClassGender GetNorririoCodeFromODF(string odfCode)
+        {
+            if (odfCode == null || odfCode.Length < 4 || !odfCode.StartsWith("ATH"))
+            {
+                return null;
+            }
+
+            string discipline = odfCode.Substring(4, Math.Min(18, odfCode.Length - 4)).TrimEnd('-');
+            var ev = OdfEventCodes.FirstOrDefault(c => c.Value == discipline);
+            if (ev.Key == null)
+            {
+                return null;
+            }
+
+            return new EventClassGender { EventCode = ev.Key, ClassCode = odfCode.Substring(3, 1) };
         }
     }
 }

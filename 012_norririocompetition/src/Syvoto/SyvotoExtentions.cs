@@ -10,9 +10,7 @@ using norririo.resources.SyvotoHelpers;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
 using MoreLinq;
-using norririo.types;
 using WPFLocalizeExtension.Extensions;
-using norririo.display;
 
 namespace norririo.competition.Syvoto
 {

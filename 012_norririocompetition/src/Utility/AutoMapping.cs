@@ -1,7 +1,6 @@
 using AutoMapper;
 using norririo.competition.BrivaTo2LinkObjects;
 using BrivaTo2.LinkObjects;
-using norririo.resources.Extensions;
 
 namespace norririo.competition.Utility;
 

@@ -8,6 +8,7 @@ using AsyncClientServerLib.Message;
 using SocketServerLib.Message;
 using SocketServerLib.SocketHandler;
 using System.Threading;
+using System.Threading.Tasks;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -19,8 +20,8 @@ using System.Windows;
 using norririo.competition;
 using norririo.resources.Enums;
 using norririo.resources.Controls;
+using norririo.torrazo;
 using WPFLocalizeExtension.Extensions;
-using Garvotix;
 
 #region Resharpers to ingore
 // ReSharper disable FunctionComplexityOverflow
@@ -243,7 +244,7 @@ namespace norririo.asynccomm.NetworkNodes
                                 }
                                 catch (Exception wse)
                                 {
-                                    GlobalListener.Instance.NotifyGlobalLog(this, "Error on loading Structur from Server: " + wse.ToString(), GlobalLogLevel.Exceptional);
+                                    GlobalListener.Instance.NotifyGlobalLog(this, "Error on loading Structur from Server: " + wse.ToString(), GlobalLogLevel.Critical);
                                 }
                                 finally
                                 {
@@ -331,7 +332,7 @@ namespace norririo.asynccomm.NetworkNodes
                                 continue;
                             case NorririoDatagramType.SendLicence:
                                 var license = command.content as NorririoLicense;
-                                if (license != null && license.IsModuleLicensed("NORRIRIO3"))
+                                if (license != null && license.IsModuleLicensed(NorririoModule.NORRIRIO))
                                     Licence = license;
                                 break;
                         }
@@ -453,7 +454,7 @@ namespace norririo.asynccomm.NetworkNodes
                                 if (broadcast.Entity != null)
                                 {
                                     var entity = broadcast.Entity;
-                                    if (broadcast.HandlerType == NetworkChangeHandleType.OpenRound)
+                                    if (broadcast.HandlerType == NetworkChangeHandleType.OpenHeat)
                                     {
                                         var qdf = new NorririoDatagram
                                         {
@@ -463,7 +464,7 @@ namespace norririo.asynccomm.NetworkNodes
                                         var msg = new BasicMessage(Owner.Sender_guid, qdf.ToBytes());
                                         Send(TcpClient, msg);
                                     }
-                                    else if (broadcast.HandlerType ==  NetworkChangeHandleType.CloseRound)
+                                    else if (broadcast.HandlerType ==  NetworkChangeHandleType.CloseHeat)
                                     {
                                         var qdf = new NorririoDatagram
                                         {
@@ -483,7 +484,7 @@ namespace norririo.asynccomm.NetworkNodes
                                         var msg = new BasicMessage(Owner.Sender_guid, qdf.ToBytes());
                                         Send(TcpClient, msg);
                                     }
-                                    else if (broadcast.HandlerType == NetworkChangeHandleType.DeleteObject)
+                                    else if (broadcast.HandlerType == NetworkChangeHandleType.Delete)
                                     {
                                         var qdf = new NorririoDatagram();
 
@@ -560,7 +561,7 @@ namespace norririo.asynccomm.NetworkNodes
             SendDatagram(msg);
         }
 
-        private void Instance_NetworkRelatedChanged(object sender, NetworkRelatedChangedEventArgs<object> e)
+        private async Task Instance_NetworkRelatedChanged(object sender, NetworkRelatedChangedEventArgs<object> e)
         {
             var msg = new BroadcastObject();
             if (e.Sender != null)
@@ -756,7 +757,7 @@ namespace norririo.asynccomm.NetworkNodes
                     DoUdpReceive();
                 var command = new NorririoDatagram(data);
                 IsConnected = TcpClient.IsConnected;
-                if (TcpClient != null && !TcpClient.IsConnected && command.type == NorririoDatagramType.HeartbeatFromServer && Owner.Sender_type != NorririoClientType.None)
+                if (TcpClient != null && !TcpClient.IsConnected && command.type == NorririoDatagramType.HeartbeatFromServer && Owner.Sender_type != NorririoDatagramSenderType.Other)
                 {
                     try
                     {
@@ -764,7 +765,7 @@ namespace norririo.asynccomm.NetworkNodes
                     }
                     catch (Exception ex) { GlobalListener.Instance.NotifyGlobalLog(this, "Critical Error on Connect via UDP IP" + ex); }
                 }
-                else if (TcpClient != null && command.type == NorririoDatagramType.HeartbeatFromServer && Owner.Sender_type != NorririoClientType.None)
+                else if (TcpClient != null && command.type == NorririoDatagramType.HeartbeatFromServer && Owner.Sender_type != NorririoDatagramSenderType.Other)
                 {
                     try
                     {

@@ -31,6 +31,9 @@ using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Dto.LiveResultsLink;
 using norririo.resources.Helper;
+using norririo.torrazo;
+using BRARETEC.Core.Dispatcher;
+using Enums = norririo.resources.Enums;
 
 namespace norririo.asynccomm.NetworkNodes
 {
@@ -180,7 +183,7 @@ namespace norririo.asynccomm.NetworkNodes
             }
         }
 
-        void Instance_NetworkRelatedChanged(object sender, NetworkRelatedChangedEventArgs<object> e)
+        async Task Instance_NetworkRelatedChanged(object sender, NetworkRelatedChangedEventArgs<object> e)
         {
             if (!ServerRunning)
                 return;
@@ -239,22 +242,22 @@ namespace norririo.asynccomm.NetworkNodes
                         if (result.Error)
                         {
                             MessageBox.Show(result.Message);
-                            GlobalListener.Instance.NotifyGlobalLog(this, result.Message, GlobalLogLevel.Failure);
+                            GlobalListener.Instance.NotifyGlobalLog(this, result.Message, GlobalLogLevel.LapUploadError);
                         }
                         else
                         {
-                            GlobalListener.Instance.NotifyGlobalLog(this, result.Message, GlobalLogLevel.Success);
+                            GlobalListener.Instance.NotifyGlobalLog(this, result.Message, GlobalLogLevel.LapUpload);
                         }
                         return result;
                     }
                     catch (Exception)
                     {
-                        GlobalListener.Instance.NotifyGlobalLog(this, response.Content.ReadAsStringAsync().Result, GlobalLogLevel.Warn);
+                        GlobalListener.Instance.NotifyGlobalLog(this, response.Content.ReadAsStringAsync().Result, GlobalLogLevel.Warning);
                     }
                 }
                 else
                 {
-                    GlobalListener.Instance.NotifyGlobalLog(this, response.Content.ReadAsStringAsync().Result, GlobalLogLevel.Warn);
+                    GlobalListener.Instance.NotifyGlobalLog(this, response.Content.ReadAsStringAsync().Result, GlobalLogLevel.Warning);
                 }
             }
             return null;
@@ -442,7 +445,7 @@ namespace norririo.asynccomm.NetworkNodes
             {
                 if (SignalRshouldBeConnected)
                 {
-                    LiveLinkState = Enums.LiveLinkState.WaitingForReconnect;
+                    LiveLinkState = Enums.LiveLinkState.Reconnecting;
                     GlobalListener.Instance.NotifyGlobalLog(this, "SignalR Disconnected, Trying Reconnect in 5 Seconds", GlobalLogLevel.Debug);
 
                     await Task.Delay(5000);
@@ -480,7 +483,7 @@ namespace norririo.asynccomm.NetworkNodes
         {
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                LiveLinkState = Enums.LiveLinkState.ConnectionSlow;
+                LiveLinkState = Enums.LiveLinkState.Slow;
             }));
             GlobalListener.Instance.NotifyGlobalLog(this, "SignalR Connection Slow", GlobalLogLevel.Debug);
         }
@@ -816,7 +819,7 @@ namespace norririo.asynccomm.NetworkNodes
             localpt = new IPEndPoint(IPAddress.Loopback, UdpPort);
             senderpt = new IPEndPoint(udpSenderAddress, UdpPort);
 
-            if (Owner.Sender_type == ClientType.Server)
+            if (Owner.Sender_type == NorririoDatagramSenderType.LiveServer)
             {
                 try
                 {
@@ -876,13 +879,13 @@ namespace norririo.asynccomm.NetworkNodes
             {
                 switch (ls)
                 {
-                    case Enums.LapServer.Main:
+                    case Enums.LapServer.LapLive:
                         SellelixServerUrl = "https://sellelix.net/";
                         break;
-                    case Enums.LapServer.Demo:
+                    case Enums.LapServer.LapDemo:
                         SellelixServerUrl = "https://demo.sellelix.net/";
                         break;
-                    case Enums.LapServer.Staging:
+                    case Enums.LapServer.Internal:
                         SellelixServerUrl = "https://test.sellelix.net/";
                         break;
                 }
@@ -928,16 +931,16 @@ namespace norririo.asynccomm.NetworkNodes
                             {
                                 case 2:
                                     GlobalListener.Instance.NotifyGlobalLog(this, "Wettkampf zum Upload bei LA.portal geschlossen, muss wieder geöffnet werden!",
-                                          GlobalLogLevel.UserInteractionRequired);
+                                          GlobalLogLevel.ImportantNotification);
                                     break;
                                 default:
                                     break;
                             }
-                            GlobalListener.Instance.NotifyGlobalLog(this, result.Message, GlobalLogLevel.Failure);
+                            GlobalListener.Instance.NotifyGlobalLog(this, result.Message, GlobalLogLevel.LapUploadError);
                         }
                         else
                         {
-                            GlobalListener.Instance.NotifyGlobalLog(this, result.Message, GlobalLogLevel.Success);
+                            GlobalListener.Instance.NotifyGlobalLog(this, result.Message, GlobalLogLevel.LapUpload);
                             Database.Serie.CurrentCompetition.SelleLixId = result.RemoteId;
                             Database.Serie.CurrentCompetition.SelleLixLink = result.RemoteURL;
                         }
@@ -945,13 +948,13 @@ namespace norririo.asynccomm.NetworkNodes
                     }
                     catch (Exception)
                     {
-                        GlobalListener.Instance.NotifyGlobalLog(this, response.Content.ReadAsStringAsync().Result, GlobalLogLevel.Warn);
+                        GlobalListener.Instance.NotifyGlobalLog(this, response.Content.ReadAsStringAsync().Result, GlobalLogLevel.Warning);
                     }
                 }
 
                 else
                 {
-                    GlobalListener.Instance.NotifyGlobalLog(this, response.Content.ReadAsStringAsync().Result, GlobalLogLevel.Warn);
+                    GlobalListener.Instance.NotifyGlobalLog(this, response.Content.ReadAsStringAsync().Result, GlobalLogLevel.Warning);
                 }
             }
 
@@ -1047,7 +1050,7 @@ namespace norririo.asynccomm.NetworkNodes
                                         tmpClient.OpenHeats = new ObservableList<HeatGroup>();
                                     }
                                     if (Licence != null)
-                                        if (Licence.IsModuleLicensed("NORRIRIO3"))
+                                        if (Licence.IsModuleLicensed(NorririoModule.NORRIRIO))
                                         {
                                             TcpSendAsync(new NorririoDatagram()
                                             {

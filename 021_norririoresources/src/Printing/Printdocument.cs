@@ -1,3 +1,4 @@
+using System.Windows;
 using C1.C1Preview;
 
 namespace norririo.resources.Printing
@@ -26,6 +27,23 @@ namespace norririo.resources.Printing
         public virtual void Build()
         {
             Document = new C1PrintDocument();
+        }
+
+        /// <summary>Builds the document and shows it in the given preview control.</summary>
+        public void Preview(ucPrintpreview previewer)
+        {
+            Build();
+            previewer.Dispatcher.Invoke(() => previewer.Document = this);
+        }
+
+        /// <summary>Builds the document and shows it in a preview window of its own.</summary>
+        public void Preview()
+        {
+            Build();
+            if (Application.Current != null)
+                Application.Current.Dispatcher.Invoke(() => new wdPrintpreview(this).Show());
+            else
+                new wdPrintpreview(this).Show();
         }
     }
 }

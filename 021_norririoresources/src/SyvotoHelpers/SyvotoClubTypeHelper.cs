@@ -16,42 +16,39 @@ namespace norririo.resources.SyvotoHelpers
         {
             switch (e)
             {
-                case SyvotoS.SyvotoClubType.None:
+                case SyvotoS.SyvotoClubType.Unknown:
                     return ClubType.Sonstige;
-                case SyvotoS.SyvotoClubType.StammVerein:
+                // Verein and StammVerein are both Club in SyvotoStructure and map to Stammverein.
+                case SyvotoS.SyvotoClubType.Club:
                     return ClubType.Stammverein;
-                case SyvotoS.SyvotoClubType.Startgemeischaft:
+                case SyvotoS.SyvotoClubType.RelayAlliance:
                     return ClubType.Startgemeinschaft;
-                case SyvotoS.SyvotoClubType.Landesgruppe:
+                case SyvotoS.SyvotoClubType.ClubAlliance:
                     return ClubType.Lg;
-                case SyvotoS.SyvotoClubType.Ort:
+                case SyvotoS.SyvotoClubType.City:
                     return ClubType.Ort;
-                // Verein and StammVerein both map to Stammverein, so a round trip turns Verein
-                // into StammVerein.
-                case SyvotoS.SyvotoClubType.Verein:
-                    return ClubType.Stammverein;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(e), e, null);
             }
         }
 
         /// <summary>
-        /// Every local value maps back; Verein is never produced here.
+        /// Every local value maps back; Nation is never produced here.
         /// </summary>
         public static SyvotoS.SyvotoClubType FromClubType(ClubType e)
         {
             switch (e)
             {
                 case ClubType.Stammverein:
-                    return SyvotoS.SyvotoClubType.StammVerein;
+                    return SyvotoS.SyvotoClubType.Club;
                 case ClubType.Startgemeinschaft:
-                    return SyvotoS.SyvotoClubType.Startgemeischaft;
+                    return SyvotoS.SyvotoClubType.RelayAlliance;
                 case ClubType.Lg:
-                    return SyvotoS.SyvotoClubType.Landesgruppe;
+                    return SyvotoS.SyvotoClubType.ClubAlliance;
                 case ClubType.Ort:
-                    return SyvotoS.SyvotoClubType.Ort;
+                    return SyvotoS.SyvotoClubType.City;
                 case ClubType.Sonstige:
-                    return SyvotoS.SyvotoClubType.None;
+                    return SyvotoS.SyvotoClubType.Unknown;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(e), e, null);
             }

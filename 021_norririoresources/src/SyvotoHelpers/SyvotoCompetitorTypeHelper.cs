@@ -1,6 +1,7 @@
 using System;
 using norririo.resources.Enums;
 using SyvotoS = SyvotoStructure.Enums;
+using CompetitorType = Dradetra.Athletics.Enums.CompetitorType;
 
 namespace norririo.resources.SyvotoHelpers
 {
@@ -16,7 +17,7 @@ namespace norririo.resources.SyvotoHelpers
         {
             switch (e)
             {
-                case SyvotoS.SyvotoCompetitorType.SingleAthlete:
+                case SyvotoS.SyvotoCompetitorType.Single:
                     return CompetitorType.Single;
                 case SyvotoS.SyvotoCompetitorType.Relay:
                     return CompetitorType.Relay;
@@ -35,7 +36,7 @@ namespace norririo.resources.SyvotoHelpers
             switch (e)
             {
                 case CompetitorType.Single:
-                    return SyvotoS.SyvotoCompetitorType.SingleAthlete;
+                    return SyvotoS.SyvotoCompetitorType.Single;
                 case CompetitorType.Relay:
                     return SyvotoS.SyvotoCompetitorType.Relay;
                 case CompetitorType.Team:

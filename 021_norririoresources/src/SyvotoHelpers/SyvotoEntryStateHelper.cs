@@ -11,8 +11,7 @@ namespace norririo.resources.SyvotoHelpers
     public static class SyvotoEntryStateHelper
     {
         /// <summary>
-        /// OK maps to Set and ResultSet to Finished; the other states map to the short status codes
-        /// DNF, CAN, DNS and DSQ.
+        /// Each state maps to the member of the same name.
         /// </summary>
         public static EntryState ToEntryState(this SyvotoS.SyvotoEntryState e)
         {
@@ -20,17 +19,17 @@ namespace norririo.resources.SyvotoHelpers
             {
                 case SyvotoS.SyvotoEntryState.None:
                     return EntryState.None;
-                case SyvotoS.SyvotoEntryState.OK:
+                case SyvotoS.SyvotoEntryState.Set:
                     return EntryState.Set;
-                case SyvotoS.SyvotoEntryState.ResultSet:
+                case SyvotoS.SyvotoEntryState.Finished:
                     return EntryState.Finished;
-                case SyvotoS.SyvotoEntryState.Aufgabe:
+                case SyvotoS.SyvotoEntryState.Dnf:
                     return EntryState.Dnf;
-                case SyvotoS.SyvotoEntryState.Abgemeldet:
+                case SyvotoS.SyvotoEntryState.Can:
                     return EntryState.Can;
-                case SyvotoS.SyvotoEntryState.Nicht_anwesend:
+                case SyvotoS.SyvotoEntryState.Dns:
                     return EntryState.Dns;
-                case SyvotoS.SyvotoEntryState.Disqulifiziert:
+                case SyvotoS.SyvotoEntryState.Dsq:
                     return EntryState.Dsq;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(e), e, null);
@@ -41,24 +40,24 @@ namespace norririo.resources.SyvotoHelpers
         /// Keep this in step with ToEntryState; any member added to either enum needs a case in
         /// both, or it throws.
         /// </summary>
-        public static SyvotoS.SyvotoEntryState FromEntryState(EntryState e)
+        public static SyvotoS.SyvotoEntryState FromEntryState(this EntryState e)
         {
             switch (e)
             {
                 case EntryState.None:
                     return SyvotoS.SyvotoEntryState.None;
                 case EntryState.Set:
-                    return SyvotoS.SyvotoEntryState.OK;
+                    return SyvotoS.SyvotoEntryState.Set;
                 case EntryState.Finished:
-                    return SyvotoS.SyvotoEntryState.ResultSet;
+                    return SyvotoS.SyvotoEntryState.Finished;
                 case EntryState.Dnf:
-                    return SyvotoS.SyvotoEntryState.Aufgabe;
+                    return SyvotoS.SyvotoEntryState.Dnf;
                 case EntryState.Can:
-                    return SyvotoS.SyvotoEntryState.Abgemeldet;
+                    return SyvotoS.SyvotoEntryState.Can;
                 case EntryState.Dns:
-                    return SyvotoS.SyvotoEntryState.Nicht_anwesend;
+                    return SyvotoS.SyvotoEntryState.Dns;
                 case EntryState.Dsq:
-                    return SyvotoS.SyvotoEntryState.Disqulifiziert;
+                    return SyvotoS.SyvotoEntryState.Dsq;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(e), e, null);
             }

@@ -5,7 +5,7 @@ using SyvotoS = SyvotoStructure.Enums;
 namespace norririo.resources.SyvotoHelpers
 {
     /// <summary>
-    /// Maps the venue setting; only Indoor and NotIndoor have local counterparts.
+    /// Maps the venue setting; only Indoor and Outdoor have local counterparts.
     /// </summary>
     public static class SyvotoEnvironmentHelper
     {
@@ -15,10 +15,10 @@ namespace norririo.resources.SyvotoHelpers
             {
                 case SyvotoS.SyvotoEnvironment.Indoor:
                     return CompetitionEnvironment.Indoor;
-                case SyvotoS.SyvotoEnvironment.NotIndoor:
+                case SyvotoS.SyvotoEnvironment.Outdoor:
                     return CompetitionEnvironment.Outdoor;
-                // Splitted has no local value, so it throws like an unknown value.
-                case SyvotoS.SyvotoEnvironment.Splitted:
+                // Unknown has no local value, so it throws like an undefined value.
+                case SyvotoS.SyvotoEnvironment.Unknown:
                     throw new ArgumentOutOfRangeException(nameof(e), e, null);
                 default:
                     throw new ArgumentOutOfRangeException(nameof(e), e, null);
@@ -26,7 +26,7 @@ namespace norririo.resources.SyvotoHelpers
         }
 
         /// <summary>
-        /// Anything other than Indoor or Outdoor becomes Splitted instead of throwing, which
+        /// Anything other than Indoor or Outdoor becomes Unknown instead of throwing, which
         /// differs from the reverse direction.
         /// </summary>
         public static SyvotoS.SyvotoEnvironment FromCompetitionEnvironment(CompetitionEnvironment e)
@@ -36,9 +36,9 @@ namespace norririo.resources.SyvotoHelpers
                 case CompetitionEnvironment.Indoor:
                     return SyvotoS.SyvotoEnvironment.Indoor;
                 case CompetitionEnvironment.Outdoor:
-                    return SyvotoS.SyvotoEnvironment.NotIndoor;
+                    return SyvotoS.SyvotoEnvironment.Outdoor;
                 default:
-                    return SyvotoS.SyvotoEnvironment.Splitted;
+                    return SyvotoS.SyvotoEnvironment.Unknown;
             }
         }
     }

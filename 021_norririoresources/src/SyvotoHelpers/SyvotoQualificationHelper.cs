@@ -8,32 +8,32 @@ namespace norririo.resources.SyvotoHelpers
     public static class SyvotoQualificationHelper
     {
         /// <summary>
-        /// Case matters: "Q" and "q" are different marks. NotDefined and unknown values both give
+        /// Case matters: "Q" and "q" are different marks. None and unknown values both give
         /// an empty string.
         /// </summary>
         public static string ToLocalString(this SyvotoS.SyvotoQualification q)
         {
             switch (q)
             {
-                case SyvotoS.SyvotoQualification.NotDefined:
+                case SyvotoS.SyvotoQualification.None:
                     return "";
-                case SyvotoS.SyvotoQualification.Qualified:
+                case SyvotoS.SyvotoQualification.QRight:
                     return "Q";
-                case SyvotoS.SyvotoQualification.QualifiedByResult:
+                case SyvotoS.SyvotoQualification.QSmall:
                     return "q";
-                case SyvotoS.SyvotoQualification.CarriedForward:
+                case SyvotoS.SyvotoQualification.QJury:
                     return "qJ";
-                case SyvotoS.SyvotoQualification.ReplacedBy:
+                case SyvotoS.SyvotoQualification.QReferee:
                     return "qR";
-                case SyvotoS.SyvotoQualification.RequalifiedAfterDisq:
+                case SyvotoS.SyvotoQualification.QLot:
                     return "qD";
-                case SyvotoS.SyvotoQualification.RequalifiedAfterAppeal:
+                case SyvotoS.SyvotoQualification.QMoveUp:
                     return "q+";
-                case SyvotoS.SyvotoQualification.AutoqualifiedWinner:
+                case SyvotoS.SyvotoQualification.QWildcard:
                     return "qWC";
-                case SyvotoS.SyvotoQualification.DirectWin:
+                case SyvotoS.SyvotoQualification.Passed:
                     return "v";
-                case SyvotoS.SyvotoQualification.WinnerAfterAppeal:
+                case SyvotoS.SyvotoQualification.PLot:
                     return "v+";
                 default:
                     return "";

@@ -33,6 +33,9 @@ namespace C1.C1Preview
     {
         public PageSettings PageSettings { get; set; } = new PageSettings();
         public RenderObject Watermark { get; set; }
+        /// <summary>Printed at the top and the bottom of every page.</summary>
+        public RenderObject PageHeader { get; set; }
+        public RenderObject PageFooter { get; set; }
     }
 
     /// <summary>The document's body: the render objects in print order.</summary>

@@ -52,13 +52,15 @@ namespace C1.C1Preview
         public RenderObject Parent { get; internal set; }
         public RenderObjectCollection Children { get; private set; }
 
-        /// <summary>A copy of this object with its own style and no parent; children are not copied.</summary>
+        /// <summary>A copy of this object with its own style and no parent; children are not copied, a table's rows, columns and cells are.</summary>
         public RenderObject Clone()
         {
             RenderObject copy = (RenderObject)MemberwiseClone();
             copy.Style = Style.Clone();
             copy.Children = new RenderObjectCollection(copy);
             copy.Parent = null;
+            if (copy is RenderTable table)
+                table.CopyTableOf((RenderTable)this);
             return copy;
         }
     }

@@ -1,5 +1,5 @@
 // Stand-in for ComponentOne C1.C1Preview (not served): RenderTable with its cells, rows and columns, which
-// grow as the printing code addresses them (Cells[r,c], Rows[i], Cols[i]).
+// grow as the printing code addresses them (Cells[r,c], Rows[i], Cols[i]); a clone gets its own copies of them.
 using System.Collections.Generic;
 
 namespace C1.C1Preview
@@ -24,8 +24,8 @@ namespace C1.C1Preview
         public RenderObject RenderObject { get; set; }
         public int SpanCols { get; set; } = 1;
         public int SpanRows { get; set; } = 1;
-        public Style Style { get; } = new Style();
-        public Style CellStyle { get; } = new Style();
+        public Style Style { get; internal set; } = new Style();
+        public Style CellStyle { get; internal set; } = new Style();
 
         /// <summary>The cell's content as an area, made (and set as RenderObject) on first use.</summary>
         public RenderArea Area
@@ -44,8 +44,8 @@ namespace C1.C1Preview
 
     public class TableVector
     {
-        public Style Style { get; } = new Style();
-        public Style CellStyle { get; } = new Style();
+        public Style Style { get; internal set; } = new Style();
+        public Style CellStyle { get; internal set; } = new Style();
     }
 
     public class TableRow : TableVector
@@ -110,6 +110,20 @@ namespace C1.C1Preview
         }
 
         public IEnumerable<TableCell> All => _cells.Values;
+
+        /// <summary>Copies of the cells of another table: spans, styles and cloned content.</summary>
+        internal void CopyFrom(TableCellCollection source)
+        {
+            foreach (TableCell from in source.All)
+            {
+                TableCell cell = this[from.Row, from.Col];
+                cell.SpanCols = from.SpanCols;
+                cell.SpanRows = from.SpanRows;
+                cell.Style = from.Style.Clone();
+                cell.CellStyle = from.CellStyle.Clone();
+                cell.RenderObject = from.RenderObject?.Clone();
+            }
+        }
     }
 
     public class RenderTable : RenderObject
@@ -125,12 +139,34 @@ namespace C1.C1Preview
             Cols.Count = cols;
         }
 
-        public TableCellCollection Cells { get; }
-        public TableVectorCollection<TableRow> Rows { get; } = new TableVectorCollection<TableRow>();
-        public TableVectorCollection<TableCol> Cols { get; } = new TableVectorCollection<TableCol>();
-        public Style CellStyle { get; } = new Style();
+        public TableCellCollection Cells { get; private set; }
+        public TableVectorCollection<TableRow> Rows { get; private set; } = new TableVectorCollection<TableRow>();
+        public TableVectorCollection<TableCol> Cols { get; private set; } = new TableVectorCollection<TableCol>();
+        public Style CellStyle { get; private set; } = new Style();
         public StretchTableEnum StretchColumns { get; set; }
         public TableSizingModeEnum ColumnSizingMode { get; set; }
         public bool Clip { get; set; }
+
+        /// <summary>Gives a memberwise copy (see RenderObject.Clone) its own rows, columns and cells.</summary>
+        internal void CopyTableOf(RenderTable source)
+        {
+            CellStyle = source.CellStyle.Clone();
+            Rows = new TableVectorCollection<TableRow>();
+            for (int i = 0; i < source.Rows.Count; i++)
+            {
+                Rows[i].Height = source.Rows[i].Height;
+                Rows[i].Style = source.Rows[i].Style.Clone();
+                Rows[i].CellStyle = source.Rows[i].CellStyle.Clone();
+            }
+            Cols = new TableVectorCollection<TableCol>();
+            for (int i = 0; i < source.Cols.Count; i++)
+            {
+                Cols[i].Width = source.Cols[i].Width;
+                Cols[i].Style = source.Cols[i].Style.Clone();
+                Cols[i].CellStyle = source.Cols[i].CellStyle.Clone();
+            }
+            Cells = new TableCellCollection(this);
+            Cells.CopyFrom(source.Cells);
+        }
     }
 }

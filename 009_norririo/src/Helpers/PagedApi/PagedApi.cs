@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using norririo.resources;
-using YG;
+using BRARETEC;
 
 namespace norririo.Helpers.PagedApi
 {

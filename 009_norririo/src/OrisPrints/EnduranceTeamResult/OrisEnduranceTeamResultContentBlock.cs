@@ -4,7 +4,6 @@ using norririo.competition;
 using System;
 using System.Linq;
 using norririo.resources;
-using norririo.competitionlogic;
 using MoreLinq;
 
 namespace norririo.OrisPrints.EnduranceTeamResult

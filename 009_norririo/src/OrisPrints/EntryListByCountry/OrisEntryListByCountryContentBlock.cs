@@ -8,7 +8,6 @@ using norririo.competition;
 using norririo.competition.Converter;
 using norririo.resources.Enums;
 using norririo.resources.Printing;
-using YG;
 
 namespace norririo.OrisPrints.EntryListByCountry {
     /// <summary>

@@ -1,7 +1,6 @@
 using norririo.competition;
 using norririo.resources.Printing;
 using C1.C1Preview;
-using norririo.competitionlogic;
 
 namespace norririo.OrisPrints.EntryListByCountry
 {

@@ -10,7 +10,7 @@ using norririo.competition.Converter;
 using norririo.resources.Helper;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
-using YG;
+using BRARETEC;
 
 namespace norririo.OrisPrints.EntryListByEvent {
     /// <summary>

@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ModernDependencies;
 using norririo.resources.Printing;
 using C1.C1Preview;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
-using YG.Shared;
 using MoreLinq.Extensions;
-using WebAppInterface;
 using Microsoft.CSharp.RuntimeBinder;
 
 namespace norririo.OrisPrints.NonCompetingEntries

@@ -5,7 +5,6 @@ using C1.C1Preview;
 using norririo.competition;
 using norririo.resources.Enums;
 using norririo.resources.Printing;
-using norririo.resources.Resources.Misc;
 using static norririo.resources.Printing.PrintBlock;
 
 namespace norririo.OrisPrints.NumberEntriesByCountry

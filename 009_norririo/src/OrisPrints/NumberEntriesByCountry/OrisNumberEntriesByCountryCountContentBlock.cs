@@ -4,7 +4,6 @@ using C1.C1Preview;
 using static norririo.resources.Printing.PrintBlock;
 using norririo.resources.Printing;
 using norririo.competition;
-using norririo.resources.Misc;
 using norririo.resources.Enums;
 
 namespace norririo.OrisPrints.NumberEntriesByCountry

@@ -1,6 +1,5 @@
 using C1.C1Preview;
 using norririo.resources.Printing;
-using norririo.resources.Resources.Misc;
 using static norririo.resources.Printing.PrintBlock;
 
 namespace norririo.OrisPrints.NumberEntriesByCountry

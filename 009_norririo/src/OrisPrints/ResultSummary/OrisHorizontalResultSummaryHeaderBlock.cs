@@ -3,7 +3,6 @@ using C1.C1Preview;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using norririo.competition;
-using XLocalization;
 
 namespace norririo.OrisPrints.ResultSummary {
     /// <summary>

@@ -11,7 +11,6 @@ using norririo.competition.Helper;
 using norririo.resources.Internationalization;
 using norririo.competition.Comparer;
 using norririo.competition.Converter;
-using XLocalization;
 
 namespace norririo.OrisPrints.ResultSummary {
     /// <summary>
@@ -66,11 +65,11 @@ namespace norririo.OrisPrints.ResultSummary {
                 cName = cName + " " + entry.Competitor.PrintWarningText;
             }
             if (entry.PreviousLaneInfringements != null && entry.PreviousLaneInfringements.Any()) {
-                cName = cName + " " + Loc.Get("norririo.resources:printing:LaneInfringement_WarningCode");
+                cName = cName + " " + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:LaneInfringement_WarningCode");
             }
 
             if (entry.Type == EntryType.Substitute) {
-                rt_Data.Cells[0, 2].RenderObject = new RenderText(cName + " (" + Loc.Get("norririo.resources:printing:without_evaluation") + ")", OrisPrintDefaults.TextResultFontBold);
+                rt_Data.Cells[0, 2].RenderObject = new RenderText(cName + " (" + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")", OrisPrintDefaults.TextResultFontBold);
             } else {
                 rt_Data.Cells[0, 2].RenderObject = new RenderText(cName, OrisPrintDefaults.TextResultFontBold);
             }

@@ -3,9 +3,7 @@ using C1.C1Preview;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using norririo.competition;
-using norririo.resources.PrintHelper;
 using norririo.resources.Enums;
-using XLocalization;
 
 namespace norririo.OrisPrints.ResultSummary {
     /// <summary>

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using norririo.Converter;
 using System;
 using norririo.resources;
-using BLENET.FS2.Helper;
 using MoreLinq;
 using ToDelimitedStringExtension = MoreLinq.Extensions.ToDelimitedStringExtension;
 using norririo.resources.Internationalization;

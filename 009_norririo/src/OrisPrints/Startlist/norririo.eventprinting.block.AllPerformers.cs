@@ -15,7 +15,6 @@ using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Printing;
 using System.IO;
-using norririo.resources.Extensions;
 using norririo.resources.Helper;
 using System.Dynamic;
 

@@ -10,7 +10,6 @@ using norririo.Converter;
 using norririo.resources;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
-using YG;
 
 namespace norririo.Printing.Appeallist
 {

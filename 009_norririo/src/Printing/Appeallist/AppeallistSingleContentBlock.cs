@@ -10,7 +10,7 @@ using norririo.Converter;
 using norririo.resources;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
-using YG;
+using BRARETEC;
 
 namespace norririo.Printing.Appeallist
 {

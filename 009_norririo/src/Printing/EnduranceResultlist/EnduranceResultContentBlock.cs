@@ -7,7 +7,7 @@ using norririo.resources.Enums;
 using norririo.resources.Printing;
 using norririo.resources.Internationalization;
 using System.Windows;
-using Printings;
+using static norririo.Printing.Printings;
 using norririo.competition;
 using norririo.competition.Comparer;
 using norririo.competition.Helper;

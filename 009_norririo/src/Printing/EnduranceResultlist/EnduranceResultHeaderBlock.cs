@@ -5,7 +5,7 @@ using WPFLocalizeExtension.Extensions;
 using norririo.resources.Internationalization;
 using System;
 using norririo.competition;
-using Printings;
+using static norririo.Printing.Printings;
 
 namespace norririo.Printing.EnduranceResultlist
 {

@@ -6,7 +6,7 @@ using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Printing;
-using Printings;
+using static norririo.Printing.Printings;
 
 namespace norririo.Printing.EnduranceTeamResultlist
 {

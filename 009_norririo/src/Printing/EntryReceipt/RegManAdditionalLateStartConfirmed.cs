@@ -1,7 +1,6 @@
 using C1.C1Preview;
 using norririo.resources.Enums;
 using GeneralEnums = norririo.resources.Enums;
-using norririo.resources.Interfaces;
 using norririo.resources.Printing;
 using norririo.resources.Internationalization;
 using norririo.competition.Helper;

@@ -6,7 +6,6 @@ using norririo.competition.Helper;
 using WPFLocalizeExtension.Extensions;
 using System;
 using norririo.resources.Enums;
-using norririo.resources.Enums.Blenet;
 using norririo.resources.Helper;
 using norririo.resources.Printing;
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using norririo.competition;
-using norririo.competition.Constants;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
 using norririo.resources.Internationalization;

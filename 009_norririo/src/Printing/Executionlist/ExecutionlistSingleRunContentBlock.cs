@@ -4,7 +4,6 @@ using C1.C1Preview;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources;
-using norririo.resources.Competition;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Printing;

@@ -6,7 +6,6 @@ using norririo.Converter;
 using norririo.resources;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
-using YG;
 
 namespace norririo.Printing.InternationalConfirmationlist
 {

@@ -9,7 +9,7 @@ using norririo.Converter;
 using norririo.resources;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
-using YG;
+using BRARETEC;
 
 namespace norririo.Printing.InternationalConfirmationlist
 {

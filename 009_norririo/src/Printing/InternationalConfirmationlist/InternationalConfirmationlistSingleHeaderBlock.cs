@@ -4,7 +4,6 @@ using norririo.competition;
 using norririo.resources;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
-using YG;
 
 namespace norririo.Printing.InternationalConfirmationlist
 {

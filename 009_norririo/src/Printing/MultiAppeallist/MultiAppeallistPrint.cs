@@ -9,7 +9,7 @@ using norririo.resources.Printing;
 using norririo.resources;
 using norririo.resources.Internationalization;
 using norririo.competition.Converter;
-using Printings;
+using static norririo.Printing.Printings;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.Printing.MultiAppeallist

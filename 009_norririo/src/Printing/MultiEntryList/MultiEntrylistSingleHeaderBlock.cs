@@ -1,6 +1,5 @@
 using C1.C1Preview;
 using norririo.competition;
-using norririo.competition.Extensions;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using norririo.UI;

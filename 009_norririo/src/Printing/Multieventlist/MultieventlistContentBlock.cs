@@ -13,9 +13,6 @@ using norririo.resources.Printing;
 using norririo.UI;
 using norririo.resources.Internationalization;
 using WPFLocalizeExtension.Extensions;
-using YG.Core.DAO;
-using YG.Core.DAO.Factory;
-using YG.Core.Dataset;
 
 namespace norririo.Printing.Multieventlist
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using C1.C1Preview;
-using norririo.competition.Extensions;
 using norririo.competition.Helper;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;

@@ -6,13 +6,12 @@ using norririo.resources.Internationalization;
 using norririo.UI;
 using norririo.resources.Helper;
 using System.Linq;
-using norririo.CompLogic.Logik;
 using System.Text.RegularExpressions;
 using norririo.resources.Enums;
 using norririo.competition.Helper;
 using norririo.jsondata;
 using WPFLocalizeExtension.Extensions;
-using YG;
+using BRARETEC;
 
 namespace norririo.Printing.Pdos {
     static public class DBFields {

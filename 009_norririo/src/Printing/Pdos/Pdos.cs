@@ -20,7 +20,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using norririo.competition;
 using norririo.resources;
-using norririo.resources.CommonFunctions;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
 using norririo.UI;
@@ -284,7 +283,7 @@ namespace norririo.Printing.Pdos
 
             txt.Style.FontSize = (float)Font.Size;
             txt.Style.FontName = Font.Family.ToString();
-            txt.Style.TextAlignHorz = Alignment;
+            txt.Style.TextAlignHorz = (AlignHorzEnum)Alignment;
             if (Font.Weight == FontWeights.Bold)
             {
                 txt.Style.FontBold = true;

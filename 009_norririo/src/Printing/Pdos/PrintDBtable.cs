@@ -263,7 +263,7 @@ namespace norririo.Printing.Pdos {
                     RenderText rtxt = new RenderText(number);
                     rtxt.Style.FontSize = (float)Font.Size;
                     rtxt.Style.FontName = Font.Family.ToString();
-                    rtxt.Style.TextAlignHorz = Alignment;
+                    rtxt.Style.TextAlignHorz = (AlignHorzEnum)Alignment;
                     if (Font.Weight == FontWeights.Bold) { rtxt.Style.FontBold = true; }
                     if (Font.Style == FontStyles.Italic) { rtxt.Style.FontItalic = true; }
                     rtxt.Style.TextColor = Font.BrushColor.Color;
@@ -272,7 +272,7 @@ namespace norririo.Printing.Pdos {
                     RenderText rtxt1 = new RenderText(bib);
                     rtxt1.Style.FontSize = (float)Font.Size;
                     rtxt1.Style.FontName = Font.Family.ToString();
-                    rtxt1.Style.TextAlignHorz = Alignment;
+                    rtxt1.Style.TextAlignHorz = (AlignHorzEnum)Alignment;
                     if (Font.Weight == FontWeights.Bold) { rtxt1.Style.FontBold = true; }
                     if (Font.Style == FontStyles.Italic) { rtxt1.Style.FontItalic = true; }
                     rtxt1.Style.TextColor = Font.BrushColor.Color;
@@ -281,7 +281,7 @@ namespace norririo.Printing.Pdos {
                     RenderText rtxt2 = new RenderText(name);
                     rtxt2.Style.FontSize = (float)Font.Size;
                     rtxt2.Style.FontName = Font.Family.ToString();
-                    rtxt2.Style.TextAlignHorz = Alignment;
+                    rtxt2.Style.TextAlignHorz = (AlignHorzEnum)Alignment;
                     if (Font.Weight == FontWeights.Bold) { rtxt2.Style.FontBold = true; }
                     if (Font.Style == FontStyles.Italic) { rtxt2.Style.FontItalic = true; }
                     rtxt2.Style.TextColor = Font.BrushColor.Color;
@@ -290,7 +290,7 @@ namespace norririo.Printing.Pdos {
                     RenderText rtxt3 = new RenderText(yob);
                     rtxt3.Style.FontSize = (float)Font.Size;
                     rtxt3.Style.FontName = Font.Family.ToString();
-                    rtxt3.Style.TextAlignHorz = Alignment;
+                    rtxt3.Style.TextAlignHorz = (AlignHorzEnum)Alignment;
                     if (Font.Weight == FontWeights.Bold) { rtxt3.Style.FontBold = true; }
                     if (Font.Style == FontStyles.Italic) { rtxt3.Style.FontItalic = true; }
                     rtxt3.Style.TextColor = Font.BrushColor.Color;
@@ -369,7 +369,7 @@ namespace norririo.Printing.Pdos {
                     RenderText rtxt = new RenderText(mp.SingleEntry.Round.Event.Name, AlignHorzEnum.Left);
                     rtxt.Style.FontSize = (float)Font.Size;
                     rtxt.Style.FontName = Font.Family.ToString();
-                    rtxt.Style.TextAlignHorz = Alignment;
+                    rtxt.Style.TextAlignHorz = (AlignHorzEnum)Alignment;
                     if (Font.Weight == FontWeights.Bold) { rtxt.Style.FontBold = true; }
                     if (Font.Style == FontStyles.Italic) { rtxt.Style.FontItalic = true; }
                     rtxt.Style.TextColor = Font.BrushColor.Color;
@@ -402,7 +402,7 @@ namespace norririo.Printing.Pdos {
                                     rank = se.Roundrank.Value.ToString();
                                 }
                                 RenderText rText = new RenderText(rank, AlignHorzEnum.Right);
-                                rText.Style.TextAlignHorz = Alignment;
+                                rText.Style.TextAlignHorz = (AlignHorzEnum)Alignment;
                                 rText.Style.FontSize = (float)Font.Size;
                                 if (Font.Weight == FontWeights.Bold) { rText.Style.FontBold = true; }
                                 if (Font.Style == FontStyles.Italic) { rText.Style.FontItalic = true; }
@@ -420,14 +420,14 @@ namespace norririo.Printing.Pdos {
                                     // text instead of being left blank.
                                     RenderText rtp = new RenderText(WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:printing:not_marked"), AlignHorzEnum.Right);
                                     rtp.Style.FontSize = (float)Font.Size;
-                                    rtp.Style.TextAlignHorz = Alignment;
+                                    rtp.Style.TextAlignHorz = (AlignHorzEnum)Alignment;
                                     if (Font.Weight == FontWeights.Bold) { rtp.Style.FontBold = true; }
                                     if (Font.Style == FontStyles.Italic) { rtp.Style.FontItalic = true; }
                                     rtp.Style.TextColor = Font.BrushColor.Color;
                                     rt.Cells[row, column].Area.Children.Add(rtp);
                                 } else {
                                     RenderText rt_ = new RenderText(se.Best.PrintString(true), AlignHorzEnum.Right);
-                                    rt_.Style.TextAlignHorz = Alignment;
+                                    rt_.Style.TextAlignHorz = (AlignHorzEnum)Alignment;
                                     rt_.Style.FontSize = (float)Font.Size;
                                     if (Font.Weight == FontWeights.Bold) { rt_.Style.FontBold = true; }
                                     if (Font.Style == FontStyles.Italic) { rt_.Style.FontItalic = true; }
@@ -446,7 +446,7 @@ namespace norririo.Printing.Pdos {
                                 // invariant-style culture.
                                 RenderText rtp = new RenderText(string.Format("{0:#,0.#}", mp.Points), AlignHorzEnum.Right);
                                 rtp.Style.FontSize = (float)Font.Size;
-                                rtp.Style.TextAlignHorz = Alignment;
+                                rtp.Style.TextAlignHorz = (AlignHorzEnum)Alignment;
                                 if (Font.Weight == FontWeights.Bold) { rtp.Style.FontBold = true; }
                                 if (Font.Style == FontStyles.Italic) { rtp.Style.FontItalic = true; }
                                 rtp.Style.TextColor = Font.BrushColor.Color;

@@ -10,7 +10,7 @@ using System.Windows.Media;
 using C1.C1Preview;
 using ColorFont;
 using Newtonsoft.Json;
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Helper;

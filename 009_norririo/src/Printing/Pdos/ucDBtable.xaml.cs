@@ -1,7 +1,7 @@
 using System.Windows;
 using System.ComponentModel;
 using ColorFont;
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.Printing.Pdos;
 using norririo.UI;
 using System.Collections.Generic;

@@ -34,7 +34,7 @@ namespace norririo.Printing.Pdos
 
         private void btn_Font_Click(object sender, RoutedEventArgs e)
         {
-            ColorFont.ColorFontDialog cf = new ColorFont.ColorFontDialog();
+            global::ColorFont.ColorFontDialog cf = new global::ColorFont.ColorFontDialog();
 
             // Pre-fill the dialog only when the text already has a font; otherwise the dialog
             // default is used.

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using norririo.asynccomm.Annotations;
+using norririo.resources.Annotations;
 using norririo.UI;
 
 namespace norririo.Printing.Pdos

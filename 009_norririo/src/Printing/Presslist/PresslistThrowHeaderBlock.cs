@@ -1,13 +1,11 @@
 using C1.C1Preview;
 using System.Linq;
 using norririo.competition;
-using norririo.Printing.Printings;
+using static norririo.Printing.Printings;
 using norririo.resources;
-using norririo.resources.Banners;
 using norririo.resources.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
-using norririo.resources.Time;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.Printing.Presslist

@@ -5,14 +5,11 @@ using System.Collections.Generic;
 using System.Linq;
 using norririo.competition;
 using norririo.competition.Helper;
-using norririo.Printing.Printings;
+using static norririo.Printing.Printings;
 using norririo.resources;
-using norririo.resources.Banners;
-using norririo.resources.CompetitionRules;
 using norririo.resources.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
-using norririo.resources.Time;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.Printing.Presslist

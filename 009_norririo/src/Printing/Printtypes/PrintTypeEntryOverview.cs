@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using norririo.competition.Helper;
-using norririo.OptionsAndSettings.GUI.Dialogs;
 using norririo.resources;
 using norririo.UI;
 

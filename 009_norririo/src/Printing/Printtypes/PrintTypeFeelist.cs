@@ -3,11 +3,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using norririo.competition.Helper;
-using norririo.OptionsAndSettings.GUI.Dialogs;
 using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Printing;
-using norririo.resources.Visualisation;
 using norririo.UI;
 using WPFLocalizeExtension.Extensions;
 

@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using norririo.resources;
 using norririo.resources.Printing;
 using norririo.resources.Enums;
-using norririo.resources.Visualisation;
 using norririo.competition.Helper;
 using System.Windows;
 using norririo.resources.Helper;

@@ -2,7 +2,6 @@ namespace norririo.Printing.Printtypes
 {
     using System.Collections.Generic;
     using System.Linq;
-    using BlockbasedPrinting;
     using MoreLinq;
     using norririo.competition;
     using norririo.resources;

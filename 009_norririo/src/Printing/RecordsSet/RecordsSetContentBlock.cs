@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using norririo.competition;
-using norririo.competition.helper;
-using norririo.competition.helper.resolver;
 using norririo.jsondata;
 using norririo.resources.Enums;
 using norririo.resources.Internationalization;

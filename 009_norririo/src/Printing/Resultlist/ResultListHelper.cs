@@ -1,6 +1,6 @@
 using C1.C1Preview;
 using System;
-using norririo.Printing.Printings;
+using static norririo.Printing.Printings;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Internationalization;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using C1.C1Preview;
 using norririo.competition;
-using norririo.competition.Timing;
 using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Printing;

@@ -2,8 +2,6 @@ using C1.C1Preview;
 using norririo.competition;
 using norririo.resources.Enums;
 using norririo.resources.Printing;
-using norririo.resources.Startlist;
-using norririo.resources.Startlist.Settings;
 using System;
 using System.Collections.Generic;
 using System.Linq;

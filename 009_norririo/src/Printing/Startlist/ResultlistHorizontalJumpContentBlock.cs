@@ -9,14 +9,11 @@ using norririo.competition;
 using norririo.competition.Comparer;
 using norririo.competition.Helper;
 using norririo.Converter;
-using norririo.Printing.DataProvider;
 using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
-using norririo.Spl;
 using WPFLocalizeExtension.Extensions;
-using YG.Core.Controls.Nuber;
 
 namespace norririo.Printing.Startlist
 {

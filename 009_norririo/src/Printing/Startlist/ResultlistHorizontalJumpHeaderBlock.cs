@@ -5,7 +5,6 @@ using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
-using norririo.Spl;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.Printing.Startlist

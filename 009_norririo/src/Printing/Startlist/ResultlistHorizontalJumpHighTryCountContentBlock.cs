@@ -6,7 +6,6 @@ using System.Linq;
 using norririo.competition;
 using norririo.competition.Comparer;
 using norririo.competition.Helper;
-using norririo.competition.Rules;
 using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Printing;

@@ -2,7 +2,6 @@ using C1.C1Preview;
 using System;
 using System.Linq;
 using norririo.competition;
-using norririo.Printing.Interface;
 using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Printing;

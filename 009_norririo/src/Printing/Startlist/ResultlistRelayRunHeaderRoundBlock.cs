@@ -3,7 +3,6 @@ using System.Linq;
 using C1.C1Preview;
 using norririo.competition;
 using norririo.Printing.Resultlist;
-using norririo.resources.Classes;
 using norririo.resources.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;

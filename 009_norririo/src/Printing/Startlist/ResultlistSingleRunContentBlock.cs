@@ -3,18 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using C1.C1Preview;
 using norririo.competition;
-using norririo.competition.Dto;
 using norririo.competition.Helper;
 using norririo.Printing.Resultlist;
 using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Printing;
 using norririo.resources.Internationalization;
-using norririo.resources.Classes;
 using MoreLinq;
 using norririo.competition.Comparer;
 using WPFLocalizeExtension.Extensions;
-using YG;
+using BRARETEC;
 
 namespace norririo.Printing.Startlist
 {

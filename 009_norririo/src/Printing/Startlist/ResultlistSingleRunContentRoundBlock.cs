@@ -12,7 +12,7 @@ using norririo.resources.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using norririo.Printing.Resultlist;
-using YG;
+using BRARETEC;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.Printing.Startlist

@@ -1,20 +1,16 @@
 namespace norririo.Printing.Startlist
 {
-    using blenet.common.Globals;
     using C1.C1Preview;
-    using DataEntities.Context;
     using MoreLinq;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using norririo.competition;
     using norririo.competition.Helper;
-    using norririo.interop.Context;
     using norririo.Printing.Resultlist;
     using norririo.resources;
     using norririo.resources.Internationalization;
     using norririo.resources.Printing;
-    using norririo.util.HtmlContent;
     using WPFLocalizeExtension.Extensions;
 
     /// <summary>

@@ -8,7 +8,6 @@ using norririo.competition.Helper;
 using norririo.resources.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
-using norririo.resources.Rules;
 
 namespace norririo.Printing.Startlist
 {

@@ -1,4 +1,3 @@
-using SyvotoStructure.Sport;
 using C1.C1Preview;
 using System;
 using System.Collections.Generic;
@@ -7,7 +6,6 @@ using System.Text;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.Converter;
-using norririo.resources.EventRelated;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;

@@ -1,13 +1,10 @@
-using SyvotoStructure.Sport;
 using C1.C1Preview;
 using System;
 using norririo.competition;
 using norririo.Converter;
 using norririo.resources;
-using norririo.resources.EventRelated;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
-using norririo.resources.Wind;
 
 using EventTypeHelper = norririo.resources.Helper.EventTypeHelper;
 

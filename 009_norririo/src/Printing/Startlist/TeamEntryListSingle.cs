@@ -4,7 +4,6 @@ using norririo.resources.Printing;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using String = norririo.resources.Localisation.String;
 using norririo.resources.Enums;
 
 namespace norririo.Printing.Startlist

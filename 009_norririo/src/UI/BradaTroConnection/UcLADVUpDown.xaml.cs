@@ -7,12 +7,8 @@ using System.Threading;
 using System.Windows.Threading;
 using WPFLocalizeExtension.Extensions;
 using norririo.resources;
-using norririo.solution.BradaTroClient;
-using norririo.Localize;
-using norririo.controls;
 using norririo.competition;
 using norririo.competition.Ladv;
-using norririo.UI.wndAddEvent;
 
 
 namespace norririo.UI.BradaTroConnection

@@ -10,7 +10,6 @@ namespace norririo.UI.Clubs {
     using resources;
     using resources.Enums;
     using WPFLocalizeExtension.Extensions;
-    using YG.Core.Fundamentals;
     using competition;
     using resources.Controls;
     using resources.Helper;

@@ -9,7 +9,7 @@ using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
 using WPFLocalizeExtension.Extensions;
-using YG;
+using BRARETEC;
 
 namespace norririo.UI.Competition_Settings
 {

@@ -12,7 +12,7 @@ using Newtonsoft.Json;
 using norririo.competition;
 using norririo.jsondata;
 using norririo.resources;
-using norririo.resources.Extensions;
+using WaCompetition = norririo.resources.ExternalInterfaces.WorldAthletics.WaCompetition;
 
 namespace norririo.UI.Competition_Settings
 {

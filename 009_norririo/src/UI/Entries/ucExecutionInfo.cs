@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using norririo;
-using norririo.competition.IAAF;
 using norririo.resources.Controls;
-using norririo.resources.Converter;
-using norririo.UI.Base;
 
 namespace norririo.UI.Entries
 {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using WPFLocalizeExtension.Extensions;
 using norririo.competition;
 using norririo.resources;
-using MessageBox = norririo.resources.MessageBox;
 
 namespace norririo.UI.Entries
 {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using norririo.competition;
 using norririo.resources;
-using MessageBox = norririo.resources.MessageBox;
 
 namespace norririo.UI.Entries
 {

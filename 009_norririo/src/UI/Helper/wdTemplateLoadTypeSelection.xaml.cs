@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using norririo.competition;
-using norririo.competition.ExternalInterfaces.WA.License;
 using norririo.resources;
 
 namespace norririo.UI.Helper

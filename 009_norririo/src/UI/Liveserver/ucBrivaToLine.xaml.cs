@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using norririo.asynccomm.NetworkNodes;
 using norririo.competition;
-using norririo.specials;
 using norririo.resources;
 using norririo.UI.Helper;
 using Newtonsoft.Json;

@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 using norririo.resources.DeviceInterfaces;
-using YG.SportTime;
+using BRARETEC.SportTime;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput
 {

@@ -8,7 +8,7 @@ using norririo.resources;
 using norririo.resources.Annotations;
 using norririo.resources.Enums;
 using norririo.resources.Internationalization;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.Fotofinish {
    public class FotofinishSingleResult : INotifyPropertyChanged {

@@ -15,8 +15,7 @@ using norririo.torrazo;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Helper;
-using norririo.resources.Model;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.Fotofinish
 {

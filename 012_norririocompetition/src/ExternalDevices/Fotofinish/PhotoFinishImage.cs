@@ -2,8 +2,8 @@ using System;
 using System.IO;
 using System.Windows.Media.Imaging;
 using System.Threading.Tasks;
-using YG;
-using YG.Drawing;
+using BRARETEC;
+using BRARETEC.Drawing;
 
 namespace norririo.competition.ExternalDevices.Fotofinish {
    /// <summary>

@@ -8,7 +8,7 @@ using norririo.competition.ExternalDevices.ReactionFile;
 using norririo.torrazo;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.LiveReaction
 {

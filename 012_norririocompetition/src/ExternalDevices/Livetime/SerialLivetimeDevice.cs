@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using System.ComponentModel;
 using System.Text;
 using System.Windows.Controls;

@@ -1,8 +1,6 @@
 using System;
 using norririo.resources;
-using YG;
-using YG.CalcObjects;
-using norririo.calc.Interfaces;
+using BRARETEC;
 using norririo.competition.ExternalDevices.Fotofinish;
 
 namespace norririo.competition.ExternalDevices.ReactionFile

@@ -1,8 +1,7 @@
 using System;
 using norririo.resources;
 using norririo.competition.ExternalDevices.Fotofinish;
-using YG;
-using YG.CalcObjects;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.ReactionFile
 {

@@ -1,18 +1,11 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
-using norririo.competition.Athletics;
-using norririo.competition.BusinessLogic;
 using norririo.competition.ExternalInterfaces.ODF;
 using norririo.competition.ExternalInterfaces.DradeZa.Model;
-using norririo.database.Entities;
 using norririo.jsondata;
 using norririo.resources;
-using norririo.resources.AssMan;
 using norririo.resources.Enums;
-using norririo.jsondata.Values.Rules;
-using JsonValueType = norririo.resources.Enums.JsonValueType;
-using JudgeInfo = norririo.resources.JudgeInfo;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa
 {

@@ -9,9 +9,8 @@ using MoreLinq;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa
 {
-    public class DradeZaGenerator
+    public partial class DradeZaGenerator
     {
-        private readonly OdfEventMapper _odfMapper;
         public ResultRoot GeneratePhaseResult(Round rd)
         {
             var st = new ResultRoot();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Windows.Forms;
 using norririo.competition;
 using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using System.Globalization;

@@ -6,7 +6,6 @@ using System.Linq;
 using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.resources;
 using norririo.resources.Enums;
-using norririo.resources.Extensions;
 using norririo.resources.Helper;
 using static System.Net.Mime.MediaTypeNames;
 

@@ -8,7 +8,6 @@ using MoreLinq;
 using norririo.competition.Converter;
 using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.competition.ExternalInterfaces.ODF;
-using norririo.competition.Properties;
 using norririo.resources.Helper;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa
@@ -20,7 +19,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
     * 5.5.2.4 Part Rankings
     * 5.5.2.5 OFFCOMMS
      */
-    public class DradeZaGenerator
+    public partial class DradeZaGenerator
     {
 
 

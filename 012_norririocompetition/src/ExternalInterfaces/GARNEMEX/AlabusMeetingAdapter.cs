@@ -23,9 +23,9 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 		string _user;
 		string _pass;
 		AlabusServer _server;
-		Helper.setStatusDelegate _statusDelegate;
+		resources.Helper.setStatusDelegate _statusDelegate;
 
-		public AlabusMeetingAdapter(AlabusServer server, string user, string pass, Helper.setStatusDelegate statusDelegate)
+		public AlabusMeetingAdapter(AlabusServer server, string user, string pass, resources.Helper.setStatusDelegate statusDelegate)
 		{
 			this._user = user;
 			this._pass = pass;

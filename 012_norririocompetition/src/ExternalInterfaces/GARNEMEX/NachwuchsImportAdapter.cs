@@ -10,7 +10,6 @@ using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.ExternalInterfaces.GARNEMEX;
 using norririo.resources.ExternalInterfaces.GARNEMEX.MeetingData;
-using norririo.resources.ExternalInterfaces.Tafm.JsonStructs;
 using norririo.resources.Helper;
 using norririo.resources.CountryMapper;
 using norririo.resources.ExternalInterfaces.InternalFormats.BaseData;

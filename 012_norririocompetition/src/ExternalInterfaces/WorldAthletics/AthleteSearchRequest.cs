@@ -1,6 +1,5 @@
 using SyvotoStructure;
 using Newtonsoft.Json;
-using norririo.Entities.athletics;
 
 namespace norririo.competition.ExternalInterfaces.WorldAthletics
 {

@@ -3,7 +3,6 @@ namespace norririo.competition.JsonData.BaseData
     using norririo.resources;
     using norririo.resources.ExternalInterfaces.InternalFormats.BaseData;
     using norririo.resources.Helper;
-    using norririo.resources.JsonData;
 
     /// <summary>
     /// Serializable list of base-data clubs; Values starts empty and replacing it raises a change

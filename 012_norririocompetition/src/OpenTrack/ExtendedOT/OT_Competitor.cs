@@ -1,4 +1,3 @@
-using BRARETEC.Kernel;
 
 namespace norririo.competition.OpenTrack.ExtendedOT
 {

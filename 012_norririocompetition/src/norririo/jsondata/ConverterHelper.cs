@@ -1,13 +1,10 @@
-using garvotix.Base;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Data.Common;
 using System.Data.Entity;
 using System.Data.SqlTypes;
-using norririo.calc;
 using norririo.competition;
 using norririo.resources;
-using norririo.tafmodel;
 
 namespace norririo.jsondata
 {

@@ -5,6 +5,7 @@ using norririo.resources.Helper;
 using System.Text;
 using Newtonsoft.Json.Linq;
 using norririo.resources.Enums;
+using PointtableUnit = Dradetra.Athletics.Enums.PointTableUnit;
 
 namespace norririo.jsondata
 {
@@ -111,7 +112,7 @@ namespace norririo.jsondata
             dblConstant = 0.0;
             strParaClass = "";
             intSex = Gender.Undefined;
-            intUnit = PointtableUnit.m;
+            intUnit = PointtableUnit.M;
         }
 
         public PointtableUnit intUnit { get; set; }

@@ -5,7 +5,6 @@ using System.Text;
 using norririo.resources;
 using norririo.resources.Helper;
 using Newtonsoft.Json.Linq;
-using norririo.resources.Compare;
 using norririo.jsondata;
 using norririo.resources.Enums;
 using norririo.competition.Helper;

@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Web.Script.Serialization;
+using PointtableUnit = Dradetra.Athletics.Enums.PointTableUnit;
 
 namespace norririo.jsondata
 {
@@ -102,7 +103,7 @@ namespace norririo.jsondata
             this.C = 0;
             this.strParaClass = "";
             this.intSex = norririo.resources.Enums.Gender.unknown;
-            this.intUnit = PointtableUnit.sec;
+            this.intUnit = PointtableUnit.Sec;
         }
         public int idPointTable { get; set; }
         public string strIdEvent { get; set; }

@@ -4,6 +4,7 @@ using System.Text;
 using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
+using PointtableUnit = Dradetra.Athletics.Enums.PointTableUnit;
 
 namespace norririo.jsondata
 {
@@ -84,7 +85,7 @@ namespace norririo.jsondata
         dblConstant = 0;
         strParaClass = "";
         intSex = Gender.X;
-        intUnit = PointtableUnit.m;
+        intUnit = PointtableUnit.M;
       }
       public PointtableUnit intUnit { get; set; }
       public int idPointTable { get; set; }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 
 using norririo.resources;
+using PointtableUnit = Dradetra.Athletics.Enums.PointTableUnit;
 
 namespace norririo.jsondata {
     /// <summary>

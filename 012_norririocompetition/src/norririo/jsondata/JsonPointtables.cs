@@ -9,6 +9,7 @@ using norririo.resources.Enums;
 using Newtonsoft.Json.Linq;
 using norririo.jsondata;
 using norririo.resources.Helper;
+using PointtableUnit = Dradetra.Athletics.Enums.PointTableUnit;
 
 namespace norririo.jsondata
 {
@@ -29,7 +30,7 @@ namespace norririo.jsondata
             this.C = 0;
             this.strFormula = "1";
             this.intSex = Gender.F;
-            this.intUnit = PointtableUnit.sec;
+            this.intUnit = PointtableUnit.Sec;
             this.minValue = 0;
             // Defaults to 0 to 100000, the full range ToString treats as unrestricted.
             this.maxValue = 100000;

@@ -12,7 +12,7 @@ using norririo.resources.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
-using static norririo.Printing.Presslist.HeaderFooterHelper;
+using static norririo.Printing.HeaderFooterHelper;
 using System.Windows;
 
 namespace norririo.Printing.Presslist.Run

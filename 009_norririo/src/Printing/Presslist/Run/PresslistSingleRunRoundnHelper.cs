@@ -1,7 +1,6 @@
 using C1.C1Preview;
 using MoreLinq;
 using norririo.competition;
-using norririo.competition.Attributes;
 using norririo.competition.Helper;
 using norririo.resources.Printing;
 using norririo.resources;

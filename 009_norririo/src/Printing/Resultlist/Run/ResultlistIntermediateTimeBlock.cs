@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using norririo.Printing.Printings;
+using static norririo.Printing.Printings;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources;

@@ -1,7 +1,7 @@
 using C1.C1Preview;
 using System.Collections.Generic;
 using System.Linq;
-using norririo.Printing.Printings;
+using static norririo.Printing.Printings;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;

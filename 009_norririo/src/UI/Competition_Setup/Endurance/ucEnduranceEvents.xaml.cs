@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using WPFLocalizeExtension.Extensions;
-using norririo.UI.Competition_Setup.Running;
 using norririo.UI.Extras;
 using norririo.UI.Helper;
 using norririo.competition;
@@ -15,7 +14,6 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
-using norririo.resources.Overview;
 using EntityBase = norririo.resources.EntityBase;
 
 namespace norririo.UI.Competition_Setup.Endurance

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using norririo.competition;
 using norririo.torrazo;
 using norririo.jsondata;
-using norririo.local;
 using norririo.resources;
 using norririo.resources.Enums;
 using WPFLocalizeExtension.Extensions;

@@ -13,7 +13,6 @@ using norririo.competition;
 using norririo.torrazo;
 using norririo.resources.Controls;
 using norririo.resources;
-using norririo.competition.FieldEvents;
 using norririo.UI.Helper;
 using WPFLocalizeExtension.Extensions;
 

@@ -269,7 +269,7 @@ namespace norririo.UI.EnduranceExecution
     using System.ComponentModel;
     using System.Linq;
     using System.Runtime.CompilerServices;
-    using norririo.asynccomm.Annotations;
+    using norririo.resources.Annotations;
     using norririo.competition;
     using norririo.resources;
 

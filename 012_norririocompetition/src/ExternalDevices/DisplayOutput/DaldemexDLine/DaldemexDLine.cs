@@ -56,7 +56,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DaldemexDLine
 		        this.StopBits = System.IO.Ports.StopBits.One;
 		        this.Handshake = System.IO.Ports.Handshake.None;
 
-		        CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.TcpRemoteClient;
+		        CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.TcpClient;
 
 		        CommunicatorSettings.TcpClient.ServerAddress.Port = 2020;
 		        CommunicatorSettings.Serial.BaudRate = 2400;
@@ -71,7 +71,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DaldemexDLine
 
 		public event DisplayConnectionStateChangedDelegate ConnectionStateChanged;
 
-		public void SetTimeOfDay(YG.SportTime.SportTime timeOfDay)
+		public void SetTimeOfDay(BRARETEC.SportTime.SportTime timeOfDay)
 		{
 
 		}

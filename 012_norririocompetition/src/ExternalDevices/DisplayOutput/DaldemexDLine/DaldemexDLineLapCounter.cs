@@ -22,7 +22,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DaldemexDLine
 
             // This device uses the TCP local-server layer, so the program listens and the board
             // connects to it.
-            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.TcpLocalServer;
+            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.TcpServer;
         }
 
         #region IDisplayOutputDevice implementation

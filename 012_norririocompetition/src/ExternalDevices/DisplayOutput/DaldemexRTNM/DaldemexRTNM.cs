@@ -12,7 +12,7 @@ using norririo.torrazo;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
-using YG.SportTime;
+using BRARETEC.SportTime;
 using RankOfInterestHelper = norririo.competition.Helper.RankOfInterestHelper;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DaldemexRTNM

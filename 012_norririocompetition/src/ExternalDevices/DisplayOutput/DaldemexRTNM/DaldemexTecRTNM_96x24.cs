@@ -5,7 +5,7 @@ using norririo.torrazo;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
-using YG.SportTime;
+using BRARETEC.SportTime;
 using System.Xml.Serialization;
 using System.Windows.Controls;
 using norririo.competition.Helper;

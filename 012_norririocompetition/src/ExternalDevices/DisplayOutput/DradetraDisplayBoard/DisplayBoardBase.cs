@@ -3,20 +3,14 @@ using System.Xml.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 
-using YG.Sport;
-using YG.SportTime;
-using YG.FileHandling;
-using YG.GraphicHandling;
-using YG.Logging;
-using YG.Images;
+using BRARETEC.SportTime;
+using BRARETEC.Logging;
 
 using DisplayBoard.Client;
 
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
-using norririo.resources.Extensions;
 using norririo.resources.Helper;
-using norririo.resources.Config;
 using norririo.torrazo;
 using norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.BaseLayouts;
 

@@ -6,12 +6,7 @@ using norririo.resources.Helper;
 using norririo.resources.Enums;
 using norririo.competition.Helper;
 using DisplayBoard.Client;
-using YG.Sport;
-using YG.SportTime;
-using YG.Images;
-using YG.GraphicHandling;
-using YG.FileHandling;
-using norririo.resources.Config;
+using BRARETEC.SportTime;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard
 {

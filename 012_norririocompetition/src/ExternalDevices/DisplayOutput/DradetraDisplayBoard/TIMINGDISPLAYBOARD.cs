@@ -6,12 +6,8 @@ using norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.Ti
 using norririo.competition.ExternalDevices.Livetime;
 using norririo.torrazo;
 using norririo.resources.DeviceInterfaces;
-using norririo.resources.Interfaces;
 using norririo.resources.Language;
 using DisplayBoard.Communication;
-using norririo.resources.Devices.Httpserver;
-using norririo.resources.Common;
-using norririo.resources.Common.HtmlTemplate;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard
 {

@@ -58,43 +58,43 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
             showWarmupCountdown.LoadAndShow(hg);
         }
 
-        public void ShowStartList(HeatGroup hg, List<norririo.SingleEntry> list)
+        public void ShowStartList(HeatGroup hg, List<norririo.competition.SingleEntry> list)
         {
             var showStartList = new StartList(this);
             showStartList.LoadAndShow(hg, list);
         }
 
-        public void ShowResultList(HeatGroup hg, List<norririo.SingleEntry> list)
+        public void ShowResultList(HeatGroup hg, List<norririo.competition.SingleEntry> list)
         {
             var showResultList = new ResultList(this);
             showResultList.LoadAndShow(hg, list);
         }
 
-        public void ShowWinners(HeatGroup hg, List<norririo.SingleEntry> list)
+        public void ShowWinners(HeatGroup hg, List<norririo.competition.SingleEntry> list)
         {
             var showWinners = new Winners(this);
             showWinners.LoadAndShow(hg, list);
         }
 
-        public void ShowBeforeTry(norririo.Result result, TimeSpan? ts)
+        public void ShowBeforeTry(norririo.competition.Result result, TimeSpan? ts)
         {
             var showBeforeTry = new BeforeTry(this);
             showBeforeTry.LoadAndShow(result, ts);
         }
 
-        public void ShowAfterTry(norririo.Result result)
+        public void ShowAfterTry(norririo.competition.Result result)
         {
             var showAfterTry = new AfterTry(this);
             showAfterTry.LoadAndShow(result);
         }
 
-        public void ShowSinglePresentation(norririo.SingleEntry entry)
+        public void ShowSinglePresentation(norririo.competition.SingleEntry entry)
         {
             var showSinglePresentation = new SinglePresentation(this);
             showSinglePresentation.LoadAndShow(entry);
         }
 
-        public void ShowSingleResult(norririo.SingleEntry entry)
+        public void ShowSingleResult(norririo.competition.SingleEntry entry)
         {
             var showSingleResult = new SingleResult(this);
             showSingleResult.LoadAndShow(entry);
@@ -108,7 +108,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
             (this.CurrentLayout as TecDiBoLayout)?.UpdateConcentrationClock(ts);
         }
 
-        public void UpdateTryValidity(norririo.Result result)
+        public void UpdateTryValidity(norririo.competition.Result result)
         {
             (this.CurrentLayout as TecDiBoLayout)?.UpdateTryValidity(result);
         }

@@ -12,7 +12,7 @@ using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
 using BRARETEC.Communication;
-using YG.SportTime;
+using BRARETEC.SportTime;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.ST_SCB068_OIN
 {

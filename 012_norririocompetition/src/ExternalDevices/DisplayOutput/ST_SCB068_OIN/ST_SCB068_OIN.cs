@@ -10,9 +10,8 @@ using System.Windows.Threading;
 using System.Xml.Serialization;
 
 using BRARETEC.Communication;
-using YG.Sport;
-using YG.SportTime;
-using YG.Logging;
+using BRARETEC.SportTime;
+using BRARETEC.Logging;
 
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
@@ -106,7 +105,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.ST_SCB068_OIN
 
         public event DisplayConnectionStateChangedDelegate ConnectionStateChanged;
 
-        public void SetTimeOfDay(YG.SportTime.SportTime timeOfDay)
+        public void SetTimeOfDay(BRARETEC.SportTime.SportTime timeOfDay)
         {
         }
 

@@ -248,7 +248,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.UdpDataOut
         {
         }
 
-        public void SetTimeOfDay(YG.SportTime.SportTime timeOfDay)
+        public void SetTimeOfDay(BRARETEC.SportTime.SportTime timeOfDay)
         {
         }
     }

@@ -1,13 +1,12 @@
-using garvotix.Base;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using norririo.competition.ExternalDevices.OmegaStar;
 using System.Windows.Controls;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using System.Xml.Serialization;
 using System.IO;
+using norririo.torrazo;
 
 namespace norririo.competition.ExternalDevices.FailstartFile.OmegaFailFile
 {
@@ -40,6 +39,13 @@ namespace norririo.competition.ExternalDevices.FailstartFile.OmegaFailFile
 
         [XmlIgnore]
         public UserControl SettingsControl { get; set; }
+
+        [XmlIgnore]
+        public NorririoModule NeededModule { get; protected set; }
+
+        public void AfterCreation()
+        {
+        }
 
         [XmlIgnore]
         public Competition Competition { get; set; }

@@ -9,7 +9,7 @@ using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet
 {

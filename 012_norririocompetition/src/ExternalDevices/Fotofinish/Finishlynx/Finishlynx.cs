@@ -5,15 +5,11 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using MoreLinq;
-using norririo.competition.CoreExtensions;
 using norririo.competition.Converter;
-using norririo.competition.YgOverrides.ExternalHardware;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
-using norririo.resources.Enums.Generated;
 using norririo.resources.Helper;
-using norririo.resources.Interfaces;
 
 namespace norririo.competition.ExternalDevices.Fotofinish.Finishlynx
 {

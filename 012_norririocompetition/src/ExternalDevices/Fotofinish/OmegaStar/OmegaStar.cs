@@ -14,7 +14,7 @@ using MoreLinq;
 using System.Text;
 using System.IO;
 using System.Text.RegularExpressions;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
 {

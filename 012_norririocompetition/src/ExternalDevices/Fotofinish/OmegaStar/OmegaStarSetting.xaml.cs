@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using norririo.competition.YgOverrides.ExternalHardware;
 
 namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
 {

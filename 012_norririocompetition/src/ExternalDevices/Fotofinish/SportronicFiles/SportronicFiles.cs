@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
-using norririo.competition.EnumHelper;
 using System.Text.RegularExpressions;
 using norririo.competition.Converter;
 using norririo.competition.Helper;

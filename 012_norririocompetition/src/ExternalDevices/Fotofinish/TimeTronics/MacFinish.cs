@@ -9,10 +9,9 @@ using norririo.resources.Annotations;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
 using norririo.resources.Helper;
-using norririo.resources.Interfaces;
 using System.Text.RegularExpressions;
 using System.Globalization;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.Fotofinish.TimeTronics {
    /// <summary>

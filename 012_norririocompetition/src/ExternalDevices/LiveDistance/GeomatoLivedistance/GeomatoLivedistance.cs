@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using norririo.competition.External_Hardware_Devices;
 using norririo.competition.ExternalDevices.DistanceMeasurement;
 using BRARETEC.Communication.Tcp;
 using System.Net.Sockets;

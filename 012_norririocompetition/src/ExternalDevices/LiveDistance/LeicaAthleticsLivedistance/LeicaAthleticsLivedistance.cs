@@ -4,7 +4,7 @@ using System.Globalization;
 using System.IO.Ports;
 using System.Text;
 
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.LiveDistance.LeicaAthleticsLivedistance
 {

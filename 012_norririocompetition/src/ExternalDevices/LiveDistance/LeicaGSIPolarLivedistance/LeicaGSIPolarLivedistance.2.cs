@@ -9,19 +9,23 @@ using norririo.resources.DeviceInterfaces;
 
 namespace norririo.competition.ExternalDevices.LiveDistance.LeicaGSIPolarLivedistance
 {
+    /// <summary>
+    /// Second GSI polar device of this namespace (fixed 37-byte frames at 115200 baud), a plugin of
+    /// its own beside LeicaGSIPolarLivedistance (GSI words at 38400 baud).
+    /// </summary>
     [Serializable]
-    [ExternalHardware(DisplayName = "Leica GSI Polar Livedistance", Version = "1.0", ShowInManager = true)]
-    public class LeicaGSIPolarLivedistance : SerialLivedistanceDevice, ICalcdistanceDevice
+    [ExternalHardware(DisplayName = "Leica GSI Polar 2 Livedistance", Version = "1.0", ShowInManager = true)]
+    public class LeicaGSIPolar2Livedistance : SerialLivedistanceDevice, ICalcdistanceDevice
     {
 
         public HeightCorrectionType HeightCorrectionType { get; set; }
         private readonly Regex regex = new Regex(@"a(\d{1,3}[.]\d{1,10})l(\d{1,3}[.]\d{1,10})h(\d{1,3}[.]\d{1,10})");
 
-        public LeicaGSIPolarLivedistance()
+        public LeicaGSIPolar2Livedistance()
         {
             HeightCorrectionType = HeightCorrectionType.VerticalAngle;
-            Name = "Leica GSI Polar Livedistance";
-            GivenName = "Leica GSI Polar Livedistance";
+            Name = "Leica GSI Polar 2 Livedistance";
+            GivenName = "Leica GSI Polar 2 Livedistance";
 
             SettingsControl = new ucLeicaGSIPolarLivedistance();
 

@@ -8,7 +8,6 @@ using norririo.torrazo;
 using System.Text;
 using System.Globalization;
 using norririo.resources;
-using norririo.calc.WPF;
 using System.Collections.Generic;
 
 namespace norririo.competition.ExternalDevices.LiveDistance.LeicaTS16AthleticLivedistance

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Windows.Controls;
 using norririo.torrazo;
 using norririo.competition.ExternalDevices.DistanceMeasurement;
-using norririo.calc.WPF;
 
 namespace norririo.competition.ExternalDevices.LiveDistance.ManualLivedistance
 {

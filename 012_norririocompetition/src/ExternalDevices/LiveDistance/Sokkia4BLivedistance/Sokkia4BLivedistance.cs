@@ -9,7 +9,6 @@ using System.Text;
 using System.Globalization;
 using norririo.competition.ExternalDevices.DistanceMeasurement;
 using norririo.resources;
-using norririo.calc.WPF;
 using System.Linq;
 
 namespace norririo.competition.ExternalDevices.LiveDistance.Sokkia4BLivedistance

@@ -9,7 +9,6 @@ using System.Text;
 using System.Globalization;
 using norririo.competition.ExternalDevices.DistanceMeasurement;
 using norririo.resources;
-using norririo.calc.WPF;
 
 namespace norririo.competition.ExternalDevices.LiveDistance.SpectraFocus6NikonLivedistance
 {

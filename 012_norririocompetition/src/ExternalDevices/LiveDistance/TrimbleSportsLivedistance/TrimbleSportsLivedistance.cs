@@ -6,7 +6,7 @@ using System.Text;
 using System.Xml.Serialization;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.LiveDistance.TrimbleSportsLivedistance
 {

@@ -10,7 +10,7 @@ using norririo.competition.ExternalDevices.ReactionFile;
 using norririo.competition.Converter;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
-using YG;
+using BRARETEC;
 using System.Globalization;
 using norririo.resources.Annotations;
 

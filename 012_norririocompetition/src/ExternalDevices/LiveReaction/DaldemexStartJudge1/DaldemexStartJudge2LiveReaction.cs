@@ -10,7 +10,7 @@ using System.Xml.Serialization;
 using norririo.competition.ExternalDevices;
 using norririo.competition.ExternalDevices.ReactionFile;
 using norririo.competition.Converter;
-using YG;
+using BRARETEC;
 using norririo.resources;
 using norririo.resources.Annotations;
 using norririo.resources.DeviceInterfaces;
@@ -50,7 +50,7 @@ namespace norririo.competition.ExternalDevices.LiveReaction.DaldemexStartJudge1
 
             // The layer defaults to TCP on port 1111; the serial values only apply if the layer is
             // switched to serial.
-            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.Tcp;
+            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.TcpClient;
             CommunicatorSettings.TcpClient.ServerAddress.Port = 1111;
 
             CommunicatorSettings.Serial.BaudRate = 2400;

@@ -13,7 +13,7 @@ using norririo.resources;
 using norririo.resources.Annotations;
 using norririo.resources.DeviceInterfaces;
 using System.Globalization;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.LiveReaction.FinishLynxReacTime
 {

@@ -34,7 +34,7 @@ namespace norririo.competition.ExternalDevices.LiveReaction.OmegaLiveReaction
             Parity = System.IO.Ports.Parity.None;
             StopBits = System.IO.Ports.StopBits.One;
             Handshake = System.IO.Ports.Handshake.None;
-            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.SerialCommunication;
+            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.Serial;
 
             CommunicatorSettings.Serial.BaudRate = 9600;
             CommunicatorSettings.Serial.DataBits = 8;
@@ -139,7 +139,7 @@ namespace norririo.competition.ExternalDevices.LiveReaction.OmegaLiveReaction
                     {
                         // Rounded toward zero to three decimals, e.g. 0.1239 becomes 0.123; an
                         // unreadable time stores null.
-                        numberRounded = YG.MathHelper.RoundToZero(number.Value, 3);
+                        numberRounded = BRARETEC.MathHelper.RoundToZero(number.Value, 3);
                     }
 
                     singleTime.ReactionTime = numberRounded;

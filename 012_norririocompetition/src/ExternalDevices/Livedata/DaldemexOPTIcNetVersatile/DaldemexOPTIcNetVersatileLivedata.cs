@@ -9,12 +9,10 @@ using System.Xml.Linq;
 using norririo.competition.ExternalDevices.Fotofinish;
 using norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet;
 using norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML;
-using norririo.competition.ExternalDevices.Livedata.Monitoring;
 using norririo.competition.ExternalDevices.Livetime;
 using norririo.competition.ExternalDevices.Livewind;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
-using norririo.resources.Model;
 
 namespace norririo.competition.ExternalDevices.Livedata.DaldemexOPTIcNetVersatile
 {
@@ -49,7 +47,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DaldemexOPTIcNetVersatil
 			StopBits = StopBits.One;
 			Handshake = Handshake.None;
             // Communicator defaults to serial; the TCP port only matters if the layer is switched.
-            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.SERIAL;
+            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.Serial;
 			CommunicatorSettings.TcpClient.ServerAddress.Port = 2020;
 			CommunicatorSettings.Serial.BaudRate = 9600;
 			CommunicatorSettings.Serial.DataBits = 8;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using LocalizationProviders.Resx;
 using norririo.competition.ExternalDevices.Fotofinish;
 
 namespace norririo.competition.ExternalDevices.Livedata.DaldemexOPTIcNetVersatile

@@ -51,7 +51,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DaldemexOptic
             StopBits = System.IO.Ports.StopBits.One;
             Handshake = System.IO.Ports.Handshake.None;
 
-            CommunicatorSettings.Layer = CommunicationLayer.TcpTransparent;
+            CommunicatorSettings.Layer = CommunicationLayer.TcpClient;
             CommunicatorSettings.TcpClient.ServerAddress.Port = 2020;
             CommunicatorSettings.Serial.BaudRate = 9600;
             CommunicatorSettings.Serial.DataBits = 8;

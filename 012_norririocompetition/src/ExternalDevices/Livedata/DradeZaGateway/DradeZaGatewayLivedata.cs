@@ -10,7 +10,7 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Xml.Serialization;
 using NLog;
-using YG;
+using BRARETEC;
 using BRARETEC.Communication;
 using norririo.competition.ExternalDevices.Livedata.OmegaStar;
 using norririo.competition.ExternalDevices.Fotofinish;
@@ -101,7 +101,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway
 
             // Defaults for the communicator used by the base class; the serial fields above
             // default to the same values.
-            CommunicatorSettings.Layer = CommunicationLayer.TCP_CLIENT;
+            CommunicatorSettings.Layer = CommunicationLayer.TcpClient;
             CommunicatorSettings.TcpClient.ServerAddress.Port = 2020;
 
             CommunicatorSettings.Serial.BaudRate = 9600;

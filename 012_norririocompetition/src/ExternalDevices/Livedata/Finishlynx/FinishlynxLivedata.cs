@@ -56,7 +56,7 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx
             StopBits = System.IO.Ports.StopBits.One;
             Handshake = System.IO.Ports.Handshake.None;
 
-            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.TcpTransparent;
+            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.TcpClient;
             CommunicatorSettings.TcpClient.ServerAddress.Port = 2020;
             CommunicatorSettings.Serial.BaudRate = 9600;
             CommunicatorSettings.Serial.DataBits = 8;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using norririo.resources.Settings;
 
 namespace norririo.competition.ExternalDevices.Livedata.Finishlynx
 {

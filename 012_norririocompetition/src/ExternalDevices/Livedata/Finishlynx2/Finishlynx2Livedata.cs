@@ -15,10 +15,8 @@ using norririo.competition.ExternalDevices.Livewind;
 using System.Text.RegularExpressions;
 using System.Collections.Concurrent;
 using System.ComponentModel;
-using norririo.calc.RoundEntries;
 using System.Xml.Serialization;
 using System.Web;
-using norririo.resources.BaseClasses;
 
 namespace norririo.competition.ExternalDevices.Livedata.Finishlynx2
 {
@@ -74,7 +72,7 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx2
             StopBits = System.IO.Ports.StopBits.One;
             Handshake = System.IO.Ports.Handshake.None;
 
-            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.TcpTransparent;
+            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.TcpClient;
             CommunicatorSettings.TcpClient.ServerAddress.Port = 2020;
             CommunicatorSettings.Serial.BaudRate = 9600;
             CommunicatorSettings.Serial.DataBits = 8;

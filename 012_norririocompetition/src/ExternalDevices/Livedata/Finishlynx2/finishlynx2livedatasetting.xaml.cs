@@ -1,5 +1,4 @@
 using System.Windows;
-using norririo.resources.Settings;
 
 namespace norririo.competition.ExternalDevices.Livedata.Finishlynx2
 {

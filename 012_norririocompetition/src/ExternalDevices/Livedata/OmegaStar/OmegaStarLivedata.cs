@@ -6,7 +6,6 @@ using System.IO.Ports;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using norririo.competition.Enums;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
@@ -67,7 +66,7 @@ namespace norririo.competition.ExternalDevices.Livedata.OmegaStar
             this.StopBits = StopBits.One;
             this.Handshake = Handshake.None;
 
-            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.SerialPort;
+            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.Serial;
             CommunicatorSettings.TcpClient.ServerAddress.Port = 2020;
 
             CommunicatorSettings.Serial.BaudRate = 9600;

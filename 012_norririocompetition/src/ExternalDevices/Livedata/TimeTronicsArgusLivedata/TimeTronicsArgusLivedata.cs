@@ -14,8 +14,8 @@ using norririo.competition.ExternalDevices.Fotofinish;
 using norririo.competition.ExternalDevices.Livetime;
 
 using BRARETEC.Communication;
-using YG.Serialization;
-using YG.Buffer;
+using BRARETEC.Serialization;
+using BRARETEC.Buffer;
 
 namespace norririo.competition.ExternalDevices.Livedata.TimeTronicsArgusLivedata
 {

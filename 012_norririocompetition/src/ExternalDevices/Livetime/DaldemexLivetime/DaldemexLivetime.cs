@@ -25,7 +25,7 @@ namespace norririo.competition.ExternalDevices.Livetime.DaldemexLivetime
             Parity = System.IO.Ports.Parity.None;
             StopBits = System.IO.Ports.StopBits.One;
             Handshake = System.IO.Ports.Handshake.None;
-            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.SerialCommunication;
+            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.Serial;
 
             CommunicatorSettings.Serial.BaudRate = 2400;
             CommunicatorSettings.Serial.DataBits = 8;

@@ -24,7 +24,7 @@ namespace norririo.competition.ExternalDevices.Livetime.FinishLynxLivetime
             Parity = System.IO.Ports.Parity.None;
             StopBits = System.IO.Ports.StopBits.One;
             Handshake = System.IO.Ports.Handshake.None;
-            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.SerialCommunication;
+            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.Serial;
 
             CommunicatorSettings.Serial.BaudRate = 9600;
             CommunicatorSettings.Serial.DataBits = 8;

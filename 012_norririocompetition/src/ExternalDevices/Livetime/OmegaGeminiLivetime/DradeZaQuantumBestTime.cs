@@ -30,7 +30,7 @@ namespace norririo.competition.ExternalDevices.Livetime.OmegaGeminiLivetime
             Parity = System.IO.Ports.Parity.None;
             StopBits = System.IO.Ports.StopBits.One;
             Handshake = System.IO.Ports.Handshake.None;
-            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.SerialCommunication;
+            CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.Serial;
 
             CommunicatorSettings.Serial.BaudRate = 9600;
             CommunicatorSettings.Serial.DataBits = 8;
@@ -95,7 +95,7 @@ namespace norririo.competition.ExternalDevices.Livetime.OmegaGeminiLivetime
                                 var extractLaps = lapsToGo.Replace("0024", "").Trim();
                                 if (!string.IsNullOrWhiteSpace(extractLaps))
                                 {
-                                    var laps = YG.NumberConverter.ToIntInvariant(extractLaps);
+                                    var laps = BRARETEC.NumberConverter.ToIntInvariant(extractLaps);
 
 
                                     return new LiveLapsToGoData()

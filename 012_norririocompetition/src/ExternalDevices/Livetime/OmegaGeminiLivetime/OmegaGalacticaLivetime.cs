@@ -1,9 +1,10 @@
+using System;
 using System.Text;
 using System.Windows.Controls;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using BRARETEC.Communication;
-using YG.Core;
+using BRARETEC.Core;
 
 namespace norririo.competition.ExternalDevices.Livetime.OmegaGeminiLivetime;
 
@@ -25,7 +26,7 @@ public class OmegaGalacticaLiveTime : SerialLivetimeDevice
         Parity = System.IO.Ports.Parity.None;
         StopBits = System.IO.Ports.StopBits.One;
         Handshake = System.IO.Ports.Handshake.None;
-        CommunicatorSettings.Layer = CommunicationLayer.TCPClient;
+        CommunicatorSettings.Layer = CommunicationLayer.TcpClient;
         CommunicatorSettings.Serial.BaudRate = 9600;
         CommunicatorSettings.Serial.DataBits = 8;
         CommunicatorSettings.Serial.Parity = System.IO.Ports.Parity.None;

@@ -1,11 +1,15 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using norririo.torrazo;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
-using YG;
-using YG.Core;
+using BRARETEC;
+using BRARETEC.Core;
 
 namespace norririo.competition.ExternalDevices.Livewind.DaldemexWS2directLiveWind;
 
@@ -52,7 +56,7 @@ public class DaldemexWS2directLiveWind : SerialLivewindDevice, IControllableLive
         Parity = System.IO.Ports.Parity.None;
         StopBits = System.IO.Ports.StopBits.One;
         Handshake = System.IO.Ports.Handshake.None;
-        CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.TCPClient;
+        CommunicatorSettings.Layer = BRARETEC.Communication.CommunicationLayer.TcpClient;
         CommunicatorSettings.TcpClient.ServerAddress.Port = 2020;
         CommunicatorSettings.Serial.BaudRate = 4800;
         CommunicatorSettings.Serial.DataBits = 8;

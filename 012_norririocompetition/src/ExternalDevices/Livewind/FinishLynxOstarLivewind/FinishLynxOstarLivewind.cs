@@ -3,7 +3,7 @@ using System.IO.Ports;
 using System.Linq;
 using System.Text;
 using BRARETEC.Communication;
-using YG.Core;
+using BRARETEC.Core;
 using norririo.resources.DeviceInterfaces;
 using System.Windows.Controls;
 

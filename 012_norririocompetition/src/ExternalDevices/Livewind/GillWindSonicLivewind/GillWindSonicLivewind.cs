@@ -4,7 +4,7 @@ using System.IO.Ports;
 using System.Linq;
 using System.Text;
 using BRARETEC.Communication;
-using YG.Core;
+using BRARETEC.Core;
 using BRARETEC.WPF;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;

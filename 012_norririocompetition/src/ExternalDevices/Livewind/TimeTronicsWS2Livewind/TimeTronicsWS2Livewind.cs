@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using NLog;
 using BRARETEC.Communication;
-using norririo.competition.ExternalDevices.RFID.OWL;
 using norririo.torrazo;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;

@@ -1,10 +1,10 @@
 using BRARETEC.Communication.Communicator;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
-using YG.SportTime;
+using BRARETEC.SportTime;
 using norririo.torrazo;
-using YG.Serialization;
-using YG.Buffer;
+using BRARETEC.Serialization;
+using BRARETEC.Buffer;
 using BRARETEC.Communication;
 using norririo.competition.ExternalDevices.Transponder;
 

@@ -4,9 +4,9 @@ using norririo.resources.DeviceInterfaces;
 using norririo.resources;
 using norririo.competition.ExternalDevices.Transponder;
 using BRARETEC.Communication;
-using YG.Serialization;
-using YG.Buffer;
-using YG.SportTime;
+using BRARETEC.Serialization;
+using BRARETEC.Buffer;
+using BRARETEC.SportTime;
 using norririo.torrazo;
 using System.Text;
 

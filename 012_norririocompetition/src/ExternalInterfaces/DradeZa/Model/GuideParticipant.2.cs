@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Text;
-using norririo.competition.ExternalInterfaces.DradeZa.Converter;
 using norririo.competition.ExternalInterfaces.DradeZa.Client;
 using System;
 

@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Text;
-using norririo.competition.ExternalInterfaces.DradeZa.Converter;
 using norririo.competition.ExternalInterfaces.DradeZa.Client;
 using System;
 

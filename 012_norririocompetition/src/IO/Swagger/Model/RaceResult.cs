@@ -154,7 +154,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
         /// Gets or Sets ParticipantType
         /// </summary>
         [DataMember(Name="participantType", EmitDefaultValue=false)]
-        public ParticipantType ParticipantType { get; set; }
+        public ParticipantType? ParticipantType { get; set; }
 
         /// <summary>
         /// Bib number or start number as used in the association the timing is used for&#39;
@@ -203,7 +203,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
         /// Gets or Sets PreviousCard
         /// </summary>
         [DataMember(Name="previousCard", EmitDefaultValue=false)]
-        public CardType PreviousCard { get; set; }
+        public CardType? PreviousCard { get; set; }
 
         /// <summary>
         /// Preliminary rank.&#39;
@@ -252,7 +252,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
         /// Gets or Sets Medal
         /// </summary>
         [DataMember(Name="medal", EmitDefaultValue=false)]
-        public MedalType Medal { get; set; }
+        public MedalType? Medal { get; set; }
 
         /// <summary>
         /// Result of the current race formatted for displaying.&#39;
@@ -294,7 +294,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
         /// Gets or Sets Card
         /// </summary>
         [DataMember(Name="card", EmitDefaultValue=false)]
-        public CardType Card { get; set; }
+        public CardType? Card { get; set; }
 
 
         /// <summary>

@@ -94,7 +94,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
         /// Gets or Sets ScheduleStatus
         /// </summary>
         [DataMember(Name="scheduleStatus", EmitDefaultValue=false)]
-        public TournamentNodeStatus ScheduleStatus { get; set; }
+        public TournamentNodeStatus? ScheduleStatus { get; set; }
 
         /// <summary>
         /// True if the round is a final round

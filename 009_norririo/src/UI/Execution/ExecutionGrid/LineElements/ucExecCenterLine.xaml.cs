@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using norririo.Controller;
 using norririo.Converter;
 using norririo.competition;
 using norririo.competition.Helper;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using norririo.Controller;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;

@@ -3,7 +3,6 @@ using System.Linq;
 using MoreLinq;
 using norririo.competition.Converter;
 using norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.BaseLayouts;
-using norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.Contents;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Language;

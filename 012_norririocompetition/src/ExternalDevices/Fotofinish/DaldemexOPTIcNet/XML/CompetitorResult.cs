@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Serialization;
 using norririo.resources.Enums;
-using YG.SportTime;
+using BRARETEC.SportTime;
 
 namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML {
     /// <summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using YG;
+using BRARETEC;
 using norririo.resources.Enums;
 
 namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages

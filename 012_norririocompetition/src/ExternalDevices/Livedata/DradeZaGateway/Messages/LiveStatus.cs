@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
 {

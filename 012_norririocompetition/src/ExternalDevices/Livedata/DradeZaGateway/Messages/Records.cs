@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using YG;
+using BRARETEC;
 using norririo.resources;
 using norririo.competition.Helper;
 using norririo.competition.ExternalDevices.DisplayOutput;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using YG;
+using BRARETEC;
 using norririo.resources;
 using norririo.competition.Helper;
 using norririo.competition.ExternalDevices.Fotofinish;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using YG;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
 {
@@ -25,7 +25,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
 
         public string Time { get; set; }
 
-        public YG.SportTime.SportTime TimeValue { get; set; }
+        public BRARETEC.SportTime.SportTime TimeValue { get; set; }
 
         public override void ParseSplittedMessage(string[] splittedMessage, string fullMessage)
         {
@@ -40,7 +40,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
             Time = splittedMessage[6];
             // A blank Time gives a default SportTime instead of calling Parse. How Parse handles
             // malformed text depends on SportTime.
-            TimeValue = string.IsNullOrWhiteSpace(Time) ? new YG.SportTime.SportTime() : YG.SportTime.SportTime.Parse(Time);
+            TimeValue = string.IsNullOrWhiteSpace(Time) ? new BRARETEC.SportTime.SportTime() : BRARETEC.SportTime.SportTime.Parse(Time);
         }
 
         public override void HandleAfterReceive(DradeZaGatewayLivedata stgld)

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using YG;
+using BRARETEC;
 using norririo.resources;
 using norririo.competition.Helper;
 using norririo.resources.Enums;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using YG;
+using BRARETEC;
 using norririo.competition.ExternalDevices.Livewind;
 
 namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
