@@ -17,6 +17,7 @@ using norririo.torrazo;
 using norririo.liveboard.TorrazoProtokoll;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.FaultManagement;
 using norririo.resources.Helper;
 using norririo.resources.Holborn;

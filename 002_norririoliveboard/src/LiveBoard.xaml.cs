@@ -20,6 +20,7 @@ using norririo.liveboard.LiveBoardData;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.UI;
 using norririo.UI.Helper;

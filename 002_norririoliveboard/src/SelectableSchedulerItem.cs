@@ -8,8 +8,8 @@ using System.Runtime.CompilerServices;
 using norririo.asynccomm.Annotations;
 using norririo.asynccomm.PubSub;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Log;
-using YG.Core.Log;
 
 namespace norririo.liveboard
 {

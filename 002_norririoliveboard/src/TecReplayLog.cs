@@ -7,7 +7,6 @@ using norririo.liveboard.InsertData;
 using norririo.resources;
 using norririo.resources.Helper;
 using norririo.resources.Log;
-using YG.Core.Log;
 
 namespace norririo.liveboard
 {
@@ -18,7 +17,7 @@ namespace norririo.liveboard
 	/// </summary>
 	public class TecReplayLog
 	{
-		public class HeatGroupTechnicalLogData : YG.SimpleBindableBase
+		public class HeatGroupTechnicalLogData : BRARETEC.SimpleBindableBase
 		{
 			public HeatGroupTechnicalLogData(HeatGroup hg)
 			{
@@ -71,7 +70,7 @@ namespace norririo.liveboard
 			public string PreviousResultHighJumpTries { get; set; }	
 		}
 
-		public class EntryTechnicalLogData : YG.SimpleBindableBase
+		public class EntryTechnicalLogData : BRARETEC.SimpleBindableBase
 		{
 			public EntryTechnicalLogData(SingleEntry entry)
 			{

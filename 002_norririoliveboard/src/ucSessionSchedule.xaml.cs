@@ -11,7 +11,7 @@ using norririo.competition;
 using norririo.competition.Events;
 using norririo.resources;
 using norririo.UI;
-using YG;
+using BRARETEC;
 
 namespace norririo.liveboard
 {

@@ -20,6 +20,7 @@ namespace norririo.liveboard
   using norririo.competition.ExternalDevices.DisplayOutput;
   using norririo.resources;
   using norririo.resources.Enums;
+  using Dradetra.Athletics.Enums;
   using norririo.resources.Helper;
 
   using CommandDefinition = GfxRemote.Communication.MessagesFromServer.CommandDefinition;

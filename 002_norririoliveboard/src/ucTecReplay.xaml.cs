@@ -7,7 +7,7 @@ using System.Windows.Data;
 using norririo.competition;
 using norririo.liveboard.InsertData;
 using TecReplayLog;
-using YG;
+using BRARETEC;
 
 namespace norririo.liveboard
 {

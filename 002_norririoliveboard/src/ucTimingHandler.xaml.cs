@@ -9,6 +9,7 @@ using norririo.competition;
 using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using GfxRemote.Communication.MessagesFromServer;
 using GfxRemote.Communication.MessagesToServer;

@@ -36,7 +36,7 @@ namespace ExternalInterfaces.WorldAthletics
     {
         public string Firstname { get; set; }
         public string Lastname { get; set; }
-        public Enums.Gender Gender { get; set; }
+        public Dradetra.Athletics.Enums.Gender Gender { get; set; }
         public int? DoB { get; set; }
         public int? MoB { get; set; }
         public int? YoB { get; set; }

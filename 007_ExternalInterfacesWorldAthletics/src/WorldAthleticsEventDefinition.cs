@@ -86,16 +86,16 @@ namespace ExternalInterfaces.WorldAthletics
             }
         }
 
-        public static WorldAthleticsEventDefinition GetDefinition(string norririoCode, bool indoor, Enums.Gender gender)
+        public static WorldAthleticsEventDefinition GetDefinition(string norririoCode, bool indoor, Dradetra.Athletics.Enums.Gender gender)
         {
             // Any gender other than Men or Women matches only rows whose gender is "X".
             string gendr = "X";
             switch (gender)
             {
-                case Enums.Gender.Male:
+                case Dradetra.Athletics.Enums.Gender.Male:
                     gendr = "M";
                     break;
-                case Enums.Gender.Female:
+                case Dradetra.Athletics.Enums.Gender.Female:
                     gendr = "W";
                     break;
             }
@@ -106,7 +106,7 @@ namespace ExternalInterfaces.WorldAthletics
             return Definitions.FirstOrDefault(d => d.tafcode_international == norririoCode && d.indoor == indoor && d.gender == gendr);
         }
 
-        public static int? GetWaCode(string norririoCode, bool indoor, Enums.Gender gender)
+        public static int? GetWaCode(string norririoCode, bool indoor, Dradetra.Athletics.Enums.Gender gender)
         {
             // Null when no definition matches.
             return GetDefinition(norririoCode, indoor, gender)?.id;

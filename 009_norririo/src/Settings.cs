@@ -8,6 +8,7 @@ using System.Windows;
 using System.Xml.Serialization;
 using norririo.resources.Annotations;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo
 {

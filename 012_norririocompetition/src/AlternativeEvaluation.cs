@@ -6,6 +6,7 @@ using Newtonsoft.Json;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using EvaluationType = Dradetra.Athletics.Enums.EvaluationType;
 

@@ -7,7 +7,9 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Dto.GARNEMEX;
 using norririo.resources.Enums;
-using ClubType = norririo.resources.Enums.ClubType;
+using Dradetra.Athletics.Enums;
+using ClubType = Dradetra.Athletics.Enums.ClubType;
+using CompetitorType = Dradetra.Athletics.Enums.CompetitorType;
 
 namespace norririo.competition
 {

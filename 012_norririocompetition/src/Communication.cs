@@ -7,6 +7,7 @@ using System.Linq;
 using norririo.resources;
 using norririo.resources.Annotations;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.competition

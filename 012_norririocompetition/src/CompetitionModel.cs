@@ -9,20 +9,21 @@ using norririo.resources.Enums;
 using norririo.resources.Helper;
 using norririo.torrazo;
 using Dradetra.Athletics.Enums;
-using CompetitionEnvironment = norririo.resources.Enums.CompetitionEnvironment;
-using CompetitionType = norririo.resources.Enums.CompetitionType;
-using EntryState = norririo.resources.Enums.EntryState;
-using EventType = norririo.resources.Enums.EventType;
-using Gender = norririo.resources.Enums.Gender;
-using NationPrintout = norririo.resources.Enums.NationPrintout;
-using Regulations = norririo.resources.Enums.Regulations;
-using RecordType = norririo.resources.Enums.RecordType;
-using RecordSubType = norririo.resources.Enums.RecordSubType;
-using RoundState = norririo.resources.Enums.RoundState;
-using TimingDevice = norririo.resources.Enums.TimingDevice;
-using EnduranceMeasurementDevice = norririo.resources.Enums.EnduranceMeasurementDevice;
-using CommunicationType = norririo.resources.Enums.CommunicationType;
+using CompetitionEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment;
+using CompetitionType = Dradetra.Athletics.Enums.CompetitionType;
+using EntryState = Dradetra.Athletics.Enums.EntryState;
+using EventType = Dradetra.Athletics.Enums.EventType;
+using Gender = Dradetra.Athletics.Enums.Gender;
+using NationPrintout = Dradetra.Athletics.Enums.NationPrintout;
+using Regulations = Dradetra.Athletics.Enums.Regulations;
+using RecordType = Dradetra.Athletics.Enums.RecordType;
+using RecordSubType = Dradetra.Athletics.Enums.RecordSubType;
+using RoundState = Dradetra.Athletics.Enums.RoundState;
+using TimingDevice = Dradetra.Athletics.Enums.TimingDevice;
+using EnduranceMeasurementDevice = Dradetra.Athletics.Enums.EnduranceMeasurementDevice;
+using CommunicationType = Dradetra.Athletics.Enums.CommunicationType;
 using EvaluationType = Dradetra.Athletics.Enums.EvaluationType;
+using CompetitorType = Dradetra.Athletics.Enums.CompetitorType;
 
 namespace norririo.competition
 {
@@ -637,8 +638,8 @@ namespace norririo.competition
         }
 
         /// <summary>
-        /// One tracker per record code held (WR, NR, CR ...) that has none yet, and every
-        /// record without a tracker linked to the one of its code.
+        /// One tracker per record code held (WR, NR, CR ...) that has none yet (records find
+        /// their tracker by code).
         /// </summary>
         public void GenerateRecordTrackers()
         {
@@ -650,7 +651,6 @@ namespace norririo.competition
                     tracker = new TrackingRecordItem(Serie) { Competition = this, Code = g.Key, PrintCode = g.Key, Shortname = g.Key, Longname = g.Key, Priority = TrackingRecordItems.Count + 1 };
                     tracker.UpdateNavigation();
                 }
-                foreach (var r in g.Where(r => r.ResolverTracker == null)) r.ResolverTracker = tracker;
             }
         }
 

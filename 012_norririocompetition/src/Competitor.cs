@@ -8,6 +8,7 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Annotations;
 using norririo.resources.Enums;
+using Gender = Dradetra.Athletics.Enums.Gender;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
 using norririo.competition.Helper;

@@ -6,8 +6,9 @@ using Newtonsoft.Json;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
-using EntryEditor = norririo.resources.Enums.EntryEditor;
+using EntryEditor = Dradetra.Athletics.Enums.EntryEditor;
 
 namespace norririo.competition
 {

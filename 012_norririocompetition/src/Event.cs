@@ -9,10 +9,11 @@ using norririo.competition.Helper;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using EvaluationType = Dradetra.Athletics.Enums.EvaluationType;
-using EventType = norririo.resources.Enums.EventType;
-using Gender = norririo.resources.Enums.Gender;
+using EventType = Dradetra.Athletics.Enums.EventType;
+using Gender = Dradetra.Athletics.Enums.Gender;
 
 namespace norririo.competition
 {
@@ -641,16 +642,14 @@ namespace norririo.competition
 
         #region settings from the competition
         /// <summary>
-        /// Call room time from the competition: hurdles, pole vault, technical, combined or run.
+        /// Call room time from the competition for hurdle races and pole vault (the competition
+        /// keeps call room times only for these); other events keep their own.
         /// </summary>
         public void SetCallroomTime()
         {
             if (Competition == null) return;
             if (Type == EventType.HurdleRun) Callroomtime = Competition.Callroomtime_hurdle;
             else if (IsIntShort("PV")) Callroomtime = Competition.Callroomtime_pole;
-            else if (EventTypeHelper.isTechnicalEvent(Type)) Callroomtime = Competition.Callroomtime_tech;
-            else if (EventTypeHelper.isTeamOrMultiEvent(Type)) Callroomtime = Competition.Callroomtime_multi;
-            else Callroomtime = Competition.Callroomtime_run;
         }
 
         /// <summary>Registration time in minutes before the start, by kind of event.</summary>
@@ -857,27 +856,6 @@ namespace norririo.competition
             int i = 0;
             foreach (var sub in Children.OrderBy(c => c.Order).ThenBy(c => c.Child?.Order ?? 0).ToList())
                 sub.Order = i++;
-        }
-
-        /// <summary>
-        /// Makes the link list equal to the given ids (network sync): links not named are
-        /// removed, named ones that exist are kept. Returns true when the list changed.
-        /// </summary>
-        public bool SyncChildCollection(ObservableList<Subevent> collection, IEnumerable<Subevent> wanted)
-        {
-            var target = wanted?.Where(w => w != null).ToList() ?? new List<Subevent>();
-            bool changed = false;
-            foreach (var s in collection.Where(s => !target.Contains(s)).ToList())
-            {
-                collection.Remove(s);
-                changed = true;
-            }
-            foreach (var s in target.Where(t => !collection.Contains(t)))
-            {
-                collection.Add(s);
-                changed = true;
-            }
-            return changed;
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using norririo.competition.ExternalInterfaces.ODF;
 using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 
 namespace norririo.competition

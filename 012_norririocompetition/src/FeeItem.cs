@@ -37,11 +37,11 @@ namespace norririo.competition
         /// <summary>
         /// The amount type.
         /// </summary>
-        private norririo.resources.Enums.FeeItemType _feeItemType;
+        private Dradetra.Athletics.Enums.FeeItemType _feeItemType;
         /// <summary>
         /// Gets or sets the amount type of the fee item.
         /// </summary>
-        public norririo.resources.Enums.FeeItemType FeeItemType { get { return _feeItemType; } set { SetProperty(ref _feeItemType, value); } }
+        public Dradetra.Athletics.Enums.FeeItemType FeeItemType { get { return _feeItemType; } set { SetProperty(ref _feeItemType, value); } }
 
         /// <summary>
         /// The value of the fee item.

@@ -11,9 +11,10 @@ using norririo.competition.HeatTracking;
 using norririo.resources;
 using norririo.resources.Dto.LiveResultsLink;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
-using EventType = norririo.resources.Enums.EventType;
-using RoundState = norririo.resources.Enums.RoundState;
+using EventType = Dradetra.Athletics.Enums.EventType;
+using RoundState = Dradetra.Athletics.Enums.RoundState;
 
 namespace norririo.competition
 {

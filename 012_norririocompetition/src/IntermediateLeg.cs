@@ -1,6 +1,5 @@
 using System;
 using norririo.resources;
-using norririo.competition.NetworkDto;
 
 namespace norririo.competition
 {

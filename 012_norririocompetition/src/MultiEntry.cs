@@ -6,8 +6,9 @@ using Newtonsoft.Json;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
-using EventType = norririo.resources.Enums.EventType;
+using EventType = Dradetra.Athletics.Enums.EventType;
 
 namespace norririo.competition
 {

@@ -13,12 +13,13 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Annotations;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using BrivaTo2.LinkObjects.Enums;
 using WPFLocalizeExtension.Extensions;
 using BRARETEC;
 using BRARETEC.Core.Comparer;
-using EventType = norririo.resources.Enums.EventType;
+using EventType = Dradetra.Athletics.Enums.EventType;
 
 namespace norririo.competition
 {
@@ -881,7 +882,7 @@ namespace norririo.competition
         public SetMode EffectiveSetMode
         {
             // Falls back to the event's set mode, then to the enum default.
-            get { return _setmode ?? Event?.SetMode ?? default(norririo.resources.Enums.SetMode); }
+            get { return _setmode ?? Event?.SetMode ?? default(Dradetra.Athletics.Enums.SetMode); }
         }
 
         [NotMapped]

@@ -6,6 +6,7 @@ using System.Text;
 using Newtonsoft.Json;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition
 {

@@ -9,8 +9,8 @@ using System.Xml.Serialization;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
-using norririo.resources.Interfaces;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.competition

@@ -6,6 +6,7 @@ using norririo.resources;
 using MoreLinq;
 using System.Data.SqlTypes;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.competition.Helper;
 using norririo.jsondata;

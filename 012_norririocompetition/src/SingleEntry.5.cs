@@ -5,16 +5,14 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using NCalc;
-using norririo.competition.Infos;
 using norririo.competition.Helper;
 
 using norririo.torrazo;
+using norririo.resources;
 using norririo.jsondata;
-using norririo.resources.Comparer;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
-using norririo.resources.ManualEntries;
-using norririo.resources.Runtime_Parameters;
 
 namespace norririo.competition
 {

@@ -1,3 +1,4 @@
+using PointtableType = Dradetra.Athletics.Enums.PointTableType;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,11 +12,10 @@ using norririo.jsondata;
 using Newtonsoft.Json;
 using norririo.competition.Helper;
 using static norririo.competition.Helper.RankingAndOrdering;
-using static norririo.competition.Helper.RankingAndOrdering.HelperModels;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using System.ComponentModel;
 using norririo.resources.Helper;
-using static norririo.competition.BL.ManageEntry;
 
 namespace norririo.competition
 {

@@ -5,7 +5,7 @@ using System.Linq;
 using Newtonsoft.Json;
 using norririo.resources;
 using norririo.resources.Enums;
-using norririo.resources.Extensions;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using WPFLocalizeExtension.Engine;
 using WPFLocalizeExtension.Extensions;

@@ -8,8 +8,8 @@ using norririo.competition.JsonData.BaseData;
 using norririo.torrazo;
 using norririo.jsondata;
 using norririo.resources;
-using norririo.resources.DataPersistence;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.competition {

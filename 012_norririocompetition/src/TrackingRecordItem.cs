@@ -7,7 +7,10 @@ using norririo.competition;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
+using RecordType = Dradetra.Athletics.Enums.RecordType;
+using RecordSubType = Dradetra.Athletics.Enums.RecordSubType;
 
 namespace norririo.competition
 {

@@ -10,6 +10,7 @@ using IdentityModel.Client;
 using norririo.competition.ExternalInterfaces.ODF;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition
 {

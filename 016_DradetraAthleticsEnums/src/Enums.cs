@@ -260,7 +260,9 @@ namespace Dradetra.Athletics.Enums
         Oelv,
         LuxFLA,
         Garnemex,
-        Knau
+        Knau,
+        Spv,
+        Lbfa
     }
 
 

@@ -24,6 +24,7 @@ using norririo.competition;
 using norririo.resources;
 using norririo.resources.Dto.LiveResultsLink;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.asynccomm

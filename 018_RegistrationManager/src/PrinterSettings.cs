@@ -2,10 +2,11 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using norririo.asynccomm.Annotations;
-using norririo.competition.ExternalDevices.Printer.ESCPOSPrinter;
+using static norririo.competition.ExternalDevices.Printer.ESCPOSPrinter;
 using norririo.Converter;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace RegistrationManager
 {

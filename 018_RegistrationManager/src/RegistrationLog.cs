@@ -8,6 +8,7 @@ using norririo.competition;
 using norririo.competition.Helper;
 using norririo.Converter;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 
 namespace RegistrationManager

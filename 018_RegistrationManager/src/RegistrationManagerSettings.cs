@@ -10,6 +10,7 @@ namespace RegistrationManager
     using norririo.competition.ExternalDevices.Printer.ESCPOSPrinter;
     using norririo.Converter;
     using norririo.resources.Enums;
+    using Dradetra.Athletics.Enums;
     using System.Windows;
 
     /// <summary>

@@ -9,6 +9,7 @@ using norririo.competition.Helper;
 using norririo.Converter;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using WPFLocalizeExtension.Extensions;
 

@@ -46,7 +46,7 @@ namespace norririo.resources
         /// Seconds below a minute ("45.32"), minutes below an hour ("1:45.32"), else hours
         /// ("1:01:45.32").
         /// </summary>
-        public static string GetTimeNormalString(double time, int resolution = 2, int roundingSize = -1, string decimalSeparator = null)
+        public static string GetTimeNormalString(this double time, int resolution = 2, int roundingSize = -1, string decimalSeparator = null)
         {
             return FormatTime(time, resolution, roundingSize, decimalSeparator, 0, PrintShortening.LeadingZeros);
         }
@@ -55,7 +55,7 @@ namespace norririo.resources
         /// Hours layout "h:mm:ss.ff". With shortenHours (default) zero hours are left out as the
         /// options say; without it the layout is always complete ("0:58:12").
         /// </summary>
-        public static string GetTimeHoursString(double time, int resolution = 2, int roundingSize = -1, string decimalSeparator = null,
+        public static string GetTimeHoursString(this double time, int resolution = 2, int roundingSize = -1, string decimalSeparator = null,
             bool shortenHours = true, PrintShortening options = PrintShortening.TimeFormatDefault)
         {
             return FormatTime(time, resolution, roundingSize, decimalSeparator, 2, shortenHours ? options : PrintShortening.None);

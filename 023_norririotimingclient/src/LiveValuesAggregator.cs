@@ -1,7 +1,7 @@
 using norririo.competition;
 using norririo.competition.ExternalDevices.Livetime;
 
-using YG;
+using BRARETEC;
 
 namespace norririo.timingclient
 {

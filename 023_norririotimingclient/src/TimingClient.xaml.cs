@@ -32,9 +32,10 @@ using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
-using YG.Drawing;
-using static YG.FileSystemHelper;
+using BRARETEC.Drawing;
+using static BRARETEC.FileSystemHelper;
 
 namespace norririo.timingclient
 {
@@ -1975,7 +1976,7 @@ namespace norririo.timingclient
             )
                 return;
 
-            YG.SportTime.SportTime timeNow = YG.SportTime.SportTime.Now;
+            BRARETEC.SportTime.SportTime timeNow = BRARETEC.SportTime.SportTime.Now;
 
             foreach (ITimingDisplayOutputDevice display in DisplayOutputDevices)
             {

@@ -11,6 +11,7 @@ using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.UI.Helper.NorririoTab;
 using WPFLocalizeExtension.Extensions;
 

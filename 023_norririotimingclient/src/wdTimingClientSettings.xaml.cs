@@ -3,10 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using norririo.resources;
-using Button = norririo.resources.Controls.LayoutControlButton;
 using System.Windows.Threading;
-using norririo.databaseclient;
-using norririo.resources.LayoutControlInterfaces;
 
 namespace norririo.timingclient
 {

@@ -5,6 +5,7 @@ using BRARETEC.Communication.Tcp;
 
 using norririo.TechnicalClient.ExternalCommunication;
 using norririo.TechnicalClient.ExternalCommunication.Messages;
+using MessagesToTechnicalClient = norririo.TechnicalClient.ExternalCommunication.Messages.MessagesToTechnicalClient;
 
 namespace norririo.technicalclient
 {
@@ -13,7 +14,7 @@ namespace norririo.technicalclient
     /// In reality, this is a client server (CS) system, where the technical client "serves"
     /// the norririo.
     /// </summary>
-    public class ExternalCommunicationServer : YG.SimpleBindableBase
+    public class ExternalCommunicationServer : BRARETEC.SimpleBindableBase
     {
 
         public TcpServer TcpServer { get; protected set; }

@@ -29,6 +29,7 @@ using norririo.torrazo;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.TechnicalClient.ExternalCommunication.Messages.MessagesFromTechnicalClient;
 using norririo.UI;
 using norririo.UI.Helper;

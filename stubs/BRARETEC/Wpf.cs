@@ -77,7 +77,8 @@ namespace BRARETEC.WPF.FileDialogs
     {
         public string SelectedPath { get; set; }
 
-        public bool? ShowDialog()
+        /// <summary>True when a folder was chosen (callers use the result as a condition).</summary>
+        public bool ShowDialog()
         {
             using (var dialog = new System.Windows.Forms.FolderBrowserDialog())
             {

@@ -8,6 +8,7 @@ using ExternalInterfaces.WorldAthletics.DataModel;
 using ExternalInterfaces.WorldAthletics.Results;
 using NLog;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using Xunit;
 
 namespace ExternalInterfaces.WorldAthletics.Tests

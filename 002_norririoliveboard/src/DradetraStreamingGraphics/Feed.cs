@@ -22,15 +22,15 @@ using norririo.liveboard.DradetraDisplayBoard.Layouts;
 using norririo.resources;
 using norririo.torrazo;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Language;
 using norririo.resources.Controls;
 using norririo.resources.Helper;
 using norririo.competition.Converter;
 using norririo.competition.Helper;
 using norririo.liveboard.Viewer;
-using YG;
+using BRARETEC;
 using BRARETEC.Communication.Tcp;
-using YG.Helper;
 
 namespace norririo.liveboard.DradetraStreamingGraphics
 {

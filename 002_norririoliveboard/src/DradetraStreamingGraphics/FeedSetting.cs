@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using GongSolutions.Wpf.DragDrop;
-using YG.Core;
+using BRARETEC.Core;
 
 namespace norririo.liveboard.DradetraStreamingGraphics
 {

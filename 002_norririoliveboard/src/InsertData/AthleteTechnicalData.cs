@@ -5,6 +5,7 @@ using norririo.competition;
 using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.liveboard.InsertData
 {

@@ -7,6 +7,7 @@ using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Language;
 

@@ -7,6 +7,7 @@ using norririo.competition;
 using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Language;
 
 using BRARETEC.WelleNo;

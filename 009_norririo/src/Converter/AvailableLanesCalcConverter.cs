@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.Converter

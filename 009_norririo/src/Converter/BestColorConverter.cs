@@ -7,6 +7,7 @@ using System.Windows.Media;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
 

@@ -6,6 +6,7 @@ using System.Windows.Media;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.Converter

@@ -7,6 +7,7 @@ using System.Windows.Data;
 using norririo.asynccomm.BrokerModel;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {
@@ -34,7 +35,7 @@ namespace norririo.Converter
 			{
 				return NorririoBrushes.Warning_Yellow;
 			}
-			else if (broker != null && broker.RunState == BrokerServerRunState.Standalone && !client.ShouldBeConnected)
+			else if (broker != null && broker.RunState == BrokerServerRunState.NotRunning && !client.ShouldBeConnected)
 			{
 				return NorririoBrushes.Warning_Yellow;
 			}
@@ -99,16 +100,16 @@ namespace norririo.Converter
 					}
 				}
 			}
-			else if (broker != null && broker.RunState == BrokerServerRunState.RunningLocal)
+			else if (broker != null && broker.RunState == BrokerServerRunState.LocalOnly)
 			{
 				return NorririoBrushes.OK_Green;
 			}
-			else if (broker != null && broker.RunState == BrokerServerRunState.RunningRemote)
+			else if (broker != null && broker.RunState == BrokerServerRunState.RemoteOnly)
 			{
 				// Remote modes are green only while the remote side is connected.
 				return broker.IsRemoteConnected ? NorririoBrushes.OK_Green : NorririoBrushes.Problem_Red;
 			}
-			else if (broker != null && broker.RunState == BrokerServerRunState.RunningRemoteAndLocal)
+			else if (broker != null && broker.RunState == BrokerServerRunState.LocalAndRemote)
 			{
 				return broker.IsRemoteConnected ? (NorririoBrushes.OK_Green) : (NorririoBrushes.Problem_Red);
 			}

@@ -7,6 +7,7 @@ using System.Windows.Data;
 using norririo.asynccomm.BrokerModel;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.Converter
@@ -37,7 +38,7 @@ namespace norririo.Converter
 			{
 				return NorririoBrushes.Warning_Yellow;
 			}
-			else if (broker != null && broker.RunState == BrokerServerRunState.Standalone && !client.ShouldBeConnected)
+			else if (broker != null && broker.RunState == BrokerServerRunState.NotRunning && !client.ShouldBeConnected)
 			{
 				return LocExtension.GetLocalizedValue<String>("norririo.resources:ui:network_stand_alone");
 			}
@@ -97,15 +98,15 @@ namespace norririo.Converter
 					}
 				}
 			}
-			else if (broker != null && broker.RunState == BrokerServerRunState.RunningLocal)
+			else if (broker != null && broker.RunState == BrokerServerRunState.LocalOnly)
 			{
 				return LocExtension.GetLocalizedValue<String>("norririo.resources:ui:network_local_server_running");
 			}
-			else if (broker != null && broker.RunState == BrokerServerRunState.RunningRemote)
+			else if (broker != null && broker.RunState == BrokerServerRunState.RemoteOnly)
 			{
 				return broker.IsRemoteConnected ? (LocExtension.GetLocalizedValue<String>("norririo.resources:ui:network_remote_server_running")) : (LocExtension.GetLocalizedValue<String>("norririo.resources:ui:network_remote_server_error"));
 			}
-			else if (broker != null && broker.RunState == BrokerServerRunState.RunningRemoteAndLocal)
+			else if (broker != null && broker.RunState == BrokerServerRunState.LocalAndRemote)
 			{
 				return broker.IsRemoteConnected ? (LocExtension.GetLocalizedValue<String>("norririo.resources:ui:network_local_server_running_remote_running")) : (LocExtension.GetLocalizedValue<String>("norririo.resources:ui:network_local_server_running_remote_error"));
 			}

@@ -6,7 +6,6 @@ using System.Windows;
 using WPFLocalizeExtension.Extensions;
 using norririo.competition;
 using norririo.Printing.Pdos;
-using Printer = norririo.Printing.Printer;
 using System.Windows.Documents;
 using norririo.competition.Helper;
 

@@ -7,6 +7,7 @@ using System.Windows.Data;
 using norririo.torrazo;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {

@@ -8,6 +8,7 @@ using norririo.resources;
 using norririo.resources.Helper;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {

@@ -1,5 +1,6 @@
 using System.Windows.Data;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.Converter

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.UI.Helper;
 using WPFLocalizeExtension.Extensions;
 

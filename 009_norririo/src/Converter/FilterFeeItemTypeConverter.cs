@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Data;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using MoreLinq;
 
 namespace norririo.Converter

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Data;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {

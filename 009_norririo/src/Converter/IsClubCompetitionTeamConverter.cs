@@ -5,6 +5,7 @@ using System.Windows.Data;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {

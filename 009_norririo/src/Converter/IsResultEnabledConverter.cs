@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Data;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {

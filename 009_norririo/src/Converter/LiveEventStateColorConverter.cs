@@ -4,6 +4,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using norririo.resources.Dto.LiveResultsLink;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 
 namespace norririo.Converter

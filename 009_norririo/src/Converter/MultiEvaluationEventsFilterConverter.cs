@@ -8,6 +8,7 @@ using norririo.competition;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {

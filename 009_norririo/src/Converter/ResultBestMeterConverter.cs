@@ -8,6 +8,7 @@ using C1.WPF.DataGrid;
 using norririo.resources;
 using norririo.resources.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.competition;
 using norririo.competition.Helper;
 using WPFLocalizeExtension.Extensions;

@@ -10,7 +10,7 @@ using norririo.resources.Helper;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
-using AutoMapper;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.Converter

@@ -4,6 +4,7 @@ using System.Windows.Data;
 using norririo.resources;
 using norririo.resources.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.competition;
 using norririo.competition.Helper;
 using C1.WPF.DataGrid;

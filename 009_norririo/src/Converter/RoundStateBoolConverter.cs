@@ -2,6 +2,7 @@ using System;
 using System.Windows.Data;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {

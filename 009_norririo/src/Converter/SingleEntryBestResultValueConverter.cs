@@ -7,6 +7,7 @@ using WPFLocalizeExtension.Extensions;
 
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {

@@ -31,9 +31,9 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Windows;
 using CType = SyvotoStructure.Enums.SyvotoClubType;
-using CClubType = norririo.resources.Enums.ClubType;
+using CClubType = Dradetra.Athletics.Enums.ClubType;
 using GType = SyvotoStructure.Enums.SyvotoGender;
-using Gender = norririo.resources.Enums.Gender;
+using Gender = Dradetra.Athletics.Enums.Gender;
 
 namespace norririo.ExternalInterface
 {
@@ -266,7 +266,7 @@ namespace norririo.ExternalInterface
 
 
 
-        public async Task DownloadDefinitions(string settingsPath, DefinitionFederation federation, string culture, Helper.setStatusDelegate? setStatus = null, Action? onSuccess = null, string? baseUrlOverride = null)
+        public async Task DownloadDefinitions(string settingsPath, DefinitionFederation federation, string culture, setStatusDelegate? setStatus = null, Action? onSuccess = null, string? baseUrlOverride = null)
         {
             setStatus?.Invoke("norririo.resources:ui:defdownload_probing_folder".LocExt(), 0);
             if (!FilesystemPermissionHelper.hasWriteAccessToFolder(settingsPath))

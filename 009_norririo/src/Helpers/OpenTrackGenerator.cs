@@ -8,6 +8,7 @@ using norririo.competition;
 using norririo.competition.OpenTrack.ExtendedOT;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Helpers
 {

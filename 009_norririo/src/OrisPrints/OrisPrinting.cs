@@ -10,6 +10,7 @@ using norririo.OrisPrints.RecordsSet;
 using norririo.Printing;
 using norririo.Printing.OrisPrints;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;

@@ -3,6 +3,7 @@ using norririo.competition.Helper;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
@@ -949,7 +950,7 @@ namespace norririo.Printing
             var nextround = round.Event.Rounds.FirstOrDefault(r => r.PreviousRound == round);
             if (nextround == null)
             {
-                GlobalListener.Instance.NotifyGlobalLog(null, "Unable to find Next Round", GlobalLogLevel.ERROR);
+                GlobalListener.Instance.NotifyGlobalLog(null, "Unable to find Next Round", GlobalLogLevel.Error);
                 return container;
             }
 

@@ -6,6 +6,7 @@ using norririo.jsondata;
 using norririo.resources.Printing;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using System.Windows;
 using norririo.resources.Internationalization;
 using norririo.competition.Helper;

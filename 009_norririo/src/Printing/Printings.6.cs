@@ -7,6 +7,7 @@ using norririo.Printing.Startlist;
 using norririo.Printing.ResultOverviewlist;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using System.Linq;

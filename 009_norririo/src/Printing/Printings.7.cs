@@ -12,6 +12,7 @@ using System.Windows;
 using norririo.Printing.Pdos;
 using norririo.resources.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.Printing.Printtypes;
 using MoreLinq;
 using System.Windows.Forms;

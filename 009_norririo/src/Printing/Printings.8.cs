@@ -12,10 +12,10 @@ using norririo.Printing.EntryReceipt;
 using norririo.resources;
 using norririo.resources.Printing;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.UI;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
-using Container = norririo.Printing.EntryReceipt.Container;
 
 #endregion
 

@@ -9,6 +9,7 @@ using norririo.Printing.RecordsSet;
 using norririo.Printing.Timetable;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 

@@ -12,6 +12,7 @@ using norririo.competition;
 using norririo.Converter;
 using norririo.Printing.Pdos;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.Sorter;
 using norririo.UI;

@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Sorter
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Data;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using System.Collections.Generic;
 using System.Linq;
 

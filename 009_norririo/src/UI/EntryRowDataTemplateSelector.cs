@@ -1,5 +1,6 @@
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 
 namespace norririo.UI

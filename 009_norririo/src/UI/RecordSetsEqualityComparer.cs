@@ -2,6 +2,7 @@ using System.Linq;
 using norririo.Helpers.PagedApi;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.UI
 {

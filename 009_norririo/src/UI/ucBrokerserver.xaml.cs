@@ -156,7 +156,7 @@ namespace norririo.UI
 
             Dispatcher.BeginInvoke(new Action(delegate ()
             {
-                if (e.Level == GlobalLogLevel.INFO || e.Level == GlobalLogLevel.ERROR)
+                if (e.Level == GlobalLogLevel.Info || e.Level == GlobalLogLevel.Error)
                 {
                     lst_LapLog.Items.Insert(0, DateTime.Now.ToString("HH:mm:ss") + ": " + e);
                 }
@@ -167,7 +167,7 @@ namespace norririo.UI
         /// <summary>
         /// Persists the lap server the uploader switched to, so the next InitLap starts from it.
         /// </summary>
-        private void MainUploader_OnLapServerChanged(Enums.LapServer ls)
+        private void MainUploader_OnLapServerChanged(norririo.resources.Enums.LapServer ls)
         {
             App.Settings.LapServer = ls;
         }
@@ -180,7 +180,7 @@ namespace norririo.UI
             await App.BrokerServer.StopRemote();
             // Cleanup runs only if the server really reached STOPPED; otherwise the probe stays
             // off and the handler stays attached.
-            if (App.BrokerServer.RunState == BrokerServerRunState.STOPPED)
+            if (App.BrokerServer.RunState == BrokerServerRunState.NotRunning)
             {
                 App.Probe.Start();
                 App.BrokerServer.LapUploadManager.MainUploader.ActivateLapSender = false;
@@ -190,7 +190,7 @@ namespace norririo.UI
                 }
                 catch (Exception)
                 {
-                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to remove LapServerChange Handler", GlobalLogLevel.WARN);
+                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to remove LapServerChange Handler", GlobalLogLevel.Warning);
                 }
             }
         }
@@ -238,7 +238,7 @@ namespace norririo.UI
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, "Unable to start Local Server:" + ex, GlobalLogLevel.WARN);
+                GlobalListener.Instance.NotifyGlobalLog(this, "Unable to start Local Server:" + ex, GlobalLogLevel.Warning);
                 sp_networkadapter_selection.IsEnabled = true;
                 btn_StartLocal.IsEnabled = true;
                 btn_StopLocal.IsEnabled = false;
@@ -252,7 +252,7 @@ namespace norririo.UI
             btn_StartLocal.IsEnabled = true;
             btn_StopLocal.IsEnabled = false;
             await App.BrokerServer.StopLocal();
-            if (App.BrokerServer.RunState == BrokerServerRunState.STOPPED)
+            if (App.BrokerServer.RunState == BrokerServerRunState.NotRunning)
             {
                 App.Probe.Start();
                 App.BrokerServer.LapUploadManager.MainUploader.ActivateLapSender = false;
@@ -262,7 +262,7 @@ namespace norririo.UI
                 }
                 catch (Exception)
                 {
-                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to remove LapServerChange Handler", GlobalLogLevel.WARN);
+                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to remove LapServerChange Handler", GlobalLogLevel.Warning);
                 }
             }
         }
@@ -322,14 +322,14 @@ namespace norririo.UI
                     if(fired)
                     {
                         _splash.LoadComplete();
-                        GlobalListener.Instance.NotifyGlobalLog(this, "Internet Connect looks good", GlobalLogLevel.WARN);
+                        GlobalListener.Instance.NotifyGlobalLog(this, "Internet Connect looks good", GlobalLogLevel.Warning);
                         return;
                     }
 
                     if (!App.BrokerClient.ShouldBeConnected)
                     {
                         _splash.LoadComplete();
-                        GlobalListener.Instance.NotifyGlobalLog(this, "User canceled connection", GlobalLogLevel.WARN);
+                        GlobalListener.Instance.NotifyGlobalLog(this, "User canceled connection", GlobalLogLevel.Warning);
                         return;
                     }
                 }
@@ -430,7 +430,7 @@ namespace norririo.UI
                     }
                     catch (Exception)
                     {
-                        GlobalListener.Instance.NotifyGlobalLog(this, "Unable to Write Downloader Info to DB", GlobalLogLevel.WARN);
+                        GlobalListener.Instance.NotifyGlobalLog(this, "Unable to Write Downloader Info to DB", GlobalLogLevel.Warning);
                     }
                 }
 

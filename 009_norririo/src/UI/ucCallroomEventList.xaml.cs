@@ -11,6 +11,7 @@ using norririo.competition;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using DataGrid = C1.WPF.DataGrid.DataGrid;
 

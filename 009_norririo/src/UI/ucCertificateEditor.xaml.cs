@@ -10,6 +10,7 @@ using norririo.UI.Helper;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 using norririo.Printing.Pdos;

@@ -155,7 +155,7 @@ namespace norririo.UI
         /// </summary>
         private void butCreate_Click(object sender, RoutedEventArgs e)
         {
-            if (App.BrokerServer.RunState != BrokerServerRunState.Stopped || App.BrokerClient.ShouldBeConnected)
+            if (App.BrokerServer.RunState != BrokerServerRunState.NotRunning || App.BrokerClient.ShouldBeConnected)
             {
                 MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:change_not_allowed_in_network"));
                 return;
@@ -187,7 +187,7 @@ namespace norririo.UI
 
         private void butDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (App.BrokerServer.RunState != BrokerServerRunState.Stopped || App.BrokerClient.ShouldBeConnected)
+            if (App.BrokerServer.RunState != BrokerServerRunState.NotRunning || App.BrokerClient.ShouldBeConnected)
             {
                 MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:change_not_allowed_in_network"));
                 return;
@@ -219,7 +219,7 @@ namespace norririo.UI
         /// </summary>
         private void cmb_DetailedExecution_Click(object sender, RoutedEventArgs e)
         {
-            if (App.BrokerServer.RunState != BrokerServerRunState.Stopped || App.BrokerClient.ShouldBeConnected)
+            if (App.BrokerServer.RunState != BrokerServerRunState.NotRunning || App.BrokerClient.ShouldBeConnected)
             {
                 MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:change_not_allowed_in_network"));
                 return;

@@ -8,6 +8,7 @@ using System;
 using System.Linq;
 using norririo.interop;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.torrazo;
 
 namespace norririo.UI

@@ -8,6 +8,7 @@ using System.Windows.Threading;
 using norririo.resources.Controls;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources;
 using WPFLocalizeExtension.Extensions;
 using Microsoft.Win32;

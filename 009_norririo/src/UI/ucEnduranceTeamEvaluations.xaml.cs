@@ -75,13 +75,13 @@ namespace norririo.UI
 				List<Event> query = new List<Event>();
                 if (newcode != "" && newcode != oldcode)
                 {
-                    query = this.App.DataBase.Serie.CurrentCompetition.Events.Where(c => (c.Short.ToLower() == newcode.ToLower()) && (c.Type == norririo.resources.Enums.EventType.Endurance)).ToList();
+                    query = this.App.DataBase.Serie.CurrentCompetition.Events.Where(c => (c.Short.ToLower() == newcode.ToLower()) && (c.Type == Dradetra.Athletics.Enums.EventType.Endurance)).ToList();
                 }
                 // When both code and name changed, the name lookup runs last and its result
                 // replaces the code lookup.
                 if (newname != "" && newname != oldname)
                 {    
-                    query = this.App.DataBase.Serie.CurrentCompetition.Events.Where(c => (c.Name == newname) && (c.Type == norririo.resources.Enums.EventType.Endurance)).ToList();
+                    query = this.App.DataBase.Serie.CurrentCompetition.Events.Where(c => (c.Name == newname) && (c.Type == Dradetra.Athletics.Enums.EventType.Endurance)).ToList();
                 }
 				// Only the first match is linked, and only if the evaluation does not already hold
 				// it, so an event is never listed twice.
@@ -190,7 +190,7 @@ namespace norririo.UI
 		{
 			((AlternativeEvaluation)e.NewItem).Competition = this.App.CurrentCompetition;
 			((AlternativeEvaluation)e.NewItem).Type = jsondata.EvaluationType.Endurance;   
-			((AlternativeEvaluation)e.NewItem).Key = norririo.resources.Enums.EvaluationKeyType.Individual;
+			((AlternativeEvaluation)e.NewItem).Key = Dradetra.Athletics.Enums.EvaluationKeyType.Individual;
 		}
 
 		#endregion

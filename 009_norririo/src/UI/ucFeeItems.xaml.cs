@@ -8,6 +8,7 @@ using WPFLocalizeExtension.Extensions;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.UI
 {

@@ -239,7 +239,7 @@ namespace norririo.UI
                 return;
             }
 
-            if (App.BrokerServer.RunState != BrokerServerRunState.Off)
+            if (App.BrokerServer.RunState != BrokerServerRunState.NotRunning)
             {
                 MessageBox.Show("database_change_revoke_server_mode".Localize());
                 return;
@@ -322,7 +322,7 @@ namespace norririo.UI
                 return;
             }
 
-            if (App.BrokerServer.RunState != BrokerServerRunState.Off)
+            if (App.BrokerServer.RunState != BrokerServerRunState.NotRunning)
             {
                 MessageBox.Show("database_change_revoke_server_mode".Localize());
                 return;

@@ -119,7 +119,7 @@ namespace norririo.UI
                 return;
             }
 
-            if (App.BrokerServer.RunState != BrokerServerRunState.Off)
+            if (App.BrokerServer.RunState != BrokerServerRunState.NotRunning)
             {
                 MessageBox.Show("database_change_revoke_server_mode".Localize());
                 return;

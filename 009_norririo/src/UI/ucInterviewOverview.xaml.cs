@@ -5,6 +5,7 @@ using norririo.competition;
 using norririo.competition.Events;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.UI
 {

@@ -13,6 +13,7 @@ using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using HelperEventsClassesCode = norririo.resources.Helper.EventTypeHelper;
 using WPFLocalizeExtension.Extensions;

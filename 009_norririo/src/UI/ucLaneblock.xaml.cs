@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.UI
 {

@@ -10,6 +10,7 @@ using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.UI.Competition_Setup.KiLa;
 using norririo.UI.EnduranceExecution;

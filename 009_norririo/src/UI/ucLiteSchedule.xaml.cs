@@ -10,12 +10,13 @@ using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.UI.EnduranceExecution;
 using norririo.UI.Execution;
 using norririo.UI.Printing;
 using WPFLocalizeExtension.Extensions;
-using EventType = norririo.resources.Enums.EventType;
+using EventType = Dradetra.Athletics.Enums.EventType;
 using EventsEventClassesComparer = norririo.competition.Helper.EventsEventClassesComparer;
 
 // ReSharper disable UselessBinaryOperation
@@ -151,7 +152,7 @@ namespace norririo.UI
             if (!(((FrameworkElement) sender).DataContext is RoundItem roundItem)) return;
             // The menu item's Tag must hold a RoundState value; any other Tag throws an invalid
             // cast here, and this handler has no catch.
-            var newState = (norririo.resources.Enums.RoundState) (((MenuItem) sender).Tag);
+            var newState = (Dradetra.Athletics.Enums.RoundState) (((MenuItem) sender).Tag);
             // The state is set locally before sending, so the screen updates even when the round
             // has no Round and nothing is sent.
             roundItem.State = newState;
@@ -173,7 +174,7 @@ namespace norririo.UI
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.ERROR);
+                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Error);
             }
         }
 
@@ -206,7 +207,7 @@ namespace norririo.UI
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.ERROR);
+                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Error);
             }
         }
 
@@ -253,7 +254,7 @@ namespace norririo.UI
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.ERROR);
+                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Error);
             }
         }
 
@@ -267,7 +268,7 @@ namespace norririo.UI
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.ERROR);
+                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Error);
             }
         }
 
@@ -363,7 +364,7 @@ namespace norririo.UI
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.ERROR);
+                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Error);
             }
         }
     }

@@ -10,6 +10,7 @@ using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
 
@@ -209,7 +210,7 @@ namespace norririo.UI
         {
             // Refused while this device runs a broker server or its client is meant to be
             // connected.
-            if (App.BrokerServer.RunState != BrokerServerRunState.NoServer || App.BrokerClient.ShouldBeConnected)
+            if (App.BrokerServer.RunState != BrokerServerRunState.NotRunning || App.BrokerClient.ShouldBeConnected)
             {
                 App.Notify(NotificationLevel.Warning, "norririo.resources:ui:merge_error_no_multi_network".Translate());
                 return;

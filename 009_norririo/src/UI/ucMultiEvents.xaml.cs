@@ -11,6 +11,7 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.UI.Competition_Setup;
 using WPFLocalizeExtension.Extensions;

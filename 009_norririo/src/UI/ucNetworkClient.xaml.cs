@@ -55,7 +55,7 @@ namespace norririo.UI
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, "Unable to start VNC: " + ex, GlobalLogLevel.WARN);
+                GlobalListener.Instance.NotifyGlobalLog(this, "Unable to start VNC: " + ex, GlobalLogLevel.Warning);
                 MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:vnc_viewer_start_error_text", (IValueConverter)null, null), LocExtension.GetLocalizedValue<string>("norririo.resources:ui:vnc_viewer_start_error_caption", (IValueConverter)null, null));
                 
             } finally

@@ -61,7 +61,7 @@ namespace norririo.UI {
         private async void btn_NewOfficialCommunication_Click(object sender, RoutedEventArgs e) {
             wdOfficialCommunicationEditor editor = new wdOfficialCommunicationEditor();
             Communication comed = new Communication(DatabaseHost.CurrentCompetition.Serie);
-            comed.CommunicationType = norririo.resources.Enums.CommunicationType.Official;
+            comed.CommunicationType = Dradetra.Athletics.Enums.CommunicationType.Official;
             comed.CreatedOn = System.DateTime.Now;
             editor.Competition = DatabaseHost.CurrentCompetition;
             editor.OfficialCommunication = comed;

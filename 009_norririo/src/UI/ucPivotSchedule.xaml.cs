@@ -12,6 +12,7 @@ using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
 using Class = norririo.competition.Class;

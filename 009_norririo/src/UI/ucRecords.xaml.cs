@@ -11,6 +11,7 @@ using norririo.competition.Helper;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.ExternalInterfaces.InternalFormats.BaseData;
 using norririo.resources.Helper;
 using Newtonsoft.Json;

@@ -12,6 +12,7 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.UI.Helper;
 

@@ -10,6 +10,7 @@ using norririo.competition;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.Sorter;
 using System.Windows.Media;

@@ -9,6 +9,7 @@ using norririo.competition;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.UI.Clubs;
 using norririo.UI.Helper;
 using WPFLocalizeExtension.Extensions;

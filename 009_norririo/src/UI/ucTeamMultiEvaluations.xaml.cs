@@ -15,6 +15,7 @@ namespace norririo.UI {
     using norririo.jsondata;
     using norririo.resources;
     using norririo.resources.Enums;
+    using Dradetra.Athletics.Enums;
 
     public partial class ucTeamMultiEvaluations : ucNorririoBase
     {
@@ -151,7 +152,7 @@ namespace norririo.UI {
                             // We create a automatic entry
                             norririo.competition.AlternativeEvaluation ae = new norririo.competition.AlternativeEvaluation(multi.Serie);
                             ae.Type = norririo.jsondata.EvaluationType.MultiEvaluation;
-                            ae.Key = norririo.resources.Enums.EvaluationKeyType.Bestof;
+                            ae.Key = Dradetra.Athletics.Enums.EvaluationKeyType.Bestof;
                             ae.Code = multi_eval.Shortname;
                             ae.Name = multi_eval.Longname;
                             ae.Classes.Add(multi.Classes.FirstOrDefault());

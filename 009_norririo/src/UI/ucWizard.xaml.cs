@@ -10,6 +10,7 @@ using norririo.competition;
 using norririo.competition.JsonHelper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.UI.Wizard;
 
@@ -204,7 +205,7 @@ namespace norririo.UI
             if (wizardParameterList.Any(p => EventTypeHelper.isKilaTeamEvent(p.JsonEventItem.Event.Type)))//wenn es einen KiLa Stafffel gibt
                 competition.Types.AddIfNotExists(CompetitionType.kilaStaffel);//KislaStafflege anvlegen (das sagt nur das es diesen Typ auf dem Wettkampf gibt)
 
-            if (wizardParameterList.Any(p => p.JsonEventItem.Event.Type == norririo.resources.Enums.EventType.Combined))//wenn es Combined gibt
+            if (wizardParameterList.Any(p => p.JsonEventItem.Event.Type == Dradetra.Athletics.Enums.EventType.Combined))//wenn es Combined gibt
                 competition.Types.AddIfNotExists(CompetitionType.mehrkampf);//Mehrkampf wird angelegt (das sagt nur das es diesen Typ auf dem Wettkampf gibt
 
             // Über alle zur erstellung der Events markierten eingaben gehen
@@ -247,12 +248,12 @@ namespace norririo.UI
                 }
                 else
                 {
-                    if (e.Type == norririo.resources.Enums.EventType.ShotPut)
+                    if (e.Type == Dradetra.Athletics.Enums.EventType.ShotPut)
                     {
                         ec.HasHeight = true;
                         ec.Height = p.WeightHeight;
                     }
-                    else if (e.Type == norririo.resources.Enums.EventType.Throw)
+                    else if (e.Type == Dradetra.Athletics.Enums.EventType.Throw)
                     {
                         ec.HasWeight = true;
                         ec.Weight = p.WeightHeight;
@@ -272,7 +273,7 @@ namespace norririo.UI
                 // Combined and team events get one final round if they have none, and their child
                 // events come from the JSON evaluation events matched by combined event and class
                 // short name.
-                if (p.JsonEventItem.Event.Type == norririo.resources.Enums.EventType.Combined || EventTypeHelper.isTeamEvent(p.JsonEventItem.Event.Type))
+                if (p.JsonEventItem.Event.Type == Dradetra.Athletics.Enums.EventType.Combined || EventTypeHelper.isTeamEvent(p.JsonEventItem.Event.Type))
                 {
                     if (e.Rounds.Count == 0)
                     {

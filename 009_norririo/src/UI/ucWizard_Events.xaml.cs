@@ -11,6 +11,7 @@ using norririo.competition.JsonHelper;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.UI.Helper;
 using WPFLocalizeExtension.Extensions;

@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.UI
 {

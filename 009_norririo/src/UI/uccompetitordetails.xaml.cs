@@ -18,6 +18,7 @@ using norririo.Helpers;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.UI.Clubs;
 using norririo.UI.Helper;

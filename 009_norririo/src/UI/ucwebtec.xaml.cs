@@ -16,6 +16,7 @@ using norririo.resources.Annotations;
 using norririo.Converter;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.competition;
 using norririo.competition.SelleLixLink;
 using norririo.resources.Dto.LiveResultsLink;

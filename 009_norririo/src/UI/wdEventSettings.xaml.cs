@@ -9,6 +9,7 @@ using norririo.competition.Helper;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.UI

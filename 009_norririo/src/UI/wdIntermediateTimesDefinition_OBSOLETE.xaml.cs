@@ -9,6 +9,7 @@ using System.Windows.Controls.Primitives;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 
 

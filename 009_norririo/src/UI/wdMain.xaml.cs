@@ -1533,7 +1533,7 @@ namespace norririo.UI
         {
             if (_app.BrokerServer.LapUploadManager.MainUploader != null)
             {
-                if (_app.BrokerServer.GetLapServer() != LapServer.Prod)
+                if (_app.BrokerServer.GetLapServer() != LapServer.LapLive)
                 {
                     // Builds every view once. These instances are reused for the lifetime of the
                     // window, and each tab refers to one of them by reference.
@@ -1554,7 +1554,7 @@ namespace norririo.UI
                 _app.BrokerServer.LapUploadManager.MainUploader.Serie = _app.DataBase.Serie;
             }
 
-            _app.BrokerServer.SetLapServer(LapServer.Prod);
+            _app.BrokerServer.SetLapServer(LapServer.LapLive);
 
             if (!_app.BrokerServer.LapUploadManager.MainUploader.CheckGermanDVD())
                 return false;
@@ -1588,7 +1588,7 @@ namespace norririo.UI
                 _app.BrokerServer.LapUploadManager.MainUploader.Serie = _app.DataBase.Serie;
             }
 
-            _app.BrokerServer.SetLapServer(LapServer.Prod);
+            _app.BrokerServer.SetLapServer(LapServer.LapLive);
 
 
             var retVal = await _app.BrokerServer.LapUploadManager.MainUploader.RequestLapLink(_app.DataBase.Serie);

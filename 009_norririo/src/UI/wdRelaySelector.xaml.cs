@@ -8,6 +8,7 @@ using norririo.resources.Annotations;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.UI

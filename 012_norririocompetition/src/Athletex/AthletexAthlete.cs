@@ -22,13 +22,13 @@ namespace norririo.competition.Athletex
             nation = c.Nation;
             switch (c.Gender)
             {
-                case resources.Enums.Gender.m:
+                case resources.Enums.Gender.Male:
                     gender = "m";
                     break;
-                case resources.Enums.Gender.f:
+                case resources.Enums.Gender.Female:
                     gender = "f";
                     break;
-                case resources.Enums.Gender.x:
+                case resources.Enums.Gender.Mixed:
                     gender = "x";
                     break;
                 default:
@@ -129,13 +129,13 @@ namespace norririo.competition.Athletex
                 switch (this.gender.ToLower())
                 {
                     case "m":
-                        c.Gender = resources.Enums.Gender.m;
+                        c.Gender = resources.Enums.Gender.Male;
                         break;
                     case "f":
-                        c.Gender = resources.Enums.Gender.f;
+                        c.Gender = resources.Enums.Gender.Female;
                         break;
                     case "x":
-                        c.Gender = resources.Enums.Gender.x;
+                        c.Gender = resources.Enums.Gender.Mixed;
                         break;
 
                 }

@@ -70,7 +70,7 @@ namespace norririo.competition.Athletex
             }
             catch (Exception exc)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, exc.ToString(), GlobalLogLevel.ERROR);
+                GlobalListener.Instance.NotifyGlobalLog(this, exc.ToString(), GlobalLogLevel.Error);
             }
 
             return null; // No return of an EntityBase needed

@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.jsondata;
 using WPFLocalizeExtension.Extensions;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Web;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.competition.Athletex

@@ -5,6 +5,7 @@ using norririo.resources;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.BradaTro;
 using System.Windows.Media;
 

@@ -4,6 +4,7 @@ using System.Linq;
 using AutoMapper;
 using norririo.competition.Utility;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.BrivaTo2LinkObjects
 {
@@ -79,22 +80,22 @@ namespace norririo.competition.BrivaTo2LinkObjects
             // A state with no case here leaves entry.State at its default.
             switch (singleEntry.State)
             {
-                case EntryState.DQ:
+                case EntryState.Dsq:
                     entry.State = BrivaTo2.LinkObjects.Enums.EntryState.DQ;
                     break;
                 case EntryState.NM:
                     entry.State = BrivaTo2.LinkObjects.Enums.EntryState.NM;
                     break;
-                case EntryState.DNF:
+                case EntryState.Dnf:
                     entry.State = BrivaTo2.LinkObjects.Enums.EntryState.DNF;
                     break;
-                case EntryState.DNS:
+                case EntryState.Dns:
                     entry.State = BrivaTo2.LinkObjects.Enums.EntryState.DNS;
                     break;
                 case EntryState.Ok:
                     entry.State = BrivaTo2.LinkObjects.Enums.EntryState.Ok;
                     break;
-                case EntryState.Race:
+                case EntryState.Set:
                     entry.State = BrivaTo2.LinkObjects.Enums.EntryState.Race;
                     break;
                 case EntryState.None:
@@ -149,16 +150,16 @@ namespace norririo.competition.BrivaTo2LinkObjects
             // FromEntry.
             switch (State)
             {
-                case BrivaTo2.LinkObjects.Enums.EntryState.DQ:
+                case BrivaTo2.LinkObjects.Enums.EntryState.Dsq:
                     hgEntry.State = EntryState.DQ;
                     break;
                 case BrivaTo2.LinkObjects.Enums.EntryState.NM:
                     hgEntry.State = EntryState.NM;
                     break;
-                case BrivaTo2.LinkObjects.Enums.EntryState.DNF:
+                case BrivaTo2.LinkObjects.Enums.EntryState.Dnf:
                     hgEntry.State = EntryState.DNF;
                     break;
-                case BrivaTo2.LinkObjects.Enums.EntryState.DNS:
+                case BrivaTo2.LinkObjects.Enums.EntryState.Dns:
                     hgEntry.State = EntryState.DNS;
                     break;
                 default:

@@ -202,18 +202,18 @@ namespace norririo.competition.BrivaTo2LinkObjects
                     hg.State = HeatgroupState.Finished;
                     // The round squad is marked finished only once every group in the round is
                     // finished, and never moves back from a later state.
-                    if (hg.Round.HeatGroups.All(h => h.State == HeatgroupState.Finished) && hg.Round.State < norririo.resources.Enums.RoundState.RoundFinished)
+                    if (hg.Round.HeatGroups.All(h => h.State == HeatgroupState.Finished) && hg.Round.State < Dradetra.Athletics.Enums.RoundState.Finished)
                     {
-                        hg.RoundSquadState = norririo.resources.Enums.RoundState.RoundFinished;
+                        hg.RoundSquadState = Dradetra.Athletics.Enums.RoundState.Finished;
                     }
                     break;
                 case BrivaTo2.LinkObjects.EventState.InProgress:
                     hg.State = HeatgroupState.InProgress;
                     // The group has just been set in progress, so this Any always holds; only the
                     // round-state check limits the change.
-                    if (hg.Round.HeatGroups.Any(h => h.State == HeatgroupState.InProgress) && hg.Round.State < norririo.resources.Enums.RoundState.WithResults)
+                    if (hg.Round.HeatGroups.Any(h => h.State == HeatgroupState.InProgress) && hg.Round.State < Dradetra.Athletics.Enums.RoundState.InProgress)
                     {
-                        hg.RoundSquadState = norririo.resources.Enums.RoundState.WithResults;
+                        hg.RoundSquadState = Dradetra.Athletics.Enums.RoundState.InProgress;
                     }
                     break;
                 case BrivaTo2.LinkObjects.EventState.StartlistOfficial:

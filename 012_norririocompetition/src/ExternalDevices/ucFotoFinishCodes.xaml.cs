@@ -1,6 +1,7 @@
 using System.Windows.Controls;
 using norririo.competition.ExternalDevices.Fotofinish;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices {
   /// <summary>

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using MoreLinq;
 

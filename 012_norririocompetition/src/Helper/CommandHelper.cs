@@ -2,6 +2,7 @@ using MoreLinq;
 using System.Collections.Generic;
 using System.Windows.Input;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using norririo.resources;
 using norririo.resources.Annotations;
-using norririo.resources.ExternalInterfaces.InternalFormats.Intern;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using norririo.resources;
 using norririo.resources.ExternalInterfaces.InternalFormats.BaseData;
-using norririo.resources.ExternalInterfaces.InternalFormats.Intern;
 
 namespace norririo.competition.Helper
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using norririo.competition.Data.Enum;
 using norririo.resources;
 using norririo.resources.ExternalInterfaces.InternalFormats.BaseData;
 using norririo.resources.Helper;

@@ -1,7 +1,9 @@
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.jsondata;
+using EvaluationType = Dradetra.Athletics.Enums.EvaluationType;
 
 namespace norririo.competition.Helper
 {

@@ -1,3 +1,4 @@
+using PointtableType = Dradetra.Athletics.Enums.PointTableType;
 using norririo.jsondata;
 using norririo.resources.Helper;
 

@@ -1,5 +1,6 @@
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 
 namespace norririo.competition.Helper

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.ComponentModel;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.Helper
 {

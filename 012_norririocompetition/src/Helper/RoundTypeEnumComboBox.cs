@@ -3,6 +3,7 @@ using System.Windows;
 using norririo.jsondata;
 using norririo.resources.Controls;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.competition.Helper

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using BRARETEC;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.competition.ImportExport

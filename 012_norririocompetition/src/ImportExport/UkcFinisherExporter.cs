@@ -44,7 +44,7 @@ namespace norririo.competition.ImportExport {
 
 				lineElements.Add(kd);
 				lineElements.Add(entry.HeatPosition.ToString());
-				lineElements.Add(comp.GetExternalId(ExternalIdProvider.UKC));
+				lineElements.Add(comp.GetExternalId(ExternalIdProvider.GARNEMEX_UKC));
 
 				if (!string.IsNullOrWhiteSpace(entry.Competitor.Bib)) {
 					lineElements.Add(entry.Competitor.Bib);

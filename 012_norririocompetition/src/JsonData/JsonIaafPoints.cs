@@ -6,6 +6,7 @@ namespace norririo.competition.JsonData
     using norririo.resources;
     using Newtonsoft.Json.Linq;
     using norririo.resources.Enums;
+    using Dradetra.Athletics.Enums;
     using norririo.resources.Helper;
 
     [Serializable]

@@ -232,7 +232,7 @@ namespace norririo.competition.Ladv
 
             }
             comp.Name = name;
-            comp.SetExternalId(ExternalIdProvider.Ladv, competitionnumber);
+            comp.SetExternalId(ExternalIdProvider.LADV, competitionnumber);
 
             if (clubs != null)
             {
@@ -272,7 +272,7 @@ namespace norririo.competition.Ladv
             foreach (var ev in evs)
             {
                 
-                if (ev.Type == norririo.resources.Enums.EventType.Multi)
+                if (ev.Type == Dradetra.Athletics.Enums.EventType.Multi)
                 {
                     if (!ev.IsCorrectMultiEvent())
                     {
@@ -323,14 +323,14 @@ namespace norririo.competition.Ladv
                     rel.getEntity(comp, eb, setStatus, this);
                 }
             }
-            comp.Types.AddIfNotExists(norririo.resources.Enums.CompetitionType.Digital);
+            comp.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Digital);
             if (comp.Events.Any(e => EventTypeHelper.isTeamEvent(e.Type)))
             {
-                comp.Types.AddIfNotExists(norririo.resources.Enums.CompetitionType.Team);
+                comp.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Team);
             }
-            if (comp.Events.Any(e => e.Type == norririo.resources.Enums.EventType.Multi))
+            if (comp.Events.Any(e => e.Type == Dradetra.Athletics.Enums.EventType.Multi))
             {
-                comp.Types.AddIfNotExists(norririo.resources.Enums.CompetitionType.Multi);
+                comp.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Multi);
             }
 
             setStatus("Done", 99);
@@ -529,11 +529,11 @@ namespace norririo.competition.Ladv
                 round = norririoEvent.CreateDefaultRound();
             }
 
-            var se = norririoEvent.SingleEntries.FirstOrDefault(c => c.Competitor.Type == norririo.resources.Enums.CompetitorType.Team && c.Competitor?.Club == norririoClub && c.Competitor.Firstname == relayNumber.ToString() );
+            var se = norririoEvent.SingleEntries.FirstOrDefault(c => c.Competitor.Type == Dradetra.Athletics.Enums.CompetitorType.Team && c.Competitor?.Club == norririoClub && c.Competitor.Firstname == relayNumber.ToString() );
             if (se == null)
             {
                 var comp1 = new Competitor(comp.Serie);
-                comp1.Type = norririo.resources.Enums.CompetitorType.Team;
+                comp1.Type = Dradetra.Athletics.Enums.CompetitorType.Team;
                 comp1.Competition = comp;
                 comp.Competitors.AddIfNotExists(comp1);
                 comp1.Firstname = relayNumber.ToString();
@@ -576,11 +576,11 @@ namespace norririo.competition.Ladv
                 }
                 if (this.performance.indoor)
                 {
-                    se.EntryValueEnvironment = norririo.resources.Enums.CompetitionEnvironment.Indoor;
+                    se.EntryValueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Indoor;
                 }
                 else
                 {
-                    se.EntryValueEnvironment = norririo.resources.Enums.CompetitionEnvironment.Outdoor;
+                    se.EntryValueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Outdoor;
                 }
             }
             if (this.personalbest != null)

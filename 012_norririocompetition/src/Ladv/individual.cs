@@ -101,7 +101,7 @@ namespace norririo.competition.Ladv
             }
             #endregion
             #region Team / Multi
-            if (norririoEv.Type == Enums.EventType.Team)
+            if (norririoEv.Type == Dradetra.Athletics.Enums.EventType.Team)
             {
                 entry = norririoCompetitor.MultiEntries.FirstOrDefault(me => me.Round == rdEv) as Entry;
                 if (entry == null)
@@ -169,11 +169,11 @@ namespace norririo.competition.Ladv
                     // are matched on type, gender, club and that year, so athletes of the same
                     // club share one team per event gender and class year.
                     int targetYob = norririoEv.Classes.FirstOrDefault().End;
-                    var targetCompetitor = comp.Competitors.FirstOrDefault(c => c.Type == Enums.CompetitorType.RelayTeam && c.Gender == norririoEv.Gender && c.Club == norririoCompetitor.Club && c.Yob == targetYob);
+                    var targetCompetitor = comp.Competitors.FirstOrDefault(c => c.Type == Dradetra.Athletics.Enums.CompetitorType.RelayTeam && c.Gender == norririoEv.Gender && c.Club == norririoCompetitor.Club && c.Yob == targetYob);
                     if (targetCompetitor == null)
                     {
                         targetCompetitor = new Competitor(norririoEv.Serie);
-                        targetCompetitor.Type = Enums.CompetitorType.RelayTeam;
+                        targetCompetitor.Type = Dradetra.Athletics.Enums.CompetitorType.RelayTeam;
                         targetCompetitor.Gender = norririoEv.Gender;
                         targetCompetitor.Club = norririoCompetitor.Club;
                         // A new relay team is named after its club.
@@ -259,11 +259,11 @@ namespace norririo.competition.Ladv
                     }
                     if (this.performance.indoor)
                     {
-                        entry.EntryValueEnvironment = Enums.CompetitionEnvironment.Indoor;
+                        entry.EntryValueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Indoor;
                     }
                     else
                     {
-                        entry.EntryValueEnvironment = Enums.CompetitionEnvironment.Outdoor;
+                        entry.EntryValueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Outdoor;
                     }
                 }
             }

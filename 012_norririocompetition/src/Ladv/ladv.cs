@@ -161,7 +161,7 @@ public class athlete : LadvObject
 
 	public norririo.resources.EntityBase getEntity(Competition competition, norririo.resources.EntityBase eb, norririo.resources.Helper.setStatusDelegate setStatus,	registration parentRegistration)
 	{
-		var gender = norririo.resources.Enums.Gender.Any;
+		var gender = Dradetra.Athletics.Enums.Gender.Mixed;
 		switch (sex)
 		{
 			case sex.M:
@@ -343,14 +343,14 @@ public class club : LadvObject
 			switch (type)
 			{
 				case clubType.STG:
-					existingClub.Type = resources.Enums.ClubType.Stg;
+					existingClub.Type = resources.Enums.ClubType.Startgemeinschaft;
 					break;
 				case clubType.LG:
-					existingClub.Type = resources.Enums.ClubType.KernTraining;
+					existingClub.Type = resources.Enums.ClubType.Lg;
 					break;
 				case clubType.CLUB:
 				default:
-					existingClub.Type = resources.Enums.ClubType.Club;
+					existingClub.Type = resources.Enums.ClubType.Stammverein;
 					break;
 			}
 		}

@@ -25,11 +25,11 @@ namespace norririo.competition.Ladv {
             }
         }
         
-        public override EntityBase getEntity(Competition comp, EntityBase eb = null, setStatusDelegate setStatus = null) {
+        public override EntityBase getEntity(Competition comp, EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null) {
             return this.getEntity(comp,eb, setStatus,null);
         }
 
-        public EntityBase getEntity(Competition comp, EntityBase eb, setStatusDelegate setStatus, registration parentRegistration) {
+        public EntityBase getEntity(Competition comp, EntityBase eb, resources.Helper.setStatusDelegate setStatus, registration parentRegistration) {
             return null;
         }
     }

@@ -12,6 +12,7 @@ using norririo.resources.Internationalization;
 using Competitor = norririo.competition.Competitor;
 using Club = norririo.competition.Club;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.LadvOutput
 {

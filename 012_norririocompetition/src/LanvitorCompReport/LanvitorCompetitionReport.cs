@@ -4,6 +4,7 @@ using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.LanvitorCompReport
 {

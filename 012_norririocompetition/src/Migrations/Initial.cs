@@ -2,7 +2,7 @@ namespace norririo.competition.Migrations
 {
     using System.Data.Entity.Migrations;
     using System.Data.Entity.Migrations.Infrastructure;
-    using Dradetra.Athletics.Enums.Competition;
+
     
     [System.CodeDom.Compiler.GeneratedCode("EntityFramework.Migrations", "6.1.3-40302")]
     public sealed partial class Initial : DbMigration, IMigrationMetadata

@@ -4,6 +4,7 @@ using System.Linq;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 
 namespace norririo.competition.NetworkJsonCompetition

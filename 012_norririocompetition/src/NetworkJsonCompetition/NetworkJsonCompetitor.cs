@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using System.Collections.Generic;
 
 namespace norririo.competition.NetworkJsonCompetition

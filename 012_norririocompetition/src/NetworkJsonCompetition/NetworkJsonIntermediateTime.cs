@@ -1,6 +1,7 @@
 using System;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.NetworkJsonCompetition
 {

@@ -3,6 +3,7 @@ using System.Resources;
 using norririo.localization;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 
 namespace norririo.competition.NetworkJsonCompetition

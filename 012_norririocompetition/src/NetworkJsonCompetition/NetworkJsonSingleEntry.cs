@@ -4,6 +4,7 @@ using System.Linq;
 using norririo.resources;
 using norririo.resources.Annotations;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 #nullable enable
 
 namespace norririo.competition.NetworkJsonCompetition

@@ -4,6 +4,7 @@ using System.Linq;
 using norririo.competition.Helper;
 using norririo.resources.Dto.LiveResultsLink;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.SelleLixLink
 {

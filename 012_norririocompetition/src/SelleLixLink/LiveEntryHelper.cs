@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using norririo.resources.Dto.LiveResultsLink;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.SelleLixLink
 {

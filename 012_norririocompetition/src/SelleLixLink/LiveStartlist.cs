@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using norririo.resources;
 using norririo.resources.Dto.LiveResultsLink;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.SelleLixLink
 {
@@ -184,7 +185,7 @@ namespace norririo.competition.SelleLixLink
             StartTime = new DateTime(hg.Round.Date.Year, hg.Round.Date.Month, hg.Round.Date.Day, hg.Time.Hours, hg.Time.Minutes, hg.Time.Seconds).Ticks;
 
             // Only vertical events send a height list, shifted to zero-based order.
-            if (hg.Round.Event.Type == norririo.resources.Enums.EventType.High)
+            if (hg.Round.Event.Type == Dradetra.Athletics.Enums.EventType.High)
             {
                 Heights = new List<LiveHeightBase>();
 

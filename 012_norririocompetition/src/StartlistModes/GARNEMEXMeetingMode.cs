@@ -81,14 +81,14 @@ namespace norririo.competition.StartlistModes
                 entries = entries.OrderBy(ent => ent.EntryValue < 0.0001).ThenBy(ent => ent.EntryValue).ToList();
 
                 // Prefinals go blockwise with a fixed triple block of lanes.
-                if (destination.Type == Enums.RoundType.Prefinal)
+                if (destination.Type == Dradetra.Athletics.Enums.RoundType.Prefinal)
                 {
                     ModePatternHelper.DistributeBlockwise(entries, groups);
                     groups.ForEach(ModePatternHelper.setHeatgroupFixedTripleBlock);
                 }
                 else
                 {
-                    if (destination.Type == Enums.RoundType.Final)
+                    if (destination.Type == Dradetra.Athletics.Enums.RoundType.Final)
                     {
                         ModePatternHelper.DistributeBlockwise(entries, groups);
                     }
@@ -143,7 +143,7 @@ namespace norririo.competition.StartlistModes
             groups.ForEach(ModePatternHelper.RemoveHoles);
             groups.ForEach(ModePatternHelper.FreeInnerLane);
 
-            if (destination.Type != Enums.RoundType.Final)
+            if (destination.Type != Dradetra.Athletics.Enums.RoundType.Final)
             {
                 ModePatternHelper.OrderHeats(destination, squad, timeslot);
             }

@@ -4,6 +4,7 @@ using System.Linq;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.StartlistModes {
 

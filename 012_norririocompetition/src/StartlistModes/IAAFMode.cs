@@ -31,7 +31,7 @@ namespace norririo.competition.StartlistModes
         {
             // if not a run or round is set manual then return false
             if (!EventTypeHelper.isRun(destination.Event.Type)) return false;
-            if (destination.Event.SetMode != Enums.SetMode.Auto) return false;
+            if (destination.Event.SetMode != Dradetra.Athletics.Enums.SetMode.Auto) return false;
 
             // if lanes are not satisfied return false
             if (destination.Event.AvailableLanesWithBlockedLanes < 1 || destination.Event.AvailableLanes > 10) return false;
@@ -43,7 +43,7 @@ namespace norririo.competition.StartlistModes
         {
             // Only automatic set mode changes the groups; manually set events are left as they
             // are.
-            if (destination.Event.SetMode != Enums.SetMode.Auto) return;
+            if (destination.Event.SetMode != Dradetra.Athletics.Enums.SetMode.Auto) return;
             if (EventTypeHelper.isRun(destination.Event.Type))
             {
                 // Runs need a lane per athlete, so if the groups cannot hold every entry, the
@@ -56,7 +56,7 @@ namespace norririo.competition.StartlistModes
             entries.ForEach(ee => ee.SetHeatGroup(null));
             entries.ForEach(ee => ee.HeatPosition = 0);
 
-            if (destination.Type == Enums.RoundType.Decathlon)
+            if (destination.Type == Dradetra.Athletics.Enums.RoundType.Decathlon)
             {
                 ModePatternHelper.DistributeBlockwise(entries, groups);
             }
@@ -76,7 +76,7 @@ namespace norririo.competition.StartlistModes
                 }
 
             }
-            else if (destination.Event.Competition.Regulation == Enums.Regulations.IAAF && destination.Event.AvailableLanes == 6)
+            else if (destination.Event.Competition.Regulation == Dradetra.Athletics.Enums.Regulations.IAAF && destination.Event.AvailableLanes == 6)
             {
                 groups.ForEach(_shuffleDoubleBlock);
             }
@@ -86,7 +86,7 @@ namespace norririo.competition.StartlistModes
             }
 
             // Decathlon heats are kept in the order they were distributed.
-            if (destination.Type != Enums.RoundType.Decathlon)
+            if (destination.Type != Dradetra.Athletics.Enums.RoundType.Decathlon)
             {
                 ModePatternHelper.OrderHeats(destination, squad, timeslot);
             }

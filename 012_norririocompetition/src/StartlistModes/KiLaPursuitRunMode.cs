@@ -5,6 +5,7 @@ using norririo.resources;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.StartlistModes {
 

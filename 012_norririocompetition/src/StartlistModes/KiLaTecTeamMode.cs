@@ -5,6 +5,7 @@ using norririo.competition;
 using norririo.competition.StartlistModes;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
 

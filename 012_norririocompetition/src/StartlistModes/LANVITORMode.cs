@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.StartlistModes {
 

@@ -25,7 +25,7 @@ namespace norririo.competition.StartlistModes
 
         public bool isCompetitionApplicable(Competition competition)
         {
-            if (competition != null && competition.Types.Contains(Enums.CompetitionType.Combined))
+            if (competition != null && competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.Combined))
             {
                 return true;
             }
@@ -83,7 +83,7 @@ namespace norririo.competition.StartlistModes
 
         public void SetHeatGroups(Round destination, SquadStart squad, Timeslot timeslot, List<SingleEntry> entries, List<HeatGroup> groups)
         {
-            if (destination.EffectiveSetMode != Enums.SetMode.ExactSeedResult && destination.EffectiveSetMode != Enums.SetMode.PerformanceNoMix)
+            if (destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.ExactSeedResult && destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.PerformanceNoMix)
             {
                 throw new StartlistModeException(messageID: null, setmode: destination.EffectiveSetMode);
             }
@@ -103,7 +103,7 @@ namespace norririo.competition.StartlistModes
             ModePatternHelper.DistributeBlockwise(entries, groups);
             groups.ForEach(_sortPerformance);
 
-            if (destination.Type != Enums.RoundType.Final)
+            if (destination.Type != Dradetra.Athletics.Enums.RoundType.Final)
             {
                 ModePatternHelper.OrderHeats(destination, squad, timeslot);
             }

@@ -66,7 +66,7 @@ namespace norririo.competition.StartlistModes
                 return false;
             }
 
-            if (destination.EffectiveSetMode != Enums.SetMode.ExactSeedResult)
+            if (destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.ExactSeedResult)
             {
                 return false;
             }
@@ -76,7 +76,7 @@ namespace norririo.competition.StartlistModes
 
         public void SetHeatGroups(Round destination, SquadStart squad, Timeslot timeslot, List<SingleEntry> entries, List<HeatGroup> groups)
         {
-            if (destination.EffectiveSetMode != Enums.SetMode.ExactSeedResult)
+            if (destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.ExactSeedResult)
             {
                 throw new StartlistModeException(messageID: null, setmode: destination.EffectiveSetMode);
             }
@@ -106,7 +106,7 @@ namespace norririo.competition.StartlistModes
             // before compaction.
             groups.ForEach(ModePatternHelper.RemoveHoles);
             groups.ForEach(ModePatternHelper.FreeInnerLane);
-            if (destination.Type != Enums.RoundType.Final)
+            if (destination.Type != Dradetra.Athletics.Enums.RoundType.Final)
             {
                 ModePatternHelper.OrderHeats(destination, squad, timeslot);
             }

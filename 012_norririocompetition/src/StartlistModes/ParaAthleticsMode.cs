@@ -110,7 +110,7 @@ namespace norririo.competition.StartlistModes
             entries.ForEach(ee => ee.SetHeatGroup(null));
             entries.ForEach(ee => ee.HeatPosition = 0);
 
-            if (destination.Type == Enums.RoundType.Final)
+            if (destination.Type == Dradetra.Athletics.Enums.RoundType.Final)
             {
                 ModePatternHelper.DistributeBlockwise(ses, groups);
             }
@@ -144,7 +144,7 @@ namespace norririo.competition.StartlistModes
                 }
             }
 
-            if (destination.Type != Enums.RoundType.Final)
+            if (destination.Type != Dradetra.Athletics.Enums.RoundType.Final)
             {
                 // Heat order is drawn at random, which is why setsHeatOrder is true.
                 ModePatternHelper.OrderHeats(destination, squad, timeslot, HeatOrder.Random);

@@ -26,7 +26,7 @@ namespace norririo.competition.StartlistModes
         {
             if (competition != null)
             {
-                if (competition.Types.Contains(Enums.CompetitionType.AthleticsIndoor) || competition.Types.Contains(Enums.CompetitionType.Combined) || competition.Types.Contains(Enums.CompetitionType.RoadRunning))
+                if (competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.AthleticsIndoor) || competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.Combined) || competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.RoadRunning))
                 {
                     return true;
                 }
@@ -79,7 +79,7 @@ namespace norririo.competition.StartlistModes
 
         public void SetHeatGroups(Round destination, SquadStart squad, Timeslot timeslot, List<SingleEntry> entries, List<HeatGroup> groups)
         {
-            if (destination.EffectiveSetMode != Enums.SetMode.ExactSeedResult && destination.EffectiveSetMode != Enums.SetMode.PerformanceNoMix)
+            if (destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.ExactSeedResult && destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.PerformanceNoMix)
             {
                 throw new StartlistModeException(messageID: null, setmode: destination.EffectiveSetMode);
             }
@@ -110,7 +110,7 @@ namespace norririo.competition.StartlistModes
 
             groups.ForEach(_sortPerformance);
 
-            if (destination.Type != Enums.RoundType.Final)
+            if (destination.Type != Dradetra.Athletics.Enums.RoundType.Final)
             {
                 ModePatternHelper.OrderHeats(destination, squad, timeslot);
             }

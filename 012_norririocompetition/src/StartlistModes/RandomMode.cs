@@ -75,7 +75,7 @@ namespace norririo.competition.StartlistModes
 
         public void SetHeatGroups(Round destination, SquadStart squad, Timeslot timeslot, List<SingleEntry> entries, List<HeatGroup> groups)
         {
-            if (destination.EffectiveSetMode != Enums.SetMode.ExactSeedResult && destination.EffectiveSetMode != Enums.SetMode.PerformanceNoMix && destination.EffectiveSetMode != Enums.SetMode.PerformanceWithMix)
+            if (destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.ExactSeedResult && destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.PerformanceNoMix && destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.PerformanceWithMix)
             {
                 throw new StartlistModeException(messageID: null, setmode: destination.EffectiveSetMode);
             }
@@ -98,7 +98,7 @@ namespace norririo.competition.StartlistModes
                 {
                     // With PerformanceWithMix the draw is within lane groups; otherwise across the
                     // whole heat.
-                    if (destination.EffectiveSetMode == Enums.SetMode.PerformanceWithMix)
+                    if (destination.EffectiveSetMode == Dradetra.Athletics.Enums.SetMode.PerformanceWithMix)
                     {
                         ModePatternHelper.shuffleHeatgroupRandomGroup(hg);
                     }
@@ -126,7 +126,7 @@ namespace norririo.competition.StartlistModes
             groups.ForEach(ModePatternHelper.RemoveHoles);
             groups.ForEach(ModePatternHelper.FreeInnerLane);
 
-            if (destination.Type != Enums.RoundType.Final)
+            if (destination.Type != Dradetra.Athletics.Enums.RoundType.Final)
             {
                 ModePatternHelper.OrderHeats(destination, squad, timeslot);
             }

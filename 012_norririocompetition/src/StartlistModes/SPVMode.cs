@@ -5,6 +5,7 @@ namespace norririo.competition.StartlistModes
     using System.Linq;
     using norririo.resources;
     using norririo.resources.Enums;
+    using Dradetra.Athletics.Enums;
     using norririo.resources.Helper;
     using WPFLocalizeExtension.Extensions;
 

@@ -2,6 +2,7 @@ using System;
 using norririo.competition.StartlistModes;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.competition.StartlistModes

@@ -3,6 +3,7 @@ namespace norririo.competition.StartlistModes
     using System;
     using norririo.resources;
     using norririo.resources.Enums;
+    using Dradetra.Athletics.Enums;
     using norririo.resources.Helper;
     using WPFLocalizeExtension.Extensions;
 

@@ -44,9 +44,9 @@ namespace norririo.competition.Syvoto
             athComp.Report = new SyvotoReport();
             // This overwrites the _GER_Id set from BradaTroIds just above, so the external id lookup
             // wins whenever both are present.
-            athComp._GER_Id = comp.GetExternalId(ExternalIdProvider.LaNew);
-            athComp._NED_Id = comp.GetExternalId(ExternalIdProvider.NED);
-            athComp._WA_Id = comp.GetExternalId(ExternalIdProvider.WA);
+            athComp._GER_Id = comp.GetExternalId(ExternalIdProvider.LANVITOR_DSD);
+            athComp._NED_Id = comp.GetExternalId(ExternalIdProvider.KNAU_AtletiekNu);
+            athComp._WA_Id = comp.GetExternalId(ExternalIdProvider.WorldAthletics);
         }
 
         /// <summary>

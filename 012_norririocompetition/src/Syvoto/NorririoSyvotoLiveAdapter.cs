@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using norririo.resources;
 using norririo.resources.SyvotoHelpers;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.competition.Syvoto

@@ -4,6 +4,7 @@ using System.Linq;
 using norririo.resources;
 using norririo.resources.SyvotoHelpers;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.Syvoto;
 

@@ -8,6 +8,7 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.SyvotoHelpers;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using MoreLinq;
 using WPFLocalizeExtension.Extensions;

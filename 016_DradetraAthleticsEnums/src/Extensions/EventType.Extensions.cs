@@ -18,7 +18,7 @@ namespace Dradetra.Athletics.Enums.Extensions
         /// Covers every run kind, including the non-lane ones below, so every non-lane run is also
         /// a run.
         /// </summary>
-        public static bool isRun(EventType t)
+        public static bool isRun(this EventType t)
         {
             switch (t)
             {
@@ -41,7 +41,7 @@ namespace Dradetra.Athletics.Enums.Extensions
         /// a non lane run is a run where there are no direct competitor vs competitor compariosons or no raceorders.
         /// Hence no real lanes per Se.
         /// </summary>
-        public static bool isNonLaneRun(EventType t)
+        public static bool isNonLaneRun(this EventType t)
         {
             // A strict subset of the run kinds: GenericRun, SprintRun, RoundRun and HurdleRun are
             // runs but return false here.
@@ -70,7 +70,7 @@ namespace Dradetra.Athletics.Enums.Extensions
         /// Takes a nullable so callers can pass an unset type; null falls to the default branch and
         /// yields false.
         /// </summary>
-        public static bool isTechnicalEvent(EventType? t)
+        public static bool isTechnicalEvent(this EventType? t)
         {
             switch (t)
             {
@@ -83,7 +83,7 @@ namespace Dradetra.Athletics.Enums.Extensions
                     { return false; }
             }
         }
-        public static bool isTechnicalEventWithoutVerticalJump(EventType t)
+        public static bool isTechnicalEventWithoutVerticalJump(this EventType t)
         {
             // True only for HorizontalJump and Throw.
             if (!(t == EventType.VerticalJump) && isTechnicalEvent(t))
@@ -95,7 +95,7 @@ namespace Dradetra.Athletics.Enums.Extensions
         #endregion
 
         #region IsEvent Types and TeamEvent
-        public static bool isSingleEvent(EventType t)
+        public static bool isSingleEvent(this EventType t)
         {
             // Team, multi, children and endurance-team kinds are neither runs nor technical, so
             // they return false here.
@@ -103,7 +103,7 @@ namespace Dradetra.Athletics.Enums.Extensions
                 return true;
             return false;
         }
-        public static bool isTeamEvent(EventType t)
+        public static bool isTeamEvent(this EventType t)
         {
             // MultiTeam and EnduranceTeam are not counted as team events; only DMM, Cup, MultiCup
             // and KiLaTeam are.
@@ -111,7 +111,7 @@ namespace Dradetra.Athletics.Enums.Extensions
                 return true;
             return false;
         }
-        public static bool isTeamEventWithoutKiLa(EventType t)
+        public static bool isTeamEventWithoutKiLa(this EventType t)
         {
             // Leaves DMM, Cup and MultiCup.
             if (!isKilaTeamEvent(t) && isTeamEvent(t))
@@ -120,17 +120,17 @@ namespace Dradetra.Athletics.Enums.Extensions
             }
             return false;
         }
-        public static bool isKilaTeamEvent(EventType t)
+        public static bool isKilaTeamEvent(this EventType t)
         {
             return t == EventType.KiLaTeam;
         }
-        public static bool isMultiEvent(EventType t)
+        public static bool isMultiEvent(this EventType t)
         {
             if (t == EventType.Multi)
                 return true;
             return false;
         }
-        public static bool isTeamOrMultiEvent(EventType t)
+        public static bool isTeamOrMultiEvent(this EventType t)
         {
             // MultiTeam is not included, since isTeamEvent does not list it.
             if (t == EventType.Multi || isTeamEvent(t))
@@ -141,7 +141,7 @@ namespace Dradetra.Athletics.Enums.Extensions
         /// <summary>
         /// Nullable like isTechnicalEvent; null returns false.
         /// </summary>
-        public static bool isEndurance(EventType? t)
+        public static bool isEndurance(this EventType? t)
         {
             switch (t)
             {

@@ -19,6 +19,7 @@ using System.Drawing.Imaging;
 using System.Windows;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Controls;
 using norririo.torrazo;
 using WPFLocalizeExtension.Extensions;

@@ -1,3 +1,4 @@
+using Dradetra.Athletics.Enums;
 namespace norririo.resources.Enums {
     public static class RegulationExtensions {
         /// <summary>

@@ -1,4 +1,5 @@
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.resources.Helper
 {
@@ -12,7 +13,7 @@ namespace norririo.resources.Helper
         /// <summary>
         /// Covers all run types. isNonLaneRun returns a subset of these.
         /// </summary>
-        public static bool isRun(EventType t)
+        public static bool isRun(this EventType t)
         {
             switch (t)
             {
@@ -32,7 +33,7 @@ namespace norririo.resources.Helper
         /// <summary>
         /// Subset of isRun that leaves out GenericRun, SprintRun, RoundRun and HurdleRun.
         /// </summary>
-        public static bool isNonLaneRun(EventType t)
+        public static bool isNonLaneRun(this EventType t)
         {
             switch (t)
             {
@@ -53,7 +54,7 @@ namespace norririo.resources.Helper
         /// <summary>
         /// Takes a nullable and returns false for null.
         /// </summary>
-        public static bool isTechnicalEvent(EventType? t)
+        public static bool isTechnicalEvent(this EventType? t)
         {
             if (
                 t == EventType.HorizontalJump ||
@@ -66,10 +67,15 @@ namespace norririo.resources.Helper
             return false;
         }
 
+        public static bool isTechnicalEvent(this EventType t)
+        {
+            return isTechnicalEvent((EventType?)t);
+        }
+
         /// <summary>
         /// True only for HorizontalJump and Throw.
         /// </summary>
-        public static bool isTechnicalEventWithoutVerticalJump(EventType t)
+        public static bool isTechnicalEventWithoutVerticalJump(this EventType t)
         {
             if (t != EventType.VerticalJump && isTechnicalEvent(t))
             {
@@ -82,7 +88,7 @@ namespace norririo.resources.Helper
         /// <summary>
         /// Team, KiLaTeam and Multi events return false here.
         /// </summary>
-        public static bool isSingleEvent(EventType t)
+        public static bool isSingleEvent(this EventType t)
         {
             if (isRun(t) || isTechnicalEvent(t))
             {
@@ -96,7 +102,7 @@ namespace norririo.resources.Helper
         /// KiLaTeam counts as a team event. Use isTeamEventWithoutKiLa to get only DMM, Cup and
         /// MultiCup.
         /// </summary>
-        public static bool isTeamEvent(EventType t)
+        public static bool isTeamEvent(this EventType t)
         {
             if (
                 t == EventType.DMM ||
@@ -111,7 +117,7 @@ namespace norririo.resources.Helper
             return false;
         }
 
-        public static bool isTeamEventWithoutKiLa(EventType t)
+        public static bool isTeamEventWithoutKiLa(this EventType t)
         {
             if (!isKilaTeamEvent(t) && isTeamEvent(t))
             {
@@ -121,12 +127,12 @@ namespace norririo.resources.Helper
             return false;
         }
 
-        public static bool isKilaTeamEvent(EventType t)
+        public static bool isKilaTeamEvent(this EventType t)
         {
             return t == EventType.KiLaTeam;
         }
 
-        public static bool isMultiEvent(EventType t)
+        public static bool isMultiEvent(this EventType t)
         {
             if (t == EventType.Multi)
             {
@@ -136,7 +142,7 @@ namespace norririo.resources.Helper
             return false;
         }
 
-        public static bool isTeamOrMultiEvent(EventType t)
+        public static bool isTeamOrMultiEvent(this EventType t)
         {
             // Includes KiLaTeam through isTeamEvent.
             if (t == EventType.Multi || isTeamEvent(t))
@@ -151,7 +157,7 @@ namespace norririo.resources.Helper
         /// Null returns false. PursuitRun and TechnicalRun are not included, although isNonLaneRun
         /// accepts them.
         /// </summary>
-        public static bool isEndurance(EventType? t)
+        public static bool isEndurance(this EventType? t)
         {
             if (t == EventType.Endurance || t == EventType.NonMeasuredEndurance)
             {
@@ -159,6 +165,11 @@ namespace norririo.resources.Helper
             }
 
             return false;
+        }
+
+        public static bool isEndurance(this EventType t)
+        {
+            return isEndurance((EventType?)t);
         }
     }
 }

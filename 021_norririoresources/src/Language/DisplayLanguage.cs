@@ -301,19 +301,19 @@ namespace norririo.resources.Language
         /// Returns the correct representation of the given <paramref name="state"/> in the 
         /// current language.
         /// </summary>
-        public string GetFailState(Enums.EntryState state)
+        public string GetFailState(Dradetra.Athletics.Enums.EntryState state)
         {
             // Only the four failure states have a label. Every other state returns an empty
             // string.
             switch (state)
             {
-                case Enums.EntryState.Dnf:
+                case Dradetra.Athletics.Enums.EntryState.Dnf:
                     return StateDNF;
-                case Enums.EntryState.Can:
+                case Dradetra.Athletics.Enums.EntryState.Can:
                     return StateCAN;
-                case Enums.EntryState.Dns:
+                case Dradetra.Athletics.Enums.EntryState.Dns:
                     return StateDNS;
-                case Enums.EntryState.Dsq:
+                case Dradetra.Athletics.Enums.EntryState.Dsq:
                     return StateDSQ;
                 default:
                     return "";

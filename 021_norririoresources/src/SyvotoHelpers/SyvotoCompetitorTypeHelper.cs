@@ -1,5 +1,6 @@
 using System;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using SyvotoS = SyvotoStructure.Enums;
 using CompetitorType = Dradetra.Athletics.Enums.CompetitorType;
 

@@ -1,9 +1,9 @@
 using System;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using System.Xml.Serialization;
 using norririo.resources;
 using System.Windows;
-using norririo.resources.Controls.Dialogs;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 

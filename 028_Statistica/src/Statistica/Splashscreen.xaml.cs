@@ -1,6 +1,7 @@
 using System.Deployment.Application;
 using System.Windows;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources;
 
 

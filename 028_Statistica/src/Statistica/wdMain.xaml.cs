@@ -14,6 +14,7 @@ using System.Windows.Media;
 using Microsoft.Win32;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.jsondata;
 using Statistica.Converter;
 using Statistica.Datamodel;

@@ -1,6 +1,7 @@
 using norririo.competition;
 using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 using BRARETEC.WelleNo;
 

@@ -6,6 +6,7 @@ using norririo.resources;
 using norririo.resources.Language;
 using BRARETEC.WelleNo;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.competition.Helper;

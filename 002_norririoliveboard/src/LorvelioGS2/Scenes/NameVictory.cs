@@ -3,7 +3,7 @@ using norririo.competition;
 using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.resources;
 using norririo.resources.Helper;
-using YG;
+using BRARETEC;
 using BRARETEC.WelleNo;
 
 namespace norririo.liveboard.LorvelioGS2.Scenes

@@ -1,7 +1,7 @@
 using System;
 using norririo.competition;
 using norririo.resources;
-using YG;
+using BRARETEC;
 using BRARETEC.WelleNo;
 
 namespace norririo.liveboard.LorvelioGS2.Scenes

@@ -4,7 +4,7 @@ using norririo.competition;
 using norririo.liveboard.LiveBoardData;
 using norririo.resources;
 using norririo.resources.Language;
-using YG;
+using BRARETEC;
 using BRARETEC.WelleNo;
 
 namespace norririo.liveboard.LorvelioGS2.Scenes

@@ -7,7 +7,7 @@ using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.resources;
 using norririo.resources.Language;
 using Ev = norririo.resources.Enums.RecordTrackCaller;
-using YG;
+using BRARETEC;
 using BRARETEC.WelleNo;
 
 namespace norririo.liveboard.LorvelioGS2.Scenes

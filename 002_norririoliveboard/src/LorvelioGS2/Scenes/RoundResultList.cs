@@ -6,9 +6,10 @@ using norririo.competition.Helper;
 using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Language;
-using YG;
+using BRARETEC;
 using BRARETEC.WelleNo;
 
 namespace norririo.liveboard.LorvelioGS2.Scenes
@@ -195,7 +196,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                         var me = dba.Entry as MultiEntry;
                         if (me != null)
                         {
-                            norririo.resources.Enums.EntryState ets =
+                            Dradetra.Athletics.Enums.EntryState ets =
                                 (UntilEvent == null) ? me.GetDynamicState(100) : me.GetDynamicState(UntilEvent.Order);
 
                             if (ets.IsFailState())

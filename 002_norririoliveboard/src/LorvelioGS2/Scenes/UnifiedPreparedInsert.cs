@@ -8,7 +8,6 @@ using norririo.resources.Language;
 using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.resources.Helper;
 using norririo.liveboard.PreparedInserts;
-using YG.Core.Scene;
 
 namespace norririo.liveboard.LorvelioGS2.Scenes
 {

@@ -7,6 +7,7 @@ using MoreLinq.Extensions;
 using norririo.competition;
 using norririo.competition.Converter;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 
 namespace norririo.OrisPrints.EntryListByCountry {

@@ -2,6 +2,7 @@ using norririo.resources;
 using C1.C1Preview;
 using norririo.resources.Printing;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.OrisPrints.EntryListByCountry
 {

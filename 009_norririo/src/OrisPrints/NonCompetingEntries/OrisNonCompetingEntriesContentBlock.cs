@@ -6,6 +6,7 @@ using C1.C1Preview;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using MoreLinq.Extensions;
 using Microsoft.CSharp.RuntimeBinder;
 

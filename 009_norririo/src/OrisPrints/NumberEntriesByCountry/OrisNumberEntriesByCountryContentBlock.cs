@@ -4,6 +4,7 @@ using System.Windows;
 using C1.C1Preview;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using static norririo.resources.Printing.PrintBlock;
 

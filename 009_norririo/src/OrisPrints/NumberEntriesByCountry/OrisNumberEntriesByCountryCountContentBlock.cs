@@ -5,6 +5,7 @@ using static norririo.resources.Printing.PrintBlock;
 using norririo.resources.Printing;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.OrisPrints.NumberEntriesByCountry
 {

@@ -22,7 +22,7 @@ namespace norririo.OrisPrints.PlacingTable
 
         #region Constructors
 
-        public OrisPlacingTableContentBlock(PlacingTable pte) : base()
+        public OrisPlacingTableContentBlock(norririo.competition.PlacingTable pte) : base()
         {
             Type = PrintBlockType.Content;
             // Entries without a rank are dropped, so LineCount counts only ranked entries, and

@@ -10,6 +10,7 @@ using norririo.competition.Converter;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
@@ -78,7 +79,7 @@ namespace norririo.OrisPrints.RaceAnalysis
             // Name spans columns 2 to 4, matching the header's span.
             rt_Data.Cells[0, 2].SpanCols = 3;
             rt_Data.Cells[0, 5].RenderObject = new RenderText(line.Competitor.Nation, smallerFont, AlignHorzEnum.Left);
-            if (line.Competitor.Type == norririo.resources.Enums.CompetitorType.Athlete)
+            if (line.Competitor.Type == Dradetra.Athletics.Enums.CompetitorType.Athlete)
             {
                 string dob = line.Competitor.Yob.ToString();
                 // A zero month or day means only the year is known, so only the year prints; e.g.

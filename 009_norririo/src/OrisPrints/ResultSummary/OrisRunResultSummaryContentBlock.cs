@@ -90,13 +90,13 @@ namespace norririo.OrisPrints.ResultSummary {
             } else {
                 // A fail state outside these three cases leaves the result cell empty.
                 switch (entry.State) {
-                    case norririo.resources.Enums.EntryState.Disqualified:
+                    case Dradetra.Athletics.Enums.EntryState.Disqualified:
                         resultString = "DQ";
                         break;
-                    case norririo.resources.Enums.EntryState.NotFinished:
+                    case Dradetra.Athletics.Enums.EntryState.NotFinished:
                         resultString = "DNF";
                         break;
-                    case norririo.resources.Enums.EntryState.NotStarted:
+                    case Dradetra.Athletics.Enums.EntryState.NotStarted:
                         resultString = "DNS";
                         break;
                     default:
@@ -114,7 +114,7 @@ namespace norririo.OrisPrints.ResultSummary {
             try {
                 // The thousandths are added only when another valid entry in the round has the
                 // same rounded result, to show the tie. A best time of 10234 ms gives " (.234)".
-                if (round.SingleEntries.Where(o => ((o.State == norririo.resources.Enums.EntryState.Absolut || o.State == norririo.resources.Enums.EntryState.NotSet)
+                if (round.SingleEntries.Where(o => ((o.State == Dradetra.Athletics.Enums.EntryState.Absolut || o.State == Dradetra.Athletics.Enums.EntryState.NotSet)
                      && Math.Abs(o.Best.RoundedValue - entry.Best.RoundedValue) < double.Epsilon)).Count() > 1) {
                     if (entry.Best.RoundedValue > 0 && entry.Best.Resolution > 1) {
                         int thousands = TimeSpan.FromMilliseconds(entry.Best.Value).Milliseconds;
@@ -125,7 +125,7 @@ namespace norririo.OrisPrints.ResultSummary {
                     }
                 }
             } catch (Exception ex) {
-                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.DEBUG);
+                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Debug);
             }
 
             // All points values go into one cell, separated by commas.

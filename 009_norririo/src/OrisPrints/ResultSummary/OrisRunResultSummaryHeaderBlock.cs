@@ -4,6 +4,7 @@ using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.OrisPrints.ResultSummary {
     /// <summary>

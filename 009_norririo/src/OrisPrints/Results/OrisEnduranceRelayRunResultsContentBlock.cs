@@ -6,6 +6,7 @@ using norririo.competition.Converter;
 using norririo.competition.Helper;
 using norririo.Converter;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using AlignHorzEnum = C1.C1Preview.AlignHorzEnum;

@@ -121,13 +121,13 @@ namespace norririo.OrisPrints.Results
             {
                 switch (currentEntry.State)
                 {
-                    case norririo.resources.Enums.EntryState.disqualified:
+                    case Dradetra.Athletics.Enums.EntryState.disqualified:
                         result = "DQ";
                         break;
-                    case norririo.resources.Enums.EntryState.notFinished:
+                    case Dradetra.Athletics.Enums.EntryState.notFinished:
                         result = "DNF";
                         break;
-                    case norririo.resources.Enums.EntryState.didNotStart:
+                    case Dradetra.Athletics.Enums.EntryState.didNotStart:
                         result = "DNS";
                         break;
                     default:

@@ -5,6 +5,7 @@ using norririo.competition.Helper;
 using System;
 using norririo.Converter;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.OrisPrints.Results
 {

@@ -10,6 +10,7 @@ using MoreLinq;
 using ToDelimitedStringExtension = MoreLinq.Extensions.ToDelimitedStringExtension;
 using norririo.resources.Internationalization;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.OrisPrints.Results

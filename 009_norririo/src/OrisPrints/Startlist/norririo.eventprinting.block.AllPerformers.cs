@@ -13,6 +13,7 @@ using norririo.competition;
 using norririo.Converter;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using System.IO;
 using norririo.resources.Helper;

@@ -7,6 +7,7 @@ using norririo.competition;
 using norririo.interop;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;

@@ -5,6 +5,7 @@ using C1.C1Preview;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using MoreLinq;
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using norririo.resources.Internationalization;
 using System.Windows;
@@ -108,7 +109,7 @@ namespace norririo.Printing.EnduranceResultlist
                 // logged.
                 if (LineCount != alternativeEntries.Count)
                 {
-                    GlobalListener.Instance.NotifyGlobalLog(this, $"Expected Count does not correlate. Expected {LineCount}, Received {alternativeEntries.Count}", GlobalLogLevel.error);
+                    GlobalListener.Instance.NotifyGlobalLog(this, $"Expected Count does not correlate. Expected {LineCount}, Received {alternativeEntries.Count}", GlobalLogLevel.Error);
                     return null;
                 }
                 // The first ranked entry is the leader that every gap is measured against; with an

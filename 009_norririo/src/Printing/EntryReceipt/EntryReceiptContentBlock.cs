@@ -4,6 +4,7 @@ using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 
 namespace norririo.Printing.EntryReceipt

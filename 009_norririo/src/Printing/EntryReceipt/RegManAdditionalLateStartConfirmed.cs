@@ -1,5 +1,6 @@
 using C1.C1Preview;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using GeneralEnums = norririo.resources.Enums;
 using norririo.resources.Printing;
 using norririo.resources.Internationalization;

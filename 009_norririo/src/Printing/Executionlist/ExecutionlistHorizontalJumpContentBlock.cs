@@ -6,6 +6,7 @@ using norririo.competition.Helper;
 using WPFLocalizeExtension.Extensions;
 using System;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Printing;
 

@@ -1,6 +1,7 @@
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using C1.C1Preview;
 using System;

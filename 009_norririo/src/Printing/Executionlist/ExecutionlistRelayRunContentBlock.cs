@@ -6,6 +6,7 @@ using WPFLocalizeExtension.Extensions;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;

@@ -3,6 +3,7 @@ using System;
 using WPFLocalizeExtension.Extensions;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;

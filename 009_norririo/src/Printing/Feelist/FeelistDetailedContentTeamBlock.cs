@@ -5,6 +5,7 @@ using System.Linq;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;

@@ -9,6 +9,7 @@ using norririo.competition;
 using norririo.competition.Helper;
 using norririo.Converter;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using norririo.UI;
 using norririo.resources.Internationalization;

@@ -10,6 +10,7 @@ using norririo.resources.Helper;
 using System;
 using System.Linq;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using System.Windows;
 using System.Globalization;
 

@@ -8,6 +8,7 @@ using norririo.resources.Helper;
 using System.Linq;
 using System.Text.RegularExpressions;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.competition.Helper;
 using norririo.jsondata;
 using WPFLocalizeExtension.Extensions;

@@ -227,7 +227,7 @@ namespace norririo.Printing.Pdos
             }
             catch (Exception e)
             {
-                GlobalListener.Instance.NotifyGlobalLog("Font Converter", "Unable to convert FontInfo from Serialization: " + e, GlobalLogLevel.Err);
+                GlobalListener.Instance.NotifyGlobalLog("Font Converter", "Unable to convert FontInfo from Serialization: " + e, GlobalLogLevel.Error);
                 return new FontInfo();
             }
         }

@@ -8,6 +8,7 @@ using norririo.competition;
 using norririo.Printing;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
 using static WPFLocalizeExtension.Extensions.LocExtension;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using System.Windows.Media;
 
 namespace norririo.Printing.Presslist

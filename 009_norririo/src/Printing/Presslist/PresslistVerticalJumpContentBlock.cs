@@ -8,6 +8,7 @@ using norririo.competition.Helper;
 using static norririo.Printing.Printings;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;

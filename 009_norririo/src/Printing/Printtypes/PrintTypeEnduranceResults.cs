@@ -14,6 +14,7 @@ using Newtonsoft.Json;
 using System;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Printtypes
 {

@@ -5,6 +5,7 @@ using System.Windows.Data;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using norririo.UI;
 using WPFLocalizeExtension.Extensions;

@@ -2,6 +2,7 @@ using norririo.resources.Printing;
 using norririo.resources;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Printtypes
 {

@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 using norririo.resources;
 using norririo.resources.Printing;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.competition.Helper;
 using System.Windows;
 using norririo.resources.Helper;

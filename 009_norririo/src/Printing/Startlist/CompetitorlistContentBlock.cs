@@ -4,6 +4,7 @@ using System.Linq;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using MoreLinq;
 

@@ -6,6 +6,7 @@ using System.Xaml;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
 

@@ -5,6 +5,7 @@ using norririo.competition;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Startlist
 {

@@ -1,6 +1,7 @@
 using C1.C1Preview;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using System;
 using System.Collections.Generic;

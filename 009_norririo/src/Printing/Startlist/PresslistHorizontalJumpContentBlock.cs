@@ -6,6 +6,7 @@ using norririo.resources.Printing;
 using norririo.competition;
 using norririo.Sorter;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using System.Windows.Media;
 using norririo.Converter;
 

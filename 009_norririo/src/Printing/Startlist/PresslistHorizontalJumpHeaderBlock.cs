@@ -6,6 +6,7 @@ using norririo.competition;
 using norririo.Printing;
 using norririo.Sorter;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 
 namespace norririo.Printing.Startlist

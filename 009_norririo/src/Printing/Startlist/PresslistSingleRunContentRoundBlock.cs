@@ -6,6 +6,7 @@ namespace norririo.Printing.Startlist
     using norririo.competition;
     using norririo.resources;
     using norririo.resources.Enums;
+    using Dradetra.Athletics.Enums;
     using norririo.resources.Printing;
     using norririo.Sorter;
     using C1.C1Preview;

@@ -3,6 +3,7 @@ namespace norririo.Printing.Startlist
     using System;
     using norririo.competition;
     using norririo.resources.Enums;
+    using Dradetra.Athletics.Enums;
     using norririo.resources.Printing;
     using C1.C1Preview;
     using norririo.resources;

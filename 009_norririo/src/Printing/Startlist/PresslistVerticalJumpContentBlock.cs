@@ -5,6 +5,7 @@ using C1.C1Preview;
 using norririo.competition;
 using norririo.Sorter;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using System.Windows.Media;
 
 namespace norririo.Printing.Startlist

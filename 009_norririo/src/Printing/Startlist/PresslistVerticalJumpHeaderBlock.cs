@@ -5,6 +5,7 @@ using C1.C1Preview;
 using System.Linq;
 using System.Windows.Media;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Startlist
 {

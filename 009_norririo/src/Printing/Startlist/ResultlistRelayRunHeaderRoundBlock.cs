@@ -4,6 +4,7 @@ using C1.C1Preview;
 using norririo.competition;
 using norririo.Printing.Resultlist;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;

@@ -7,6 +7,7 @@ using norririo.competition.Helper;
 using norririo.Printing.Resultlist;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using norririo.resources.Internationalization;
 using MoreLinq;

@@ -6,6 +6,7 @@ using norririo.Printing;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 

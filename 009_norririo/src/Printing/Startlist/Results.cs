@@ -10,6 +10,7 @@ namespace norririo.Printing.Startlist
     using norririo.Printing.Resultlist;
     using norririo.resources;
     using norririo.resources.Enums;
+    using Dradetra.Athletics.Enums;
     using norririo.resources.Internationalization;
     using norririo.resources.Printing;
     using WPFLocalizeExtension.Extensions;

@@ -6,6 +6,7 @@ using C1.WPF.C1Report;
 using WPFLocalizeExtension.Extensions;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 
 namespace norririo.Printing.Statistics

@@ -12,6 +12,7 @@ using norririo.Converter;
 using norririo.resources.Internationalization;
 using norririo.resources.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using MoreLinq;
 
 namespace norririo.Printing.Teameventlist

@@ -82,12 +82,12 @@ namespace norririo.UI.BradaTroConnection
             }
             catch(LadvException ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, "Unable to read LADV Import: " + Environment.NewLine + ex,GlobalLogLevel.SEVERE);
+                GlobalListener.Instance.NotifyGlobalLog(this, "Unable to read LADV Import: " + Environment.NewLine + ex,GlobalLogLevel.Critical);
                 MessageBox.Show(ex.Message);
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, "Exception while reading LADV Import: " + Environment.NewLine +ex, GlobalLogLevel.SEVERE);
+                GlobalListener.Instance.NotifyGlobalLog(this, "Exception while reading LADV Import: " + Environment.NewLine +ex, GlobalLogLevel.Critical);
                 MessageBox.Show(ex.ToString());
             }
         }

@@ -8,6 +8,7 @@ using System.Windows.Threading;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 using BRARETEC;
 

@@ -5,6 +5,7 @@ using System.Windows.Input;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 
 namespace norririo.UI.Competition_Setup

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 using JClass = norririo.jsondata.Class;
 using MessageBox = System.Windows.MessageBox;

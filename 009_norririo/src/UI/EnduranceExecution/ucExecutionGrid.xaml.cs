@@ -21,6 +21,7 @@ using norririo.Printing.Pdos;
 using norririo.Printing.Printtypes;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.UI.EnduranceExecution.LineElements;
 using norririo.UI.Helper;

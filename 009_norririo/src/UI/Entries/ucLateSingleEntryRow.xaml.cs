@@ -14,6 +14,7 @@ using norririo.competition;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Engine;
 using WPFLocalizeExtension.Extensions;

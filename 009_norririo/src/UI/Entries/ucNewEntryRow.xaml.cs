@@ -16,6 +16,7 @@ using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using Application = System.Windows.Application;
 using UserControl = System.Windows.Controls.UserControl;
@@ -69,7 +70,7 @@ namespace norririo.UI.Entries
 			}
 			catch (Exception e)
 			{
-				GlobalListener.Instance.NotifyGlobalLog(this, "Error creating App or DC in Base " + e, GlobalLogLevel.Fatal);
+				GlobalListener.Instance.NotifyGlobalLog(this, "Error creating App or DC in Base " + e, GlobalLogLevel.Critical);
 			}
 		}
 
@@ -84,7 +85,7 @@ namespace norririo.UI.Entries
 			}
 			catch (Exception e)
 			{
-				GlobalListener.Instance.NotifyGlobalLog(this, "Error creating App or DC in Base " + e, GlobalLogLevel.Fatal);
+				GlobalListener.Instance.NotifyGlobalLog(this, "Error creating App or DC in Base " + e, GlobalLogLevel.Critical);
 			}
 		}
 

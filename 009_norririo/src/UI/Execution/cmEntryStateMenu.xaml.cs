@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.UI.Execution
 {

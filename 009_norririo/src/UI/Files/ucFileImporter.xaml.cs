@@ -379,7 +379,7 @@ namespace norririo.UI.Files
 
                 // The competitor's gender only matters when a class has to be created without a
                 // catalogue entry. Mixed is used when no competitor exists.
-                EventsClasses evcl = this.CreateOrFindEvcl(impC, comp?.Gender ?? Enums.Gender.Mixed);
+                EventsClasses evcl = this.CreateOrFindEvcl(impC, comp?.Gender ?? Dradetra.Athletics.Enums.Gender.Mixed);
 
                 // A row whose event or class cannot be resolved adds no entry. Competitor and club
                 // changes from this row are kept, though.
@@ -415,7 +415,7 @@ namespace norririo.UI.Files
                 // Individual and multi entries need a competitor. Rows without one end here.
                 if (comp != null)
                 {
-                    if (evcl.Event.Type == Enums.EventType.Multi)
+                    if (evcl.Event.Type == Dradetra.Athletics.Enums.EventType.Multi)
                     {
 
                         // Existing entries are matched by event and competitor, not by class. A
@@ -863,11 +863,11 @@ namespace norririo.UI.Files
                                 break;
                             }
 
-                            Enums.CompetitionEnvironment helper = Enums.CompetitionEnvironment.Outside;
+                            Dradetra.Athletics.Enums.CompetitionEnvironment helper = Dradetra.Athletics.Enums.CompetitionEnvironment.Outside;
                             // Enum names are tried first, and Enum.TryParse also accepts numeric
                             // strings. After that "i"/"o" and the localized names are compared
                             // case-insensitively. Anything else leaves the environment unchanged.
-                            if (Enum.TryParse<Enums.CompetitionEnvironment>(strValue, out helper))
+                            if (Enum.TryParse<Dradetra.Athletics.Enums.CompetitionEnvironment>(strValue, out helper))
                             {
                                 ent.EntryValueEnvironment = helper;
                                 break;
@@ -876,22 +876,22 @@ namespace norririo.UI.Files
                             var strLow = strValue.ToLower();
                             if (strLow == "i" || strLow ==
                                 LocExtension.GetLocalizedValue<string>(
-                                    "norririo.resources:ui:CompetitionEnvironment_" + Enums.CompetitionEnvironment.Inside)
+                                    "norririo.resources:ui:CompetitionEnvironment_" + Dradetra.Athletics.Enums.CompetitionEnvironment.Inside)
                                 .ToLower())
                             {
-                                ent.EntryValueEnvironment = Enums.CompetitionEnvironment.Inside;
+                                ent.EntryValueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Inside;
                                 break;
                             }
 
                             if (strLow != "o" && strLow !=
                                 LocExtension.GetLocalizedValue<string>(
-                                    "norririo.resources:ui:CompetitionEnvironment_" + Enums.CompetitionEnvironment.Outside)
+                                    "norririo.resources:ui:CompetitionEnvironment_" + Dradetra.Athletics.Enums.CompetitionEnvironment.Outside)
                                 .ToLower())
                             {
                                 break;
                             }
 
-                            ent.EntryValueEnvironment = Enums.CompetitionEnvironment.Outside;
+                            ent.EntryValueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Outside;
                             break;
 
                         }
@@ -1117,7 +1117,7 @@ namespace norririo.UI.Files
         /// or creates the class, then builds the event from the static catalogue, and finally finds
         /// or creates the pair itself. It returns null when no catalogue event matches.
         /// </summary>
-        private EventsClasses CreateOrFindEvcl(ImportContent impC, norririo.resources.Enums.Gender proposedGender = norririo.resources.Enums.Gender.Mixed)
+        private EventsClasses CreateOrFindEvcl(ImportContent impC, Dradetra.Athletics.Enums.Gender proposedGender = Dradetra.Athletics.Enums.Gender.Mixed)
         {
             var eventcode = "";           
             var classcode = "";
@@ -1318,24 +1318,24 @@ namespace norririo.UI.Files
                     // makes repeated rows harmless.
                     if (dbEvent.Type.isSingleEvent() && !EventTypeHelper.isEndurance(dbEvent.Type))
                     {
-                        dbEvent.Competition.Types.AddIfNotExists(Enums.CompetitionType.Individual);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Individual);
                     }
 
                     if (dbEvent.Type.isTeamEventWithoutKiLa())
                     {
-                        dbEvent.Competition.Types.AddIfNotExists(Enums.CompetitionType.Individual);
-                        dbEvent.Competition.Types.AddIfNotExists(Enums.CompetitionType.Team);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Individual);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Team);
                     }
 
                     if (dbEvent.Type.isKilaTeamEvent() && LicenseHost.License.IsModuleLicensed(NorririoModule.KiLa))
                     {
-                        dbEvent.Competition.Types.AddIfNotExists(Enums.CompetitionType.KiLa);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.KiLa);
                     }
 
-                    if (dbEvent.Type == Enums.EventType.Multi)
+                    if (dbEvent.Type == Dradetra.Athletics.Enums.EventType.Multi)
                     {
-                        dbEvent.Competition.Types.AddIfNotExists(Enums.CompetitionType.Individual);
-                        dbEvent.Competition.Types.AddIfNotExists(Enums.CompetitionType.Relay);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Individual);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Relay);
                     }
                 }
             }
@@ -1377,7 +1377,7 @@ namespace norririo.UI.Files
             // Multi events take their master factors and points table from the catalogue when
             // there is a matching evaluation class. Their child events are built after the pair
             // exists.
-            if (dbEvent.Type == Enums.EventType.Multi)
+            if (dbEvent.Type == Dradetra.Athletics.Enums.EventType.Multi)
             {
                 var current_jec = StaticJsonStore.JEvaluationClasses.Values.FirstOrDefault(jec => jec.Class == dbEvcl.Class.Short && jec.Multi == dbEvent.Short);
 
@@ -1645,17 +1645,17 @@ namespace norririo.UI.Files
                             // including an empty cell, means female.
                             if (obj.ToString().ToLower().StartsWith("x") || obj.ToString().ToLower().StartsWith("mix"))
                             {
-                                dbComp.Gender = Enums.Gender.Mixed;
+                                dbComp.Gender = Dradetra.Athletics.Enums.Gender.Mixed;
                                 break;
                             }
 
                             if (obj.ToString().ToLower().StartsWith("m"))
                             {
-                                dbComp.Gender = norririo.resources.Enums.Gender.Male;
+                                dbComp.Gender = Dradetra.Athletics.Enums.Gender.Male;
                                 break;
                             }
 
-                            dbComp.Gender = Enums.Gender.Female;
+                            dbComp.Gender = Dradetra.Athletics.Enums.Gender.Female;
                             break;
                         }
                         case ImportField.Bib:
@@ -2079,7 +2079,7 @@ namespace norririo.UI.Files
                 if (relayComp == null)
                 {
                     relayComp = new Competitor(this.App.CurrentCompetition.Serie);
-                    relayComp.Type = Enums.CompetitorType.Relay;
+                    relayComp.Type = Dradetra.Athletics.Enums.CompetitorType.Relay;
                     relayComp.Competition = App.CurrentCompetition;
                     relayComp.RelayNumber = relayNumber;
                     if (String.IsNullOrWhiteSpace(relayName))
@@ -2217,7 +2217,7 @@ namespace norririo.UI.Files
                 if (teamComp == null)
                 {
                     teamComp = new Competitor(this.App.CurrentCompetition.Serie);
-                    teamComp.Type = Enums.CompetitorType.Team;
+                    teamComp.Type = Dradetra.Athletics.Enums.CompetitorType.Team;
                     teamComp.Competition = App.CurrentCompetition;
                     teamComp.TeamNumber = teamNumber;
                     if (String.IsNullOrWhiteSpace(teamName))

@@ -11,6 +11,7 @@ using norririo.competition.ExternalInterfaces.IPC;
 using norririo.resources;
 using norririo.resources.ExternalInterfaces.InternalFormats.BaseData;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Internationalization;
 using Path = System.IO.Path;

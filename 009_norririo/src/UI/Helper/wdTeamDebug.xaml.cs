@@ -4,6 +4,7 @@ using MoreLinq;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.UI.Helper;
 

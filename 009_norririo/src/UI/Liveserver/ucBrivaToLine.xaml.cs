@@ -8,6 +8,7 @@ using norririo.resources;
 using norririo.UI.Helper;
 using Newtonsoft.Json;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using Newtonsoft.Json.Linq;
 using norririo.resources.Dto.LiveResultsLink;
 using norririo.competition.SelleLixLink;
@@ -76,7 +77,7 @@ namespace norririo.UI.Liveserver
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Fatal);
+                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Critical);
             }
 
             // The heat info refresh runs after every attempt, including failed or early-returning
@@ -106,7 +107,7 @@ namespace norririo.UI.Liveserver
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Fatal);
+                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Critical);
             }
         }
 
@@ -135,7 +136,7 @@ namespace norririo.UI.Liveserver
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Fatal);
+                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Critical);
             }
         }
 
@@ -168,7 +169,7 @@ namespace norririo.UI.Liveserver
             }
             catch (Exception ex)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Fatal);
+                GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Critical);
             }
         }
     }

@@ -35,7 +35,7 @@ namespace norririo.UI.Liveserver
             }
             catch (Exception e)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, "Error creating NetworkApp in Base " + e, GlobalLogLevel.Fatal);
+                GlobalListener.Instance.NotifyGlobalLog(this, "Error creating NetworkApp in Base " + e, GlobalLogLevel.Critical);
             }
         }
 
@@ -70,7 +70,7 @@ namespace norririo.UI.Liveserver
                 var result =
                     await BrivaTo2.SendHeatGroup(hg);
                 GlobalListener.Instance.NotifyGlobalLog(this, "HG " + hg.FullInfoNameLined + " LS Up: " + result.ToString(),
-                    GlobalLogLevel.Information);
+                    GlobalLogLevel.Info);
 
             }
             catch (Exception exception)

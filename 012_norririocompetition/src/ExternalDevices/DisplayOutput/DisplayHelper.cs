@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Language;
 using norririo.competition.Helper;
@@ -43,7 +44,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
         /// The heat group's round wins over the passed round; a null round with no heat group
         /// throws.
         /// </summary>
-        public static string GetSingleEventClass(HeatGroup hg, Round round, bool shortenClassIfNeeded)
+        public static string GetSingleEventClass(HeatGroup hg, Round round, bool shortenClassIfNeeded = false)
         {
             if (hg?.Round != null) round = hg.Round;
 
@@ -84,7 +85,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
         /// Builds "event class (parents) - heat/round info"; returns "" when the round or its event
         /// is missing.
         /// </summary>
-        public static string GetSingleEventName(HeatGroup hg, Round round, Class classOnly, bool withParentShort, bool withOptionalHeatRoundInfo, bool heatNameWithCount = false, bool shortenClassIfNeeded = false)
+        public static string GetSingleEventName(HeatGroup hg, Round round, Class classOnly, bool withParentShort, bool withOptionalHeatRoundInfo = false, bool heatNameWithCount = false, bool shortenClassIfNeeded = false)
         {
             if (round?.Event == null) return "";
             
@@ -184,7 +185,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
                         }
                         catch (Exception ex)
                         {
-                            GlobalListener.Instance.NotifyGlobalLog(null, "Heat Name Format: " + ex, GlobalLogLevel.ERROR);
+                            GlobalListener.Instance.NotifyGlobalLog(null, "Heat Name Format: " + ex, GlobalLogLevel.Error);
                         }
                     }
 
@@ -394,7 +395,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
         }
         public static string GetNonStartOrDSQ(SingleEntry se)
         {
-                if (se.State.IsNonStartState() || se.State == EntryState.DISQUALIFIED)
+                if (se.State.IsNonStartState() || se.State == EntryState.Dsq)
                 {
                     return DisplayLanguage.Instance.GetFailState(se.State);
                 }
@@ -474,7 +475,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
             else return aeTeam.Points.ToString();
         }
 
-        public static string GetValueFormatted(Result result, bool isBest)
+        public static string GetValueFormatted(Result result, bool isBest = false)
         {
             if (result == null) return "";
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using norririo.competition.ExternalDevices.Livetime;
 using norririo.resources;
+using norririo.resources.DeviceInterfaces;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput
 {

@@ -12,6 +12,7 @@ namespace norririo.competition.ExternalDevices.DistanceMeasurement
         LJ=4,
         TJ=5,
         CT=6,
-        BALL=7
+        BALL=7,
+        Distance=8
     }
 }

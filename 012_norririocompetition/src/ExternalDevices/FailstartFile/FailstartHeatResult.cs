@@ -74,7 +74,7 @@ namespace norririo.competition.ExternalDevices.FailstartFile
                     entry.ReactionTime = singleRes.ReactionTime;
                     // Each updated entry is announced to the network individually, so one
                     // notification is sent per matched result.
-                    GlobalListener.Instance.NotifyNetwork("this", entry, null, null, NetworkChangeHandleType.OTHER);
+                    GlobalListener.Instance.NotifyNetwork("this", entry, null, null, NetworkChangeHandleType.Instance);
                 }
             }
         }

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using norririo.resources;
 using norririo.resources.Annotations;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using BRARETEC;
 
@@ -147,7 +148,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish {
    /// </summary>
    public class FotofinishDeleteSingleResult : FotofinishSingleResult {
       public FotofinishDeleteSingleResult() {
-         base.Status = EntryState.Open;
+         base.Status = EntryState.None;
          base.Value = 0;
          base.Resolution = 2;
       }

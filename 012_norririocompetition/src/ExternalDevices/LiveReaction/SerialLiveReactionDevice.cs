@@ -119,7 +119,7 @@ namespace norririo.competition.ExternalDevices.LiveReaction
                             sb.Append(ConnectionInfo);
                             sb.Append(":");
                             sb.Append(Encoding.UTF8.GetString(tmp));
-                            GlobalListener.Instance.NotifyGlobalLog(this, sb.ToString(), GlobalLogLevel.Low);
+                            GlobalListener.Instance.NotifyGlobalLog(this, sb.ToString(), GlobalLogLevel.Debug);
                         }
                         catch (Exception)
                         {

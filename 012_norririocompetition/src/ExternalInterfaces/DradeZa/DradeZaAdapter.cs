@@ -16,6 +16,7 @@ using System.Threading;
 using norririo.competition.ExternalInterfaces.ODF;
 using System.Text.Json.Serialization;
 using MoreLinq;
+using RoundState = Dradetra.Athletics.Enums.RoundState;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa
 {
@@ -293,7 +294,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             {
                 // RoundState is compared by order, so every state from Closed upward counts as
                 // closed.
-                if (ru.State >= RoundState.Closed)
+                if (ru.State >= RoundState.Finished)
                 {
                     // A closed round with exactly one heat also gets its unit resent, because
                     // closing may change that heat's results even when the heat itself is not in
@@ -365,7 +366,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             }
 
             // Medalstandings
-            List<Event> medalEvents = roundStateUpdates.Where(r => r.State >= RoundState.Closed)
+            List<Event> medalEvents = roundStateUpdates.Where(r => r.State >= RoundState.Finished)
                 .Where(r =>
                     r.IsLastRound && r.Event.IsMedalEvent)
                     .Select(s => s.Event)
@@ -388,7 +389,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
 
             // Placings
-            if (roundStateUpdates.Where(r => r.State >= RoundState.Closed).Where(r => r.IsLastRound).Select(s => s.Event).DistinctBy(d => d.Id).ToList().Any())
+            if (roundStateUpdates.Where(r => r.State >= RoundState.Finished).Where(r => r.IsLastRound).Select(s => s.Event).DistinctBy(d => d.Id).ToList().Any())
             {
                 try
                 {
@@ -485,7 +486,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
             // New records are pushed only once the round is closed and at least one record belongs
             // to an entry of this round.
-            if (rd.Event.Competition.Records.Any(r => r.Entry != null && r.Entry.Round == rd && rd.State >= RoundState.Closed))
+            if (rd.Event.Competition.Records.Any(r => r.Entry != null && r.Entry.Round == rd && rd.State >= RoundState.Finished))
             {
                 await OutputNewRecords(rd.Event.Competition);
             }
@@ -701,7 +702,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 }
                 else
                 {
-                    GlobalListener.Instance.NotifyGlobalLog(this, "No Files Endpoint Set", GlobalLogLevel.WARN);
+                    GlobalListener.Instance.NotifyGlobalLog(this, "No Files Endpoint Set", GlobalLogLevel.Warning);
                 }
             }
             catch (Exception exc)

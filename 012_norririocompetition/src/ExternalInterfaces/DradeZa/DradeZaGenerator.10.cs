@@ -6,6 +6,7 @@ using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa
 {

@@ -7,6 +7,7 @@ using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.competition.HeatTracking;
 using norririo.torrazo;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using RaceMember = norririo.competition.ExternalInterfaces.DradeZa.Model.RaceMember;
 using RaceResult = norririo.competition.ExternalInterfaces.DradeZa.Model.RaceResult;

@@ -5,6 +5,7 @@ using norririo.competition.ExternalInterfaces.DradeZa.Client;
 using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.competition.ExternalInterfaces.ODF;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using MoreLinq;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa

@@ -10,6 +10,7 @@ using MoreLinq;
 using norririo.competition.HeatTracking;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa
 {

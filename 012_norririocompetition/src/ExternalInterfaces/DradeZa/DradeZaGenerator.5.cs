@@ -70,19 +70,19 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 			{
 				switch (singleEntry.State)
 				{
-					case norririo.resources.Enums.EntryState.disqualified:
+					case Dradetra.Athletics.Enums.EntryState.Dsq:
 						sr.Irm = "DQ";
 						sr.DqRule = singleEntry.AppliedRuleCode;
 						sr.DqDescription = singleEntry.AppliedRuleDescription;
 						sr.Result = "";
 						sr.ResultLegalWind = "";
 						break;
-					case norririo.resources.Enums.EntryState.dnf:
+					case Dradetra.Athletics.Enums.EntryState.Dnf:
 						sr.Irm = "DNF";
 						sr.Result = "";
 						sr.ResultLegalWind = "";
 						break;
-					case norririo.resources.Enums.EntryState.dns:
+					case Dradetra.Athletics.Enums.EntryState.Dns:
 						sr.Irm = "DNS";
 						sr.Result = "";
 						sr.ResultLegalWind = "";
@@ -112,10 +112,10 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
 			switch (singleEntry.Competitor.Type)
 			{
-				case norririo.resources.Enums.CompetitorType.athlete:
+				case Dradetra.Athletics.Enums.CompetitorType.athlete:
 					rr.ParticipantType = ParticipantType.Athlete;
 					break;
-				case norririo.resources.Enums.CompetitorType.team:
+				case Dradetra.Athletics.Enums.CompetitorType.team:
 					rr.ParticipantType = ParticipantType.Team;
 					break;
 			}
@@ -158,7 +158,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 			}
 
 			//Medal information is needed every result, because the dradeza page does not update the page with any information if the result is only in the json.
-			if ((int)singleEntry.Round.State >= (int)norririo.resources.Enums.RoundState.finished && singleEntry.Round.Event.IsMedalEvent && singleEntry.Round.IsLastRound)
+			if ((int)singleEntry.Round.State >= (int)Dradetra.Athletics.Enums.RoundState.Finished && singleEntry.Round.Event.IsMedalEvent && singleEntry.Round.IsLastRound)
 			{
 				if (singleEntry.Roundrank == 1)
 					rr.Medal = MedalType.Gold;
@@ -191,7 +191,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 				var orderedEntries = singleEntry.HeatGroup.Entries.OrderBy(r => r.HeatPosition).ThenBy(r => r.HeatSubPosition).ToList();
 
 				rr.StartOrder = orderedEntries.IndexOf(singleEntry) + 1;
-				if (singleEntry.Round.EffectiveSetMode == norririo.resources.Enums.SetMode.final)
+				if (singleEntry.Round.EffectiveSetMode == Dradetra.Athletics.Enums.SetMode.final)
 					rr.StartPosition = singleEntry.SimplifiedPosition.ToString();
 				else
 					rr.StartPosition = singleEntry.PositionForDisplay;
@@ -244,7 +244,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 							rd.Code = _odfMapper.GetCodeForEvent(br.Record.Entry.Round.Event);
 
 							// Region is only sent for continental records that have a type value.
-							if (!string.IsNullOrWhiteSpace(br.Record.TypeValue) && br.Record.ResolverTracker.RecordType == norririo.resources.Enums.RecordType.continental)
+							if (!string.IsNullOrWhiteSpace(br.Record.TypeValue) && br.Record.ResolverTracker.RecordType == Dradetra.Athletics.Enums.RecordType.AR)
 								rd.Region = br.Record.TypeValue;
 						}
 
@@ -254,7 +254,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 			}
 			catch (Exception e)
 			{
-				GlobalListener.Instance.NotifyGlobalLog(this, "unable to generate Records", GlobalLogLevel.error);
+				GlobalListener.Instance.NotifyGlobalLog(this, "unable to generate Records", GlobalLogLevel.Error);
 
 			}
 
@@ -317,7 +317,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 			ri.ScheduleStatus = GetScheduleStatus(hg);
 
 			// Lane range is only sent in time set mode and only when the heat has entries.
-			if (hg.Round.EffectiveSetMode == norririo.resources.Enums.SetMode.time)
+			if (hg.Round.EffectiveSetMode == Dradetra.Athletics.Enums.SetMode.time)
 			{
 				if (hg.Entries != null && hg.Entries.Any())
 				{

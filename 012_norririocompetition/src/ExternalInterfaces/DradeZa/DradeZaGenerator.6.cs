@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa

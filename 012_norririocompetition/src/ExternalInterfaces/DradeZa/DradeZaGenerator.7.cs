@@ -6,6 +6,7 @@ using System.Linq;
 using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using static System.Net.Mime.MediaTypeNames;
 

@@ -11,6 +11,7 @@ using norririo.competition.ExternalInterfaces.ODF;
 using norririo.competition.ExternalInterfaces.DradeZa.Client;
 using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa
 {

@@ -7,6 +7,7 @@ using norririo.competition.ExternalInterfaces.DradeZa.Client;
 using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa

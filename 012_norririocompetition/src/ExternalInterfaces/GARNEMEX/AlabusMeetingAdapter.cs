@@ -6,6 +6,7 @@ using System.Net;
 using System.Text;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.ExternalInterfaces.GARNEMEX;
 using norririo.resources.ExternalInterfaces.GARNEMEX.AlabusBaseData;
 using norririo.resources.ExternalInterfaces.GARNEMEX.MeetingData;

@@ -8,6 +8,7 @@ using norririo.competition.ExternalInterfaces.GARNEMEX.NachwuchsProjekte;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.ExternalInterfaces.GARNEMEX;
 using norririo.resources.ExternalInterfaces.GARNEMEX.MeetingData;
 using norririo.resources.Helper;

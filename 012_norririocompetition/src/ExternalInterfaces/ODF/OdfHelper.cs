@@ -70,7 +70,7 @@ namespace norririo.competition.ExternalInterfaces.ODF
             // Time holds hours and minutes only, e.g. 14:05.
             body.Time = comm.CreatedOn.Value.TimeOfDay.ToString(@"hh\:mm");
             body.Source = "STAATH1";
-            body.CompetitionCode = comm.Competition?.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.OdfCode);
+            body.CompetitionCode = comm.Competition?.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.EAA_ODF_Code);
             body.FeedFlag = "P";
             body.DocumentSubtype = "NOTICE";
             body.DocumentSubcode = comm.ItemNumber;

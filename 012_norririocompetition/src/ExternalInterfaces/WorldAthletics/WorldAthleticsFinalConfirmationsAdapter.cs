@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using norririo.competition.ExternalInterfaces.ODF;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using ExternalInterfaces.WorldAthletics.FinalConfirmation;
 
 namespace norririo.competition.ExternalInterfaces.WorldAthletics

@@ -23,6 +23,8 @@ using norririo.resources;
 
 using norririo.resources.Enums;
 
+using Dradetra.Athletics.Enums;
+
 
 
 namespace norririo.competition.ExternalInterfaces.WorldAthletics

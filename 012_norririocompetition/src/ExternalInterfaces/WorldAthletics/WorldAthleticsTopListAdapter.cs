@@ -30,6 +30,8 @@ using norririo.resources;
 
 using norririo.resources.Enums;
 
+using Dradetra.Athletics.Enums;
+
 
 
 namespace norririo.competition.ExternalInterfaces.WorldAthletics
@@ -62,7 +64,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
 
             {
 
-                await LoadAndStoreAllTimeDataForEvent(evt.InternationalShort, evt.DynamicCompetitionEnvironment == CompetitionEnvironment.INDOOR, evt.Gender);
+                await LoadAndStoreAllTimeDataForEvent(evt.InternationalShort, evt.DynamicCompetitionEnvironment == CompetitionEnvironment.Indoor, evt.Gender);
 
             }
 

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Timers;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using EvaluationType = Dradetra.Athletics.Enums.EvaluationType;
 
 namespace norririo.jsondata

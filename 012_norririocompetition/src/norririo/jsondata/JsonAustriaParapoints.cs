@@ -5,6 +5,7 @@ using norririo.resources.Helper;
 using System.Text;
 using Newtonsoft.Json.Linq;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using PointtableUnit = Dradetra.Athletics.Enums.PointTableUnit;
 
 namespace norririo.jsondata

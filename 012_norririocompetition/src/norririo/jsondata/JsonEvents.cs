@@ -7,6 +7,7 @@ using norririo.resources.Helper;
 using Newtonsoft.Json.Linq;
 using norririo.jsondata;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.competition.Helper;
 
 namespace norririo.jsondata

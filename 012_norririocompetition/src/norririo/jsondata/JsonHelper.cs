@@ -66,7 +66,7 @@ namespace norririo.jsondata
                 // Enums
                 try
                 {
-                    r.intSex = (norririo.resources.Enums.Gender)Enum.Parse(typeof(norririo.resources.Enums.Gender), (string)item["intSex"]);
+                    r.intSex = (Dradetra.Athletics.Enums.Gender)Enum.Parse(typeof(Dradetra.Athletics.Enums.Gender), (string)item["intSex"]);
                     r.intUnit = (PointtableUnit)Enum.Parse(typeof(PointtableUnit), (string)item["intUnit"]);
                 }
                 catch (Exception e) { stb.Append(e); }
@@ -86,7 +86,7 @@ namespace norririo.jsondata
         /// </summary>
         public override void Init()
         {
-            this.Values.Add(new Raza() { idPointTable = 1, strParaClass = "", strIdEvent = "HOC", A = 1, B = 2, C = 3, intSex = norririo.resources.Enums.Gender.male });
+            this.Values.Add(new Raza() { idPointTable = 1, strParaClass = "", strIdEvent = "HOC", A = 1, B = 2, C = 3, intSex = Dradetra.Athletics.Enums.Gender.male });
         }
     }
 
@@ -102,13 +102,13 @@ namespace norririo.jsondata
             this.B = 0;
             this.C = 0;
             this.strParaClass = "";
-            this.intSex = norririo.resources.Enums.Gender.unknown;
+            this.intSex = Dradetra.Athletics.Enums.Gender.unknown;
             this.intUnit = PointtableUnit.Sec;
         }
         public int idPointTable { get; set; }
         public string strIdEvent { get; set; }
 
-        public norririo.resources.Enums.Gender intSex { get; set; }
+        public Dradetra.Athletics.Enums.Gender intSex { get; set; }
         public PointtableUnit intUnit { get; set; }
 
         public string strParaClass { get; set; }
@@ -155,19 +155,19 @@ namespace norririo.jsondata
                 Record r = new Record();
                 r.Priority = norririo.resources.Helper.JsonHelper.ParseInt32(item["Priority"]);
                 r.Name = (string)item["Name"];
-                r.Type = (norririo.resources.Enums.RecordType)Enum.Parse(typeof(norririo.resources.Enums.RecordType), (string)item["Type"]);
-                r.SubType = (norririo.resources.Enums.RecordSubType)Enum.Parse(typeof(norririo.resources.Enums.RecordSubType), (string)item["SubType"]);
+                r.Type = (Dradetra.Athletics.Enums.RecordType)Enum.Parse(typeof(Dradetra.Athletics.Enums.RecordType), (string)item["Type"]);
+                r.SubType = (Dradetra.Athletics.Enums.RecordSubType)Enum.Parse(typeof(Dradetra.Athletics.Enums.RecordSubType), (string)item["SubType"]);
                 r.Shortname = (string)item["Shortname"];
                 r.Shortcode = (string)item["Shortcode"];
                 r.TypeValue = (string)item["TypeValue"];
                 r.EventShort = (string)item["EventShort"];
                 r.Value = norririo.resources.Helper.JsonHelper.ParseDouble(item["Value"]);
-                r.Gender = (norririo.resources.Enums.Gender)Enum.Parse(typeof(norririo.resources.Enums.Gender), (string)item["Gender"]);
+                r.Gender = (Dradetra.Athletics.Enums.Gender)Enum.Parse(typeof(Dradetra.Athletics.Enums.Gender), (string)item["Gender"]);
                 r.ClassShort = (string)item["ClassShort"];
                 r.Wind = norririo.resources.Helper.JsonHelper.ParseDecimal(item["Wind"]);
                 r.Description = (string)item["Description"];
                 r.Date = norririo.resources.Helper.JsonHelper.ParseDateTime(item["Date"]);
-                r.Environment = (norririo.resources.Enums.CompetitionEnvironment)Enum.Parse(typeof(norririo.resources.Enums.CompetitionEnvironment), (string)item["Environment"]);
+                r.Environment = (Dradetra.Athletics.Enums.CompetitionEnvironment)Enum.Parse(typeof(Dradetra.Athletics.Enums.CompetitionEnvironment), (string)item["Environment"]);
                 r.CompetitorName = (string)item["CompetitorName"];
                 r.CompetitorNation = (string)item["CompetitorNation"];
                 l.Values.Add(r);
@@ -180,9 +180,9 @@ namespace norririo.jsondata
 
         public override void Init()
         {
-            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = norririo.resources.Enums.RecordType.wr, SubType = norririo.resources.Enums.RecordSubType.evt, Value = 1234 });
-            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = norririo.resources.Enums.RecordType.nr, TypeValue = "GER", SubType = norririo.resources.Enums.RecordSubType.evt, Value = 2345 });
-            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = norririo.resources.Enums.RecordType.nr, TypeValue = "AUT", SubType = norririo.resources.Enums.RecordSubType.evt, Value = 2345 });
+            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = Dradetra.Athletics.Enums.RecordType.wr, SubType = Dradetra.Athletics.Enums.RecordSubType.evt, Value = 1234 });
+            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = Dradetra.Athletics.Enums.RecordType.nr, TypeValue = "GER", SubType = Dradetra.Athletics.Enums.RecordSubType.evt, Value = 2345 });
+            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = Dradetra.Athletics.Enums.RecordType.nr, TypeValue = "AUT", SubType = Dradetra.Athletics.Enums.RecordSubType.evt, Value = 2345 });
         }
     }
 
@@ -193,14 +193,14 @@ namespace norririo.jsondata
         {
             this.Priority = 0;
             this.Name = "";
-            this.Type = norririo.resources.Enums.RecordType.wr;
-            this.SubType = norririo.resources.Enums.RecordSubType.evt;
+            this.Type = Dradetra.Athletics.Enums.RecordType.wr;
+            this.SubType = Dradetra.Athletics.Enums.RecordSubType.evt;
             this.Shortname = "";
             this.Shortcode = "";
             this.TypeValue = "";
             this.EventShort = "";
             this.Value = 0;
-            this.Gender = norririo.resources.Enums.Gender.unknown;
+            this.Gender = Dradetra.Athletics.Enums.Gender.unknown;
             this.ClassShort = "";
             decimal wind = new decimal();
             this.Wind = wind;
@@ -209,25 +209,25 @@ namespace norririo.jsondata
             // date still fits a SQL datetime column.
             DateTime Date = System.Data.SqlTypes.SqlDateTime.MinValue.Value;
             this.Date = Date;
-            this.Environment = norririo.resources.Enums.CompetitionEnvironment.Indoor;
+            this.Environment = Dradetra.Athletics.Enums.CompetitionEnvironment.Indoor;
             this.CompetitorName = "";
             this.CompetitorNation = "";
         }
         public int Priority { get; set; }
         public string Name { get; set; }
-        public norririo.resources.Enums.RecordType Type { get; set; }
-        public norririo.resources.Enums.RecordSubType SubType { get; set; }
+        public Dradetra.Athletics.Enums.RecordType Type { get; set; }
+        public Dradetra.Athletics.Enums.RecordSubType SubType { get; set; }
         public string Shortname { get; set; }
         public string Shortcode { get; set; }
         public string TypeValue { get; set; }
         public string EventShort { get; set; }
         public double Value { get; set; }
-        public norririo.resources.Enums.Gender Gender { get; set; }
+        public Dradetra.Athletics.Enums.Gender Gender { get; set; }
         public string ClassShort { get; set; }
         public decimal? Wind { get; set; }
         public string Description { get; set; }
         public DateTime Date { get; set; }
-        public norririo.resources.Enums.CompetitionEnvironment Environment { get; set; }
+        public Dradetra.Athletics.Enums.CompetitionEnvironment Environment { get; set; }
         public string CompetitorName { get; set; }
         public string CompetitorNation { get; set; }
 
@@ -262,7 +262,7 @@ namespace norririo.jsondata
             var stb = new StringBuilder();
             foreach (JProperty property in o.Children<JProperty>())
             {
-                norririo.resources.Enums.Gender gender = property.Name == "male" ? norririo.resources.Enums.Gender.male : norririo.resources.Enums.Gender.female;
+                Dradetra.Athletics.Enums.Gender gender = property.Name == "male" ? Dradetra.Athletics.Enums.Gender.male : Dradetra.Athletics.Enums.Gender.female;
                 foreach (var item in property.First.Children<JProperty>())
                 {
                     WorldAthleticsScorePoint r = new WorldAthleticsScorePoint();
@@ -347,7 +347,7 @@ namespace norririo.jsondata
         { }
 
         public string Eventcode { get; set; }
-        public norririo.resources.Enums.Gender Gender { get; set; }
+        public Dradetra.Athletics.Enums.Gender Gender { get; set; }
         public double A { get; set; }
         public double B { get; set; }
         public double C { get; set; }

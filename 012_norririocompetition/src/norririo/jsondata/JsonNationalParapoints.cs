@@ -3,6 +3,7 @@ using System;
 using System.Text;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using PointtableUnit = Dradetra.Athletics.Enums.PointTableUnit;
 

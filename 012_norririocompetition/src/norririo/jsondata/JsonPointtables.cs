@@ -6,6 +6,7 @@ using norririo.competition;
 using Newtonsoft.Json;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using Newtonsoft.Json.Linq;
 using norririo.jsondata;
 using norririo.resources.Helper;

@@ -25,13 +25,13 @@ namespace norririo.resources
         public norririo.competition.JsonHelper.JsonClassItem JsonClassItem { get; set; }
         public jsondata.EventClass EventClass { get; set; }
         public jsondata.EvaluationClass EvaluationClass { get; set; }
-        public Enums.RoundType FirstRoundType { get; set; }
+        public Dradetra.Athletics.Enums.RoundType FirstRoundType { get; set; }
         public TimeSpan? FirstRoundTime { get; set; }
         public bool UseSecondRound { get; set; }
-        public Enums.RoundType SecondRoundType { get; set; }
+        public Dradetra.Athletics.Enums.RoundType SecondRoundType { get; set; }
         public TimeSpan? SecondRoundTime { get; set; }
         public bool UseThirdRound { get; set; }
-        public Enums.RoundType ThirdRoundType { get; set; }
+        public Dradetra.Athletics.Enums.RoundType ThirdRoundType { get; set; }
         public TimeSpan? ThirdRoundTime { get; set; }
         public bool inUse { get; set; }
         public decimal WeightHeight { get; set; }

@@ -207,7 +207,7 @@ namespace norririo.resources.ExternalInterfaces.BradaTro
                     // int.Parse throws on a missing or non-numeric sex or birth year. The athlete
                     // is then skipped and logged. The sex value is cast to Gender without range
                     // checks.
-                    competitor.Gender = (Enums.Gender)int.Parse(lAthlete.intSex);
+                    competitor.Gender = (Dradetra.Athletics.Enums.Gender)int.Parse(lAthlete.intSex);
                     competitor.Yob = int.Parse(lAthlete.intYob);
                     competitor.Nation = lAthlete.idNation;
                     competitor.ClubCode = lAthlete.strIDVerein;

@@ -1,5 +1,6 @@
 using System;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.resources.ExternalInterfaces.GARNEMEX
 {

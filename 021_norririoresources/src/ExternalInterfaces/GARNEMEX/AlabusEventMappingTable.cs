@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.resources.ExternalInterfaces.GARNEMEX
 {

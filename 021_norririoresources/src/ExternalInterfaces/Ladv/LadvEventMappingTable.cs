@@ -6,7 +6,7 @@ namespace norririo.resources.ExternalInterfaces.Ladv
 {
     public static class LadvEventMappingTable
     {
-        public static string GetNORRIRIOCode(string ladvcode, Enums.CompetitionEnvironment envi)
+        public static string GetNORRIRIOCode(string ladvcode, Dradetra.Athletics.Enums.CompetitionEnvironment envi)
         {
             // The argument must not be null, because Trim is called on it. Input that is blank
             // after trimming returns null. The lookup itself compares the untrimmed value, so "
@@ -300,16 +300,16 @@ namespace norririo.resources.ExternalInterfaces.Ladv
         /// All matches any environment. Indoor and Outdoor match only their own value, and any
         /// other MappingEnvironment value never matches.
         /// </summary>
-        public bool EnvironmentMatches(Enums.CompetitionEnvironment norririoEnvironment)
+        public bool EnvironmentMatches(Dradetra.Athletics.Enums.CompetitionEnvironment norririoEnvironment)
         {
             switch (Environment)
             {
                 case MappingEnvironment.All:
                     return true;
                 case MappingEnvironment.Indoor:
-                    return norririoEnvironment == Enums.CompetitionEnvironment.Indoor;
+                    return norririoEnvironment == Dradetra.Athletics.Enums.CompetitionEnvironment.Indoor;
                 case MappingEnvironment.Outdoor:
-                    return norririoEnvironment == Enums.CompetitionEnvironment.Outdoor;
+                    return norririoEnvironment == Dradetra.Athletics.Enums.CompetitionEnvironment.Outdoor;
                 default:
                     return false;
             }

@@ -8,6 +8,7 @@ using SyvotoStructure.Enums;
 using Newtonsoft.Json;
 using norririo.resources.Annotations;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.resources.ExternalInterfaces.WorldAthletics
 {

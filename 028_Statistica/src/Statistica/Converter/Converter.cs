@@ -12,6 +12,7 @@ using norririo.competition;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace Statistica.Converter
 {

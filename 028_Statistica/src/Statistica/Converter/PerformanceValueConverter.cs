@@ -9,6 +9,7 @@ using System.Globalization;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 
 namespace Statistica.Converter

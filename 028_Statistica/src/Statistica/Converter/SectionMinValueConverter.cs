@@ -8,6 +8,7 @@ using System.Windows.Data;
 using Statistica.Datamodel;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace Statistica.Converter
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace Statistica.Datamodel
 {

@@ -1,4 +1,5 @@
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace Statistica.Datamodel {
     [System.Serializable]

@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace Statistica.Datamodel {
 

@@ -11,6 +11,7 @@ using System.Windows;
 using norririo.resources;
 using norririo.resources.Dto.Performances;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace Statistica.Datamodel
@@ -53,7 +54,7 @@ namespace Statistica.Datamodel
             }
 
             // With multi-team punching disabled, team sections show only their own performances.
-            if (EventsClasses != null && EventsClasses.Event.Type == norririo.resources.Enums.EventType.Team && ((App)Application.Current).Settings.DisableMultiTeamPunching)
+            if (EventsClasses != null && EventsClasses.Event.Type == Dradetra.Athletics.Enums.EventType.Team && ((App)Application.Current).Settings.DisableMultiTeamPunching)
             {
                 return;
             }

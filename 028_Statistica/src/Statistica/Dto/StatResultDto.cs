@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using norririo.resources.Annotations;
 using norririo.resources.Dto.Performances;
 using norririo.resources.Enums;
-using Xceed.Wpf.Toolkit.PropertyGrid.Attributes;
+using Dradetra.Athletics.Enums;
 using norririo.resources;
 using Newtonsoft.Json;
 

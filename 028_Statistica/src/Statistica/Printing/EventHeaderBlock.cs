@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using System.Windows.Media;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 
 namespace Statistica.Printing

@@ -6,7 +6,7 @@ using norririo;
 using norririo.Properties;
 using norririo.resources;
 using norririo.resources.Enums;
-using norririo.resources.Functions;
+using Dradetra.Athletics.Enums;
 using UserControl = System.Windows.Controls.UserControl;
 
 namespace Statistica.UI

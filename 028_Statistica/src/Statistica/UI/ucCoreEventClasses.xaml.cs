@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using norririo.resources;
 using norririo.resources.Controls.MultiSelectGrid;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using Statistica.Datamodel;
 using norririo.resources.Helper;
 

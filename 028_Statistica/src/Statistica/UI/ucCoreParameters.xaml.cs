@@ -10,6 +10,7 @@ using Statistica.Datamodel;
 using Statistica.Tools;
 using norririo.resources.Controls.MultiSelectGrid;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace Statistica.UI
 {

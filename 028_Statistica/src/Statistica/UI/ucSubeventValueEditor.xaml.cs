@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using norririo.resources;
 using norririo.resources.Enums;
-using norririo.resources.Functions;
+using Dradetra.Athletics.Enums;
 using UserControl = System.Windows.Controls.UserControl;
 using norririo;
 using norririo.calc;
@@ -44,10 +44,10 @@ namespace Statistica.UI
             if (this.DataContext is Performance)
             {
                 Performance me = this.DataContext as Performance;
-                me.EntryState = norririo.resources.Enums.EntryState.Dnf;
+                me.EntryState = Dradetra.Athletics.Enums.EntryState.Dnf;
                 // Marking a result DNF still sets the parent entry to Valid, so the parent stays
                 // counted while only this result is flagged.
-                me.Parent.EntryState = norririo.resources.Enums.EntryState.Valid;
+                me.Parent.EntryState = Dradetra.Athletics.Enums.EntryState.Valid;
 
             }
         }
@@ -59,8 +59,8 @@ namespace Statistica.UI
                 Performance me = this.DataContext as Performance;
                 // A disqualified result is handled the same way as DNF: only this result is
                 // flagged and the parent is set to Valid.
-                me.EntryState = norririo.resources.Enums.EntryState.Dsq;
-                me.Parent.EntryState = norririo.resources.Enums.EntryState.Valid;
+                me.EntryState = Dradetra.Athletics.Enums.EntryState.Dsq;
+                me.Parent.EntryState = Dradetra.Athletics.Enums.EntryState.Valid;
 
             }
         }
@@ -70,8 +70,8 @@ namespace Statistica.UI
             if (this.DataContext is Performance)
             {
                 Performance me = this.DataContext as Performance;
-                me.EntryState = norririo.resources.Enums.EntryState.Valid;
-                me.Parent.EntryState = norririo.resources.Enums.EntryState.Valid;
+                me.EntryState = Dradetra.Athletics.Enums.EntryState.Valid;
+                me.Parent.EntryState = Dradetra.Athletics.Enums.EntryState.Valid;
             }
         }
 

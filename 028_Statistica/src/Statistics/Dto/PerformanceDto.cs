@@ -7,6 +7,7 @@ using System.Text;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace Statistics.Dto
 {

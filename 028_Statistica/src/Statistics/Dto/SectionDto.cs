@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace Statistics.Dto
 {

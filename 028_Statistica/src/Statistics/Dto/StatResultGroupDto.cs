@@ -8,7 +8,7 @@ using norririo.resources;
 using norririo.resources.Annotations;
 using norririo.resources.Dto.Performances;
 using norririo.resources.Enums;
-using norririo.resources.Section;
+using Dradetra.Athletics.Enums;
 
 namespace Statistics.Dto {
     public class StatResultGroupDto : ResultGroupDto, INotifyPropertyChanged {

@@ -3,6 +3,7 @@ using C1.C1Preview;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;

@@ -5,6 +5,7 @@ using norririo.competition.Helper;
 using norririo.resources.Printing;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

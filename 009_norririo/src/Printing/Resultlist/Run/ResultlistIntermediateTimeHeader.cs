@@ -5,6 +5,7 @@ using static norririo.Printing.Printings;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 

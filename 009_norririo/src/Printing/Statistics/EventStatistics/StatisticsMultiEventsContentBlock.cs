@@ -5,6 +5,7 @@ using MoreLinq;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using norririo.resources.Internationalization;
 

@@ -13,6 +13,7 @@ using norririo.competition.Helper;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using EntityBase = norririo.resources.EntityBase;
 

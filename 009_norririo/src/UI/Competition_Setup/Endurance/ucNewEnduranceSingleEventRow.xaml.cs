@@ -8,6 +8,7 @@ using norririo.torrazo;
 using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 using Event = norririo.competition.Event;
 

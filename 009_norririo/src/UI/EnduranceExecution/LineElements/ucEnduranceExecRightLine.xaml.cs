@@ -1,6 +1,7 @@
 using System.Windows;
 using norririo.competition;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.UI.EnduranceExecution.LineElements
 {

@@ -12,6 +12,7 @@ using norririo.torrazo;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using BRARETEC.SportTime;
 using RankOfInterestHelper = norririo.competition.Helper.RankOfInterestHelper;
 
@@ -99,7 +100,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DaldemexRTNM
 			{
 				// A send failure is only logged, and the first exception stops sending to the
 				// remaining boards for this call.
-				norririo.resources.GlobalListener.Instance.NotifyGlobalLog(this, "Sending RTNM ControlAndContent Error: " + ex, norririo.resources.GlobalLogLevel.Warn);
+				norririo.resources.GlobalListener.Instance.NotifyGlobalLog(this, "Sending RTNM ControlAndContent Error: " + ex, norririo.resources.GlobalLogLevel.Warning);
 			}
 		}
 
@@ -119,7 +120,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DaldemexRTNM
 			}
 			catch (Exception ex)
 			{
-				norririo.resources.GlobalListener.Instance.NotifyGlobalLog(this, "Sending Control Error: " + ex, norririo.resources.GlobalLogLevel.Warn);
+				norririo.resources.GlobalListener.Instance.NotifyGlobalLog(this, "Sending Control Error: " + ex, norririo.resources.GlobalLogLevel.Warning);
 			}
 		}
 

@@ -5,6 +5,7 @@ using norririo.torrazo;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using BRARETEC.SportTime;
 using System.Xml.Serialization;
 using System.Windows.Controls;

@@ -4,6 +4,7 @@ using norririo.resources.DeviceInterfaces;
 
 using norririo.resources.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.competition.Helper;
 using DisplayBoard.Client;
 using BRARETEC.SportTime;

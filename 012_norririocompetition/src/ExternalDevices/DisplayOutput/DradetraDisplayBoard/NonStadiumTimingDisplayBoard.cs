@@ -171,7 +171,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
                 var window = DisplayWindow.For(isTeam);
                 // A window starts only once, only when data is present and the Ranking layout is
                 // on screen; the team window also needs CanBufferTeam.
-                if (data != null && (!isTeam || DisplayWindow.CanBufferTeam) && CurrentLayout is Ranking && window.Status == NonStadiumRankingDisplayWindowStatus.NotStarted)
+                if (data != null && (!isTeam || DisplayWindow.CanBufferTeam) && CurrentLayout is Ranking && window.Status == RankingDisplayStatus.NotStarted)
                     window.Start(rankingStartMode, false);
                 if (RankingVisible)
                     window.Resume();

@@ -4,6 +4,7 @@ using System.Windows.Threading;
 using DisplayBoard.Client;
 using norririo.competition.Converter;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard
 {

@@ -11,6 +11,7 @@ using norririo.torrazo;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using BRARETEC.Communication;
 using BRARETEC.SportTime;
 
@@ -108,7 +109,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.ST_SCB068_OIN
 
         private void Status_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(CommunicatorStatus.IsConnected))
+            if (e.PropertyName == nameof(CommunicationDeviceStatus.IsConnected))
                 ConnectionState = Status.IsConnected ? DisplayConnectionState.Connected : DisplayConnectionState.Disconnected;
         }
 

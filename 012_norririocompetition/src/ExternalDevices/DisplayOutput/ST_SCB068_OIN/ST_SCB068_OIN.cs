@@ -19,6 +19,7 @@ using norririo.torrazo;
 using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Language;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.ST_SCB068_OIN

@@ -3,7 +3,9 @@ using System.Linq;
 using System.Text;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
+using BRARETEC;
 using MoreLinq;
 using System.IO;
 using norririo.resources;
@@ -317,7 +319,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOptic
                         {
                             singleResult.Value = timeval;
                             singleResult.Resolution = res_res;
-                            singleResult.Status = EntryState.Normal;
+                            singleResult.Status = EntryState.Finished;
                         }
                         else if(string.IsNullOrEmpty(res[7]))
                         {
@@ -325,19 +327,19 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOptic
                         }
                         else if (Code_DSQ.Contains(res[7]))
                         {
-                            singleResult.Status = EntryState.DSQ;
+                            singleResult.Status = EntryState.Dsq;
                         }
                         else if (Code_DNF.Contains(res[7]))
                         {
-                            singleResult.Status = EntryState.DNF;
+                            singleResult.Status = EntryState.Dnf;
                         }
                         else if (Code_DNS.Contains(res[7]))
                         {
-                            singleResult.Status = EntryState.DNS;
+                            singleResult.Status = EntryState.Dns;
                         }
                         else if (Code_CAN.Contains(res[7]))
                         {
-                            singleResult.Status = EntryState.CAN;
+                            singleResult.Status = EntryState.Can;
                         }
 
                         heatResult.SingleResults.Add(singleResult);

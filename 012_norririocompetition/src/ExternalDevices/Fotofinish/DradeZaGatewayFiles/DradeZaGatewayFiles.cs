@@ -1,6 +1,7 @@
 using System;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.competition.ExternalDevices.Fotofinish.DradeZaGatewayFiles

@@ -9,7 +9,9 @@ using norririo.competition.Converter;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
+using BRARETEC;
 
 namespace norririo.competition.ExternalDevices.Fotofinish.Finishlynx
 {
@@ -446,7 +448,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.Finishlynx
 
                     // Default status: a parsed time turns Accepted into CompletedNotOfficial
                     // below, while a status code set here is kept.
-                    singleResult.Status = EntryState.Accepted;
+                    singleResult.Status = EntryState.Set;
 
                     int singleValue;
                     if (int.TryParse(arr[0], out singleValue))
@@ -455,23 +457,23 @@ namespace norririo.competition.ExternalDevices.Fotofinish.Finishlynx
                     }
                     else if (String.IsNullOrEmpty(arr[0]))    // kein rang: DNF
                     {
-                        singleResult.Status = EntryState.DNF;
+                        singleResult.Status = EntryState.Dnf;
                     }
                     else if (Code_DSQ.Contains(arr[0]))
                     {
-                        singleResult.Status = EntryState.DSQ;
+                        singleResult.Status = EntryState.Dsq;
                     }
                     else if (Code_DNF.Contains(arr[0]))
                     {
-                        singleResult.Status = EntryState.DNF;
+                        singleResult.Status = EntryState.Dnf;
                     }
                     else if (Code_DNS.Contains(arr[0]))
                     {
-                        singleResult.Status = EntryState.DNS;
+                        singleResult.Status = EntryState.Dns;
                     }
                     else if (Code_CAN.Contains(arr[0]))
                     {
-                        singleResult.Status = EntryState.CAN;
+                        singleResult.Status = EntryState.Can;
                     }
 
                     if (!String.IsNullOrEmpty(arr[1]))
@@ -487,13 +489,13 @@ namespace norririo.competition.ExternalDevices.Fotofinish.Finishlynx
                     // The resolution defaults to 2 decimals and may be changed by the parse; it is
                     // stored only when the parsed time is positive.
                     int resolution = 2;
-                    int value = TextHelper.TimestringToMilliseconds(arr[6], ref resolution);
+                    int value = TextHelper.TimestringToMillisecondsInt(arr[6], ref resolution);
                     if (value > 0)
                     {
                         singleResult.Value = value;
                         singleResult.Resolution = resolution;
-                        if (singleResult.Status == EntryState.Accepted) 
-                            singleResult.Status = EntryState.CompletedNotOfficial;
+                        if (singleResult.Status == EntryState.Set) 
+                            singleResult.Status = EntryState.Finished;
                     }
 
                     if (SendsReactionTimes)

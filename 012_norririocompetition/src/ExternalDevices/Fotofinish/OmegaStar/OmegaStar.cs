@@ -8,6 +8,7 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using System.Globalization;
 using MoreLinq;
@@ -645,7 +646,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
 
                         var code = Convert.ToInt32(strStatusParts[0]);
 
-                        var status = EntryState.OnStartList;
+                        var status = EntryState.Set;
 
                         // Any status text other than OK, DNF, DNS and DQ maps to OnStartList.
                         switch (strStatusParts[2]?.ToUpper())
@@ -654,13 +655,13 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                                 status = EntryState.Finished;
                                 break;
                             case "DNF":
-                                status = EntryState.DNF;
+                                status = EntryState.Dnf;
                                 break;
                             case "DNS":
-                                status = EntryState.DNS;
+                                status = EntryState.Dns;
                                 break;
                             case "DQ":
-                                status = EntryState.DQ;
+                                status = EntryState.Dsq;
                                 break;
                         }
 
@@ -690,10 +691,10 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                 statusDict.Clear();
                 statusDict.Add(0, EntryState.Finished);  // 0	O.K.
                 statusDict.Add(1, EntryState.Finished);  // 1	O.K. (This result replaces old O.K.)
-                statusDict.Add(2, EntryState.DNS);       // 2	absent
-                statusDict.Add(3, EntryState.DNF);       // 3	Did not finish / retired
-                statusDict.Add(4, EntryState.DQ);        // 4	Disqualified
-                statusDict.Add(5, EntryState.Running);   // 5	running
+                statusDict.Add(2, EntryState.Dns);       // 2	absent
+                statusDict.Add(3, EntryState.Dnf);       // 3	Did not finish / retired
+                statusDict.Add(4, EntryState.Dsq);        // 4	Disqualified
+                statusDict.Add(5, EntryState.Set);   // 5	running
             }
 
             fileName = "LSTRslt.txt";
@@ -759,7 +760,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                     var rawStatus = Convert.ToInt32(strSingleParts[6]);
                     // A status code that is missing from statusDict becomes OnStartList rather
                     // than an error.
-                    result.Status = statusDict.ContainsKey(rawStatus) ? statusDict[rawStatus] : EntryState.OnStartList;
+                    result.Status = statusDict.ContainsKey(rawStatus) ? statusDict[rawStatus] : EntryState.Set;
 
                     int timeSource = 2;
                     // Lap 9999 is the finish row. Its time is in column 8, and column 7 optionally
@@ -790,7 +791,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                             // it is never counted as finished without a time.
                             if (result.Status == EntryState.Finished)
                             {
-                                result.Status = EntryState.OnStartList;
+                                result.Status = EntryState.Set;
                             }
                         }
                     }

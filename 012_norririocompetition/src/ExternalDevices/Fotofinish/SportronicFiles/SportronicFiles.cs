@@ -5,6 +5,8 @@ using System.IO;
 using System.Xml.Serialization;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
+using norririo.resources;
 using norririo.resources.Helper;
 using System.Text.RegularExpressions;
 using norririo.competition.Converter;
@@ -422,7 +424,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.SportronicFiles
 									{
 										if (string.IsNullOrEmpty(timeString))
 										{
-											singleResult.Status = EntryState.NotStarted;
+											singleResult.Status = EntryState.None;
 										}
 										else
 										{
@@ -431,19 +433,19 @@ namespace norririo.competition.ExternalDevices.Fotofinish.SportronicFiles
 											// disqualified.
 											if (Code_DSQ.Contains(timeString))
 											{
-												singleResult.Status = EntryState.Disqualified;
+												singleResult.Status = EntryState.Dsq;
 											}
 											else if (Code_DNF.Contains(timeString))
 											{
-												singleResult.Status = EntryState.DidNotFinish;
+												singleResult.Status = EntryState.Dnf;
 											}
 											else if (Code_DNS.Contains(timeString))
 											{
-												singleResult.Status = EntryState.DidNotStart;
+												singleResult.Status = EntryState.Dns;
 											}
 											else if (Code_CAN.Contains(timeString))
 											{
-												singleResult.Status = EntryState.Cancelled;
+												singleResult.Status = EntryState.Can;
 											}
 										}
 									}

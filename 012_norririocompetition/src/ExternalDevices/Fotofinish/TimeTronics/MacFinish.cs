@@ -8,6 +8,7 @@ using norririo.resources;
 using norririo.resources.Annotations;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using System.Text.RegularExpressions;
 using System.Globalization;
@@ -224,7 +225,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.TimeTronics {
                }
                else if (!temp[0].ToLower().StartsWith("place")) {
                   FotofinishSingleResult singleResult = new FotofinishSingleResult();
-                  singleResult.Status = EntryState.Ok;
+                  singleResult.Status = EntryState.Finished;
                   if (int.TryParse(temp[0], out var rank)) singleResult.Rank = rank;
                   if (!string.IsNullOrEmpty(temp[1])) singleResult.Lane = Convert.ToInt32(temp[1]);
                   var valuetext = temp[2];
@@ -238,25 +239,25 @@ namespace norririo.competition.ExternalDevices.Fotofinish.TimeTronics {
                      }
                   }
                   int res = 2;
-                  int value = TextHelper.TimestringToMilliseconds(valuetext, ref res);
+                  int value = TextHelper.TimestringToMillisecondsInt(valuetext, ref res);
                   // A positive time wins over any status code; an empty time field means did not
                   // finish.
                   if (value > 0) {
                      singleResult.Value = value;
                      singleResult.Resolution = res;
-                     singleResult.Status = EntryState.Ok;
+                     singleResult.Status = EntryState.Finished;
                   } else if (string.IsNullOrEmpty(temp[2])) {
-                     singleResult.Status = EntryState.DidNotFinish;
+                     singleResult.Status = EntryState.Dnf;
                   } else if (Code_DSQ.Contains(temp[2])) {
-                     singleResult.Status = EntryState.Disqualified;
+                     singleResult.Status = EntryState.Dsq;
                   } else if (Code_DNF.Contains(temp[2])) {
-                     singleResult.Status = EntryState.DidNotFinish;
+                     singleResult.Status = EntryState.Dnf;
 
                   } else if (Code_DNS.Contains(temp[2])) {
-                     singleResult.Status = EntryState.DidNotStart;
+                     singleResult.Status = EntryState.Dns;
 
                   } else if (Code_CAN.Contains(temp[2])) {
-                     singleResult.Status = EntryState.Cancelled;
+                     singleResult.Status = EntryState.Can;
                   }
                   if (!string.IsNullOrEmpty(temp[3])) {
                      singleResult.Bib = temp[3];

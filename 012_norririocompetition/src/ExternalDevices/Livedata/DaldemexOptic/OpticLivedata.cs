@@ -10,6 +10,7 @@ using norririo.competition.ExternalDevices.Fotofinish;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.resources.Helper.Livetiming;
 using BRARETEC.Communication;
@@ -160,12 +161,12 @@ namespace norririo.competition.ExternalDevices.Livedata.DaldemexOptic
                 }
 
                 Int32 res = 2;
-                Int32 tMS = norririo.resources.TextHelper.TimestringToMilliseconds(split[1], ref res);
+                Int32 tMS = norririo.resources.TextHelper.TimestringToMillisecondsInt(split[1], ref res);
                 if (tMS > 0)
                 {
                     fsr.Value = tMS;
                     fsr.Resolution = res;
-                    fsr.Status = EntryState.Announced;
+                    fsr.Status = EntryState.Finished;
 
                 }
                 else
@@ -176,19 +177,19 @@ namespace norririo.competition.ExternalDevices.Livedata.DaldemexOptic
                     // was.
                     if (String.IsNullOrEmpty(restime))
                     {
-                        fsr.Status = EntryState.SENTPLUS;
+                        fsr.Status = EntryState.None;
                     }
                     else
                     {
                         restime = restime.Trim();
 
-                        if (Code_DSQ.Contains(restime)) { fsr.Status = EntryState.Disqualified; }
+                        if (Code_DSQ.Contains(restime)) { fsr.Status = EntryState.Dsq; }
                         else
-                        if (Code_DNF.Contains(restime)) { fsr.Status = EntryState.DidNotFinish; }
+                        if (Code_DNF.Contains(restime)) { fsr.Status = EntryState.Dnf; }
                         else
-                        if (Code_DNS.Contains(restime)) { fsr.Status = EntryState.DidNotStart; }
+                        if (Code_DNS.Contains(restime)) { fsr.Status = EntryState.Dns; }
                         else
-                        if (Code_CAN.Contains(restime)) { fsr.Status = EntryState.Canceled; }
+                        if (Code_CAN.Contains(restime)) { fsr.Status = EntryState.Can; }
                     }
                 }
 

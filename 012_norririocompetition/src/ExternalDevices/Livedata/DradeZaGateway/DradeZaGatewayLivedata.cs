@@ -18,6 +18,7 @@ using norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.torrazo;
 using Newtonsoft.Json;
@@ -169,7 +170,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway
                 {
                     Lane = lane,
                     ContainsReactionTime = this.SendsReactionTimes,
-                    Status = EntryState.Normal
+                    Status = EntryState.Finished
                 };
 
                 SingleResultCache.Add(result);
@@ -191,7 +192,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway
                     Bib = bib,
                     Lane = lane,
                     ContainsReactionTime = this.SendsReactionTimes,
-                    Status = EntryState.Normal
+                    Status = EntryState.Finished
                 };
 
                 SingleResultCache.Add(result);

@@ -9,6 +9,7 @@ using norririo.competition.ExternalDevices.Livewind;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 
@@ -178,7 +179,7 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx
                             FotofinishSingleResult fr = SearchOrCreateSingleResult(bib, lane);
                             // The status is reset on each LR, so a repeated line for the same
                             // athlete replaces the earlier status.
-                            fr.Status = EntryState.Official;
+                            fr.Status = EntryState.Set;
                             Int32 i;
                             if (Int32.TryParse(rank, out i))
                             {
@@ -186,35 +187,35 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx
                             }
                             else if (String.IsNullOrWhiteSpace(rank))
                             {
-                                fr.Status = EntryState.Official;
+                                fr.Status = EntryState.Set;
                                 fr.Value = 0;
                             }
                             else
                             {
                                 // Contains is a substring test on the semicolon list, so "dq" or
                                 // "S" also match, and an unknown code leaves the status Official.
-                                if (Code_DSQ.Contains(rank)) { fr.Status = EntryState.Disqualified; }
+                                if (Code_DSQ.Contains(rank)) { fr.Status = EntryState.Dsq; }
                                 else
-                                if (Code_DNF.Contains(rank)) { fr.Status = EntryState.DidNotFinish; }
+                                if (Code_DNF.Contains(rank)) { fr.Status = EntryState.Dnf; }
                                 else
-                                if (Code_DNS.Contains(rank)) { fr.Status = EntryState.DidNotStart; }
+                                if (Code_DNS.Contains(rank)) { fr.Status = EntryState.Dns; }
                                 else
-                                if (Code_CAN.Contains(rank)) { fr.Status = EntryState.Canceled; }
+                                if (Code_CAN.Contains(rank)) { fr.Status = EntryState.Can; }
                             }
 
                             // Passed by ref as the default resolution of 2 digits; the helper may
                             // change it to match the time string.
                             Int32 res = 2;
-                            Int32 tMS = norririo.resources.TextHelper.TimestringToMilliseconds(restime, ref res);
+                            Int32 tMS = norririo.resources.TextHelper.TimestringToMillisecondsInt(restime, ref res);
                             if (tMS > 0)
                             {
                                 fr.Value = tMS;
                                 fr.Resolution = res;
                                 // Only a plain placed result becomes Announced; a DSQ or DNF keeps
                                 // its status even when a time is present.
-                                if (fr.Status == EntryState.Official)
+                                if (fr.Status == EntryState.Set)
                                 {
-                                    fr.Status = EntryState.Announced;
+                                    fr.Status = EntryState.Finished;
                                 }
                             }
 

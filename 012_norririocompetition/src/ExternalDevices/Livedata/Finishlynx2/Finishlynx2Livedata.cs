@@ -9,6 +9,7 @@ using norririo.competition.ExternalDevices.Fotofinish;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using BRARETEC.Communication;
 using norririo.resources.Helper;
 using norririo.competition.ExternalDevices.Livewind;
@@ -255,7 +256,7 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx2
                         if (!String.IsNullOrWhiteSpace(lane) || !String.IsNullOrWhiteSpace(bib) || !String.IsNullOrWhiteSpace(rank) || !String.IsNullOrWhiteSpace(restime) || !String.IsNullOrWhiteSpace(rt))
                         {
                             FotofinishSingleResult fr = SearchOrCreateSingleResult(bib, lane);
-                            fr.Status = EntryState.Official;
+                            fr.Status = EntryState.Set;
                             Int32 i;
                             if (Int32.TryParse(rank, out i))
                             {
@@ -263,7 +264,7 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx2
                             }
                             else if (String.IsNullOrWhiteSpace(rank))
                             {
-                                fr.Status = EntryState.Official;
+                                fr.Status = EntryState.Set;
                                 fr.Value = 0;
                             }
                             else
@@ -271,28 +272,28 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx2
                                 // Contains is a substring test on the semicolon list, so partial
                                 // codes also match, and an unknown code leaves the status
                                 // Official.
-                                if (Code_DSQ.Contains(rank)) { fr.Status = EntryState.Disqualified; }
+                                if (Code_DSQ.Contains(rank)) { fr.Status = EntryState.Dsq; }
                                 else
-                                if (Code_DNF.Contains(rank)) { fr.Status = EntryState.DidNotFinish; }
+                                if (Code_DNF.Contains(rank)) { fr.Status = EntryState.Dnf; }
                                 else
-                                if (Code_DNS.Contains(rank)) { fr.Status = EntryState.DidNotStart; }
+                                if (Code_DNS.Contains(rank)) { fr.Status = EntryState.Dns; }
                                 else
-                                if (Code_CAN.Contains(rank)) { fr.Status = EntryState.Canceled; }
+                                if (Code_CAN.Contains(rank)) { fr.Status = EntryState.Can; }
                             }
 
                             // Passed by ref as the default resolution of 2 digits; the helper may
                             // change it to match the time string.
                             Int32 res = 2;
-                            Int32 tMS = norririo.resources.TextHelper.TimestringToMilliseconds(restime, ref res);
+                            Int32 tMS = norririo.resources.TextHelper.TimestringToMillisecondsInt(restime, ref res);
                             if (tMS > 0)
                             {
                                 fr.Value = tMS;
                                 fr.Resolution = res;
                                 // Only a plain placed result becomes Announced; a DSQ or DNF keeps
                                 // its status even when a time is present.
-                                if (fr.Status == EntryState.Official)
+                                if (fr.Status == EntryState.Set)
                                 {
-                                    fr.Status = EntryState.Announced;
+                                    fr.Status = EntryState.Finished;
                                 }
                             }
 

@@ -5,9 +5,11 @@ using System.IO.Ports;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using norririo.competition.Enums;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 
 namespace norririo.competition.ExternalDevices.Livedata.OmegaGalacticaLivedata
@@ -138,31 +140,31 @@ namespace norririo.competition.ExternalDevices.Livedata.OmegaGalacticaLivedata
                             {
                                 sre.Value = in10ms;
                                 sre.Resolution = resolution;
-                                sre.Status = EntryState.Valid;
+                                sre.Status = EntryState.Finished;
                             }
                             else
                             {
                                 if (String.IsNullOrEmpty(atDataResutl))
                                 {
-                                    sre.Status = EntryState.NoMark;
+                                    sre.Status = EntryState.None;
                                 }
                                 else
                                 {
                                     if (Code_DSQ.Contains(atDataResutl))
                                     {
-                                        sre.Status = EntryState.DisqualificationByInfringement;
+                                        sre.Status = EntryState.Dsq;
                                     }
                                     else if (Code_DNF.Contains(atDataResutl))
                                     {
-                                        sre.Status = EntryState.DidNotFinish;
+                                        sre.Status = EntryState.Dnf;
                                     }
                                     else if (Code_DNS.Contains(atDataResutl))
                                     {
-                                        sre.Status = EntryState.Withdrawn;
+                                        sre.Status = EntryState.Dns;
                                     }
                                     else if (Code_CAN.Contains(atDataResutl))
                                     {
-                                        sre.Status = EntryState.Exempt;
+                                        sre.Status = EntryState.Can;
                                     }
                                 }
                             }

@@ -6,9 +6,11 @@ using System.IO.Ports;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using norririo.competition.Enums;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 
 namespace norririo.competition.ExternalDevices.Livedata.OmegaStar
@@ -180,31 +182,31 @@ namespace norririo.competition.ExternalDevices.Livedata.OmegaStar
                         {
                             res.Value = in10ms;
                             res.Resolution = resolution;
-                            res.Status = EntryState.Valid;
+                            res.Status = EntryState.Finished;
                         }
                         else
                         {
                             if (String.IsNullOrEmpty(resText))
                             {
-                                res.Status = EntryState.NoMark;
+                                res.Status = EntryState.None;
                             }
                             else
                             {
                                 if (Code_DSQ.Contains(resText))
                                 {
-                                    res.Status = EntryState.DisqualificationByInfringement;
+                                    res.Status = EntryState.Dsq;
                                 }
                                 else if (Code_DNF.Contains(resText))
                                 {
-                                    res.Status = EntryState.DidNotFinish;
+                                    res.Status = EntryState.Dnf;
                                 }
                                 else if (Code_DNS.Contains(resText))
                                 {
-                                    res.Status = EntryState.Withdrawn;
+                                    res.Status = EntryState.Dns;
                                 }
                                 else if (Code_CAN.Contains(resText))
                                 {
-                                    res.Status = EntryState.Exempt;
+                                    res.Status = EntryState.Can;
                                 }
                             }
                         }
@@ -303,31 +305,31 @@ namespace norririo.competition.ExternalDevices.Livedata.OmegaStar
                                     {
                                         res.Value = in10ms;
                                         res.Resolution = resolution;
-                                        res.Status = EntryState.Valid;
+                                        res.Status = EntryState.Finished;
                                     }
                                     else
                                     {
                                         if (String.IsNullOrEmpty(resText))
                                         {
-                                            res.Status = EntryState.NoMark;
+                                            res.Status = EntryState.None;
                                         }
                                         else
                                         {
                                             if (Code_DSQ.Contains(resText))
                                             {
-                                                res.Status = EntryState.DisqualificationByInfringement;
+                                                res.Status = EntryState.Dsq;
                                             }
                                             else if (Code_DNF.Contains(resText))
                                             {
-                                                res.Status = EntryState.DidNotFinish;
+                                                res.Status = EntryState.Dnf;
                                             }
                                             else if (Code_DNS.Contains(resText))
                                             {
-                                                res.Status = EntryState.Withdrawn;
+                                                res.Status = EntryState.Dns;
                                             }
                                             else if (Code_CAN.Contains(resText))
                                             {
-                                                res.Status = EntryState.Exempt;
+                                                res.Status = EntryState.Can;
                                             }
                                         }
                                     }

@@ -9,6 +9,7 @@ using Newtonsoft.Json;
 using norririo.resources;
 using norririo.resources.DeviceInterfaces;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 using norririo.competition.ExternalDevices.Fotofinish;
 using norririo.competition.ExternalDevices.Livetime;
@@ -312,13 +313,13 @@ namespace norririo.competition.ExternalDevices.Livedata.TimeTronicsArgusLivedata
             // Status codes are checked before the time, so a negative racetime equal to a code
             // becomes that status rather than NoTime.
             if (result.RaceTime.HasValue && this.Code_DSQ.Contains(result.RaceTime.ToString()))
-                fsr.Status = EntryState.DSQ;
+                fsr.Status = EntryState.Dsq;
             else if (result.RaceTime.HasValue && this.Code_DNF.Contains(result.RaceTime.ToString()))
-                fsr.Status = EntryState.DNF;
+                fsr.Status = EntryState.Dnf;
             else if (result.RaceTime.HasValue && this.Code_DNS.Contains(result.RaceTime.ToString()))
-                fsr.Status = EntryState.DNS;
+                fsr.Status = EntryState.Dns;
             else if (result.RaceTime.HasValue && this.Code_CAN.Contains(result.RaceTime.ToString()))
-                fsr.Status = EntryState.CAN;
+                fsr.Status = EntryState.Can;
             else
             {
                 // A missing racetime counts as 0, and a missing result code counts as -1, so an
@@ -334,11 +335,11 @@ namespace norririo.competition.ExternalDevices.Livedata.TimeTronicsArgusLivedata
                     var ceilMicros = sub > 0 ? raceTime - sub + 1000 : raceTime;
                     fsr.Value = (int)(ceilMicros / 1000.0);
                     fsr.Resolution = 3;
-                    fsr.Status = EntryState.OK;
+                    fsr.Status = EntryState.Finished;
                 }
                 else if (resultCode == -1)
                 {
-                    fsr.Status = EntryState.NoTime;
+                    fsr.Status = EntryState.None;
                 }
             }
             return fsr;

@@ -81,7 +81,7 @@ namespace norririo.competition.ExternalDevices.Transponder.RaceResult5000
                      // never half-filled.
                      this.OnPassing(p);
                  } catch (Exception ex) {
-                     GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Common);   
+                     GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Core);   
                  }
             }
 
@@ -101,7 +101,7 @@ namespace norririo.competition.ExternalDevices.Transponder.RaceResult5000
                      p.RecorderBox = segs[16];
                      this.OnPassing(p);
                  } catch (Exception ex) {
-                     GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Common);   
+                     GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Core);   
                  }
             }
      }
@@ -112,7 +112,7 @@ namespace norririo.competition.ExternalDevices.Transponder.RaceResult5000
         protected override void Communicator_ObjectReceived(object sender, object from, object o) {
             string s = o as string;
             if (s != null) {
-                GlobalListener.Instance.NotifyGlobalLog(this, this.GivenName + ": " + s, GlobalLogLevel.Common);   
+                GlobalListener.Instance.NotifyGlobalLog(this, this.GivenName + ": " + s, GlobalLogLevel.Core);   
                 // INSTANT PASSING: #P;<ID>;<Bib>;<YYYY-MM-DD>;<hh:mm:ss.ttt>;<Event>;<GPSTime><MaxRSSI;<Hits>;<Data1>;<Data2>;<Data3>;<Data4>;<Data5>;<Data6>;<Data7>;<Data8>;<RecorderBox>
                 //Example: #P;1;103;2008-05-22;14:32:45.530;1;00:00:00.000;82;46;0
                 if (s.StartsWith("#P")) {

@@ -92,7 +92,7 @@ namespace norririo.competition.ExternalDevices.Transponder.RaceResultSender
         protected override void Communicator_ObjectReceived(object sender, object from, object o) {
             string s = o as string;
             if (s != null) {
-                GlobalListener.Instance.NotifyGlobalLog(this, this.GivenName + ": " + s, GlobalLogLevel.Common);
+                GlobalListener.Instance.NotifyGlobalLog(this, this.GivenName + ": " + s, GlobalLogLevel.Core);
             }
         }
 

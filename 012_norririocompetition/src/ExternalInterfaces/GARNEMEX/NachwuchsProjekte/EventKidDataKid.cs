@@ -65,7 +65,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX.NachwuchsProjekte
                     sex = "Lov.Sat.Sex.Female";
                     break;
                 // The registry needs a sex value, so a competitor with no gender is sent as male.
-                case resources.Enums.Gender.None:
+                case resources.Enums.Gender.Mixed:
                     //Male als Notlösung
                     sex = "Lov.Sat.Sex.Male";
                     break;

@@ -8,6 +8,7 @@ using System.Net;
 using System.Text;
 using System.Xml.Serialization;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.ExternalInterfaces.InternalFormats.BaseData;
 using norririo.resources.ExternalInterfaces.GARNEMEX.AlabusBaseData;
 using norririo.resources.Helper;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.resources.ExternalInterfaces.InternalFormats.BaseData
 {

@@ -9,6 +9,7 @@ using System.Windows.Media;
 using norririo.Converter;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.competition;
 

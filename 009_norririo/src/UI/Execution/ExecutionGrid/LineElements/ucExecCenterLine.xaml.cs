@@ -12,6 +12,7 @@ using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 
 namespace norririo.UI.Execution.ExecutionGrid.LineElements;
@@ -551,7 +552,7 @@ public partial class ucExecCenterLine
         {
 	        // Exceptions are logged rather than rethrown, since an async void handler would
 	        // otherwise crash the dispatcher.
-	        GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.EXCEPTION);
+	        GlobalListener.Instance.NotifyGlobalLog(this, ex.ToString(), GlobalLogLevel.Error);
         }
     }
     #endregion

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.UI.Execution.ExecutionGrid.LineElements;
 
@@ -22,7 +23,7 @@ public partial class ucExecRightLine
         }
         catch (Exception e)
         {
-            GlobalListener.Instance.NotifyGlobalLog(this, "Error creating NetworkApp in Base " + e, GlobalLogLevel.EXCEPTION);
+            GlobalListener.Instance.NotifyGlobalLog(this, "Error creating NetworkApp in Base " + e, GlobalLogLevel.Error);
         }
     }
 

@@ -5,6 +5,7 @@ using DisplayBoard.Client;
 using DisplayBoard.Communication;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.BaseLayouts
 {

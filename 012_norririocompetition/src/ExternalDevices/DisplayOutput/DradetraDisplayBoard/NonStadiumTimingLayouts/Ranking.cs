@@ -8,6 +8,7 @@ using norririo.competition.Helper;
 using norririo.competition.LiveCommunicator;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Language;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.NonStadiumTimingLayouts

@@ -5,7 +5,10 @@ using norririo.competition.Converter;
 using norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.BaseLayouts;
 using norririo.competition.Helper;
 using norririo.resources;
+using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Language;
+using Language = norririo.resources.Language;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.TecLayouts
 {

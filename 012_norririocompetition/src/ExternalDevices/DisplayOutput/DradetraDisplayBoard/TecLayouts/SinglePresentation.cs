@@ -4,6 +4,7 @@ using norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.Ba
 using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Language;
+using Language = norririo.resources.Language;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.TecLayouts
 {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using norririo.competition.Converter;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Language;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.TimingLayouts

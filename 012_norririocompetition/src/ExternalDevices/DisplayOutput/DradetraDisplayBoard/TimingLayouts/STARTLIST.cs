@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using DisplayBoard.Communication;
 using norririo.competition.Converter;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using norririo.resources.Language;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.TimingLayouts

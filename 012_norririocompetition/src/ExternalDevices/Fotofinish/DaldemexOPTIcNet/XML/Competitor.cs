@@ -3,6 +3,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML
 {
@@ -68,11 +69,11 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML
             }
             else { res.Club = "- No Club -"; }
 
-            if (entry.Competitor.Gender == norririo.resources.Enums.Gender.Male)
+            if (entry.Competitor.Gender == Dradetra.Athletics.Enums.Gender.Male)
             {
                 res.Gender = "M";
             }
-            else if (entry.Competitor.Gender == norririo.resources.Enums.Gender.Female)
+            else if (entry.Competitor.Gender == Dradetra.Athletics.Enums.Gender.Female)
             {
                 res.Gender = "F";
             }

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Serialization;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 using BRARETEC.SportTime;
 
 namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML {
@@ -125,13 +126,13 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML {
             // Starts at 2 and is passed by ref so the parser may adjust it. The final value
             // becomes Resolution.
             int precision = 2;
-            int ms = norririo.resources.TextHelper.TimestringToMilliseconds(runtime, ref precision);
+            int ms = norririo.resources.TextHelper.TimestringToMillisecondsInt(runtime, ref precision);
             // Only a positive millisecond count counts as a time. Zero or less falls through to
             // the status codes.
             if(ms > 0) {
                 ret.Value = ms;
                 ret.Resolution = precision;
-                ret.Status = EntryState.Competing;
+                ret.Status = EntryState.Set;
             } else {
                 // Da ja keine Zeit geschaft wurde, sind das Status kodes
                 bool isDefault = false;
@@ -142,10 +143,10 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML {
                     case "DNF":
                     case "FAL":         // Falling down
                     case "fall":
-                        ret.Status = EntryState.DidNotFinish;
+                        ret.Status = EntryState.Dnf;
                         break;
                     case "DNS":
-                        ret.Status = EntryState.DidNotStart;
+                        ret.Status = EntryState.Dns;
                         break;
                     case "DQ":
                     case "DQR":
@@ -159,15 +160,15 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML {
                     case "FR4":
                     case "FR5":
                     case "DISQ":
-                        ret.Status = EntryState.Disqualified;
+                        ret.Status = EntryState.Dsq;
                         break;
                     case "CAN":
                     case "checkout":
-                        ret.Status = EntryState.Surrendered;
+                        ret.Status = EntryState.Dnf;
                         break;
                     case "SUR":
                     case "surrender":
-                        ret.Status = EntryState.DidNotFinish;
+                        ret.Status = EntryState.Dnf;
                         break;
                     default:
                         ret.Status = EntryState.None;
@@ -186,13 +187,13 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML {
                         // if it appears anywhere in it. The lists are tried in the order DSQ, DNF,
                         // DNS, CAN and the first hit wins. No hit leaves None.
                         if(!string.IsNullOrWhiteSpace(opti.Code_DSQ) && opti.Code_DSQ.Contains(code)) {
-                            ret.Status = EntryState.Disqualified;
+                            ret.Status = EntryState.Dsq;
                         } else if(!string.IsNullOrWhiteSpace(opti.Code_DNF) && opti.Code_DNF.Contains(code)) {
-                            ret.Status = EntryState.DidNotFinish;
+                            ret.Status = EntryState.Dnf;
                         } else if(!string.IsNullOrWhiteSpace(opti.Code_DNS) && opti.Code_DNS.Contains(code)) {
-                            ret.Status = EntryState.DidNotStart;
+                            ret.Status = EntryState.Dns;
                         } else if(!string.IsNullOrWhiteSpace(opti.Code_CAN) && opti.Code_CAN.Contains(code)) {
-                            ret.Status = EntryState.Surrendered;
+                            ret.Status = EntryState.Dnf;
                         }
                     }
                 }

@@ -50,21 +50,21 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
             // The format argument is reset before each call because the method takes it by
             // reference and can change it.
             int ff = 2;
-            int i = TextHelper.TimestringToMilliseconds(Inter, ref ff);
+            int i = TextHelper.TimestringToMillisecondsInt(Inter, ref ff);
             // Zero or negative results count as no time, so an empty or unreadable string leaves
             // the value null rather than 0.
             InterValue = (i > 0 ? (double?)i : null);
 
             ff = 2;
-            int l = TextHelper.TimestringToMilliseconds(Lap, ref ff);
+            int l = TextHelper.TimestringToMillisecondsInt(Lap, ref ff);
             LapValue = (l > 0 ? (double?)l : null);
 
             ff = 2;
-            int k = TextHelper.TimestringToMilliseconds(KM, ref ff);
+            int k = TextHelper.TimestringToMillisecondsInt(KM, ref ff);
             KMValue = (k > 0 ? (double?)k : null);
 
             ff = 2;
-            int t = TextHelper.TimestringToMilliseconds(TimeAtDistance, ref ff);
+            int t = TextHelper.TimestringToMillisecondsInt(TimeAtDistance, ref ff);
             TimeAtDistanceValue = (t > 0 ? (double?)t : null);
         }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BRARETEC;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
 {
@@ -43,7 +44,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
             var sr = stgld.SearchOrCreateSingleResult(Lane);
 
             // Lanes already marked DNS, DQ and similar keep their state and get no reaction time.
-            if (sr == null || sr.Status > EntryState.Normal) return;
+            if (sr == null || sr.Status > EntryState.Finished) return;
 
             sr.ReactionTime = ReactionTimeValue;
 

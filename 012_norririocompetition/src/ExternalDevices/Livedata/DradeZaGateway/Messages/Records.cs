@@ -62,7 +62,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
 
             // Time to computer time
             int resolution = 2;
-            int record = norririo.resources.TextHelper.TimestringToMilliseconds(Time, ref resolution);
+            int record = norririo.resources.TextHelper.TimestringToMillisecondsInt(Time, ref resolution);
             // A zero or negative result leaves TimeValue null and TimeResolution at 0. Only the
             // raw Time string is kept in that case.
             if (record > 0)

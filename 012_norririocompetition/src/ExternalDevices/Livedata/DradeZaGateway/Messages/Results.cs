@@ -5,6 +5,7 @@ using norririo.resources;
 using norririo.competition.Helper;
 using norririo.competition.ExternalDevices.Fotofinish;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
 {
@@ -115,7 +116,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
             ThousandthTimeResolution = 0;
 
             int resolution = 2;
-            int time = norririo.resources.TextHelper.TimestringToMilliseconds(Time, ref resolution);
+            int time = norririo.resources.TextHelper.TimestringToMillisecondsInt(Time, ref resolution);
             // Zero or a negative result counts as no time. The status path in HandleAfterReceive
             // then reads the Time text as a code.
             if (time > 0)
@@ -186,23 +187,23 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
                     {
                         if (string.IsNullOrEmpty(Time))
                         {
-                            sr.Status = EntryState.NotClassified; // N ?!?
+                            sr.Status = EntryState.Dnf; // N ?!?
                         }
                         else if (stgld.Code_DSQ.Contains(Time))
                         {
-                            sr.Status = EntryState.Disqualified; // DSQ ?!?
+                            sr.Status = EntryState.Dsq; // DSQ ?!?
                         }
                         else if (stgld.Code_DNF.Contains(Time))
                         {
-                            sr.Status = EntryState.DidNotFinish; // DNF ?!?
+                            sr.Status = EntryState.Dnf; // DNF ?!?
                         }
                         else if (stgld.Code_DNS.Contains(Time))
                         {
-                            sr.Status = EntryState.DidNotStart; // DNS ?!?
+                            sr.Status = EntryState.Dns; // DNS ?!?
                         }
                         else if (stgld.Code_CAN.Contains(Time))
                         {
-                            sr.Status = EntryState.Cancelled; // CAN ?!?
+                            sr.Status = EntryState.Can; // CAN ?!?
                         }
                     }
                     else
@@ -220,7 +221,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
                             sr.Resolution = TimeResolution;
                         }
                         
-                        sr.Status = EntryState.Timed;
+                        sr.Status = EntryState.Finished;
                     }
                 }
 

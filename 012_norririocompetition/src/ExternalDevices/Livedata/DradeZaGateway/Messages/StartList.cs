@@ -4,6 +4,7 @@ using BRARETEC;
 using norririo.resources;
 using norririo.competition.Helper;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
 {

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using norririo.competition.ExternalDevices.VideoOutput.OutputDesigns;
 using norririo.resources;
 using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.VideoOutput.DradetraVideowall.VideoDesigns
 {
