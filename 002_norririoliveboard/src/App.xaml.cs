@@ -7,23 +7,12 @@ using System.Threading;
 using System.Windows;
 using BRARETEC.WelleNo;
 using norririo.asynccomm.Annotations;
-using norririo.asynccomm.PubSub;
 using norririo.competition;
-using norririo.competition.LorvelioGS2;
-using norririo.competition.Mqtt;
-using norririo.competition.Dradetra;
-using norririo.competition.Wd;
 using norririo.torrazo;
-using norririo.liveboard.TorrazoProtokoll;
 using norririo.resources;
 using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
-using norririo.resources.FaultManagement;
 using norririo.resources.Helper;
-using norririo.resources.Holborn;
-using norririo.resources.Log;
-using norririo.resources.mqtt;
-using norririo.resources.Dradetra;
 
 namespace norririo.liveboard
 {

@@ -683,7 +683,7 @@ namespace norririo.liveboard
                 rankingEntries = null;
                 teamStandingDelta = null;
             }
-            else if (SelectedRound.Event.Type == EventType.TrackRelay || SelectedRound.Event.IsTeamEvent)
+            else if (SelectedRound.Event.IsRelayEvent || SelectedRound.Event.IsTeamEvent)
             {
                 // The placeholder evaluation and the "all classes" entry are real objects whose
                 // Name is the localized text. They are recognised only by comparing names, so the
@@ -1567,7 +1567,7 @@ namespace norririo.liveboard
                 catch (Exception)
                 {
                     GlobalListener.Instance.NotifyGlobalLog(this, "Unable to Write Downloader Info to DB",
-                        GlobalLogLevel.Err);
+                        GlobalLogLevel.Error);
                 }
             }
 

@@ -23,7 +23,7 @@ namespace norririo.liveboard
             get
             {
                 // Empty for teams, relays, a missing competitor, or a Yob of zero or less.
-                return (this.AeTeam == null && this.Entry.Competitor != null && this.Entry.Competitor.Yob > 0 && this.Entry.Competitor.Type == CompetitorType.Individual) ? this.Entry.Competitor.Yob.ToString() : "";
+                return (this.AeTeam == null && this.Entry.Competitor != null && this.Entry.Competitor.Yob > 0 && this.Entry.Competitor.Type == CompetitorType.Single) ? this.Entry.Competitor.Yob.ToString() : "";
             }
         }
 
@@ -51,13 +51,13 @@ namespace norririo.liveboard
                     var me = this.Entry as MultiEntry;
                     // For D5Cup the state is taken up to UntilEvent's order. Without UntilEvent
                     // the fixed order 100 is passed.
-                    if (me != null && me.Round.Event.Type == EventType.D5Cup)
+                    if (me != null && me.Round.Event.Type == EventType.Cup)
                     {
                         entryState = UntilEvent == null ? me.GetMultiState(100) : me.GetMultiState(UntilEvent.Order);
                     }
                     // Wildcard entries show the localized wildcard label unless their state is a
                     // fail state. Otherwise the text is "-".
-                    if (this.Entry.Type == EntryType.WildCard && !norririo.competition.Helper.EntryStateHelper.IsFailState(entryState))
+                    if (this.Entry.Type == EntryType.WE && !norririo.competition.Helper.EntryStateHelper.IsFailState(entryState))
                         return WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<String>("norririo.resources:ui:EntryType_WE");
                 }
                 return "-";
@@ -81,7 +81,7 @@ namespace norririo.liveboard
                     // best result then shows the not-marked text.
                     if (!se.AnyAttemptedResultSubmitted)
                         return "";
-                    if (se.Round.Event.Type == EventType.Time && se.Best == null)
+                    if (se.Round.Event.IsRun && se.Best == null)
                         return WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<String>("norririo.resources:ui:not_marked");
 
                     return se.Best?.PrintString();
@@ -94,7 +94,7 @@ namespace norririo.liveboard
                     var entryState = me.State;
                     // Multi entries show points, except that a D5Cup fail state up to UntilEvent
                     // shows the state text instead.
-                    if (me.Round.Event.Type == EventType.D5Cup)
+                    if (me.Round.Event.Type == EventType.Cup)
                     {
                         entryState = UntilEvent == null ? me.GetMultiState(100) : me.GetMultiState(UntilEvent.Order);
 
@@ -127,7 +127,7 @@ namespace norririo.liveboard
             var competitor = this.Entry.Competitor;
             if (competitor == null)
                 return true;
-            return competitor.Type != CompetitorType.Individual;
+            return competitor.Type != CompetitorType.Single;
         }
 
         public String Qualification

@@ -6,10 +6,8 @@ using norririo.resources.Helper;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using norririo.asynccomm.Annotations;
-using norririo.asynccomm.PubSub;
 using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
-using norririo.resources.Log;
 
 namespace norririo.liveboard
 {

@@ -6,7 +6,6 @@ using norririo.competition;
 using norririo.liveboard.InsertData;
 using norririo.resources;
 using norririo.resources.Helper;
-using norririo.resources.Log;
 
 namespace norririo.liveboard
 {

@@ -280,7 +280,7 @@ namespace norririo.liveboard
             {
               this.SetCurrentValue(TimeToBeatIsQualificationProperty, false);
               // A Final1stWin round never gets a time to beat.
-              if (hg.Round.Type != RoundType.Final1stWin)
+              if (hg.Round.Type != RoundType.Final)
               {
                 // This takes the first ranked entry with a value above zero, so entries without a
                 // value are skipped.

@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using norririo.competition;
 using norririo.liveboard.InsertData;
-using TecReplayLog;
+using static norririo.liveboard.TecReplayLog;
 using BRARETEC;
 
 namespace norririo.liveboard

@@ -15,7 +15,6 @@ using GfxRemote.Communication.MessagesFromServer;
 using GfxRemote.Communication.MessagesToServer;
 using GongSolutions.Wpf.DragDrop;
 using MoreLinq;
-using norririo.torrazo.EntityFramework;
 using Point = System.Drawing.Point;
 
 namespace norririo.liveboard
@@ -306,7 +305,7 @@ namespace norririo.liveboard
 							// final race, find fastest result
 							SetCurrentValue(TimeToBeatIsQualificationProperty, false);
 							// The qualification flag is cleared even when no value is found.
-							if (hg.Round.Type != RoundType.Race)
+							if (hg.Round.Type != RoundType.Final)
 							{
 								var bestResultEntry = hg.Round.GetSingleRanking()?.ToList()
 									?.FirstOrDefault(r => r.BestValue > 0);

@@ -299,8 +299,8 @@ namespace norririo
 			Servername = "";
 			CanHotSwap = false;
 			GenerateRelaysInTeamEvents = 2;
-			BradaTroServerSelection = resources.Enums.BradaTroServer.Main;
-			LapServer = LapServer.DigiReg;
+			BradaTroServerSelection = resources.Enums.BradaTroServer.Live;
+			LapServer = LapServer.LapLive;
 			LastSignedLegal = 0;
 			UseLegacyPrinterSpooler = false;
 			DisableNetworkVersionCheck = false;
@@ -341,8 +341,8 @@ namespace norririo
 			Servername = "";
 			CanHotSwap = false;
 			GenerateRelaysInTeamEvents = 2;
-			BradaTroServerSelection = resources.Enums.BradaTroServer.Main;
-			LapServer = LapServer.DigiReg;
+			BradaTroServerSelection = resources.Enums.BradaTroServer.Live;
+			LapServer = LapServer.LapLive;
 			LastSignedLegal = 0;
 			UseLegacyPrinterSpooler = false;
 			DisableNetworkVersionCheck = false;

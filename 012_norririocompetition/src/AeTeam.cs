@@ -31,7 +31,7 @@ namespace norririo.competition {
             {
                 // Group ranks skip unranked entries and any entry with a lapped timeline, keeping
                 // the lowest ranks.
-                if (AlternativeEvaluation.Calculation == resources.Enums.EvaluationCalculation.Grouprank)
+                if (AlternativeEvaluation.Calculation == Dradetra.Athletics.Enums.EvaluationCalculation.Grouprank)
                 {
                     return SingleEntries
                         .Where(a => a.Grouprank != null)
@@ -70,7 +70,7 @@ namespace norririo.competition {
             // Only Pointsum sums times, preferring the rounded net finish time over Best, e.g.
             // 35.2 + 36.1 = 71.3.
             if (AlternativeEvaluation.Type == EvaluationType.Endurance_Event_Competition) {
-                if (AlternativeEvaluation.Calculation == resources.Enums.EvaluationCalculation.Pointsum) {
+                if (AlternativeEvaluation.Calculation == Dradetra.Athletics.Enums.EvaluationCalculation.Pointsum) {
                     foreach (var singleEntry in CountedSingleEntries) {
                         if (singleEntry.NettoFinishtime != null) {
                             sumPoints += singleEntry.RoundedNettoFinishtime.Value;

@@ -11,6 +11,7 @@ namespace norririo.competition
     using Newtonsoft.Json;
     using resources;
     using resources.Enums;
+    using Dradetra.Athletics.Enums;
 
     [Serializable]
     [Table("Classes")]

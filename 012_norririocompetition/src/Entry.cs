@@ -128,7 +128,7 @@ namespace norririo.competition
 
         #region generic store values
         [NotMapped, JsonIgnore]
-        public DateTime PersonalBestMoment { get => RetrieveGenericStoreItem<DateTime>(); set => UpsertGenericStoreItem(value); }
+        public DateTime? PersonalBestMoment { get => RetrieveGenericStoreItem<DateTime?>(); set => UpsertGenericStoreItem(value); }
         [NotMapped, JsonIgnore]
         public EntryWaitinglistStatus WaitinglistStatus { get => RetrieveGenericStoreItem<EntryWaitinglistStatus>(); set => UpsertGenericStoreItem(value); }
         [NotMapped, JsonIgnore]
@@ -479,7 +479,7 @@ namespace norririo.competition
         }
 
         /// <summary>Points for a parent (combined/team) entry; 0 here, entries that score override it.</summary>
-        public virtual double getMultiPoints(MultiEntry parent, int lastindex = 100) => 0;
+        public virtual double getMultiPoints(MultiEntry parent = null, int lastindex = 100) => 0;
 
         public virtual double MultiPointsValue(MultiEntry parent) => getMultiPoints(parent);
 

@@ -765,13 +765,15 @@ namespace norririo.competition
 
         /// <summary>Combined events of kids' athletics that use this (team) event's single events.</summary>
         [NotMapped, JsonIgnore]
-        public List<Event> RelatedKiLaMultiEvents => GetRelatedKiLaMultiEvents(Competition);
+        public List<Event> RelatedKiLaMultiEvents => GetRelatedKiLaMultiEvents();
 
-        public List<Event> GetRelatedKiLaMultiEvents(Competition competition)
+        /// <summary>As RelatedKiLaMultiEvents; with a gender only those events open to it (its own or mixed).</summary>
+        public List<Event> GetRelatedKiLaMultiEvents(Gender? gender = null)
         {
-            if (competition == null) return new List<Event>();
+            if (Competition == null) return new List<Event>();
             var mine = ChildEvents;
-            return competition.Events.Where(e => e != this && e.IsKiLaEvent && !e.IsKiLaSingleEvent && e.ChildEvents.Any(c => mine.Contains(c))).ToList();
+            return Competition.Events.Where(e => e != this && e.IsKiLaEvent && !e.IsKiLaSingleEvent && e.ChildEvents.Any(c => mine.Contains(c))
+                && (gender == null || e.Gender == gender || e.Gender == Gender.Mixed)).ToList();
         }
 
         /// <summary>
@@ -891,8 +893,9 @@ namespace norririo.competition
         }
 
         /// <summary>Gives a child event's first round all squads of this event's first round.</summary>
-        public List<EntityBase> AddAllSquadsToSingleChild(Event child)
+        public List<EntityBase> AddAllSquadsToSingleChild(Subevent link)
         {
+            var child = link?.Child;
             var changed = new List<EntityBase>();
             if (child?.FirstRound == null || FirstRound == null) return changed;
             foreach (var rs in FirstRound.RoundSquads.ToList())
@@ -901,8 +904,9 @@ namespace norririo.competition
         }
 
         /// <summary>Removes this event's squads from a child event's first round (those without entries).</summary>
-        public bool RemoveSquadsFromSingleChild(Event child)
+        public bool RemoveSquadsFromSingleChild(Subevent link)
         {
+            var child = link?.Child;
             if (child?.FirstRound == null || FirstRound == null) return false;
             var changed = new List<EntityBase>();
             bool any = false;

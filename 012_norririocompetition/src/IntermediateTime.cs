@@ -5,6 +5,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using System.Xml.Serialization;
 using norririo.resources;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition
 {
@@ -199,7 +200,7 @@ namespace norririo.competition
             Name = "";
             Round = 0;
             // The Is* flags are not derived from Type here. SetDefaultFlagsFromType does that.
-            Type = competition.IntermediateType.Finish;
+            Type = Dradetra.Athletics.Enums.IntermediateType.Finish;
             TimeStops = true;
             Timelines = new ObservableList<Timeline>();
         }

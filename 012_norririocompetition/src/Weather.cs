@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using norririo.resources;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition
 {

@@ -46,7 +46,7 @@ namespace norririo.competition
             {
                 if (!all.Contains(data))
                 {
-                    if (data.CommunicationType != CommunicationType.StartTimeOffCommunication)
+                    if (data.CommunicationType != CommunicationType.OfficialCommunication)
                     {
                         continue;
                     }

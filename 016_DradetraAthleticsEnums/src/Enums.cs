@@ -262,7 +262,10 @@ namespace Dradetra.Athletics.Enums
         Garnemex,
         Knau,
         Spv,
-        Lbfa
+        Lbfa,
+        VariationFAR,
+        VariationIAAFIAABindingTimesMeters2020,
+        VariationIAAFIAAIndoorBindingTimes2025
     }
 
 
@@ -328,14 +331,27 @@ namespace Dradetra.Athletics.Enums
         Run_PreliminaryHeats, //Vorläufe
         Run_IntermediateHeats, //Zwischenläufe
         Run_ABFinal,//A-B Finalläufe
-        Final// Final
+        Final,// Final
+        SpeedTrap,
+        Fadeoff
     }
     public enum SetMode
     {
         Single,
         Double,
         Groups,
-        Mass
+        Mass,
+        // start-list setting modes that the start-list modes test on Round.EffectiveSetMode
+        Auto,
+        Manual,
+        None,
+        ExactSeedResult,
+        PerformanceNoMix,
+        PerformanceWithMix,
+        SimpleMultiSetting,
+        OrderByTechnicalEntryValue,
+        PointsCombine,
+        Zeit
     }
     public enum TimelineType
     {

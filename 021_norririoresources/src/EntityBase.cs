@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Threading;
@@ -495,6 +496,14 @@ namespace norririo.resources
 			return true;
 		}
 	
+		/// <summary>
+		/// The same, with the property named by a selector such as () => RecordType.
+		/// </summary>
+		protected bool SetProperty<T>(ref T storage, T value, Expression<Func<T>> property)
+		{
+			return SetProperty(ref storage, value, ((MemberExpression)property.Body).Member.Name);
+		}
+
 		public void Notify([CallerMemberName] string propertyname = null)
 			=> OnPropertyChanged(null, null, propertyname);
 		

@@ -50,6 +50,14 @@ namespace norririo.resources
             foreach (var item in items.ToList()) AddIfNotExists(item);
         }
 
+        /// <summary>
+        /// Adds every item of the sequence, like AddRange.
+        /// </summary>
+        public void Add(IEnumerable<T> items)
+        {
+            AddRange(items);
+        }
+
         public void AddRange(IEnumerable<T> items)
         {
             foreach (var item in items.ToList()) Add(item);

@@ -209,6 +209,19 @@ namespace BRARETEC
             return s != null && endings != null && endings.Any(e => !string.IsNullOrEmpty(e) && s.EndsWith(e, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>
+        /// A file name made of the string: characters not allowed in file names become the replacement;
+        /// the fallback is used when nothing but blanks is left.
+        /// </summary>
+        public static string ToSafeFilename(this string s, string fallback, char replacement)
+        {
+            if (string.IsNullOrWhiteSpace(s))
+                return fallback;
+            var invalid = Path.GetInvalidFileNameChars().Concat(new[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' }).ToArray();
+            var result = new string(s.Select(c => invalid.Contains(c) ? replacement : c).ToArray()).Trim();
+            return string.IsNullOrWhiteSpace(result.Replace(replacement, ' ')) ? fallback : result;
+        }
+
         /// <summary>True when the string starts with one of the given beginnings (ordinal, case-sensitive).</summary>
         public static bool StartsWithAny(this string s, params string[] beginnings)
         {

@@ -28,9 +28,9 @@ using norririo.resources.Controls;
 using norririo.resources.Helper;
 using norririo.competition.Converter;
 using norririo.competition.Helper;
-using norririo.liveboard.Viewer;
 using BRARETEC;
 using BRARETEC.Communication.Tcp;
+using ConnectionState = DisplayBoard.Client.ConnectionState;
 
 namespace norririo.liveboard.DradetraStreamingGraphics
 {
@@ -135,21 +135,21 @@ namespace norririo.liveboard.DradetraStreamingGraphics
             Preview.ConnectionStateChanged += Preview_ConnectionStateChanged;
             Preview.ServerInfoReceived += ServerInfoReceived;
             Preview.CanSendLayoutCommand = CanSendLayoutCommand;
-            PreviewConnectionState = DisplayConnectionState.Disconnect;
+            PreviewConnectionState = DisplayConnectionState.Disconnected;
 
             Output1 = new DisplayBoardClient(sync) { ApllicationVersion = productVersion, ApplicationName = productName };
             Output1.Settings.Name = "Output1";
             Output1.ConnectionStateChanged += Output1_ConnectionStateChanged;
             Output1.ServerInfoReceived += ServerInfoReceived;
             Output1.CanSendLayoutCommand = CanSendLayoutCommand;
-            Output1ConnectionState = DisplayConnectionState.Disconnect;
+            Output1ConnectionState = DisplayConnectionState.Disconnected;
 
             Output2 = new DisplayBoardClient(sync) { ApllicationVersion = productVersion, ApplicationName = productName };
             Output2.Settings.Name = "Output2";
             Output2.ConnectionStateChanged += Output2_ConnectionStateChanged;
             Output2.ServerInfoReceived += ServerInfoReceived;
             Output2.CanSendLayoutCommand = CanSendLayoutCommand;
-            Output2ConnectionState = DisplayConnectionState.Disconnect;
+            Output2ConnectionState = DisplayConnectionState.Disconnected;
 
             Previews = new List<DisplayBoardClient> { Preview };
             Outputs = new List<DisplayBoardClient> { Output1, Output2 };
@@ -239,7 +239,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
             string message = $"Streaming GFX kann {commandName} nicht ausführen, weil {clientName} Channel {client?.Settings?.ChannelID} im DisplayBoard Server nicht auf Layout Package steht.";
             // _app is not checked here. That only holds because CanSendLayoutCommand returns early
             // when _app is null.
-            _app.Notify(NotificationLevel.Message, message);
+            _app.Notify(NotificationLevel.Information, message);
         }
 
         public void Connect()
@@ -250,15 +250,15 @@ namespace norririo.liveboard.DradetraStreamingGraphics
             }
             if (!Preview.Connect(Settings.Preview.IP, Settings.Preview.Port, Settings.Preview.ChannelID))
             {
-                PreviewConnectionState = DisplayConnectionState.Disconnect;
+                PreviewConnectionState = DisplayConnectionState.Disconnected;
             }
             if (!Output1.Connect(Settings.Output1.IP, Settings.Output1.Port, Settings.Output1.ChannelID))
             {
-                Output1ConnectionState = DisplayConnectionState.Disconnect;
+                Output1ConnectionState = DisplayConnectionState.Disconnected;
             }
             if (!Output2.Connect(Settings.Output2.IP, Settings.Output2.Port, Settings.Output2.ChannelID))
             {
-                Output2ConnectionState = DisplayConnectionState.Disconnect;
+                Output2ConnectionState = DisplayConnectionState.Disconnected;
             }
         }
 
@@ -627,7 +627,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
 
             var entry = data.Result.Entry;
             var round = entry.Round;
-            var isVerticalJump = round.Event.Type == EventType.HeightEvent;
+            var isVerticalJump = round.Event.Type == EventType.VerticalJump;
             var hasWind = round.Event.Wind;
 
             // A height event takes precedence over wind. A height event with wind still gets the
@@ -748,7 +748,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
         /// </summary>
         private void FillAttemptRow(DataRow row, int nr, ResultTryData attempt, AthleteTechnicalData data, bool isBeforeAttempt, bool isBeforeAttemptAfter)
         {
-            var isVerticalJump = data.Result.Entry.Round.Event.Type == EventType.HeightEvent;
+            var isVerticalJump = data.Result.Entry.Round.Event.Type == EventType.VerticalJump;
             var hasWind = data.Result.Entry.Round.Event.Wind;
             var line1 = "";
             var line2 = "";
@@ -1071,7 +1071,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
                     rank = lesh.SelectedRank;
                     // An entry of type WithoutEntry gets a rank text even at rank 0, so its label
                     // is still shown.
-                    rankText = rank > 0 || entry.Type == EntryType.WithoutEntry
+                    rankText = rank > 0 || entry.Type == EntryType.WE
                         ? DisplayHelper.GetRankText(entry, rank, TvBehaviour.ShowRankWithPoint)
                         : "";
                 }
@@ -1081,7 +1081,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
                     rankText = singleEntry.PhotofinishJudgement
                         ? DisplayLanguage.Instance.PhotofinishJudgement
                         : rank > 0 ? DisplayHelper.GetRankText(entry, rank, TvBehaviour.ShowRankWithPoint)
-                        : entry.Type == EntryType.WithoutEntry && !entry.HasFailState() ? DisplayLanguage.Instance.EntryTypeWE
+                        : entry.Type == EntryType.WE && !entry.HasFailState() ? DisplayLanguage.Instance.EntryTypeWE
                         : "";
 
                     // For a running event with no own result and no fail state, the heat's
@@ -1116,7 +1116,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
                 {
                     irm = DisplayLanguage.Instance.GetFailState(entry.State);
                 }
-                else if (entry.Round.Event.Type == EventType.MultiEvent && entry is MultiEntry me)
+                else if (entry.Round.Event.Type == EventType.Multi && entry is MultiEntry me)
                 {
                     // Without an until-event, 100 is passed so that every subevent is counted for
                     // the fail state.
@@ -1172,15 +1172,15 @@ namespace norririo.liveboard.DradetraStreamingGraphics
             if (entry?.Competitor == null)
                 return "";
 
-            if (entry.Competitor.Gender == Gender.m)
+            if (entry.Competitor.Gender == Gender.Male)
             {
                 return (!entry.Round.Event.IsRelayEvent && !entry.Round.Event.IsTeamEvent) ? DisplayLanguage.Instance.WinnerMale : DisplayLanguage.Instance.WinnerTeamMale;
             }
-            else if (entry.Competitor.Gender == Gender.f)
+            else if (entry.Competitor.Gender == Gender.Female)
             {
                 return (!entry.Round.Event.IsRelayEvent && !entry.Round.Event.IsTeamEvent) ? DisplayLanguage.Instance.WinnerFemale : DisplayLanguage.Instance.WinnerTeamFemale;
             }
-            else if (entry.Competitor.Gender == Gender.x)
+            else if (entry.Competitor.Gender == Gender.Mixed)
             {
                 return DisplayLanguage.Instance.WinnerTeamMixed;
             }

@@ -33,7 +33,7 @@ namespace norririo.liveboard.InsertData
             {
                 // High jump shows height plus the attempt marks; other events show the attempt
                 // number, one more than Order, which starts at zero.
-                if (Result.Entry.Round.Event.Type == EventType.HighJump)
+                if (Result.Entry.Round.Event.Type == EventType.VerticalJump)
                 {
                     if (IsBeforeTry)
                     {
@@ -57,7 +57,7 @@ namespace norririo.liveboard.InsertData
         {
             get
             {
-                if (Result.Entry.Round.Event.Type == EventType.HighJump)
+                if (Result.Entry.Round.Event.Type == EventType.VerticalJump)
                 {
                     return HeightText;
                 }
@@ -69,7 +69,7 @@ namespace norririo.liveboard.InsertData
         {
             get
             {
-                if (Result.Entry.Round.Event.Type == EventType.HighJump)
+                if (Result.Entry.Round.Event.Type == EventType.VerticalJump)
                 {
                     return HighJumpTries;
                 }
@@ -90,7 +90,7 @@ namespace norririo.liveboard.InsertData
             }
             this.IsBeforeTry = isBeforeTry;
             this.ResultText = DisplayHelper.GetValueFormatted(result);
-            if (result.Entry.Round.Event.Type == EventType.HighJump)
+            if (result.Entry.Round.Event.Type == EventType.VerticalJump)
             {
                 this.HeightText = DisplayHelper.GetHeightFormatted(result);
                 this.HighJumpTries = result.Highjumptries;
@@ -162,7 +162,7 @@ namespace norririo.liveboard.InsertData
             this.IsBest = result == result.Entry.Best;
 
             this.ResultText = DisplayHelper.GetValueFormatted(result);
-            if (result.Entry.Round.Event.Type == EventType.HighJump)
+            if (result.Entry.Round.Event.Type == EventType.VerticalJump)
             {
                 this.HeightText = DisplayHelper.GetHeightFormatted(result);
             }

@@ -171,7 +171,7 @@ namespace norririo.liveboard.LiveBoardData
             string title = DisplayLanguage.Instance.ListTitleResults;
             // "Standing" replaces "Results" only for non-run events whose heat is not yet
             // complete, since field events change order after each attempt.
-            if (this._useStateForResultListTitle && hg is object && !EventTypeHelper.isRun(hg.Round.Event.Type) && hg.State < RoundState.Complete)
+            if (this._useStateForResultListTitle && hg is object && !EventTypeHelper.isRun(hg.Round.Event.Type) && hg.State < RoundState.Finished)
             {
                 title = DisplayLanguage.Instance.ListTitleStanding;
             }
@@ -240,11 +240,11 @@ namespace norririo.liveboard.LiveBoardData
                 // The top-N standing title is used only while the heat is at most in qualification
                 // state or the round at most in results state; otherwise the title stays empty.
                 var stateCheck = true;
-                if (hg is object && hg.State > RoundState.Qualification)
+                if (hg is object && hg.State > RoundState.InProgress)
                 {
                     stateCheck = false;
                 }
-                else if (round is object && round.State > RoundState.Results)
+                else if (round is object && round.State > RoundState.Finished)
                 {
                     stateCheck = false;
                 }
@@ -468,7 +468,7 @@ namespace norririo.liveboard.LiveBoardData
                 squadAndHeat += hg.Name;
 
                 // The heat count suffix is left off for mixed rounds.
-                if (this._showListHeatNameWithCount && hg.Round.Type != RoundType.Mixed)
+                if (this._showListHeatNameWithCount && hg.Round.Type != RoundType.Final)
                 {
                     squadAndHeat += string.Format(DisplayLanguage.Instance.ListHeatCountExtension, countHeats);
                 }
@@ -646,8 +646,8 @@ namespace norririo.liveboard.LiveBoardData
             var row = new LiveBoardRowDto
             {
                 Competitor = competitor,
-                IsTeam = competitor is object && competitor.Type != CompetitorType.Athlete,
-                IsRelay = competitor is object && competitor.Type == CompetitorType.TeamRelay
+                IsTeam = competitor is object && competitor.Type != CompetitorType.Single,
+                IsRelay = competitor is object && competitor.Type == CompetitorType.Relay
             };
 
             if (competitor is null)
@@ -661,7 +661,7 @@ namespace norririo.liveboard.LiveBoardData
             string athleteClub = "";
             // Only athletes get a club; for teams the club text stays empty and the team name
             // fills all name fields.
-            if (competitor.Type == CompetitorType.Athlete)
+            if (competitor.Type == CompetitorType.Single)
             {
                 row.Texts["Lastname"] = competitor.InfixLastname;
                 row.Texts["Firstname"] = competitor.Firstname;
@@ -744,11 +744,11 @@ namespace norririo.liveboard.LiveBoardData
             else
             {
                 if (singleEntry is object
-                    && RankOfInterestHelper.GetRank(singleEntry, rankTypeOverride ?? RankType.Result).HasValue)
+                    && RankOfInterestHelper.GetRank(singleEntry, rankTypeOverride ?? RankType.GroupRank).HasValue)
                 {
-                    row.Texts["Rank"] = DisplayHelper.GetRankText(singleEntry, RankOfInterestHelper.GetRank(singleEntry, rankTypeOverride ?? RankType.Result).Value, this._showRankWithPoint);
+                    row.Texts["Rank"] = DisplayHelper.GetRankText(singleEntry, RankOfInterestHelper.GetRank(singleEntry, rankTypeOverride ?? RankType.GroupRank).Value, this._showRankWithPoint);
                 }
-                else if (entry.Type == EntryType.WillNotEnter && !entry.HasFailState())
+                else if (entry.Type == EntryType.WE && !entry.HasFailState())
                 {
                     row.Texts["Rank"] = DisplayLanguage.Instance.EntryTypeWE;
                 }
@@ -782,7 +782,7 @@ namespace norririo.liveboard.LiveBoardData
             {
                 irm = DisplayLanguage.Instance.GetFailState(entry.State);
             }
-            else if (entry.Round.Event.Type == EventType.CombinedEvent && entry is MultiEntry multiEntry)
+            else if (entry.Round.Event.Type == EventType.Multi && entry is MultiEntry multiEntry)
             {
                 var entryState = untilEvent is null ? multiEntry.GetDynamicState(100) : multiEntry.GetDynamicState(untilEvent.Order);
                 if (EntryStateHelper.IsFailState(entryState))
@@ -852,7 +852,7 @@ namespace norririo.liveboard.LiveBoardData
             bool isSingleEvent = EventTypeHelper.isSingleEvent(round.Event.Type);
             // Field events still running show "Standing", or the multi-points title when points
             // from a parent event are shown.
-            if (isSingleEvent && this._useStateForResultListTitle && !EventTypeHelper.isRun(round.Event.Type) && round.State < RoundState.Complete)
+            if (isSingleEvent && this._useStateForResultListTitle && !EventTypeHelper.isRun(round.Event.Type) && round.State < RoundState.Finished)
             {
                 return round.Event.HasNoParent || !showPoints ? DisplayLanguage.Instance.ListTitleStanding :
                     DisplayLanguage.Instance.ListTitleMultiPoints;
@@ -881,8 +881,8 @@ namespace norririo.liveboard.LiveBoardData
 
             // With a heat, records are looked up as of the heat's start time. Only one record per
             // code is kept and at most two are shown.
-            var records = (hg is null ? round.GetRecordsList(true, RecordTrackCaller.Result, false) :
-                round.GetRecordsList(hg.StartDateTime, RecordTrackCaller.Result, false)).GroupBy(r => r.Code).Select(g => g.First()).Take(2).ToList();
+            var records = (hg is null ? round.GetRecordsList(true, RecordTrackCaller.Gfx, false) :
+                round.GetRecordsList(hg.StartDateTime, RecordTrackCaller.Gfx, false)).GroupBy(r => r.Code).Select(g => g.First()).Take(2).ToList();
 
             foreach (Record record in records)
             {
@@ -940,7 +940,7 @@ namespace norririo.liveboard.LiveBoardData
             round = round ?? hg?.Round;
             // The heat's own ranking is used only for result ranks; any other rank type always
             // ranks the whole round.
-            if (hg is object && rankType == RankType.Result)
+            if (hg is object && rankType == RankType.GroupRank)
             {
                 List<SingleEntry> hgRanking;
                 if (EventTypeHelper.isRun(hg.Round.Event.Type) && !hg.AllResultsSubmitted)

@@ -8,6 +8,7 @@ using BRARETEC.Core;
 using norririo.competition;
 using norririo.liveboard.LorvelioGS2.Scenes;
 using norririo.liveboard.LiveBoardData;
+using norririo.liveboard.InsertData;
 using norririo.liveboard.PreparedInserts;
 using System.Windows;
 using norririo.competition.Helper;
@@ -130,7 +131,7 @@ namespace norririo.liveboard.LorvelioGS2
                 if (!string.IsNullOrWhiteSpace(feedSetting.Output1.IP))
                 {
                     out1 = new TitleManagerSettings(feedSetting.Output1.IP,
-                        TitleManagerSettings.ConnectionTypes.BroadCast,
+                        TitleManagerSettings.ConnectionTypes.ConnectAsLive,
                         feedSetting.Output1.Project)
                     {
                         ChannelID = feedSetting.Output1.ChannelID,
@@ -143,7 +144,7 @@ namespace norririo.liveboard.LorvelioGS2
                 if (!string.IsNullOrWhiteSpace(feedSetting.Output2.IP))
                 {
                     out2 = new TitleManagerSettings(feedSetting.Output2.IP,
-                        TitleManagerSettings.ConnectionTypes.BroadCast,
+                        TitleManagerSettings.ConnectionTypes.ConnectAsLive,
                         feedSetting.Output2.Project)
                     {
                         ChannelID = feedSetting.Output2.ChannelID,
@@ -156,7 +157,7 @@ namespace norririo.liveboard.LorvelioGS2
                 if (!string.IsNullOrWhiteSpace(feedSetting.Preview.IP))
                 {
                     prev = new TitleManagerSettings(feedSetting.Preview.IP,
-                        TitleManagerSettings.ConnectionTypes.Preview,
+                        TitleManagerSettings.ConnectionTypes.ConnectAsPreview,
                         feedSetting.Preview.Project)
                     {
                         ChannelID = feedSetting.Preview.ChannelID,
@@ -354,7 +355,7 @@ namespace norririo.liveboard.LorvelioGS2
             
             // The check order matters: high jump goes first, then any event with wind takes the
             // horizontal-jump scene, and all others get the one-line scene.
-            if (data.Result.Entry.Round.Event.Type == EventType.HighJump)
+            if (data.Result.Entry.Round.Event.Type == EventType.VerticalJump)
             {
                 Scenes.AthleteVerticalJump.DrawAfterTry(data);
             }
@@ -373,7 +374,7 @@ namespace norririo.liveboard.LorvelioGS2
             if (data?.Result == null)
                 return;
             
-            if (data.Result.Entry.Round.Event.Type == EventType.HighJump)
+            if (data.Result.Entry.Round.Event.Type == EventType.VerticalJump)
             {
                 Scenes.AthleteVerticalJump.DrawBeforeTry(data, isAfter);
             }

@@ -18,7 +18,7 @@ namespace norririo.liveboard.LorvelioGS2
     /// Static helpers that push competitor, event and record data into named text, image and action
     /// slots of a graphics title.
     /// </summary>
-    public class LorvelioHelper
+    public static class LorvelioHelper
     {
         public static string FlagsDirectory = "flags/";
         public static string FlagFileExtension = ".png";
@@ -30,35 +30,35 @@ namespace norririo.liveboard.LorvelioGS2
             return FlagsDirectory + nationCode + FlagFileExtension;
         }
 
-        public static void SetName(Title title, Competitor comp, bool lastNameToUpper, bool teamNameToUpper)
+        public static void SetName(this Title title, Competitor comp, bool lastNameToUpper, bool teamNameToUpper)
         {
             SetName(title, DisplayHelper.GetName(comp, lastNameToUpper, teamNameToUpper));
         }
 
-        public static void SetName(Title title, string fullName)
+        public static void SetName(this Title title, string fullName)
         {
             // Whitespace-only names are blanked so the template never shows a stray space.
             if (string.IsNullOrWhiteSpace(fullName)) fullName = "";
             title.SetText("text_name", fullName);
         }
 
-        public static void SetClub(Title title, Competitor comp)
+        public static void SetClub(this Title title, Competitor comp)
         {
             SetClub(title, DisplayHelper.GetClubName(comp));
         }
 
-        public static void SetClub(Title title, string clubName)
+        public static void SetClub(this Title title, string clubName)
         {
             if (string.IsNullOrWhiteSpace(clubName)) clubName = "";
             title.SetText("text_club", clubName);
         }
 
-        public static void SetNation(Title title, Competitor comp)
+        public static void SetNation(this Title title, Competitor comp)
         {
             SetNation(title, DisplayHelper.GetNation(comp), DisplayHelper.GetFlagName(comp));
         }
 
-        public static void SetNation(Title title, string nation, string flag = null)
+        public static void SetNation(this Title title, string nation, string flag = null)
         {
             if (nation == null) nation = "";
             title.SetText("text_nation", nation);
@@ -71,7 +71,7 @@ namespace norririo.liveboard.LorvelioGS2
         /// <summary>
         /// Precedence is rank, then position, then bib; only the first non-blank one is shown.
         /// </summary>
-        public static void SetBibPosRank(Title title, string bib, string pos, string rank)
+        public static void SetBibPosRank(this Title title, string bib, string pos, string rank = null)
         {
             // Switches the slot on first, so it is hidden again below only when all three inputs
             // are blank.
@@ -134,7 +134,7 @@ namespace norririo.liveboard.LorvelioGS2
             return evtName;
         }
 
-        public static void SetNameEventHeader(Title title, Round round, LiveEntrySelectionHelper entry, Class classOnly)
+        public static void SetNameEventHeader(this Title title, Round round, LiveEntrySelectionHelper entry, Class classOnly)
         {
             if (round != null)
                 SetNameEventHeader(title, GetNameEventSingleLine(round, entry, classOnly));
@@ -142,7 +142,7 @@ namespace norririo.liveboard.LorvelioGS2
                 SetNameEventHeader(title, "");
         }
         
-        public static void SetNameEventHeader(Title title, Entry entry, TvBehaviour behaviour)
+        public static void SetNameEventHeader(this Title title, Entry entry, TvBehaviour behaviour)
         {
             if (entry != null)
                 SetNameEventHeader(title, GetNameEventSingleLine(entry, behaviour));
@@ -150,7 +150,7 @@ namespace norririo.liveboard.LorvelioGS2
                 SetNameEventHeader(title, "");
         }
 
-        public static void SetNameEventHeader(Title title, string name)
+        public static void SetNameEventHeader(this Title title, string name)
         {
             // A blank name hides the header instead of showing an empty bar.
             if (!string.IsNullOrWhiteSpace(name))
@@ -168,7 +168,7 @@ namespace norririo.liveboard.LorvelioGS2
         /// Starts from the sprint width and widens by course length: 800 gives middle, 10000 gives
         /// long.
         /// </summary>
-        public static void SetValueWidth(Title title, Event evt)
+        public static void SetValueWidth(this Title title, Event evt)
         {
             title.CallSceneAction("set_sprintdistance");
             if (evt.CourseLength > 5000)
@@ -177,7 +177,7 @@ namespace norririo.liveboard.LorvelioGS2
                 title.CallSceneAction("set_middledistance");
 
             // These two types are forced to the long width whatever their course length.
-            if (evt.Type == EventType.ThreeKilometerSteeplechase || evt.Type == EventType.Marathon)
+            if ((evt.IsSteeplechase && evt.CourseLength >= 3000) || evt.Type == EventType.Endurance)
                 title.CallSceneAction("set_longdistance");
         }
 
@@ -197,7 +197,7 @@ namespace norririo.liveboard.LorvelioGS2
             if (countSquadHG > 1)
             {
                 heatName += hg.Name;
-                if (behaviour.ShowListHeatNameWithCount && hg.Round.Type != RoundType.PODIUM)
+                if (behaviour.ShowListHeatNameWithCount && hg.Round.Type != RoundType.Final)
                     try
                     {
                         // The format string comes from the language resources and may be
@@ -206,7 +206,7 @@ namespace norririo.liveboard.LorvelioGS2
                     }
                     catch (Exception ex)
                     {
-                        GlobalListener.Instance.NotifyGlobalLog(title, "Heat Name Format: " + ex, GlobalLogLevel.Warn);
+                        GlobalListener.Instance.NotifyGlobalLog(title, "Heat Name Format: " + ex, GlobalLogLevel.Warning);
                     }
             }
             else
@@ -229,14 +229,14 @@ namespace norririo.liveboard.LorvelioGS2
             if (hg != null)
             {
                 if (isStartList)
-                    list = round.GetRecordsList(hg.StartDateTime, RecordTrackCaller.StartList).DistinctBy(r => r.Code)
+                    list = round.GetRecordsList(hg.StartDateTime, RecordTrackCaller.Gfx).DistinctBy(r => r.Code)
                         .Take(2).ToList();
                 else
-                    list = round.GetRecordsList(hg.StartDateTime, RecordTrackCaller.StartList).DistinctBy(r => r.Code).Take(2).ToList();
+                    list = round.GetRecordsList(hg.StartDateTime, RecordTrackCaller.Gfx).DistinctBy(r => r.Code).Take(2).ToList();
             }
             else
             {
-                list = round.GetRecordsList(true, RecordTrackCaller.StartList).DistinctBy(r => r.Code).Take(2).ToList();
+                list = round.GetRecordsList(true, RecordTrackCaller.Gfx).DistinctBy(r => r.Code).Take(2).ToList();
             }
 
             // No records hides the record block entirely.

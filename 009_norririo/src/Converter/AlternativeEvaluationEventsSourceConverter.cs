@@ -43,7 +43,7 @@ namespace norririo.Converter
             }
             // Only athlete-keyed point-group children are listed; other kinds of child evaluation
             // never appear here.
-            foreach (AlternativeEvaluation ToCheck in currentAe.AeChildren.Where(a => a.Key == EvaluationKeyType._Athlete && a.Type == jsondata.EvaluationType.pointGroup))
+            foreach (AlternativeEvaluation ToCheck in currentAe.AeChildren.Where(a => a.Key == EvaluationKeyType.FreeEval && a.Type == Dradetra.Athletics.Enums.EvaluationType.Multi_Event_Competition))
             {
                 AeEventItem newItem = new AeEventItem() { AltEval = ToCheck };
                 newItem.IsChecked = true;
@@ -53,7 +53,7 @@ namespace norririo.Converter
             IEnumerable<Event> unique = values[0] as IEnumerable<Event>;
             // Age evaluations offer only endurance events and every other type offers only
             // non-endurance events, so the two never share candidates.
-            if (currentAe.Type == jsondata.EvaluationType.age)
+            if (currentAe.Type == Dradetra.Athletics.Enums.EvaluationType.Endurance_Event_Competition)
             {
                 unique = unique.Where(e => EventTypeHelper.isEndurance(e.Type));
             }
@@ -80,9 +80,9 @@ namespace norririo.Converter
             IEnumerable<AlternativeEvaluation> uniqueAes = values[1] as IEnumerable<AlternativeEvaluation>;
             // Age evaluations never offer other point groups as candidates, only their existing
             // children.
-            if (currentAe.Type != jsondata.EvaluationType.age)
+            if (currentAe.Type != Dradetra.Athletics.Enums.EvaluationType.Endurance_Event_Competition)
             {
-                foreach (AlternativeEvaluation ae in uniqueAes.Where(a => a.Key == EvaluationKeyType._Athlete && a.Type == jsondata.EvaluationType.pointGroup))
+                foreach (AlternativeEvaluation ae in uniqueAes.Where(a => a.Key == EvaluationKeyType.FreeEval && a.Type == Dradetra.Athletics.Enums.EvaluationType.Multi_Event_Competition))
                 {
                     if (results.Any(r => r.AltEval == ae)) continue;
                     if (ae.Classes.Intersect(currentAe.Classes).Any())

@@ -24,7 +24,7 @@ namespace norririo.Converter
                 Event evt = (Event)values[0];
                 // In Doppelvorlauf mode each lane is counted twice, so 8 available lanes are shown
                 // as 16 start positions.
-                if (evt.SetMode == SetMode.Doppelvorlauf)
+                if (evt.SetMode == SetMode.Double)
                 {
                     result += (evt.AvailableLanes * 2).ToString();
                 }

@@ -38,7 +38,7 @@ namespace norririo.Converter
                     return NorririoBrushes.Current_Marker;
                 else if (next != null && ReferenceEquals(next, r))
                     return NorririoBrushes.Next_Marker;
-                else if (r?.Entry?.Round.Event != null && r.Entry.Round.Event.Type == EventType.Jump)
+                else if (r?.Entry?.Round.Event != null && r.Entry.Round.Event.Type == EventType.VerticalJump)
                 {
                     result = new SolidColorBrush(Colors.Transparent);
                     return result;

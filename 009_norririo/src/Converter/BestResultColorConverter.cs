@@ -31,7 +31,7 @@ namespace norririo.Converter
                         // oCount is positive.
                         if (result.Value == result.Entry.Best.Value)
                         {
-                            if (result.Entry.Round.Event.Type == EventType.Jump)
+                            if (result.Entry.Round.Event.Type == EventType.VerticalJump)
                             {
                                 if (result.oCount > 0) return FontWeights.Bold;
                                 else return FontWeights.Normal;
@@ -49,7 +49,7 @@ namespace norririo.Converter
                     // value gives white.
                     if (result.Entry.HasFailState()) return NorririoBrushes.Blocking_Gray;
                     if (result.Value <= 0) return NorririoBrushes.Nothing_White;
-                    if (result.Entry.Round.Event.Type != EventType.Jump)  //Reject Jump
+                    if (result.Entry.Round.Event.Type != EventType.VerticalJump)  //Reject Jump
                     {
                         SolidColorBrush result_Brush = (SolidColorBrush)Application.Current.FindResource("Color_001");
                         // Checks run from mild to severe, each overwriting the brush, so the most
@@ -76,7 +76,7 @@ namespace norririo.Converter
                     else //HiJu Color
                     {
 
-                        if (result.Entry.Round.Event.Type == EventType.Jump)
+                        if (result.Entry.Round.Event.Type == EventType.VerticalJump)
                         {
                             // When high jump tries exist, PadMinus is called on the entry before
                             // the jump-off and X counts are read.
@@ -107,7 +107,7 @@ namespace norririo.Converter
                     if (result.Entry == null || result.Value <= 0) return tooltip;
                     // Only non-Jump results get a tooltip; for Jump results with a positive value
                     // null is returned.
-                    if (result.Entry.Round.Event.Type != EventType.Jump)
+                    if (result.Entry.Round.Event.Type != EventType.VerticalJump)
                     {
                         if (result.Entry.HasFailState())
                             tooltip = String.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:athlete_state"), LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_") + result.Entry.State.ToString());

@@ -74,7 +74,7 @@ namespace norririo.Converter
 
 				// A jump with no result yet reads as not marked; other technical events fall
 				// through to blank.
-				if (se.Round.Event.Type == resources.Enums.EventType.jump && res == null)
+				if (se.Round.Event.Type == Dradetra.Athletics.Enums.EventType.VerticalJump && res == null)
 				{
 					return LocExtension.GetLocalizedValue<String>("norririo.resources:ui:not_marked");
 				}
@@ -119,7 +119,7 @@ namespace norririo.Converter
 			if (competition.Helper.CommandHelper.SetEntryState(source, se))
 			{
 				se.RecalcResultChange();
-				if (se.State == resources.Enums.EntryState.Injured)
+				if (se.State == Dradetra.Athletics.Enums.EntryState.Dsq)
 				{
 					// Injured opens a dialog, so this converter can block the UI thread while it
 					// is shown.
@@ -146,32 +146,32 @@ namespace norririo.Converter
 				// Incomplete.
 				if (res != null && res.Value != 0.0)
 				{
-					se.State = resources.Enums.EntryState.Normal;
+					se.State = Dradetra.Athletics.Enums.EntryState.Set;
 				}
 				else
 				{
-					se.State = resources.Enums.EntryState.Incomplete;
+					se.State = Dradetra.Athletics.Enums.EntryState.None;
 				}
 
 				relayCountCorrectionNecessary = true;
 			}
 			else if (source == "-1")
 			{
-				se.State = resources.Enums.EntryState.Withdrawn;
+				se.State = Dradetra.Athletics.Enums.EntryState.Dns;
 				se.RecalcResultChange();
 
 				return res;
 			}
 			else if (source == "-2")
 			{
-				se.State = resources.Enums.EntryState.Excluded;
+				se.State = Dradetra.Athletics.Enums.EntryState.Dnf;
 				se.RecalcResultChange();
 
 				return res;
 			}
 			else if (source == "-3")
 			{
-				se.State = resources.Enums.EntryState.Injured;
+				se.State = Dradetra.Athletics.Enums.EntryState.Dsq;
 				se.RecalcResultChange();
 
 				return res;
@@ -201,7 +201,7 @@ namespace norririo.Converter
 						// Zero or unparseable input leaves the previous value and state untouched.
 						if (val > 0)
 						{
-							se.State = resources.Enums.EntryState.Normal;
+							se.State = Dradetra.Athletics.Enums.EntryState.Set;
 							res.Value = val;
 						}
 					}
@@ -209,12 +209,12 @@ namespace norririo.Converter
 					{
 						// Leaving a non-Normal state changes who counts, so a full recalculation
 						// is requested.
-						if (se.State != resources.Enums.EntryState.Normal)
+						if (se.State != Dradetra.Athletics.Enums.EntryState.Set)
 						{
 							relayCountCorrectionNecessary = true;
 						}
 
-						se.State = resources.Enums.EntryState.Normal;
+						se.State = Dradetra.Athletics.Enums.EntryState.Set;
 						relayCountCorrectionNecessary = res.SetTimeResult(source) || relayCountCorrectionNecessary;
 					}
 				}
@@ -229,7 +229,7 @@ namespace norririo.Converter
 						if (source.Contains(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:command_NM")) || source.Contains(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:not_marked")))
 						{
 							res.Value = -1;
-							se.State = resources.Enums.EntryState.Normal;
+							se.State = Dradetra.Athletics.Enums.EntryState.Set;
 
 							goto SKIP;
 						}
@@ -240,19 +240,19 @@ namespace norririo.Converter
 					if (source.Contains("x") || source.Contains("+")) // case 2 foul
 					{
 						res.Value = -1;
-						se.State = resources.Enums.EntryState.Normal;
+						se.State = Dradetra.Athletics.Enums.EntryState.Set;
 					}
 					else if (source.Contains("-"))
 					{
 						res.Value = -2;
-						se.State = resources.Enums.EntryState.Normal;
+						se.State = Dradetra.Athletics.Enums.EntryState.Set;
 					}
 					else// case 4 adjust
 					{
 						double val = TextHelper.TechStringToValue(source, se.Round.Event.ValueFormat);
 						if (val > 0) // negative values are not allowed in this module!
 						{
-							se.State = resources.Enums.EntryState.Normal;
+							se.State = Dradetra.Athletics.Enums.EntryState.Set;
 							res.Value = val;
 						}
 					}

@@ -29,9 +29,9 @@ namespace norririo.Converter
                     return new SolidColorBrush(Colors.GreenYellow);
                 case BrivaTo2ConnectionState.Disconnected:
                     return new SolidColorBrush(Colors.Red);
-                case BrivaTo2ConnectionState.Disconnecting:
+                case BrivaTo2ConnectionState.Reconnecting:
                     return new SolidColorBrush(Colors.OrangeRed);
-                case BrivaTo2ConnectionState.Domainready:
+                case BrivaTo2ConnectionState.None:
                     return new SolidColorBrush(Colors.Yellow);
                 // Unlisted states fall back to the same yellow as Domainready.
                 default:

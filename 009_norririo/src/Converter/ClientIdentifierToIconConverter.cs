@@ -26,19 +26,19 @@ namespace norririo.Converter
 
 				switch (type)
 				{
-					case NorririoDatagramSenderType.Norririo:
+					case NorririoDatagramSenderType.NORRIRIO:
 						iconRelPath += "norririo_big.png";
 						break;
 
-					case NorririoDatagramSenderType.Tec:
+					case NorririoDatagramSenderType.TechnicalClient:
 						iconRelPath += "tec_big.png";
 						break;
 
-					case NorririoDatagramSenderType.Tic:
+					case NorririoDatagramSenderType.TimingClient:
 						iconRelPath += "tic_big.png";
 						break;
 
-					case NorririoDatagramSenderType.RegMobile:
+					case NorririoDatagramSenderType.RegistrationManager:
 						iconRelPath += "reg_big.png";
 						break;
 

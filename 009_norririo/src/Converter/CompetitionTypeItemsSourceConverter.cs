@@ -38,11 +38,11 @@ namespace norririo.Converter
                     {
                         if (!lic.IsModuleLicensed(NorririoModule.NORRIRIO_LETZTEKOMMANDO))
                         {
-                            outlist.Remove(CompetitionType.Last_Minute_Decathlon);
+                            outlist.Remove(CompetitionType.Multievent_Competition);
                         }
                         if (!lic.IsModuleLicensed(NorririoModule.NORRIRIO_HINDERNISLAUF))
                         {
-                            outlist.Remove(CompetitionType.Steeplechase);
+                            outlist.Remove(CompetitionType.Endurance_Competition);
                         }
                         return outlist;
                     }
@@ -50,7 +50,7 @@ namespace norririo.Converter
                     // only if its own module is licensed.
                     if (lic.IsModuleLicensed(NorririoModule.NORRIRIO_LETZTEKOMMANDO))
                     {
-                        return new List<CompetitionType> { CompetitionType.Last_Minute_Decathlon };
+                        return new List<CompetitionType> { CompetitionType.Multievent_Competition };
                     }
                 }
             }

@@ -22,7 +22,7 @@ namespace norririo.Converter
             // lacks an event.
             if(curentResult != null && curentResult.Entry?.Round?.Event != null)
             {
-                return (curentResult.Entry.Round.Event.Type == EventType.High_Jump) ? Visibility.Collapsed : Visibility.Visible;
+                return (curentResult.Entry.Round.Event.Type == EventType.VerticalJump) ? Visibility.Collapsed : Visibility.Visible;
             }
 
             if (values.Length > 1)
@@ -30,7 +30,7 @@ namespace norririo.Converter
                 Result nextResult = values[1] as Result;
                 if(nextResult != null)
                 {
-                    return (nextResult.Entry.Round.Event.Type == EventType.High_Jump) ? Visibility.Collapsed : Visibility.Visible;
+                    return (nextResult.Entry.Round.Event.Type == EventType.VerticalJump) ? Visibility.Collapsed : Visibility.Visible;
                 }
             }
             return Visibility.Visible;

@@ -57,7 +57,7 @@ namespace norririo.Converter
 
             #region Hoehensprung techn. Darstellung
             // High jump shows the raw tries string, cut to the round's number of tries.
-            if (((Entry)res.Entry)?.Round?.Event != null && ((Entry)res.Entry).Round.Event.Type == EventType.HighJump)
+            if (((Entry)res.Entry)?.Round?.Event != null && ((Entry)res.Entry).Round.Event.Type == EventType.VerticalJump)
             {
                 valuestring = res.Highjumptries;
                 if (valuestring.Length > ((Entry)res.Entry).Round.Tries) { valuestring = valuestring.Substring(0, ((Entry)res.Entry).Round.Tries); }
@@ -107,7 +107,7 @@ namespace norririo.Converter
                     return res.GetTimeString();
                 }
 
-                if (((Entry)res.Entry).Round.Event.Type == EventType.HighJump) { return valuestring; }
+                if (((Entry)res.Entry).Round.Event.Type == EventType.VerticalJump) { return valuestring; }
                 if (((Entry)res.Entry).Round.Event.ValueFormatIsPoints) { return valuestring; }
             }
             #endregion
@@ -159,7 +159,7 @@ namespace norririo.Converter
             }
 
             // High jump attempts are not edited through this path.
-            if (((Entry)res.Entry).Round.Event.Type == EventType.HighJump) { return results; }
+            if (((Entry)res.Entry).Round.Event.Type == EventType.VerticalJump) { return results; }
 
             if (string.IsNullOrWhiteSpace(newinput))
             {
@@ -174,7 +174,7 @@ namespace norririo.Converter
                 {
                     res.Highjumptries = "";
                     res.Value = 0;
-                    if (((Entry)res.Entry).State == EntryState.Disqualified) { new norririo.UI.Execution.wdApplyRule() { Entry = res.Entry }.ShowDialog(); }
+                    if (((Entry)res.Entry).State == EntryState.Dsq) { new norririo.UI.Execution.wdApplyRule() { Entry = res.Entry }.ShowDialog(); }
                 }
                 else
                 {

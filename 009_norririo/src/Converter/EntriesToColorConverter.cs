@@ -32,9 +32,9 @@ namespace norririo.Converter
 
             // Shares are of all entries, so other types leave the sum below 1. Example: 2
             // competitors, 1 reserve, 1 doping reserve of 4 give stops at 0.5, 0.75 and 1.0.
-            float topAthletesPercentage = (float)colls.Where(ee => ee.Type == EntryType.Competitor).Count() / (float)colls.Count();
-            float midAthletesPercentage = (float)colls.Where(ee => ee.Type == EntryType.Reserve).Count() / (float)colls.Count();
-            float lowAthletesPercentage = (float)colls.Where(ee => ee.Type == EntryType.DopingReserve).Count() / (float)colls.Count();
+            float topAthletesPercentage = (float)colls.Where(ee => ee.Type == EntryType.NO).Count() / (float)colls.Count();
+            float midAthletesPercentage = (float)colls.Where(ee => ee.Type == EntryType.OC).Count() / (float)colls.Count();
+            float lowAthletesPercentage = (float)colls.Where(ee => ee.Type == EntryType.WE).Count() / (float)colls.Count();
 
             LinearGradientBrush gradientBrush = new LinearGradientBrush();
             gradientBrush.SpreadMethod = GradientSpreadMethod.Pad;

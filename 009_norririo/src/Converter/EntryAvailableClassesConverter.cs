@@ -27,16 +27,16 @@ namespace norririo.Converter
                 {
                     // Competitors need a full fit check; reserves only a gender match or
                     // any-gender class; other types may take every class of the event.
-                    if (Entry.Type == EntryType.Competitor)
+                    if (Entry.Type == EntryType.NO)
                     {
                         Entry.Round.Event.EventsClasses.Where(evcl => evcl.Class.FitInCompetitor(Entry.Competitor)).ForEach((evcl) =>
                         {
                             availableClasses.Add(evcl.Class);
                         });
                     }
-                    else if (Entry.Type == EntryType.Reserve)
+                    else if (Entry.Type == EntryType.OC)
                     {
-                        Entry.Round.Event.EventsClasses.Where(evcl => evcl.Class.Gender == Entry.Competitor.Gender || evcl.Class.Gender == Gender.Any).ForEach((evcl) =>
+                        Entry.Round.Event.EventsClasses.Where(evcl => evcl.Class.Gender == Entry.Competitor.Gender || evcl.Class.Gender == Gender.Mixed).ForEach((evcl) =>
                         {
                             availableClasses.Add(evcl.Class);
                         });

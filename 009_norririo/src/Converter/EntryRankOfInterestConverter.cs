@@ -18,7 +18,7 @@ namespace norririo.Converter
                 return "";
             }
 
-            RankType type = (values.Length > 1 && values[1] is RankType rankType) ? rankType : RankType.PostSorting;
+            RankType type = (values.Length > 1 && values[1] is RankType rankType) ? rankType : RankType.RoundRank;
             return DisplayHelper.GetRankOrNoMarkText(entry, type, false);
         }
 

@@ -30,13 +30,13 @@ namespace norririo.Converter
                     return Application.Current.FindResource("DradetraGreenLight");
                 case EntryState.Set:
                     return Application.Current.FindResource("DradetraOrange");
-                case EntryState.DidNotFinish:
+                case EntryState.Dnf:
                     return Application.Current.FindResource("DradetraRed");
-                case EntryState.Disqualified:
+                case EntryState.Dsq:
                     return Application.Current.FindResource("DradetraRed");
-                case EntryState.DidNotStart:
+                case EntryState.Dns:
                     return Application.Current.FindResource("DradetraRed");
-                case EntryState.Canceled:
+                case EntryState.Can:
                     return Application.Current.FindResource("DradetraRed");
                 // Unknown states fall back to red like the fail states.
                 default:

@@ -20,13 +20,13 @@ namespace norririo.Converter
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Finished");
                 case EntryState.Set:
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Set");
-                case EntryState.DidNotFinish:
+                case EntryState.Dnf:
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dnf");
-                case EntryState.Disqualified:
+                case EntryState.Dsq:
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dsq");
-                case EntryState.DidNotStart:
+                case EntryState.Dns:
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dns");
-                case EntryState.Canceled:
+                case EntryState.Can:
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Can");
                 default:
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_None");

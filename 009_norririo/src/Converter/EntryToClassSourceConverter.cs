@@ -26,14 +26,14 @@ namespace norririo.Converter
                 // returned.
                 if (ent.Round == null) return cls;
 
-                if (ent.Type == EntryType.NORMAL)
+                if (ent.Type == EntryType.NO)
                 {
                     ent.Round.Event.EventsClasses.Where(evcl => evcl.Class.FitInCompetitor(ent.Competitor)).ForEach(evcl => cls.Add(evcl.Class));
-                } else if (ent.Type == EntryType.ALTERNATIVE)
+                } else if (ent.Type == EntryType.OC)
                 {
                     // Alternative entries only need a matching gender or a mixed class, not a full
                     // competitor fit.
-                    ent.Round.Event.EventsClasses.Where(evcl => evcl.Class.Gender == ent.Competitor.Gender || evcl.Class.Gender == resources.Enums.Gender.mixed).ForEach(evcl => cls.Add(evcl.Class));
+                    ent.Round.Event.EventsClasses.Where(evcl => evcl.Class.Gender == ent.Competitor.Gender || evcl.Class.Gender == Dradetra.Athletics.Enums.Gender.Mixed).ForEach(evcl => cls.Add(evcl.Class));
                 } else
                 {
                     ent.Round.Event.EventsClasses.ToList().ForEach(evcl => cls.Add(evcl.Class));

@@ -13,13 +13,13 @@ namespace norririo.Converter
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // The unboxing cast throws if the bound value is not an EntryType, including null.
-            switch ((competition.EntryType)value)
+            switch ((Dradetra.Athletics.Enums.EntryType)value)
             {
-                case competition.EntryType.NORMAL:
+                case Dradetra.Athletics.Enums.EntryType.NO:
                     return new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.LightGreen);
-                case competition.EntryType.ALTERNATIVE:
+                case Dradetra.Athletics.Enums.EntryType.OC:
                     return new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Yellow);
-                case competition.EntryType.WILD_CARD:
+                case Dradetra.Athletics.Enums.EntryType.WE:
                     return new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Salmon);
                 default:
                     return new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Salmon);

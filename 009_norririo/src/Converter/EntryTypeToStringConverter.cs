@@ -14,13 +14,13 @@ namespace norririo.Converter
         {
             // A null or non-EntryType value makes this cast throw; unknown enum values give an
             // empty string.
-            switch((competition.EntryType)value)
+            switch((Dradetra.Athletics.Enums.EntryType)value)
             {
-                case competition.EntryType.NORMAL:
+                case Dradetra.Athletics.Enums.EntryType.NO:
                     return "norririo.resources:ui:EntryType_NO".GetLocalizedValue<string>();
-                case competition.EntryType.ALTERNATIVE:
+                case Dradetra.Athletics.Enums.EntryType.OC:
                     return "norririo.resources:ui:EntryType_OC".GetLocalizedValue<string>();
-                case competition.EntryType.WILD_CARD:
+                case Dradetra.Athletics.Enums.EntryType.WE:
                     return "norririo.resources:ui:EntryType_WE".GetLocalizedValue<string>();
                 // Types without a resource key show as blank text.
                 default:

@@ -26,9 +26,9 @@ namespace norririo.Converter
             }
 
             // Each value is cast to EvaluationKeyType, so any other enum type bound here throws.
-            foreach (resources.Enums.EvaluationKeyType item in Enum.GetValues(value as Type))
+            foreach (Dradetra.Athletics.Enums.EvaluationKeyType item in Enum.GetValues(value as Type))
             {
-                if (item != resources.Enums.EvaluationKeyType.DEFAULT)
+                if (item != Dradetra.Athletics.Enums.EvaluationKeyType.FreeEval)
                 {
                     items.Add(new DropdownItem()
                     {

@@ -31,7 +31,7 @@ namespace norririo.Converter
                 foreach (competition.AlternativeEvaluation eval in evals)
                 {
                     // Only medal evaluations that include the round's event are kept.
-                    if (eval.Key == resources.Enums.EvaluationKeyType.MEDALS && eval.Events.Contains(r.Event))
+                    if (eval.Key == Dradetra.Athletics.Enums.EvaluationKeyType.FreeEval && eval.Events.Contains(r.Event))
                     {
                         // A null class means no class filter, so every matching medal evaluation
                         // is kept.

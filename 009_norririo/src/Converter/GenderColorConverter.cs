@@ -8,7 +8,7 @@ namespace norririo.Converter
     /// Returns a solid brush for Male and Female; any other gender gets a two-colour brush that
     /// splits the element horizontally.
     /// </summary>
-    [ValueConversion(typeof(resources.Enums.Gender), typeof(SolidColorBrush))]
+    [ValueConversion(typeof(Dradetra.Athletics.Enums.Gender), typeof(SolidColorBrush))]
     public class GenderColorConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
@@ -30,11 +30,11 @@ namespace norririo.Converter
                 Offset = 0.5
             });
             // The direct cast throws if the value is null or not a Gender.
-            switch ((resources.Enums.Gender)value)
+            switch ((Dradetra.Athletics.Enums.Gender)value)
             {
-                case resources.Enums.Gender.Male:
+                case Dradetra.Athletics.Enums.Gender.Male:
                     return new SolidColorBrush(Colors.LightBlue);
-                case resources.Enums.Gender.Female:
+                case Dradetra.Athletics.Enums.Gender.Female:
                     return new SolidColorBrush(Colors.LightSalmon);
                 default:
                     return br;

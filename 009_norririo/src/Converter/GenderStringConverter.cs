@@ -12,13 +12,13 @@ namespace norririo.Converter
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // The cast throws on null or a non-Gender value; unlisted genders get an empty label.
-            switch ((resources.Enums.Gender)value)
+            switch ((Dradetra.Athletics.Enums.Gender)value)
             {
-                case resources.Enums.Gender.Male:
+                case Dradetra.Athletics.Enums.Gender.Male:
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:Gender_Male");
-                case resources.Enums.Gender.Female:
+                case Dradetra.Athletics.Enums.Gender.Female:
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:Gender_Female");
-                case resources.Enums.Gender.Mixed:
+                case Dradetra.Athletics.Enums.Gender.Mixed:
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:Gender_Mixed");
                 default:
                     return "";

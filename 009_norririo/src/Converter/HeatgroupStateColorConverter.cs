@@ -28,13 +28,13 @@ namespace norririo.Converter
             // states fall to Salmon.
             switch ((HeatgroupState)value)
             {
-                case HeatgroupState.Opened:
+                case HeatgroupState.HeatSet:
                     return new SolidColorBrush(Colors.LightGray);
-                case HeatgroupState.Completed:
+                case HeatgroupState.StartlistOfficial:
                     return new SolidColorBrush(Colors.PaleVioletRed);
-                case HeatgroupState.Closed:
+                case HeatgroupState.InProgress:
                     return new SolidColorBrush(Colors.Orange);
-                case HeatgroupState.Official:
+                case HeatgroupState.Finished:
                     return new SolidColorBrush(Colors.LightGreen);
                 default:
                     return new SolidColorBrush(Colors.Salmon);

@@ -33,7 +33,7 @@ namespace norririo.Converter
       {
         ret = false;
       }
-      else if (r.Entry.Round.Event.Type == EventType.Jump)
+      else if (r.Entry.Round.Event.Type == EventType.VerticalJump)
       {
         // For jumps, a result without a height, a jump-off height, an already entered try, or any
         // tries entered at a higher height stays editable so entries can be corrected.
@@ -58,7 +58,7 @@ namespace norririo.Converter
           ret = false;
 
         // In an elimination round, a qualified entry cannot edit results after its best.
-        if (r.Entry.Round.Type == RoundType.Elimination && r.Entry.Qualification.Contains("Q") && r.Entry.Best != null)
+        if (r.Entry.Round.Type == RoundType.Tech_Qualification && r.Entry.Qualification.Contains("Q") && r.Entry.Best != null)
         {
           int indexB = r.Entry.OrderedResults.IndexOf(r.Entry.Best);
           if (indexB >= 0)
@@ -97,7 +97,7 @@ namespace norririo.Converter
             ret = false;
         }
 
-        if (r.Entry.Round.Type == RoundType.Elimination && r.Entry.Qualification.Contains("Q") && r.Entry.Best != null)
+        if (r.Entry.Round.Type == RoundType.Tech_Qualification && r.Entry.Qualification.Contains("Q") && r.Entry.Best != null)
         {
           int liGiveUp = r.Entry.OrderedResults.IndexOf(r.Entry.Best);
           if (liGiveUp >= 0)

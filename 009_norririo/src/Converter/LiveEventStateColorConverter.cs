@@ -26,11 +26,11 @@ namespace norririo.Converter
 
       switch ((LiveEventState)value)
       {
-        case LiveEventState.Upcoming:
+        case LiveEventState.None:
           return new SolidColorBrush(Colors.LightGray);
-        case LiveEventState.GenerateFailed:
+        case LiveEventState.StartlistAvailable:
           return new SolidColorBrush(Colors.PaleVioletRed);
-        case LiveEventState.UploadFailed:
+        case LiveEventState.InProgress:
           return new SolidColorBrush(Colors.Orange);
         case LiveEventState.Finished:
           return new SolidColorBrush(Colors.LightGreen);

@@ -24,22 +24,22 @@ namespace norririo.Converter
 
       switch ((LiveLinkState)value)
       {
-        case LiveLinkState.Disabled:
+        case LiveLinkState.None:
           return new SolidColorBrush(Colors.Yellow);
         // Waiting and running states share green shades.
-        case LiveLinkState.WaitCompetitionStart:
+        case LiveLinkState.Connecting:
           return new SolidColorBrush(Colors.GreenYellow);
-        case LiveLinkState.OnlineCompetitionRunning:
+        case LiveLinkState.Connected:
           return new SolidColorBrush(Colors.LawnGreen);
-        case LiveLinkState.OnlineCompetitionStopping:
+        case LiveLinkState.Disconnected:
           return new SolidColorBrush(Colors.OrangeRed);
-        case LiveLinkState.OnlineEventRunning:
+        case LiveLinkState.Reconnected:
           return new SolidColorBrush(Colors.LawnGreen);
-        case LiveLinkState.XmlSending:
+        case LiveLinkState.Reconnecting:
           return new SolidColorBrush(Colors.Yellow);
-        case LiveLinkState.RenderingErrors:
+        case LiveLinkState.HardResetReconnecting:
           return new SolidColorBrush(Colors.Red);
-        case LiveLinkState.AuthenticationFailed:
+        case LiveLinkState.Slow:
           return new SolidColorBrush(Colors.LightCoral);
         // States without a colour of their own show yellow, the same as disabled.
         default:

@@ -28,11 +28,11 @@ namespace norririo.Converter
             Result result = values[0] as Result;
             if (result != null && result.Entry != null && result.Entry.Round.Event != null)
             {
-                if (result.Entry.Round.Event.Type == EventType.Field || result.Entry.Round.Event.Type == EventType.Throw)
+                if (result.Entry.Round.Event.Type == EventType.HorizontalJump || result.Entry.Round.Event.Type == EventType.Throw)
                 {
                     return this.mc.Convert(values, targetType, parameter, culture);
                 }
-                if (result.Entry.Round.Event.Type == EventType.Height)
+                if (result.Entry.Round.Event.Type == EventType.VerticalJump)
                 {
                     return this.jc.Convert(values, targetType, parameter, culture);
                 }
@@ -51,11 +51,11 @@ namespace norririo.Converter
             }
             if (res != null && res.Entry != null && res.Entry.Round.Event != null)
             {
-                if (res.Entry.Round.Event.Type == EventType.Field || res.Entry.Round.Event.Type == EventType.Throw)
+                if (res.Entry.Round.Event.Type == EventType.HorizontalJump || res.Entry.Round.Event.Type == EventType.Throw)
                 {
                     return this.mc.ConvertBack(value, targetTypes, parameter, culture);
                 }
-                if (res.Entry.Round.Event.Type == EventType.Height)
+                if (res.Entry.Round.Event.Type == EventType.VerticalJump)
                 {
                     return this.jc.ConvertBack(value, targetTypes, parameter, culture);
                 }

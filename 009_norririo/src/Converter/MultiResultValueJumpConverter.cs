@@ -83,7 +83,7 @@ namespace norririo.Converter
             {
                 currentValue = currentValue.Substring(0, currentValue.IndexOf('O') + 1);
             }
-            res.Entry.State = resources.Enums.EntryState.Competitor;
+            res.Entry.State = Dradetra.Athletics.Enums.EntryState.Set;
             res.Highjumptries = currentValue;
 
             res.Entry.RecalcResultChange(null, null, false);

@@ -62,7 +62,7 @@ namespace norririo.Converter
             }
 
             // Height events show the attempt string, truncated to the round's tries.
-            if (tempResult.Entry?.Round?.Event != null && tempResult.Entry.Round.Event.Type == resources.Enums.EventType.Height)
+            if (tempResult.Entry?.Round?.Event != null && tempResult.Entry.Round.Event.Type == Dradetra.Athletics.Enums.EventType.VerticalJump)
             {
                 result = tempResult.Highjumptries;
 
@@ -98,7 +98,7 @@ namespace norririo.Converter
             }
 
             // Height events already returned above, so this branch is not reached.
-            if (tempResult.Entry?.Round?.Event != null && tempResult.Entry.Round.Event.Type == resources.Enums.EventType.Height)
+            if (tempResult.Entry?.Round?.Event != null && tempResult.Entry.Round.Event.Type == Dradetra.Athletics.Enums.EventType.VerticalJump)
             {
                 return result;
             }
@@ -141,7 +141,7 @@ namespace norririo.Converter
 
             // Height results are edited through the jump converter, and here they are returned
             // unchanged.
-            if (tempResult.Entry.Round.Event.Type == resources.Enums.EventType.Height)
+            if (tempResult.Entry.Round.Event.Type == Dradetra.Athletics.Enums.EventType.VerticalJump)
             {
                 return result;
             }
@@ -160,19 +160,19 @@ namespace norririo.Converter
             {
                 tempResult.Highjumptries = "";
                 tempResult.Value = -1;
-                tempResult.Entry.State = resources.Enums.EntryState.Competitor;
+                tempResult.Entry.State = Dradetra.Athletics.Enums.EntryState.Set;
             }
             else if (meterString.Contains("-"))
             {
                 tempResult.Highjumptries = "";
                 tempResult.Value = -2;
-                tempResult.Entry.State = resources.Enums.EntryState.Competitor;
+                tempResult.Entry.State = Dradetra.Athletics.Enums.EntryState.Set;
             }
             else if (meterString.Contains("r"))
             {
                 tempResult.Value = -2;
                 tempResult.Highjumptries = "r";
-                tempResult.Entry.State = resources.Enums.EntryState.Competitor;
+                tempResult.Entry.State = Dradetra.Athletics.Enums.EntryState.Set;
             }
             else
             {
@@ -181,7 +181,7 @@ namespace norririo.Converter
                 // A parse giving zero or less leaves the previous value and entry state untouched.
                 if (newValue > 0)
                 {
-                    tempResult.Entry.State = resources.Enums.EntryState.Competitor;
+                    tempResult.Entry.State = Dradetra.Athletics.Enums.EntryState.Set;
                     double oldValue = tempResult.Value;
                     tempResult.Value = newValue;
                     // A changed value on the result that is currently the best is flagged, so the

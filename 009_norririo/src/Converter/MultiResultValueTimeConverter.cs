@@ -47,7 +47,7 @@ namespace norririo.Converter
             if (string.IsNullOrEmpty(timeString)) 
             {
                 sourceElement.Value = 0;
-                sourceElement.Entry.State = default(resources.Enums.EntryState);
+                sourceElement.Entry.State = default(Dradetra.Athletics.Enums.EntryState);
                 return result;
             }
             // Text that is not a state keyword is parsed as a time and marks the entry as a
@@ -55,7 +55,7 @@ namespace norririo.Converter
             if (!CommandHelper.SetEntryState(timeString, sourceElement.Entry))
             {
                 sourceElement.SetTimeResult(timeString,null);
-                sourceElement.Entry.State = resources.Enums.EntryState.Competitor;
+                sourceElement.Entry.State = Dradetra.Athletics.Enums.EntryState.Set;
             }
             return result;
         }

@@ -23,7 +23,7 @@ namespace norririo.Converter
             if (result == null || hg == null)
                 return backgroundTransparent;
 
-            if (hg.State != HeatgroupState.InCompetition)
+            if (hg.State != HeatgroupState.InProgress)
             {
                 return backgroundTransparent;
             }

@@ -29,7 +29,7 @@ namespace norririo.Converter
             {
                 // r.Event and its Competition are dereferenced here before the null check on Event
                 // further down.
-                if (r.Event.Competition.ExternalIds.Any(p => p.Provider == ExternalIdProvider.SPRINT || p.Provider == ExternalIdProvider.MILLE))
+                if (r.Event.Competition.ExternalIds.Any(p => p.Provider == ExternalIdProvider.GARNEMEX_Nachwuchssprint || p.Provider == ExternalIdProvider.GARNEMEX_Nachwuchs1000))
                 {
                     if (r.Event.IsVisanaSprint || r.Event.IsMilleGruyere)
                     {

@@ -39,8 +39,8 @@ namespace norririo.Converter
                 {
                     // When all competing entries except LetElapse fit into the lanes, every entry
                     // is OK regardless of rank; time-slot entries skip this shortcut.
-                    if (hg.RealCompetingSingleEntries.Count(r => r.State != EntryState.LetElapse) <= maxLane
-                        && singleEntry.Type != EntryType.TimeSlot
+                    if (hg.RealCompetingSingleEntries.Count(r => r.State != EntryState.Dns) <= maxLane
+                        && singleEntry.Type != EntryType.WE
                         )
                         return Application.Current.FindResource("DropStartList_OK");
                 }

@@ -41,7 +41,7 @@ namespace norririo.Converter
                 return null;
 
             // Time-slot entries are never edited; the rank is handed back unchanged.
-            if (rank.Owner.Type == EntryType.TimeSlot)
+            if (rank.Owner.Type == EntryType.WE)
                 return rank;
             
             if (value is string)

@@ -56,7 +56,7 @@ namespace norririo.Converter
             if (c == null)
                 return Visibility.Visible;
             
-            if(c.Type == resources.Enums.CompetitorType.Individual)
+            if(c.Type == Dradetra.Athletics.Enums.CompetitorType.Single)
                 return Visibility.Collapsed;
             
             return Visibility.Visible;

@@ -75,7 +75,7 @@ namespace norririo.Converter
                 // Clearing the field resets the entry to Registered only for the box named after
                 // SingleEntry.Best; this cast assumes the parameter is a TextBox.
                 if (((TextBox)parameter).Name == nameof(SingleEntry.Best)) //only for best!
-                    res.Entry.State = EntryState.Registered;
+                    res.Entry.State = EntryState.Set;
 
                 return res;
             }
@@ -85,14 +85,14 @@ namespace norririo.Converter
             if (meters.Contains("x") || meters.Contains("+"))
             {
                 res.Value = -1;
-                res.Entry.State = EntryState.Normal;
+                res.Entry.State = EntryState.Set;
                 return res;
             }
 
             if (meters.Contains("-"))
             {
                 res.Value = -2;
-                res.Entry.State = EntryState.Normal;
+                res.Entry.State = EntryState.Set;
                 return res;
             }
 
@@ -113,7 +113,7 @@ namespace norririo.Converter
                
             }
                
-            res.Entry.State = EntryState.Normal;
+            res.Entry.State = EntryState.Set;
             // Parses with the current culture; text that is still not a number throws here.
             double fMeter = double.Parse(meters);
             res.Value = fMeter;

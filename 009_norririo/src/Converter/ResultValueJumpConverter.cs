@@ -66,7 +66,7 @@ namespace norririo.Converter
             // cut first.
             if (CommandHelper.SetEntryState(height, res.Entry)) return res;
 
-            res.Entry.State = resources.Enums.EntryState.Normal;
+            res.Entry.State = Dradetra.Athletics.Enums.EntryState.Set;
             res.Highjumptries = height;
             return res;
         }

@@ -39,7 +39,7 @@ namespace norririo.Converter
             
             // Indoor run times are shown with default formatting instead of the two-decimal "F"
             // format.
-            if (_sourceElement.Entry.Round.Event.Type == EventType.RunIndoorTime) return sValue; //Rectangular 4x200              
+            if (_sourceElement.Entry.Round.Event.Type == EventType.RoundRun) return sValue; //Rectangular 4x200              
             return _sourceElement.Value.ToString("F", CultureInfo.CurrentCulture);
         }
 
@@ -71,7 +71,7 @@ namespace norririo.Converter
             if (meters.Contains("x") || meters.Contains("+"))
             {
                 res.Value = -1;
-                res.Entry.State = EntryState.Normal;
+                res.Entry.State = EntryState.Set;
 
                 return res;
             }
@@ -79,7 +79,7 @@ namespace norririo.Converter
             if (meters.Contains("-"))
             {
                 res.Value = -2;
-                res.Entry.State = EntryState.Normal;
+                res.Entry.State = EntryState.Set;
                 return res;
             }
 
@@ -98,7 +98,7 @@ namespace norririo.Converter
                     meters = meters.Insert(meters.Length - 1, CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             }
                
-            res.Entry.State = EntryState.Normal;
+            res.Entry.State = EntryState.Set;
             // Parses with the current culture and throws on text that is still not numeric.
             double fMeter = double.Parse(meters);
             res.Value = fMeter;

@@ -55,13 +55,13 @@ namespace norririo.Converter
             {
                 res.Value = 0;
                 // Clearing a time marks the entry as NoResult rather than Registered.
-                res.Entry.State = resources.Enums.EntryState.NoResult;
+                res.Entry.State = Dradetra.Athletics.Enums.EntryState.None;
             }
             else
             {
                 if (!CommandHelper.SetEntryState(time, res.Entry)) {
                     res.SetTimeResult(time);
-                    res.Entry.State = EntryState.Normal;  //Entry-State
+                    res.Entry.State = EntryState.Set;  //Entry-State
                 }
             }
             // Runs after every path, including a state code or an empty value, so the entry always

@@ -22,28 +22,28 @@ namespace norririo.Converter
             switch (state)
             {
                 // States before results start all stay white.
-                case RoundState.Undefined:
+                case RoundState.None:
                     return new SolidColorBrush(Colors.White);
 
-                case RoundState.New:
+                case RoundState.RoundSet:
                     return new SolidColorBrush(Colors.White);
 
-                case RoundState.Calculated:
+                case RoundState.StartlistSet:
                     return new SolidColorBrush(Colors.White);
 
-                case RoundState.ResultsStarted:
+                case RoundState.StartlistOfficial:
                     return new SolidColorBrush(Colors.PaleVioletRed);
 
-                case RoundState.ResultsPartial:
+                case RoundState.InProgress:
                     return new SolidColorBrush(Colors.Orange);
 
-                case RoundState.ResultsComplete:
+                case RoundState.Finished:
                     return new SolidColorBrush(Colors.LightGreen);
 
-                case RoundState.Final:
+                case RoundState.ResultsOfficial:
                     return new SolidColorBrush(Colors.LimeGreen);
 
-                case RoundState.Official:
+                case RoundState.CertificatePrinted:
                     return new SolidColorBrush(Colors.SkyBlue);
 
 

@@ -17,8 +17,8 @@ namespace norririo.Converter
             // No state at all enables the control.
             if (value == null) return true;
 
-            RoundState checkStateMin = RoundState.Undefined;
-            RoundState checkStateMax = RoundState.Official;
+            RoundState checkStateMin = RoundState.None;
+            RoundState checkStateMax = RoundState.CertificatePrinted;
 
             if (parameter is string)
             {

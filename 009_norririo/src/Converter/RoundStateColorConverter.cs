@@ -41,34 +41,34 @@ namespace norririo.Converter
 
             switch (state)
             {
-                case RoundState.Undefined:
+                case RoundState.None:
                     // Undefined gives an empty brush with no colour.
                     return new SolidColorBrush();
 
-                case RoundState.New:
+                case RoundState.RoundSet:
                     // Resource keys must exist in the application resources; FindResource throws
                     // when a key is missing.
                     return Application.Current.FindResource("DradetraLightGray");
 
-                case RoundState.Preliminary:
+                case RoundState.StartlistSetting:
                     return Application.Current.FindResource("DradetraRed");
 
-                case RoundState.Calculated:
+                case RoundState.StartlistSet:
                     return Application.Current.FindResource("DradetraRedLight");
 
-                case RoundState.ResultsStarted:
+                case RoundState.StartlistOfficial:
                     return Application.Current.FindResource("DradetraVioletLight");
 
-                case RoundState.ResultsPartial:
+                case RoundState.InProgress:
                     return Application.Current.FindResource("DradetraOrangeLight");
 
-                case RoundState.ResultsComplete:
+                case RoundState.Finished:
                     return Application.Current.FindResource("DradetraGreenLight");
 
-                case RoundState.Final:
+                case RoundState.ResultsOfficial:
                     return Application.Current.FindResource("DradetraGreen");
 
-                case RoundState.Official:
+                case RoundState.CertificatePrinted:
                     return Application.Current.FindResource("DradetraBlueLight");
 
                 // States not listed here fall back to the light red brush.

@@ -18,8 +18,8 @@ namespace norririo.Converter
             // Null returns a bool rather than a Visibility value.
             if (value == null) return true;
 
-            RoundState checkStateMin = RoundState.Undefined;
-            RoundState checkStateMax = RoundState.Official;
+            RoundState checkStateMin = RoundState.None;
+            RoundState checkStateMax = RoundState.CertificatePrinted;
 
             if (parameter is string)
             {

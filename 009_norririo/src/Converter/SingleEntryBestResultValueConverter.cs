@@ -67,7 +67,7 @@ namespace norririo.Converter
 
                 // Only field events show the localized "not marked" text when attempts exist but
                 // no best result; other event types fall through and show nothing.
-                if ((singleEntry.Round.Event.Type == EventType.FIELD) &&
+                if ((singleEntry.Round.Event.Type == EventType.HorizontalJump) &&
                     (singleEntry.Best == null))
                 {
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:not_marked");

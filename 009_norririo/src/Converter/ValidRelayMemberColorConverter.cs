@@ -31,7 +31,7 @@ namespace norririo.Converter
             {
                 // Any failed entry of the competitor, in any event, turns the mark red before the
                 // class check runs.
-                if (member.Competitor.Entries.Any(e => e.State == EntryState.FAILED))
+                if (member.Competitor.Entries.Any(e => e.State == EntryState.Dsq))
                     return Application.Current.FindResource("DradetraRedLight");
             }
             // Otherwise green only when the competitor fits the class of the relay's single entry.

@@ -28,7 +28,7 @@ namespace norririo.Converter
             if (con != null)
             {
                 // A competitor with any failed entry is red regardless of class.
-                if (con.Entries.Any(e => e.State == EntryState.FAILED))
+                if (con.Entries.Any(e => e.State == EntryState.Dsq))
                     return Application.Current.FindResource("DradetraRedLight");
             }
             // The class check uses the window's entry, and the competitor can be null here.

@@ -48,7 +48,7 @@ namespace norririo.Converter
             {
                 // A single DNS on any of the competitor's entries takes priority over the class
                 // check.
-                var dns = competitor.Entries.Any(e => e.State == resources.Enums.EntryState.SingleDNS);
+                var dns = competitor.Entries.Any(e => e.State == Dradetra.Athletics.Enums.EntryState.Dns);
                 if (dns)
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:Competitor_has_dns", null, null);
 

@@ -25,7 +25,7 @@ namespace norririo.Converter
                 if (!ev.Competition.DetailedExecution)
                     return Visibility.Collapsed;
 
-                if (ev.Competition.Environment == resources.Enums.CompetitionEnvironment.Outside)
+                if (ev.Competition.Environment == Dradetra.Athletics.Enums.CompetitionEnvironment.Outdoor)
                     return Visibility.Collapsed;
 
                 if (ev.Wind)

@@ -22,7 +22,7 @@ namespace norririo.Converter
                 var ev = (Event)value;
 
                 // Outside competitions hide the field, using Hidden so it still takes space.
-                if(ev.Competition != null && ev.Competition.Environment == resources.Enums.CompetitionEnvironment.Outside)
+                if(ev.Competition != null && ev.Competition.Environment == Dradetra.Athletics.Enums.CompetitionEnvironment.Outdoor)
                     return Visibility.Hidden;
 
                 // Looks up the event by short name in the static JSON store; the first match

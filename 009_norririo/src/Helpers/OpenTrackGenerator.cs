@@ -120,7 +120,7 @@ namespace norririo.Helpers
                             // written once per run even if several of its heats changed.
                             if (!heatgroup.Round.Event.HasNoParent)
                             {
-                                evs.AddIfNotExists(heatgroup.Round.Event.Parents.Select(p => p.Parent).Where(p => p.Type == EventType.Combined));
+                                evs.AddIfNotExists(heatgroup.Round.Event.Parents.Select(p => p.Parent).Where(p => p.Type == EventType.Multi));
                             }
                         }
                     }

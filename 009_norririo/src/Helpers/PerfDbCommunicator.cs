@@ -162,7 +162,7 @@ namespace norririo.Helpers
         public async Task UpdateEntrySbPb(competition.Entry e, SyvotoCompetitor comp)
         {
             var seasonBestPerformance =
-                await GetValueForEntry(e, comp, SyvotoCompetitorPerformanceType.SeasonBest);
+                await GetValueForEntry(e, comp, SyvotoCompetitorPerformanceType.Seasonbest);
 
             if (seasonBestPerformance != null)
             {
@@ -170,7 +170,7 @@ namespace norririo.Helpers
             }
 
             var personalBestPerformance =
-                await GetValueForEntry(e, comp, SyvotoCompetitorPerformanceType.PersonalBest);
+                await GetValueForEntry(e, comp, SyvotoCompetitorPerformanceType.Personalbest);
 
             if (personalBestPerformance != null)
             {
@@ -210,7 +210,7 @@ namespace norririo.Helpers
             {
                 seasonYear = e.Competitor.Competition.Start.Year + 1;
             }
-            var envi = e.Round.Event.DynamicCompetitionEnvironment == resources.Enums.CompetitionEnvironment.Indoor
+            var envi = e.Round.Event.DynamicCompetitionEnvironment == Dradetra.Athletics.Enums.CompetitionEnvironment.Indoor
                 ? SyvotoEnvironment.Indoor
                 : SyvotoEnvironment.Outdoor;
             var sp = comp
@@ -220,7 +220,7 @@ namespace norririo.Helpers
 
 
             // Personal bests ignore the season; only season bests are filtered by year.
-            if (type == SyvotoCompetitorPerformanceType.SeasonBest)
+            if (type == SyvotoCompetitorPerformanceType.Seasonbest)
             {
                 sp = sp.Where(p => p.SeasonYear == seasonYear);
             }

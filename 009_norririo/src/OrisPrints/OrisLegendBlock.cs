@@ -33,7 +33,7 @@ namespace norririo.OrisPrints
         /// </summary>
         public OrisLegendBlock(Round rd)
         {
-            Type = PrintBlockType.Legend;
+            Type = PrintBlockType.Content;
         }
 
         public OrisLegendBlock AddDetailResultsTags(Round rd)
@@ -42,32 +42,32 @@ namespace norririo.OrisPrints
             // yet placed in a heat never add legend lines.
             foreach (SingleEntry e in rd.RealCompetingSingleEntries.Where(se => se.HeatGroup != null).ToList())
             {
-                if (rd.Event.Type == EventType.HighJump)
+                if (rd.Event.Type == EventType.VerticalJump)
                 {
                     // Joins the try strings of all heights into one list, so a single symbol
                     // anywhere is enough to add its tag.
                     List<Char> ls = e.InputResults.SelectMany<Result, Char>(r => r.Highjumptries).ToList();
                     if (ls.Contains('X'))
                     {
-                        this.LegendTags.AddIfNotExists(LegendTag.attempt_failed);
+                        this.LegendTags.AddIfNotExists(LegendTag.FailedTrial);
                     }
 
                     if(ls.Contains('O'))
                     {
-                        this.LegendTags.AddIfNotExists(LegendTag.attempt_passed);
+                        this.LegendTags.AddIfNotExists(LegendTag.ValidTrial);
                     }
 
                     if (ls.Contains('r'))
                     {
-                        this.LegendTags.AddIfNotExists(LegendTag.attempt_height_set);
+                        this.LegendTags.AddIfNotExists(LegendTag.TrialRetired);
                     }
                         
                     if (ls.Contains('-'))
                     {
-                        this.LegendTags.AddIfNotExists(LegendTag.attempt_not_jumped);
+                        this.LegendTags.AddIfNotExists(LegendTag.PassedTrial);
                     }
                 }
-                else if (rd.Event.Type == EventType.PoleVault || rd.Event.Type == EventType.VerticalJump)
+                else if (rd.Event.Type == EventType.HorizontalJump || rd.Event.Type == EventType.VerticalJump)
                 {
                     foreach (Result r in e.InputResults)
                     {
@@ -76,18 +76,18 @@ namespace norririo.OrisPrints
                         // exactly "r".
                         if (r.Value == -1)
                         {
-                            this.LegendTags.AddIfNotExists(LegendTag.attempt_failed);
+                            this.LegendTags.AddIfNotExists(LegendTag.FailedTrial);
                         }
 
                         if (r.Value == -2)
                         {
                             if (r.Highjumptries == "r")
                             {
-                                this.LegendTags.AddIfNotExists(LegendTag.attempt_height_set);
+                                this.LegendTags.AddIfNotExists(LegendTag.TrialRetired);
                             }
                             else
                             {
-                                this.LegendTags.AddIfNotExists(LegendTag.attempt_not_jumped);
+                                this.LegendTags.AddIfNotExists(LegendTag.PassedTrial);
                             }
                         }
                     }
@@ -104,30 +104,30 @@ namespace norririo.OrisPrints
             {
                 switch (e.State)
                 {
-                    case EntryState.DNS:
-                        this.LegendTags.AddIfNotExists(LegendTag.dns);
+                    case EntryState.Dns:
+                        this.LegendTags.AddIfNotExists(LegendTag.Dns);
                         break;
-                    case EntryState.DQ:
-                        this.LegendTags.AddIfNotExists(LegendTag.dq);
+                    case EntryState.Dsq:
+                        this.LegendTags.AddIfNotExists(LegendTag.Dsq);
                         break;
-                    case EntryState.NRZ:
-                        this.LegendTags.AddIfNotExists(LegendTag.nc);
+                    case EntryState.Can:
+                        this.LegendTags.AddIfNotExists(LegendTag.Can);
                         break;
-                    case EntryState.DNF:
-                        this.LegendTags.AddIfNotExists(LegendTag.dnf);
+                    case EntryState.Dnf:
+                        this.LegendTags.AddIfNotExists(LegendTag.Dnf);
                         break;
                 }
 
                 // A competing athlete with no positive best value has no valid mark, even though
                 // the state shows no DNS, DQ, NRZ or DNF.
-                if (e.State == EntryState.Competing && e.BestValue <= 0)
+                if (e.State == EntryState.Set && e.BestValue <= 0)
                 {
-                    this.LegendTags.AddIfNotExists(LegendTag.no_mark);
+                    this.LegendTags.AddIfNotExists(LegendTag.NotMarked);
                 }
 
                 if (e.IsLapped)
                 {
-                    this.LegendTags.AddIfNotExists(LegendTag.lapped);
+                    this.LegendTags.AddIfNotExists(LegendTag.Lapped);
                 }
 
             }
@@ -143,17 +143,17 @@ namespace norririo.OrisPrints
             {
                 if (e.RedCard)
                 {
-                    this.LegendTags.AddIfNotExists(LegendTag.redcard);
+                    this.LegendTags.AddIfNotExists(LegendTag.RedCard);
                 }
 
                 if (e.Warning)
                 {
-                    this.LegendTags.AddIfNotExists(LegendTag.warning);
+                    this.LegendTags.AddIfNotExists(LegendTag.YellowCard);
                 }
 
                 if ((e.PreviousLaneInfringements != null) && (e.PreviousLaneInfringements.Any()))
                 {
-                    this.LegendTags.AddIfNotExists(LegendTag.previous_lane_infringements);
+                    this.LegendTags.AddIfNotExists(LegendTag.LaneInfringement);
                 }
 
             }
@@ -178,7 +178,7 @@ namespace norririo.OrisPrints
                 // The records are read again for each entry. Ordering by resolver priority sets
                 // the order of the record lines in the legend, because only lines not yet present
                 // are added.
-                foreach (Record rec in rd.GetRecordsList(false, RecordTrackCaller.EventRecordCheck, false).OrderBy(t => t.ResolverTracker.Priority))
+                foreach (Record rec in rd.GetRecordsList(false, RecordTrackCaller.PrintTag, false).OrderBy(t => t.ResolverTracker.Priority))
                 {
 
                     if (recordKeys.Contains(rec.Code))
@@ -193,22 +193,22 @@ namespace norririo.OrisPrints
 
                 if (recordKeys.Contains("PB"))
                 {
-                    this.LegendTags.AddIfNotExists(LegendTag.pb_result);
+                    this.LegendTags.AddIfNotExists(LegendTag.Personalbest);
                 }
 
                 if (recordKeys.Contains("=PB"))
                 {
-                    this.LegendTags.AddIfNotExists(LegendTag.pb_eq_result);
+                    this.LegendTags.AddIfNotExists(LegendTag.PersonalbestEqual);
                 }
 
                 if (recordKeys.Contains("SB"))
                 {
-                    this.LegendTags.AddIfNotExists(LegendTag.sb_result);
+                    this.LegendTags.AddIfNotExists(LegendTag.Seasonbest);
                 }
 
                 if (recordKeys.Contains("=SB"))
                 {
-                    this.LegendTags.AddIfNotExists(LegendTag.sb_eq_result);
+                    this.LegendTags.AddIfNotExists(LegendTag.SeasonbestEqual);
                 }
             }
 
@@ -229,11 +229,11 @@ namespace norririo.OrisPrints
                         // lowercase or uppercase q.
                         if (e.Round.Event.Type.isRun())
                         {
-                            this.LegendTags.AddIfNotExists(LegendTag.q);
+                            this.LegendTags.AddIfNotExists(LegendTag.smallQRun);
                         }
                         else
                         {
-                            this.LegendTags.AddIfNotExists(LegendTag.q_field);
+                            this.LegendTags.AddIfNotExists(LegendTag.smallQTech);
                         }
 
                         break;
@@ -241,37 +241,37 @@ namespace norririo.OrisPrints
                     case "Q":
                         if (e.Round.Event.Type.isRun())
                         {
-                            this.LegendTags.AddIfNotExists(LegendTag.Q);
+                            this.LegendTags.AddIfNotExists(LegendTag.bigQRun);
                         }
                         else
                         {
-                            this.LegendTags.AddIfNotExists(LegendTag.Q_field);
+                            this.LegendTags.AddIfNotExists(LegendTag.bigQTech);
                         }
 
                         break;
 
                     case "qD":
-                        this.LegendTags.AddIfNotExists(LegendTag.qD);
+                        this.LegendTags.AddIfNotExists(LegendTag.starQ);
                         break;
 
                     case "q+":
-                        this.LegendTags.AddIfNotExists(LegendTag.qplus);
+                        this.LegendTags.AddIfNotExists(LegendTag.plusQ);
                         break;
 
                     case "v":
-                        this.LegendTags.AddIfNotExists(LegendTag.v);
+                        this.LegendTags.AddIfNotExists(LegendTag.resignation);
                         break;
 
                     case "v+":
-                        this.LegendTags.AddIfNotExists(LegendTag.vplus);
+                        this.LegendTags.AddIfNotExists(LegendTag.resignationByDraw);
                         break;
 
                     case "qJ":
-                        this.LegendTags.AddIfNotExists(LegendTag.qJ);
+                        this.LegendTags.AddIfNotExists(LegendTag.qualifiedByJury);
                         break;
 
                     case "qR":
-                        this.LegendTags.AddIfNotExists(LegendTag.qR);
+                        this.LegendTags.AddIfNotExists(LegendTag.qualifiedByReferee);
                         break;
 
                 }

@@ -122,20 +122,20 @@ namespace norririo.OrisPrints
 
                 // Throws and horizontal jumps share the throw header, content and drop blocks.
                 // Only the result summary report tells these two event types apart.
-                if (round.Event.Type == EventType.Throws)
+                if (round.Event.Type == EventType.Throw)
                 {
                     group.Add(new Results.OrisThrowResultsHeaderBlock(heatgroup));
                     group.Add(new Results.OrisThrowResultsContentBlock(heatgroup));
                     group.Add(new OrisDropContentBlock(heatgroup));
 
                 }
-                else if (round.Event.Type == EventType.Horizontal)
+                else if (round.Event.Type == EventType.HorizontalJump)
                 {
                     group.Add(new Results.OrisThrowResultsHeaderBlock(heatgroup));
                     group.Add(new Results.OrisThrowResultsContentBlock(heatgroup));
                     group.Add(new OrisDropContentBlock(heatgroup));
                 }
-                else if (round.Event.Type == EventType.Vertical)
+                else if (round.Event.Type == EventType.VerticalJump)
                 {
                     group.Add(new Results.OrisVerticalResultsHeaderBlock(heatgroup));
                     group.Add(new Results.OrisVerticalResultsContentBlock(heatgroup));
@@ -224,17 +224,17 @@ namespace norririo.OrisPrints
             var group = new PrintBlockGroup();
             blocks.Add(group);
 
-            if (round.Event.Type == EventType.Throws)
+            if (round.Event.Type == EventType.Throw)
             {
                 group.Add(new ResultSummary.OrisThrowResultSummaryHeaderBlock(round));
                 group.Add(new ResultSummary.OrisThrowResultSummaryContentBlock(round));
             }
-            else if (round.Event.Type == EventType.Horizontal)
+            else if (round.Event.Type == EventType.HorizontalJump)
             {
                 group.Add(new ResultSummary.OrisHorizontalResultSummaryHeaderBlock(round));
                 group.Add(new ResultSummary.OrisHorizontalResultSummaryContentBlock(round));
             }
-            else if (round.Event.Type == EventType.Vertical)
+            else if (round.Event.Type == EventType.VerticalJump)
             {
                 group.Add(new ResultSummary.OrisVerticalResultSummaryHeaderBlock(round));
                 group.Add(new ResultSummary.OrisVerticalResultSummaryContentBlock(round));
@@ -295,7 +295,7 @@ namespace norririo.OrisPrints
 
             var blocks = new List<PrintBlock>();
 
-            foreach (var gender in new List<Gender>() { Gender.M, Gender.F, Gender.X })
+            foreach (var gender in new List<Gender>() { Gender.Male, Gender.Female, Gender.Mixed })
             {
                 blocks.Add(new EntryListByCountry.OrisEntryListByCountryHeaderBlock(gender));
 
@@ -305,7 +305,7 @@ namespace norririo.OrisPrints
                 {
                     // Competitors of type Fix are never listed. A club with no matching
                     // competitors gets no block at all.
-                    var competitors = club.Competitors.Where(c => c.Type != CompetitorType.Fix && c.Gender == gender).ToList();
+                    var competitors = club.Competitors.Where(c => c.Type != CompetitorType.Relay && c.Gender == gender).ToList();
 
                     if (competitors.Any())
                     {
@@ -342,9 +342,9 @@ namespace norririo.OrisPrints
 
             foreach (var club in comp.Clubs.OrderBy(c => c.Nation))
             {
-                foreach (var gender in new List<Gender>() { Gender.M, Gender.F })
+                foreach (var gender in new List<Gender>() { Gender.Male, Gender.Female })
                 {
-                    var competitors = club.Competitors.Where(c => c.Gender == gender).Where(c => c.Type != CompetitorType.Fix).ToList();
+                    var competitors = club.Competitors.Where(c => c.Gender == gender).Where(c => c.Type != CompetitorType.Relay).ToList();
 
                     if (competitors.Any())
                     {
@@ -387,7 +387,7 @@ namespace norririo.OrisPrints
             {
 
                 var nonCompetingEntries = club.Competitors
-                    .Where(c => c.Type == CompetitorType.FreeStart)
+                    .Where(c => c.Type == CompetitorType.Single)
                     .SelectMany(c => c.SingleEntries)
                     .Where(e => !e.Start).ToList();
 
@@ -421,7 +421,7 @@ namespace norririo.OrisPrints
 
             List<PrintBlock> blocks = new List<PrintBlock>();
 
-            foreach (var mcevent in comp.Events.Where(e => e.Type == EventType.MultiCompetition))
+            foreach (var mcevent in comp.Events.Where(e => e.Type == EventType.Multi))
             {
                 List<MultiEntry> entries = new List<MultiEntry>();
 
@@ -750,7 +750,7 @@ namespace norririo.OrisPrints
             // Only run, throw, vertical and horizontal events are scheduled, so multi-competition
             // events add no lines of their own here.
             var rnds = comp.Events
-                            .Where(e => e.Type.isRun() || e.Type == EventType.Throws || e.Type == EventType.Vertical || e.Type == EventType.Horizontal).SelectMany(e => e.Rounds)
+                            .Where(e => e.Type.isRun() || e.Type == EventType.Throw || e.Type == EventType.VerticalJump || e.Type == EventType.HorizontalJump).SelectMany(e => e.Rounds)
                             .Where(r => r.Date.Date == day.Date).ToList();
 
             List<OrisScheduleLine> scheduleLines = new List<OrisScheduleLine>();
@@ -878,7 +878,7 @@ namespace norririo.OrisPrints
             var rounds = from e in comp.Events.OrderBy(e => e.getWorldAthleticsOrder())
                          where e.IsMedalEvent
                          let l = e.LastRound
-                         where l.State >= RoundState.FinalResult
+                         where l.State >= RoundState.Finished
                          select l;
             foreach (var round in rounds)
             {
@@ -886,7 +886,7 @@ namespace norririo.OrisPrints
 
                 // Under each event, only alternative evaluations that are medal events with the
                 // GlobalRankingIAAF key are added.
-                foreach (var altEval in round.Event.AlternativeEvaluations.Where(a => a.IsMedalEvent && a.Key == EvaluationKeyType.GlobalRankingIAAF))
+                foreach (var altEval in round.Event.AlternativeEvaluations.Where(a => a.IsMedalEvent && a.Key == EvaluationKeyType.NationOfCompetitor))
                 {
                     blocks.Add(new MedallistsByEvent.OrisMedallistsByEventAltEvalContentBlock(altEval, round));
                 }

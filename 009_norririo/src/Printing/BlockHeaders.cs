@@ -23,7 +23,7 @@ namespace norririo.Printing
             this.vs = vs;
             classColumn = showClassColumn;
             round = lpc.Round;
-            this.Type = PrintBlockType.HEADER;
+            this.Type = PrintBlockType.Header;
         }
 
         public Round round { get; set; }
@@ -119,7 +119,7 @@ namespace norririo.Printing
         {
             this.round = round;
             this.untilEvent = untilEvent;
-            this.Type = PrintBlockType.HEADER;
+            this.Type = PrintBlockType.Header;
             AlternativeEvaluation = altEval;
             this.Continue = false;
         }
@@ -240,7 +240,7 @@ namespace norririo.Printing
             this.round = round;
             this.untilEvent = untilEvent;
             this.squad = squad;
-            this.Type = PrintBlockType.HEADER;
+            this.Type = PrintBlockType.Header;
             this.Continue = false;
             this.Lpc = lpc;
         }

@@ -77,7 +77,7 @@ namespace norririo.Printing
                 {
                     // Only person members get a certificate; nested relay or team competitors
                     // inside the team are skipped.
-                    foreach (RelayMember relaymember in ent.Entry.RelayMembers.Where(rm => rm.Competitor.Type == resources.Enums.CompetitorType.Person))
+                    foreach (RelayMember relaymember in ent.Entry.RelayMembers.Where(rm => rm.Competitor.Type == Dradetra.Athletics.Enums.CompetitorType.Single))
                     {
                         // A member is skipped only if both hold: no single entry with a heat
                         // group, and no relay participation whose parent is this team entry.

@@ -64,11 +64,11 @@ namespace norririo.Printing
 
 
             //Athletes
-            int numAthletes = orderedCompetitors.Count(oc => oc.Type == CompetitorType.Person);
+            int numAthletes = orderedCompetitors.Count(oc => oc.Type == CompetitorType.Single);
             tbl.Cells[curRow, 1].RenderObject = new RenderText(Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:athletes") + ": " +  numAthletes.ToString(), PrintBlock.defaultfont, AlignHorzEnum.Left);
             // Persons and relays count entries with true, teams with false, so the flag differs
             // per type and should not be unified without checking EntriesCount.
-            int numAthleteEntries = orderedCompetitors.Where(oc => oc.Type == CompetitorType.Person).Sum(oc => oc.EntriesCount(true));
+            int numAthleteEntries = orderedCompetitors.Where(oc => oc.Type == CompetitorType.Single).Sum(oc => oc.EntriesCount(true));
             tbl.Cells[curRow, 2].RenderObject = new RenderText(Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:entries") + ": " + numAthleteEntries.ToString(), PrintBlock.defaultfont, AlignHorzEnum.Left);
 
 

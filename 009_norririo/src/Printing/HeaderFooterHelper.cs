@@ -433,7 +433,7 @@ namespace norririo.Printing
             var strInfo = ae.Name;
             // For this evaluation type the name gets the first event, or else the first parent
             // evaluation, appended after it.
-            if (ae.Type == EvaluationType.MafifStandardAwards)
+            if (ae.Type == EvaluationType.Multi_Event_Competition)
             {
                 if (ae.Events.Any())
                 {
@@ -1114,7 +1114,7 @@ namespace norririo.Printing
                 cnt = round.HeatGroups.Count;
             }
             var startnr = hg.Name;
-            if (cnt > 1 && round.Type!= RoundType.MultiRound)
+            if (cnt > 1 && round.Type!= RoundType.Run_ABFinal)
             {
                 startnr = startnr + " " + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:connection_of") + " " + cnt.ToString();
             }

@@ -23,7 +23,7 @@ namespace norririo.Printing
 
         public LegendBlock(List<PrintContainer> lpc, Competition comp, bool forceFullLegend = false)
         {
-            Type = PrintBlockType.doNotBreakAfterBlock;
+            Type = PrintBlockType.Content;
             legendData = new List<string>();
             List<LegendTag> legendTags = new List<LegendTag>();
             List<string> recordCodes = new List<string>();
@@ -56,42 +56,42 @@ namespace norririo.Printing
                                     // tag.
                                     if (EventTypeHelper.isRun(singleEntry.Round.Event.Type))
                                     {
-                                        legendTags.AddIfNotExists(LegendTag.q);
+                                        legendTags.AddIfNotExists(LegendTag.smallQRun);
                                     }
                                     else
                                     {
-                                        legendTags.AddIfNotExists(LegendTag.qHighJump);
+                                        legendTags.AddIfNotExists(LegendTag.smallQTech);
                                     }
 
                                     break;
                                 case "Q":
                                     if (EventTypeHelper.isRun(singleEntry.Round.Event.Type))
                                     {
-                                        legendTags.AddIfNotExists(LegendTag.Q);
+                                        legendTags.AddIfNotExists(LegendTag.bigQRun);
                                     }
                                     else
                                     {
-                                        legendTags.AddIfNotExists(LegendTag.QLongJump);
+                                        legendTags.AddIfNotExists(LegendTag.bigQTech);
                                     }
 
                                     break;
                                 case "qD":
-                                    legendTags.AddIfNotExists(LegendTag.qD);
+                                    legendTags.AddIfNotExists(LegendTag.starQ);
                                     break;
                                 case "q+":
-                                    legendTags.AddIfNotExists(LegendTag.q_plus);
+                                    legendTags.AddIfNotExists(LegendTag.plusQ);
                                     break;
                                 case "v":
-                                    legendTags.AddIfNotExists(LegendTag.v);
+                                    legendTags.AddIfNotExists(LegendTag.resignation);
                                     break;
                                 case "v+":
-                                    legendTags.AddIfNotExists(LegendTag.v_plus);
+                                    legendTags.AddIfNotExists(LegendTag.resignationByDraw);
                                     break;
                                 case "qJ":
-                                    legendTags.AddIfNotExists(LegendTag.qJ);
+                                    legendTags.AddIfNotExists(LegendTag.qualifiedByJury);
                                     break;
                                 case "qR":
-                                    legendTags.AddIfNotExists(LegendTag.qR);
+                                    legendTags.AddIfNotExists(LegendTag.qualifiedByReferee);
                                     break;
                             }
                         }
@@ -103,50 +103,50 @@ namespace norririo.Printing
 
                         if (singleEntry.Warning)
                         {
-                            legendTags.AddIfNotExists(LegendTag.Warning);
+                            legendTags.AddIfNotExists(LegendTag.YellowCard);
                         }
 
                         // Current and previous lane infringements share one tag.
                         if (singleEntry.HasCurrentOrPreviousLaneInfringement)
                         {
-                            legendTags.AddIfNotExists(LegendTag.HasLaneInfringement);
+                            legendTags.AddIfNotExists(LegendTag.LaneInfringement);
                         }
 
                         if (showSBPB)
                         {
                             switch (singleEntry.State)
                             {
-                                case EntryState.po:
-                                    legendTags.AddIfNotExists(LegendTag.Priorityout);
+                                case EntryState.Can:
+                                    legendTags.AddIfNotExists(LegendTag.Can);
                                     break;
-                                case EntryState.fo:
-                                    legendTags.AddIfNotExists(LegendTag.Footfoul);
+                                case EntryState.Dnf:
+                                    legendTags.AddIfNotExists(LegendTag.Dnf);
                                     break;
-                                case EntryState.lf:
-                                    legendTags.AddIfNotExists(LegendTag.LateFinish);
+                                case EntryState.Dns:
+                                    legendTags.AddIfNotExists(LegendTag.Dns);
                                     break;
-                                case EntryState.lt:
-                                    legendTags.AddIfNotExists(LegendTag.LateTarget);
+                                case EntryState.Dsq:
+                                    legendTags.AddIfNotExists(LegendTag.Dsq);
                                     break;
                             }
 
                             // A valid entry with no positive best value still has a mark needing
                             // explanation.
-                            if (singleEntry.State == EntryState.ok && singleEntry.BestValue <= 0)
+                            if (singleEntry.State == EntryState.Set && singleEntry.BestValue <= 0)
                             {
-                                legendTags.AddIfNotExists(LegendTag.IncompleteRecord);
+                                legendTags.AddIfNotExists(LegendTag.NotMarked);
                             }
 
                             if (singleEntry.IsLapped)
                             {
-                                legendTags.AddIfNotExists(LegendTag.LappedLeading);
+                                legendTags.AddIfNotExists(LegendTag.Lapped);
                             }
 
                             // Per-attempt marks are only printed with details, so they are only
                             // explained then.
                             if (!pc.WithoutDetails)
                             {
-                                if (pc.Round.Event.Type == EventType.HighJump)
+                                if (pc.Round.Event.Type == EventType.VerticalJump)
                                 {
                                     // All attempt characters of all heights are pooled, so one 'X'
                                     // anywhere adds the fail tag once.
@@ -155,26 +155,26 @@ namespace norririo.Printing
                                             .ToList();
                                     if (allHighjumpTries.Contains('X'))
                                     {
-                                        legendTags.AddIfNotExists(LegendTag.Fail);
+                                        legendTags.AddIfNotExists(LegendTag.FailedTrial);
                                     }
 
                                     if (allHighjumpTries.Contains('O'))
                                     {
-                                        legendTags.AddIfNotExists(LegendTag.Ok);
+                                        legendTags.AddIfNotExists(LegendTag.ValidTrial);
                                     }
 
                                     if (allHighjumpTries.Contains('r'))
                                     {
-                                        legendTags.AddIfNotExists(LegendTag.Passed);
+                                        legendTags.AddIfNotExists(LegendTag.TrialRetired);
                                     }
 
                                     if (allHighjumpTries.Contains('-'))
                                     {
-                                        legendTags.AddIfNotExists(LegendTag.NotJumped);
+                                        legendTags.AddIfNotExists(LegendTag.PassedTrial);
                                     }
                                 }
-                                else if (pc.Round.Event.Type == EventType.LongJump ||
-                                         pc.Round.Event.Type == EventType.TripleJump)
+                                else if (pc.Round.Event.Type == EventType.HorizontalJump ||
+                                         pc.Round.Event.Type == EventType.HorizontalJump)
                                 {
                                     // Values -1 and -2 in horizontal jumps mark a failed attempt
                                     // and a skipped attempt; a skipped one counts as passed only
@@ -183,18 +183,18 @@ namespace norririo.Printing
                                     {
                                         if (result.Value == -1d)
                                         {
-                                            legendTags.AddIfNotExists(LegendTag.Fail);
+                                            legendTags.AddIfNotExists(LegendTag.FailedTrial);
                                         }
 
                                         if (result.Value == -2d)
                                         {
                                             if (result.Highjumptries == "r")
                                             {
-                                                legendTags.AddIfNotExists(LegendTag.Passed);
+                                                legendTags.AddIfNotExists(LegendTag.TrialRetired);
                                             }
                                             else
                                             {
-                                                legendTags.AddIfNotExists(LegendTag.NotJumped);
+                                                legendTags.AddIfNotExists(LegendTag.PassedTrial);
                                             }
                                         }
                                     }
@@ -232,22 +232,22 @@ namespace norririo.Printing
             // records, in this order.
             if (recordCodes.Contains("PB"))
             {
-                legendData.Add(("norririo.resources:printing:LegendTags_" + LegendTag.PB).GetLocalizedValue<string>());
+                legendData.Add(("norririo.resources:printing:LegendTags_" + LegendTag.Personalbest).GetLocalizedValue<string>());
             }
 
             if (recordCodes.Contains("=PB"))
             {
-                legendData.Add(("norririo.resources:printing:LegendTags_" + LegendTag.PBP).GetLocalizedValue<string>());
+                legendData.Add(("norririo.resources:printing:LegendTags_" + LegendTag.PersonalbestEqual).GetLocalizedValue<string>());
             }
 
             if (recordCodes.Contains("SB"))
             {
-                legendData.Add(("norririo.resources:printing:LegendTags_" + LegendTag.SB).GetLocalizedValue<string>());
+                legendData.Add(("norririo.resources:printing:LegendTags_" + LegendTag.Seasonbest).GetLocalizedValue<string>());
             }
 
             if (recordCodes.Contains("=SB"))
             {
-                legendData.Add(("norririo.resources:printing:LegendTags_" + LegendTag.SBP).GetLocalizedValue<string>());
+                legendData.Add(("norririo.resources:printing:LegendTags_" + LegendTag.SeasonbestEqual).GetLocalizedValue<string>());
             }
             // Tags were added in order of first appearance, so the rest of the legend follows the
             // entries' order.

@@ -32,7 +32,7 @@ namespace norririo.Printing
         {
             this.ae = ae;
             PrintContainer = lpc;
-            this.Type = PrintBlockType.doNotBreakAfterBlock;
+            this.Type = PrintBlockType.Content;
 
             WithoutDetails = withoutDetails;
 

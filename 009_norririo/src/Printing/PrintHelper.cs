@@ -395,7 +395,7 @@ namespace norririo.Printing
             rTbl.Cols[4].Width = new C1.C1Preview.Unit(2);
             rTbl.Cols[5].Width = new C1.C1Preview.Unit(4);
             rTbl.Cols[6].Width = new C1.C1Preview.Unit(2.5);
-            var recordList = rd.GetRecordsListforHeader(before, RecordTrackCaller.Printing, cls);
+            var recordList = rd.GetRecordsListforHeader(before, RecordTrackCaller.PrintHeader, cls);
             // One table row per record. The caller gets the count through recordlines to plan page
             // space.
             recordlines = recordList.Count;
@@ -412,17 +412,17 @@ namespace norririo.Printing
 
                 // Area and lane records both use the AreaRecord_ resource key with the type value
                 // as suffix.
-                if (rec.ResolverTracker?.RecordType == resources.Enums.RecordType.Area && !string.IsNullOrEmpty(rec.TypeValue))
+                if (rec.ResolverTracker?.RecordType == Dradetra.Athletics.Enums.RecordType.Area && !string.IsNullOrEmpty(rec.TypeValue))
                 {
                     var TypeText = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:AreaRecord_" + rec.TypeValue), PrintBlock.smallerFont);
                     rTbl.Cells[i, 0].Area.Children.Add(TypeText);
                 }
-                else if (rec.ResolverTracker?.RecordType == resources.Enums.RecordType.Lane && !string.IsNullOrEmpty(rec.TypeValue))
+                else if (rec.ResolverTracker?.RecordType == Dradetra.Athletics.Enums.RecordType.Club && !string.IsNullOrEmpty(rec.TypeValue))
                 {
                     var TypeText = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:AreaRecord_" + rec.TypeValue), PrintBlock.smallerFont);
                     rTbl.Cells[i, 0].Area.Children.Add(TypeText);
                 }
-                else if (rec.ResolverTracker?.RecordType == resources.Enums.RecordType.ResultCountry && !string.IsNullOrEmpty(rec.TypeValue))
+                else if (rec.ResolverTracker?.RecordType == Dradetra.Athletics.Enums.RecordType.NR && !string.IsNullOrEmpty(rec.TypeValue))
                 {
                     string val = rec.TypeValue.ToUpperInvariant();
 
@@ -607,14 +607,14 @@ namespace norririo.Printing
             // A null competition falls back to the nation caption. Unknown printout modes give an
             // empty caption.
             if( competition != null ) return SelectedNationTextHeader(competition.NationPrintout);
-            return SelectedNationTextHeader(NationPrintout.Nation);
+            return SelectedNationTextHeader(NationPrintout.NationCode);
         }
 
         public static string SelectedNationTextHeader(NationPrintout np)
         {
             switch (np)
             {
-                case NationPrintout.Nation:
+                case NationPrintout.NationCode:
                     return NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:nation_short");
                 case NationPrintout.ClubRegionCode:
                     return NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:clubRegionCode_short");

@@ -32,7 +32,7 @@ namespace norririo.Printing
             this.rd = rd;
             this.before = before;
             this.cls = cls;
-            this.Type = PrintBlockType.NONE;
+            this.Type = PrintBlockType.Content;
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace norririo.Printing
         /// </summary>
         public RecordContentBlock(Round rd, bool before, Printings.PrintContainer ptc)
         {
-            this.Type = PrintBlockType.NONE;
+            this.Type = PrintBlockType.Content;
             this.rd = rd;
             this.before = before;
             if (ptc != null)
@@ -113,7 +113,7 @@ namespace norririo.Printing
                     rd.CalculateMultiPointsAndRanks(100);
                 }
             }
-            this.Type = PrintBlockType.NONE;
+            this.Type = PrintBlockType.Content;
             // There is one line per competitor. Heading, spacer and relay rows are added inside
             // that competitor's line.
             this.LineCount = orderedCompetitors.Count;
@@ -150,9 +150,9 @@ namespace norririo.Printing
                 string typeText = "";
                 switch (curcomp.Type)
                 {
-                    case CompetitorType.ATHLETE: typeText = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:athletes"); break;
-                    case CompetitorType.RELAY: typeText = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:relays"); break;
-                    case CompetitorType.TEAM: typeText = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:teams"); break;
+                    case CompetitorType.Single: typeText = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:athletes"); break;
+                    case CompetitorType.Relay: typeText = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:relays"); break;
+                    case CompetitorType.Team: typeText = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:teams"); break;
                 }
                 rt_Data.Cells[currow, 0].RenderObject = new RenderText(typeText, bigBoldFont);
                 rt_Data.Cells[currow, 0].SpanCols = 3;
@@ -215,7 +215,7 @@ namespace norririo.Printing
                 }
                 // A relay puts its members on an extra row under each entry, spanning columns 1 to
                 // 4. The spacing then goes on that row instead of the event name.
-                if (curcomp.Type == CompetitorType.RELAY)
+                if (curcomp.Type == CompetitorType.Relay)
                 {
                     currow++;
                     rt_Data.Cells[currow, 1].RenderObject = PrintHelper.getRelayArea(se, false, false);
@@ -246,7 +246,7 @@ namespace norririo.Printing
 
         public SponsorBlock(Event ev)
         {
-            Type = PrintBlockType.NONE;
+            Type = PrintBlockType.Content;
             _event = ev;
         }
 

@@ -73,7 +73,7 @@ namespace norririo.Printing
                 var round = block.Round;
                 var entries = block.Entries?.ToList();
 
-                RankType rankType = RankType.wind;
+                RankType rankType = RankType.RoundRank;
                 // Heat group ranks and output values are recalculated right before printing, so
                 // the ranks on paper always reflect current results.
                 round.CalculateAllHeatgroupRanks();
@@ -85,7 +85,7 @@ namespace norririo.Printing
                     // Run events get the running layout only for final, round of 16 and round of
                     // 32; other run round types fall through to the next branch, which does not
                     // match run types, so no content is printed for them.
-                    if(EventTypeHelper.isRun(round.Event.Type) && (round.Type == RoundType.final || round.Type == RoundType.roundOf16 || round.Type == RoundType.roundOf32))
+                    if(EventTypeHelper.isRun(round.Event.Type) && (round.Type == RoundType.Final || round.Type == RoundType.Run_IntermediateHeats || round.Type == RoundType.Run_PreliminaryHeats))
                     {
                         //round with running times - header+records
                         if(options.RecordHeader)
@@ -105,7 +105,7 @@ namespace norririo.Printing
                         }
                         printBlocks.Add(new PresslistCommentContentBlock(null, round));
                     }
-                    else if (round.Event.Type == EventType.horizontalJump || round.Event.Type == EventType.verticalJump || round.Event.Type == EventType.throwing)
+                    else if (round.Event.Type == EventType.HorizontalJump || round.Event.Type == EventType.VerticalJump || round.Event.Type == EventType.Throw)
                     {
                         var horizontalEntries = entries.Where(e => e.HeatGroup != null).ToList();
                         // Skipping this round with continue also skips the page break below, so no
@@ -116,19 +116,19 @@ namespace norririo.Printing
                             printBlocks.Add(new RecordContentBlock(round, true, (block)));
                             printBlocks.Add(new EmptyBlock(BreakEnum.None, 1));
                         }
-                        if(round.Event.Type == EventType.horizontalJump)
+                        if(round.Event.Type == EventType.HorizontalJump)
                         {
                             //round with horizontal jump - header+records
                             printBlocks.Add(new PresslistHorizontalJumpHeaderBlock(null, block, options.ResolveCategories));
                             printBlocks.Add(new PresslistHorizontalJumpContentBlock(null, entries, block, rankType, false));
                         }
-                        else if(round.Event.Type == EventType.throwing)
+                        else if(round.Event.Type == EventType.Throw)
                         {
                             //round with throwing - header+records
                             printBlocks.Add(new PresslistThrowHeaderBlock(null, block, options.ResolveCategories));
                             printBlocks.Add(new PresslistThrowContentBlock(null, entries, block, rankType, false));
                         }
-                        else if(round.Event.Type == EventType.verticalJump)
+                        else if(round.Event.Type == EventType.VerticalJump)
                         {
                             //round with vertical jump - header+records
                             printBlocks.Add(new PresslistVerticalJumpHeaderBlock(null, block, options.ResolveCategories));
@@ -294,7 +294,7 @@ namespace norririo.Printing
                             // Only team evaluations keyed by bib are printed in this section, each
                             // preceded by two empty lines. Sub-containers without any teams are
                             // skipped so that empty team headers do not appear.
-                            foreach (var ae in round.Event.AlternativeEvaluations.Where(ae => ae.Type == EvaluationType.aeTeam && ae.Key == EvaluationKeyType.bib))
+                            foreach (var ae in round.Event.AlternativeEvaluations.Where(ae => ae.Type == EvaluationType.Team_Event_Competition && ae.Key == EvaluationKeyType.Team))
                             {
                                 printBlocks.Add(new EmptyBlock(BreakEnum.None, 2));
                                 printBlocks.Add(new MultiTeamResultlistHeaderBlock(ae, null));
@@ -459,7 +459,7 @@ namespace norririo.Printing
                 // The header title depends only on the first item's event type: multi gives the
                 // multi results title, every other type the team results title, even with mixed
                 // items.
-                if(roundItem.Round.Event.Type == EventType.multi)
+                if(roundItem.Round.Event.Type == EventType.Multi)
                 {
                     string s = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:multi_results");
                     header = HeaderFooterHelper.getPortraitHeader(items[0].Round.Event.Competition,s.ToUpper(), true);

@@ -73,7 +73,7 @@ namespace norririo.Printing
 
                         // Only character-type evaluations keyed LUTZ are printed as team rankings
                         // under a combined event.
-                        foreach (var indoorAe in round.Event.AlternativeEvaluations.Where(ae => ae.Type == EvaluationType.Char && ae.Key == EvaluationKeyType.LUTZ))
+                        foreach (var indoorAe in round.Event.AlternativeEvaluations.Where(ae => ae.Type == EvaluationType.Team_Event_Competition && ae.Key == EvaluationKeyType.Team))
                         {
 
                             foreach (var printContainer in getAlternativAeTeamPCs(indoorAe, aeItem, true))
@@ -185,7 +185,7 @@ namespace norririo.Printing
 
             var blocks = new List<PrintBlock>();
             // Containers are sorted by class and then by the given round sorting.
-            var printContainers = getPrintContainers(items, classes, options.Points, ListSorting.classes, options.RoundSorting, true, false, aeItem);
+            var printContainers = getPrintContainers(items, classes, options.Points, ListSorting.Class, options.RoundSorting, true, false, aeItem);
             foreach (PrintContainer printContainer in printContainers)
             {
                 var round = printContainer.Round;
@@ -206,38 +206,38 @@ namespace norririo.Printing
                         if (round.Event.IsRelayEvent)
                         {
                             blocks.Add(new norririo.Printing.Startlist.ResultlistRelayRunHeaderRoundBlock(round, printContainer, options.ResolveCategories));
-                            blocks.Add(new norririo.Printing.Startlist.ResultlistRelayRunContentRoundBlock(round, entries, printContainer, options, RankType.ClassParts, true));
+                            blocks.Add(new norririo.Printing.Startlist.ResultlistRelayRunContentRoundBlock(round, entries, printContainer, options, RankType.AlternativeRank, true));
                         }
                         else
                         {
                             blocks.Add(new norririo.Printing.Startlist.ResultlistSingleRunHeaderRoundBlock(round, printContainer, options.ResolveCategories));
-                            blocks.Add(new norririo.Printing.Startlist.ResultlistSingleRunContentRoundBlock(round, entries, printContainer, options, RankType.ClassParts, true));
+                            blocks.Add(new norririo.Printing.Startlist.ResultlistSingleRunContentRoundBlock(round, entries, printContainer, options, RankType.AlternativeRank, true));
                         }
                     }
-                    else if (round.Event.Type == EventType.HJump)
+                    else if (round.Event.Type == EventType.HorizontalJump)
                     {
                         // High jump with more than six tries uses the wide layout, so the extra
                         // attempt columns fit.
                         if (round.Tries > 6)
                         {
                             blocks.Add(new norririo.Printing.Startlist.ResultlistHorizontalJumpHighTryCountHeaderBlock(null, printContainer, options.ResolveCategories));
-                            blocks.Add(new norririo.Printing.Startlist.ResultlistHorizontalJumpHighTryCountContentBlock(null, entries, printContainer, options, RankType.ClassParts, true));
+                            blocks.Add(new norririo.Printing.Startlist.ResultlistHorizontalJumpHighTryCountContentBlock(null, entries, printContainer, options, RankType.AlternativeRank, true));
                         }
                         else
                         {
                             blocks.Add(new norririo.Printing.Startlist.ResultlistHorizontalJumpHeaderBlock(null, printContainer, options.ResolveCategories));
-                            blocks.Add(new norririo.Printing.Startlist.ResultlistHorizontalJumpContentBlock(null, entries, printContainer, options, RankType.ClassParts, true));
+                            blocks.Add(new norririo.Printing.Startlist.ResultlistHorizontalJumpContentBlock(null, entries, printContainer, options, RankType.AlternativeRank, true));
                         }
                     }
                     else if (round.Event.Type == EventType.Throw)
                     {
                         blocks.Add(new norririo.Printing.Startlist.ResultlistThrowHeaderBlock(null, printContainer, options.ResolveCategories));
-                        blocks.Add(new norririo.Printing.Startlist.ResultlistThrowContentBlock(null, entries, printContainer, options, RankType.ClassParts, true));
+                        blocks.Add(new norririo.Printing.Startlist.ResultlistThrowContentBlock(null, entries, printContainer, options, RankType.AlternativeRank, true));
                     }
-                    else if (round.Event.Type == EventType.VJump)
+                    else if (round.Event.Type == EventType.VerticalJump)
                     {
                         blocks.Add(new norririo.Printing.Startlist.ResultlistVerticalJumpHeaderBlock(null, printContainer, options.ResolveCategories));
-                        blocks.Add(new norririo.Printing.Startlist.ResultlistVerticalJumpContentBlock(null, entries, printContainer, options, RankType.ClassParts, true));
+                        blocks.Add(new norririo.Printing.Startlist.ResultlistVerticalJumpContentBlock(null, entries, printContainer, options, RankType.AlternativeRank, true));
                     }
                 }
 
@@ -272,7 +272,7 @@ namespace norririo.Printing
                 printContainer.PrintClassColumn = options.ClassColumn;
                 printContainer.AppendClassRank = options.AppendClassRank;
 
-                RankType rankType = RankType.Overall;
+                RankType rankType = RankType.RoundRank;
                 round.CalculateAllHeatgroupRanks();
                 round.CalcForOutput(false);
                 // The next container's round is used to find the last container of a round.
@@ -289,7 +289,7 @@ namespace norririo.Printing
                     if (round.Event.IsRelayEvent)
                     {
                         blocks.Add(new EnduranceRelayResultHeaderBlock(round, printContainer, options.ResolveCategories));
-                        blocks.Add(new EnduranceRelayResultContentBlock(round, entries, printContainer, RankType.ClassParts, true));
+                        blocks.Add(new EnduranceRelayResultContentBlock(round, entries, printContainer, RankType.AlternativeRank, true));
                     }
                     else
                     {
@@ -305,14 +305,14 @@ namespace norririo.Printing
                         {
                             filteredAeList = aeList.ToList();
                         }
-                        filteredAeList = filteredAeList.Where(e => e.SingleEntry.State == EntryState.Result || e.SingleEntry.State == EntryState.Qualified).ToList();
+                        filteredAeList = filteredAeList.Where(e => e.SingleEntry.State == EntryState.Set || e.SingleEntry.State == EntryState.Finished).ToList();
                         var rInfo = RankingAndOrdering.GetRanking(filteredAeList, round.Event, null, true).ToList();
                         // The header and content are only added when at least one ranked entry
                         // remains after filtering.
                         if (rInfo.Count > 0)
                         {
                             blocks.Add(new EnduranceResultHeaderBlock(round, printContainer, options.ResolveCategories));
-                            blocks.Add(new EnduranceResultContentBlock(round, entries, printContainer, RankType.ClassParts, true));
+                            blocks.Add(new EnduranceResultContentBlock(round, entries, printContainer, RankType.AlternativeRank, true));
                         }
                     }
 
@@ -320,7 +320,7 @@ namespace norririo.Printing
                     {
                         // Only LUTZ team evaluations that are children of the printed evaluation
                         // are shown, and only if they produce teams for this round.
-                        foreach (var ae in printContainer.AlternativeEvaluation.AeChildren.Where(ae => ae.Type == EvaluationType.Team && ae.Key == EvaluationKeyType.LUTZ))
+                        foreach (var ae in printContainer.AlternativeEvaluation.AeChildren.Where(ae => ae.Type == EvaluationType.Team_Event_Competition && ae.Key == EvaluationKeyType.Team))
                         {
                             if (ae.GenerateAeTeams(round).Any())
                             {
@@ -340,7 +340,7 @@ namespace norririo.Printing
                         // container.
                         if (cls != null)
                         {
-                            rankType = RankType.None;
+                            rankType = RankType.ClassRank;
                             printContainer.AppendClassRank = false;
                         }
                         if (options.RecordHeader)
@@ -384,8 +384,8 @@ namespace norririo.Printing
                             {
                                 AlternativeEvaluation inline_lastindoorae = round.Event.AlternativeEvaluations
                                     .Where(ae =>
-                                        ae.Type == EvaluationType.Team &&
-                                        ae.Key == EvaluationKeyType.LUTZ &&
+                                        ae.Type == EvaluationType.Team_Event_Competition &&
+                                        ae.Key == EvaluationKeyType.Team &&
                                         ae.Classes.ContainsAllItems(round.Classes) &&
                                         ae.Classes.Count == round.Classes.Count).FirstOrDefault();
                                 if (inline_lastindoorae != null)
@@ -421,7 +421,7 @@ namespace norririo.Printing
                                 // only after the last of its classes (highest Order) that appears
                                 // among this round's containers. This keeps it from repeating
                                 // under every class.
-                                foreach (var ae in round.Event.AlternativeEvaluations.Where(ae => ae.Type == EvaluationType.Team && ae.Key == EvaluationKeyType.LUTZ))
+                                foreach (var ae in round.Event.AlternativeEvaluations.Where(ae => ae.Type == EvaluationType.Team_Event_Competition && ae.Key == EvaluationKeyType.Team))
                                 {
                                     if (classes != null)
                                     {

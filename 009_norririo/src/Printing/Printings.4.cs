@@ -123,7 +123,7 @@ namespace norririo.Printing
             var printBlocks = new List<PrintBlock>();
             // options is dereferenced here and below, so callers must pass it even though it
             // defaults to null.
-            lpc = getPrintContainers(items, classes, options.Points, ListSorting.ByClass, options.RoundSorting, true, false, aeItem);
+            lpc = getPrintContainers(items, classes, options.Points, ListSorting.Class, options.RoundSorting, true, false, aeItem);
             var totalResults = lpc.Count;
             List<Round> sponsors = new List<Round>();
             foreach (var loc in lpc.Index())
@@ -138,7 +138,7 @@ namespace norririo.Printing
 
                 Round r = pc.Round;
                 List<SingleEntry> lse = pc.Entries?.ToList();
-                RankType rt = RankType.InvariantPiePoints;
+                RankType rt = RankType.RoundRank;
                 // Heat-group ranks and output values must be computed before any block is built,
                 // because the content blocks read them.
                 r.CalculateAllHeatgroupRanks();
@@ -160,12 +160,12 @@ namespace norririo.Printing
                         if (r.Event.IsRelayEvent)
                         {
                             printBlocks.Add(new ResultlistRelayRunHeaderRoundBlock(r, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistRelayRunContentRoundBlock(r, lse, pc, options: options, type: RankType.InvariantSecondsPoints, aeType : true));
+                            printBlocks.Add(new ResultlistRelayRunContentRoundBlock(r, lse, pc, options: options, type: RankType.AlternativeRank, aeType : true));
                         }
                         else
                         {
                             printBlocks.Add(new ResultlistSingleRunHeaderRoundBlock(r, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistSingleRunContentRoundBlock(r, lse, pc, options: options, type: RankType.InvariantSecondsPoints, aeType: true));
+                            printBlocks.Add(new ResultlistSingleRunContentRoundBlock(r, lse, pc, options: options, type: RankType.AlternativeRank, aeType: true));
                         }
                     }
                     else if (r.Event.Type == EventType.HorizontalJump)
@@ -175,23 +175,23 @@ namespace norririo.Printing
                         if (r.Tries > 6)
                         {
                             printBlocks.Add(new ResultlistHorizontalJumpHighTryCountHeaderBlock(null, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(null, lse, pc, options: options, type: RankType.InvariantSecondsPoints, aeType: true));
+                            printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(null, lse, pc, options: options, type: RankType.AlternativeRank, aeType: true));
                         }
                         else
                         {
                             printBlocks.Add(new ResultlistHorizontalJumpHeaderBlock(null, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistHorizontalJumpContentBlock(null, lse, pc, options: options, type: RankType.InvariantSecondsPoints, aeType: true));
+                            printBlocks.Add(new ResultlistHorizontalJumpContentBlock(null, lse, pc, options: options, type: RankType.AlternativeRank, aeType: true));
                         }
                     }
                     else if (r.Event.Type == EventType.Throw)
                     {
                         printBlocks.Add(new ResultlistThrowHeaderBlock(null, pc, options.ResolveCategories));
-                        printBlocks.Add(new ResultlistThrowContentBlock(null, lse, pc, options: options, type: RankType.InvariantSecondsPoints, aeType: true));
+                        printBlocks.Add(new ResultlistThrowContentBlock(null, lse, pc, options: options, type: RankType.AlternativeRank, aeType: true));
                     }
                     else if (r.Event.Type == EventType.VerticalJump)
                     {
                         printBlocks.Add(new ResultlistVerticalJumpHeaderBlock(null, pc, options.ResolveCategories));
-                        printBlocks.Add(new ResultlistVerticalJumpContentBlock(null, lse, pc, options: options, type: RankType.InvariantSecondsPoints, aeType: true));
+                        printBlocks.Add(new ResultlistVerticalJumpContentBlock(null, lse, pc, options: options, type: RankType.AlternativeRank, aeType: true));
                     }
                     // Alternative-evaluation containers get only a header and content block with
                     // seconds/points ranking. The sponsor, record, comment and trailing break
@@ -219,8 +219,8 @@ namespace norririo.Printing
                     // semifinals are not split, or when splitting by heat and squad is chosen.
                     // Otherwise they fall through to the per-heat layout.
                     if (r.Event.Type.isRun()
-                        && (((r.Type == RoundType.Heat || r.Type == RoundType.SemiFinal) && options.HeatSplit == HeatSplit.None)
-                            || options.HeatSplit == HeatSplit.HeatAndSquad))
+                        && (((r.Type == RoundType.Run_TimedHeats || r.Type == RoundType.Run_ABFinal) && options.HeatSplit == HeatSplit.Automatic)
+                            || options.HeatSplit == HeatSplit.NoSplit))
                     {
                         // When the container is for a single class, ranks are shown within that
                         // class instead of over the whole round.
@@ -244,7 +244,7 @@ namespace norririo.Printing
                             {
                                 // Finals are always ranked by the invariant points, ignoring the
                                 // class rank chosen above.
-                                printBlocks.Add(new ResultlistSingleRunContentRoundBlock(r, lse, pc, options: options, type: RankType.InvariantPiePoints));
+                                printBlocks.Add(new ResultlistSingleRunContentRoundBlock(r, lse, pc, options: options, type: RankType.RoundRank));
                             }
                             else
                             {
@@ -268,7 +268,7 @@ namespace norririo.Printing
                         printBlocks.Add(new ResultlistCommentContentBlock(null, r, pc.Squad, pc.Timeslot));
                     }
                     else if ((r.Event.Type == EventType.Throw || r.Event.Type == EventType.VerticalJump || r.Event.Type == EventType.HorizontalJump)
-                        && options.HeatSplit != HeatSplit.All)
+                        && options.HeatSplit != HeatSplit.Split)
                     {
                         // optionally append header for field event records
                         if (lse.Where(e => e.HeatGroup != null).ToList().Count == 0)
@@ -287,12 +287,12 @@ namespace norririo.Printing
                             if (r.Tries > 6)
                             {
                                 pbg.Add(new ResultlistHorizontalJumpHighTryCountHeaderBlock(null, pc, options.ResolveCategories));
-                                printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(null, lse, pc, options: options, type: RankType.InvariantPiePoints));
+                                printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(null, lse, pc, options: options, type: RankType.RoundRank));
                             }
                             else
                             {
                                 pbg.Add(new ResultlistHorizontalJumpHeaderBlock(null, pc, options.ResolveCategories));
-                                printBlocks.Add(new ResultlistHorizontalJumpContentBlock(null, lse, pc, options: options, type: RankType.InvariantPiePoints));
+                                printBlocks.Add(new ResultlistHorizontalJumpContentBlock(null, lse, pc, options: options, type: RankType.RoundRank));
                             }
 
                             // Pool merge and drop order is appended only for horizontal jumps and
@@ -302,13 +302,13 @@ namespace norririo.Printing
                         else if (r.Event.Type == EventType.Throw)
                         {
                             pbg.Add(new ResultlistThrowHeaderBlock(null, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistThrowContentBlock(null, lse, pc, options: options, type: RankType.InvariantPiePoints));
+                            printBlocks.Add(new ResultlistThrowContentBlock(null, lse, pc, options: options, type: RankType.RoundRank));
                             if (pc.AppendDropMergeOrder) printBlocks.Add(new PoolMergeDropContentBlock(r));
                         }
                         else if (r.Event.Type == EventType.VerticalJump)
                         {
                             pbg.Add(new ResultlistVerticalJumpHeaderBlock(null, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistVerticalJumpContentBlock(null, lse, pc, options: options, type: RankType.InvariantPiePoints));
+                            printBlocks.Add(new ResultlistVerticalJumpContentBlock(null, lse, pc, options: options, type: RankType.RoundRank));
                         }
                         printBlocks.Add(new ResultlistCommentContentBlock(null, r, pc.Squad, pc.Timeslot));
                     }
@@ -390,20 +390,20 @@ namespace norririo.Printing
                                 {
                                     if (r.Tries > 6)
                                     {
-                                        printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(hg, les, pc, options: options, type: RankType.HeatRank));
+                                        printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(hg, les, pc, options: options, type: RankType.GroupRank));
                                     }
                                     else
                                     {
-                                        printBlocks.Add(new ResultlistHorizontalJumpContentBlock(hg, les, pc, options: options, type: RankType.HeatRank));
+                                        printBlocks.Add(new ResultlistHorizontalJumpContentBlock(hg, les, pc, options: options, type: RankType.GroupRank));
                                     }
                                 }
                                 else if (r.Event.Type == EventType.Throw)
                                 {
-                                    printBlocks.Add(new ResultlistThrowContentBlock(hg, les, pc, options: options, type: RankType.HeatRank));
+                                    printBlocks.Add(new ResultlistThrowContentBlock(hg, les, pc, options: options, type: RankType.GroupRank));
                                 }
                                 else if (r.Event.Type == EventType.VerticalJump)
                                 {
-                                    printBlocks.Add(new ResultlistVerticalJumpContentBlock(hg, les, pc, options: options, type: RankType.HeatRank));
+                                    printBlocks.Add(new ResultlistVerticalJumpContentBlock(hg, les, pc, options: options, type: RankType.GroupRank));
                                 }
                                 printBlocks.Add(new ResultlistCommentContentBlock(hg, null, null, null));
 

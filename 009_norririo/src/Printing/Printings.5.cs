@@ -49,7 +49,7 @@ namespace norririo.Printing
         int courseLength = (int)r.Event.CourseLength;
         // Indoor tracks get a 200 interval and all other environments 400; together with the
         // course length this decides which lap rows the card lists.
-        int middleTrackMarkerInterval = r.Event.Competition.Environment == CompetitionEnvironment.Indoors ? 200 : 400;
+        int middleTrackMarkerInterval = r.Event.Competition.Environment == CompetitionEnvironment.Indoor ? 200 : 400;
 
         List<RoundCountHelper> rch = RoundCountHelper.GetRCHforLength(courseLength, middleTrackMarkerInterval);
         foreach (HeatGroup hg in ri.HeatGroups.OrderBy(h => h.HeatNr))
@@ -141,7 +141,7 @@ namespace norririo.Printing
         IOrderedEnumerable<HeatGroup> hgs;
         // An abstract round is ordered by start time inside each squad, other rounds by heat
         // number; entries without a squad count as squad 0 and come first.
-        if (r.Type == RoundType.Abstract)
+        if (r.Type == RoundType.Run_TimedHeats)
         {
           hgs = ri.HeatGroups.OrderBy(hg => hg.Squad?.Number ?? 0).ThenBy(h => h.Time);
         }
@@ -169,8 +169,8 @@ namespace norririo.Printing
               group.Add(new Exec.ExecutionlistSingleRunHeaderBlock(hg, options));
             }
           }
-          else if (r.Event.Type == EventType.LongJump
-                || r.Event.Type == EventType.TripleJump)
+          else if (r.Event.Type == EventType.HorizontalJump
+                || r.Event.Type == EventType.HorizontalJump)
           {
             // More than six tries uses the wider layout with extra try columns; six or fewer uses
             // the standard sheet.
@@ -217,7 +217,7 @@ namespace norririo.Printing
               printBlocks.Add(new Printing.Executionlist.ExecutionlistIntermediateTimeBlock(hg));
             }
           }
-          else if (r.Event.Type == EventType.TripleJump)
+          else if (r.Event.Type == EventType.HorizontalJump)
           {
             if (r.Tries > 6)
             {
@@ -228,7 +228,7 @@ namespace norririo.Printing
               group.Add(new Executionlist.ExecutionlistHorizontalJumpContentBlock(hg, options));
             }
           }
-          else if (r.Event.Type == EventType.LongJump)
+          else if (r.Event.Type == EventType.HorizontalJump)
           {
             if (r.Tries > 6)
             {
@@ -291,14 +291,14 @@ namespace norririo.Printing
       {
         switch (ls)
         {
-          case ListSorting.BibAsc:
+          case ListSorting.Bib:
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor.Bib != null))
                   .OrderBy(e => (e.Squad == null ? 0 : e.Squad.Number))
                   .ThenBy(e => e.Competitor.NumericBib).ToList();
             break;
-          case ListSorting.SeasonValueDesc:
+          case ListSorting.EntryValue:
             // Direction depends on the event type of the first entry: runs sort the lowest value
             // first, other events the highest first. A mixed list is sorted by the rule of its
             // first entry.
@@ -306,7 +306,7 @@ namespace norririo.Printing
               && EventTypeHelper.isRun(ets.First().Round.Event.Type))
             {
               ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor.Bib != null))
                   .OrderBy(e => (e.Squad == null ? 0 : e.Squad.Number))
                   .ThenBy(e => e.EntryValue <= 0)
@@ -315,47 +315,47 @@ namespace norririo.Printing
             else
             {
               ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor.Bib != null))
                   .OrderBy(e => (e.Squad == null ? 0 : e.Squad.Number))
                   .ThenBy(e => e.EntryValue <= 0)
                   .ThenByDescending(e => e.EntryValue).ToList();
             }
             break;
-          case ListSorting.NationAsc:
+          case ListSorting.Nation:
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor.Bib != null))
                   .OrderBy(e => (e.Squad == null ? 0 : e.Squad.Number))
                   .ThenBy(e => e.Competitor.Nation).ToList();
             break;
-          case ListSorting.RegionAsc:
+          case ListSorting.Region:
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor.Bib != null))
                   .OrderBy(e => (e.Squad == null ? 0 : e.Squad.Number))
                   .ThenBy(e => e.Competitor.DynamicRegion).ToList();
             break;
-          case ListSorting.ClubAsc:
+          case ListSorting.Club:
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor.Bib != null))
                   .OrderBy(e => (e.Squad == null ? 0 : e.Squad.Number))
                   .ThenBy(e => e.Competitor.Club?.Name).ToList();
             break;
-          case ListSorting.NameAsc:
+          case ListSorting.Name:
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor.Bib != null))
                   .OrderBy(e => (e.Squad == null ? 0 : e.Squad.Number))
                   .ThenBy(e => e.Competitor.Lastname)
                   .ThenBy(e => e.Competitor.Firstname).ToList();
             break;
           // Manual order uses the stored SwissAthleticsChampionshipOrder value as its key.
-          case ListSorting.Manually:
+          case ListSorting.SwissAthleticsChampionshipOrder:
 
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor.Bib != null))
                   .OrderBy(e => (e.Squad == null ? 0 : e.Squad.Number))
                   .ThenBy(e => e.SwissAthleticsChampionshipOrder).ToList();
@@ -367,18 +367,18 @@ namespace norririo.Printing
         // A ListSorting value not handled here returns the input unchanged, with no filtering.
         switch (ls)
         {
-          case ListSorting.BibAsc:
+          case ListSorting.Bib:
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor.Bib != null))
                   .OrderBy(e => e.Competitor.NumericBib).ToList();
             break;
-          case ListSorting.SeasonValueDesc:
+          case ListSorting.EntryValue:
             if (ets.FirstOrDefault()?.Round?.Event != null
               && EventTypeHelper.isRun(ets.First().Round.Event.Type))
             {
               ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor.Bib != null))
                   .OrderBy(e => e.EntryValue <= 0)
                   .ThenBy(e => e.EntryValue).ToList();
@@ -386,41 +386,41 @@ namespace norririo.Printing
             else
             {
               ets = ets.Where(e =>
-                    (e.Competitor.Type != CompetitorType.RelayTeam
+                    (e.Competitor.Type != CompetitorType.Relay
                       || e.Competitor.Bib != null))
                     .OrderBy(e => e.EntryValue <= 0)
                     .ThenByDescending(e => e.EntryValue).ToList();
             }
             break;
-          case ListSorting.NationAsc:
+          case ListSorting.Nation:
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor?.Bib != null))
                   .OrderBy(e => e.Competitor?.Nation).ToList();
             break;
-          case ListSorting.RegionAsc:
+          case ListSorting.Region:
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor?.Bib != null))
                   .OrderBy(e => e.Competitor?.DynamicRegion)
                   .ThenBy(e => e.Competitor?.NumericBib).ToList();
             break;
-          case ListSorting.ClubAsc:
+          case ListSorting.Club:
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor?.Bib != null))
                   .OrderBy(e => e.Competitor?.Club?.Name).ToList();
             break;
-          case ListSorting.NameAsc:
+          case ListSorting.Name:
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor?.Bib != null))
                   .OrderBy(e => e.Competitor?.Lastname)
                   .ThenBy(e => e.Competitor?.Firstname).ToList();
             break;
-          case ListSorting.Manually:
+          case ListSorting.SwissAthleticsChampionshipOrder:
             ets = ets.Where(e =>
-                  (e.Competitor.Type != CompetitorType.RelayTeam
+                  (e.Competitor.Type != CompetitorType.Relay
                     || e.Competitor?.Bib != null))
                   .OrderBy(e => e.SwissAthleticsChampionshipOrder).ToList();
             break;
@@ -435,7 +435,7 @@ namespace norririo.Printing
     {
       // The results page needs the federation event number for the QR code; without it a message
       // is shown and nothing is printed.
-      if (string.IsNullOrEmpty(comp.GetExternalId(ExternalIdProvider.LANVITOR)))
+      if (string.IsNullOrEmpty(comp.GetExternalId(ExternalIdProvider.LANVITOR_DVD)))
       {
         MessageBox.Show("QR Code kann nicht generiert werden, es liegt keine Veranstaltungsnummer des LANVITOR vor", "Keine Veranstaltungsnummer vorhanden", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.DefaultDesktopOnly);
         return;

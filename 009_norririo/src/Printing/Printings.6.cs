@@ -26,7 +26,7 @@ namespace norririo.Printing
         /// insertPageBreakAfterClub is true, each container is split into one container per club,
         /// so every club can get its own pages.
         /// </summary>
-        public void printInternationalConfirmationlist(List<RoundItem> items, IEnumerable<Class> classes = null, bool insertPageBreak = true, bool insertPageBreakAfterClub = true, RoundSorting rs = RoundSorting.TIME, bool showClassColumn = false, ValueSelection vs = ValueSelection.BEST, bool printRecordHeader = false, wdSplash splash = null, ucPrintpreview previewer = null)
+        public void printInternationalConfirmationlist(List<RoundItem> items, IEnumerable<Class> classes = null, bool insertPageBreak = true, bool insertPageBreakAfterClub = true, RoundSorting rs = RoundSorting.Time, bool showClassColumn = false, ValueSelection vs = ValueSelection.SBandPB, bool printRecordHeader = false, wdSplash splash = null, ucPrintpreview previewer = null)
         {
             if (items == null || !items.Any())
             {
@@ -39,7 +39,7 @@ namespace norririo.Printing
             List<PrintBlock> printBlocks = new List<PrintBlock>();
             // The list sort is always COMPETITOR here, and no options object is taken. Only the
             // round sorting comes from the caller.
-            var printContainers = getPrintContainers(items, classes, false, ListSorting.COMPETITOR, rs);
+            var printContainers = getPrintContainers(items, classes, false, ListSorting.Name, rs);
 
             if (insertPageBreakAfterClub)
             {
@@ -349,9 +349,9 @@ namespace norririo.Printing
 
 
             var title = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:feelist");
-            if (options.FeePaymentState == FeePaymentFilter.PAYED)
+            if (options.FeePaymentState == FeePaymentFilter.Payed)
                 title += " - " + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:payed");
-            else if (options.FeePaymentState == FeePaymentFilter.UNPAYED)
+            else if (options.FeePaymentState == FeePaymentFilter.UnPayed)
                 title += " - " + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:unpayed");
 
             var headerObject = HeaderFooterHelper.getPortraitHeader(competition, title.ToUpper(), true);
@@ -365,18 +365,18 @@ namespace norririo.Printing
             {
                 // When both states are requested, the overview is printed twice, once for paid and
                 // once for unpaid fees, each under its own heading.
-                if (options.FeePaymentState == FeePaymentFilter.BOTH)
+                if (options.FeePaymentState == FeePaymentFilter.Split)
                 {
                     // These options objects are new and set only the payment filter. The blocks
                     // built from them do not see the caller's other settings, such as
                     // DetailedFeelist.
-                    var payedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.PAYED };
+                    var payedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.Payed };
                     printBlocks.Add(new GenericHeaderBlock(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:payed"), payedPrintOptions));
                     printBlocks.Add(new FeelistOverviewHeaderBlock(competition, payedPrintOptions));
                     printBlocks.Add(new FeelistOverviewContentBlock(allClubsInOverview ? allClubs : detailClubs, competition, payedPrintOptions));
                     printBlocks.Add(new FeelistOverviewSumBlock(allClubsInOverview ? allClubs : detailClubs, competition, payedPrintOptions));
 
-                    var notPayedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.UNPAYED };
+                    var notPayedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.UnPayed };
                     printBlocks.Add(new GenericHeaderBlock(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:unpayed"), notPayedPrintOptions));
                     printBlocks.Add(new FeelistOverviewHeaderBlock(competition, notPayedPrintOptions));
                     printBlocks.Add(new FeelistOverviewContentBlock(allClubsInOverview ? allClubs : detailClubs, competition, notPayedPrintOptions));
@@ -401,7 +401,7 @@ namespace norririo.Printing
                     // && binds tighter than ||. A club is skipped when the paid filter finds no
                     // competitor with paid fees, or when the unpaid filter finds no competitor
                     // with unpaid fees. With BOTH, no club is skipped by this check.
-                    if (options.FeePaymentState == FeePaymentFilter.PAYED && !club.Competitors.Any(c => c.HasPayedFees) || options.FeePaymentState == FeePaymentFilter.UNPAYED && !club.Competitors.Any(c => c.HasUnPayedFees))
+                    if (options.FeePaymentState == FeePaymentFilter.Payed && !club.Competitors.Any(c => c.HasPayedFees) || options.FeePaymentState == FeePaymentFilter.UnPayed && !club.Competitors.Any(c => c.HasUnPayedFees))
                     {
                         continue;
                     }
@@ -415,16 +415,16 @@ namespace norririo.Printing
                         // The detailed and summary branches follow the same pattern: single, relay
                         // and team blocks, then a club summary with the signature line. With BOTH,
                         // this is done once per payment state.
-                        if (options.FeePaymentState == FeePaymentFilter.BOTH)
+                        if (options.FeePaymentState == FeePaymentFilter.Split)
                         {
-                            var payedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.PAYED };
+                            var payedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.Payed };
                             printBlocks.Add(new GenericHeaderBlock(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:payed"), payedPrintOptions));
                             printBlocks.Add(new FeelistDetailedContentSingleBlock(club, payedPrintOptions));
                             printBlocks.Add(new FeelistDetailedContentRelayBlock(club, payedPrintOptions));
                             printBlocks.Add(new FeelistDetailedContentTeamBlock(club, payedPrintOptions));
                             printBlocks.Add(new FeelistContentClubSummaryBlock(club, payedPrintOptions, signatureLine));
 
-                            var notPayedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.UNPAYED };
+                            var notPayedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.UnPayed };
                             printBlocks.Add(new GenericHeaderBlock(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:unpayed"), notPayedPrintOptions));
                             printBlocks.Add(new FeelistDetailedContentSingleBlock(club, notPayedPrintOptions));
                             printBlocks.Add(new FeelistDetailedContentRelayBlock(club, notPayedPrintOptions));
@@ -442,16 +442,16 @@ namespace norririo.Printing
                     //Gesamtsumme
                     else
                     {
-                        if (options.FeePaymentState == FeePaymentFilter.BOTH)
+                        if (options.FeePaymentState == FeePaymentFilter.Split)
                         {
-                            var payedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.PAYED };
+                            var payedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.Payed };
                             printBlocks.Add(new GenericHeaderBlock(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:payed"), payedPrintOptions));
                             printBlocks.Add(new norririo.Printing.Startlist.FeelistContentSingleBlock(club, payedPrintOptions));
                             printBlocks.Add(new norririo.Printing.Startlist.FeelistContentRelayBlock(club, payedPrintOptions));
                             printBlocks.Add(new FeelistContentTeamBlock(club, payedPrintOptions));
                             printBlocks.Add(new FeelistContentClubSummaryBlock(club, payedPrintOptions, signatureLine));
 
-                            var notPayedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.UNPAYED };
+                            var notPayedPrintOptions = new PrintOptions() { FeePaymentState = FeePaymentFilter.UnPayed };
                             printBlocks.Add(new GenericHeaderBlock(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:unpayed"), notPayedPrintOptions));
                             printBlocks.Add(new norririo.Printing.Startlist.FeelistContentSingleBlock(club, notPayedPrintOptions));
                             printBlocks.Add(new norririo.Printing.Startlist.FeelistContentRelayBlock(club, notPayedPrintOptions));

@@ -31,11 +31,11 @@ namespace norririo.Printing
             List<PrintBlock> blocks = new List<PrintBlock>();
             foreach (Club club in clubs)
             {
-                List<Competitor> athletes = getEntryOverviewCompetitors(club, cs, CompetitorType.athlete);
+                List<Competitor> athletes = getEntryOverviewCompetitors(club, cs, CompetitorType.Single);
                 // Only an event-sorted overview with page breaks is split by short class name.
                 // Each class group repeats the club header and ends with a page break, so every
                 // class starts on a fresh page.
-                if (cs == CompetitorSorting.Event & pageBreak)
+                if (cs == CompetitorSorting.Class & pageBreak)
                 {                    
                     // Groups keep the order in which each class short name first appears. The list
                     // is already ordered by class order, so groups come out in that order too.
@@ -55,8 +55,8 @@ namespace norririo.Printing
                     blocks.Add(new EmptyBlock(BreakEnum.BottomOnly, 0) { BreakType = BreakEnum.None, EmptyHeight = 1 }); // otherwise footer is not printed                  
                 }
                 
-                var runners = getEntryOverviewCompetitors(club, cs, CompetitorType.runner);
-                if (cs == CompetitorSorting.Event & pageBreak)
+                var runners = getEntryOverviewCompetitors(club, cs, CompetitorType.Relay);
+                if (cs == CompetitorSorting.Class & pageBreak)
                 {                    
                     foreach (var group in runners.GroupBy(s => s.BestFittingClassShort))
                     {
@@ -72,8 +72,8 @@ namespace norririo.Printing
                     blocks.Add(new EntryOverviewlist.EntryOverviewlistContentRelayBlock(runners, ""));
                     blocks.Add(new EmptyBlock(BreakEnum.BottomOnly, 0) { BreakType = BreakEnum.None, EmptyHeight = 1 }); // otherwise footer is not printed
                 }
-                var umpires = getEntryOverviewCompetitors(club, cs, CompetitorType.umpire);
-                if (cs == CompetitorSorting.Event & pageBreak)
+                var umpires = getEntryOverviewCompetitors(club, cs, CompetitorType.Team);
+                if (cs == CompetitorSorting.Class & pageBreak)
                 {                    
                     foreach (var group in umpires.GroupBy(s => s.BestFittingClassShort))
                     {
@@ -90,7 +90,7 @@ namespace norririo.Printing
                 
                 // In the split layout the previous group ended with a page break. The club header
                 // is repeated so the summary block below does not start on an unlabelled page.
-                if (cs == CompetitorSorting.Event & pageBreak)
+                if (cs == CompetitorSorting.Class & pageBreak)
                 {
                     blocks.Add(new EntryOverviewlistHeaderBlock(club, printRegion));
                 }
@@ -112,7 +112,7 @@ namespace norririo.Printing
                     return club.Competitors.Where(t => t.Type == type).OrderBy(c => c.Type).ThenBy(c => c.NumericBib).ToList();
                 case CompetitorSorting.Name:
                     return club.Competitors.Where(t => t.Type == type).OrderBy(c => c.Type).ThenBy(c => c.Name).ToList();
-                case CompetitorSorting.Event:
+                case CompetitorSorting.Class:
                     // Competitors without a best fitting class sort on a null order key, which
                     // LINQ puts before all non-null keys.
                     return club.Competitors.Where(t => t.Type == type).OrderBy(c => c.Type).ThenBy(c => c.BestFittingClass?.Order).ToList();                    
@@ -242,7 +242,7 @@ namespace norririo.Printing
             print(blocks, header, footer, op.SplashWindow, op.Previewer);
         }
 
-        public void printSquadlist(List<RoundItem> items, IEnumerable<Class> classes = null, bool insertPageBreak = true, ListSorting ls = ListSorting.RoundClubBiblibri, RoundSorting rs = RoundSorting.Order, bool showClassColumn = false, ValueSelection vs = ValueSelection.DistanceHeight, wdSplash splash = null, ucPrintpreview previewer = null)
+        public void printSquadlist(List<RoundItem> items, IEnumerable<Class> classes = null, bool insertPageBreak = true, ListSorting ls = ListSorting.Club, RoundSorting rs = RoundSorting.Squad, bool showClassColumn = false, ValueSelection vs = ValueSelection.EntryValue, wdSplash splash = null, ucPrintpreview previewer = null)
         {
             // check items for any round
             if (items == null || !items.Any())
@@ -372,7 +372,7 @@ namespace norririo.Printing
                     }
                     // A height progression is only added for high jump and only when requested. A
                     // 1-high spacer separates it from the start list table.
-                    if (round.Event.Type == EventType.HighJump && options.HeightProgression)
+                    if (round.Event.Type == EventType.VerticalJump && options.HeightProgression)
                     {                        
                         blockGroup.Add(new EmptyBlock(BreakEnum.None,1));
                         blockGroup.Add(new HeightProgressionBlock(group));
@@ -450,7 +450,7 @@ namespace norririo.Printing
             }          
         }        
 
-        public void printRegistrationcard(PrintDesign pd, List<EntrySelectionHelper> entries, Gender teamMemberGender = Gender.both, bool printTeamRelays = false, RegCardSort sort = RegCardSort.Bib, RegCardType type = RegCardType.PerEntry, ucPrintpreview previewer = null, string searchbib = "", bool breakAfterClub =false, bool printBorders=false)
+        public void printRegistrationcard(PrintDesign pd, List<EntrySelectionHelper> entries, Gender teamMemberGender = Gender.Mixed, bool printTeamRelays = false, RegCardSort sort = RegCardSort.Bib, RegCardType type = RegCardType.PerEntry, ucPrintpreview previewer = null, string searchbib = "", bool breakAfterClub =false, bool printBorders=false)
         {
             List<PrintDrawObject> pdos = pd.Pdos.ToList();
             RegistrationcardPrint d = new RegistrationcardPrint();

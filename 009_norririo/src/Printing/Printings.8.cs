@@ -216,7 +216,7 @@ namespace norririo.Printing
                             // rule as the main lists.
                             if (EventTypeHelper.isEndurance(rd.Event.Type))
                             {
-                                aeClassList = aeClassList.Where(e => e.SingleEntry.State == EntryState.Competing || e.SingleEntry.State == EntryState.Complete).ToList();
+                                aeClassList = aeClassList.Where(e => e.SingleEntry.State == EntryState.Set || e.SingleEntry.State == EntryState.Finished).ToList();
                             }
 
                             if (aeClassList.Count > 0)
@@ -237,7 +237,7 @@ namespace norririo.Printing
 
                     if (EventTypeHelper.isEndurance(rd.Event.Type))
                     {
-                        aeLiAuxList = aeLiAuxList.Where(e => e.SingleEntry.State == EntryState.Competing || e.SingleEntry.State == EntryState.Complete).ToList();
+                        aeLiAuxList = aeLiAuxList.Where(e => e.SingleEntry.State == EntryState.Set || e.SingleEntry.State == EntryState.Finished).ToList();
                     }
 
                     if (aeLiAuxList.Count > 0)
@@ -355,7 +355,7 @@ namespace norririo.Printing
             print(blocklist, header, footer, watermarkToUse, splash, previewer, pdfOut);
         }
 
-        private List<PrintContainer> getEndurancePrintContainers(IEnumerable<RoundItem> items, IEnumerable<Class> classes, ClassSplitPrintMethod classSplitPrintMethod = ClassSplitPrintMethod.Default, AlternativeEvaluationItem aeItem = null, RoundSorting rs = RoundSorting.ERT)
+        private List<PrintContainer> getEndurancePrintContainers(IEnumerable<RoundItem> items, IEnumerable<Class> classes, ClassSplitPrintMethod classSplitPrintMethod = ClassSplitPrintMethod.SplitAndSummary, AlternativeEvaluationItem aeItem = null, RoundSorting rs = RoundSorting.Eventtype)
         {
             List<PrintContainer> rtrnl = new List<PrintContainer>();
 
@@ -363,7 +363,7 @@ namespace norririo.Printing
 
             // TOD orders rounds by date and start time; every other sorting uses class, event and
             // round order.
-            if (rs == RoundSorting.TOD)
+            if (rs == RoundSorting.Time)
             {
                 itemstoPrinted = items.OrderBy(i => i.Date).ThenBy(i => i.StartTime);
             }
@@ -384,7 +384,7 @@ namespace norririo.Printing
                     // With OnlyClasses the combined list is still printed when the round has
                     // exactly one class, because the class loop below only runs for rounds with
                     // more than one class.
-                    if (classSplitPrintMethod != ClassSplitPrintMethod.OnlyClasses || rd.Classes.Count == 1)
+                    if (classSplitPrintMethod != ClassSplitPrintMethod.SplitOnly || rd.Classes.Count == 1)
                     {
                         List<SingleEntry> liAux = ri.RealCompetingSingleEntries.Where(e => e.Round == rd).ToList();
 
@@ -393,10 +393,10 @@ namespace norririo.Printing
                         liAux = liAux.Where(e => e.HeatGroup != null).ToList();
                         if (EventTypeHelper.isEndurance(rd.Event.Type))
                         {
-                            liAux = liAux.Where(e => e.State == EntryState.Competing || e.State == EntryState.Complete).ToList();
+                            liAux = liAux.Where(e => e.State == EntryState.Set || e.State == EntryState.Finished).ToList();
                         }
 
-                        liAux = sortEntries(ListSorting.HeatGroup, liAux).ToList();
+                        liAux = sortEntries(ListSorting.Class, liAux).ToList();
 
                         // A round or class with no printable entries gets no container, and for
                         // the combined list its alternative containers are skipped too.
@@ -412,7 +412,7 @@ namespace norririo.Printing
 
                     // Class lists are added only for rounds with more than one class, and classes
                     // flagged ExcludeFromSplitPrint are skipped.
-                    if (classes != null && rd.Classes.Count > 1 && classSplitPrintMethod != ClassSplitPrintMethod.NoClasses)
+                    if (classes != null && rd.Classes.Count > 1 && classSplitPrintMethod != ClassSplitPrintMethod.SummaryOnly)
                     {
                         foreach (Class cls in classes.Where(c=> !c.ExcludeFromSplitPrint).OrderBy(c => c.Order))
                         {
@@ -421,10 +421,10 @@ namespace norririo.Printing
 
                             if (EventTypeHelper.isEndurance(rd.Event.Type))
                             {
-                                liAux = liAux.Where(e => e.State == EntryState.Competing || e.State == EntryState.Complete).ToList();
+                                liAux = liAux.Where(e => e.State == EntryState.Set || e.State == EntryState.Finished).ToList();
                             }
 
-                            liAux = sortEntries(ListSorting.HeatGroup, liAux).ToList();
+                            liAux = sortEntries(ListSorting.Class, liAux).ToList();
 
                             if (liAux.Count == 0)
                             {

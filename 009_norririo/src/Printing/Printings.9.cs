@@ -16,16 +16,16 @@ namespace norririo.Printing
         /// list, then its alternative evaluations, then, if the round has more than one class, a
         /// list per class. Rounds with no matching entries give nothing.
         /// </summary>
-        private List<PrintContainer> getPrintContainers(IEnumerable<RoundItem> items, IEnumerable<Class> classes, bool printPoints, ListSorting ls = ListSorting.SortByBestResult,
-                    RoundSorting rs = RoundSorting.SortByEvent, bool onlyWithHeatgroup = true, bool preSortSquads = false, AlternativeEvaluationItem aeItem = null)
+        private List<PrintContainer> getPrintContainers(IEnumerable<RoundItem> items, IEnumerable<Class> classes, bool printPoints, ListSorting ls = ListSorting.EntryValue,
+                    RoundSorting rs = RoundSorting.Eventtype, bool onlyWithHeatgroup = true, bool preSortSquads = false, AlternativeEvaluationItem aeItem = null)
         {
             List<PrintContainer> pcs = new List<PrintContainer>();
             IOrderedEnumerable<RoundItem> sortedRounds;
             // Sorting by event places rounds by the lowest class Order of their event, then event
             // Order, then round Order. An event with no classes is treated as Order 1.
-            if (rs == RoundSorting.SortDate)
+            if (rs == RoundSorting.Time)
                 sortedRounds = items.OrderBy(i => i.Date).ThenBy(i => i.StartTime);
-            else if (rs == RoundSorting.SortByEventAndRound)
+            else if (rs == RoundSorting.Squad)
                 sortedRounds = items.OrderBy(i => i.Squad?.Number ?? int.MaxValue).ThenBy(i => i.Round.Event.Classes.OrderBy(c => c.Order).FirstOrDefault()?.Order ?? 1).ThenBy(i => i.Round.Event.Order).ThenBy(i => i.Round.Order);
             else
                 sortedRounds = items.OrderBy(i => i.Round.Event.Classes.OrderBy(c => c.Order).FirstOrDefault()?.Order ?? 1).ThenBy(i => i.Round.Event.Order).ThenBy(i => i.Round.Order);
@@ -33,7 +33,7 @@ namespace norririo.Printing
             foreach (RoundItem item in sortedRounds)
             {
                 Round round = item.Round;
-                if (round.Event.Type == EventType.Combined)
+                if (round.Event.Type == EventType.Multi)
                 {
                     if (round.MultiEntries != null)
                     {

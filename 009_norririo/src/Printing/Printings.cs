@@ -47,32 +47,32 @@ namespace norririo.Printing
 
             // Only athletes that have a bib are listed; competitors of other types, or without a
             // bib, never appear whatever the filter.
-            var competitors = new List<Competitor>(from e in competition.Competitors where e.Type == CompetitorType.ATHLETE && e.Bib != null select e);
+            var competitors = new List<Competitor>(from e in competition.Competitors where e.Type == CompetitorType.Single && e.Bib != null select e);
 
             // Filters not named here leave the bib-holding athletes unfiltered.
             switch (options.EventtypeFilter)
             {
-                case PrintEventType.RUNS:
+                case PrintEventType.Run:
                     competitors = (from c in competitors where c.SingleEntries.Any(se => EventTypeHelper.isRun(se.Round.Event.Type)) select c).ToList();
                     break;
-                case PrintEventType.FIELD:
+                case PrintEventType.Technical:
                     competitors = (from c in competitors where c.SingleEntries.Any(se => EventTypeHelper.isTechnicalEvent(se.Round.Event.Type)) select c).ToList();
                     break;
-                case PrintEventType.VERTICAL_JUMP:
-                    competitors = (from c in competitors where c.SingleEntries.Any(se => se.Round.Event.Type == EventType.VFELD) select c).ToList();
+                case PrintEventType.VerticalJump:
+                    competitors = (from c in competitors where c.SingleEntries.Any(se => se.Round.Event.Type == EventType.VerticalJump) select c).ToList();
                     break;
-                case PrintEventType.HORIZONTAL_JUMP:
+                case PrintEventType.HorizontalJump:
                     competitors = (from c in competitors where c.SingleEntries.Any(se => se.Round.Event.IsHorizontalJump) select c).ToList();
                     break;
-                case PrintEventType.ROAD:
-                    competitors = (from c in competitors where c.SingleEntries.Any(se => se.Round.Event.Type == EventType.RACEWALK) select c).ToList();
+                case PrintEventType.Throw:
+                    competitors = (from c in competitors where c.SingleEntries.Any(se => se.Round.Event.Type == EventType.Throw) select c).ToList();
                     break;
-                case PrintEventType.COMBINED:
+                case PrintEventType.OnlySingle:
                     // COMBINED keeps athletes with no multi-event entry, so it is the complement
                     // of MULTI rather than a check on the event type.
                     competitors = (from c in competitors where !c.MultiEntries.Any() select c).ToList();
                     break;
-                case PrintEventType.MULTI:
+                case PrintEventType.Multi:
                     competitors = (from c in competitors where c.MultiEntries.Any() select c).ToList();
                     break;
             }
@@ -81,37 +81,37 @@ namespace norririo.Printing
 
             switch (options.ListSorting)
             {
-                case ListSorting.BIB:
+                case ListSorting.Bib:
                     competitors = (from e in competitors orderby e.NumericBib select e).ToList();
                     // Grouping by a constant key yields one group, so sorts with no natural split
                     // never break pages even when PageBreak is set.
                     pageBreakGroupSource = (from e in competitors group e by "a").ToList();
                     break;
-                case ListSorting.NATION:
+                case ListSorting.Nation:
                     competitors = (from e in competitors orderby e.Nation select e).ToList();
                     pageBreakGroupSource = (from e in competitors group e by e.Nation).ToList();
                     break;
-                case ListSorting.REGION:
+                case ListSorting.Region:
                     // Within a region, competitors are ordered by bib so each region page reads in
                     // number order.
                     competitors = (from e in competitors orderby e.DynamicRegion, e.NumericBib select e).ToList();
                     pageBreakGroupSource = (from e in competitors group e by e.DynamicRegion).ToList();
                     break;
-                case ListSorting.CLUB:
+                case ListSorting.Club:
                     // A competitor without a club sorts and groups under a null name, so club-less
                     // athletes share one group.
                     competitors = (from e in competitors orderby e.Club?.Name select e).ToList();
                     pageBreakGroupSource = (from e in competitors group e by e.Club?.Name).ToList();
                     break;
-                case ListSorting.LASTNAME:
+                case ListSorting.Name:
                     competitors = (from e in competitors orderby e.Lastname, e.Firstname select e).ToList();
                     pageBreakGroupSource = (from e in competitors group e by "a").ToList();
                     break;
-                case ListSorting.GENDER:
+                case ListSorting.Gender:
                     competitors = (from e in competitors orderby e.Gender select e).ToList();
                     pageBreakGroupSource = (from e in competitors group e by e.Gender.ToString()).ToList();
                     break;
-                case ListSorting.CLASS:
+                case ListSorting.Class:
                     // Competitors with no best-fitting class have a null order, which sorts ahead
                     // of any class with an order.
                     competitors = (from e in competitors orderby e.BestFittingClass?.Order select e).ToList();

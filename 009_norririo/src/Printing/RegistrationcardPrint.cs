@@ -174,11 +174,11 @@ namespace norririo.Printing
                     // do. Both lists are sorted by bib.
                     if (this.printTeamRelays)
                     {
-                        members = RegCardSorter.doSort(RegCardSort.Bib, e.Entry.RelayMembers.Where(rm => rm.Competitor.Type == CompetitorType.Runner).Select(c => c.Competitor));
+                        members = RegCardSorter.doSort(RegCardSort.Bib, e.Entry.RelayMembers.Where(rm => rm.Competitor.Type == CompetitorType.Single).Select(c => c.Competitor));
                     }
                     else
                     {
-                        members = RegCardSorter.doSort(RegCardSort.Bib, e.Entry.RelayMembers.Where(rm => rm.Competitor.Type == CompetitorType.Participant).Select(c => c.Competitor));
+                        members = RegCardSorter.doSort(RegCardSort.Bib, e.Entry.RelayMembers.Where(rm => rm.Competitor.Type == CompetitorType.Single).Select(c => c.Competitor));
                     }
 
                     IEnumerable<Competitor> membersFiltered;
@@ -196,7 +196,7 @@ namespace norririo.Printing
                     {
                         // MixedOnly prints every member; any other gender prints only members of
                         // exactly that gender.
-                        if (this.TeamMemberGender == Gender.MixedOnly || rmc.Gender == this.TeamMemberGender)
+                        if (this.TeamMemberGender == Gender.Mixed || rmc.Gender == this.TeamMemberGender)
                         {
                             // One card is printed per allowed start, with a minimum of one, so an
                             // event with MaxStarts 3 gives each member three identical cards.

@@ -13,7 +13,7 @@ namespace norririo.Printing
         public ResultOverviewlistHeaderBlock(competition.Club club)
         {
             Club = club;
-            Type = PrintBlockType.EventDate;
+            Type = PrintBlockType.Content;
         }
 
         public competition.Club Club { get; set; }

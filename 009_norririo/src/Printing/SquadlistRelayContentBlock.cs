@@ -69,7 +69,7 @@ namespace norririo.Printing
             // entries as fit into height, then stops.
             for (int i = lastindex; i < orderedEntries.Count; i++)
             {
-                if (orderedEntries[i].Type == EntryType.Out_Of_Competition)
+                if (orderedEntries[i].Type == EntryType.WE)
                 {
                     table.Cells[rindex, 1].RenderObject = new RenderText(orderedEntries[i].Competitor.Name + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation", null, null) + ")", boldFont);
                 }

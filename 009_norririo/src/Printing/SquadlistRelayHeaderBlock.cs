@@ -24,7 +24,7 @@ namespace norririo.Printing
             this.vs = vs;
             classColumn = showClassColumn;
             round = lpc.Round;
-            Type = PrintBlockType.EventDate;
+            Type = PrintBlockType.Content;
         }
 
         public override RenderArea getContentWithHeight(double height)

@@ -71,7 +71,7 @@ namespace norririo.Printing
             for (int i = lastindex; i < orderedEntries.Count; i++)
             {
                 table.Cells[rindex, 0].RenderObject = PrintHelper.getCompetitorBib(orderedEntries[i]);
-                if (orderedEntries[i].Type == EntryType.Out_Of_Competition)
+                if (orderedEntries[i].Type == EntryType.WE)
                 {
                     table.Cells[rindex, 1].RenderObject = new RenderText(orderedEntries[i].Competitor.Name + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation", null, null) + ")", boldFont);
                 }

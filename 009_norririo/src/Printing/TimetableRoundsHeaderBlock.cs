@@ -21,7 +21,7 @@ namespace norririo.Printing
         {
             this.printCrt = printCrt;
             this.Rounds = Rounds;
-            Type = PrintBlockType.EventDate;
+            Type = PrintBlockType.Content;
         }
 
         public override RenderArea getContentWithHeight(double height)

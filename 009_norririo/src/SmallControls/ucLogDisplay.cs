@@ -21,7 +21,7 @@ public partial class ucLogDisplay
     {
         // Starts with the "show all" filter value, so every level is listed until the user picks
         // one.
-        LogLevel = resources.Controls.Filter.Show;
+        LogLevel = resources.Controls.Filter.Everything;
 
         LogItems = new ObservableList<GlobalLogEventArgs>();
 
@@ -81,9 +81,9 @@ public partial class ucLogDisplay
     {
         var logItem = obj as GlobalLogEventArgs;
 
-        // LogLevel holds either the Filter enum or a GlobalLogLevel; only the Filter.Show value
+        // LogLevel holds either the Filter enum or a GlobalLogLevel; only the Filter.Everything value
         // means no filtering, any other Filter value fails this cast.
-        if ((resources.Controls.Filter)LogLevel == resources.Controls.Filter.Show)
+        if ((resources.Controls.Filter)LogLevel == resources.Controls.Filter.Everything)
             return true;
 
         var tmp = (GlobalLogLevel)LogLevel;
@@ -111,7 +111,7 @@ public partial class ucLogDisplay
         foreach (var logItem in LogItems)
         {
             // Any Filter value exports every item, unlike the display filter, which tests only
-            // Filter.Show.
+            // Filter.Everything.
             if (LogLevel is resources.Controls.Filter || (GlobalLogLevel)LogLevel == logItem.Level)
             {
                 var sb = new StringBuilder();

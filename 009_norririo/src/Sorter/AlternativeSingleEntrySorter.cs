@@ -27,19 +27,19 @@ namespace norririo.Sorter
         {
             // Ties on rank and State are caught first, because the two-item ordering below always
             // puts one item first and would never give 0.
-            if (this.rankType == RankType.Group && e1.SingleEntry.GrouprankObj.RankValue == e2.SingleEntry.GrouprankObj.RankValue && e1.SingleEntry.State == e2.SingleEntry.State)
+            if (this.rankType == RankType.GroupRank && e1.SingleEntry.GrouprankObj.RankValue == e2.SingleEntry.GrouprankObj.RankValue && e1.SingleEntry.State == e2.SingleEntry.State)
             {
                 return 0;
             }
-            if (this.rankType == RankType.Round && e1.SingleEntry.Roundrank == e2.SingleEntry.Roundrank && e1.SingleEntry.State == e2.SingleEntry.State)
+            if (this.rankType == RankType.RoundRank && e1.SingleEntry.Roundrank == e2.SingleEntry.Roundrank && e1.SingleEntry.State == e2.SingleEntry.State)
             {
                 return 0;
             }
-            if (this.rankType == RankType.Output && e1.OutputRank == e2.OutputRank && e1.SingleEntry.State == e2.SingleEntry.State)
+            if (this.rankType == RankType.AlternativeRank && e1.OutputRank == e2.OutputRank && e1.SingleEntry.State == e2.SingleEntry.State)
             {
                 return 0;
             }
-            if (this.rankType == RankType.Class && e1.SingleEntry.Classrank == e2.SingleEntry.Classrank && e1.SingleEntry.State == e2.SingleEntry.State)
+            if (this.rankType == RankType.ClassRank && e1.SingleEntry.Classrank == e2.SingleEntry.Classrank && e1.SingleEntry.State == e2.SingleEntry.State)
             {
                 return 0;
             }
@@ -50,18 +50,18 @@ namespace norririo.Sorter
             ordered.Add(e2);
             switch (this.rankType)
             {
-                case RankType.Group:
+                case RankType.GroupRank:
                     // Entries with no rank sort last: false comes before true, so ranked entries
                     // lead. Example: ranks 2, null, 1 come out as 1, 2, null.
                     ordered = ordered.OrderBy(e => !e.SingleEntry.GrouprankObj.RankValue.HasValue).ThenBy(e => e.SingleEntry.GrouprankObj.RankValue).ThenBy(e => e.SingleEntry.State).ToList(); // group rank
                     break;
-                case RankType.Round:
+                case RankType.RoundRank:
                     ordered = ordered.OrderBy(e => !e.SingleEntry.Roundrank.HasValue).ThenBy(e => e.SingleEntry.Roundrank).ThenBy(e => e.SingleEntry.State).ToList(); // Rundenrang
                     break;
-                case RankType.Output:
+                case RankType.AlternativeRank:
                     ordered = ordered.OrderBy(e => !e.OutputRank.HasValue).ThenBy(e => e.OutputRank).ThenBy(e => e.SingleEntry.State).ToList(); // Wertungsrang
                     break;
-                case RankType.Class:
+                case RankType.ClassRank:
                     ordered = ordered.OrderBy(e => !e.SingleEntry.Classrank.HasValue).ThenBy(e => e.SingleEntry.Classrank).ThenBy(e => e.SingleEntry.State).ToList(); // class rank
                     break;
             }

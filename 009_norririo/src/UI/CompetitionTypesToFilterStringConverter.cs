@@ -19,7 +19,7 @@ namespace norririo.UI
             IEnumerable<CompetitionType> list = value as IEnumerable<CompetitionType>;
             if (list != null)
             {
-                if (list.Contains(CompetitionType.TeamEvent) || list.Contains(CompetitionType.TeamRelay))
+                if (list.Contains(CompetitionType.Team_Competition) || list.Contains(CompetitionType.Kids_Athletic_Competition))
                     return "";
                 else
                     return "TeamClassShort,TeamName,TeamTeamEventShort";

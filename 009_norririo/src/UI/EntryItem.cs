@@ -78,7 +78,7 @@ namespace norririo.UI
         }
         public bool WildcardWarning => (Entry != null && Entry.Wildcard == true) ? true : false;
         public bool WaitinglistWarning => (Entry != null && Entry.WaitinglistStatus == EntryWaitinglistStatus.Waitinglist) ? true : false;
-        public bool WaitinglistError => (Entry != null && Entry.WaitinglistStatus == EntryWaitinglistStatus.Error) ? true : false;
+        public bool WaitinglistError => (Entry != null && Entry.WaitinglistStatus == EntryWaitinglistStatus.Declined) ? true : false;
 
         /// <summary>
         /// Must check the same conditions in the same order as TeamStartWarning, and returns the
@@ -184,7 +184,7 @@ namespace norririo.UI
                     {
                         if (e.State == EntryState.Dns)
                         {
-                            if (Entry.Competitor.Competition.Regulation == Regulations.Tefcon)
+                            if (Entry.Competitor.Competition.Regulation == Regulations.Lanvitor)
                             {
                                 // Under Tefcon, a DNS inside a non-team multi-event entry does not
                                 // raise the warning.
@@ -212,7 +212,7 @@ namespace norririo.UI
                             }
                         }
                     }
-                    if (Entry.Competitor.Warnings == CompetitorWarnings.Dns || Entry.Competitor.Warnings == CompetitorWarnings.NeedActivation)
+                    if (Entry.Competitor.Warnings == CompetitorWarnings.RedCard || Entry.Competitor.Warnings == CompetitorWarnings.YellowRedCard)
                     {
                         return true;
                     }
@@ -269,7 +269,7 @@ namespace norririo.UI
                             }
                         }
                     }
-                    if (Entry.Competitor.Warnings == CompetitorWarnings.Dns || Entry.Competitor.Warnings == CompetitorWarnings.NeedActivation)
+                    if (Entry.Competitor.Warnings == CompetitorWarnings.RedCard || Entry.Competitor.Warnings == CompetitorWarnings.YellowRedCard)
                     {
                         ret += Entry.Competitor.WarningsTooltip;
                     }

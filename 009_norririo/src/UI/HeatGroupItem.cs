@@ -47,7 +47,7 @@ namespace norririo.UI
             {
                 if (HeatGroup.Round == null || HeatGroup.Round.Event == null) return "";
                 if (HeatGroup.Round.EffectiveSetMode == SetMode.Single ||
-                    HeatGroup.Round.EffectiveSetMode == SetMode.Flycrew)
+                    HeatGroup.Round.EffectiveSetMode == SetMode.Mass)
                 {
                     return HeatPosition.ToString();
                 }

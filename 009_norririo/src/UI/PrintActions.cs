@@ -13,40 +13,5 @@ namespace norririo.UI
     }
 }
 
-namespace norririo.Printing
-{
-    /// <summary>
-    /// Print sort and value options chosen for lists.
-    /// </summary>
-    public enum CompetitorSorting
-    {
-        Bib,
-        Name
-    }
-
-    public enum ClubSorting
-    {
-        City, RegionCity, Clubname, RegionClubname
-    }
-
-    public enum ListSorting
-    {
-        Bib,
-        Nation,
-        Club,
-        EntryValue
-    }
-
-    public enum RoundSorting
-    {
-        Time,
-        Eventtype,
-        Squad
-    }
-
-    public enum ValueSelection
-    {
-        EntryValue,
-        SBandPB
-    }
-}
+// CompetitorSorting, ClubSorting, ListSorting, RoundSorting and ValueSelection stood here as a smaller repeat of
+// 021 norririo.resources.Printing (PrintDispatching.cs), whose copies PrintOptions uses: one copy is built.

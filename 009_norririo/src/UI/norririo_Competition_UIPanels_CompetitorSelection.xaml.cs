@@ -80,7 +80,7 @@ namespace norririo.UI
 
             switch ((ClubSorting)cmb_ClubSort.SelectedItem)
             {
-                case ClubSorting.CountryName:
+                case ClubSorting.City:
                     // Sorts by town, then name for equal towns.
                     ClubItems.Sort((p1, p2) =>
                     {
@@ -92,15 +92,15 @@ namespace norririo.UI
                     });
                     break;
 
-                case ClubSorting.PersonName:
+                case ClubSorting.Clubname:
                     ClubItems.Sort((x, y) => String.Compare(x.Club.Name, y.Club.Name));
                     break;
 
-                case ClubSorting.SecondaryName:
+                case ClubSorting.SecondaryClubname:
                     ClubItems.Sort((x, y) => String.Compare(x.Club.SecondaryName, y.Club.SecondaryName));
                     break;
 
-                case ClubSorting.GermanCountryName:
+                case ClubSorting.RegionCity:
                     // Sorts by region, then town, then name.
                     ClubItems.Sort((p1, p2) =>
                     {
@@ -114,7 +114,7 @@ namespace norririo.UI
                     break;
 
 
-                case ClubSorting.GermanCountryPersonName:
+                case ClubSorting.RegionClubname:
                     ClubItems.Sort((p1, p2) =>
                     {
                         var tmp = String.Compare(p1.Club.Region, p2.Club.Region);

@@ -384,7 +384,7 @@ namespace norririo.UI
             // and series. UpdateNavigation links it once these fields are set.
             AlternativeEvaluation ae = e.NewItem as AlternativeEvaluation;
             ae.Competition = App.CurrentCompetition;
-            ae.Type = EvaluationType.evaluation;
+            ae.Type = EvaluationType.Single_Event_Competition;
             ae.Serie = App.CurrentCompetition.Serie;
             ae.UpdateNavigation();
             
@@ -407,7 +407,7 @@ namespace norririo.UI
             string searchstring = stb_Search.Text.ToLower();
             AlternativeEvaluation ev = item as AlternativeEvaluation;
 
-            if(ev.Type == EvaluationType.evaluation)
+            if(ev.Type == EvaluationType.Single_Event_Competition)
                 return true;
             return false;
         }
@@ -426,7 +426,7 @@ namespace norririo.UI
 
             
             // Classification entries are always hidden in this screen.
-            if (ae.Type == EvaluationType.classification)
+            if (ae.Type == EvaluationType.Kila_Competition)
                 return false;
             
             // The search matches Name, Key or Code, ignoring case. For example, "reg" matches an
@@ -438,7 +438,7 @@ namespace norririo.UI
             
                
             
-                if (ae.Type == EvaluationType.evaluation)
+                if (ae.Type == EvaluationType.Single_Event_Competition)
                 {
                     if (ae.Name.ToLower().Contains(searchstring) ||ae.Key.ToString().ToLower().Contains(searchstring) || ae.Code.ToLower().Contains(searchstring))
                         return true;
@@ -504,25 +504,25 @@ namespace norririo.UI
             // previous ItemsSource.
             switch ((dgAlternatives.SelectedItem as AlternativeEvaluation).Key)
             {
-                case resources.Enums.EvaluationKeyType.region:
+                case Dradetra.Athletics.Enums.EvaluationKeyType.Area:
                     cmb_ValuesSelection.ItemsSource = StaticJsonStore.JNations.Values.SelectMany(j => j.Regions)
                         .SelectMany(r => r.Areas).ToList();
                     break;
-                case resources.Enums.EvaluationKeyType.subdivision:
+                case Dradetra.Athletics.Enums.EvaluationKeyType.District:
                     cmb_ValuesSelection.ItemsSource = StaticJsonStore.JNations.Values.SelectMany(j => j.Regions)
                         .SelectMany(r => r.Districts).ToList();
                     break;
-                case resources.Enums.EvaluationKeyType.nationcode:
+                case Dradetra.Athletics.Enums.EvaluationKeyType.NationOfCompetitor:
                     cmb_ValuesSelection.ItemsSource = StaticJsonStore.JCountries.ValuesByName.ToList();
                     break;
-                case resources.Enums.EvaluationKeyType.nationname:
+                case Dradetra.Athletics.Enums.EvaluationKeyType.NationOfClub:
                     cmb_ValuesSelection.ItemsSource = StaticJsonStore.JCountries.ValuesByName.ToList();
                     break;
-                case resources.Enums.EvaluationKeyType.nation:
+                case Dradetra.Athletics.Enums.EvaluationKeyType.Region:
                     cmb_ValuesSelection.ItemsSource = StaticJsonStore.JNations.Values.SelectMany(j => j.Regions)
                         .ToList();
                     break;
-                case resources.Enums.EvaluationKeyType.organization:
+                case Dradetra.Athletics.Enums.EvaluationKeyType.Club:
                     cmb_ValuesSelection.ItemsSource = App.CurrentCompetition.Clubs.ToList();
                     break;
             }

@@ -270,7 +270,7 @@ namespace norririo.UI
                 {
                     if (this.rb_filterrelevant.IsChecked.Value)
                     {
-                        if (heatGroup.RoundSquadState >= RoundState.Confirmed || heatGroup.RoundSquadState < RoundState.Running)
+                        if (heatGroup.RoundSquadState >= RoundState.InProgress || heatGroup.RoundSquadState < RoundState.StartlistOfficial)
                             return false;
                     }
                 }
@@ -315,13 +315,13 @@ namespace norririo.UI
             // Any heat state from Finished upward drops to ScoreVerified.
             if (heatDataContext.State >= HeatgroupState.Finished)
             {
-                heatDataContext.State = HeatgroupState.ScoreVerified;
+                heatDataContext.State = HeatgroupState.InProgress;
             }
 
             // Any round squad state from Finished upward drops to Confirmed.
             if (heatDataContext.RoundSquadState >= RoundState.Finished)
             {
-                heatDataContext.RoundSquadState = RoundState.Confirmed;
+                heatDataContext.RoundSquadState = RoundState.InProgress;
             }
 
             await this.NetworkApp.SendDataAsync(heatDataContext.Round.GetRoundDataForNetwork(timeslot: heatDataContext.Timeslot, squad: heatDataContext.Squad)).ConfigureAwait(false);
@@ -419,9 +419,9 @@ namespace norririo.UI
                     {
                         PageBreak = false,
                         Points = true,
-                        RoundSorting = RoundSorting.RankOrder,
+                        RoundSorting = RoundSorting.Eventtype,
                         ResolveCategories = true,
-                        HeatSplit = HeatSplit.HeatNumber,
+                        HeatSplit = HeatSplit.Split,
                         AppendCompetitionReport = true,
                         RecordHeader = true,
                         ReactionTimes = true,

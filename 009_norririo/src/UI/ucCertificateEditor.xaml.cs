@@ -237,7 +237,7 @@ namespace norririo.UI {
             // no-evaluation placeholder builds teams from scratch, and a named parent builds them
             // from the child's team list.
             if(this.CurrentDesign != null && this.CurrentDesign.Type == DesignType.MultiTeam) {
-                if (selectedEts.Key == EvaluationKeyType.NoKey) {
+                if (selectedEts.Key == EvaluationKeyType.FreeEval) {
                     if (newEts.Name == LocExtension.GetLocalizedValue<string>("norririo.resources:ui:no_alternative_evaluation")) {
                         var aeTeams = selectedEts?.GenerateAeTeams(null);
                         if (aeTeams != null) {
@@ -276,7 +276,7 @@ namespace norririo.UI {
                 // The endurance team path returns before SelectableEntries is set, so the list
                 // from before is left shown.
                 if (selectedEts == null) return;
-                if (selectedEts.Key == EvaluationKeyType.NoKey) {
+                if (selectedEts.Key == EvaluationKeyType.FreeEval) {
                     var round = cmbEvent.SelectedItem as Event;
                     // Teams are built from the first round of the selected event, and no event
                     // gives a null round.
@@ -298,7 +298,7 @@ namespace norririo.UI {
                     // Only child evaluations that also belong to this event are used. A keyless
                     // one is preferred, and otherwise the first one found is taken.
                     var aes = this.SelectedRound.Event.AlternativeEvaluations.Intersect(selectedEts.AeChildren).ToList();
-                    AlternativeEvaluation ae = aes.FirstOrDefault(m => m.Key == EvaluationKeyType.NoKey);
+                    AlternativeEvaluation ae = aes.FirstOrDefault(m => m.Key == EvaluationKeyType.FreeEval);
                     if (ae == null) {
                         ae = aes.FirstOrDefault();
                     }
@@ -498,12 +498,12 @@ namespace norririo.UI {
             // evaluations, and stay collapsed for every other type.
             if (CurrentDesign != null) {
                 if (CurrentDesign.Type == DesignType.EnduranceTeam) {
-                    if (selectedEts.Type == EvaluationType.Private) {
+                    if (selectedEts.Type == EvaluationType.Team_Event_Competition) {
                         etsChilds.Add(selectedEts.AeChildren);
                     } else {
                         var round = cmbEvent.SelectedItem as Event;
                         if (round != null) {
-                            etsChilds.Add(round.AlternativeEvaluations.Where(ae => ae.Key == EvaluationKeyType.NoKey));
+                            etsChilds.Add(round.AlternativeEvaluations.Where(ae => ae.Key == EvaluationKeyType.FreeEval));
                         }
                     }
                 } else if (CurrentDesign.Type == DesignType.MultiTeam) {
@@ -516,7 +516,7 @@ namespace norririo.UI {
                                 }
                             }
                         } else {
-                            etsChilds.Add(round.AlternativeEvaluations.Where(ae => ae.Key == EvaluationKeyType.NoKey));
+                            etsChilds.Add(round.AlternativeEvaluations.Where(ae => ae.Key == EvaluationKeyType.FreeEval));
                         }
                     }
                 }
@@ -545,11 +545,11 @@ namespace norririo.UI {
                     // evaluations are left out because they serve only as child sources for the
                     // team designs.
                     if (EventTypeHelper.isEndurance(round.Type)) {
-                        foreach (var item in round.AlternativeEvaluations.Where(ae => ae.Type == EvaluationType.Private && ae.Key != EvaluationKeyType.NoKey)) {
+                        foreach (var item in round.AlternativeEvaluations.Where(ae => ae.Type == EvaluationType.Team_Event_Competition && ae.Key != EvaluationKeyType.FreeEval)) {
                             etlist.Add(item);
                         }
                     } else {
-                        foreach (var item in round.AlternativeEvaluations.Where(a => a.Key != EvaluationKeyType.NoKey)) {
+                        foreach (var item in round.AlternativeEvaluations.Where(a => a.Key != EvaluationKeyType.FreeEval)) {
                             etlist.Add(item);
                         }
                     }
@@ -562,7 +562,7 @@ namespace norririo.UI {
                 }
             } else {
                 etlist.Add(new AlternativeEvaluation { Name = LocExtension.GetLocalizedValue<string>("norririo.resources:ui:no_alternative_evaluation") });
-                foreach (var item in round.AlternativeEvaluations.Where(ae => ae.Key != EvaluationKeyType.NoKey)) {
+                foreach (var item in round.AlternativeEvaluations.Where(ae => ae.Key != EvaluationKeyType.FreeEval)) {
                     // Team designs use AddIfNotExists so an evaluation is not listed twice.
                     etlist.AddIfNotExists(item);
                 }
@@ -644,7 +644,7 @@ namespace norririo.UI {
                 }
                 var rounds = selectedEntries.Select(e => e.Entry.Round).Distinct().ToList();
                 // Printed rounds are set to HasImport before they are handed to the network.
-                rounds.ForEach(r => { r.State = RoundState.HasImport; });
+                rounds.ForEach(r => { r.State = RoundState.CertificatePrinted; });
                 return new List<EntityBase>(rounds);
             }
             return null;

@@ -118,7 +118,7 @@ namespace norririo.UI
             deleteClub.DeleteNavigations();
             this.App.DataBase.SaveChanges(true, false);
             await this.NetworkApp.SendDataAsync(deleteClub,
-                NetworkChangeHandleType.Deletion);
+                NetworkChangeHandleType.Delete);
         }
 
         public async void Save(object sender, ExecutedRoutedEventArgs e)

@@ -134,7 +134,7 @@ namespace norririo.UI
         /// </summary>
         private void CompetitionTypesChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            if (App.CurrentCompetition.Types.Contains(CompetitionType.Endurance))
+            if (App.CurrentCompetition.Types.Contains(CompetitionType.Endurance_Competition))
             {
                 GlobalListener.Instance.NotifyGlobalLog(this, "Endurance detected, sending Bind Request to IdleThread", GlobalLogLevel.Error);
                 App.wdMain.ucEnduranceExecution.BindIdleThreadDispatcher();

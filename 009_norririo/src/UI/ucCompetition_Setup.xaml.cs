@@ -78,7 +78,7 @@ namespace norririo.UI
             // Set when any type that uses ordinary events is present (multi, individual, team);
             // this decides the events and alternative-evaluation tabs.
             bool atlMen = false;
-            if (comp.Types.Contains(CompetitionType.endurance))
+            if (comp.Types.Contains(CompetitionType.Endurance_Competition))
             {
                 tiEndurance.Visibility = Visibility.Visible;
                 tiEnduranceAlternativeEvaluations.Visibility = Visibility.Visible;
@@ -89,7 +89,7 @@ namespace norririo.UI
                 tiEnduranceAlternativeEvaluations.Visibility = Visibility.Collapsed;
             }
             
-            if (comp.Types.Contains(CompetitionType.multi))
+            if (comp.Types.Contains(CompetitionType.Multievent_Competition))
             {
                 tiMultiEvents.Visibility = Visibility.Visible;
                 tiMultiTeamEvaluations.Visibility = Visibility.Visible;
@@ -101,11 +101,11 @@ namespace norririo.UI
                 tiMultiTeamEvaluations.Visibility = Visibility.Collapsed;
             }
             
-            if (comp.Types.Contains(CompetitionType.individual))
+            if (comp.Types.Contains(CompetitionType.Stadium_Competition))
             {
                 atlMen = true;
             }
-            if (comp.Types.Contains(CompetitionType.team))
+            if (comp.Types.Contains(CompetitionType.Team_Competition))
             {
                 tiTeamEvents.Visibility = Visibility.Visible;
                 atlMen = true;
@@ -115,7 +115,7 @@ namespace norririo.UI
                 tiTeamEvents.Visibility = Visibility.Collapsed;
             }
             
-            if (comp.Types.Contains(CompetitionType.kila_team))
+            if (comp.Types.Contains(CompetitionType.Kids_Athletic_Competition))
             {
                 tiKiLaTeamEvents.Visibility = Visibility.Visible;
             }
@@ -138,9 +138,9 @@ namespace norririo.UI
 
                 // The quick-set tab needs all three: the team type, a Nordic or Baltic league
                 // level, and a licensed norririo_multi module; otherwise it is collapsed.
-                if (comp.Types.Contains(CompetitionType.team))
+                if (comp.Types.Contains(CompetitionType.Team_Competition))
                 {
-                    if (comp.Level == CompetitionLevel.NordicLeague || comp.Level == CompetitionLevel.BalticLeague)
+                    if (comp.Level == CompetitionLevel.SVM || comp.Level == CompetitionLevel.AthleticsCup)
                     {
                         // With no licence host the module counts as not licensed.
                         if (LicenseHost != null && LicenseHost.License.IsModuleLicensed(NorririoModule.norririo_multi))

@@ -257,7 +257,7 @@ namespace norririo.UI
             AlternativeEvaluation newR = e.NewItem as AlternativeEvaluation;
 
             newR.Competition = this.App.CurrentCompetition;
-            newR.Type = EvaluationType.Standard;
+            newR.Type = EvaluationType.Endurance_Event_Competition;
             newR.Serie = this.App.CurrentCompetition.Serie;
             newR.UpdateNavigation();
         }
@@ -275,8 +275,8 @@ namespace norririo.UI
             if (!(item is AlternativeEvaluation alternativeEvaluation)) return true;
 
             // Only endurance evaluations that have a key are listed.
-            if (alternativeEvaluation.Type != EvaluationType.Endurance) return false;
-            if (alternativeEvaluation.Key == EvaluationKeyType.None) return false;
+            if (alternativeEvaluation.Type != EvaluationType.Endurance_Event_Competition) return false;
+            if (alternativeEvaluation.Key == EvaluationKeyType.FreeEval) return false;
 
             return true;
         }
@@ -285,14 +285,14 @@ namespace norririo.UI
         {
             if (!(item is AlternativeEvaluation alternativeEvaluation)) return true;
 
-            if (alternativeEvaluation.Type != EvaluationType.Endurance) return false;
-            if (alternativeEvaluation.Key == EvaluationKeyType.None) return false;
+            if (alternativeEvaluation.Type != EvaluationType.Endurance_Event_Competition) return false;
+            if (alternativeEvaluation.Key == EvaluationKeyType.FreeEval) return false;
 
             // Both sides are lowercased, so the search ignores case. An empty search shows every
             // endurance evaluation that has a key.
             string filter = stb_Search.Text.ToLower();
             if (String.IsNullOrEmpty(filter)) return true;
-            if (alternativeEvaluation.Type == EvaluationType.Endurance)
+            if (alternativeEvaluation.Type == EvaluationType.Endurance_Event_Competition)
             {
                 if (alternativeEvaluation.Name.ToLower().Contains(filter) || alternativeEvaluation.Key.ToString().ToLower().Contains(filter) || alternativeEvaluation.Code.ToLower().Contains(filter))
                     return true;
@@ -377,10 +377,10 @@ namespace norririo.UI
                 case EvaluationKeyType.District:
                     cmb_ValuesSelection.ItemsSource = StaticJsonStore.JNations.Values.SelectMany(j => j.Regions).SelectMany(r => r.Districts).ToList();
                     return;
-                case EvaluationKeyType.Country:
+                case EvaluationKeyType.NationOfCompetitor:
                     cmb_ValuesSelection.ItemsSource = StaticJsonStore.JCountries.ValuesByName.ToList();
                     return;
-                case EvaluationKeyType.Nation:
+                case EvaluationKeyType.NationOfClub:
                     cmb_ValuesSelection.ItemsSource = StaticJsonStore.JCountries.ValuesByName.ToList();
                     return;
                 case EvaluationKeyType.Region:

@@ -205,12 +205,12 @@ namespace norririo.UI
                 // endurance event; the first match wins.
                 if (ev.Short != "" && ev.Short != oldcode)
                 {
-                    src = StaticJsonStore.JEvents.Values.Where(ee => ee.Shortname.ToLower() == ev.Short.ToLower() && ee.Type == EventType.endurance).ToList();
+                    src = StaticJsonStore.JEvents.Values.Where(ee => ee.Shortname.ToLower() == ev.Short.ToLower() && ee.Type == EventType.Endurance).ToList();
                 }
 
                 if (src.Count == 0 && ev.Discipline != "" && ev.Discipline != olddisc)
                 {
-                    src = StaticJsonStore.JEvents.Values.Where(ee => ee.Longname.ToLower() == ev.Discipline.ToLower() && ee.Type == EventType.endurance).ToList();
+                    src = StaticJsonStore.JEvents.Values.Where(ee => ee.Longname.ToLower() == ev.Discipline.ToLower() && ee.Type == EventType.Endurance).ToList();
                 }
 
                 if (src.Count > 0)
@@ -220,13 +220,13 @@ namespace norririo.UI
                     // existing event keeps its rounds.
                     if (ev.Rounds.Count == 0)
                     {
-                        ev.Rounds.Add(new Round(ev.Serie) { Name = "Run", Order = 1, Type = RoundType.final, Event = ev });
+                        ev.Rounds.Add(new Round(ev.Serie) { Name = "Run", Order = 1, Type = RoundType.Final, Event = ev });
                     }
                 }
                 else if(isadding)
                 {
                     this.App.CurrentCompetition.Events.Remove(ev);
-                    this.App.Notify(NotificationLevel.warning, String.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:event_x_does_not_exist"), ev.Short));
+                    this.App.Notify(NotificationLevel.Warning, String.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:event_x_does_not_exist"), ev.Short));
                 }
 
 
@@ -239,7 +239,7 @@ namespace norririo.UI
             // The grid's new placeholder row is the selected item at this point; a null selection
             // would throw here.
             Event ev = dgEnduranceEvents.SelectedItem as Event;
-            ev.Type = EventType.endurance;
+            ev.Type = EventType.Endurance;
             ev.Competition = App.CurrentCompetition;
         }
 
@@ -263,7 +263,7 @@ namespace norririo.UI
             Event ev = item as Event;
             // Non-endurance events stay hidden even when their code or name matches the search
             // text.
-            if (ev.Type != EventType.endurance)
+            if (ev.Type != EventType.Endurance)
                 return false;
 
             if (ev.Short.ToLower().Contains(filter) || ev.Name.ToLower().Contains(filter))
@@ -277,7 +277,7 @@ namespace norririo.UI
         private bool FilterRunEvents(object item)
         {
             Event ev = item as Event;
-            if (ev.Type == EventType.endurance)
+            if (ev.Type == EventType.Endurance)
                 return true;
 
             return false;

@@ -189,8 +189,8 @@ namespace norririo.UI
 		private void dgAlternatives_InitializingNewItem(object sender, InitializingNewItemEventArgs e)
 		{
 			((AlternativeEvaluation)e.NewItem).Competition = this.App.CurrentCompetition;
-			((AlternativeEvaluation)e.NewItem).Type = jsondata.EvaluationType.Endurance;   
-			((AlternativeEvaluation)e.NewItem).Key = Dradetra.Athletics.Enums.EvaluationKeyType.Individual;
+			((AlternativeEvaluation)e.NewItem).Type = Dradetra.Athletics.Enums.EvaluationType.Endurance_Event_Competition;   
+			((AlternativeEvaluation)e.NewItem).Key = Dradetra.Athletics.Enums.EvaluationKeyType.FreeEval;
 		}
 
 		#endregion
@@ -211,7 +211,7 @@ namespace norririo.UI
 		{
 			AlternativeEvaluation alt = (item as AlternativeEvaluation);
 
-			if ((alt.Type == jsondata.EvaluationType.Endurance))
+			if ((alt.Type == Dradetra.Athletics.Enums.EvaluationType.Endurance_Event_Competition))
 			{
 				return true;
 			}
@@ -225,7 +225,7 @@ namespace norririo.UI
 			// same as the Loaded filter.
 			string filter = this.txtFilterEvaluations.Text.ToLower();
 			AlternativeEvaluation alt = (item as AlternativeEvaluation);
-			if (alt.Type == jsondata.EvaluationType.Endurance) 
+			if (alt.Type == Dradetra.Athletics.Enums.EvaluationType.Endurance_Event_Competition) 
 			{
 				if (alt.Name.ToLower().Contains(filter) || alt.Key.ToString().ToLower().Contains(filter) || alt.Code.ToLower().Contains(filter))
 				{

@@ -407,7 +407,7 @@ namespace norririo.UI
 			if (item == null) { return false; }
 
 			Competitor comp = item as Competitor;
-			if (comp.Type != CompetitorType.Person) { return false; }
+			if (comp.Type != CompetitorType.Single) { return false; }
 
 			string searchLower = this._competitorSearch;
 			if (String.IsNullOrEmpty(searchLower)) { return true; }

@@ -209,13 +209,13 @@ namespace norririo.UI
                 // and FullCompetition, and competitors and clubs only for FullCompetition.
                 App.DataBase.Serie.DeleteHeatsAndResults();
                 App.DataBase.SaveChanges();
-                if (loadMode == TemplateLoadMode.FullCompetition ||
+                if (loadMode == TemplateLoadMode.WithEntries ||
                     loadMode == TemplateLoadMode.WithCompetitors)
                 {
                     App.DataBase.Serie.DeleteAllEntries();
                     App.DataBase.SaveChanges();
                 }
-                if (loadMode == TemplateLoadMode.FullCompetition)
+                if (loadMode == TemplateLoadMode.WithEntries)
                 {
                     App.DataBase.Serie.DeleteAllCompetitorsAndClubs();
                     App.DataBase.SaveChanges();

@@ -40,7 +40,7 @@ namespace norririo.UI
 
         private bool FilterInterviews(object obj)
         {
-            return obj is Communication c && c.CommunicationType == CommunicationType.INTERVIEW;
+            return obj is Communication c && c.CommunicationType == CommunicationType.Interview;
         }
 
         public static readonly DependencyProperty InterviewsProperty = DependencyProperty.Register("Interviews", typeof(AutoRefreshListCollectionView), typeof(ucInterviewOverview), new PropertyMetadata(default(AutoRefreshListCollectionView)));
@@ -53,7 +53,7 @@ namespace norririo.UI
 
         private async void btn_NewInterview_Click(object sender, RoutedEventArgs e)
         {
-            var communication = new Communication(DatabaseHost.CurrentCompetition.Serie) { CommunicationType = CommunicationType.INTERVIEW, CreatedOn = DateTime.Now };
+            var communication = new Communication(DatabaseHost.CurrentCompetition.Serie) { CommunicationType = CommunicationType.Interview, CreatedOn = DateTime.Now };
 
             // ShowDialog blocks until the editor's Closing handler has attached or detached the
             // communication, and only then is it sent.
@@ -64,7 +64,7 @@ namespace norririo.UI
             if (communication.Serie != null)
                 await NetworkApp.SendDataAsync(communication);
             else
-                await NetworkApp.SendDataAsync(communication, NetworkChangeHandleType.SINGLE_OBJECT_UPDATE, DatabaseHost.CurrentCompetition);
+                await NetworkApp.SendDataAsync(communication, NetworkChangeHandleType.Instance, DatabaseHost.CurrentCompetition);
         }
 
         private async void btn_EditInterview_Click(object sender, RoutedEventArgs e)
@@ -79,7 +79,7 @@ namespace norririo.UI
                 if (communication.Serie != null)
                     await NetworkApp.SendDataAsync(communication);
                 else
-                    await NetworkApp.SendDataAsync(communication, NetworkChangeHandleType.SINGLE_OBJECT_UPDATE, competition ?? DatabaseHost.CurrentCompetition);
+                    await NetworkApp.SendDataAsync(communication, NetworkChangeHandleType.Instance, competition ?? DatabaseHost.CurrentCompetition);
             }
         }
     }

@@ -380,7 +380,7 @@ namespace norririo.UI
                                     //Set MultiEvent Parameters from MultiEntry
                                     newMultiEvent.SetMultiParameters(ec);
 
-                                    newMultiEvent.Competition.Types.AddIfNotExists(CompetitionType.MULTI);
+                                    newMultiEvent.Competition.Types.AddIfNotExists(CompetitionType.Multievent_Competition);
                                 }
                             }
                         }

@@ -68,9 +68,9 @@ namespace norririo.UI
             {
                 LaneBlockItem l = new LaneBlockItem();
                 l.Lane = i;
-                l.Single = Competition.BlockedLanes[BlocklaneType.SingleLane].Contains(i);
-                l.Double = Competition.BlockedLanes[BlocklaneType.DoubleLane].Contains(i);
-                l.Hurdle = Competition.BlockedLanes[BlocklaneType.RoundHurdleLane].Contains(i);
+                l.Single = Competition.BlockedLanes[BlocklaneType.RoundlaneSingle].Contains(i);
+                l.Double = Competition.BlockedLanes[BlocklaneType.RoundlaneDouble].Contains(i);
+                l.Hurdle = Competition.BlockedLanes[BlocklaneType.RoundlaneHurdle].Contains(i);
                 RoundBlocks.Add(l);
             }
 
@@ -80,8 +80,8 @@ namespace norririo.UI
             {
                 LaneBlockItem l = new LaneBlockItem();
                 l.Lane = i;
-                l.Single = Competition.BlockedLanes[BlocklaneType.SprintLane].Contains(i);
-                l.Hurdle = Competition.BlockedLanes[BlocklaneType.SprintHurdleLane].Contains(i);
+                l.Single = Competition.BlockedLanes[BlocklaneType.SprintSingle].Contains(i);
+                l.Hurdle = Competition.BlockedLanes[BlocklaneType.SprintHurdle].Contains(i);
                 SprintBlocks.Add(l);
             }
         }
@@ -153,9 +153,9 @@ namespace norririo.UI
                 LaneBlockItem lbi = RoundBlocks.FirstOrDefault(r => r.Lane == i);
                 if (lbi != null)
                 {
-                    SetBlockLane(BlocklaneType.SingleLane, i, lbi.Single);
-                    SetBlockLane(BlocklaneType.DoubleLane, i, lbi.Double);
-                    SetBlockLane(BlocklaneType.RoundHurdleLane, i, lbi.Hurdle);
+                    SetBlockLane(BlocklaneType.RoundlaneSingle, i, lbi.Single);
+                    SetBlockLane(BlocklaneType.RoundlaneDouble, i, lbi.Double);
+                    SetBlockLane(BlocklaneType.RoundlaneHurdle, i, lbi.Hurdle);
                 }
             }
         }
@@ -184,8 +184,8 @@ namespace norririo.UI
                 LaneBlockItem lbi = SprintBlocks.FirstOrDefault(r => r.Lane == i);
                 if (lbi != null)
                 {
-                    SetBlockLane(BlocklaneType.SprintLane, i, lbi.Single);
-                    SetBlockLane(BlocklaneType.SprintHurdleLane, i, lbi.Hurdle);
+                    SetBlockLane(BlocklaneType.SprintSingle, i, lbi.Single);
+                    SetBlockLane(BlocklaneType.SprintHurdle, i, lbi.Hurdle);
                 }
             }
         }

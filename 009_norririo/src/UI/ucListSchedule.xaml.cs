@@ -226,11 +226,11 @@ namespace norririo.UI
 
             if (HideCertificate)
             {
-                if (((RoundItem)si).State == RoundState.CertificateIssued) return false;
+                if (((RoundItem)si).State == RoundState.CertificatePrinted) return false;
             }
             if (HideResultsOfficial)
             {
-                if (((RoundItem)si).State == RoundState.JuryApproved) return false;
+                if (((RoundItem)si).State == RoundState.ResultsOfficial) return false;
             }
 
             if (HideWithoutEntries)
@@ -507,7 +507,7 @@ namespace norririo.UI
                 {
                     // Up to and including StartListPublished opens the start list editor; any
                     // later state opens results.
-                    if (SI.State <= RoundState.StartListPublished)
+                    if (SI.State <= RoundState.StartlistOfficial)
                     {
                         EditStartlists(SI);
                     }

@@ -136,7 +136,7 @@ namespace norririo.UI
                 // state opens result entry, so the order of RoundState values decides the target
                 // screen.
                 if(rd!=null)
-                    if (rd.State <= RoundState.StartlistOnline)
+                    if (rd.State <= RoundState.StartlistOfficial)
                     {
                         EditStartlists(rd);
                     }

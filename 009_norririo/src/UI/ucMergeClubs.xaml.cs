@@ -45,7 +45,7 @@ namespace norririo.UI {
             }
             // All moved competitors go out in one flush before the club is deleted, so they never
             // point at a removed club.
-            GlobalListener.Instance.NotifyNetwork("this", lcompetitors, handletype: NetworkChangeHandleType.Flush);
+            GlobalListener.Instance.NotifyNetwork("this", lcompetitors, handletype: NetworkChangeHandleType.Instance);
             // The emptied club is removed from the competition, its navigations dropped, and then
             // the deletion is broadcast.
             fromclub.Competition.Clubs.Remove(fromclub);

@@ -64,7 +64,7 @@ namespace norririo.UI
                 return;
 
             //Add Splittetvents to list
-            if (targetEv.Type == EventType.Multievent)
+            if (targetEv.Type == EventType.Multi)
             {
                 // Only multi-events whose type and evaluation allow split and merge are offered
                 // when the target is a multi-event, and the target itself is excluded.
@@ -266,7 +266,7 @@ namespace norririo.UI
             //Check Data
             if (PreCheckMerge() == false) return;
 
-            if (SelectedTargetEvent.Type == EventType.Multievent)
+            if (SelectedTargetEvent.Type == EventType.Multi)
                 MergeMultiEvents();
             else
                 MergeSingleEvents();

@@ -116,7 +116,7 @@ namespace norririo.UI
             }
 
             // Show notification
-            App.Notify(NotificationLevel.Info, "norririo.resources:ui:team_merge_successful".Translate());
+            App.Notify(NotificationLevel.Information, "norririo.resources:ui:team_merge_successful".Translate());
         }
 
         private void cmbClubs_SelectionChanged(object sender, SelectionChangedEventArgs e)

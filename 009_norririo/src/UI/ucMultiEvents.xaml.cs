@@ -185,7 +185,7 @@ namespace norririo.UI
             var ev = item as Event;
             // Non-multi events are always hidden, whatever the search text says. The text match is
             // case-insensitive on Short or Name.
-            if (ev.Type != EventType.MULTI) return false;
+            if (ev.Type != EventType.Multi) return false;
             if (ev.Short.ToLower().Contains(val) || ev.Name.ToLower().Contains(val)) return true;
 
             return false;
@@ -193,7 +193,7 @@ namespace norririo.UI
 
         private bool FilterMultiEvents(object item)
         {
-            if (((Event) item).Type == EventType.MULTI)
+            if (((Event) item).Type == EventType.Multi)
                 return true;
             return false;
         }
@@ -423,7 +423,7 @@ namespace norririo.UI
                     // Renames the round only when the event is not yet used by another multi
                     // event.
                     if (selectedEvent.Parents.Count == 0) selectedEvent.FirstRound.Name = selectedMultiEvent.Name;
-                    selectedEvent.FirstRound.Type = RoundType.COMBINED;
+                    selectedEvent.FirstRound.Type = RoundType.Final;
                     var subEvent = new Subevent(App.CurrentCompetition.Serie)
                     {
                         Competition = App.CurrentCompetition, Child = selectedEvent,

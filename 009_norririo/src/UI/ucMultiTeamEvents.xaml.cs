@@ -78,11 +78,11 @@ namespace norririo.UI
                 // first hit wins.
                 if (ev.Short != "" && ev.Short != oldcode)
                 {
-                    evnts = StaticJsonStore.JEvents.Values.Where(ee => ee.Shortname.ToLower() == ev.Short.ToLower() && ee.Type == EventType.MultiTeamEvent).ToList();
+                    evnts = StaticJsonStore.JEvents.Values.Where(ee => ee.Shortname.ToLower() == ev.Short.ToLower() && ee.Type == EventType.MultiTeam).ToList();
                 }
                 if (evnts.Count == 0 && ev.Discipline != "" && ev.Discipline != olddisc)
                 {
-                    evnts = StaticJsonStore.JEvents.Values.Where(ee => ee.Longname.ToLower() == ev.Discipline.ToLower() && ee.Type == EventType.MultiTeamEvent).ToList();
+                    evnts = StaticJsonStore.JEvents.Values.Where(ee => ee.Longname.ToLower() == ev.Discipline.ToLower() && ee.Type == EventType.MultiTeam).ToList();
                 }
                 if (evnts.Count > 0)
                 {
@@ -134,7 +134,7 @@ namespace norririo.UI
         {
             Event editev = this.dgMultiTeamEvents.SelectedItem as Event;
             editev.Competition = this.App.CurrentCompetition;
-            editev.Type = EventType.MultiEvent;
+            editev.Type = EventType.MultiTeam;
         }
 
         private void txtFilterEvents_TextChanged(object sender, TextChangedEventArgs e)
@@ -160,7 +160,7 @@ namespace norririo.UI
         {
             string filtertext = this.txtFilterEvents.Text.ToLower();
             Event ev = item as Event;
-            if (ev.Type != EventType.MultiTeamEvent)
+            if (ev.Type != EventType.MultiTeam)
             {
                 return false;
             }
@@ -174,7 +174,7 @@ namespace norririo.UI
 
         private bool FilterMultiTeamEvents(object item)
         {
-            return ((Event)item).Type == EventType.MultiTeamEvent;
+            return ((Event)item).Type == EventType.MultiTeam;
         }
 
         private void dgMultiTeamEvents_PreviewCanExecute(object sender, CanExecuteRoutedEventArgs e)

@@ -49,7 +49,7 @@ namespace norririo.UI {
         }
 
         private bool FilterOfficialComms(object obj) {
-            if (obj is Communication comm && comm.CommunicationType == resources.Enums.CommunicationType.Official)
+            if (obj is Communication comm && comm.CommunicationType == Dradetra.Athletics.Enums.CommunicationType.OfficialCommunication)
                 return true;
             return false;
         }
@@ -61,7 +61,7 @@ namespace norririo.UI {
         private async void btn_NewOfficialCommunication_Click(object sender, RoutedEventArgs e) {
             wdOfficialCommunicationEditor editor = new wdOfficialCommunicationEditor();
             Communication comed = new Communication(DatabaseHost.CurrentCompetition.Serie);
-            comed.CommunicationType = Dradetra.Athletics.Enums.CommunicationType.Official;
+            comed.CommunicationType = Dradetra.Athletics.Enums.CommunicationType.OfficialCommunication;
             comed.CreatedOn = System.DateTime.Now;
             editor.Competition = DatabaseHost.CurrentCompetition;
             editor.OfficialCommunication = comed;
@@ -73,7 +73,7 @@ namespace norririo.UI {
             if (comed.Serie != null)
                 await NetworkApp.SendDataAsync(comed);
             else
-                await NetworkApp.SendDataAsync(comed, norririo.resources.NetworkChangeHandleType.InsertInCollection, DatabaseHost.CurrentCompetition);
+                await NetworkApp.SendDataAsync(comed, norririo.resources.NetworkChangeHandleType.Instance, DatabaseHost.CurrentCompetition);
         }
 
         private async void btn_EditOfficialCommunication_Click(object sender, RoutedEventArgs e) {
@@ -89,7 +89,7 @@ namespace norririo.UI {
                     if (comed.Serie != null)
                         await NetworkApp.SendDataAsync(comed);
                     else
-                        await NetworkApp.SendDataAsync(comed, norririo.resources.NetworkChangeHandleType.InsertInCollection, comp ?? DatabaseHost.CurrentCompetition);
+                        await NetworkApp.SendDataAsync(comed, norririo.resources.NetworkChangeHandleType.Instance, comp ?? DatabaseHost.CurrentCompetition);
                 }
             }
         }

@@ -54,7 +54,7 @@ namespace norririo.UI
                 {
                     // Rounds up to and including Startlist open the start list editor; any later
                     // state opens results instead.
-                    if (roundItem.State <= RoundState.Startlist)
+                    if (roundItem.State <= RoundState.StartlistOfficial)
                     {
                         EditStartlists(roundItem);
                     }

@@ -312,7 +312,7 @@ namespace norririo.UI {
 
             // This method makes no SaveChanges call. All changes go out through the network
             // notification only.
-            GlobalListener.Instance.NotifyNetwork("this", updEntities, null, null, NetworkChangeHandleType.Merge);
+            GlobalListener.Instance.NotifyNetwork("this", updEntities, null, null, NetworkChangeHandleType.Instance);
         }
         #endregion
 
@@ -454,11 +454,11 @@ namespace norririo.UI {
                         se.Value = TextHelper.TimestringToMilliseconds(newVal, ref position);
                     }
                 }
-                else if (evt.Type == EventType.HighJump ||
-                         evt.Type == EventType.WeightThrow ||
-                         evt.Type == EventType.JavelinThrow ||
-                         evt.Type == EventType.PoleVault ||
-                         evt.Type == EventType.ShotPut) {
+                else if (evt.Type == EventType.VerticalJump ||
+                         evt.Type == EventType.Throw ||
+                         evt.Type == EventType.Throw ||
+                         evt.Type == EventType.VerticalJump ||
+                         evt.Type == EventType.Throw) {
                     se.Value = TextHelper.PointsToValue(newVal);
                 }
                 else {
@@ -978,11 +978,11 @@ namespace norririo.UI {
                                     newRecord.Value = TextHelper.TimestringToMilliseconds(recValS, ref position, null);
                                 }
                             }
-                            else if (evt.Type == EventType.HighJump ||
-                                     evt.Type == EventType.WeightThrow ||
-                                     evt.Type == EventType.JavelinThrow ||
-                                     evt.Type == EventType.PoleVault ||
-                                     evt.Type == EventType.ShotPut) {
+                            else if (evt.Type == EventType.VerticalJump ||
+                                     evt.Type == EventType.Throw ||
+                                     evt.Type == EventType.Throw ||
+                                     evt.Type == EventType.VerticalJump ||
+                                     evt.Type == EventType.Throw) {
                                 // Every '.' is removed before conversion, so "1.85" reaches
                                 // PointsToValue as "185".
                                 newRecord.Value = TextHelper.PointsToValue(recValS.Replace(".", ""));
@@ -1122,7 +1122,7 @@ namespace norririo.UI {
                     }
 
                     // Only the first performance of type Final is compared.
-                    var perf = perfGrp.Performances.FirstOrDefault(p => p.Type == CompetitorPerformanceType.Final);
+                    var perf = perfGrp.Performances.FirstOrDefault(p => p.Type == CompetitorPerformanceType.EntryValue);
                     if (perf == null) {
                         continue;
                     }

@@ -290,23 +290,23 @@ namespace norririo.UI
 						Code = usedRecordSet.Code,
 						RecordType = usedRecordSet.RecordValidity switch
 						{
-							RecordValidity.World => RecordType.World,
+							RecordValidity.World => RecordType.WR,
 							RecordValidity.OlympicGames => RecordType.Other,
-							RecordValidity.Continent => RecordType.Continental,
-							RecordValidity.National => RecordType.National,
+							RecordValidity.Continent => RecordType.AR,
+							RecordValidity.National => RecordType.NR,
 							RecordValidity.Region => RecordType.Regional,
 							RecordValidity.District => RecordType.District,
 							RecordValidity.Area => RecordType.Area,
 							RecordValidity.Club => RecordType.Club,
-							RecordValidity.Stadium => RecordType.Stadium,
-							RecordValidity.Meeting => RecordType.Meeting,
+							RecordValidity.Stadium => RecordType.SR,
+							RecordValidity.Meeting => RecordType.MR,
 							_ => RecordType.Other
 						},
 						RecordSubType = usedRecordSet.RecordType switch
 						{
 							PerfDbRecordSubType.Record => RecordSubType.Record,
 							PerfDbRecordSubType.Limit => RecordSubType.Limit,
-							PerfDbRecordSubType.AnnualBest => RecordSubType.AnnualBest,
+							PerfDbRecordSubType.AnnualBest => RecordSubType.YearBest,
 							PerfDbRecordSubType.Other => RecordSubType.Other,
 							_ => RecordSubType.Other
 						}
@@ -317,7 +317,7 @@ namespace norririo.UI
 					// own name.
 					if (new[] { "WR", "WL", "NR", "ER", "EL" }.Contains(trackingItem.Code))
 					{
-						if (trackingItem.RecordSubType == RecordSubType.AnnualBest)
+						if (trackingItem.RecordSubType == RecordSubType.YearBest)
 						{
 							var subTypeName = ("norririo.resources:ui:RecordSubType_" + trackingItem.RecordSubType).GetLocalizedValue<string>();
 							trackingItem.Longname = subTypeName;

@@ -219,7 +219,7 @@ namespace norririo.UI
 
                 if (eventfilter == RegCardEventFilter.Multis)
                 {
-                    list = list.Where(e => e.Round.Event.Type == EventType.Combined).ToList();
+                    list = list.Where(e => e.Round.Event.Type == EventType.Multi).ToList();
                 }
 
 
@@ -230,7 +230,7 @@ namespace norririo.UI
 
                 if (eventfilter == RegCardEventFilter.Throws)
                     list =
-                        list.Where(e => e.Round.Event.Type == EventType.FieldEvent).ToList();
+                        list.Where(e => e.Round.Event.Type == EventType.HorizontalJump).ToList();
             }
 
             

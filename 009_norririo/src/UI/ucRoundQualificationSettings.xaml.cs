@@ -59,11 +59,11 @@ namespace norririo.UI
             }
 
             // Jump, throw and weight share one grid; any other type leaves both grids collapsed.
-            if (Round.Event.Type == Dradetra.Athletics.Enums.EventType.Jump || Round.Event.Type == Dradetra.Athletics.Enums.EventType.Throw)
+            if (Round.Event.Type == Dradetra.Athletics.Enums.EventType.HorizontalJump || Round.Event.Type == Dradetra.Athletics.Enums.EventType.Throw)
             {
                 gdJumpThrowWeightQualificationSettings.Visibility = Visibility.Visible;
             }
-            else if (Round.Event.Type == Dradetra.Athletics.Enums.EventType.Weight)
+            else if (Round.Event.Type == Dradetra.Athletics.Enums.EventType.VerticalJump)
             {
                 gdJumpThrowWeightQualificationSettings.Visibility = Visibility.Visible; 
             }

@@ -87,7 +87,7 @@ namespace norririo.UI
             _notify.AddRange(oldevents.Distinct());
             if (_notify.Count > 0)
             {
-              GlobalListener.Instance.NotifyNetwork("this", _notify.Distinct(), null, null, NetworkChangeHandleType.Normal);
+              GlobalListener.Instance.NotifyNetwork("this", _notify.Distinct(), null, null, NetworkChangeHandleType.Instance);
             }
         }
     }

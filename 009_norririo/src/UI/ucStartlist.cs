@@ -177,9 +177,9 @@ namespace norririo.UI
 
                 // Printing moves an early round on to DataEntrySTF. Later states are left as they
                 // are.
-                if (ucerss.CurrentRounditem.State <= RoundState.Renewed)
+                if (ucerss.CurrentRounditem.State <= RoundState.StartlistSet)
                 {
-                    ucerss.CurrentRounditem.State = RoundState.DataEntrySTF;
+                    ucerss.CurrentRounditem.State = RoundState.StartlistOfficial;
                 }
 
                 checkFollowUpQualification(ucerss.CurrentRounditem);
@@ -211,7 +211,7 @@ namespace norririo.UI
             foreach (var hg in ri.HeatGroups)
             {
                 hg.Entries.Clear();
-                hg.State = HeatgroupState.NH;
+                hg.State = HeatgroupState.HeatSet;
                 if (!isrun || EventTypeHelper.isNonLaneRun(ri.Round.Event.Type))
                 {
                     // After a reset, field events and runs without lanes keep one empty slot: Size
@@ -222,7 +222,7 @@ namespace norririo.UI
 
             SetHeatGroupsItemsSource();
             SetAvailableEntriesItemsSource();
-            ri.State = RoundState.Created;
+            ri.State = RoundState.StartlistSetting;
             DatabaseHost.DataBase.SaveChanges();
             await GlobalListener.Instance.NotifyHeatgroupChanged(this, ri.HeatGroups);
             await NetworkApp.SendDataAsync(ri.GetDataForNetwork()).ConfigureAwait(false);
@@ -492,7 +492,7 @@ namespace norririo.UI
             }
 
             // The team column shows for Team or Block competitions.
-            if (c.Types.Contains(CompetitionType.Team) || c.Types.Contains(CompetitionType.Block))
+            if (c.Types.Contains(CompetitionType.Team_Competition) || c.Types.Contains(CompetitionType.Kids_Athletic_Competition))
             {
                 ShowTeam = true;
             }
@@ -511,7 +511,7 @@ namespace norririo.UI
         private void CreateEntriesForNextRoundIfNeeded(RoundItem ri)
         {
             // For relay events, next-round entries are created once the round is past Renewed.
-            if (ri.State > RoundState.Renewed)
+            if (ri.State > RoundState.StartlistSet)
             { 
                 if (ri?.Round?.Event != null)
                 {
@@ -526,7 +526,7 @@ namespace norririo.UI
 
         private void checkFollowUpQualification(RoundItem ri)
         {
-            if (ri.State > RoundState.Renewed)
+            if (ri.State > RoundState.StartlistSet)
             {
                 if (ri.Round.NextRound != null)
                 {
@@ -896,7 +896,7 @@ namespace norririo.UI
                     return;
                 }
 
-                CompetitorType compType = CompetitorType.Athlete;
+                CompetitorType compType = CompetitorType.Single;
                 if (_rounditem.Round.Event.IsRelayEvent)
                     compType = CompetitorType.Relay;
                 // The bib is first looked up among available entries. After that the search covers
@@ -1014,7 +1014,7 @@ namespace norririo.UI
                             en.Round.SingleEntries.AddIfNotExists(en);
                             en.SetSquad(_rounditem.Squad);
                             en.Timeslot = _rounditem.Timeslot;
-                            en.Type = EntryType.TB;
+                            en.Type = EntryType.NO;
                             if (_rounditem.Round.Event.Parents.Any(p => p.Parent.IsTeamEvent))
                             {
                                 if (comp.TeamClass != null && en.Round.Classes.Contains(comp.TeamClass))
@@ -1028,12 +1028,12 @@ namespace norririo.UI
 
                             if (en.Class == null)
                             {
-                                en.Type = EntryType.TD;
+                                en.Type = EntryType.OC;
                                 en.Class = en.Round.Event.Classes.First();
                             }
 
                             en.Type = en.Round.Event.GetBestFittingEntryType(en.Competitor);
-                            en.Fee = FeeType.Unknown;
+                            en.Fee = FeeType.Normal;
 
                             hg = SetEntryManuallyInNextFreeStartPosition(en, selectedItem);
                             SelectNextFreeStartPosition(hg);
@@ -1559,7 +1559,7 @@ namespace norririo.UI
             }
 
             _startlist.Clear();
-            if (_rounditem.Round.EffectiveSetMode == SetMode.IN || _rounditem.Round.EffectiveSetMode == SetMode.OutIn)
+            if (_rounditem.Round.EffectiveSetMode == SetMode.Single || _rounditem.Round.EffectiveSetMode == SetMode.Mass)
             {
                 foreach (HeatGroup singleHeatGroup in _rounditem.HeatGroups.OrderBy(h => h.HeatNr))
                 {
@@ -1572,7 +1572,7 @@ namespace norririo.UI
                     }
                 }
             }
-            else if (_rounditem.Round.EffectiveSetMode == SetMode.ParaOI)
+            else if (_rounditem.Round.EffectiveSetMode == SetMode.Double)
             {
                 // ParaOI gives each lane two rows.
                 foreach (HeatGroup singleHeatGroup in _rounditem.HeatGroups.OrderBy(h => h.HeatNr))
@@ -1666,8 +1666,8 @@ namespace norririo.UI
                     {
                         foreach (EntryItem entry in _entries.Where(en => en.Entry.Start && !en.StartlistWarnings))
                         {
-                            if (!entry.Entry.Wildcard && entry.Entry.WaitinglistStatus != EntryWaitinglistStatus.NotReserved &&
-                                entry.Entry.WaitinglistStatus != EntryWaitinglistStatus.NotConfirmed)
+                            if (!entry.Entry.Wildcard && entry.Entry.WaitinglistStatus != EntryWaitinglistStatus.Waitinglist &&
+                                entry.Entry.WaitinglistStatus != EntryWaitinglistStatus.Declined)
                             {
                                 entry.Entry.StartlistCheck = true;
                             }
@@ -1677,8 +1677,8 @@ namespace norririo.UI
                     {
                         foreach (EntryItem entry in _entries.Where(en => !en.StartlistWarnings))
                         {
-                            if (!entry.Entry.Wildcard && entry.Entry.WaitinglistStatus != EntryWaitinglistStatus.NotReserved &&
-                                entry.Entry.WaitinglistStatus != EntryWaitinglistStatus.NotConfirmed)
+                            if (!entry.Entry.Wildcard && entry.Entry.WaitinglistStatus != EntryWaitinglistStatus.Waitinglist &&
+                                entry.Entry.WaitinglistStatus != EntryWaitinglistStatus.Declined)
                             {
                                 entry.Entry.StartlistCheck = true;
                             }
@@ -1799,7 +1799,7 @@ namespace norririo.UI
                 {
                     if (rd.Round != riCurrent.Round || rd.Timeslot != riCurrent.Timeslot || rd.Squad != riCurrent.Squad)
                     {
-                        if (rd.State < RoundState.DataEntrySTF && rd.Round.Event.FirstRound == rd.Round)
+                        if (rd.State < RoundState.StartlistOfficial && rd.Round.Event.FirstRound == rd.Round)
                         {
                             if (rd.SingleEntries.All(en => en.HeatGroup == null))
                             {
@@ -1874,7 +1874,7 @@ namespace norririo.UI
                     // set mode, which matches the two-row layout built in
                     // SetHeatGroupsItemsSource. For example, 8 lanes in OutIn gives 16 per heat.
                     var modulo = ri.Round.Event.AvailableLanes;
-                    if (ri.Round.EffectiveSetMode != SetMode.IN)
+                    if (ri.Round.EffectiveSetMode != SetMode.Single)
                     {
                         modulo *= 2;
                     }
@@ -1963,7 +1963,7 @@ namespace norririo.UI
                     App.CurrentCompetition.DefaultTechStartlistMode = stlMode.InternalName;
                 }
 
-                ri.State = RoundState.Renewed;
+                ri.State = RoundState.StartlistSet;
                 INetworkApp networkApp = (INetworkApp)System.Windows.Application.Current;
                 // Short IDs are generated before results are created, so new entries carry IDs
                 // before they go out over the network.
@@ -1996,7 +1996,7 @@ namespace norririo.UI
                 {
                     foreach (var ri in changedRoundsToComplete)
                     {
-                        ri.State = RoundState.Completed;
+                        ri.State = RoundState.StartlistSet;
                         try
                         {
                             if (NetApp != null)
@@ -2050,7 +2050,7 @@ namespace norririo.UI
 
             if (en != null)
             {
-                if (en.Competitor.Type != CompetitorType.Athlete && en.Round.Event.IsRelayEvent)
+                if (en.Competitor.Type != CompetitorType.Single && en.Round.Event.IsRelayEvent)
                 {
                     wdRelayMembers we = new wdRelayMembers(en);
                     WindowHelper.SetDefaultWindowStartupLocation(we);
@@ -2073,7 +2073,7 @@ namespace norririo.UI
                 }
 
                 DispatcherHelper.DoEvents();
-                if (_selectedEntry.Competitor.Type == CompetitorType.Athlete)
+                if (_selectedEntry.Competitor.Type == CompetitorType.Single)
                 {
                     ucEnt.txtFilterCompetitors.Text = "";
                     ucEnt.tcCompetitorTab.IsSelected = true;
@@ -2358,11 +2358,11 @@ namespace norririo.UI
             {
                 // Sub-position 2 in ParaOI uses the visually impaired blocked lanes. All other
                 // rows use the event's blocked lanes.
-                if (_rounditem.Round.EffectiveSetMode == SetMode.ParaOI && hgi.HeatSubPosition == 2)
+                if (_rounditem.Round.EffectiveSetMode == SetMode.Double && hgi.HeatSubPosition == 2)
                 {
-                    if (_rounditem.Round.Event.Competition.BlockedLanes[BlocklaneType.VisualImpaired]!= null)
+                    if (_rounditem.Round.Event.Competition.BlockedLanes[BlocklaneType.RoundlaneDouble]!= null)
                     {
-                        hgi.BlockedLane = _rounditem.Round.Event.Competition.BlockedLanes[BlocklaneType.VisualImpaired].Contains(hgi.HeatPosition);
+                        hgi.BlockedLane = _rounditem.Round.Event.Competition.BlockedLanes[BlocklaneType.RoundlaneDouble].Contains(hgi.HeatPosition);
                         if (hgi.BlockedLane && (hgi.Entry != null || hgi.ParaGuides != null))
                         {
                             hgi.BlockedLaneWithEntry = true;

@@ -58,7 +58,7 @@ namespace norririo.UI
             // gender pick a free number.
             te.Type = CompetitorType.Team;
             te.TeamNumber = 1;
-            te.Gender = Gender.M;
+            te.Gender = Gender.Male;
 
             cmbClubs.Focus();
             // Focus comes first so the selection handler, which ignores changes made without focus

@@ -104,7 +104,7 @@ namespace norririo.UI {
             // for different classes.
             IEnumerable<norririo.jsondata.EvaluationEvent> multichilds = StaticJsonStore.JEvaluationEvents.Values.Where(jee => jee.Multi == ae.Code).DistinctBy(jee => jee.Event);
             // Only mixed team events from the competition's possible base events are offered.
-            IEnumerable<competition.Event> multi_events = new norririo.resources.ObservableList<competition.Event>(this.App.CurrentCompetition.PossibleMultiTeamEventBaseEvents).Where(e => e.Type == EventType.Mixed_Team);
+            IEnumerable<competition.Event> multi_events = new norririo.resources.ObservableList<competition.Event>(this.App.CurrentCompetition.PossibleMultiTeamEventBaseEvents).Where(e => e.Type == EventType.MultiTeam);
             // When the reference data names events for this evaluation code, the list is narrowed
             // to those event shorts; with no reference entries every mixed team event stays
             // listed.
@@ -151,8 +151,8 @@ namespace norririo.UI {
                         {
                             // We create a automatic entry
                             norririo.competition.AlternativeEvaluation ae = new norririo.competition.AlternativeEvaluation(multi.Serie);
-                            ae.Type = norririo.jsondata.EvaluationType.MultiEvaluation;
-                            ae.Key = Dradetra.Athletics.Enums.EvaluationKeyType.Bestof;
+                            ae.Type = Dradetra.Athletics.Enums.EvaluationType.Multi_Event_Competition;
+                            ae.Key = Dradetra.Athletics.Enums.EvaluationKeyType.Team;
                             ae.Code = multi_eval.Shortname;
                             ae.Name = multi_eval.Longname;
                             ae.Classes.Add(multi.Classes.FirstOrDefault());
@@ -419,7 +419,7 @@ namespace norririo.UI {
         {
             norririo.competition.AlternativeEvaluation multi = item as AlternativeEvaluation;
 
-            if (multi.Type == norririo.jsondata.EvaluationType.MultiEvaluation)
+            if (multi.Type == Dradetra.Athletics.Enums.EvaluationType.Multi_Event_Competition)
                 return true;
 
             return false;
@@ -434,7 +434,7 @@ namespace norririo.UI {
 
             AlternativeEvaluation altevspec = item as AlternativeEvaluation;
 
-            if (altevspec.Type == norririo.jsondata.EvaluationType.MultiEvaluation)
+            if (altevspec.Type == Dradetra.Athletics.Enums.EvaluationType.Multi_Event_Competition)
             {
                 // The key is matched by its enum name, so typing part of the key name finds the
                 // entry.

@@ -197,16 +197,16 @@ namespace norririo.UI
             Competition competition = App.CurrentCompetition; //holt den Wettkampf
             // Single events are always added to the competition types; relay, kids relay and
             // combined types are added only when a selected parameter needs them.
-            competition.Types.AddIfNotExists(CompetitionType.einzel); //und Anlegen mit dem einzel wird bisher immer vorhanden sein
+            competition.Types.AddIfNotExists(CompetitionType.Stadium_Competition); //und Anlegen mit dem einzel wird bisher immer vorhanden sein
 
             if (wizardParameterList.Any(p => EventTypeHelper.isTeamEventWithoutKiLa(p.JsonEventItem.Event.Type))) //wenn es eine Staffel gibt
-                competition.Types.AddIfNotExists(CompetitionType.staffel); //std Staffel anlegen
+                competition.Types.AddIfNotExists(CompetitionType.Team_Competition); //std Staffel anlegen
 
             if (wizardParameterList.Any(p => EventTypeHelper.isKilaTeamEvent(p.JsonEventItem.Event.Type)))//wenn es einen KiLa Stafffel gibt
-                competition.Types.AddIfNotExists(CompetitionType.kilaStaffel);//KislaStafflege anvlegen (das sagt nur das es diesen Typ auf dem Wettkampf gibt)
+                competition.Types.AddIfNotExists(CompetitionType.Kids_Athletic_Competition);//KislaStafflege anvlegen (das sagt nur das es diesen Typ auf dem Wettkampf gibt)
 
-            if (wizardParameterList.Any(p => p.JsonEventItem.Event.Type == Dradetra.Athletics.Enums.EventType.Combined))//wenn es Combined gibt
-                competition.Types.AddIfNotExists(CompetitionType.mehrkampf);//Mehrkampf wird angelegt (das sagt nur das es diesen Typ auf dem Wettkampf gibt
+            if (wizardParameterList.Any(p => p.JsonEventItem.Event.Type == Dradetra.Athletics.Enums.EventType.Multi))//wenn es Combined gibt
+                competition.Types.AddIfNotExists(CompetitionType.Multievent_Competition);//Mehrkampf wird angelegt (das sagt nur das es diesen Typ auf dem Wettkampf gibt
 
             // Über alle zur erstellung der Events markierten eingaben gehen
             foreach (var p in wizardParameterList.Where(p => p.inUse))
@@ -248,7 +248,7 @@ namespace norririo.UI
                 }
                 else
                 {
-                    if (e.Type == Dradetra.Athletics.Enums.EventType.ShotPut)
+                    if (e.Type == Dradetra.Athletics.Enums.EventType.Throw)
                     {
                         ec.HasHeight = true;
                         ec.Height = p.WeightHeight;
@@ -273,11 +273,11 @@ namespace norririo.UI
                 // Combined and team events get one final round if they have none, and their child
                 // events come from the JSON evaluation events matched by combined event and class
                 // short name.
-                if (p.JsonEventItem.Event.Type == Dradetra.Athletics.Enums.EventType.Combined || EventTypeHelper.isTeamEvent(p.JsonEventItem.Event.Type))
+                if (p.JsonEventItem.Event.Type == Dradetra.Athletics.Enums.EventType.Multi || EventTypeHelper.isTeamEvent(p.JsonEventItem.Event.Type))
                 {
                     if (e.Rounds.Count == 0)
                     {
-                        e.CreateDefaultRound(RoundType.final, e.Name, null, null);
+                        e.CreateDefaultRound(RoundType.Final, e.Name, null, null);
                     }
 
                     if (p.EvaluationClass != null)

@@ -115,10 +115,10 @@ namespace norririo.UI {
             get {
                 // Shows the entered value only while marked and only where no class setup supplies
                 // it, e.g. 2000 entered gives "(2000mm)".
-                if (Event.Event.Type == EventType.HJ && EventEvalClass.EventClass == null && _isMarked) {
+                if (Event.Event.Type == EventType.VerticalJump && EventEvalClass.EventClass == null && _isMarked) {
                     return $"({WeightHeight.ToString()}mm)";
                 }
-                if (Event.Event.Type == EventType.SP && EventEvalClass.EventClass == null && _isMarked) {
+                if (Event.Event.Type == EventType.Throw && EventEvalClass.EventClass == null && _isMarked) {
                     return $"({WeightHeight.ToString()}g)";
                 }
                 return "";
@@ -144,7 +144,7 @@ namespace norririo.UI {
                     _isMarked = false;
                 }
                 else
-                    if (Event.Event.Type == EventType.HJ && EventEvalClass.EventClass == null && value) {
+                    if (Event.Event.Type == EventType.VerticalJump && EventEvalClass.EventClass == null && value) {
                     // Only an unset height or weight prompts: when the class already has its own
                     // event setup, the tick is taken as is.
                     wdInputbox inputboxwindow = new wdInputbox {
@@ -157,7 +157,7 @@ namespace norririo.UI {
                     _isMarked = (!String.IsNullOrEmpty(inputboxwindow.InputText)) && Decimal.TryParse(inputboxwindow.InputText, out _weightheight);
                 }
                 else
-                    if (Event.Event.Type == EventType.SP && EventEvalClass.EventClass == null && value) {
+                    if (Event.Event.Type == EventType.Throw && EventEvalClass.EventClass == null && value) {
                     wdInputbox inputboxwindow = new wdInputbox {
                         Prompt = LocExtension.GetLocalizedValue<string>("norririo.resources:ui:enter_weight"),
                     };

@@ -72,15 +72,15 @@ namespace norririo.UI
                         // give group results, everything else gives qualification.
                         if (EventTypeHelper.isRun(ec.Event.Event.Type))
                         {
-                            wp.FirstRoundType = wp.SecondRoundType = wp.ThirdRoundType = Dradetra.Athletics.Enums.RoundType.EndResult;
+                            wp.FirstRoundType = wp.SecondRoundType = wp.ThirdRoundType = Dradetra.Athletics.Enums.RoundType.Final;
                         }
-                        else if (ec.Event.Event.Type==Dradetra.Athletics.Enums.EventType.Jump)
+                        else if (ec.Event.Event.Type==Dradetra.Athletics.Enums.EventType.VerticalJump)
                         {
-                            wp.FirstRoundType = wp.SecondRoundType = wp.ThirdRoundType = Dradetra.Athletics.Enums.RoundType.GroupResult;
+                            wp.FirstRoundType = wp.SecondRoundType = wp.ThirdRoundType = Dradetra.Athletics.Enums.RoundType.Tech_PreEndRound;
                         }
                         else
                         {
-                            wp.FirstRoundType = wp.SecondRoundType = wp.ThirdRoundType = Dradetra.Athletics.Enums.RoundType.Qualification;
+                            wp.FirstRoundType = wp.SecondRoundType = wp.ThirdRoundType = Dradetra.Athletics.Enums.RoundType.Tech_Qualification;
                         }
                         // New parameters default their first round to the competition start.
                         wp.FirstRoundDate = App.CurrentCompetition.Start;

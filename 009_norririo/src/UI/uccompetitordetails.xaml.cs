@@ -163,7 +163,7 @@ namespace norririo.UI
 				// The next bib is one above the highest numeric bib among the other athletes. The
 				// new competitor is excluded because it may already sit in the list. For example,
 				// if the highest existing bib is 41, the new one gets 42.
-				var ccc = competition?.Competitors.Where(cc => !ReferenceEquals(cc, c) && cc.Type == CompetitorType.ATHLETE).OrderByDescending(cc => cc.NumericBib).FirstOrDefault();
+				var ccc = competition?.Competitors.Where(cc => !ReferenceEquals(cc, c) && cc.Type == CompetitorType.Single).OrderByDescending(cc => cc.NumericBib).FirstOrDefault();
 				if (ccc != null)
 				{
 					c.Bib = (ccc.NumericBib + 1).ToString();
@@ -173,7 +173,7 @@ namespace norririo.UI
 					// This fallback runs only when there is no other athlete. The count plus one
 					// is then "1". If no competition is found, the nullable sum has no value and
 					// its ToString gives an empty bib.
-					c.Bib = (competition?.Competitors.Count(cc => !ReferenceEquals(cc, c) && cc.Type == CompetitorType.ATHLETE) + 1).ToString();
+					c.Bib = (competition?.Competitors.Count(cc => !ReferenceEquals(cc, c) && cc.Type == CompetitorType.Single) + 1).ToString();
 				}
 
 				c.Nation = _lastNation;
@@ -393,8 +393,8 @@ namespace norririo.UI
 				{
 					if (!ev.IsTeamEvent)
 					{
-						if ((c.Type == CompetitorType.ATHLETE && !ev.IsRelayEvent) ||
-							(c.Type == CompetitorType.RELAY && ev.IsRelayEvent))
+						if ((c.Type == CompetitorType.Single && !ev.IsRelayEvent) ||
+							(c.Type == CompetitorType.Relay && ev.IsRelayEvent))
 						{
 							if (c.SingleEntries.FirstOrDefault(ee => ee.Round == ev.FirstRound) == null)
 							{
@@ -457,7 +457,7 @@ namespace norririo.UI
 			if (c.Club != null && c.Club.RegionObj != null && !string.IsNullOrEmpty(c.Code))
 			{
 				List<Competitor> dupeCheck2 = c.Competition.Competitors.Where(cc =>
-					cc.Type == CompetitorType.ATHLETE && cc.Club != null && cc.Club.RegionObj != null &&
+					cc.Type == CompetitorType.Single && cc.Club != null && cc.Club.RegionObj != null &&
 					cc.Club.RegionObj == c.Club.RegionObj && cc.Code == c.Code).ToList();
 
 				if (dupeCheck2.Count > 1)
@@ -877,7 +877,7 @@ namespace norririo.UI
                     // excluded one. Only otherwise is the World Athletics ID tried.
                     if (competitor.GuidCode != null || !string.IsNullOrWhiteSpace(competitor.NEDExternalId) ||
                         (competitor.DradetraGuid != null && competitor.DradetraGuid != Guid.Empty &&
-                         competitor.Tenant.GetValueOrDefault() != TenantIdentifier.Ted24))
+                         competitor.Tenant.GetValueOrDefault() != TenantIdentifier.World))
                     {
                         PerfDbCommunicator communicator = new PerfDbCommunicator();
                         await communicator.UpdateAllCompetitorSbPb(competitor);

@@ -514,7 +514,7 @@ namespace norririo.UI
     {
       if (!(((FrameworkElement)sender).DataContext is Round)) return;
 
-      if (((Round)((FrameworkElement)sender).DataContext).Event.Type == EventType.HEI)
+      if (((Round)((FrameworkElement)sender).DataContext).Event.Type == EventType.VerticalJump)
       {
         new wdHeightEdit((Round)((FrameworkElement)sender).DataContext)
         {

@@ -87,7 +87,7 @@ namespace norririo.UI
             {
                 // Relies on the declared order of HeatgroupState: only states from OnList through
                 // Current, inclusive, pass while the checkbox is ticked.
-                if (hg.State < HeatgroupState.OnList || hg.State > HeatgroupState.Current)
+                if (hg.State < HeatgroupState.StartlistOfficial || hg.State > HeatgroupState.InProgress)
                     return false;
             }
             return true;
@@ -194,7 +194,7 @@ namespace norririo.UI
                                 };
                                 // In high jump, an entry whose remainingXcount for its last
                                 // ordered result is 3 or more is sent disabled.
-                                if (se.HeatGroup.Round.Event.Type == EventType.High)
+                                if (se.HeatGroup.Round.Event.Type == EventType.VerticalJump)
                                 {
                                     if (y.remainingXcount(y.OrderedResults.LastOrDefault()) >= 3)
                                         r.IsEnabled = false;
@@ -431,7 +431,7 @@ namespace norririo.UI
                                 // PreviousResult is the entry's result at the current height for
                                 // high jump, and the result at the current try index for runs and
                                 // jumps. A negative try or no results clears it.
-                                if (se.HeatGroup.Round.Event.Type == EventType.High)
+                                if (se.HeatGroup.Round.Event.Type == EventType.VerticalJump)
                                 {
                                     if (se.HeatGroup.CurrentHeight == null)
                                     {
@@ -443,8 +443,8 @@ namespace norririo.UI
                                             se.Results?.FirstOrDefault(res => res.Height == se.HeatGroup.CurrentHeight);
                                     }
                                 }
-                                else if (se.HeatGroup.Round.Event.Type == EventType.Run ||
-                                         se.HeatGroup.Round.Event.Type == EventType.Jump)
+                                else if (se.HeatGroup.Round.Event.Type == EventType.GenericRun ||
+                                         se.HeatGroup.Round.Event.Type == EventType.HorizontalJump)
                                 {
                                     if (se.HeatGroup.CurrentTry < 0 || se.OrderedResults == null)
                                     {
@@ -487,7 +487,7 @@ namespace norririo.UI
                         {
                             if (se.HeatGroup != null)
                             {
-                                if (se.HeatGroup.Round.Event.Type == EventType.High)
+                                if (se.HeatGroup.Round.Event.Type == EventType.VerticalJump)
                                 {
                                     if (se.HeatGroup.CurrentHeight == null)
                                     {
@@ -499,8 +499,8 @@ namespace norririo.UI
                                             se.Results?.FirstOrDefault(res => res.Height == se.HeatGroup.CurrentHeight);
                                     }
                                 }
-                                else if (se.HeatGroup.Round.Event.Type == EventType.Run ||
-                                         se.HeatGroup.Round.Event.Type == EventType.Jump)
+                                else if (se.HeatGroup.Round.Event.Type == EventType.GenericRun ||
+                                         se.HeatGroup.Round.Event.Type == EventType.HorizontalJump)
                                 {
                                     if (se.HeatGroup.CurrentTry < 0 || se.OrderedResults == null)
                                     {
@@ -581,14 +581,14 @@ namespace norririo.UI
                                     // to the network.
                                     try
                                     {
-                                        if (se.HeatGroup.Round.Event.Type == EventType.Run ||
-                                            se.HeatGroup.Round.Event.Type == EventType.Jump)
+                                        if (se.HeatGroup.Round.Event.Type == EventType.GenericRun ||
+                                            se.HeatGroup.Round.Event.Type == EventType.HorizontalJump)
                                         {
                                             // The cast drops any fractional part, for example 2.0
                                             // becomes try 2.
                                             se.HeatGroup.CurrentTry = (int) curtry;
                                         }
-                                        else if (se.HeatGroup.Round.Event.Type == EventType.High)
+                                        else if (se.HeatGroup.Round.Event.Type == EventType.VerticalJump)
                                         {
                                             // The height must match exactly; when none does,
                                             // CurrentHeight keeps its old value.
@@ -633,32 +633,32 @@ namespace norririo.UI
                             switch (ls.EventState)
                             {
                                 
-                                case LiveEventState.Completed:
-                                    hg.State = HeatgroupState.Completed;
+                                case LiveEventState.Finished:
+                                    hg.State = HeatgroupState.Finished;
                                     // The round is marked completed only once every heat group in
                                     // it is completed, and only when the round is still below
                                     // Completed in RoundState order.
-                                    if (hg.Round.HeatGroups.All(g => g.State == HeatgroupState.Completed) &&
-                                        hg.Round.State < RoundState.Completed)
+                                    if (hg.Round.HeatGroups.All(g => g.State == HeatgroupState.Finished) &&
+                                        hg.Round.State < RoundState.Finished)
                                     {
-                                        hg.RoundSquadState = RoundState.Completed;
+                                        hg.RoundSquadState = RoundState.Finished;
                                     }
                                     break;
                                 case LiveEventState.InProgress:
-                                    hg.State = HeatgroupState.Current;
+                                    hg.State = HeatgroupState.InProgress;
                                     // Moves the round to Active only while it is below Active, so
                                     // a round that is already completed is never moved back.
-                                    if (hg.Round.HeatGroups.Any(g => g.State == HeatgroupState.Current) &&
-                                        hg.Round.State < RoundState.Active)
+                                    if (hg.Round.HeatGroups.Any(g => g.State == HeatgroupState.InProgress) &&
+                                        hg.Round.State < RoundState.InProgress)
                                     {
-                                        hg.RoundSquadState = RoundState.Active;
+                                        hg.RoundSquadState = RoundState.InProgress;
                                     }
                                     break;
-                                case LiveEventState.Prepared:
-                                    hg.State = HeatgroupState.OnList;
+                                case LiveEventState.StartlistAvailable:
+                                    hg.State = HeatgroupState.StartlistOfficial;
                                     break;
-                                case LiveEventState.Waiting:
-                                    hg.State = HeatgroupState.Waiting;
+                                case LiveEventState.None:
+                                    hg.State = HeatgroupState.HeatSet;
                                     break;
                             }
 

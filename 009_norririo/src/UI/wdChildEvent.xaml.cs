@@ -55,7 +55,7 @@ namespace norririo.UI
                     if (!ParentEvent.AllClassMultiEvent)
                     {
                         all = ParentEvent.Competition.SingleEvents.Where(se => se.MatchClasses(ParentEvent) > 0);
-                        if (ParentEvent.Type == resources.Enums.EventType.KILAT)
+                        if (ParentEvent.Type == Dradetra.Athletics.Enums.EventType.KiLaTeam)
                         {
                             // For a KILAT parent the candidates are combined events, not single
                             // events.

@@ -170,7 +170,7 @@ namespace norririo.UI
 
                     // Only single participants are listed; teams never show here, even when they
                     // match the search.
-                    if (ne.Type != CompetitorType.Participant) return false;
+                    if (ne.Type != CompetitorType.Single) return false;
 
                     if (string.IsNullOrEmpty(search)) return true;
 

@@ -158,7 +158,7 @@ namespace norririo.UI
         {
             if (!(((Button)sender).DataContext is Round r)) return;
             // Jump events open the height editor instead of the general round settings dialog.
-            if (r.Event.Type == EventType.Jump)
+            if (r.Event.Type == EventType.VerticalJump)
             {
                 wdHeightEdit we= new wdHeightEdit(r)
                    { WindowStartupLocation = WindowStartupLocation.CenterOwner, 

@@ -185,12 +185,12 @@ namespace norririo.UI
                 if (c == v) c = 0;
 
 
-                z.Type = IntermediateType.CoupledWithSplit;
+                z.Type = IntermediateType.Round;
                 // Only the first point created, the finish at the full course length, is coupled
                 // without a split and flagged as finish.
                 if (n == s)
                 {
-                    z.Type = IntermediateType.CoupledWithoutSplit;
+                    z.Type = IntermediateType.Finish;
                     z.IsFinish = true;
                 }
 

@@ -280,9 +280,9 @@ namespace norririo.UI
                 var schedules = _app.ScheduleProvider.SchedulerItems;
 
 
-                if (schedules.All(s => s.State >= RoundState.ResultsFinished || (s.State <= RoundState.GeneratingHeats)))
+                if (schedules.All(s => s.State >= RoundState.Finished || (s.State <= RoundState.RoundSet)))
                 {
-                    var finishedSchedules = schedules.Count(s => s.State >= RoundState.ResultsFinished);
+                    var finishedSchedules = schedules.Count(s => s.State >= RoundState.Finished);
 
                     if (finishedSchedules >= 1)
                     {
@@ -434,7 +434,7 @@ namespace norririo.UI
             objs.Add(_app.CurrentCompetition);
             objs.AddRange(_app.CurrentCompetition.Records);
             objs.AddRange(_app.CurrentCompetition.TrackingRecordItems);
-            GlobalListener.Instance.NotifyNetwork("this", objs, null, null, NetworkChangeHandleType.Save);
+            GlobalListener.Instance.NotifyNetwork("this", objs, null, null, NetworkChangeHandleType.Instance);
         }
 
         private void butRecords_Click(object sender, RoutedEventArgs e)
@@ -731,7 +731,7 @@ namespace norririo.UI
             objs.AddRange(_app.CurrentCompetition.HardwareDevices);
 
 
-            GlobalListener.Instance.NotifyNetwork("this", objs, null, null, NetworkChangeHandleType.Save);
+            GlobalListener.Instance.NotifyNetwork("this", objs, null, null, NetworkChangeHandleType.Instance);
         }
 
         private void butCompetitionSettings_Click(object sender, RoutedEventArgs e)
@@ -795,7 +795,7 @@ namespace norririo.UI
             objs.AddRange(_app.DataBase.Serie.IntermediateTimes);
             objs.AddRange(_app.DataBase.Serie.IntermediateTimeValues);
 
-            GlobalListener.Instance.NotifyNetwork("this", objs, null, null, NetworkChangeHandleType.Save);
+            GlobalListener.Instance.NotifyNetwork("this", objs, null, null, NetworkChangeHandleType.Instance);
         }
 
         private void butCompetitionSetup_Click(object sender, RoutedEventArgs e)
@@ -848,7 +848,7 @@ namespace norririo.UI
             objs.AddRange(_app.DataBase.Serie.Fees);
             objs.AddRange(_app.DataBase.Serie.ExtraFees);
 
-            GlobalListener.Instance.NotifyNetwork("this", objs, null, null, NetworkChangeHandleType.Save);
+            GlobalListener.Instance.NotifyNetwork("this", objs, null, null, NetworkChangeHandleType.Instance);
         }
 
         private void butFees_Click(object sender, RoutedEventArgs e)
@@ -1425,20 +1425,20 @@ namespace norririo.UI
                 foreach (var sI in _app.ScheduleProvider.SchedulerItems)
                 {
                     if (sI.EntriesCount == 0)
-                        sI.State = RoundState.Unknown;
+                        sI.State = RoundState.None;
                     else
                     {
                         if (sI.HeatGroups.Any() && sI.SingleEntries.Any(se => se.HeatGroup != null))
                         {
-                            sI.State = RoundState.NotGenerated;
+                            sI.State = RoundState.StartlistSet;
                             foreach (var hG in sI.HeatGroups)
                             {
-                                hG.State = HeatgroupState.Assigning;
+                                hG.State = HeatgroupState.HeatSet;
                             }
                             continue;
                         }
 
-                        sI.State = RoundState.GeneratingHeats;
+                        sI.State = RoundState.RoundSet;
                     }
 
                 }

@@ -281,7 +281,7 @@ namespace norririo.UI
 
             if (Entry is SingleEntry)
             {
-                if (comp.Type != CompetitorType.Individual)
+                if (comp.Type != CompetitorType.Single)
                     return false;
 
                 // For a relay of a team competitor, only athletes belonging to that same team in a
@@ -337,7 +337,7 @@ namespace norririo.UI
 
                 if (FilterAge)
                 {
-                    if (comp.Type == CompetitorType.Individual)
+                    if (comp.Type == CompetitorType.Single)
                     {
                         if (Entry.Class != null)
                         {
@@ -350,7 +350,7 @@ namespace norririo.UI
                             return false;
                         }
                     }
-                    else if (comp.Type == CompetitorType.Mixed)
+                    else if (comp.Type == CompetitorType.Relay)
                     {
                         // A Mixed competitor passes the age filter when at least one of its single
                         // entries has a class within the allowed range. A competitor with no
@@ -485,7 +485,7 @@ namespace norririo.UI
             var comp = Entry.isTeamEntry
                 ? CurrentCompetition.Competitors.Where(t => !(t.Type == CompetitorType.Team))
                     .FirstOrDefault(s => s.Bib == txtBib.Text)
-                : CurrentCompetition.Competitors.Where(t => t.Type == CompetitorType.Individual)
+                : CurrentCompetition.Competitors.Where(t => t.Type == CompetitorType.Single)
                     .FirstOrDefault(s => s.Bib == txtBib.Text);
 
             if (comp == null)
@@ -701,7 +701,7 @@ namespace norririo.UI
                 // round's matching entry. This only happens when that entry has no heat yet and
                 // still holds exactly the original lineup, so edits made there are not
                 // overwritten.
-                if (singleEntry.Competitor.Type == CompetitorType.Mixed)
+                if (singleEntry.Competitor.Type == CompetitorType.Relay)
                 {
                     if (GetOrderChanged())
                     {

@@ -24,13 +24,13 @@ namespace norririo.competition.Athletex
             // Any other gender value leaves gender null in the output.
             switch (c.Gender)
             {
-                case resources.Enums.Gender.Male:
+                case Dradetra.Athletics.Enums.Gender.Male:
                     this.gender = "M";
                     break;
-                case resources.Enums.Gender.Female:
+                case Dradetra.Athletics.Enums.Gender.Female:
                     this.gender = "F";
                     break;
-                case resources.Enums.Gender.Mixed:
+                case Dradetra.Athletics.Enums.Gender.Mixed:
                     this.gender = "X";
                     break;
 
@@ -85,13 +85,13 @@ namespace norririo.competition.Athletex
                 switch (this.gender.ToLower())
                 {
                     case "m":
-                        c.Gender = resources.Enums.Gender.Male;
+                        c.Gender = Dradetra.Athletics.Enums.Gender.Male;
                         break;
                     case "f":
-                        c.Gender = resources.Enums.Gender.Female;
+                        c.Gender = Dradetra.Athletics.Enums.Gender.Female;
                         break;
                     case "x":
-                        c.Gender = resources.Enums.Gender.Mixed;
+                        c.Gender = Dradetra.Athletics.Enums.Gender.Mixed;
                         break;
 
                 }

@@ -22,13 +22,13 @@ namespace norririo.competition.Athletex
             nation = c.Nation;
             switch (c.Gender)
             {
-                case resources.Enums.Gender.Male:
+                case Dradetra.Athletics.Enums.Gender.Male:
                     gender = "m";
                     break;
-                case resources.Enums.Gender.Female:
+                case Dradetra.Athletics.Enums.Gender.Female:
                     gender = "f";
                     break;
-                case resources.Enums.Gender.Mixed:
+                case Dradetra.Athletics.Enums.Gender.Mixed:
                     gender = "x";
                     break;
                 default:
@@ -114,7 +114,7 @@ namespace norririo.competition.Athletex
             // The club always comes from eb and is overwritten even for matched competitors, so a
             // null eb detaches the athlete from its club.
             c.Club = cl;
-            c.Type = resources.Enums.CompetitorType.Athlete;
+            c.Type = Dradetra.Athletics.Enums.CompetitorType.Single;
             if (this.PersonGUID.HasValue)
             {
                 c.GuidCode = this.PersonGUID;
@@ -129,13 +129,13 @@ namespace norririo.competition.Athletex
                 switch (this.gender.ToLower())
                 {
                     case "m":
-                        c.Gender = resources.Enums.Gender.Male;
+                        c.Gender = Dradetra.Athletics.Enums.Gender.Male;
                         break;
                     case "f":
-                        c.Gender = resources.Enums.Gender.Female;
+                        c.Gender = Dradetra.Athletics.Enums.Gender.Female;
                         break;
                     case "x":
-                        c.Gender = resources.Enums.Gender.Mixed;
+                        c.Gender = Dradetra.Athletics.Enums.Gender.Mixed;
                         break;
 
                 }

@@ -26,19 +26,19 @@ namespace norririo.competition.Athletex
             }
             // The lists stay null when there are no competitors of that type, so they are left out
             // of the JSON.
-            if (c.Competitors.Count(com => com.Type == resources.Enums.CompetitorType.Athlete) > 0)
+            if (c.Competitors.Count(com => com.Type == Dradetra.Athletics.Enums.CompetitorType.Single) > 0)
             {
                 ATHLETES = new List<AthletexAthlete>();
-                foreach (Competitor ch in c.Competitors.Where(com => com.Type == resources.Enums.CompetitorType.Athlete))
+                foreach (Competitor ch in c.Competitors.Where(com => com.Type == Dradetra.Athletics.Enums.CompetitorType.Single))
                 {
                     ATHLETES.Add(new AthletexAthlete(ch, setStatus));
                 }
             }
 
-            if (c.Competitors.Count(com => com.Type == resources.Enums.CompetitorType.Relay) > 0)
+            if (c.Competitors.Count(com => com.Type == Dradetra.Athletics.Enums.CompetitorType.Relay) > 0)
             {
                 RELAYS = new List<AthletexRelay>();
-                foreach (Competitor ch in c.Competitors.Where(com => com.Type == resources.Enums.CompetitorType.Relay))
+                foreach (Competitor ch in c.Competitors.Where(com => com.Type == Dradetra.Athletics.Enums.CompetitorType.Relay))
                 {
                     RELAYS.Add(new AthletexRelay(ch, setStatus));
                 }
@@ -114,7 +114,7 @@ namespace norririo.competition.Athletex
             }
 
             //Solve Problem if first relay in Competition has same obj as Club
-            foreach (Competitor re in c.Competitors.Where(c => c.Type == resources.Enums.CompetitorType.Relay && c.RelayNumber == 1))
+            foreach (Competitor re in c.Competitors.Where(c => c.Type == Dradetra.Athletics.Enums.CompetitorType.Relay && c.RelayNumber == 1))
             {
                 if (re.Lastname.Trim() == re.Club.Name.Trim())
                 {
@@ -134,7 +134,7 @@ namespace norririo.competition.Athletex
             }
 
             //Solve Problem if first team in Competition has same obj as Club
-            foreach (Competitor t in c.Competitors.Where(c => c.Type == resources.Enums.CompetitorType.Team && c.TeamNumber == 1))
+            foreach (Competitor t in c.Competitors.Where(c => c.Type == Dradetra.Athletics.Enums.CompetitorType.Team && c.TeamNumber == 1))
             {
                 if (t.Lastname.Trim() == t.Club.Name.Trim())
                 {

@@ -139,7 +139,7 @@ namespace norririo.competition.Athletex
                     }
                 }
             }
-            else if (eventTarget.Type == EventType.Team)
+            else if (eventTarget.Type == EventType.Cup)
             {
                 e = competition.Serie.MultiEntries.FirstOrDefault(en => en.BradaTroIds.Contains(id));
                 if (e == null)
@@ -176,11 +176,11 @@ namespace norririo.competition.Athletex
 
                     if (comp != null)
                     {
-                        if (comp.Type == CompetitorType.Person)
+                        if (comp.Type == CompetitorType.Single)
                         {
                             // Same numbering as for teams, but over the club's person entries in
                             // the round, stored as RelayNumber.
-                            var number = comp.Club.Competitors.Where(c => c.Type == CompetitorType.Person).SelectMany(c => c.SingleEntries).Count(en => en != e && en.Round == roundTarget) + 1;
+                            var number = comp.Club.Competitors.Where(c => c.Type == CompetitorType.Single).SelectMany(c => c.SingleEntries).Count(en => en != e && en.Round == roundTarget) + 1;
                             comp.RelayNumber = number;
                             if (number > 1 && comp.Lastname.Trim() == comp.Club.Name.Trim())
                             {

@@ -128,7 +128,7 @@ namespace norririo.competition.Athletex
             {
                 // A lookup failure here is only logged, so the import goes on with the event.
                 var jev = StaticJsonStore.JEvents.Values.FirstOrDefault(j => StringComparer.OrdinalIgnoreCase.Equals(j.ShortnameInternational, this.dis));
-                if (jev != null && jev.Type == EventType.MK_Arbeitsbesprechung)
+                if (jev != null && jev.Type == EventType.Multi)
                 {
                     GlobalListener.Instance.NotifyGlobalLog(this, "Found to Skip: MK-M " + dis, GlobalLogLevel.Debug);
                     return null;
@@ -225,14 +225,14 @@ namespace norririo.competition.Athletex
 
                 // [Para] and [Parax] Event Parameters
 
-                if (athevent.Type == EventType.Weight)
+                if (athevent.Type == EventType.Throw)
                 {
                     if (param.weight != null)
                     {
                         ec.Weight = decimal.Parse(param.weight.Value.ToString(), defaultNfi);
                     }
                 }
-                else if (athevent.Type == EventType.High)
+                else if (athevent.Type == EventType.VerticalJump)
                 {
                     if (param.height != null)
                     {
@@ -285,14 +285,14 @@ namespace norririo.competition.Athletex
                         switch (round.type)
                         {
                             case "TF": athevent.FirstRound.Type = RoundType.Final; break;
-                            case "TIM": athevent.FirstRound.Type = RoundType.Heat; break;
-                            case "PRE": athevent.FirstRound.Type = RoundType.Preliminary; break;
-                            case "INT": athevent.FirstRound.Type = RoundType.Intermediate; break;
+                            case "TIM": athevent.FirstRound.Type = RoundType.Run_PreliminaryHeats; break;
+                            case "PRE": athevent.FirstRound.Type = RoundType.Run_PreliminaryHeats; break;
+                            case "INT": athevent.FirstRound.Type = RoundType.Run_IntermediateHeats; break;
                             case "SEM": athevent.FirstRound.Type = RoundType.Final; break;
-                            case "TQ": athevent.FirstRound.Type = RoundType.Qualification; break;
-                            case "QUA": athevent.FirstRound.Type = RoundType.Qualification; break;
+                            case "TQ": athevent.FirstRound.Type = RoundType.Tech_Qualification; break;
+                            case "QUA": athevent.FirstRound.Type = RoundType.Tech_Qualification; break;
                             case "FIN": athevent.FirstRound.Type = RoundType.Final; break;
-                            case "ABF": athevent.FirstRound.Type = RoundType.Timed; break;
+                            case "ABF": athevent.FirstRound.Type = RoundType.Run_ABFinal; break;
                             case "MUL": athevent.FirstRound.Type = RoundType.Final; break;
                             default: athevent.FirstRound.Type = RoundType.Final; break;
                         }
@@ -334,7 +334,7 @@ namespace norririo.competition.Athletex
                         round.Name = parent.Name;
                         if (athevent.Type.isTechnicalEvent())
                         {
-                            if (parent.Type == EventType.Team || round.Event.Type == EventType.Heightmen)
+                            if (parent.Type == EventType.Cup || round.Event.Type == EventType.VerticalJump)
                                 round.Tries = 3;
                             else
                                 round.Tries = 3;
@@ -351,7 +351,7 @@ namespace norririo.competition.Athletex
                     round.Name = LocExtension.GetLocalizedValue<String>("norririo.resources:ui:RoundType_" + round.Type);
                     if (athevent.Type.isTechnicalEvent())
                     {
-                        if (athevent.Type == EventType.Heightmen)
+                        if (athevent.Type == EventType.VerticalJump)
                             round.Tries = 3;
                         else
                             round.Tries = 6;
@@ -359,7 +359,7 @@ namespace norririo.competition.Athletex
                 }
 
                 // See Team matches    
-                if (athevent.Type == EventType.Team)
+                if (athevent.Type == EventType.Cup)
                 {
                     round.Name = "MK-Elterrunde";
                 }
@@ -394,23 +394,23 @@ namespace norririo.competition.Athletex
             {
                 // Records which competition types the meet holds; an event can add more than one
                 // type.
-                if (athevent.Type == EventType.Heptathlon)
+                if (athevent.Type == EventType.Multi)
                 {
-                    athevent.Competition.Types.AddIfNotExists(CompetitionType.Heptathlon);
+                    athevent.Competition.Types.AddIfNotExists(CompetitionType.Multievent_Competition);
                 }
                 else
                 {
-                    athevent.Competition.Types.AddIfNotExists(CompetitionType.Single);
+                    athevent.Competition.Types.AddIfNotExists(CompetitionType.Stadium_Competition);
                 }
             }
             if (athevent.Type.isTeamEvent())
             {
-                athevent.Competition.Types.AddIfNotExists(CompetitionType.Team);
+                athevent.Competition.Types.AddIfNotExists(CompetitionType.Team_Competition);
             }
 
-            if (athevent.Type == EventType.Team)
+            if (athevent.Type == EventType.Cup)
             {
-                athevent.Competition.Types.AddIfNotExists(CompetitionType.TeamMatch);
+                athevent.Competition.Types.AddIfNotExists(CompetitionType.Team_Competition);
             }
 
             return athevent;

@@ -128,52 +128,52 @@ namespace norririo.competition.Athletex
                 switch (this.level)
                 {
                     case "CM":
-                        comp.Level = CompetitionLevel.CLM;
+                        comp.Level = CompetitionLevel.Club_Meeting;
                         break;
                     case "CC":
-                        comp.Level = CompetitionLevel.CLC;
+                        comp.Level = CompetitionLevel.Club_Championship;
                         break;
                     case "AM":
-                        comp.Level = CompetitionLevel.AM;
+                        comp.Level = CompetitionLevel.Area_Meeting;
                         break;
                     case "AC":
-                        comp.Level = CompetitionLevel.AC;
+                        comp.Level = CompetitionLevel.Area_Championship;
                         break;
                     case "DM":
-                        comp.Level = CompetitionLevel.DM;
+                        comp.Level = CompetitionLevel.District_Meeting;
                         break;
                     case "DC":
-                        comp.Level = CompetitionLevel.DC;
+                        comp.Level = CompetitionLevel.District_Championship;
                         break;
                     case "RM":
-                        comp.Level = CompetitionLevel.RM;
+                        comp.Level = CompetitionLevel.Regional_Meeting;
                         break;
                     case "RC":
-                        comp.Level = CompetitionLevel.RC;
+                        comp.Level = CompetitionLevel.Regional_Championship;
                         break;
                     case "MM":
-                        comp.Level = CompetitionLevel.MM;
+                        comp.Level = CompetitionLevel.Multi_Regional_Meeting;
                         break;
                     case "MC":
-                        comp.Level = CompetitionLevel.MC;
+                        comp.Level = CompetitionLevel.Multi_Regional_Championchip;
                         break;
                     case "NM":
-                        comp.Level = CompetitionLevel.NM;
+                        comp.Level = CompetitionLevel.National_Meeting;
                         break;
                     case "NC":
-                        comp.Level = CompetitionLevel.NC;
+                        comp.Level = CompetitionLevel.National_Championship;
                         break;
                     case "AR":
-                        comp.Level = CompetitionLevel.AR;
+                        comp.Level = CompetitionLevel.Areal_Championship;
                         break;
                     case "IM":
-                        comp.Level = CompetitionLevel.IM;
+                        comp.Level = CompetitionLevel.International_Meeting;
                         break;
                     case "IC":
-                        comp.Level = CompetitionLevel.IC;
+                        comp.Level = CompetitionLevel.International_Championship;
                         break;
                     case "WC":
-                        comp.Level = CompetitionLevel.WC;
+                        comp.Level = CompetitionLevel.World_Championship;
                         break;
                 }
             }

@@ -39,7 +39,7 @@ namespace norririo.competition.Athletex
                 case Gender.Female:
                     gender = "f";
                     break;
-                case Gender.Unknown:
+                case Gender.Mixed:
                     gender = "x";
                     break;
             }
@@ -84,7 +84,7 @@ namespace norririo.competition.Athletex
                         comp.Gender = Gender.Female;
                         break;
                     case "x":
-                        comp.Gender = Gender.Unknown;
+                        comp.Gender = Gender.Mixed;
                         break;
                 }
             }

@@ -145,7 +145,7 @@ namespace norririo.competition.Athletex
                 {
                     details = null;
                 }
-                else if (e.Round.Event.Type == EventType.HighJump)
+                else if (e.Round.Event.Type == EventType.VerticalJump)
                 {
                     foreach (var er in se.InputResults.OrderBy(er => er.Height.Order))
                     {
@@ -164,7 +164,7 @@ namespace norririo.competition.Athletex
                     }
                     details = details?.TrimEnd(new char[] { ';' });
                 }
-                else if (e.Round.Event.Type == EventType.Jump && se.InputResults.Count > 0)
+                else if (e.Round.Event.Type == EventType.HorizontalJump && se.InputResults.Count > 0)
                 {
                     foreach (var er in se.InputResults.OrderBy(er => er.Order))
                     {

@@ -32,13 +32,13 @@ namespace norririo.competition.Athletex
             this.MULTITEAM = new List<AthletexResult>();
             // Only athlete entries in single events that have a heat group are exported; unseeded
             // entries are skipped.
-            foreach (var se in c.Competitors.Where(com => com.Type == CompetitorType.Athlete)
+            foreach (var se in c.Competitors.Where(com => com.Type == CompetitorType.Single)
                 .SelectMany(set => set.SingleEntries).Where(e => EventTypeHelper.isSingleEvent(e.Round.Event.Type))
                 .Where(e => e.HeatGroup != null))
             {
                 this.SINGLE.Add(new AthletexResult(se, setStatus));
             }
-            foreach (var se in c.Competitors.Where(com => com.Type == CompetitorType.Athlete)
+            foreach (var se in c.Competitors.Where(com => com.Type == CompetitorType.Single)
                .SelectMany(set => set.MultiEntries).Where(e => e.Round.Event.Type == EventType.Multi))
             {
                 this.MULTIEVENTS.Add(new AthletexResult(se, setStatus));
@@ -51,7 +51,7 @@ namespace norririo.competition.Athletex
             }
             // Team results come only from combined event evaluations ranked by club, with points
             // and ranks recomputed during export.
-            foreach (var alt in c.Events.SelectMany(aa => aa.AlternativeEvaluations.Where(ae => ae.Type == norririo.jsondata.EvaluationType.Multi_Event_Competition && ae.Key == EvaluationKeyType.Club)))
+            foreach (var alt in c.Events.SelectMany(aa => aa.AlternativeEvaluations.Where(ae => ae.Type == Dradetra.Athletics.Enums.EvaluationType.Multi_Event_Competition && ae.Key == EvaluationKeyType.Club)))
             {
                 var teams = alt.GenerateAeTeams();
                 teams = alt.CalcAePointsAndRanks(teams);

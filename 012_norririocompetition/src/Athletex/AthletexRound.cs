@@ -25,27 +25,27 @@ namespace norririo.competition.Athletex
             // default.
             switch (r.Type)
             {
-                case RoundType.Timefinal:
+                case RoundType.Run_TimedHeats:
                     type = "TIM";
                     break;
-                case RoundType.Prelim:
+                case RoundType.Run_PreliminaryHeats:
                     type = "PRE";
                     break;
-                case RoundType.Intermediate:
+                case RoundType.Run_IntermediateHeats:
                     type = "INT";
                     break;
                 case RoundType.Final:
                     type = "FIN";
                     break;
-                case RoundType.Qualification:
+                case RoundType.Tech_Qualification:
                     type = "QUA";
                     break;
-                case RoundType.AboveFinal:
+                case RoundType.Run_ABFinal:
                     type = "ABF";
                     break;
             }
             //Athletex Multieventliste ist eine Runde bei ES.
-            if (r.Event.Type == EventType.MultiEvent)
+            if (r.Event.Type == EventType.Multi)
                 type = "MUL";
             // Dates use the invariant yyyy-MM-dd pattern because getEntity parses exactly that
             // format back.
@@ -149,24 +149,24 @@ namespace norririo.competition.Athletex
                         rr.Type = RoundType.Final;
                         break;
                     case "TIM":
-                        rr.Type = RoundType.Timefinal;
+                        rr.Type = RoundType.Run_TimedHeats;
                         break;
                     case "PRE":
-                        rr.Type = RoundType.Prelim;
+                        rr.Type = RoundType.Run_PreliminaryHeats;
                         break;
                     case "INT":
                     case "SEM":
-                        rr.Type = RoundType.Intermediate;
+                        rr.Type = RoundType.Run_IntermediateHeats;
                         break;
                     case "TQ":
                     case "QUA":
-                        rr.Type = RoundType.Qualification;
+                        rr.Type = RoundType.Tech_Qualification;
                         break;
                     case "FIN":
                         rr.Type = RoundType.Final;
                         break;
                     case "ABF":
-                        rr.Type = RoundType.AboveFinal;
+                        rr.Type = RoundType.Run_ABFinal;
                         break;
                     case "MUL":
                         rr.Type = RoundType.Final;
@@ -196,7 +196,7 @@ namespace norririo.competition.Athletex
                 {
                     if (resources.Helper.EventTypeHelper.isTechnicalEvent(ee.Type))
                     {
-                        if (ee.Parents.Any(p => p.Parent.Type == EventType.MultiEvent) || ee.Type == EventType.Combined)
+                        if (ee.Parents.Any(p => p.Parent.Type == EventType.Multi) || ee.Type == EventType.Multi)
                         {
                             rr.Tries = 3;
                         }
@@ -208,7 +208,7 @@ namespace norririo.competition.Athletex
                 }
                 else if (resources.Helper.EventTypeHelper.isTechnicalEvent(ee.Type))
                 {
-                    if (ee.Type == EventType.Combined)
+                    if (ee.Type == EventType.Multi)
                         rr.Tries = 3;
                     else
                         rr.Tries = 6;

@@ -61,7 +61,7 @@ namespace norririo.competition.Athletex
                         c.Gender = Gender.Female;
                         break;
                     case "x":
-                        c.Gender = Gender.Neutral;
+                        c.Gender = Gender.Mixed;
                         break;
                     default:
                         break;

@@ -66,7 +66,7 @@ namespace norririo.competition.BrivaTo2LinkObjects
 
                     // High jump orders by the bar height, so attempts at one height share its
                     // order; other events use the attempt number.
-                    if (singleEntry.Round.Event.Type == EventType.HighJump && res.Height != null) {
+                    if (singleEntry.Round.Event.Type == EventType.VerticalJump && res.Height != null) {
                         result.Order = res.Height.Order;
                     }
                     else
@@ -81,22 +81,22 @@ namespace norririo.competition.BrivaTo2LinkObjects
             switch (singleEntry.State)
             {
                 case EntryState.Dsq:
-                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.DQ;
+                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.Dsq;
                     break;
-                case EntryState.NM:
-                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.NM;
+                case EntryState.Can:
+                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.Can;
                     break;
                 case EntryState.Dnf:
-                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.DNF;
+                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.Dnf;
                     break;
                 case EntryState.Dns:
-                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.DNS;
+                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.Dns;
                     break;
-                case EntryState.Ok:
-                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.Ok;
+                case EntryState.Finished:
+                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.Finished;
                     break;
                 case EntryState.Set:
-                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.Race;
+                    entry.State = BrivaTo2.LinkObjects.Enums.EntryState.Set;
                     break;
                 case EntryState.None:
                     entry.State = BrivaTo2.LinkObjects.Enums.EntryState.None;
@@ -116,7 +116,7 @@ namespace norririo.competition.BrivaTo2LinkObjects
                     norririo.competition.Result hgResult = null;
                     // High jump matches by height id; other events match by attempt number against
                     // Order.
-                    if(hgEntry.Round.Event.Type == EventType.HighJump)
+                    if(hgEntry.Round.Event.Type == EventType.VerticalJump)
                     {
                         hgResult = hgEntry.Results.FirstOrDefault(r => r.Height.ObjId == liveResult.HeightId);
                     }
@@ -151,19 +151,19 @@ namespace norririo.competition.BrivaTo2LinkObjects
             switch (State)
             {
                 case BrivaTo2.LinkObjects.Enums.EntryState.Dsq:
-                    hgEntry.State = EntryState.DQ;
+                    hgEntry.State = EntryState.Dsq;
                     break;
-                case BrivaTo2.LinkObjects.Enums.EntryState.NM:
-                    hgEntry.State = EntryState.NM;
+                case BrivaTo2.LinkObjects.Enums.EntryState.Can:
+                    hgEntry.State = EntryState.Can;
                     break;
                 case BrivaTo2.LinkObjects.Enums.EntryState.Dnf:
-                    hgEntry.State = EntryState.DNF;
+                    hgEntry.State = EntryState.Dnf;
                     break;
                 case BrivaTo2.LinkObjects.Enums.EntryState.Dns:
-                    hgEntry.State = EntryState.DNS;
+                    hgEntry.State = EntryState.Dns;
                     break;
                 default:
-                    hgEntry.State = EntryState.Ok;
+                    hgEntry.State = EntryState.Finished;
                     break;
             }
 

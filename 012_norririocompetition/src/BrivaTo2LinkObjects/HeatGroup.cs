@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.BrivaTo2LinkObjects
 {
@@ -57,7 +58,7 @@ namespace norririo.competition.BrivaTo2LinkObjects
                 groupToConvert.SquadGroupName = squadGroupName.Trim();
             }
 
-            groupToConvert.PoolMergeAllowed = hg.Round.Event.AllowPoolMerge;
+            groupToConvert.PoolMergeAllowed = hg.Round.Event.AllowPoolMerge == true;
 
             // Once any group in the round is pool-merged, merging is offered to none of them.
             if (groupToConvert.PoolMergeAllowed)
@@ -90,31 +91,31 @@ namespace norririo.competition.BrivaTo2LinkObjects
             switch (hg.Round.Event.InternationalShort)
             {
                 case "PV":
-                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.PolevaultingNormal; break;
+                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.PoleVault; break;
                 case "HJ":
-                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.HighJump; break;
+                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.Highjump; break;
                 case "LJ":
-                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.LongJump; break;
+                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.Longjump; break;
                 case "TJ":
                     groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.TripleJump; break;
                 case "HT":
-                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.HammerThrowNormal; break;
+                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.Hammer; break;
                 case "SP":
                     groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.ShotPut; break;
                 case "DI":
-                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.DiscusThrow; break;
+                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.Discus; break;
                 case "JT":
-                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.JavelinThrow; break;
+                    groupToConvert.Type = BrivaTo2.LinkObjects.Enums.EventType.Javelin; break;
             }
 
             // Unlisted states leave State at its default value.
             switch (hg.State)
             {
                 case HeatgroupState.HeatSet:
-                    groupToConvert.State = BrivaTo2.LinkObjects.EventState.HeatSet;
+                    groupToConvert.State = BrivaTo2.LinkObjects.EventState.None;
                     break;
                 case HeatgroupState.StartlistOfficial:
-                    groupToConvert.State = BrivaTo2.LinkObjects.EventState.StartlistOfficial;
+                    groupToConvert.State = BrivaTo2.LinkObjects.EventState.StartlistAvailable;
                     break;
                 case HeatgroupState.InProgress:
                     groupToConvert.State = BrivaTo2.LinkObjects.EventState.InProgress;
@@ -216,10 +217,10 @@ namespace norririo.competition.BrivaTo2LinkObjects
                         hg.RoundSquadState = Dradetra.Athletics.Enums.RoundState.InProgress;
                     }
                     break;
-                case BrivaTo2.LinkObjects.EventState.StartlistOfficial:
+                case BrivaTo2.LinkObjects.EventState.StartlistAvailable:
                     hg.State = HeatgroupState.StartlistOfficial;
                     break;
-                case BrivaTo2.LinkObjects.EventState.HeatSet:
+                case BrivaTo2.LinkObjects.EventState.None:
                     hg.State = HeatgroupState.HeatSet;
                     break;
             }

@@ -69,7 +69,7 @@ namespace norririo.competition.DigiRegman
 
                         // One flag change can touch several entities, and the method returns every
                         // one of them.
-                        affectedEntities.AddRange(entry.SetStartFlag(dirient.Start, EntryEditor.ManualEntry));
+                        affectedEntities.AddRange(entry.SetStartFlag(dirient.Start, EntryEditor.NORRIRIO));
                     }
                 }
                 return affectedEntities;

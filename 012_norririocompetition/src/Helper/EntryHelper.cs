@@ -145,7 +145,7 @@ namespace norririo.competition.Helper
         public static double? LookupBaseDataValue(this Entry entry,
             resources.ExternalInterfaces.InternalFormats.BaseData.Competitor baseAthlete,
             CompetitorPerformanceType type,
-            out resources.Enums.CompetitionEnvironment? valueEnvironment,
+            out Dradetra.Athletics.Enums.CompetitionEnvironment? valueEnvironment,
             bool fallback = false)
         {
             valueEnvironment = null;
@@ -155,7 +155,7 @@ namespace norririo.competition.Helper
 
         public static CompetitorPerformance LookupBaseData(this Entry entry,
             CompetitorPerformanceType type,
-            out resources.Enums.CompetitionEnvironment? valueEnvironment,
+            out Dradetra.Athletics.Enums.CompetitionEnvironment? valueEnvironment,
             bool fallback = false)
         {
             valueEnvironment = null;
@@ -166,7 +166,7 @@ namespace norririo.competition.Helper
         public static CompetitorPerformance LookupBaseData(this Entry entry,
             resources.ExternalInterfaces.InternalFormats.BaseData.Competitor baseAthlete,
             CompetitorPerformanceType type,
-            out resources.Enums.CompetitionEnvironment? valueEnvironment,
+            out Dradetra.Athletics.Enums.CompetitionEnvironment? valueEnvironment,
             bool fallback = false)
         {
             valueEnvironment = null;
@@ -191,7 +191,7 @@ namespace norririo.competition.Helper
 
         public static double? LookupBaseDataValue(this Entry entry,
             CompetitorPerformanceType type,
-            out resources.Enums.CompetitionEnvironment? valueEnvironment,
+            out Dradetra.Athletics.Enums.CompetitionEnvironment? valueEnvironment,
             bool fallback = false)
         {
             valueEnvironment = null;
@@ -236,7 +236,7 @@ namespace norririo.competition.Helper
             Class cls,
             Competitor comp,
             CompetitorPerformanceType type,
-            out resources.Enums.CompetitionEnvironment? valueEnvironment,
+            out Dradetra.Athletics.Enums.CompetitionEnvironment? valueEnvironment,
             bool fallback = false)
         {
             return LookupBaseData(entry, cls, comp, type, out valueEnvironment, fallback)?.Value;
@@ -246,7 +246,7 @@ namespace norririo.competition.Helper
             Class cls,
             resources.ExternalInterfaces.InternalFormats.BaseData.Competitor baseAthlete,
             CompetitorPerformanceType type,
-            out resources.Enums.CompetitionEnvironment? valueEnvironment,
+            out Dradetra.Athletics.Enums.CompetitionEnvironment? valueEnvironment,
             bool fallback = false)
         {
             return LookupBaseData(entry, cls, baseAthlete, type, out valueEnvironment, fallback)?.Value;
@@ -268,7 +268,7 @@ namespace norririo.competition.Helper
             // Returns null if the class gender does not admit the competitor, unless the class is
             // Mixed. It also returns null if the competitor's class age lies outside the best-list
             // range StartForBestList..EndForBestList, both bounds inclusive.
-            if(cls.Gender != resources.Enums.Gender.Mixed && cls.Gender != competitor.Gender || cls.StartForBestList > CompetitorHelper.GetClassAge(competitor) || CompetitorHelper.GetClassAge(competitor) > cls.EndForBestList)
+            if(cls.Gender != Dradetra.Athletics.Enums.Gender.Mixed && cls.Gender != competitor.Gender || cls.StartForBestList > CompetitorHelper.GetClassAge(competitor) || CompetitorHelper.GetClassAge(competitor) > cls.EndForBestList)
             {
                 return null;
             }
@@ -280,7 +280,7 @@ namespace norririo.competition.Helper
                 a => cls.StartForBestList <= CompetitorHelper.GetClassAge(a, competition) &&
                 CompetitorHelper.GetClassAge(a, competition) <= cls.EndForBestList &&
                 competitor.Code != a.ExternalId && !competitor.BradaTroIds.Contains(a.ExternalId));
-            if (cls.Gender != resources.Enums.Gender.Mixed) jAthleten = jAthleten.Where(a => a.Gender == cls.Gender).ToList();
+            if (cls.Gender != Dradetra.Athletics.Enums.Gender.Mixed) jAthleten = jAthleten.Where(a => a.Gender == cls.Gender).ToList();
 
             // Only disciplines for this event in the competition's environment count. Unlike
             // LookupBaseData, there is no indoor-to-outdoor fallback here.
@@ -361,7 +361,7 @@ namespace norririo.competition.Helper
             Class cls,
             Competitor comp,
             CompetitorPerformanceType type,
-            out resources.Enums.CompetitionEnvironment? valueEnvironment,
+            out Dradetra.Athletics.Enums.CompetitionEnvironment? valueEnvironment,
             bool fallback = false)
         {
             resources.ExternalInterfaces.InternalFormats.BaseData.Competitor jAthlet = null;
@@ -375,7 +375,7 @@ namespace norririo.competition.Helper
             Class cls,
             resources.ExternalInterfaces.InternalFormats.BaseData.Competitor baseAthlete,
             CompetitorPerformanceType type,
-            out resources.Enums.CompetitionEnvironment? valueEnvironment,
+            out Dradetra.Athletics.Enums.CompetitionEnvironment? valueEnvironment,
             bool fallback = false)
         {
             valueEnvironment = null;
@@ -393,9 +393,9 @@ namespace norririo.competition.Helper
                 // An indoor meeting with no indoor discipline for this event falls back to the
                 // athlete's outdoor disciplines. An outdoor meeting gets no such fallback and
                 // returns null instead.
-                if(disciplines.IsNullOrEmtpy() && environment == resources.Enums.CompetitionEnvironment.Indoor)
+                if(disciplines.IsNullOrEmtpy() && environment == Dradetra.Athletics.Enums.CompetitionEnvironment.Indoor)
                 {
-                    disciplines = baseAthlete.Disciplines.Where(d => d.EventCode == entry.Round.Event.Short && d.Environment == resources.Enums.CompetitionEnvironment.Outdoor);
+                    disciplines = baseAthlete.Disciplines.Where(d => d.EventCode == entry.Round.Event.Short && d.Environment == Dradetra.Athletics.Enums.CompetitionEnvironment.Outdoor);
                 }
 
                 // When the event class sets a height or weight, only disciplines with that
@@ -436,14 +436,14 @@ namespace norririo.competition.Helper
                             // the same event and class code holds an entry performance of equal
                             // value. With the double.Epsilon tolerance this is in effect an exact
                             // equality check.
-                            if (valueEnvironment == resources.Enums.CompetitionEnvironment.Outdoor &&
+                            if (valueEnvironment == Dradetra.Athletics.Enums.CompetitionEnvironment.Outdoor &&
                                     baseAthlete.Disciplines
                                         .Where(d => d.EventCode == paramDisc.EventCode && d.ClassCode == paramDisc.ClassCode)
                                         .Any(a => a.Performances
                                             .Where(p => p.Type == CompetitorPerformanceType.Entry)
                                             .Any(se => Math.Abs(se.Value - compperf.Value) < double.Epsilon)))
                             {
-                                valueEnvironment = resources.Enums.CompetitionEnvironment.Indoor;
+                                valueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Indoor;
                             }
                         }
 

@@ -36,8 +36,8 @@ namespace norririo.competition.ImportExport
 		{
 			switch (et)
 			{
-				case EntryType.IND:
-				case EntryType.EA:
+				case EntryType.NO:
+				case EntryType.OC:
 					return "False";
 				case EntryType.WE:
 					return "True";
@@ -52,7 +52,7 @@ namespace norririo.competition.ImportExport
 		private string buildAthleteLine(Competitor c)
 		{
 			var athline = new List<string>();
-			if (c.Type == CompetitorType.Athlete)
+			if (c.Type == CompetitorType.Single)
 			{
 				athline.Add("Athlete");
 				athline.Add(c.Bib);
@@ -116,7 +116,7 @@ namespace norririo.competition.ImportExport
 			}
 			athline.Add(c.Nation);
 			athline.Add(c.Email);
-			if (c.Type == CompetitorType.Athlete)
+			if (c.Type == CompetitorType.Single)
 			{
 				athline.Add(c.Infix);
 			}
@@ -265,7 +265,7 @@ namespace norririo.competition.ImportExport
 
 			// Teams are left out unless the mode is Teams, and in that mode only teams are
 			// exported.
-			var data = comp.Competitors.Where(c => c.Type == CompetitorType.Athlete || c.Type == CompetitorType.Relay).OrderBy(c => c.Type).ThenBy(c => c.NumericBib).ThenBy(c => c.Club?.Name).ThenBy(c => c.RelayNumber).ToList();
+			var data = comp.Competitors.Where(c => c.Type == CompetitorType.Single || c.Type == CompetitorType.Relay).OrderBy(c => c.Type).ThenBy(c => c.NumericBib).ThenBy(c => c.Club?.Name).ThenBy(c => c.RelayNumber).ToList();
 			if (mode == FileExportMode.Teams)
 			{
 				data = comp.Competitors.Where(c => c.Type == CompetitorType.Team).OrderBy(c => c.Type).ThenBy(c => c.NumericBib).ThenBy(c => c.Club?.Name).ThenBy(c => c.RelayNumber).ToList();

@@ -54,8 +54,8 @@ namespace norririo.competition.ImportExport
 		{
 			switch (et)
 			{
-				case EntryType.IND:
-				case EntryType.EA:
+				case EntryType.NO:
+				case EntryType.OC:
 					return "False";
 				case EntryType.WE:
 					return "True";
@@ -70,7 +70,7 @@ namespace norririo.competition.ImportExport
 		private string buildAthleteLine(Competitor c)
 		{
 			var athline = new List<string>();
-			if (c.Type == CompetitorType.Athlete)
+			if (c.Type == CompetitorType.Single)
 			{
 				athline.Add("Athlete");
 				athline.Add(c.Bib);
@@ -187,7 +187,7 @@ namespace norririo.competition.ImportExport
 			// For high jump, each listed height shows its attempts, for example "1.85:XO" or
 			// "1.90(J):O". Heights without attempts are skipped. The dot comes from the invariant
 			// culture.
-			if (e.Round.Event.Type == EventType.Highjump)
+			if (e.Round.Event.Type == EventType.VerticalJump)
 			{
 				foreach (var r in e.OrderedResults)
 				{

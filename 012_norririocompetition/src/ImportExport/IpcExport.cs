@@ -91,7 +91,7 @@ namespace norririo.competition.ImportExport
                     {
                         // Ranking order decides row order within a heat group, so rows follow rank
                         // rather than entry order.
-                        List<SingleEntry> ss = hg.GetRanking(true);
+                        List<SingleEntry> ss = hg.GetRanking(true).ToList();
 
                         foreach (SingleEntry sen in ss)
                         {
@@ -140,7 +140,7 @@ namespace norririo.competition.ImportExport
                                     current.Append("Women");
                                     break;
 
-                                case Gender.Universal:
+                                case Gender.Mixed:
                                     current.Append("Universal");
                                     break;
                             }
@@ -197,22 +197,22 @@ namespace norririo.competition.ImportExport
                             // groups and heats carry the heat number, for example "Heat 2".
                             switch (ro.Type)
                             {
-                                case RoundType.Group:
+                                case RoundType.Tech_Qualification:
                                     current.Append("Group " + hg.HeatNr);
                                     break;
 
-                                case RoundType.Heat:
-                                case RoundType.Relegation:
+                                case RoundType.Run_PreliminaryHeats:
+                                case RoundType.Run_TimedHeats:
                                     current.Append("Heat " + hg.HeatNr);
                                     break;
 
-                                case RoundType.Semifinals:
+                                case RoundType.Run_IntermediateHeats:
                                     current.Append("Semifinal");
                                     break;
 
-                                case RoundType.Preliminaries:
+                                case RoundType.Tech_PreEndRound:
                                 case RoundType.Final:
-                                case RoundType.BonusCompetition:
+                                case RoundType.Run_ABFinal:
                                     current.Append("Final");
                                     break;
 
@@ -324,16 +324,16 @@ namespace norririo.competition.ImportExport
                                 // state leaves IRM empty.
                                 switch (sen.State)
                                 {
-                                    case EntryState.DidNotFinish:
+                                    case EntryState.Dnf:
                                         current.Append("DNF");
                                         break;
-                                    case EntryState.Withdrawn:
+                                    case EntryState.Can:
                                         current.Append("DNS");
                                         break;
-                                    case EntryState.ChangedHeat:
+                                    case EntryState.Set:
                                         current.Append("DNS");
                                         break;
-                                    case EntryState.Disqualified:
+                                    case EntryState.Dsq:
                                         current.Append("DQ");
                                         break;
                                 }
@@ -347,14 +347,14 @@ namespace norririo.competition.ImportExport
                                 {
                                     current.Append("NM");
                                 }
-                                else if (ev.Type == EventType.Jump)
+                                else if (ev.Type == EventType.HorizontalJump)
                                 {
                                     if (sen.Best.oCount == 0 || sen.Best.Value <= 0)
                                     {
                                         current.Append("NM");
                                     }
                                 }
-                                else if ((ev.Type == EventType.Throw || ev.Type == EventType.Combined) && sen.Best.Value <= 0)
+                                else if ((ev.Type == EventType.Throw || ev.Type == EventType.Multi) && sen.Best.Value <= 0)
                                 {
                                     current.Append("NM");
                                 }
@@ -388,7 +388,7 @@ namespace norririo.competition.ImportExport
                                 current.Append(mark);
                                 if (sen.Best != null && !EventTypeHelper.isRun(ev.Type))
                                 {
-                                    if (ev.Type == EventType.Jump)
+                                    if (ev.Type == EventType.HorizontalJump)
                                     {
                                         if (sen.Best.oCount > 0 && sen.Best.Value > 0)
                                         {
@@ -397,7 +397,7 @@ namespace norririo.competition.ImportExport
                                             current.Append(sen.Best.Value.ToString("F").Replace(",", "."));
                                         }
                                     }
-                                    else if ((ev.Type == EventType.Throw || ev.Type == EventType.Combined) && sen.Best.Value > 0)
+                                    else if ((ev.Type == EventType.Throw || ev.Type == EventType.Multi) && sen.Best.Value > 0)
                                     {
                                         current.Append(sen.Best.Value.ToString("F").Replace(",", "."));
                                     }
@@ -426,7 +426,7 @@ namespace norririo.competition.ImportExport
                                     // wind.
                                     if (!EventTypeHelper.isRun(ev.Type) && sen.Best?.Wind != null)
                                     {
-                                        var tw = TextHelper.FormatWind(sen.Best.Wind, false);
+                                        var tw = TextHelper.FormatWind((double?)sen.Best.Wind, false);
                                         if (sen.Best != null && sen.Best.Value >= 0)
                                         {
                                             current.Append(tw);

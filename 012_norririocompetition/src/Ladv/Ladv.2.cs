@@ -323,14 +323,14 @@ namespace norririo.competition.Ladv
                     rel.getEntity(comp, eb, setStatus, this);
                 }
             }
-            comp.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Digital);
+            comp.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Stadium_Competition);
             if (comp.Events.Any(e => EventTypeHelper.isTeamEvent(e.Type)))
             {
-                comp.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Team);
+                comp.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Team_Competition);
             }
             if (comp.Events.Any(e => e.Type == Dradetra.Athletics.Enums.EventType.Multi))
             {
-                comp.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Multi);
+                comp.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Multievent_Competition);
             }
 
             setStatus("Done", 99);
@@ -625,7 +625,7 @@ namespace norririo.competition.Ladv
                 }
                 rm.Order = i++;
                 rm.UpdateNavigation();
-                if (cl.type != clubtype.G && norririoClub != aa.Club && aa.SingleEntries.Count == 0 && aa.MultiEntries.Count == 0)
+                if (cl.type != clubType.STG && norririoClub != aa.Club && aa.SingleEntries.Count == 0 && aa.MultiEntries.Count == 0)
                 {
                     aa.Club = norririoClub;
                 }

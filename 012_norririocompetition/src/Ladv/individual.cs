@@ -5,6 +5,7 @@ using System.Linq;
 using MoreLinq;
 using norririo.competition;
 using norririo.resources;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.Ladv
 {
@@ -101,7 +102,7 @@ namespace norririo.competition.Ladv
             }
             #endregion
             #region Team / Multi
-            if (norririoEv.Type == Dradetra.Athletics.Enums.EventType.Team)
+            if (norririoEv.Type == Dradetra.Athletics.Enums.EventType.Cup)
             {
                 entry = norririoCompetitor.MultiEntries.FirstOrDefault(me => me.Round == rdEv) as Entry;
                 if (entry == null)
@@ -169,11 +170,11 @@ namespace norririo.competition.Ladv
                     // are matched on type, gender, club and that year, so athletes of the same
                     // club share one team per event gender and class year.
                     int targetYob = norririoEv.Classes.FirstOrDefault().End;
-                    var targetCompetitor = comp.Competitors.FirstOrDefault(c => c.Type == Dradetra.Athletics.Enums.CompetitorType.RelayTeam && c.Gender == norririoEv.Gender && c.Club == norririoCompetitor.Club && c.Yob == targetYob);
+                    var targetCompetitor = comp.Competitors.FirstOrDefault(c => c.Type == Dradetra.Athletics.Enums.CompetitorType.Relay && c.Gender == norririoEv.Gender && c.Club == norririoCompetitor.Club && c.Yob == targetYob);
                     if (targetCompetitor == null)
                     {
                         targetCompetitor = new Competitor(norririoEv.Serie);
-                        targetCompetitor.Type = Dradetra.Athletics.Enums.CompetitorType.RelayTeam;
+                        targetCompetitor.Type = Dradetra.Athletics.Enums.CompetitorType.Relay;
                         targetCompetitor.Gender = norririoEv.Gender;
                         targetCompetitor.Club = norririoCompetitor.Club;
                         // A new relay team is named after its club.

@@ -165,10 +165,10 @@ public class athlete : LadvObject
 		switch (sex)
 		{
 			case sex.M:
-				gender = resources.Enums.Gender.Male;
+				gender = Dradetra.Athletics.Enums.Gender.Male;
 				break;
 			case sex.W:
-				gender = resources.Enums.Gender.Female;
+				gender = Dradetra.Athletics.Enums.Gender.Female;
 				break;
 		}
 
@@ -185,14 +185,14 @@ public class athlete : LadvObject
 		{
 			competitor = 
 				competition.Competitors
-						   .FirstOrDefault(c => c.Type == resources.Enums.CompetitorType.Participant
+						   .FirstOrDefault(c => c.Type == Dradetra.Athletics.Enums.CompetitorType.Single
 											 && c.Code == licencenumber.ToString()
 											 && (c.Club?.Region == club?.region || c.ImportId == rootClubNumber));
 		}
 		else
 		{
 			competitor = competition.Competitors
-				.FirstOrDefault( c=> c.Type == resources.Enums.CompetitorType.Participant
+				.FirstOrDefault( c=> c.Type == Dradetra.Athletics.Enums.CompetitorType.Single
 								&& c.Gender == gender
 								&& c.Yob == yearofbirth
 								&& c.Lastname == lastname
@@ -205,7 +205,7 @@ public class athlete : LadvObject
 			competitor = new Competitor(competition.Serie);
 			competitor.Competition = competition;
 			competition.Competitors.AddIfNotExists(competitor);
-			competitor.Type = resources.Enums.CompetitorType.Participant;
+			competitor.Type = Dradetra.Athletics.Enums.CompetitorType.Single;
 			if (norririoClub != null)
 			{
 				competitor.Club = norririoClub;
@@ -343,14 +343,14 @@ public class club : LadvObject
 			switch (type)
 			{
 				case clubType.STG:
-					existingClub.Type = resources.Enums.ClubType.Startgemeinschaft;
+					existingClub.Type = Dradetra.Athletics.Enums.ClubType.Startgemeinschaft;
 					break;
 				case clubType.LG:
-					existingClub.Type = resources.Enums.ClubType.Lg;
+					existingClub.Type = Dradetra.Athletics.Enums.ClubType.Lg;
 					break;
 				case clubType.CLUB:
 				default:
-					existingClub.Type = resources.Enums.ClubType.Stammverein;
+					existingClub.Type = Dradetra.Athletics.Enums.ClubType.Stammverein;
 					break;
 			}
 		}
@@ -583,7 +583,7 @@ public class @event : LadvObject
 					var d = decimal.Parse(weight, System.Globalization.CultureInfo.InvariantCulture);
 					if (d > decimal.Zero)
 					{
-						if (EventsClasses.Event.Type == resources.Enums.EventType.HighJump)
+						if (EventsClasses.Event.Type == Dradetra.Athletics.Enums.EventType.VerticalJump)
 						{
 							EventsClasses.Weight = d;
 						}

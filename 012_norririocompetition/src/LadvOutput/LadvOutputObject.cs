@@ -56,13 +56,13 @@ namespace norririo.competition.LadvOutput
 		{
 			switch (state)
 			{
-			    case EntryState.OK:
+			    case EntryState.Can:
 			        return "d";
-			    case EntryState.DNS:
+			    case EntryState.Dns:
 			        return "b";
-			    case EntryState.DNF:
+			    case EntryState.Dnf:
 			        return "a";
-			    case EntryState.DSQ:
+			    case EntryState.Dsq:
 			        return "n";
 			    default:
 			        return "";
@@ -115,9 +115,9 @@ namespace norririo.competition.LadvOutput
 
 			// Gender stays MIXED unless every class shares one gender. A male and a female class
 			// together can only match a MIXED global class.
-			Gender gender = Gender.MIXED;
-			if (classes.All(c => c.Gender == Gender.MALE)) gender = Gender.MALE;
-			if (classes.All(c => c.Gender == Gender.FEMALE)) gender = Gender.FEMALE;
+			Gender gender = Gender.Mixed;
+			if (classes.All(c => c.Gender == Gender.Male)) gender = Gender.Male;
+			if (classes.All(c => c.Gender == Gender.Female)) gender = Gender.Female;
 			// Takes the lowest Start and the highest End across all classes. For example, classes
 			// 14-15 and 16-17 give the span 14-17.
 			int minAge = classes.OrderBy(c => c.Start).FirstOrDefault().Start;
@@ -166,7 +166,7 @@ namespace norririo.competition.LadvOutput
 						// The class short name makes the id unique when one event has one round
 						// for each class.
 						r.id = MULTI_HEAT_PREFIX + rd.Event.ObjId.ToString() + "-" + cls.Short;
-                        r.indoor = comp.Environment == CompetitionEnvironment.INDOOR;
+                        r.indoor = comp.Environment == CompetitionEnvironment.Indoor;
                         r.startofeventdate = rd.Date;
 						r.startofeventtime = new DateTime(rd.Time.Ticks);
                         // A round without results is not written at all.
@@ -203,7 +203,7 @@ namespace norririo.competition.LadvOutput
 					    // One team round per event, so the event ObjId alone is enough to form the
 					    // id.
 					    r.id = HEATGROUP_PREFIX + rd.Event.ObjId.ToString();
-                        r.indoor = comp.Environment == CompetitionEnvironment.INDOOR;
+                        r.indoor = comp.Environment == CompetitionEnvironment.Indoor;
 
                         r.startofeventdate = rd.Date;
 					    r.startofeventtime = new DateTime(rd.Time.Ticks);
@@ -230,7 +230,7 @@ namespace norririo.competition.LadvOutput
                     //generate roundtype
                     switch (rd.Type)
                     {
-                        case RoundType.SEMI:
+                        case RoundType.Run_IntermediateHeats:
                             roundtype = roundType.SEMIFINAL;
                             if (rd.HeatGroups.Count > 1)
                                 multipleHeatGroupsPerRaceIndicated = true;
@@ -238,7 +238,7 @@ namespace norririo.competition.LadvOutput
                         // A final run in several heat groups is ranked over the whole round. For
                         // runs the heat number is not written; for other events it is written as
                         // pool.
-                        case RoundType.FIN:
+                        case RoundType.Final:
                             roundtype = roundType.FINAL;
                             if (rd.HeatGroups.Count == 1)
                                 useClassRank = true;//single Race,
@@ -254,17 +254,17 @@ namespace norririo.competition.LadvOutput
                                 }
                             }
                             break;
-                        case RoundType.HEAT:
+                        case RoundType.Run_PreliminaryHeats:
                             roundtype = roundType.HEAT;
                             if (rd.HeatGroups.Count > 1)
                                 multipleHeatGroupsPerRaceIndicated = true;
                             break;
-                        case RoundType.ABFINAL:
+                        case RoundType.Run_ABFinal:
                             roundtype = roundType.FINAL;
                             if (rd.HeatGroups.Count > 1)
                                 multipleHeatGroupsPerRaceIndicated = true;
                             break;
-                        case RoundType.TIME:
+                        case RoundType.Run_TimedHeats:
                             roundtype = roundType.TIMERACE;
                             if (rd.HeatGroups.Count == 1)
                                 useClassRank = true;//one timeRace only
@@ -274,7 +274,7 @@ namespace norririo.competition.LadvOutput
                                 onlyOneRaceWithAllClasses = true;
                             }
                             break;
-                        case RoundType.TORNQUAL:
+                        case RoundType.Tech_PreEndRound:
                             roundtype = roundType.FINAL;
                             if (rd.HeatGroups.Count == 1)
                                 useClassRank = true; //single race
@@ -284,7 +284,7 @@ namespace norririo.competition.LadvOutput
                                 onlyOneRaceWithAllClasses = true;
                             }
                             break;
-                        case RoundType.QUALI:
+                        case RoundType.Tech_Qualification:
                             roundtype = roundType.QUALIFICATION;
                             if (rd.HeatGroups.Count == 1)
                                 useClassRank = true;//single race
@@ -319,7 +319,7 @@ namespace norririo.competition.LadvOutput
                             // Heat group ObjId plus the class keeps the id unique when one heat
                             // group holds several classes.
                             r.id = HEATGROUP_PREFIX + heatGroup.ObjId.ToString() + "-" + cls.Short;
-                            r.indoor = comp.Environment == CompetitionEnvironment.INDOOR;
+                            r.indoor = comp.Environment == CompetitionEnvironment.Indoor;
                             r.roundtype = roundtype;
                             if (multipleHeatGroupsPerRaceIndicated)
                                 r.roundid = heatGroup.HeatNr;
@@ -350,7 +350,7 @@ namespace norririo.competition.LadvOutput
                             r.ageclass = ageclass;
                             r.@event = EVENT_PREFIX + rd.Event.ObjId.ToString();
                             r.id = ROUND_PREFIX + rd.ObjId.ToString() + "-" + cls.Short;
-                            r.indoor = comp.Environment == CompetitionEnvironment.INDOOR;
+                            r.indoor = comp.Environment == CompetitionEnvironment.Indoor;
                             r.roundtype = roundtype;
                             // Pool 0 marks the combined ranking, set apart from the numbered pools
                             // of the heat groups.
@@ -370,7 +370,7 @@ namespace norririo.competition.LadvOutput
 			// Multi-event team scoring defined as an alternative evaluation over events. Each one
 			// becomes its own event and round, with ids under MKM_PREFIX and MKM_ROUND_PREFIX.
 			foreach (AlternativeEvaluation ae in comp.AlternativeEvaluations.Where(ae =>
-				ae.Key == EvaluationKeyType.EVENTS && ae.Type == EvaluationType.Multi_Event_Competition))
+				ae.Key == EvaluationKeyType.Team && ae.Type == EvaluationType.Multi_Event_Competition))
 			{
 				//find cls
 				string cls = FindContainingClass(ae.Classes.ToList());
@@ -378,7 +378,7 @@ namespace norririo.competition.LadvOutput
 				{
 					setStatus(
 						"Keine Umschlussklasse für " +
-						ae.Classes.ToDelimitedString() +
+						ae.Classes.ToDelimitedString(", ") +
 						" gefunden", -1);
 					continue;
 						//FAIL. Match wird ausgelassen, und der Admin gewarnt. Can't help that
@@ -397,7 +397,7 @@ namespace norririo.competition.LadvOutput
 				r.ageclass = ageclass;
 				r.@event = MKM_PREFIX + ae.ObjId.ToString();
 				r.id = MKM_ROUND_PREFIX + ae.ObjId.ToString();
-				r.indoor = comp.Environment == CompetitionEnvironment.INDOOR;
+				r.indoor = comp.Environment == CompetitionEnvironment.Indoor;
 				// Evaluations have no date of their own, so the start of the competition is used.
 				// The start time stays unset.
 				r.startofeventdate = comp.Start;
@@ -589,7 +589,7 @@ namespace norririo.competition.LadvOutput
 			results.Items = new List<object>();
 
       
-            List<MultiEntry> entries = rd.GetMultiClassRanking(cls, true);
+            List<MultiEntry> entries = rd.GetMultiClassRanking(cls, true).ToList();
 			foreach (MultiEntry multiEntry in entries)
 			{
 				combinedevent combEvent = new combinedevent();
@@ -690,7 +690,7 @@ namespace norririo.competition.LadvOutput
                 // Attempts are written only when the competition is run in detail.
                 if (rd.Event.Competition.DetailedExecution)
                 {
-                    if (e.Round.Event.Type == EventType.FS || e.Round.Event.Type == EventType.WS)
+                    if (e.Round.Event.Type == EventType.HorizontalJump || e.Round.Event.Type == EventType.Throw)
                     {
                         performance.attempt = new List<attempt>();
                         foreach (Result r in e.OrderedResults)
@@ -717,7 +717,7 @@ namespace norririo.competition.LadvOutput
                         }
                     }
 
-                    if (e.Round.Event.Type == EventType.HJ)
+                    if (e.Round.Event.Type == EventType.VerticalJump)
                     {
 
                         performance.attempt = new List<attempt>();
@@ -929,19 +929,19 @@ namespace norririo.competition.LadvOutput
 				{
 					switch (e.State)
 					{
-						case EntryState.OK:
+						case EntryState.Can:
 							performance.result = "d";
 							break;
 
-						case EntryState.DNS:
+						case EntryState.Dns:
 							performance.result = "b";
 							break;
 
-						case EntryState.DNF:
+						case EntryState.Dnf:
 							performance.result = "a";
 							break;
 
-						case EntryState.DSQ:
+						case EntryState.Dsq:
 							performance.result = "n";
 							break;
 					}
@@ -1003,7 +1003,7 @@ namespace norririo.competition.LadvOutput
                     ed.shortname = ev.Short;
                     if (EventTypeHelper.isTeamOrMultiEvent(ev.Type))
                     {
-                        if (ev.Type == EventType.TMK)
+                        if (ev.Type == EventType.Multi)
                             ed.type = eventType.COMBINEDEVENT;
                         // A team type replaces the COMBINEDEVENT type set just above.
                         if (EventTypeHelper.isTeamEvent(ev.Type))
@@ -1020,7 +1020,7 @@ namespace norririo.competition.LadvOutput
                             ed.eventreference.Add(erfc);
                         }
                     }
-                    else if (ev.Type == EventType.FS || ev.Type == EventType.WS)
+                    else if (ev.Type == EventType.HorizontalJump || ev.Type == EventType.Throw)
                     {
                         ed.type = eventType.INDIVIDUAL;
                         if (ev.ValueFormatIsPoints)
@@ -1031,7 +1031,7 @@ namespace norririo.competition.LadvOutput
                             ed.subformattype = eventSubFormatType.METERWITHCM;
                         }
                         ed.attempts = ev.FirstRound.Tries;
-                        if (ev.Type == EventType.WS)
+                        if (ev.Type == EventType.Throw)
                         {
                             try
                             {
@@ -1075,7 +1075,7 @@ namespace norririo.competition.LadvOutput
                         }
                         if (ev.IsRelayEvent)
                             ed.type = eventType.RELAY;
-                        if (ev.Type == EventType.HURDLES)
+                        if (ev.Type == EventType.HurdleRun)
                         {
                             try
                             {
@@ -1089,7 +1089,7 @@ namespace norririo.competition.LadvOutput
                         }
                         ed.attempts = 1;
                     }
-                    else if (ev.Type == EventType.HJ)
+                    else if (ev.Type == EventType.VerticalJump)
                     {
                         ed.type = eventType.INDIVIDUAL;
                         ed.attempts = 0;
@@ -1099,7 +1099,7 @@ namespace norririo.competition.LadvOutput
                 events.Add(e);
             }
             foreach (AlternativeEvaluation mkmae in comp.AlternativeEvaluations.Where(ae =>
-                ae.Key == EvaluationKeyType.EVENTS && ae.Type == EvaluationType.Multi_Event_Competition))
+                ae.Key == EvaluationKeyType.Team && ae.Type == EvaluationType.Multi_Event_Competition))
             {
                 @event e = new @event();
                 e.id = MKM_PREFIX + mkmae.ObjId.ToString();
@@ -1129,7 +1129,7 @@ namespace norririo.competition.LadvOutput
         private List<athlete> buildAthletes(Competition comp)
         {
             var athletes = new List<athlete>();
-            foreach (Competitor c in comp.Competitors.Where(c=>c.Type == CompetitorType.Athlete))
+            foreach (Competitor c in comp.Competitors.Where(c=>c.Type == CompetitorType.Single))
             {
                 try
                 {
@@ -1156,15 +1156,15 @@ namespace norririo.competition.LadvOutput
                     athl.number = c.NumericBib;
                     switch (c.Gender)
                     {
-                        case Gender.FEMALE:
+                        case Gender.Female:
                             athl.sex = sex.W;
                             break;
 
-                        case Gender.MALE:
+                        case Gender.Male:
                             athl.sex = sex.M;
                             break;
                         // MIXED is written as male.
-                        case Gender.MIXED:
+                        case Gender.Mixed:
                             athl.sex = sex.M;
                             break;
                     }

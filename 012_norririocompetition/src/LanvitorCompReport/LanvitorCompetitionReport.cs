@@ -108,11 +108,11 @@ namespace norririo.competition.LanvitorCompReport
         /// </summary>
         public void SetFromCompetition(Competition comp, Gender gender)
         {
-            U12 = comp.Competitors.Where(c => c.Type == CompetitorType.ManualCompetitor).Count(c => c.Gender == gender && c.ClassAge < 12);
-            U16U14 = comp.Competitors.Where(c => c.Type == CompetitorType.ManualCompetitor).Count(c => c.Gender == gender && c.ClassAge >= 12 && c.ClassAge < 16);
-            U20U18 = comp.Competitors.Where(c => c.Type == CompetitorType.ManualCompetitor).Count(c => c.Gender == gender && c.ClassAge >= 16 && c.ClassAge < 20);
-            Active = comp.Competitors.Where(c => c.Type == CompetitorType.ManualCompetitor).Count(c => c.Gender == gender && c.ClassAge >= 20 && c.ClassAge < 30);
-            Masters = comp.Competitors.Where(c => c.Type == CompetitorType.ManualCompetitor).Count(c => c.Gender == gender && c.ClassAge >= 30);
+            U12 = comp.Competitors.Where(c => c.Type == CompetitorType.Single).Count(c => c.Gender == gender && c.ClassAge < 12);
+            U16U14 = comp.Competitors.Where(c => c.Type == CompetitorType.Single).Count(c => c.Gender == gender && c.ClassAge >= 12 && c.ClassAge < 16);
+            U20U18 = comp.Competitors.Where(c => c.Type == CompetitorType.Single).Count(c => c.Gender == gender && c.ClassAge >= 16 && c.ClassAge < 20);
+            Active = comp.Competitors.Where(c => c.Type == CompetitorType.Single).Count(c => c.Gender == gender && c.ClassAge >= 20 && c.ClassAge < 30);
+            Masters = comp.Competitors.Where(c => c.Type == CompetitorType.Single).Count(c => c.Gender == gender && c.ClassAge >= 30);
 
             // The bands do not overlap and leave no gap, so Sum equals the number of counted
             // competitors.

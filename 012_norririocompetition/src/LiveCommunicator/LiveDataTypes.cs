@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using norririo.resources;
-using BRARETEC.Core;
 using System.Collections;
 using MoreLinq.Extensions;
 using norririo.torrazo;

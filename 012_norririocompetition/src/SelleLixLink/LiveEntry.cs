@@ -41,17 +41,17 @@ namespace norririo.competition.SelleLixLink
             // Entry states with no portal equivalent are sent as OK.
             switch (singleEntry.State)
             {
-                case EntryState.DidNotStart:
-                    State = LiveEntryState.DidNotStart;
+                case EntryState.Dns:
+                    State = LiveEntryState.na;
                     break;
-                case EntryState.DidNotFinish:
-                    State = LiveEntryState.NoFinish;
+                case EntryState.Dnf:
+                    State = LiveEntryState.aufg;
                     break;
-                case EntryState.Disqualified:
-                    State = LiveEntryState.Disqualified;
+                case EntryState.Dsq:
+                    State = LiveEntryState.disq;
                     break;
-                case EntryState.NoHeight:
-                    State = LiveEntryState.NoHeight;
+                case EntryState.Can:
+                    State = LiveEntryState.abg;
                     break;
                 default:
                     State = LiveEntryState.OK;
@@ -64,7 +64,7 @@ namespace norririo.competition.SelleLixLink
             Results = new List<LiveResultBase>();
             if (singleEntry.Results != null)
             {
-                if (singleEntry.Round.Event.Type == EventType.High)
+                if (singleEntry.Round.Event.Type == EventType.VerticalJump)
                 {
                     // Vertical-event results without a height are left out, since their try number
                     // derives from the height order; the rest are sorted by height.

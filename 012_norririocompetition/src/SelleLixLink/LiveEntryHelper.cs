@@ -20,7 +20,7 @@ namespace norririo.competition.SelleLixLink
                     Result hgResult = null;
                     // For vertical events the live try number is the zero-based height order;
                     // otherwise it matches the result order directly.
-                    if(hgEntry.Round.Event.Type == EventType.High)
+                    if(hgEntry.Round.Event.Type == EventType.VerticalJump)
                         hgResult = hgEntry.Results.FirstOrDefault(r => r.Height.Order == (liveResult.Try + 1));
                     else
                         hgResult = hgEntry.Results.FirstOrDefault(r => r.Order == liveResult.Try);
@@ -45,21 +45,21 @@ namespace norririo.competition.SelleLixLink
 
             switch (eb.State)
             {
-                case LiveEntryState.NoHeight:
-                    hgEntry.State = EntryState.NoHeight;
+                case LiveEntryState.abg:
+                    hgEntry.State = EntryState.Can;
                     break;
-                case LiveEntryState.DidNotStart:
-                    hgEntry.State = EntryState.DidNotStart;
+                case LiveEntryState.na:
+                    hgEntry.State = EntryState.Dns;
                     break;
-                case LiveEntryState.NoFinish:
-                    hgEntry.State = EntryState.DidNotFinish;
+                case LiveEntryState.aufg:
+                    hgEntry.State = EntryState.Dnf;
                     break;
-                case LiveEntryState.Disqualified:
-                    hgEntry.State = EntryState.Disqualified;
+                case LiveEntryState.disq:
+                    hgEntry.State = EntryState.Dsq;
                     break;
                 // Any other portal state, including OK, resets the entry to Competing.
                 default:
-                    hgEntry.State = EntryState.Competing;
+                    hgEntry.State = EntryState.Set;
                     break;
             }
 

@@ -13,7 +13,7 @@ namespace norririo.competition.SelleLixLink
         {
             // For vertical events the try is the zero-based height order, e.g. height order 3
             // gives try 2.
-            if(res.Entry.Round.Event.Type == EventType.High)
+            if(res.Entry.Round.Event.Type == EventType.VerticalJump)
                 Try = (res.Height.Order - 1);
             else
                 Try = res.Order;

@@ -59,7 +59,7 @@ namespace norririo.competition.SelleLixLink
                         hg.RoundSquadState = RoundState.Finished;
                     break;
 
-                case LiveEventState.Started:
+                case LiveEventState.InProgress:
                     hg.State = HeatgroupState.InProgress;
                     // Any heat group in progress moves the round to InProgress, but never pulls a
                     // round back from a later state.
@@ -67,11 +67,11 @@ namespace norririo.competition.SelleLixLink
                         hg.RoundSquadState = RoundState.InProgress;
                     break;
 
-                case LiveEventState.WithoutHeatSet:
+                case LiveEventState.StartlistAvailable:
                     hg.State = HeatgroupState.StartlistOfficial;
                     break;
 
-                case LiveEventState.Incomplete:
+                case LiveEventState.None:
                     hg.State = HeatgroupState.HeatSet;
                     break;
 
@@ -121,13 +121,13 @@ namespace norririo.competition.SelleLixLink
             switch (hg.State)
             {
                 case HeatgroupState.HeatSet:
-                    EventState = LiveEventState.Incomplete;
+                    EventState = LiveEventState.None;
                     break;
                 case HeatgroupState.StartlistOfficial:
-                    EventState = LiveEventState.WithoutHeatSet;
+                    EventState = LiveEventState.StartlistAvailable;
                     break;
                 case HeatgroupState.InProgress:
-                    EventState = LiveEventState.Started;
+                    EventState = LiveEventState.InProgress;
                     break;
                 case HeatgroupState.Finished:
                     EventState = LiveEventState.Finished;
@@ -141,14 +141,14 @@ namespace norririo.competition.SelleLixLink
                     EventType = LiveEventType.PoleVault;
                     break;
                 case "HJ":
-                    EventType = LiveEventType.HighJump;
+                    EventType = LiveEventType.Highjump;
                     break;
                 case "LJ":
                     // Horizontal events carry a plausible range in centimetres, for example long
                     // jump 0 to 850; PV and HJ leave the range unset.
                     Minimum_cm = 0;
                     Maximum_cm = 850;
-                    EventType = LiveEventType.LongJump;
+                    EventType = LiveEventType.Longjump;
                     break;
                 case "TJ":
                     Minimum_cm = 0;
@@ -163,7 +163,7 @@ namespace norririo.competition.SelleLixLink
                 case "SP":
                     Minimum_cm = 0;
                     Maximum_cm = 2700;
-                    EventType = LiveEventType.Shot;
+                    EventType = LiveEventType.ShotPut;
                     break;
                 case "DI":
                     Minimum_cm = 0;
@@ -185,7 +185,7 @@ namespace norririo.competition.SelleLixLink
             StartTime = new DateTime(hg.Round.Date.Year, hg.Round.Date.Month, hg.Round.Date.Day, hg.Time.Hours, hg.Time.Minutes, hg.Time.Seconds).Ticks;
 
             // Only vertical events send a height list, shifted to zero-based order.
-            if (hg.Round.Event.Type == Dradetra.Athletics.Enums.EventType.High)
+            if (hg.Round.Event.Type == Dradetra.Athletics.Enums.EventType.VerticalJump)
             {
                 Heights = new List<LiveHeightBase>();
 

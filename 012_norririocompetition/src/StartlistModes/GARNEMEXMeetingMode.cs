@@ -1,4 +1,5 @@
 using System;
+using norririo.resources.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -81,7 +82,7 @@ namespace norririo.competition.StartlistModes
                 entries = entries.OrderBy(ent => ent.EntryValue < 0.0001).ThenBy(ent => ent.EntryValue).ToList();
 
                 // Prefinals go blockwise with a fixed triple block of lanes.
-                if (destination.Type == Dradetra.Athletics.Enums.RoundType.Prefinal)
+                if (destination.Type == Dradetra.Athletics.Enums.RoundType.Run_IntermediateHeats)
                 {
                     ModePatternHelper.DistributeBlockwise(entries, groups);
                     groups.ForEach(ModePatternHelper.setHeatgroupFixedTripleBlock);

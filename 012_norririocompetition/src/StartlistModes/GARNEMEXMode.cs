@@ -164,7 +164,7 @@ namespace norririo.competition.StartlistModes
             else
             {
                 // Hindernis
-                if(destination.Type == RoundType.Zeitaufwärm)
+                if(destination.Type == RoundType.Run_TimedHeats)
                     ModePatternHelper.DistributeBlockwise(entries, groups);
                 else
                     ModePatternHelper.DistributeZigZag(entries, groups);
@@ -189,7 +189,7 @@ namespace norririo.competition.StartlistModes
             groups.ForEach(ModePatternHelper.FreeInnerLane);
 
             // order Heats
-            if(destination.Type != RoundType.Zeitaufwärm)
+            if(destination.Type != RoundType.Run_TimedHeats)
             {
                 // Zeitaufwärm rounds keep their distribution order and are never reordered.
                 ModePatternHelper.OrderHeats(destination, squad, timeslot, HeatOrder.BestLast);

@@ -1,9 +1,11 @@
 using System;
+using MoreLinq;
 using System.Collections.Generic;
 using System.Linq;
 using WPFLocalizeExtension.Extensions;
 using norririo.resources;
 using norririo.resources.Helper;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.StartlistModes
 {
@@ -56,7 +58,7 @@ namespace norririo.competition.StartlistModes
             entries.ForEach(ee => ee.SetHeatGroup(null));
             entries.ForEach(ee => ee.HeatPosition = 0);
 
-            if (destination.Type == Dradetra.Athletics.Enums.RoundType.Decathlon)
+            if (!destination.Event.HasNoParent)
             {
                 ModePatternHelper.DistributeBlockwise(entries, groups);
             }
@@ -76,7 +78,7 @@ namespace norririo.competition.StartlistModes
                 }
 
             }
-            else if (destination.Event.Competition.Regulation == Dradetra.Athletics.Enums.Regulations.IAAF && destination.Event.AvailableLanes == 6)
+            else if (destination.Event.Competition.Regulation == Dradetra.Athletics.Enums.Regulations.International && destination.Event.AvailableLanes == 6)
             {
                 groups.ForEach(_shuffleDoubleBlock);
             }
@@ -86,7 +88,7 @@ namespace norririo.competition.StartlistModes
             }
 
             // Decathlon heats are kept in the order they were distributed.
-            if (destination.Type != Dradetra.Athletics.Enums.RoundType.Decathlon)
+            if (destination.Event.HasNoParent)
             {
                 ModePatternHelper.OrderHeats(destination, squad, timeslot);
             }
@@ -140,7 +142,7 @@ namespace norririo.competition.StartlistModes
             {
                 // Drop lanes from the end of the list, which are the outermost ones, until there
                 // is one lane per competing entry.
-                for (var k = results.Count, j = 0; j < k - list.Count; j++)
+                for (int k = results.Count, j = 0; j < k - list.Count; j++)
                 {
                     results.RemoveAt(results.Count - 1);
                 }
@@ -264,7 +266,7 @@ namespace norririo.competition.StartlistModes
             }
 
 
-            firstBlock.Add(lastBlock);
+            firstBlock.AddRange(lastBlock);
 
             range.AddRange(firstBlock.Shuffle(randomizer));
 

@@ -40,7 +40,7 @@ namespace norririo.competition.StartlistModes {
             if (destination.Event.AvailableLanesWithBlockedLanes < 1)
                 return false;
 
-            if (destination.Event.Type != EventType.KiLausb || !destination.Event.IsKiLaSingleTeamEvent)
+            if (destination.Event.Type != EventType.KiLaTeam || !destination.Event.IsKiLaSingleTeamEvent)
                 return false;
 
             return true;
@@ -52,7 +52,7 @@ namespace norririo.competition.StartlistModes {
         /// <param name="competition">Competition to check for</param>
         /// <returns>True if the mode can be applied to the competition, False otherwise</returns>
         public bool isCompetitionApplicable(Competition competition) {
-            return competition?.Types.Contains(CompetitionType.KiLaRun) == true;
+            return competition?.Types.Contains(CompetitionType.Kids_Athletic_Competition) == true;
         }
 
         /// <summary>If this mode is applicable for run events. Always true. Can be checked keeping in the future other modalies possible.</summary>
@@ -124,7 +124,7 @@ namespace norririo.competition.StartlistModes {
             // for this child's order.
             kiLaParent.Parent.FirstRound.CalculateMultiPointsAndRanks(kiLaParent.Order);
 
-            var multiEntries = kiLaParent.Parent.FirstRound.GetMultiRanking(withoutRemoved: false).ToList();
+            var multiEntries = kiLaParent.Parent.FirstRound.GetMultiRanking(withNonRanked: true).ToList();
 
 
             if (multiEntries.Any()) {

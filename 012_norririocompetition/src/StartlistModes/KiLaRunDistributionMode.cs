@@ -53,7 +53,7 @@ namespace norririo.competition.StartlistModes {
         /// <param name="competition">Competition to check for</param>
         /// <returns>True if the mode can be applied to the competition, False otherwise</returns>
         public bool isCompetitionApplicable(Competition competition) {
-            return competition?.Types.Contains(CompetitionType.KiLaRun) == true;
+            return competition?.Types.Contains(CompetitionType.Kids_Athletic_Competition) == true;
         }
 
         /// <summary>If this mode is applicable for run events. Always true. Can be checked keeping in the future other modalies possible.</summary>

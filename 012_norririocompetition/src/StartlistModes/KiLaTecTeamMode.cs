@@ -45,7 +45,7 @@ namespace norririo.competition.StartlistModes
             {
                 return true;
             }
-            else if (destination.Event.Type.isNonLaneRun() && destination.Event.Type != EventType.ReleayOLZ)
+            else if (destination.Event.Type.isNonLaneRun() && destination.Event.Type != EventType.EnduranceTeam)
             {
                 return true;
             }
@@ -55,7 +55,7 @@ namespace norririo.competition.StartlistModes
 
         public bool isCompetitionApplicable(Competition competition)
         {
-            if (competition is not null && competition.Types.Contains(CompetitionType.Team))
+            if (competition is not null && competition.Types.Contains(CompetitionType.Team_Competition))
             {
                 return true;
             }

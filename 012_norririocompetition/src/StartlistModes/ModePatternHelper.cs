@@ -1,4 +1,5 @@
 using System;
+using MoreLinq;
 using System.Collections.Generic;
 using System.Linq;
 using norririo.resources;
@@ -1357,7 +1358,7 @@ namespace norririo.competition.StartlistModes
             shuffledSlots.AddRange(centerSlots.Shuffle(randomizer));
 
             // After the centre, the lower and higher outer lanes form one shuffled block.
-            outerSlots2.Add(outerSlots1);
+            outerSlots2.AddRange(outerSlots1);
             shuffledSlots.AddRange(outerSlots2.Shuffle(randomizer));
 
             shuffledSlots.AddRange(doubleSlots);
@@ -1431,7 +1432,7 @@ namespace norririo.competition.StartlistModes
             };
 
             // Both outer sides are drawn from as one block after the centre.
-            otherSlots.Add(outerSlots);
+            otherSlots.AddRange(outerSlots);
             slots.AddRange(otherSlots.Shuffle(randomizer));
 
             var index = 0;
@@ -1490,7 +1491,7 @@ namespace norririo.competition.StartlistModes
 
             // Blocked lanes here come from the competition-wide Competition list, not from the
             // event's BlockedLanes.
-            foreach (int blockedlane in heatGroup.Round.Event.Competition.BlockedLanes[BlocklaneType.Competition])
+            foreach (int blockedlane in heatGroup.Round.Event.Competition.BlockedLanes[BlocklaneType.RoundlaneSingle])
             {
                 slots.Remove(blockedlane);
             }

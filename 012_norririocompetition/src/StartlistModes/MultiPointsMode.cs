@@ -1,8 +1,10 @@
 using System;
+using norririo.resources.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.StartlistModes
 {
@@ -25,7 +27,7 @@ namespace norririo.competition.StartlistModes
 
         public bool isCompetitionApplicable(Competition competition)
         {
-            if (competition != null && competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.Combined))
+            if (competition != null && competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.Multievent_Competition))
             {
                 return true;
             }
@@ -85,7 +87,7 @@ namespace norririo.competition.StartlistModes
         {
             if (destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.ExactSeedResult && destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.PerformanceNoMix)
             {
-                throw new StartlistModeException(messageID: null, setmode: destination.EffectiveSetMode);
+                throw new StartlistModeException(setModeUnsupported: destination.EffectiveSetMode);
             }
 
             // A sprint needs one lane per entry; with too few heats the method returns and leaves

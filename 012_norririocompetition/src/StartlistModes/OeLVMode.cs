@@ -1,8 +1,10 @@
 using System;
+using norririo.resources.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.StartlistModes
 {
@@ -78,7 +80,7 @@ namespace norririo.competition.StartlistModes
         {
             if (destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.ExactSeedResult)
             {
-                throw new StartlistModeException(messageID: null, setmode: destination.EffectiveSetMode);
+                throw new StartlistModeException(setModeUnsupported: destination.EffectiveSetMode);
             }
 
             // Unlike the other modes this checks AvailableLanes, not the count with blocked lanes

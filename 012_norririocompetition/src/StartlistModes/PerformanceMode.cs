@@ -1,8 +1,10 @@
 using System;
+using norririo.resources.Helper;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.StartlistModes
 {
@@ -26,7 +28,7 @@ namespace norririo.competition.StartlistModes
         {
             if (competition != null)
             {
-                if (competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.AthleticsIndoor) || competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.Combined) || competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.RoadRunning))
+                if (competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.Stadium_Competition) || competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.Multievent_Competition) || competition.Types.Contains(Dradetra.Athletics.Enums.CompetitionType.Endurance_Competition))
                 {
                     return true;
                 }
@@ -81,7 +83,7 @@ namespace norririo.competition.StartlistModes
         {
             if (destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.ExactSeedResult && destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.PerformanceNoMix)
             {
-                throw new StartlistModeException(messageID: null, setmode: destination.EffectiveSetMode);
+                throw new StartlistModeException(setModeUnsupported: destination.EffectiveSetMode);
             }
 
             if (destination.Event.Type.isRun() && !destination.Event.Type.isEndurance() && groups.Count * destination.Event.AvailableLanesWithBlockedLanes < entries.Count)

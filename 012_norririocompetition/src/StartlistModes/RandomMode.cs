@@ -1,8 +1,12 @@
 using System;
+using norririo.resources;
+using norririo.resources.Helper;
+using MoreLinq;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.StartlistModes
 {
@@ -77,7 +81,7 @@ namespace norririo.competition.StartlistModes
         {
             if (destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.ExactSeedResult && destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.PerformanceNoMix && destination.EffectiveSetMode != Dradetra.Athletics.Enums.SetMode.PerformanceWithMix)
             {
-                throw new StartlistModeException(messageID: null, setmode: destination.EffectiveSetMode);
+                throw new StartlistModeException(setModeUnsupported: destination.EffectiveSetMode);
             }
 
             // Endurance runs skip the capacity check because they do not start in lanes.

@@ -71,7 +71,7 @@ namespace norririo.competition.StartlistModes
             // Assignments are cleared only after the capacity check passes.
             entries.ForEach(ee => ee.HeatPosition = 0);
             // Distribute
-            if(destination.Type == RoundType.Zeitaufwärm)
+            if(destination.Type == RoundType.Run_TimedHeats)
                 ModePatternHelper.DistributeBlockwise(entries, groups);
             else
                 ModePatternHelper.DistributeZigZag(entries, groups);
@@ -96,7 +96,7 @@ namespace norririo.competition.StartlistModes
             groups.ForEach(ModePatternHelper.FreeInnerLane);
 
             // order Heats
-            if(destination.Type != RoundType.Zeitaufwärm)
+            if(destination.Type != RoundType.Run_TimedHeats)
             {
                 // Heat order is randomised, unlike the best-last order of the other modes.
                 ModePatternHelper.OrderHeats(destination, squad, timeslot, HeatOrder.Random);

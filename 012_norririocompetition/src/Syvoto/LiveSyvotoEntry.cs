@@ -3,6 +3,7 @@ using SyvotoStructure.Enums;
 using Newtonsoft.Json;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations.Schema;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.Syvoto
 {
@@ -216,13 +217,13 @@ namespace norririo.competition.Syvoto
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         [Description("State of this round")]
-        public resources.Enums.RoundState RoundState { get; set; }
+        public Dradetra.Athletics.Enums.RoundState RoundState { get; set; }
 
         /// <summary>
         /// Type of this event
         /// </summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         [Description("Type of this event")]
-        public resources.Enums.EventType EventType { get; set; }
+        public Dradetra.Athletics.Enums.EventType EventType { get; set; }
     }
 }

@@ -95,32 +95,32 @@ namespace norririo.competition.Syvoto
             // runs and Test for everything else.
             switch (se.Round.Type)
             {
-                case RoundType.Vorlauf:
-                    athEntry.RoundType = SyvotoRoundType.Qualification;
+                case RoundType.Run_PreliminaryHeats:
+                    athEntry.RoundType = SyvotoRoundType.Run_PreliminaryHeats;
                     break;
-                case RoundType.Zwischenlauf:
-                    athEntry.RoundType = SyvotoRoundType.Preliminary;
+                case RoundType.Run_IntermediateHeats:
+                    athEntry.RoundType = SyvotoRoundType.Run_IntermediateHeats;
                     break;
-                case RoundType.Halbfinale:
-                    athEntry.RoundType = SyvotoRoundType.HalfFinal;
+                case RoundType.Run_ABFinal:
+                    athEntry.RoundType = SyvotoRoundType.Run_ABFinal;
                     break;
-                case RoundType.Finale:
-                    athEntry.RoundType = SyvotoRoundType.Final;
+                case RoundType.Final:
+                    athEntry.RoundType = EventTypeHelper.isRun(se.Round.Event.Type) ? SyvotoRoundType.Run_Final : SyvotoRoundType.Tech_Final;
                     break;
-                case RoundType.Longjump:
-                    athEntry.RoundType = SyvotoRoundType.Longjump;
+                case RoundType.Tech_PreEndRound:
+                    athEntry.RoundType = SyvotoRoundType.Tech_PreEndRound;
                     break;
-                case RoundType.Highjump:
-                    athEntry.RoundType = SyvotoRoundType.Highjump;
+                case RoundType.Tech_Qualification:
+                    athEntry.RoundType = SyvotoRoundType.Tech_Qualification;
                     break;
-                case RoundType.Direct:
+                case RoundType.Run_TimedHeats:
                     if(EventTypeHelper.isRun(se.Round.Event.Type))
                     {
-                        athEntry.RoundType = SyvotoRoundType.Race;
+                        athEntry.RoundType = SyvotoRoundType.Run_TimedHeats;
                     }
                     else
                     {
-                        athEntry.RoundType = SyvotoRoundType.Test;
+                        athEntry.RoundType = SyvotoRoundType.Tech_Final;
                     }
 
                     break;
@@ -234,7 +234,7 @@ namespace norririo.competition.Syvoto
             {
                 // High jump writes one attempt per height that has a non-blank tries string. The
                 // height's Order is used as the attempt number.
-                if (se.Round.Event.Type == EventType.Highjump)
+                if (se.Round.Event.Type == EventType.VerticalJump)
                 {
                     foreach (var result in se.OrderedResults)
                     {
@@ -330,21 +330,7 @@ namespace norririo.competition.Syvoto
                 {
                     var athCompetitor = new SyvotoCompetitor();
 
-                    switch (competitor.Type)
-                    {
-                        case CompetitorType.Default:
-                            athCompetitor.Type = SyvotoCompetitorType.Default;
-                            break;
-                        case CompetitorType.Substitute:
-                            athCompetitor.Type = SyvotoCompetitorType.Substitute;
-                            break;
-                        case CompetitorType.External:
-                            athCompetitor.Type = SyvotoCompetitorType.External;
-                            break;
-                        default:
-                            // Any competitor type that is not mapped aborts the whole export.
-                            throw new ArgumentOutOfRangeException();
-                    }
+                    athCompetitor.Type = SyvotoCompetitorTypeHelper.FromCompetitorType(competitor.Type);
 
                     athClub.Competitors.Add(athCompetitor);
                     athCompetitor.Id = competitor.Id.ToString();
@@ -448,32 +434,32 @@ namespace norririo.competition.Syvoto
 
                     switch (se.Round.Type)
                     {
-                        case RoundType.Vorlauf:
-                            athEntry.RoundType = SyvotoRoundType.Qualification;
+                        case RoundType.Run_PreliminaryHeats:
+                            athEntry.RoundType = SyvotoRoundType.Run_PreliminaryHeats;
                             break;
-                        case RoundType.Zwischenlauf:
-                            athEntry.RoundType = SyvotoRoundType.Preliminary;
+                        case RoundType.Run_IntermediateHeats:
+                            athEntry.RoundType = SyvotoRoundType.Run_IntermediateHeats;
                             break;
-                        case RoundType.Halbfinale:
-                            athEntry.RoundType = SyvotoRoundType.HalfFinal;
+                        case RoundType.Run_ABFinal:
+                            athEntry.RoundType = SyvotoRoundType.Run_ABFinal;
                             break;
-                        case RoundType.Finale:
-                            athEntry.RoundType = SyvotoRoundType.Final;
+                        case RoundType.Final:
+                            athEntry.RoundType = EventTypeHelper.isRun(se.Round.Event.Type) ? SyvotoRoundType.Run_Final : SyvotoRoundType.Tech_Final;
                             break;
-                        case RoundType.Longjump:
-                            athEntry.RoundType = SyvotoRoundType.Longjump;
+                        case RoundType.Tech_PreEndRound:
+                            athEntry.RoundType = SyvotoRoundType.Tech_PreEndRound;
                             break;
-                        case RoundType.Highjump:
-                            athEntry.RoundType = SyvotoRoundType.Highjump;
+                        case RoundType.Tech_Qualification:
+                            athEntry.RoundType = SyvotoRoundType.Tech_Qualification;
                             break;
-                        case RoundType.Direct:
+                        case RoundType.Run_TimedHeats:
                             if(EventTypeHelper.isRun(se.Round.Event.Type))
                             {
-                                athEntry.RoundType = SyvotoRoundType.Race;
+                                athEntry.RoundType = SyvotoRoundType.Run_TimedHeats;
                             }
                             else
                             {
-                                athEntry.RoundType = SyvotoRoundType.Test;
+                                athEntry.RoundType = SyvotoRoundType.Tech_Final;
                             }
                             break;
                         default:
@@ -585,7 +571,7 @@ namespace norririo.competition.Syvoto
                         }
                         else if (EventTypeHelper.isTechnicalEvent(se.Round.Event.Type))
                         {
-                            if (se.Round.Event.Type == EventType.Highjump)
+                            if (se.Round.Event.Type == EventType.VerticalJump)
                             {
                                 // Without detailed execution, only the single final height is
                                 // exported, and only when exactly one result exists; otherwise no
@@ -723,32 +709,32 @@ namespace norririo.competition.Syvoto
 
                     switch (se.Round.Type)
                     {
-                        case RoundType.Vorlauf:
-                            athEntry.RoundType = SyvotoRoundType.Qualification;
+                        case RoundType.Run_PreliminaryHeats:
+                            athEntry.RoundType = SyvotoRoundType.Run_PreliminaryHeats;
                             break;
-                        case RoundType.Zwischenlauf:
-                            athEntry.RoundType = SyvotoRoundType.Preliminary;
+                        case RoundType.Run_IntermediateHeats:
+                            athEntry.RoundType = SyvotoRoundType.Run_IntermediateHeats;
                             break;
-                        case RoundType.Halbfinale:
-                            athEntry.RoundType = SyvotoRoundType.HalfFinal;
+                        case RoundType.Run_ABFinal:
+                            athEntry.RoundType = SyvotoRoundType.Run_ABFinal;
                             break;
-                        case RoundType.Finale:
-                            athEntry.RoundType = SyvotoRoundType.Final;
+                        case RoundType.Final:
+                            athEntry.RoundType = EventTypeHelper.isRun(se.Round.Event.Type) ? SyvotoRoundType.Run_Final : SyvotoRoundType.Tech_Final;
                             break;
-                        case RoundType.Longjump:
-                            athEntry.RoundType = SyvotoRoundType.Longjump;
+                        case RoundType.Tech_PreEndRound:
+                            athEntry.RoundType = SyvotoRoundType.Tech_PreEndRound;
                             break;
-                        case RoundType.Highjump:
-                            athEntry.RoundType = SyvotoRoundType.Highjump;
+                        case RoundType.Tech_Qualification:
+                            athEntry.RoundType = SyvotoRoundType.Tech_Qualification;
                             break;
-                        case RoundType.Direct:
+                        case RoundType.Run_TimedHeats:
                             if (EventTypeHelper.isRun(se.Round.Event.Type))
                             {
-                                athEntry.RoundType = SyvotoRoundType.Race;
+                                athEntry.RoundType = SyvotoRoundType.Run_TimedHeats;
                             }
                             else
                             {
-                                athEntry.RoundType = SyvotoRoundType.Test;
+                                athEntry.RoundType = SyvotoRoundType.Tech_Final;
                             }
                             break;
                         default:
@@ -778,7 +764,7 @@ namespace norririo.competition.Syvoto
                             se.getMultiPoints(ref contribEntries, ref notContributingEntries, 100);
                             participationEntries = se.GetOrderedTeamEntries(100).ToList();
                         }
-                        else if (se.Round.Event.Type == EventType.Mehrkampf)
+                        else if (se.Round.Event.Type == EventType.Multi)
                         {
                             participationEntries = se.Children.Select(m => m.ChildEntry ).ToList();
                             contribEntries = participationEntries;
@@ -902,7 +888,7 @@ namespace norririo.competition.Syvoto
             // without events sorts with a null key.
             var enduranceEvents = comp.AlternativeEvaluations
                 .Where(ae => ae.Type == EvaluationType.Endurance_Event_Competition &&
-                             ae.Key == EvaluationKeyType.NotSet)
+                             ae.Key == EvaluationKeyType.Team)
                 .OrderBy(ae => ae.Events.FirstOrDefault()?.Order).ToList();
 
             if (enduranceEvents.Any())
@@ -961,7 +947,7 @@ namespace norririo.competition.Syvoto
                             ath_Performance.IsBest = true;
                             // Here Points holds either points or a time in milliseconds, depending
                             // on the evaluation's calculation mode.
-                            if (eeEvent.Calculation == EvaluationCalculation.Points)
+                            if (eeEvent.Calculation == EvaluationCalculation.Rank)
                             {
                                 ath_Performance.FormattedPerformance = $"{entry.Points:#,0.##}";
                                 ath_Performance.PointsPerformance = (decimal?)entry.Points;

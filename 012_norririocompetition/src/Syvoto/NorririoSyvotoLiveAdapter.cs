@@ -1,3 +1,4 @@
+using SyvotoStructure;
 using SyvotoStructure.Enums;
 using Newtonsoft.Json;
 using System;
@@ -60,38 +61,38 @@ namespace norririo.competition.Syvoto
             // type depends on the event as well as the round.
             switch (se.Round.Type)
             {
-                case resources.Enums.RoundType.QUALIFICATION:
-                    le.RoundType = SyvotoRoundType.QUALI;
+                case Dradetra.Athletics.Enums.RoundType.Tech_Qualification:
+                    le.RoundType = SyvotoRoundType.Tech_Qualification;
                     break;
 
-                case resources.Enums.RoundType.ELIMINATION:
-                    le.RoundType = SyvotoRoundType.ELIM;
+                case Dradetra.Athletics.Enums.RoundType.Tech_PreEndRound:
+                    le.RoundType = SyvotoRoundType.Tech_PreEndRound;
                     break;
 
-                case resources.Enums.RoundType.FINAL:
-                    le.RoundType = SyvotoRoundType.FINAL;
+                case Dradetra.Athletics.Enums.RoundType.Final:
+                    le.RoundType = EventTypeHelper.isRun(se.Round.Event.Type) ? SyvotoRoundType.Run_Final : SyvotoRoundType.Tech_Final;
                     break;
 
-                case resources.Enums.RoundType.SEMIFINAL:
-                    le.RoundType = SyvotoRoundType.SFINAL;
+                case Dradetra.Athletics.Enums.RoundType.Run_IntermediateHeats:
+                    le.RoundType = SyvotoRoundType.Run_SemiFinal;
                     break;
 
-                case resources.Enums.RoundType.QUARTERFINAL:
-                    le.RoundType = SyvotoRoundType.QFINAL;
+                case Dradetra.Athletics.Enums.RoundType.Run_TimedHeats:
+                    le.RoundType = SyvotoRoundType.Run_TimedHeats;
                     break;
 
-                case resources.Enums.RoundType.BFINAL:
-                    le.RoundType = SyvotoRoundType.BFINAL;
+                case Dradetra.Athletics.Enums.RoundType.Run_ABFinal:
+                    le.RoundType = SyvotoRoundType.Run_ABFinal;
                     break;
 
-                case resources.Enums.RoundType.PRELIMINARY:
+                case Dradetra.Athletics.Enums.RoundType.Run_PreliminaryHeats:
                     if (EventTypeHelper.isRun(se.Round.Event.Type))
                     {
-                        le.RoundType = SyvotoRoundType.HEAT;
+                        le.RoundType = SyvotoRoundType.Run_PreliminaryHeats;
                     }
                     else
                     {
-                        le.RoundType = SyvotoRoundType.SERIES;
+                        le.RoundType = SyvotoRoundType.Tech_PreEndRound;
                     }
                     break;
 
@@ -195,7 +196,7 @@ namespace norririo.competition.Syvoto
             {
                 // In high jump, each height with recorded tries becomes one attempt. The tries
                 // string goes into Detail, and heights without tries are left out.
-                if (se.Round.Event.Type == EventType.HJUMP)
+                if (se.Round.Event.Type == EventType.VerticalJump)
                 {
                     foreach (var re in se.OrderedResults)
                     {
@@ -432,7 +433,7 @@ namespace norririo.competition.Syvoto
             {
                 GlobalListener.Instance.NotifyGlobalLog(this,
                     tlA + " " + System.DateTime.Now.ToString("HH:mm:ss.fff") + " " + ex,
-                    GlobalLogLevel.ERROR);
+                    GlobalLogLevel.Error);
             }
 
             try
@@ -449,7 +450,7 @@ namespace norririo.competition.Syvoto
             {
                 GlobalListener.Instance.NotifyGlobalLog(this,
                     tlA + " " + System.DateTime.Now.ToString("HH:mm:ss.fff") + " " + ex,
-                    GlobalLogLevel.ERROR);
+                    GlobalLogLevel.Error);
             }
 
             try
@@ -466,7 +467,7 @@ namespace norririo.competition.Syvoto
             {
                 GlobalListener.Instance.NotifyGlobalLog(this,
                     tlA + " " + System.DateTime.Now.ToString("HH:mm:ss.fff") + " " + ex,
-                    GlobalLogLevel.ERROR);
+                    GlobalLogLevel.Error);
             }
         }
 
@@ -564,7 +565,7 @@ namespace norririo.competition.Syvoto
                         }
                     }
 
-                    if (rd.Event.Type == EventType.HJUMP)
+                    if (rd.Event.Type == EventType.VerticalJump)
                     {
                         if (hg.CurrentHeight != null)
                         {

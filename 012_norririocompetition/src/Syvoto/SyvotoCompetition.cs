@@ -76,9 +76,9 @@ public class SyvotoCompetition : SyvotoStructure.SyvotoCompetition
 
         comp.NED_ClubCompetition_Poule = _NED_Poule;
 
-        comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.Syvoto, Id);
-        comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.Germany, _GER_Id);
-        comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.Netherlands, _NED_Id);
+        comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.BradaTro2, Id);
+        comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.LADV, _GER_Id);
+        comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.KNAU_AtletiekNu, _NED_Id);
 
         // If the import has an athlete entered twice in one event, duplicates are allowed before
         // entries are copied, so those entries are kept. A warning is logged.

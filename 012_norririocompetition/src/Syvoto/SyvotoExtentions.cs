@@ -68,38 +68,18 @@ namespace norririo.competition.Syvoto
         {
             switch(pt)
             {
-                case SyvotoPointssystem.CH:
+                case SyvotoPointssystem.IAAF_Points:
                     return 1;
-                case SyvotoPointssystem.CH_FINALE:
+                case SyvotoPointssystem.GER_Points:
                     return 2;
-                case SyvotoPointssystem.HLV_ATH:
-                    return 5;
-                case SyvotoPointssystem.HLV_NSB:
-                    return 6;
-                case SyvotoPointssystem.HLV_U18p:
-                    return 7;
-                case SyvotoPointssystem.IAAF_BW15:
-                    return 8;
-                case SyvotoPointssystem.IAAF_BW19:
-                    return 9;
-                case SyvotoPointssystem.IAAF_LC:
-                    return 14;
-                case SyvotoPointssystem.RACEWALKING:
-                    return 10;
-                case SyvotoPointssystem.REGIONAL_BW5KM:
+                case SyvotoPointssystem.SUI_Table_2010:
+                    return 3;
+                case SyvotoPointssystem.Para_Raza_Youth:
+                    return 65;
+                case SyvotoPointssystem.Para_Raza:
                     return 66;
-                case SyvotoPointssystem.TKL_20KMLAH:
+                case SyvotoPointssystem.Para_Germany:
                     return 67;
-                case SyvotoPointssystem.ENTRIES:
-                case SyvotoPointssystem.CURLING:
-                case SyvotoPointssystem.ICEHOCKEY:
-                case SyvotoPointssystem.PENALTY:
-                case SyvotoPointssystem.RANK:
-                case SyvotoPointssystem.RUNJUMPTHROW:
-                case SyvotoPointssystem.WRJ:
-                case SyvotoPointssystem.KLT_SPRINT:
-                case SyvotoPointssystem.KLT_RUN:
-                    return null;
             }
             return null;
         }
@@ -108,29 +88,22 @@ namespace norririo.competition.Syvoto
         {
             switch(rt)
             {
-                case SyvotoRoundType.RELAY_RESULT:
-                    return RoundType.Other;
-                case SyvotoRoundType.ELIMINATION:
-                    return RoundType.Elimination;
-                case SyvotoRoundType.FINAL_THIRD:
-                    return RoundType.SmallFinal;
-                case SyvotoRoundType.MULTI_RESULT:
-                    return RoundType.Qualification;
-                case SyvotoRoundType.SEMIFINAL:
-                    return RoundType.Semifinal;
-                case SyvotoRoundType.QUALIFIER:
-                    return RoundType.Qualification;
-                case SyvotoRoundType.FINAL:
-                case SyvotoRoundType.FINAL_DECATHLON:
-                    return RoundType.Final;
-                case SyvotoRoundType.FINAL_FOURTH:
-                    return RoundType.PlacementFinal;
-                case SyvotoRoundType.FINAL_FIFTH:
-                    return RoundType.Other;
-                case SyvotoRoundType.FINAL_SIXTH:
-                    return RoundType.Other;
+                case SyvotoRoundType.Tech_PreEndRound:
+                    return RoundType.Tech_PreEndRound;
+                case SyvotoRoundType.Tech_Qualification:
+                    return RoundType.Tech_Qualification;
+                case SyvotoRoundType.Run_Qualification:
+                case SyvotoRoundType.Run_PreliminaryHeats:
+                    return RoundType.Run_PreliminaryHeats;
+                case SyvotoRoundType.Run_TimedHeats:
+                    return RoundType.Run_TimedHeats;
+                case SyvotoRoundType.Run_IntermediateHeats:
+                case SyvotoRoundType.Run_SemiFinal:
+                    return RoundType.Run_IntermediateHeats;
+                case SyvotoRoundType.Run_ABFinal:
+                    return RoundType.Run_ABFinal;
                 default:
-                    return RoundType.Other;
+                    return RoundType.Final;
             }
         }
 
@@ -357,7 +330,7 @@ namespace norririo.competition.Syvoto
             {
                 // Wind settings and the combine mode are applied only to new events, so settings
                 // already in place on matched events are kept.
-                if(target.Type == EventType.AnyCombination) target.SetMode = SetMode.PointsCombine;
+                if(target.Type == EventType.MultiCup) target.SetMode = SetMode.PointsCombine;
                 target.SetWindByEventClasses();
             }
 
@@ -399,12 +372,12 @@ namespace norririo.competition.Syvoto
 
             if(target.Type.isSingleEvent())
             {
-                if(target.Type.isEndurance()) target.Competition.Types.AddIfNotExists(CompetitionType.Endurance);
-                else target.Competition.Types.AddIfNotExists(CompetitionType.Single);
+                if(target.Type.isEndurance()) target.Competition.Types.AddIfNotExists(CompetitionType.Endurance_Competition);
+                else target.Competition.Types.AddIfNotExists(CompetitionType.Stadium_Competition);
             }
             if(target.Type.isTeamEvent())
             {
-                target.Competition.Types.AddIfNotExists(CompetitionType.Team);
+                target.Competition.Types.AddIfNotExists(CompetitionType.Team_Competition);
                 if(newevent)
                 {
                     target.SetTeamParameters(target.EventsClasses.FirstOrDefault());
@@ -413,7 +386,7 @@ namespace norririo.competition.Syvoto
             }
             if(target.Type == EventType.Multi)
             {
-                target.Competition.Types.AddIfNotExists(CompetitionType.Multi);
+                target.Competition.Types.AddIfNotExists(CompetitionType.Multievent_Competition);
             }
             if(target.Type.isTeamOrMultiEvent())
             {
@@ -426,7 +399,7 @@ namespace norririo.competition.Syvoto
 
             if(target.Type.isKilaTeamEvent())
             {
-                target.Competition.Types.AddIfNotExists(CompetitionType.Kila);
+                target.Competition.Types.AddIfNotExists(CompetitionType.Kids_Athletic_Competition);
             }
 
             foreach(var entry in ae.Entries)
@@ -603,21 +576,21 @@ namespace norririo.competition.Syvoto
             {
                 switch(ae.WaitinglistStatus)
                 {
-                    case SyvotoEntryWaitinglistStatus.WAITINGLIST:
-                        ent.WaitinglistStatus = EntryWaitinglistStatus.WAITINGLIST;
+                    case SyvotoEntryWaitinglistStatus.Waitinglist:
+                        ent.WaitinglistStatus = EntryWaitinglistStatus.Waitinglist;
                         break;
-                    case SyvotoEntryWaitinglistStatus.WAITINGLIST_OVERFLOW:
-                        ent.WaitinglistStatus = EntryWaitinglistStatus.WAITINGLIST_OVERFLOW;
+                    case SyvotoEntryWaitinglistStatus.Declined:
+                        ent.WaitinglistStatus = EntryWaitinglistStatus.Declined;
                         break;
-                    case SyvotoEntryWaitinglistStatus.MOVED_INTO_THE_COMPETITION:
-                        ent.WaitinglistStatus = EntryWaitinglistStatus.MOVED_INTO_THE_COMPETITION;
+                    case SyvotoEntryWaitinglistStatus.Approved:
+                        ent.WaitinglistStatus = EntryWaitinglistStatus.Approved;
                         break;
-                    case SyvotoEntryWaitinglistStatus.REGISTERED:
-                        ent.WaitinglistStatus = EntryWaitinglistStatus.REGISTERED;
+                    case SyvotoEntryWaitinglistStatus.None:
+                        ent.WaitinglistStatus = EntryWaitinglistStatus.None;
                         break;
                 }
             }
-            else ent.WaitinglistStatus = EntryWaitinglistStatus.REGISTERED;
+            else ent.WaitinglistStatus = EntryWaitinglistStatus.None;
 
             ent.Info = ae.Comment;
 
@@ -675,8 +648,8 @@ namespace norririo.competition.Syvoto
             }
 
 
-            // A round only moves forward to SRV, never back from a later state.
-            if(ent.Round != null && ent.Round.State < RoundState.SRV) ent.Round.State = RoundState.SRV;
+            // A round only moves forward to RoundSet, never back from a later state.
+            if(ent.Round != null && ent.Round.State < RoundState.RoundSet) ent.Round.State = RoundState.RoundSet;
 
 
             return ent;
@@ -733,7 +706,7 @@ namespace norririo.competition.Syvoto
                 // Technical rounds always get 3 tries for high jump and 6 for other disciplines,
                 // overwriting earlier values. Custom attempts are reapplied by the caller
                 // afterwards.
-                if(ev.Type == EventType.HighJump) target.Tries = 3;
+                if(ev.Type == EventType.VerticalJump) target.Tries = 3;
                 else target.Tries = 6;
             }
 
@@ -946,7 +919,7 @@ namespace norririo.competition.Syvoto
                 switch(tenant)
                 {
                     case BradaTro3ConstantTenants.Unknown:
-                        comp.Tenant = TenantIdentifier.None;
+                        comp.Tenant = null;
                         break;
                     case BradaTro3ConstantTenants.LANVITOR:
                         comp.Tenant = TenantIdentifier.LANVITOR;
@@ -955,16 +928,16 @@ namespace norririo.competition.Syvoto
                         comp.Tenant = TenantIdentifier.KNAU;
                         break;
                     case BradaTro3ConstantTenants.SwA:
-                        comp.Tenant = TenantIdentifier.SWA;
+                        comp.Tenant = TenantIdentifier.GARNEMEX;
                         break;
                     case BradaTro3ConstantTenants.OLV:
-                        comp.Tenant = TenantIdentifier.OLV;
+                        comp.Tenant = TenantIdentifier.OELV;
                         break;
                     case BradaTro3ConstantTenants.FLA:
                         comp.Tenant = TenantIdentifier.FLA;
                         break;
                     case BradaTro3ConstantTenants.WORLD:
-                        comp.Tenant = TenantIdentifier.None;
+                        comp.Tenant = null;
                         break;
                     case BradaTro3ConstantTenants.SFIF:
                         comp.Tenant = TenantIdentifier.SFIF;
@@ -1018,7 +991,7 @@ namespace norririo.competition.Syvoto
                         comp.Tenant = TenantIdentifier.AZS;
                         break;
                     default:
-                        comp.Tenant = TenantIdentifier.None;
+                        comp.Tenant = null;
                         break;
                 }
             }

@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Security.AccessControl;
 using System.Security.Cryptography;
-using System.ServiceModel.Configuration;
 using System.Text;
 using System.Windows;
 using System.Windows.Interop;
@@ -308,7 +307,7 @@ namespace Statistica
                                         sb.Append("</h2>");
 
                                         string wind = "";
-                                        if (evc.Event.Type == EventType.Multievent)
+                                        if (evc.Event.Type == EventType.Multi)
                                         {
                                             // Builds the line of sub-disciplines. Disciplines on
                                             // the same day are joined with " - " and a change of
@@ -440,7 +439,7 @@ namespace Statistica
                                                 sb.Append("</td>");
                                             }
 
-                                            if (p.EventsClasses.Event.Type == EventType.Shooting && p.EventsClasses.Event.EvalType == EvaluationType.Pairs)
+                                            if (p.EventsClasses.Event.Type == EventType.MultiTeam && p.EventsClasses.Event.EvalType == EvaluationType.Team_Event_Competition)
                                             {
                                                 sb.Append("<td>");
                                                 string rel = "";
@@ -457,7 +456,7 @@ namespace Statistica
                                                 sb.Append("</td>");
                                             }
 
-                                            if (p.EventsClasses.Event.Type == EventType.RelayTeam)
+                                            if (p.EventsClasses.Event.Type == EventType.MultiTeam)
                                             {
                                                 sb.Append("<td>");
                                                 string rel = "";
@@ -474,7 +473,7 @@ namespace Statistica
                                                 sb.Append("</td>");
                                             }
 
-                                            if (p.EventsClasses.Event.Type == EventType.Multievent)
+                                            if (p.EventsClasses.Event.Type == EventType.Multi)
                                             {
                                                 sb.Append("<td>");
                                                 string wind = "";
@@ -634,7 +633,7 @@ namespace Statistica
                                             sb.Append(";");
                                         }
 
-                                        if (p.EventsClasses.Event.Type == EventType.Multievent)
+                                        if (p.EventsClasses.Event.Type == EventType.Multi)
                                         {
                                             string wind = "";
                                             var was = 1;

@@ -78,7 +78,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
         public bool DrawNext()
         {
             // Paging only works while the scene is visible.
-            if (State == SceneState.Hidden)
+            if (State == SceneState.Empty)
                 return false;
 
             _listToShow = new List<object>();

@@ -80,7 +80,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
             {
                 title.CallSceneAction("set_lines"+count);
             }
-            if (State == SceneState.Show)
+            if (State == SceneState.OnAir)
             {
                 // On air, lines are animated one by one. With 3 old rows and 6 new ones,
                 // show_lines4..6 run.

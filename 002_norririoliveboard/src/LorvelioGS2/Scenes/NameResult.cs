@@ -83,7 +83,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                 {
                     rank = LESH.SelectedRank;
                     // Mixed team entries get rank text even with rank 0.
-                    if (rank > 0 || LESH.Entry.Type  == EntryType.MixedTeam)
+                    if (rank > 0 || LESH.Entry.Type  == EntryType.WE)
                     {
                         rankText = DisplayHelper.GetRankText(LESH.Entry, rank, Behaviour.ShowRankWithPoint);
                     }
@@ -97,7 +97,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                     {
                         irm = DisplayLanguage.Instance.GetFailState(LESH.Entry.State);
                     }
-                    else if (LESH.Entry.Round.Event.Type == EventType.MultiDecathlon)
+                    else if (LESH.Entry.Round.Event.Type == EventType.Multi)
                     {
                         if (LESH.Entry is MultiEntry me)
                         {
@@ -157,7 +157,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                 }
 
                 value = DisplayHelper.GetValue(Entry);
-                if (rank > 0 || Entry.Type == EntryType.MixedTeam)
+                if (rank > 0 || Entry.Type == EntryType.WE)
                 {
                     rankText = DisplayHelper.GetRankText(Entry, rank, Behaviour.ShowRankWithPoint);
                 }
@@ -174,7 +174,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                 {
                     irm = DisplayLanguage.Instance.GetFailState(Entry.State);
                 }
-                else if (Entry.Round.Event.Type == EventType.MultiDecathlon)
+                else if (Entry.Round.Event.Type == EventType.Multi)
                 {
                     if (Entry is MultiEntry me1)
                     {

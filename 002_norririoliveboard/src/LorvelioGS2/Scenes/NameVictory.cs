@@ -82,7 +82,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                     rank = LESH.SelectedRank;
                     // Combined-event entries get rank text even with rank 0. The returned text is
                     // not used here; only the rank number picks the medal.
-                    if (rank > 0 || LESH.Entry.Type == EntryType.IndividualCombinedEvent)
+                    if (rank > 0 || LESH.Entry.Type == EntryType.WE)
                         DisplayHelper.GetRankText(LESH.Entry, rank, this.Behaviour.ShowRankWithPoint);
 
                     nation = DisplayHelper.GetNation(LESH.Entry.Competitor);
@@ -118,7 +118,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                 else if (mee != null)
                     rank = mee.Roundrank ?? 0;
                 value = DisplayHelper.GetValue(Entry);
-                if (rank > 0 || Entry.Type == EntryType.IndividualCombinedEvent)
+                if (rank > 0 || Entry.Type == EntryType.WE)
                     DisplayHelper.GetRankText(Entry, rank, this.Behaviour.ShowRankWithPoint);
                 else if (see != null && see.HeatGroup.Round.Event.Type.isRun() && String.IsNullOrWhiteSpace(value) && !Entry.HasFailState())
                 {

@@ -191,7 +191,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
 
                     if (dba.Entry.HasFailState())
                         irm = DisplayLanguage.Instance.GetFailState(dba.Entry.State);
-                    else if (dba.Entry.Round.Event.Type == EventType.IndividualCombinedEvent)
+                    else if (dba.Entry.Round.Event.Type == EventType.Multi)
                     {
                         var me = dba.Entry as MultiEntry;
                         if (me != null)

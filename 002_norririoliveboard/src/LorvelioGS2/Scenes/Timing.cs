@@ -103,7 +103,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             {
                 ShowSponsor(false);
             }
-            if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+            if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
             {
                 if (RoundKMIn)
                 {
@@ -138,7 +138,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
                 // example 5 and then 4) change the text without replaying the in-animation.
                 bool actionIn = LapsToGoIn;
                 LapsToGoIn = true;
-                if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     SetLapsToGoInTitle(null, lapsToGo);
                     if (!actionIn)
@@ -152,7 +152,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
                 if (LapsToGoIn)
                 {
                     LapsToGoIn = false;
-                    if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                    if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                     {
                         CallSceneAction(ActionOutLapsToGo);
                     }
@@ -167,7 +167,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
         private void TimingHandler_Wind(decimal windVal)
         {
             WindIn = true;
-            if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+            if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
             {
                 SetText("text_wind", DisplayHelper.GetWindFormatted(windVal));
                 CallSceneAction(ActionInWind);
@@ -184,7 +184,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             {
                 ShowSponsor(true);
             }
-            if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+            if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
             {
                 SetText("text_time", ltd.ToString());
             }
@@ -192,7 +192,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
 
         private void TimingHandler_CorrectionTime(LivetimeData ltd)
         {
-            if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+            if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
             {
                 SetText("text_time", ltd.ToString());
             }
@@ -209,7 +209,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             {
                 RoundKMIn = true;
             }
-            if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+            if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
             {
                 if (kmVal != null)
                 {
@@ -248,7 +248,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             {
                 ShowSponsor(true);
             }
-            if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+            if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
             {
                 SetText("text_time", ltd.ToString());
                 if (!string.IsNullOrWhiteSpace(name))
@@ -261,7 +261,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
 
         private void TimingHandler_RunningTime(LivetimeData ltd)
         {
-            if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+            if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
             {
                 // Any exception from this per-tick clock update is ignored, so one bad update
                 // never stops the running clock.
@@ -286,7 +286,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
                 SecondaryTimeIn = true;
                 actionIn = true;
             }
-            if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+            if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
             {
                 if (SecondaryTimeIn)
                 {
@@ -310,7 +310,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
         /// </summary>
         private void TimingHandler_Reset(LivetimeData ltd)
         {
-            if (isHidden || (State != SceneState.live && State != SceneState.preview))
+            if (isHidden || (State != SceneState.OnAir && State != SceneState.Drawn))
             {
                 WindIn = false;
                 RoundKMIn = false;
@@ -375,7 +375,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             EnabledRecords(options.RecordsEnabled);
             EnableTimeToBeat(options.TimeToBeatEnabled);
 
-            if (State != SceneState.live)
+            if (State != SceneState.OnAir)
             {
                 ShowAfterPreload();
             }
@@ -398,14 +398,14 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             if (HG != null)
             {
                 string text = DisplayHelper.GetShortEventAndClassName(HG);
-                if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     SetText("text_event", text);
                 }
             }
             else
             {
-                if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     SetText("text_event", "");
                 }
@@ -434,7 +434,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
                 // earlier, that caller's list is emptied too.
                 Records.Clear();
             }
-            if (RecordsIn && !isHidden && (State == SceneState.live || State == SceneState.preview))
+            if (RecordsIn && !isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
             {
                 SetRecordsInTitle(null);
             }
@@ -450,7 +450,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
                 TimeToBeatValue = null;
             }
             TimeToBeatIsQualification = isQualification;
-            if (TimeToBeatIn && !isHidden && (State == SceneState.live || State == SceneState.preview))
+            if (TimeToBeatIn && !isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
             {
                 SetTimeToBeatInTitle(null);
             }
@@ -527,7 +527,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             if (SponsorIn && !show)
             {
                 SponsorIn = false;
-                if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     CallSceneAction(ActionOutSponsor);
                 }
@@ -535,7 +535,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             else if (!SponsorIn && show)
             {
                 SponsorIn = true;
-                if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     CallSceneAction(ActionInSponsor);
                 }
@@ -558,7 +558,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             if (SecondaryTimeIn && !enable)
             {
                 SecondaryTimeIn = false;
-                if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     CallSceneAction(ActionOutSecondaryTime);
                     SetText("text_time2", "");
@@ -567,7 +567,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             else if (!SecondaryTimeIn && enable && app.TimingHandler.CurrentSecondaryTime != null && !app.TimingHandler.CurrentSecondaryTime.IsReset)
             {
                 SecondaryTimeIn = true;
-                if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     SetText("text_time2", app.TimingHandler.CurrentSecondaryTime.ToString());
                     CallSceneAction(ActionInSecondaryTime);
@@ -585,7 +585,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             if (RecordsIn && (!enable || Records.Count <= 0))
             {
                 RecordsIn = false;
-                if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     CallSceneAction(ActionOutRecords);
                 }
@@ -593,7 +593,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             else if (!RecordsIn && enable && Records.Count > 0)
             {
                 RecordsIn = true;
-                if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     SetRecordsInTitle(null);
                     CallSceneAction(ActionInRecords);
@@ -607,7 +607,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             if (TimeToBeatIn && (!enable || string.IsNullOrWhiteSpace(TimeToBeatValue)))
             {
                 TimeToBeatIn = false;
-                if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     CallSceneAction(ActionOutTimeToBeat);
                 }
@@ -615,7 +615,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             else if (!TimeToBeatIn && enable && !string.IsNullOrWhiteSpace(TimeToBeatValue))
             {
                 TimeToBeatIn = true;
-                if (!isHidden && (State == SceneState.live || State == SceneState.preview))
+                if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     SetTimeToBeatInTitle(null);
                     CallSceneAction(ActionInTimeToBeat);

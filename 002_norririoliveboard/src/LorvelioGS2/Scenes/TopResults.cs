@@ -75,7 +75,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
             foreach(Title title in PreviewTitles) {
                 title.CallSceneAction("set_lines"+visibleLines);
             }
-            if(State == SceneState.live) {
+            if(State == SceneState.OnAir) {
                 // On air, only the difference is animated. Going from 3 to 5 rows calls
                 // show_lines4 and show_lines5, and going from 5 to 3 calls hide_lines5 and
                 // hide_lines4.

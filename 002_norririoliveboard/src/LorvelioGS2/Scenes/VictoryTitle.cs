@@ -1,8 +1,4 @@
 using BRARETEC.WelleNo;
-using norririo.competition.LenexIo;
-using norririo.competition.LenexIo.EntryDto;
-using norririo.competition.LenexIo.EntryIo;
-using norririo.competition.LenexIo.EntryWriter;
 using norririo.competition;
 using norririo.resources.Language;
 using norririo.competition.Helper;

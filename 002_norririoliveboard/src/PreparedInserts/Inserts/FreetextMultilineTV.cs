@@ -1,13 +1,12 @@
 using DisplayBoard.Client;
 using System;
 using System.Windows;
-using norririo.competition.tabeleditor;
 using norririo.UI.Helper;
 
 namespace norririo.liveboard.PreparedInserts.Inserts
 {
     [Serializable]
-    public class FreetextMultilineTV : PreparedInsert, LorvelioGS2.Scenes.ILorvelioPreparedInsert
+    public class FreetextMultilineTV : PreparedInsert, ILorvelioPreparedInsert
     {
         private string _Header;
         private string _Text;

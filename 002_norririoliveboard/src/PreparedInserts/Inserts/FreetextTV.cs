@@ -1,13 +1,12 @@
 using DisplayBoard.Client;
 using System;
 using System.Windows;
-using norririo.competition.tabeleditor;
 using norririo.UI.Helper;
 
 namespace norririo.liveboard.PreparedInserts.Inserts
 {
     [Serializable]
-    public class FreetextTV : PreparedInsert, LorvelioGS2.Scenes.ILorvelioPreparedInsert
+    public class FreetextTV : PreparedInsert, ILorvelioPreparedInsert
     {
         private bool _IsMini;
         private string _Caption;

@@ -1,12 +1,11 @@
 using DisplayBoard.Client;
 using System;
-using norririo.competition.tabeleditor;
 using norririo.UI.Helper;
 
 namespace norririo.liveboard.PreparedInserts.Inserts
 {
     [Serializable]
-    public class Image : PreparedInsert, LorvelioGS2.Scenes.ILorvelioPreparedInsert
+    public class Image : PreparedInsert, ILorvelioPreparedInsert
     {
         private string _Path;
 

@@ -5,7 +5,7 @@ using System.Windows;
 namespace norririo.liveboard.PreparedInserts.Inserts
 {
     [Serializable]
-    public class MultilineTitle : PreparedInsert, IDradetraDisplayBoardPreparedInsert, LorvelioGS2.Scenes.IDradetraStreamingGraphicsPreparedInsert
+    public class MultilineTitle : PreparedInsert, IDradetraDisplayBoardPreparedInsert, IDradetraStreamingGraphicsPreparedInsert
     {
         private string _Header;
         private string _Text;

@@ -1,6 +1,5 @@
 using DisplayBoard.Communication;
 using System;
-using norririo.liveboard.OldDisplayBoardTrans.Server;
 
 namespace norririo.liveboard.PreparedInserts.Inserts
 {

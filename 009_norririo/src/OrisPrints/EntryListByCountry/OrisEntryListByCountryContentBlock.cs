@@ -61,7 +61,7 @@ namespace norririo.OrisPrints.EntryListByCountry {
                 rt_Data.Cells[0, 2].RenderObject = new RenderText(e.Competitor.Name, defaultfont, AlignHorzEnum.Left);
                 // Only athletes get a date of birth. Other competitor types, such as relay teams,
                 // leave that cell empty.
-                if (e.Competitor.Type == CompetitorType.Athlete)
+                if (e.Competitor.Type == CompetitorType.Single)
                 {
                     string dob = e.Competitor.Yob.ToString();
                     if (e.Competitor.Mob != 0 && e.Competitor.Dob != 0)

@@ -58,7 +58,7 @@ namespace norririo.OrisPrints.EntryListByCountry {
             {
                 rt_Data.Cells[0, 1].RenderObject = new RenderText(e.Competitor.Bib, defaultfont, AlignHorzEnum.Right);
                 rt_Data.Cells[0, 2].RenderObject = new RenderText(e.Competitor.Name, defaultfont, AlignHorzEnum.Left);
-                if (e.Competitor.Type == CompetitorType.Athlete)
+                if (e.Competitor.Type == CompetitorType.Single)
                 {
                     string dob = e.Competitor.Yob.ToString();
                     if (e.Competitor.Mob != 0 && e.Competitor.Dob != 0)

@@ -14,7 +14,7 @@ namespace norririo.OrisPrints.EntryListByCountry
         {
             this.club = c;
             Continue = false;
-            Type = PrintBlockType.TitleBlock;
+            Type = PrintBlockType.SubHeader;
         }
 
         public override RenderObject getContentBlock()

@@ -31,7 +31,7 @@ namespace norririo.OrisPrints.EntryListByEvent {
 
                 // For runs a lower season best is better, so they sort ascending. For all other
                 // events a higher mark is better, so they sort descending.
-                if (sort == EntryListSort.Seasonbest)
+                if (sort == EntryListSort.SeasonBest)
                 {
                     if (EventTypeHelper.isRun(rd.Event.Type))
                         orderedEntries = rd.Entries.OrderBy(o => o.Seasonbest).ToList();
@@ -75,7 +75,7 @@ namespace norririo.OrisPrints.EntryListByEvent {
             string name = e.Competitor.Name;
             // Exhibition entries get a localized suffix after the name, so readers can tell they
             // are not scored.
-            if (e.Type == EntryType.Exhibition)
+            if (e.Type == EntryType.WE)
             {
                 rt_Data.Cells[0, 1].RenderObject = new RenderText(name + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation", (IValueConverter)null, null) + ")", boldFont, AlignHorzEnum.Left);
             }

@@ -98,7 +98,7 @@ namespace norririo.OrisPrints.FlashQuotes
         public OrisFlashQuotesHeaderBlock(Competition comp)
         {
             Continue = false;
-            Type = PrintBlockType.HEADER;
+            Type = PrintBlockType.Header;
         }
 
         public override RenderObject getContentBlock()

@@ -18,7 +18,7 @@ namespace norririo.OrisPrints.MedalStandings
         {
             comp = competition;
             Continue = false;
-            Type = PrintBlockType.HEADER;
+            Type = PrintBlockType.Header;
         }
 
         /// <summary>

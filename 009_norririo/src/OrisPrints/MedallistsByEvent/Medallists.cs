@@ -228,7 +228,7 @@ namespace norririo.OrisPrints.MedallistsByEvent
         public OrisMedallistsByEventHeaderBlock()
         {
             Continue = false;
-            Type = PrintBlockType.HEADER;
+            Type = PrintBlockType.Header;
         }
         public override RenderObject getContentBlock()
         {

@@ -72,7 +72,7 @@ namespace norririo.OrisPrints.NonCompetingEntries
             {
                 rt_Data.Cells[0, 1].RenderObject = new RenderText(item.Competitor.Bib, defaultfont, AlignHorzEnum.Right);
                 rt_Data.Cells[0, 2].RenderObject = new RenderText(item.Competitor.Name, defaultfont, AlignHorzEnum.Left);
-                if (item.Competitor.Type == CompetitorType.Athlete)
+                if (item.Competitor.Type == CompetitorType.Single)
                 {
                     // Falls back to the year alone when month or day is zero. For example, Yob
                     // 1999 with Mob 0 prints "1999", while 1999/3/7 prints "7 MAR 1999".

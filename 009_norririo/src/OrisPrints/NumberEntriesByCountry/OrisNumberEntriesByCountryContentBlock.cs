@@ -53,7 +53,7 @@ namespace norririo.OrisPrints.NumberEntriesByCountry
 
             // Counts first-round entries of athlete competitors only, so one athlete entered in
             // two events counts twice here.
-            List<Entry> entries = c.Competitors.Where(competitor => competitor.Type == CompetitorType.Athlete).SelectMany(competitor => competitor.Entries).Where( competitor => competitor.IsFirstRoundEntry).ToList();
+            List<Entry> entries = c.Competitors.Where(competitor => competitor.Type == CompetitorType.Single).SelectMany(competitor => competitor.Entries).Where( competitor => competitor.IsFirstRoundEntry).ToList();
             int men = entries.Where(e => e.Competitor.Gender == Gender.Male).Count();
             // A zero prints as an empty cell, while the totals row prints "0".
             rt_Data.Cells[0, 1].RenderObject = new RenderText(men > 0 ? men.ToString() : "", defaultfont, AlignHorzEnum.Right);
@@ -61,7 +61,7 @@ namespace norririo.OrisPrints.NumberEntriesByCountry
             rt_Data.Cells[0, 2].RenderObject = new RenderText(women > 0 ? women.ToString() : "", defaultfont, AlignHorzEnum.Right);
             // The athlete total counts people, not entries, so it can be below men plus women. It
             // prints "0" rather than blank.
-            rt_Data.Cells[0, 3].RenderObject = new RenderText(c.Competitors .Where(competitor => competitor.Type == CompetitorType.Athlete).Count().ToString(), defaultfont, AlignHorzEnum.Right);
+            rt_Data.Cells[0, 3].RenderObject = new RenderText(c.Competitors .Where(competitor => competitor.Type == CompetitorType.Single).Count().ToString(), defaultfont, AlignHorzEnum.Right);
             
             return rt_Data;
          }

@@ -45,12 +45,12 @@ namespace norririo.OrisPrints.NumberEntriesByCountry
 
             // Uses comp.Competitors rather than summing club rows. The totals match the rows only
             // if every competitor belongs to a listed club.
-            var entries = comp.Competitors.Where(competitor => competitor.Type == CompetitorType.Athlete).SelectMany(competitor => competitor.Entries).Where(competitor => competitor.IsFirstRoundEntry).ToList();
+            var entries = comp.Competitors.Where(competitor => competitor.Type == CompetitorType.Single).SelectMany(competitor => competitor.Entries).Where(competitor => competitor.IsFirstRoundEntry).ToList();
            
             // Unlike the per-club rows, zero prints as "0" here.
             rt.Cells[0, 1].RenderObject = new RenderText(entries.Where(e => e.Competitor.Gender == Gender.Male).Count().ToString(), boldFont, AlignHorzEnum.Right);
             rt.Cells[0, 2].RenderObject = new RenderText(entries.Where(e => e.Competitor.Gender == Gender.Female).Count().ToString(), boldFont, AlignHorzEnum.Right);
-            rt.Cells[0, 3].RenderObject = new RenderText(comp.Competitors.Where(competitor => competitor.Type == CompetitorType.Athlete).Count().ToString(), boldFont, AlignHorzEnum.Right);
+            rt.Cells[0, 3].RenderObject = new RenderText(comp.Competitors.Where(competitor => competitor.Type == CompetitorType.Single).Count().ToString(), boldFont, AlignHorzEnum.Right);
 
             rt.CellStyle.Padding.Right = new Unit("2mm");
             ro.Children.Add(rt);

@@ -21,7 +21,7 @@ namespace norririo.OrisPrints.NumberEntriesByCountry
         {
             this.competition = comp;
             Continue = false;
-            Type = PrintBlockType.Top;
+            Type = PrintBlockType.Header;
 
         }
 

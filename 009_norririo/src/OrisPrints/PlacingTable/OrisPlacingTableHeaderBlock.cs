@@ -23,7 +23,7 @@ namespace norririo.OrisPrints.PlacingTable
         {
             comp = competition;
             Continue = false;
-            Type = PrintBlockType.Top;
+            Type = PrintBlockType.Header;
         }
 
         #endregion Constructors

@@ -29,10 +29,10 @@ namespace norririo.OrisPrints.RaceAnalysis
         public OrisRaceAnalysisContentBlock(HeatGroup hg)
         {
             this.hg = hg;
-            Type = PrintBlockType.Bodyable;
+            Type = PrintBlockType.Content;
             // Entries are kept in group-rank order; LineCount tells the base class how many lines
             // GetCurrentLine will be asked for.
-            orderedEntries = RankingAndOrdering.GetRanking(RankType.Grouprank, hg.Entries, hg.Round?.Event).ToList();
+            orderedEntries = RankingAndOrdering.GetRanking(RankType.GroupRank, hg.Entries, hg.Round?.Event).ToList();
             LineCount = orderedEntries.Count;
 
             rt_Template = new RenderTable();
@@ -71,7 +71,7 @@ namespace norririo.OrisPrints.RaceAnalysis
             // A previous lane infringement appends a localized warning code to the name.
             if (line.PreviousLaneInfringements != null && line.PreviousLaneInfringements.Any() )
                 cmpname += $" {norririo.resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:LaneInfringement_WarningCode")}";
-            if (line.Type == EntryType.DelayedWithoutEvaluated)
+            if (line.Type == EntryType.WE)
                 rt_Data.Cells[0, 2].RenderObject = new RenderText(cmpname +" ("+ WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation")+")", 
                     norririo.resources.Printing.PrintBlock.boldFont10, AlignHorzEnum.Left);
             else
@@ -79,7 +79,7 @@ namespace norririo.OrisPrints.RaceAnalysis
             // Name spans columns 2 to 4, matching the header's span.
             rt_Data.Cells[0, 2].SpanCols = 3;
             rt_Data.Cells[0, 5].RenderObject = new RenderText(line.Competitor.Nation, smallerFont, AlignHorzEnum.Left);
-            if (line.Competitor.Type == Dradetra.Athletics.Enums.CompetitorType.Athlete)
+            if (line.Competitor.Type == Dradetra.Athletics.Enums.CompetitorType.Single)
             {
                 string dob = line.Competitor.Yob.ToString();
                 // A zero month or day means only the year is known, so only the year prints; e.g.
@@ -97,9 +97,9 @@ namespace norririo.OrisPrints.RaceAnalysis
             else
                 switch (line.State)
                 {
-                    case EntryState.Disqualified: result = "DQ"; break;
-                    case EntryState.DidNotFinish: result = "DNF"; break;
-                    case EntryState.DidNotStart: result = "DNS"; break;
+                    case EntryState.Dsq: result = "DQ"; break;
+                    case EntryState.Dnf: result = "DNF"; break;
+                    case EntryState.Dns: result = "DNS"; break;
                 }
             rt_Data.Cells[0, 8].RenderObject = new RenderText(result, OrisPrintDefaults.TextFontBold, AlignHorzEnum.Right);
             // Time behind is measured against the entry with group rank 1 in this heat group.

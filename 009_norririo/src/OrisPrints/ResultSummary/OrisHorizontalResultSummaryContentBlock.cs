@@ -34,10 +34,10 @@ namespace norririo.OrisPrints.ResultSummary
         {
             round = rd;
 
-            Type = PrintBlockType.HeadlinedMultilineTable;
+            Type = PrintBlockType.Content;
 
             // The ranking is taken once here; LineCount and the order follow this snapshot.
-            orderedEntries = RankingAndOrdering.GetRanking(RankType.RoundRankingResult,round.SingleEntries,round?.Event).ToList();
+            orderedEntries = RankingAndOrdering.GetRanking(RankType.RoundRank,round.SingleEntries,round?.Event).ToList();
 
             LineCount = orderedEntries.Count;
 
@@ -78,7 +78,7 @@ namespace norririo.OrisPrints.ResultSummary
                 name += " " + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:LaneInfringement_WarningCode");
             }
 
-            if (item.Type == EntryType.NoEvaluation)
+            if (item.Type == EntryType.WE)
             {
                 rt_Data.Cells[0, 2].RenderObject = new RenderText(name + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")", OrisPrintDefaults.TextResultFontBold, AlignHorzEnum.Left);
             }

@@ -15,7 +15,7 @@ namespace norririo.OrisPrints.ResultSummary {
         public OrisHorizontalResultSummaryHeaderBlock(Round round) {
             this.round = round;
             Continue = false;
-            Type = PrintBlockType.HEADER;
+            Type = PrintBlockType.Header;
         }
 
         public override RenderObject getContentBlock() {

@@ -23,7 +23,7 @@ namespace norririo.OrisPrints.ResultSummary {
 
         public OrisRunResultSummaryContentBlock(Round rd) {
             round = rd;
-            Type = PrintBlockType.CONTENT_LINEBASED;
+            Type = PrintBlockType.Content;
             // Entries are ranked once here; the line index used by GetCurrentLine refers to this
             // ordering and LineCount must equal its size.
             orderedEntries = RankingAndOrdering.GetRanking(
@@ -61,14 +61,14 @@ namespace norririo.OrisPrints.ResultSummary {
             string cName = entry.Competitor.Name;
             // Warning and lane infringement codes are appended to the name, so several can be
             // printed after one athlete.
-            if (entry.Competitor.Warnings != CompetitorWarnings.noWarnings) {
+            if (entry.Competitor.Warnings != CompetitorWarnings.None) {
                 cName = cName + " " + entry.Competitor.PrintWarningText;
             }
             if (entry.PreviousLaneInfringements != null && entry.PreviousLaneInfringements.Any()) {
                 cName = cName + " " + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:LaneInfringement_WarningCode");
             }
 
-            if (entry.Type == EntryType.Substitute) {
+            if (entry.Type == EntryType.WE) {
                 rt_Data.Cells[0, 2].RenderObject = new RenderText(cName + " (" + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")", OrisPrintDefaults.TextResultFontBold);
             } else {
                 rt_Data.Cells[0, 2].RenderObject = new RenderText(cName, OrisPrintDefaults.TextResultFontBold);
@@ -90,13 +90,13 @@ namespace norririo.OrisPrints.ResultSummary {
             } else {
                 // A fail state outside these three cases leaves the result cell empty.
                 switch (entry.State) {
-                    case Dradetra.Athletics.Enums.EntryState.Disqualified:
+                    case Dradetra.Athletics.Enums.EntryState.Dsq:
                         resultString = "DQ";
                         break;
-                    case Dradetra.Athletics.Enums.EntryState.NotFinished:
+                    case Dradetra.Athletics.Enums.EntryState.Dnf:
                         resultString = "DNF";
                         break;
-                    case Dradetra.Athletics.Enums.EntryState.NotStarted:
+                    case Dradetra.Athletics.Enums.EntryState.Dns:
                         resultString = "DNS";
                         break;
                     default:
@@ -114,7 +114,7 @@ namespace norririo.OrisPrints.ResultSummary {
             try {
                 // The thousandths are added only when another valid entry in the round has the
                 // same rounded result, to show the tie. A best time of 10234 ms gives " (.234)".
-                if (round.SingleEntries.Where(o => ((o.State == Dradetra.Athletics.Enums.EntryState.Absolut || o.State == Dradetra.Athletics.Enums.EntryState.NotSet)
+                if (round.SingleEntries.Where(o => ((o.State == Dradetra.Athletics.Enums.EntryState.Set || o.State == Dradetra.Athletics.Enums.EntryState.Finished)
                      && Math.Abs(o.Best.RoundedValue - entry.Best.RoundedValue) < double.Epsilon)).Count() > 1) {
                     if (entry.Best.RoundedValue > 0 && entry.Best.Resolution > 1) {
                         int thousands = TimeSpan.FromMilliseconds(entry.Best.Value).Milliseconds;

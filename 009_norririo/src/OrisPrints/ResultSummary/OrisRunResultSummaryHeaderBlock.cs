@@ -17,7 +17,7 @@ namespace norririo.OrisPrints.ResultSummary {
         public OrisRunResultSummaryHeaderBlock(Round round) {
             this.round = round;
             Continue = false;
-            Type = PrintBlockType.HEADER;
+            Type = PrintBlockType.Header;
         }
 
         public override C1.C1Preview.RenderObject getContentBlock() {
@@ -56,7 +56,7 @@ namespace norririo.OrisPrints.ResultSummary {
             table.Cells[0, 4].RenderObject = new RenderText("Heat", OrisPrintDefaults.HeaderFont, AlignHorzEnum.Center);
             // In start order mode, column 5 holds the running order rather than a lane, so the
             // heading changes while the cell stays the same.
-            if (round.EffectiveSetMode == SetMode.StartOrder) {
+            if (round.EffectiveSetMode == SetMode.Mass) {
                 table.Cells[0, 5].RenderObject = new RenderText("Order", OrisPrintDefaults.HeaderFont, AlignHorzEnum.Center);
             } else {
                 table.Cells[0, 5].RenderObject = new RenderText("Lane", OrisPrintDefaults.HeaderFont, AlignHorzEnum.Center);

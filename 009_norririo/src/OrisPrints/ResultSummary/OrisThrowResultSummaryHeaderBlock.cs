@@ -15,7 +15,7 @@ namespace norririo.OrisPrints.ResultSummary
         {
             this.round = round;
             this.Continue = false;
-            this.Type = PrintBlockType.HEADER;
+            this.Type = PrintBlockType.Header;
         }
         public Round round { get; set; }
         public override RenderObject getContentBlock()

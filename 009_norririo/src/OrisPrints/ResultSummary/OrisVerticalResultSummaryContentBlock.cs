@@ -28,10 +28,10 @@ namespace norririo.OrisPrints.ResultSummary
         public OrisVerticalResultSummaryContentBlock(Round rd)
         {
             this.round = rd;
-            this.Type = PrintBlockType.CONTENT;
+            this.Type = PrintBlockType.Content;
             // Entries are ranked once here and indexed by CurrentLineIndex later, so LineCount
             // must equal this list's length.
-            orderedEntries = RankingAndOrdering.GetRanking(RankType.EVENTONLY, rd.SingleEntries, rd?.Event).ToList();
+            orderedEntries = RankingAndOrdering.GetRanking(RankType.RoundRank, rd.SingleEntries, rd?.Event).ToList();
             this.LineCount = orderedEntries.Count;
 
             rt_Template = new RenderTable();
@@ -64,7 +64,7 @@ namespace norririo.OrisPrints.ResultSummary
             rt_Data.Cells[0, 1].RenderObject = new RenderText(entry.Competitor.Bib, OrisPrintDefaults.TextResultFont, AlignHorzEnum.Center);
 
             var comp = entry.Competitor.Name;
-            if (entry.Competitor.Warnings != CompetitorWarnings.NONE)
+            if (entry.Competitor.Warnings != CompetitorWarnings.None)
             {
                 comp += " " + entry.Competitor.PrintWarningText;
             }
@@ -74,7 +74,7 @@ namespace norririo.OrisPrints.ResultSummary
                 comp += " " + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:LaneInfringement_WarningCode");
             }
 
-            if (entry.Type == EntryType.SEWE)
+            if (entry.Type == EntryType.WE)
             {
                 rt_Data.Cells[0, 2].RenderObject = new RenderText($"{comp} ({WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation")})", OrisPrintDefaults.TextResultFontBold, AlignHorzEnum.Left);
             }
@@ -119,13 +119,13 @@ namespace norririo.OrisPrints.ResultSummary
                 // Fail states other than the three listed leave the result cell empty.
                 switch (entry.State)
                 {
-                    case EntryState.DISQUALIFIED:
+                    case EntryState.Dsq:
                         result = "DQ";
                         break;
-                    case EntryState.DID_NOT_FINISH:
+                    case EntryState.Dnf:
                         result = "DNF";
                         break;
-                    case EntryState.DID_NOT_START:
+                    case EntryState.Dns:
                         result = "DNS";
                         break;
                     default: break;

@@ -28,10 +28,10 @@ namespace norririo.OrisPrints.Results
             // Legs must be calculated before any line is drawn, because the member rows read split
             // and cumulative times from the legs.
             hg.CalculateLegs();
-            Type = PrintBlockType.linebased;
+            Type = PrintBlockType.Content;
             // Entries are ranked once here. CurrentLineIndex indexes this list, so LineCount must
             // stay equal to its count.
-            orderedEntries = RankingAndOrdering.GetRanking( RankType.Competition, hg.Entries, hg.Round?.Event ).ToList();
+            orderedEntries = RankingAndOrdering.GetRanking( RankType.GroupRank, hg.Entries, hg.Round?.Event ).ToList();
             LineCount = orderedEntries.Count;
 
 
@@ -79,15 +79,15 @@ namespace norririo.OrisPrints.Results
                 // Fail states outside these three cases leave the result cell empty.
                 switch( se.State )
                 {
-                    case EntryState.Disqualified:
+                    case EntryState.Dsq:
                         targeting = "DQ";
                         break;
 
-                    case EntryState.Failed:
+                    case EntryState.Dnf:
                         targeting = "DNF";
                         break;
 
-                    case EntryState.DidNotStart:
+                    case EntryState.Dns:
                         targeting = "DNS";
                         break;
                 }
@@ -135,15 +135,15 @@ namespace norririo.OrisPrints.Results
 
                     // In mixed events each member's gender is prefixed. Other genders get no
                     // prefix.
-                    if( heatgroup.Round.Event.Gender == Gender.mix )
+                    if( heatgroup.Round.Event.Gender == Gender.Mixed )
                     {
                         switch( rmKvp.Value.Competitor.Gender )
                         {
-                            case Gender.male:
+                            case Gender.Male:
                                 name = "(M) " + name;
                                 break;
 
-                            case Gender.female:
+                            case Gender.Female:
                                 name = "(W) " + name;
                                 break;
                         }

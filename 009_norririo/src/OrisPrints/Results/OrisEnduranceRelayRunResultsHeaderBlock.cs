@@ -21,7 +21,7 @@ namespace norririo.OrisPrints.Results
             round = hg.Round;
             // The header is printed once, not repeated on continuation pages.
             Continue = false;
-            Type = PrintBlockType.header;
+            Type = PrintBlockType.Header;
         }
 
         public HeatGroup hg

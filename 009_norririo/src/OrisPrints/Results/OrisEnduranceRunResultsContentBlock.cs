@@ -27,10 +27,10 @@ namespace norririo.OrisPrints.Results
         public OrisEnduranceRunResultsContentBlock( HeatGroup hg )
         {
             heatgroup = hg;
-            Type = PrintBlockType.linebased;
+            Type = PrintBlockType.Content;
             // Entries are ranked once here. CurrentLineIndex indexes this list, so LineCount must
             // stay equal to its count.
-            orderedEntries = RankingAndOrdering.GetRanking( RankType.Competition, hg.Entries, hg.Round?.Event ).ToList();
+            orderedEntries = RankingAndOrdering.GetRanking( RankType.GroupRank, hg.Entries, hg.Round?.Event ).ToList();
             LineCount = orderedEntries.Count;
 
 
@@ -78,7 +78,7 @@ namespace norririo.OrisPrints.Results
 
             // RankingOnly entries get a localized "without evaluation" suffix and a larger bold
             // font.
-            if (se.Type == EntryType.RankingOnly)
+            if (se.Type == EntryType.WE)
             {
                 rt_Data.Cells[0, 2].RenderObject = new RenderText(nameString + " (" + LocExtension.GetLocalizedValue<string>( "norririo.resources:printing:without_evaluation", ( IValueConverter )null, null ) + ")", PrintBlock.boldFont10);
 
@@ -121,15 +121,15 @@ namespace norririo.OrisPrints.Results
             {
                 switch( se.State )
                 {
-                    case EntryState.Disqualified:
+                    case EntryState.Dsq:
                         targeting = "DQ";
                         break;
 
-                    case EntryState.Failed:
+                    case EntryState.Dnf:
                         targeting = "DNF";
                         break;
 
-                    case EntryState.DidNotStart:
+                    case EntryState.Dns:
                         targeting = "DNS";
                         break;
                 }

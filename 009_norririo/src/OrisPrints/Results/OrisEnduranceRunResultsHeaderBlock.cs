@@ -23,7 +23,7 @@ namespace norririo.OrisPrints.Results
             this.hg = hg;
             this.round = hg.Round;
             Continue = false;
-            Type = PrintBlockType.TemplateBlockPrint;
+            Type = PrintBlockType.Content;
         }
 
         public override RenderObject getContentBlock()

@@ -25,7 +25,7 @@ namespace norririo.OrisPrints.Results
         public OrisIntermediateTransponderTimesBlock(HeatGroup hg)
         {
             heatgroup = hg;
-            Type = PrintBlockType.NormalTablePrint;
+            Type = PrintBlockType.Content;
             // Only rank 1 timelines are taken, so each official intermediate point yields its
             // leader; ordering by distance prints the splits in course order.
             this.officialTimelines = heatgroup.Entries.Where(e => e.Timelines.Any()).SelectMany(s => s.Timelines).Where(t => t.IntermediateTime.IsOfficial && t.Rank.GetValueOrDefault() == 1).Where(t => !t.IntermediateTime.IsFinish).OrderBy(r => r.IntermediateTime.Distance).ToList();

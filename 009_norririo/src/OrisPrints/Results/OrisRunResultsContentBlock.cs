@@ -27,10 +27,10 @@ namespace norririo.OrisPrints.Results
         public OrisRunResultsContentBlock(HeatGroup hg)
         {
             this.heatgroup = hg;
-            this.Type = PrintBlockType.NormalTablePrint;
+            this.Type = PrintBlockType.Content;
             // AlwaysScored ranking sets the print order; LineCount has to equal the length of this
             // list because GetCurrentLine indexes it by CurrentLineIndex.
-            orderedEntries = RankingAndOrdering.GetRanking(RankType.AlwaysScored, heatgroup.Entries, heatgroup.Round?.Event).ToList();
+            orderedEntries = RankingAndOrdering.GetRanking(RankType.GroupRank, heatgroup.Entries, heatgroup.Round?.Event).ToList();
             LineCount = orderedEntries.Count;
 
             rt_Template = new RenderTable();
@@ -73,7 +73,7 @@ namespace norririo.OrisPrints.Results
             }
             // Entries that run only for time get a "without evaluation" note after the name in a
             // larger bold font.
-            if (currentEntry.Type == EntryType.onlyTime)
+            if (currentEntry.Type == EntryType.WE)
             {
                 rt_Data.Cells[0, 2].RenderObject = new RenderText(name + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")", PrintBlock.boldFont10, AlignHorzEnum.Left);
             }
@@ -121,13 +121,13 @@ namespace norririo.OrisPrints.Results
             {
                 switch (currentEntry.State)
                 {
-                    case Dradetra.Athletics.Enums.EntryState.disqualified:
+                    case Dradetra.Athletics.Enums.EntryState.Dsq:
                         result = "DQ";
                         break;
-                    case Dradetra.Athletics.Enums.EntryState.notFinished:
+                    case Dradetra.Athletics.Enums.EntryState.Dnf:
                         result = "DNF";
                         break;
-                    case Dradetra.Athletics.Enums.EntryState.didNotStart:
+                    case Dradetra.Athletics.Enums.EntryState.Dns:
                         result = "DNS";
                         break;
                     default:

@@ -23,7 +23,7 @@ namespace norririo.OrisPrints.Results
 			this.hg = hg;
 			this.round = hg.Round;
 			this.Continue = false;
-			this.Type = PrintBlockType.HEADER;
+			this.Type = PrintBlockType.Header;
 		}
 
 
@@ -109,7 +109,7 @@ namespace norririo.OrisPrints.Results
 				rtTop.Cells[0, 4].RenderObject = new RenderText("Date of Birth", OrisPrintDefaults.HeaderFont, AlignHorzEnum.Center);
 			}
 			// Chase starts print a start position instead of a lane in the same column.
-			if (hg.Round.EffectiveSetMode == SetMode.Chase) // chase
+			if (hg.Round.EffectiveSetMode == SetMode.Mass) // chase
 			{
 				rtTop.Cells[0, 5].RenderObject = new RenderText("Pos", OrisPrintDefaults.HeaderFont, AlignHorzEnum.Center);
 			}

@@ -27,11 +27,11 @@ namespace norririo.OrisPrints.Results
 		public OrisThrowResultsContentBlock(HeatGroup hg)
 		{
 			this.heatgroup = hg;
-			this.Type = PrintBlockType.CONTENT;
+			this.Type = PrintBlockType.Content;
 
 			// The ranking is taken once here, so LineCount and the indexed lines stay in step with
 			// the same order.
-			orderedEntries = norririo.competition.Helper.RankingAndOrdering.GetRanking(RankType.Ranking, hg.Entries, hg.Round?.Event).ToList();
+			orderedEntries = norririo.competition.Helper.RankingAndOrdering.GetRanking(RankType.GroupRank, hg.Entries, hg.Round?.Event).ToList();
 			this.LineCount = orderedEntries.Count;
 
 			rt_Template = new RenderTable();
@@ -74,7 +74,7 @@ namespace norririo.OrisPrints.Results
 			}
 
 			// Withdrawn entries get a localized note after the name and a larger bold font.
-			if (se.Type == EntryType.Withdrawn)
+			if (se.Type == EntryType.WE)
 			{
 				rt_Data.Cells[0, 2].RenderObject = new RenderText(strName + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")", boldFont10, AlignHorzEnum.Left);
 			}
@@ -135,15 +135,15 @@ namespace norririo.OrisPrints.Results
 					strResultWind = se.Best.WindString.Replace(",", ".");
 				}
 			}
-			else if (se.State == EntryState.Disqualified)
+			else if (se.State == EntryState.Dsq)
 			{
 				strResult = "DQ";
 			}
-			else if (se.State == EntryState.DidNotFinish)
+			else if (se.State == EntryState.Dnf)
 			{
 				strResult = "DNF";
 			}
-			else if (se.State == EntryState.NotStarted)
+			else if (se.State == EntryState.Dns)
 			{
 				strResult = "DNS";
 			}

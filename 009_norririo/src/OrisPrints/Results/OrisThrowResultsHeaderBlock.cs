@@ -20,7 +20,7 @@ namespace norririo.OrisPrints.Results
 			this.hg = hg;
 			this.round = hg.Round;
 			this.Continue = false;
-			this.Type = PrintBlockType.HEADER;
+			this.Type = PrintBlockType.Header;
 		}
 
 

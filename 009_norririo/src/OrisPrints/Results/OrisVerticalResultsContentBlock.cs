@@ -29,11 +29,11 @@ namespace norririo.OrisPrints.Results
         {
             heatgroup = hg;
 
-            Type = PrintBlockType.HeadlinedMultilineTable;
+            Type = PrintBlockType.Content;
 
             // The ranking is taken once here, so LineCount and the line order are fixed for the
             // life of the block; later changes to the entries are not picked up.
-            orderedEntries = RankingAndOrdering.GetRanking(RankType.ResultList, heatgroup.Entries,
+            orderedEntries = RankingAndOrdering.GetRanking(RankType.GroupRank, heatgroup.Entries,
                 heatgroup.Round?.Event).ToList();
 
             LineCount = orderedEntries.Count;
@@ -87,7 +87,7 @@ namespace norririo.OrisPrints.Results
 
             // Entries without evaluation get the localized suffix in brackets and a different bold
             // font from the normal name cell.
-            if (item.Type == EntryType.NoEvaluation)
+            if (item.Type == EntryType.WE)
             {
                 rt_Data.Cells[0, 2].RenderObject = new RenderText(name + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")", boldFont10, AlignHorzEnum.Left);
             }

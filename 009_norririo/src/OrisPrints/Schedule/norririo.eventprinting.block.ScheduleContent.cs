@@ -13,7 +13,7 @@ namespace norririo.OrisPrints.Schedule
     {
         public OrisScheduleContentBlock(List<OrisScheduleLine> lines)
         {
-            Type = PrintBlockType.Body;
+            Type = PrintBlockType.Content;
 
             // OrderBy is stable, so lines with equal times keep their incoming order.
             orderedscheduleLines = lines.OrderBy(r => r.DateTime).ToList();

@@ -21,7 +21,7 @@ namespace norririo.OrisPrints.Startlist
         private readonly List<SingleEntry> orderedEntries;
         public OrisEnduranceStartlistContentBlock(List<SingleEntry> entries)
         {
-            Type = PrintBlockType.Default;
+            Type = PrintBlockType.Content;
 
             // Sorted once here so CurrentLineIndex maps to a stable bib order.
             orderedEntries = entries.OrderBy(e => e.Competitor.NumericBib).ToList();
@@ -55,7 +55,7 @@ namespace norririo.OrisPrints.Startlist
 
 
                 // Former or non-official entries are marked as printed without evaluation.
-                if (entry.Type == EntryType.SingleEntryFormer) //former or non official
+                if (entry.Type == EntryType.WE) //former or non official
                 {
                     rt_Data.Cells[rowIndex, 3].RenderObject = new RenderText(name + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")", OrisPrintDefaults.TextFont, AlignHorzEnum.Left);
                 }
@@ -193,7 +193,7 @@ namespace norririo.OrisPrints.Startlist
         {
             Club = club;
 
-            Type = PrintBlockType.Subheader;
+            Type = PrintBlockType.SubHeader;
         }
 
         public override RenderObject getContentBlock()

@@ -24,7 +24,7 @@ namespace norririo.OrisPrints.Startlist
         public OrisStartlistContentBlock(HeatGroup hg)
         {
             this.heatgroup = hg;
-            Type = PrintBlockType.Body;
+            Type = PrintBlockType.Content;
 
             // Rows follow HeatPosition then HeatSubPosition, so entries sharing a lane or order
             // position keep a stable sub-order.
@@ -65,7 +65,7 @@ namespace norririo.OrisPrints.Startlist
 
             var competitorname = entry.Competitor.Name;
 
-            if (entry.Competitor.Warnings != CompetitorWarnings.NONE)
+            if (entry.Competitor.Warnings != CompetitorWarnings.None)
             {
                 competitorname += " " + entry.Competitor.PrintWarningText;
             }
@@ -79,7 +79,7 @@ namespace norririo.OrisPrints.Startlist
             }
 
 
-            if (entry.Type == EntryType.Cancelled)
+            if (entry.Type == EntryType.WE)
             {
                 rt_Data.Cells[0, 2].RenderObject = new RenderText($"{competitorname} ({LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation", (IValueConverter)null, null)})", OrisPrintDefaults.TextFontBold, AlignHorzEnum.Left);
             }

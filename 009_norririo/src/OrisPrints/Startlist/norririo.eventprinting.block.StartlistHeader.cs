@@ -76,7 +76,7 @@ namespace norririo.OrisPrints.Startlist
             // Only running events in STRACK set mode show "Lane"; all other events show "Order".
             if (EventTypeHelper.isRun(round.Event.Type))
             {
-                if (round.EffectiveSetMode == SetMode.STRACK)
+                if (round.EffectiveSetMode == SetMode.Single)
                 {
                     rt.Cells[0, 0].RenderObject = new RenderText("Lane", OrisPrintDefaults.HeaderFont, AlignHorzEnum.Right);
                 }

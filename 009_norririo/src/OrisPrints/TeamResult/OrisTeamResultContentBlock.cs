@@ -22,7 +22,7 @@ namespace norririo.OrisPrints.TeamResult
         MultiEntry me;
         public OrisTeamResultContentBlock(MultiEntry me, int? rankOverride = null)
         {
-            Type = PrintBlockType.Default;
+            Type = PrintBlockType.Content;
             this.me = me;
             this.rankOverride = rankOverride;
             rt_Data.Cols[0].Width = new Unit(2, UnitTypeEnum.Millimeter);

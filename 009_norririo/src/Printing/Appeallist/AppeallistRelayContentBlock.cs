@@ -37,7 +37,7 @@ namespace norririo.Printing.Appeallist
             squad = lpc.Squad;
             round = lpc.Round;
 
-            Type = PrintBlockType.LINEBASED_PRINT_BLOCK;
+            Type = PrintBlockType.Content;
 
             // Entries are copied once so that CurrentLineIndex indexes a stable list, and
             // LineCount tells the base class how many lines to request.
@@ -102,7 +102,7 @@ namespace norririo.Printing.Appeallist
             this.rt_Data.Cells[i, 0].RenderObject = new RenderText("[   ]", boldFont, AlignHorzEnum.Center);
 
             //Starters only
-            if (e.Type == EntryType.WITHOUT_EVALUATION)
+            if (e.Type == EntryType.WE)
             {
                 this.rt_Data.Cells[i, 1].RenderObject = new RenderText($"{e.Competitor.Name} ({LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation")})", boldFont);
             }
@@ -129,9 +129,9 @@ namespace norririo.Printing.Appeallist
                 info = e.Info;
             }
 
-            if (this.vs != ValueSelection.COM_WITH_RES)
+            if (this.vs != ValueSelection.None)
             {
-                if (this.vs == ValueSelection.COM_WITH_BESTS)
+                if (this.vs == ValueSelection.SBandPB)
                 {
                     // Season best and personal best take the two value columns. The entry is
                     // passed as the converter parameter.
@@ -140,7 +140,7 @@ namespace norririo.Printing.Appeallist
                     var pb = (string)ebConverter.Convert(e.Personalbest, typeof(string), e, null);
                     this.rt_Data.Cells[i, 6 + fix].RenderObject = new RenderText(pb, defaultfont, AlignHorzEnum.Center);
                 }
-                else if (vs == ValueSelection.COM_WITH_SWISS_ATHLETICS_CHAMPIONSHIP_INFO)
+                else if (vs == ValueSelection.SwissAthleticsChampionshipOrder)
                 {
                     // This overwrites info, so the championship order text also becomes the extra
                     // row below, not only the cell in column 5.
@@ -153,7 +153,7 @@ namespace norririo.Printing.Appeallist
                 {
                     var ev = (string)eVConverter.Convert(e.EntryValue, typeof(string), e, null);
                     this.rt_Data.Cells[i, 5 + fix].RenderObject = new RenderText(ev, defaultfont, AlignHorzEnum.Center);
-                    if (vs != ValueSelection.COM_ONLY)
+                    if (vs != ValueSelection.EntryValueWithoutInfo)
                     {
                         var les = "";
                         if (!string.IsNullOrEmpty(e.EntryValueLocation))

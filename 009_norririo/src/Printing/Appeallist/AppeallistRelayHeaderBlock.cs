@@ -29,7 +29,7 @@ namespace norririo.Printing.Appeallist
             lpc = printContainer;
             round = lpc.Round;
 
-            this.Type = PrintBlockType.COMPLETE_PRINT_BLOCK;
+            this.Type = PrintBlockType.Content;
 
             // Continue is passed to the round header and is false here, so the header is built for
             // a first page and not a continuation.
@@ -93,21 +93,21 @@ namespace norririo.Printing.Appeallist
             top.Cells[0, 4 + fix].RenderObject = round.Event.Competition.IsInternationalPrintout ? new RenderText("", boldFont) { } : new RenderText(PrintHelper.GetClubOrTeamHeaderText(round?.Event), boldFont);
             // Heading choices follow the same ValueSelection branches as the content rows, and
             // COM_WITH_RES shows no value columns at all.
-            if (this.vs != ValueSelection.COM_WITH_RES)
+            if (this.vs != ValueSelection.None)
             {
-                if (this.vs == ValueSelection.COM_WITH_BESTS)
+                if (this.vs == ValueSelection.SBandPB)
                 {
                     top.Cells[0, 5 + fix].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:sb"), boldFont, AlignHorzEnum.Center);
                     top.Cells[0, 6 + fix].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:pb"), boldFont, AlignHorzEnum.Center);
                 }
-                else if (this.vs == ValueSelection.COM_WITH_SWISS_ATHLETICS_CHAMPIONSHIP_INFO)
+                else if (this.vs == ValueSelection.SwissAthleticsChampionshipOrder)
                 {
                     top.Cells[0, 5 + fix].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:SwissAthleticsChampionshipOrderShort"), boldFont, AlignHorzEnum.Center);
                 }
                 else
                 {
                     top.Cells[0, 5 + fix].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:ev"), boldFont, AlignHorzEnum.Center);
-                    if (vs != ValueSelection.COM_ONLY)
+                    if (vs != ValueSelection.EntryValueWithoutInfo)
                     {
                         top.Cells[0, 6 + fix].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:info"), boldFont, AlignHorzEnum.Center);
                     }

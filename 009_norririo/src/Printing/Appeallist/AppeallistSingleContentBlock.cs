@@ -39,7 +39,7 @@ namespace norririo.Printing.Appeallist
             this.squad = lpc.Squad;
             this.round = lpc.Round;
 
-            this.Type = PrintBlockType.LINEBASED_PRINT_BLOCK;
+            this.Type = PrintBlockType.Content;
 
             this.orderedEntries = printContainer.Entries.ToList();
             this.LineCount = orderedEntries.Count;
@@ -106,7 +106,7 @@ namespace norririo.Printing.Appeallist
             }
 
             //Starters only
-            if (e.Type == EntryType.WITHOUT_EVALUATION)
+            if (e.Type == EntryType.WE)
             {
                 this.rt_Data.Cells[i, 2].RenderObject = new RenderText($"{e.Competitor.Name} ({LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation")})", boldFont);
             }
@@ -123,16 +123,16 @@ namespace norririo.Printing.Appeallist
             }
             this.rt_Data.Cells[i, 5 + fix].RenderObject = new RenderText(e.Competitor.ToSelectedNationText(), defaultfont, AlignHorzEnum.Center);
             this.rt_Data.Cells[i, 6 + fix].RenderObject = round.Event.Competition.IsInternationalPrintout ? new RenderText("", defaultfont) : new RenderText(e?.GetClubOrTeamNameWithSuffix(useTeam), defaultfont);
-            if (this.vs != ValueSelection.COM_WITH_RES)
+            if (this.vs != ValueSelection.None)
             {
-                if (this.vs == ValueSelection.COM_WITH_BESTS)
+                if (this.vs == ValueSelection.SBandPB)
                 {
                     var sb = (string)ebConverter.Convert(e.Seasonbest, typeof(string), e, null);
                     this.rt_Data.Cells[i, 7 + fix].RenderObject = new RenderText(sb, defaultfont, AlignHorzEnum.Center);
                     var pb = (string)ebConverter.Convert(e.Personalbest, typeof(string), e, null);
                     this.rt_Data.Cells[i, 8 + fix].RenderObject = new RenderText(pb, defaultfont, AlignHorzEnum.Center);
                 }
-                else if (vs == ValueSelection.COM_WITH_SWISS_ATHLETICS_CHAMPIONSHIP_INFO)
+                else if (vs == ValueSelection.SwissAthleticsChampionshipOrder)
                 {
                     var info = e.SwissAthleticsChampionshipOrderInfo;
                     rt_Data.Cells[0, 7 + fix].RenderObject = new RenderText(info,
@@ -143,7 +143,7 @@ namespace norririo.Printing.Appeallist
                 {
                     var ev = (string)eVConverter.Convert(e.EntryValue, typeof(string), e, null);
                     this.rt_Data.Cells[i, 7 + fix].RenderObject = new RenderText(ev, defaultfont, AlignHorzEnum.Center);
-                    if (vs != ValueSelection.COM_ONLY)
+                    if (vs != ValueSelection.EntryValueWithoutInfo)
                     {
                         var les = "";
                         if (!string.IsNullOrEmpty(e.EntryValueLocation))

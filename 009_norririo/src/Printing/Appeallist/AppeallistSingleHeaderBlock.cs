@@ -25,7 +25,7 @@ namespace norririo.Printing.Appeallist
             classColumn = options.ClassColumn;
             squad = lpc.Squad;
             round = lpc.Round;
-            Type = PrintBlockType.ListEntry;
+            Type = PrintBlockType.Content;
             Continue = false;
         }
 
@@ -89,21 +89,21 @@ namespace norririo.Printing.Appeallist
 
             // Column 7 holds the first value header and column 8 a second one (PB or info).
             // SCORE_SB_PB and the championship-order selection leave column 8 empty.
-            if (vs != ValueSelection.NONE)
+            if (vs != ValueSelection.None)
             {
-                if (vs == ValueSelection.BEST_COMBINED_AND_GLOBAL_SEASON_PERFORMANCE)
+                if (vs == ValueSelection.SBandPB)
                 {
                     table1.Cells[0, 7 + additionalClassColumn].RenderObject = new C1.C1Preview.RenderText("norririo.resources:printing:sb".GetLocalizedValue<string>(), boldFont, C1.C1Preview.AlignHorzEnum.Center);
                     table1.Cells[0, 8 + additionalClassColumn].RenderObject = new C1.C1Preview.RenderText("norririo.resources:printing:pb".GetLocalizedValue<string>(), boldFont, C1.C1Preview.AlignHorzEnum.Center);
                 }
-                else if (vs == ValueSelection.SwissAthletics_ChampionshipOrderSorted_SortingField)
+                else if (vs == ValueSelection.SwissAthleticsChampionshipOrder)
                 {
                     table1.Cells[0, 7 + additionalClassColumn].RenderObject = new C1.C1Preview.RenderText("norririo.resources:printing:SwissAthleticsChampionshipOrderShort".GetLocalizedValue<string>(), boldFont, C1.C1Preview.AlignHorzEnum.Center);
                 }
                 else
                 {
                     table1.Cells[0, 7 + additionalClassColumn].RenderObject = new C1.C1Preview.RenderText("norririo.resources:printing:ev".GetLocalizedValue<string>(), boldFont, C1.C1Preview.AlignHorzEnum.Center);
-                    if (vs != ValueSelection.SCORE_SB_PB)
+                    if (vs != ValueSelection.EntryValueWithoutInfo)
                     {
                         table1.Cells[0, 8 + additionalClassColumn].RenderObject = new C1.C1Preview.RenderText("norririo.resources:printing:info".GetLocalizedValue<string>(), boldFont, C1.C1Preview.AlignHorzEnum.Center);
                     }

@@ -26,7 +26,7 @@ namespace norririo.Printing.CompetitionReport
             : base()
         {
             this.competition = competition;
-            Type = norririo.resources.Printing.PrintBlockType.COMPETITION_ENDURANCE_REPORT;
+            Type = norririo.resources.Printing.PrintBlockType.Content;
             this.pages = pages;
         }
 
@@ -103,7 +103,7 @@ namespace norririo.Printing.CompetitionReport
             IEnumerable<Competitor> allAthletesNoDup = competition.Events.Where(e => EventTypeHelper.isEndurance(e.Type))
                 .SelectMany(e => e.Rounds)
                 .SelectMany(r => r.RealCompetingSingleEntries)
-                .Where(se => se.HeatGroup != null && se.Best.ResolutionValue > 0.1 && se.State == EntryState.FINISHED)
+                .Where(se => se.HeatGroup != null && se.Best.ResolutionValue > 0.1 && se.State == EntryState.Finished)
                 .DistinctBy(f => f.Competitor)
                 .Select(f => f.Competitor);
 
@@ -113,7 +113,7 @@ namespace norririo.Printing.CompetitionReport
             // whole ClassAge, so for whole ages the five counts add up to the gender sum in column
             // 6. Column 5 is left empty on purpose as a gap before the sum.
             List<Competitor> allMens = allAthletesNoDup
-                .Where(f => f.Gender == Gender.MALE)
+                .Where(f => f.Gender == Gender.Male)
                 .ToList();
 
             rtAthletes.Cells[rw, 0].RenderObject = new RenderText("norririo.resources:printing:men".GetLocalizedValue<string>(), boldFont, AlignHorzEnum.Center);
@@ -141,7 +141,7 @@ namespace norririo.Printing.CompetitionReport
 
             #region Frauen
             List<Competitor> allWomen = allAthletesNoDup
-                .Where(f => f.Gender == Gender.FEMALE)
+                .Where(f => f.Gender == Gender.Female)
                 .ToList();
 
             rtAthletes.Cells[rw, 0].RenderObject = new RenderText("norririo.resources:printing:women".GetLocalizedValue<string>(), boldFont, AlignHorzEnum.Center);
@@ -249,7 +249,7 @@ namespace norririo.Printing.CompetitionReport
 
             // Only timing devices are listed. Other categories can still trigger the header table
             // above but are never printed themselves.
-            if (competition.HardwareDevices.Any(h => h.Category == ReportHardwareDeviceType.timing))
+            if (competition.HardwareDevices.Any(h => h.Category == ReportHardwareDeviceType.Timing))
             {
                 renderArea.Children.Add(new RenderText("norririo.resources:printing:device_timing".GetLocalizedValue<string>(),
                     boldFont, AlignHorzEnum.Left)
@@ -268,7 +268,7 @@ namespace norririo.Printing.CompetitionReport
                 // Index() pairs each device with its position starting at 0, and that position is
                 // used directly as the table row. ToList fixes the order once before the rows are
                 // filled.
-                foreach (var device in competition.HardwareDevices.Where(h => h.Category == ReportHardwareDeviceType.timing).ToList().Index())
+                foreach (var device in competition.HardwareDevices.Where(h => h.Category == ReportHardwareDeviceType.Timing).ToList().Index())
                 {
                     var hardwareDevice = device.Value;
                     rtHardware.Cells[device.Key, 0].RenderObject =

@@ -22,7 +22,7 @@ namespace norririo.Printing.CompetitionReport
         public CompetitionReportBlock(Competition competition, int pages = 0)
         {
             this.competition = competition;
-            Type = PrintBlockType.CompetitionReport;
+            Type = PrintBlockType.Content;
             this.pages = pages;
         }
 
@@ -124,7 +124,7 @@ namespace norririo.Printing.CompetitionReport
                 // A competitor counts once in every class that its getClasses contains. The sum is
                 // the total of these per-class counts, not the number of distinct athletes: one
                 // athlete entered in two classes adds 2.
-                int j = this.competition.Competitors.Where(c => c.Type == CompetitorType.Athlete)
+                int j = this.competition.Competitors.Where(c => c.Type == CompetitorType.Single)
                     .Count(c => c.getClasses.Contains(this.competition.Classes[i]));
                 // Classes without athletes get no column, so the positions do not match the order
                 // of Classes one to one.
@@ -324,7 +324,7 @@ namespace norririo.Printing.CompetitionReport
             }
 
             // Info System für den Start
-            if (competition.HardwareDevices.Any(h => h.Category == ReportHardwareDeviceType.Startsystem))
+            if (competition.HardwareDevices.Any(h => h.Category == ReportHardwareDeviceType.StartInformationSystem))
             {
                 RenderText rtStartHeadline = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:device_startinformationsystem"), PrintBlock.boldFont, AlignHorzEnum.Left);
                 rtStartHeadline.Style.Spacing.Top = new Unit(1, UnitTypeEnum.Mm);
@@ -339,7 +339,7 @@ namespace norririo.Printing.CompetitionReport
                 rtStart.Cols[5].Width = new Unit(3, UnitTypeEnum.Cm);
 
                 // Same row layout as the timing table: one packed row per start system device.
-                foreach (var item in competition.HardwareDevices.Where(h => h.Category == ReportHardwareDeviceType.Startsystem).Index())
+                foreach (var item in competition.HardwareDevices.Where(h => h.Category == ReportHardwareDeviceType.StartInformationSystem).Index())
                 {
                     var device = item.Value;
                     rtStart.Cells[item.Key, 0].RenderObject = new RenderText(device.Name, PrintBlock.defaultfont, AlignHorzEnum.Left);
@@ -446,7 +446,7 @@ namespace norririo.Printing.CompetitionReport
             }
 
             // Checking System
-            if (competition.HardwareDevices.Any(h => h.Category == ReportHardwareDeviceType.Abnahme))
+            if (competition.HardwareDevices.Any(h => h.Category == ReportHardwareDeviceType.Checking))
             {
                 RenderText rtMeasurementHeadline = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:device_checking"), PrintBlock.boldFont, AlignHorzEnum.Left);
                 rtMeasurementHeadline.Style.Spacing.Top = new Unit(1, UnitTypeEnum.Mm);
@@ -461,7 +461,7 @@ namespace norririo.Printing.CompetitionReport
                 rtChecking.Cols[5].Width = new Unit(3, UnitTypeEnum.Cm);
 
                 // Same row layout as the timing table: one packed row per checking device.
-                foreach (var item in competition.HardwareDevices.Where(h => h.Category == ReportHardwareDeviceType.Abnahme).Index())
+                foreach (var item in competition.HardwareDevices.Where(h => h.Category == ReportHardwareDeviceType.Checking).Index())
                 {
                     var device = item.Value;
                     rtChecking.Cells[item.Key, 0].RenderObject = new RenderText(device.Name, PrintBlock.defaultfont, AlignHorzEnum.Left);

@@ -18,7 +18,7 @@ namespace norririo.Printing.Competitorlist
         {
             this.competition = competition;
             _options = options;
-            Type = PrintBlockType.Main;
+            Type = PrintBlockType.Content;
 
             _competitors = competitors;
 

@@ -30,12 +30,12 @@ namespace norririo.Printing.EnduranceResultlist
         /// Only one of the two lists is filled, depending on useAlternative, and LineCount follows
         /// that list. The ranking uses printContainer.Round's event, not the round argument.
         /// </summary>
-        public EnduranceRelayResultContentBlock(Round round, List<SingleEntry> entries, Printings.PrintContainer printContainer, RankType rt = RankType.Class, bool useAlternative = false)
+        public EnduranceRelayResultContentBlock(Round round, List<SingleEntry> entries, Printings.PrintContainer printContainer, RankType rt = RankType.ClassRank, bool useAlternative = false)
         {
             rankType = rt;
             this.printContainer = printContainer;
             this.round = round;
-            Type = PrintBlockType.Relays;
+            Type = PrintBlockType.Content;
             this.useAlternative = useAlternative;
             if (this.useAlternative)
             {
@@ -98,21 +98,21 @@ namespace norririo.Printing.EnduranceResultlist
             string rank = "";
             // Entries of type NotAthlete always get the localized "without evaluation" text,
             // whatever the rank type. Any other rank type leaves the rank cell empty.
-            if (seEntry.Type == EntryType.NotAthlete)
+            if (seEntry.Type == EntryType.WE)
             {
                 rank = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation");
             }
-            else if (rankType == RankType.Class)
+            else if (rankType == RankType.ClassRank)
             {
                 rank = seEntry.Classrank.ToString();
             }
-            else if (rankType == RankType.Alternative)
+            else if (rankType == RankType.AlternativeRank)
             {
                 // In Alternative mode altEntry is null unless useAlternative is set, so the rank
                 // is then printed as null text.
                 rank = altEntry?.OutputRank.ToString();
             }
-            else if (rankType == RankType.Round)
+            else if (rankType == RankType.RoundRank)
             {
                 rank = seEntry.Roundrank.ToString();
             }
@@ -177,7 +177,7 @@ namespace norririo.Printing.EnduranceResultlist
 
             // Null is also handled in the else-if below, but it is already caught by this branch,
             // so that later branch only ever sees NotClassified.
-            if (seEntry.State == EntryState.Valid || seEntry.State == EntryState.Null)
+            if (seEntry.State == EntryState.Set || seEntry.State == EntryState.Finished)
             {
                 if (seEntry.NettoFinishtime != null)
                 {
@@ -226,7 +226,7 @@ namespace norririo.Printing.EnduranceResultlist
 
                 rt_Data.Cells[i, 37].SpanCols = 3;
             }
-            else if (seEntry.State == EntryState.Null || seEntry.State == EntryState.NotClassified)
+            else if (seEntry.State == EntryState.Finished || seEntry.State == EntryState.None)
             {
                 rt_Data.Cells[i, 29].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:not_marked"), PrintBlock.boldFont, AlignHorzEnum.Right);
             }

@@ -30,12 +30,12 @@ namespace norririo.Printing.EnduranceResultlist
 
         private readonly bool useAlternative;
 
-        public EnduranceResultContentBlock(Round round, List<SingleEntry> entries, PrintContainer printContainer, RankType rt = RankType.classrank, bool useAlternative = false)
+        public EnduranceResultContentBlock(Round round, List<SingleEntry> entries, PrintContainer printContainer, RankType rt = RankType.ClassRank, bool useAlternative = false)
         {
             rankType = rt;
             this.printContainer = printContainer;
             this.round = round;
-            Type = PrintBlockType.TableLinebased;
+            Type = PrintBlockType.Content;
             this.useAlternative = useAlternative;
 
             if (this.useAlternative)
@@ -57,8 +57,8 @@ namespace norririo.Printing.EnduranceResultlist
                     filteredAes = aes.ToList();
                 }
 
-                filteredAes = filteredAes.Where(e => ((Entry)e.SingleEntry).State == EntryState.Computed
-                    || ((Entry)e.SingleEntry).State == EntryState.ComputedCorrected).ToList();
+                filteredAes = filteredAes.Where(e => ((Entry)e.SingleEntry).State == EntryState.Set
+                    || ((Entry)e.SingleEntry).State == EntryState.Finished).ToList();
 
                 alternativeEntries = RankingAndOrdering.GetRanking(filteredAes, round.Event, null, true).ToList();
                 // LineCount drives how often GetCurrentLine is called, so it must equal the length
@@ -100,8 +100,8 @@ namespace norririo.Printing.EnduranceResultlist
 
 
 
-                alternativeEntries = filteredAes.Where(e => ((Entry)e.SingleEntry).State == EntryState.Computed
-                    || ((Entry)e.SingleEntry).State == EntryState.ComputedCorrected).ToList();
+                alternativeEntries = filteredAes.Where(e => ((Entry)e.SingleEntry).State == EntryState.Set
+                    || ((Entry)e.SingleEntry).State == EntryState.Finished).ToList();
 
                 alternativeEntries = RankingAndOrdering.GetRanking(alternativeEntries, round.Event, null, true).ToList();
                 // A count that differs from the constructor means CurrentLineIndex could point at
@@ -142,24 +142,24 @@ namespace norririo.Printing.EnduranceResultlist
 
             var rank = "";
             // Squad entries get a localized "without evaluation" text instead of a rank.
-            if (singleEntry.Type == EntryType.Squad)
+            if (singleEntry.Type == EntryType.WE)
             {
                 rank = "norririo.resources:printing:without_evaluation".GetLocalizedValue<string>();
             }
             else
             {
-                if (rankType == RankType.classrank)
+                if (rankType == RankType.ClassRank)
                 {
                     rank = singleEntry.Classrank.ToString();
                 }
-                if (rankType == RankType.resultrank)
+                if (rankType == RankType.AlternativeRank)
                 {
                     // Only the alternative entry carries OutputRank, so without the alternative
                     // evaluation this rank stays null and the cell is empty.
                     rank = alternativeEntry?.OutputRank.ToString();
                 }
 
-                if (rankType == RankType.roundrank)
+                if (rankType == RankType.RoundRank)
                 {
                     rank = singleEntry.Roundrank.ToString();
                 }
@@ -241,7 +241,7 @@ namespace norririo.Printing.EnduranceResultlist
             rt_Data.Cells[row, 29].SpanCols = 4;
 
             // Result
-            if (singleEntry.State == EntryState.OutputAllowed || singleEntry.State == EntryState.Computed)
+            if (singleEntry.State == EntryState.Finished || singleEntry.State == EntryState.Set)
             {
                 if (singleEntry.NettoFinishtime.HasValue)
                 {
@@ -279,7 +279,7 @@ namespace norririo.Printing.EnduranceResultlist
                 rt_Data.Cells[row, 37].RenderObject.Style.Spacing = lastColRightOffset;
                 rt_Data.Cells[row, 37].SpanCols = 3;
             }
-            else if (singleEntry.State == EntryState.OutputAllowed || singleEntry.State == EntryState.Startlist)
+            else if (singleEntry.State == EntryState.Finished || singleEntry.State == EntryState.None)
             {
                 rt_Data.Cells[row, 29].RenderObject = new RenderText("norririo.resources:printing:not_marked".GetLocalizedValue<string>(),
                             boldFont, AlignHorzEnum.Right);

@@ -26,7 +26,7 @@ namespace norririo.Printing.EnduranceTeamResultlist
         public EnduranceTeamResultlistContentBlock(AlternativeEvaluation ae, AlternativeEvaluation parentAe)
         {
             this.ae = ae;
-            Type = PrintBlockType.LineAndHeaders;
+            Type = PrintBlockType.Content;
             var entries = parentAe.getAeTeamEntryList(ae).Select(a => a.AeTeam).ToList();
             orderedEntries = parentAe.CalcAePointsAndRanks(entries);
             LineCount = orderedEntries.Count;
@@ -39,7 +39,7 @@ namespace norririo.Printing.EnduranceTeamResultlist
         public EnduranceTeamResultlistContentBlock(AlternativeEvaluation ae, Round rd)
         {
             this.ae = ae;
-            Type = PrintBlockType.LineAndHeaders;
+            Type = PrintBlockType.Content;
             orderedEntries = ae.GenerateAeTeams(rd);
             orderedEntries = ae.CalcAePointsAndRanks(orderedEntries);
             LineCount = orderedEntries.Count;
@@ -55,7 +55,7 @@ namespace norririo.Printing.EnduranceTeamResultlist
         {
             this.ae = ae;
             PrintContainer = lpc;
-            Type = PrintBlockType.LineAndHeaders;
+            Type = PrintBlockType.Content;
             if (PrintContainer == null)
             {
                 orderedEntries = ae.GenerateAeTeams();
@@ -107,7 +107,7 @@ namespace norririo.Printing.EnduranceTeamResultlist
                 AlignHorzEnum.Center); //Nr
             rt_Data.Cells[linecount, 24].SpanCols = 4;
 
-            if (ae.Calculation == EvaluationCalculation.Points)
+            if (ae.Calculation == EvaluationCalculation.Rank)
             {
                 // The format groups thousands and shows at most two decimals, for example 1234.5
                 // prints as 1,234.5.
@@ -126,7 +126,7 @@ namespace norririo.Printing.EnduranceTeamResultlist
             if (firstEntry != null && firstEntry != curAeTeam)
             {
                 double difference;
-                if (ae.Calculation == EvaluationCalculation.Points)
+                if (ae.Calculation == EvaluationCalculation.Rank)
                 {
                     // In points mode the gap is printed with a "+" even if the difference is
                     // negative.
@@ -174,7 +174,7 @@ namespace norririo.Printing.EnduranceTeamResultlist
                     ContenderInfo += entry.Best.PrintString(true, false);
                 }
 
-                if (ae.Calculation == EvaluationCalculation.Points)
+                if (ae.Calculation == EvaluationCalculation.Rank)
                 {
                     // A rank stored under this evaluation's id takes precedence over the round
                     // rank.

@@ -15,7 +15,7 @@ namespace norririo.Printing.EnduranceTeamResultlist
         {
             this.ae = ae;
             round = rd;
-            Type = PrintBlockType.HeadersOnly;
+            Type = PrintBlockType.Header;
             PrintContainer = lpc;
         }
 
@@ -71,7 +71,7 @@ namespace norririo.Printing.EnduranceTeamResultlist
             rtTop.Cells[0, 24].RenderObject =
                 new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:team"), boldFont, AlignHorzEnum.Center);
             rtTop.Cells[0, 24].SpanCols = 4;
-            if (ae.Calculation == resources.Enums.EvaluationCalculation.Points)
+            if (ae.Calculation == Dradetra.Athletics.Enums.EvaluationCalculation.Rank)
             {
                 rtTop.Cells[0, 29].RenderObject =
                     new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:points"), boldFont, AlignHorzEnum.Center);

@@ -25,7 +25,7 @@ namespace norririo.Printing.EntryOverviewlist
         {
             this.orderedCompetitors = competitors;
             this._cls = keyclass;
-            this.Type = PrintBlockType.ContentLine;
+            this.Type = PrintBlockType.Content;
 
             // One printed line per competitor, in the order of the list passed in.
             LineCount = orderedCompetitors.Count;
@@ -51,7 +51,7 @@ namespace norririo.Printing.EntryOverviewlist
             singleEventEntries.AddRange(current.SingleEntries.Where(e => e.Parents.Where(p => p.MultiEntry != null).Count() == 0));
 
             // Staffeln
-            singleEventEntries.AddRange(current.SingleEntries.Where(e => e.Parents.Where(p => p.MultiEntry != null && p.MultiEntry.Round.Event.Type != EventType.Mehrk).Any()));
+            singleEventEntries.AddRange(current.SingleEntries.Where(e => e.Parents.Where(p => p.MultiEntry != null && p.MultiEntry.Round.Event.Type != EventType.Multi).Any()));
 
             // Only first-round entries are listed.
             singleEventEntries.RemoveAll(r => r.Round.PreviousRound != null); // Hier kann es noch keinen Startpass geben

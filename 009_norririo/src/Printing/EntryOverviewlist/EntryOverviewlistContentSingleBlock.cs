@@ -25,7 +25,7 @@ namespace norririo.Printing.EntryOverviewlist
         {
             orderedCompetitors = competitors;
             _cls = keyclass;
-            this.Type = PrintBlockType.Table;
+            this.Type = PrintBlockType.Content;
             this.LineCount = orderedCompetitors.Count;
 
             rt_Template = new RenderTable();
@@ -48,7 +48,7 @@ namespace norririo.Printing.EntryOverviewlist
             // multi entry are added next. Entries that belong only to relays are left out, because
             // the relay itself is listed further down through MultiEntries.
             entries.AddRange(teamcompetitor.SingleEntries.Where(e => e.Parents.Where(p => p.MultiEntry != null).Count() == 0));
-            entries.AddRange(teamcompetitor.SingleEntries.Where(e => e.Parents.Any(p => p.MultiEntry != null && p.MultiEntry.Round.Event.Type != EventType.relay)));
+            entries.AddRange(teamcompetitor.SingleEntries.Where(e => e.Parents.Any(p => p.MultiEntry != null && !p.MultiEntry.Round.Event.IsRelayEvent)));
             // This runs before the multi entries are added, so only the first round of each single
             // event remains. Without it, each later round would print as a separate event row.
             entries.RemoveAll(r => r.Round.PreviousRound != null);
@@ -144,7 +144,7 @@ namespace norririo.Printing.EntryOverviewlist
                 };
                 // For a relay competitor the line-up goes into an extra row under the event. It
                 // spans columns 1 to 4 and leaves the bib column empty.
-                if (teamcompetitor.Type == CompetitorType.R)
+                if (teamcompetitor.Type == CompetitorType.Relay)
                 {
                     rowindex++;
                     rt_Data.Cells[rowindex, 1].RenderObject = PrintHelper.getRelayArea(entry, true, false);
@@ -152,7 +152,7 @@ namespace norririo.Printing.EntryOverviewlist
                 }
                 // Spacing is set on the last object written in this entry. For relays that is the
                 // line-up cell, otherwise the event cell.
-                if (teamcompetitor.Type == CompetitorType.R)
+                if (teamcompetitor.Type == CompetitorType.Relay)
                 {
                     rt_Data.Cells[rowindex, 1].RenderObject.Style.Spacing = PrintBlock.normalLineOffset;
                 }
@@ -185,7 +185,7 @@ namespace norririo.Printing.EntryOverviewlist
             {
                 // Relay lines get no closing border here. Otherwise the cell in column 4 of the
                 // last row is used; after a relay line-up row that cell is not set.
-                if ((teamcompetitor.Type != CompetitorType.R))
+                if ((teamcompetitor.Type != CompetitorType.Relay))
                 {
                     rt_Data.Rows[rowindex - 1].Style.Borders.Bottom = PrintBlock.thinLine;
                     rt_Data.Cells[rowindex - 1, 4].RenderObject.Style.Spacing = PrintBlock.normalLineOffset;

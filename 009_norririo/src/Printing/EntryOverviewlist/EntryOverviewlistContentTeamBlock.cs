@@ -24,7 +24,7 @@ namespace norririo.Printing.EntryOverviewlist
         {
             orderedCompetitors = competitors;
             _cls = keyclass;
-            this.Type = PrintBlockType.Table;
+            this.Type = PrintBlockType.Content;
             this.LineCount = orderedCompetitors.Count;
 
             rt_Template = new RenderTable();
@@ -46,7 +46,7 @@ namespace norririo.Printing.EntryOverviewlist
             entries.AddRange(teamcompetitor.SingleEntries.Where(e => e.Parents.Where(p => p.MultiEntry != null).Count() == 0));
             // Unlike the individual block, later rounds are not removed here. Every round of a
             // single event therefore prints as its own row.
-            entries.AddRange(teamcompetitor.SingleEntries.Where(e => e.Parents.Any(p => p.MultiEntry != null && p.MultiEntry.Round.Event.Type != EventType.relay)));
+            entries.AddRange(teamcompetitor.SingleEntries.Where(e => e.Parents.Any(p => p.MultiEntry != null && !p.MultiEntry.Round.Event.IsRelayEvent)));
 
             entries.AddRange(teamcompetitor.MultiEntries);
 
@@ -137,14 +137,14 @@ namespace norririo.Printing.EntryOverviewlist
                     HorzAlign = AlignHorzEnum.Right
                 };
                 // Relay line-up goes into a separate row below the event, spanning columns 1 to 4.
-                if (teamcompetitor.Type == CompetitorType.R)
+                if (teamcompetitor.Type == CompetitorType.Relay)
                 {
                     rowindex++;
                     rt_Data.Cells[rowindex, 1].RenderObject = PrintHelper.getRelayArea(entry, true, false);
                     rt_Data.Cells[rowindex, 1].SpanCols = 4;
                 }
                 // Spacing is applied to the last cell written for this entry.
-                if (teamcompetitor.Type == CompetitorType.R)
+                if (teamcompetitor.Type == CompetitorType.Relay)
                 {
                     rt_Data.Cells[rowindex, 1].RenderObject.Style.Spacing = PrintBlock.normalLineOffset;
                 }
@@ -176,7 +176,7 @@ namespace norririo.Printing.EntryOverviewlist
             {
                 // Relay lines get no closing border. For the others, the event cell in the last
                 // row gets the border and spacing.
-                if ((teamcompetitor.Type != CompetitorType.R))
+                if ((teamcompetitor.Type != CompetitorType.Relay))
                 {
                     rt_Data.Rows[rowindex - 1].Style.Borders.Bottom = PrintBlock.thinLine;
                     rt_Data.Cells[rowindex - 1, 4].RenderObject.Style.Spacing = PrintBlock.normalLineOffset;

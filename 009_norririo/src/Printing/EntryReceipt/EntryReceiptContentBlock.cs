@@ -17,7 +17,7 @@ namespace norririo.Printing.EntryReceipt
         public EntryReceiptContentBlock(List<EntryLogItem> elis) : base()
         {
             entryLogItems = elis;
-            Type = PrintBlockType.body;
+            Type = PrintBlockType.Content;
 
             // LineCount counts log items, not printed rows, because a relay item fills two rows in
             // one render.
@@ -45,7 +45,7 @@ namespace norririo.Printing.EntryReceipt
             EntryLogItem elis = entryLogItems[CurrentLineIndex];
 
             rt_Data.Cells[i, 1].RenderObject = PrintHelper.getCompetitorBib(elis.Entry);
-            string isWV = elis.Entry.Type == EntryType.Performance ? " (" + Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")" : "";
+            string isWV = elis.Entry.Type == EntryType.WE ? " (" + Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")" : "";
             string fullName = elis.Entry.Competitor.Name + isWV;
             rt_Data.Cells[i, 2].RenderObject = new RenderText(fullName, defaultfont, AlignHorzEnum.Left);
             rt_Data.Cells[i, 3].RenderObject = new RenderText(elis.Entry.Round.Event.NameWithInfo, defaultfont, AlignHorzEnum.Left);

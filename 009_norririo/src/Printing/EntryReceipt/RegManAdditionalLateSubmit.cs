@@ -19,7 +19,7 @@ namespace norririo.Printing.EntryReceipt
             : base()
         {
             this.entryLogItem = eli;
-            this.Type = PrintBlockType.ContentLine;
+            this.Type = PrintBlockType.Content;
         }
 
         public override RenderObject getContentBlock()

@@ -33,7 +33,7 @@ namespace norririo.Printing.Entrylist
             lpc = printContainer;
             this.squad = this.lpc.Squad;
             this.round = this.lpc.Round;
-            this.Type = PrintBlockType.content;
+            this.Type = PrintBlockType.Content;
             this.orderedEntries = printContainer.Entries.ToList();
             // One printed line per entry, so an empty entry list prints no lines.
             this.LineCount = orderedEntries.Count;
@@ -79,7 +79,7 @@ namespace norririo.Printing.Entrylist
 
             var entry = this.orderedEntries[CurrentLineIndex];
 
-            if (entry.Type == EntryType.TimeOnlyCompetitor)
+            if (entry.Type == EntryType.WE)
             {
                 rt_Data.Cells[row, 1].RenderObject = new RenderText(entry.Competitor.Name + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")", boldFont);
             }
@@ -114,7 +114,7 @@ namespace norririo.Printing.Entrylist
 
             if (_options.ValueSelection != ValueSelection.None)
             {
-                if (_options.ValueSelection == ValueSelection.Bests)
+                if (_options.ValueSelection == ValueSelection.SBandPB)
                 {
                     // bests
                     String Sb = (String)_bestsValueConverter.Convert(entry.Seasonbest, typeof(String), entry, null);
@@ -123,7 +123,7 @@ namespace norririo.Printing.Entrylist
                     String Pb = (String)_bestsValueConverter.Convert(entry.Personalbest, typeof(String), entry, null);
                     rt_Data.Cells[row, 6 + offset].RenderObject = new RenderText(Pb, defaultfont, AlignHorzEnum.Center);
                 }
-                else if (_options.ValueSelection == ValueSelection.BestRank)
+                else if (_options.ValueSelection == ValueSelection.SBandPBWithRanking)
                 {
                     // bests
                     String Sb = (String)_bestsValueConverter.Convert(entry.Seasonbest, typeof(String), entry, null);
@@ -150,7 +150,7 @@ namespace norririo.Printing.Entrylist
                     rt_Data.Cells[row, 5 + offset].RenderObject = new RenderText(evText, defaultfont, AlignHorzEnum.Center);
                     // Time selection prints only the entry value and leaves the location and date
                     // cell empty, matching the header.
-                    if (_options.ValueSelection != ValueSelection.Time)
+                    if (_options.ValueSelection != ValueSelection.EntryValueWithoutInfo)
                     {
                         String EvComment = "";
                         if (!string.IsNullOrEmpty(entry.EntryValueLocation))

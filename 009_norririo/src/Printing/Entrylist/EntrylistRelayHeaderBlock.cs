@@ -27,7 +27,7 @@ namespace norririo.Printing.Entrylist
             this.classColumn = options.ClassColumn;
             lpc = printContainer;
             this.round = this.lpc.Round;
-            this.Type = PrintBlockType.header;
+            this.Type = PrintBlockType.Header;
             // The header starts unmarked as a continuation.
             this.Continue = false;
         }
@@ -79,7 +79,7 @@ namespace norririo.Printing.Entrylist
             {
                 // Both bests and best-with-rank use the SB and PB titles; only the content rows
                 // differ.
-                if (this.vs == ValueSelection.Bests || this.vs == ValueSelection.BestRank)
+                if (this.vs == ValueSelection.SBandPB || this.vs == ValueSelection.SBandPBWithRanking)
                 {
                     gridHeader.Cells[0, 5 + offset].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:sb"), boldFont, AlignHorzEnum.Center);
                     gridHeader.Cells[0, 6 + offset].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:pb"), boldFont, AlignHorzEnum.Center);
@@ -88,7 +88,7 @@ namespace norririo.Printing.Entrylist
                 {
                     gridHeader.Cells[0, 5 + offset].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:ev"), boldFont, AlignHorzEnum.Center);
                     // Time selection has no info column, as in the content block.
-                    if (this.vs != ValueSelection.Time)
+                    if (this.vs != ValueSelection.EntryValueWithoutInfo)
                     {
                         gridHeader.Cells[0, 6 + offset].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:info"), boldFont, AlignHorzEnum.Center);
                     }

@@ -31,7 +31,7 @@ namespace norririo.Printing.Entrylist
             _options = options;
             this.squad = this.lpc.Squad;
             this.round = this.lpc.Round;
-            this.Type = PrintBlockType.content;
+            this.Type = PrintBlockType.Content;
             this.orderedEntries = printContainer.Entries.ToList();
 
             this.rt_Template = new RenderTable();
@@ -88,7 +88,7 @@ namespace norririo.Printing.Entrylist
             {
                 rt_Data.Cells[0, 0].RenderObject = new RenderText(" ", boldFont, AlignHorzEnum.Center);
             }
-            if (entry.Type == EntryType.TimeOnlyCompetitor)
+            if (entry.Type == EntryType.WE)
             {
                 rt_Data.Cells[0, 1].RenderObject = new RenderText(entry.Competitor.Name + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")", boldFont);
 
@@ -107,7 +107,7 @@ namespace norririo.Printing.Entrylist
 
             if (_options.ValueSelection != ValueSelection.None)
             {
-                if (_options.ValueSelection == ValueSelection.Bests)
+                if (_options.ValueSelection == ValueSelection.SBandPB)
                 {
                     var Sb = (String)bestsValueConverter.Convert(entry.Seasonbest, typeof(String), entry, null);
                     rt_Data.Cells[0, 5 + Type].RenderObject = new RenderText(Sb, defaultfont, AlignHorzEnum.Center);
@@ -115,7 +115,7 @@ namespace norririo.Printing.Entrylist
                     var Pb = (String)bestsValueConverter.Convert(entry.Personalbest, typeof(String), entry, null);
                     rt_Data.Cells[0, 6 + Type].RenderObject = new RenderText(Pb, defaultfont, AlignHorzEnum.Center);
                 }
-                else if (_options.ValueSelection == ValueSelection.BestRank)
+                else if (_options.ValueSelection == ValueSelection.SBandPBWithRanking)
                 {
                     var Sb = (String)bestsValueConverter.Convert(entry.Seasonbest, typeof(String), entry, null);
                     if (entry.SeasonBestRank.HasValue)
@@ -131,7 +131,7 @@ namespace norririo.Printing.Entrylist
                     }
                     rt_Data.Cells[0, 6 + Type].RenderObject = new RenderText(Pb, defaultfont, AlignHorzEnum.Center);
                 }
-                else if (_options.ValueSelection == ValueSelection.Personal)
+                else if (_options.ValueSelection == ValueSelection.SwissAthleticsChampionshipOrder)
                 {
                     // The personal selection shows this info text in the value column and leaves
                     // the next column empty.
@@ -143,7 +143,7 @@ namespace norririo.Printing.Entrylist
                     var evText = (string)valueConverter.Convert(entry.EntryValue, typeof(string), entry, null);
                     rt_Data.Cells[0, 5 + Type].RenderObject = new RenderText(evText, defaultfont, AlignHorzEnum.Center);
 
-                    if (_options.ValueSelection != ValueSelection.Time)
+                    if (_options.ValueSelection != ValueSelection.EntryValueWithoutInfo)
                     {
                         var EvComment = "";
                         if (!string.IsNullOrEmpty(entry.EntryValueLocation))

@@ -26,7 +26,7 @@ namespace norririo.Printing.Entrylist
             classColumn = options.ClassColumn;
             squad = lpc.Squad;
             round = lpc.Round;
-            Type = PrintBlockType.HeadersOnly;
+            Type = PrintBlockType.Header;
             Continue = false;
         }
 
@@ -110,12 +110,12 @@ namespace norririo.Printing.Entrylist
                 ? new RenderText("", boldFont)
                 : new RenderText(PrintHelper.GetClubOrTeamHeaderText(round.Event), boldFont); //OC
             // The appearance-protocol selection leaves both performance headers empty.
-            if (vs != ValueSelection.FeatsForAppearanceProtocol)
+            if (vs != ValueSelection.None)
             {
                 // When season and personal bests are shown, the two performance columns are headed
                 // SB then PB, in that order.
-                if (vs == ValueSelection.WithPersonalBestAndSeasonBestOnly ||
-                    vs == ValueSelection.WithPersonalBestOnly)
+                if (vs == ValueSelection.SBandPB ||
+                    vs == ValueSelection.SBandPBWithRanking)
                 {
                     rtTop.Cells[0, 5 + i].RenderObject = new RenderText(
                         NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:sb"), boldFont,
@@ -138,7 +138,7 @@ namespace norririo.Printing.Entrylist
                         new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:ev"), boldFont,
                             AlignHorzEnum.Center); //Perf.I 
                     // WithoutFeats keeps the entry-value header and drops the info header.
-                    if (vs != ValueSelection.WithoutFeats)
+                    if (vs != ValueSelection.EntryValueWithoutInfo)
                     {
                         rtTop.Cells[0, 6 + i].RenderObject =
                             new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:info"),

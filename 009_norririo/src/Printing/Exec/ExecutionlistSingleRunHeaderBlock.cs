@@ -19,7 +19,7 @@ namespace norririo.Printing.Exec
         {
             this.hg = hg;
             this.round = hg.Round;
-            Type = PrintBlockType.header;
+            Type = PrintBlockType.Header;
             Continue = false;
             this._options = options;
         }
@@ -47,7 +47,7 @@ namespace norririo.Printing.Exec
 
             // The height column is only used for high jump, and only when the options ask for it;
             // the same check is repeated when column 3 gets its title.
-            bool showheightweight = _options.HeightWeightInColumn && round.Event.Type == EventType.hjump;
+            bool showheightweight = _options.HeightWeightInColumn && round.Event.Type == EventType.HurdleRun;
 
             ret.Children.Add(HeaderFooterHelper.getRoundHeaderEmptyWind(hg, Continue,_options.ResolveCategories, _options.CallroomTimes,showheightweight));
 
@@ -66,7 +66,7 @@ namespace norririo.Printing.Exec
             RenderTable rt_Heading = new RenderTable();
             rt_Heading.Name = "rttop";
             //Spaltenbreite angeben
-            if (round.Event.Type == EventType.shot)
+            if (round.Event.Type == EventType.HurdleRun)
             {
     
                 rt_Heading.Cols[0].Width = new Unit(2, UnitTypeEnum.Char);
@@ -116,7 +116,7 @@ namespace norririo.Printing.Exec
             PrintBlock.SetBorderLinings(rt_Heading.Rows[0]);
 
             //Erste Spaltenbeschriftung
-            if (round.Event.Type == EventType.shot)
+            if (round.Event.Type == EventType.HurdleRun)
             {
                 rt_Heading.Cells[0, 0].RenderObject = new RenderText(Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:starttime_short"), PrintBlock.boldFont, AlignHorzEnum.Center);
             }
@@ -161,7 +161,7 @@ namespace norririo.Printing.Exec
             }
             else
             {
-                if (_options.HeightWeightInColumn && round.Event.Type == EventType.hjump)
+                if (_options.HeightWeightInColumn && round.Event.Type == EventType.HurdleRun)
                 {
                     rt_Heading.Cells[0, 3].RenderObject = new RenderText(Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:height"), PrintBlock.boldFont, AlignHorzEnum.Center);
                 }

@@ -31,7 +31,7 @@ namespace norririo.Printing.Executionlist
         public ExecutionlistHorizontalJumpContentBlock(HeatGroup hg, PrintOptions options)
         {
             heatgroup = hg;
-            Type = PrintBlockType.printbody_TableLinebased;
+            Type = PrintBlockType.Content;
 
             //Athleten der aktuellen Gruppe sortieren
             orderedEntries = heatgroup.RealCompetingSingleEntries.OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition).ToList();
@@ -55,7 +55,7 @@ namespace norririo.Printing.Executionlist
 
             //explizite Windmessung nicht bei Siebenkampf 
             //oder Mehrkampf ohne Windmessung
-            if (hg.Round.Event.Type == EventType.combined || !hg.Round.Event.Wind)
+            if (hg.Round.Event.Type == EventType.Multi || !hg.Round.Event.Wind)
             {
                 explicit_wind = false;
             }
@@ -252,7 +252,7 @@ namespace norririo.Printing.Executionlist
                 // "without evaluation" text for such entries.
                 rt_Data.Cells[line, 8].Style.BackColor = System.Windows.Media.Colors.LightGray;
 
-                if (entry != null && entry.Type == EntryType.WithoutEvaluation)
+                if (entry != null && entry.Type == EntryType.WE)
                 {
                     rt_Data.Cells[line, 9].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), AlignHorzEnum.Center);
                 }
@@ -302,7 +302,7 @@ namespace norririo.Printing.Executionlist
                     // With 5 or 6 attempts, grey cols 3 and 4 hold the result and the
                     // without-evaluation note, while 5 to 7 are the attempt boxes.
                     rt_Data.Cells[line, 3].RenderObject = new RenderText(" ", boldFont, AlignHorzEnum.Center);
-                    if (entry != null && entry.Type == EntryType.WithoutEvaluation)
+                    if (entry != null && entry.Type == EntryType.WE)
                     {
                         rt_Data.Cells[line, 4].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), AlignHorzEnum.Center);
                     }

@@ -46,7 +46,7 @@ namespace norririo.Printing.Executionlist
             // A separate height/weight column is printed only for weighted events, even when the
             // option is set.
             bool printHeightWeightColumn = this._options.HeightWeightInColumn
-                                            && (round.Event.Type == EventType.Weighted);
+                                            && (round.Event.Type == EventType.Throw);
             if (this._options.QrCode)
             {
                 ra.Children.Add(HeaderFooterHelper.getRoundHeaderEmptyWindWithQR(hg, this.Continue, this._options.ResolveCategories, this._options.CallroomTimes, printHeightWeightColumn));
@@ -154,7 +154,7 @@ namespace norririo.Printing.Executionlist
             // condition also admits events with more than one class.
             if (round.Event.Classes.Count > 1 || printHeightWeightColumn)
             {
-                if (round.Event.Type == EventType.Weighted)
+                if (round.Event.Type == EventType.Throw)
                 {
                     rt.Cells[0, 9].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:weight_short"), boldFont, AlignHorzEnum.Center);
                 }

@@ -33,7 +33,7 @@ namespace norririo.Printing.Executionlist
         public ExecutionlistHorizontalJumpHighTryCountContentBlock(HeatGroup hg, PrintOptions options)
         {
             heatgroup = hg;
-            Type = PrintBlockType.TableContent;
+            Type = PrintBlockType.Content;
 
             // Athletes are listed by heat position, with the sub-position breaking ties.
             orderedEntries = heatgroup.RealCompetingSingleEntries.OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition).ToList();
@@ -50,7 +50,7 @@ namespace norririo.Printing.Executionlist
                 LineCount += 2;
             }
             // Wind rows are printed only for events that measure wind and are not weighted.
-            if (hg.Round.Event.Type == EventType.Weighted || !(hg.Round.Event.Wind))
+            if (hg.Round.Event.Type == EventType.Throw || !(hg.Round.Event.Wind))
             {
                 explicit_wind = false;
             }

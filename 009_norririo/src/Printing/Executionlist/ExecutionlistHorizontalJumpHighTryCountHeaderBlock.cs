@@ -22,7 +22,7 @@ namespace norririo.Printing.Executionlist
         {
             this.hg = hg;
             this.round = hg.Round;
-            Type = PrintBlockType.HEADER;
+            Type = PrintBlockType.Header;
             _options = options;
             // Execution info is printed only when the option is on and the round's event is
             // reachable; a missing round or event gives false instead of throwing.
@@ -48,7 +48,7 @@ namespace norririo.Printing.Executionlist
                 return ra;
             }
 
-            bool printWeightInColumn = _options.HeightWeightInColumn && round.Event.Type == EventType.JUMP_HIGH;
+            bool printWeightInColumn = _options.HeightWeightInColumn && round.Event.Type == EventType.Throw;
             if (_options.QrCode)
             {
                 ra.Children.Add(HeaderFooterHelper.getRoundHeaderEmptyWindWithQR(hg, Continue, _options.ResolveCategories, _options.CallroomTimes, printWeightInColumn));
@@ -166,7 +166,7 @@ namespace norririo.Printing.Executionlist
 
             if (round.Event.Classes.Count > 1 || _options.HeightWeightInColumn)
             {
-                if (round.Event.Type == EventType.JUMP_HIGH)
+                if (round.Event.Type == EventType.Throw)
                 {
                     // Column 9 is written only for high jump, even when the option or several
                     // classes ask for it.

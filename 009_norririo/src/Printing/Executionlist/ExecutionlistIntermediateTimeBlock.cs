@@ -15,7 +15,7 @@ namespace norririo.Printing.Executionlist
         public ExecutionlistIntermediateTimeBlock(HeatGroup hg)
         {
             this.heatgroup = hg;
-            this.Type = PrintBlockType.CONTENT;
+            this.Type = PrintBlockType.Content;
             // Split times are left out and the rest sorted by Order; the header block filters the
             // same way, so both agree on which checkpoints exist.
             intermediateTimeValues = heatgroup.Round.Event.IntermediateTimes

@@ -17,7 +17,7 @@ namespace norririo.Printing.Executionlist
         public ExecutionlistIntermediateTimeHeader(HeatGroup hg)
         {
             this.heatgroup = hg;
-            this.Type = PrintBlockType.HEADER;
+            this.Type = PrintBlockType.Header;
             // Same filter and order as the line block, so the header is omitted exactly when there
             // are no lines to print.
             intermediateTimesValues = heatgroup.Round.Event.IntermediateTimes

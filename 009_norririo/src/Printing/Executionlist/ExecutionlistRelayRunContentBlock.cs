@@ -35,7 +35,7 @@ namespace norririo.Printing.Executionlist
             TryKeepBlock = true;
             heatgroup = hg;
             slots = new();
-            Type = PrintBlockType.PROTOCOL;
+            Type = PrintBlockType.Content;
             // Entries are sorted by position and then by sub-position. This gives normal mode its
             // print order, and in empty-lane mode it lets a slot be matched back to its entry.
             orderedEntries = heatgroup.RealCompetingSingleEntries.OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition).ToList();
@@ -53,7 +53,7 @@ namespace norririo.Printing.Executionlist
                 // In parallel mode each lane yields slots on line 1 and line 2. The sort then
                 // groups every line-1 slot before every line-2 slot. For example, 3 lanes print as
                 // 1-1, 1-2, 1-3, 2-1, 2-2, 2-3.
-                if (heatgroup.Round.EffectiveSetMode == SetMode.PARALLEL)
+                if (heatgroup.Round.EffectiveSetMode == SetMode.Groups)
                 {
                     for (int i = 1; i <= LineCount; i++)
                     {
@@ -84,7 +84,7 @@ namespace norririo.Printing.Executionlist
                             LineNumber = i,
                             Sub = 1
                         });
-                        if (heatgroup.Round.EffectiveSetMode == SetMode.SIDE)
+                        if (heatgroup.Round.EffectiveSetMode == SetMode.Double)
                         {
                             slots.Add(new ExecSlots()
                             {
@@ -98,7 +98,7 @@ namespace norririo.Printing.Executionlist
                 // Side and parallel modes make two slots per lane, so the count doubles to match
                 // the slot list. Shown code reads slots only in empty-lanes mode, indexed by
                 // CurrentLineIndex.
-                if (heatgroup.Round.EffectiveSetMode == SetMode.SIDE || heatgroup.Round.EffectiveSetMode == SetMode.PARALLEL)
+                if (heatgroup.Round.EffectiveSetMode == SetMode.Double || heatgroup.Round.EffectiveSetMode == SetMode.Groups)
                 {
                     LineCount *= 2;
                 }
@@ -112,7 +112,7 @@ namespace norririo.Printing.Executionlist
 
             // These column widths match the header table, so the header and the body line up.
             rt_Template = new RenderTable();
-            if (hg.Round.Event.Type == EventType.PURSUIT)
+            if (hg.Round.Event.Type == EventType.PursuitRun)
             {
                 rt_Template.Cols[0].Width = new Unit(2, UnitTypeEnum.Cm);
             }
@@ -158,7 +158,7 @@ namespace norririo.Printing.Executionlist
             int col = 0;
 
             bool useClubOrTeam = PrintHelper.UseTeamIfAvailable(heatgroup.Round.Event);
-            if (ent.Round.Event.Type == EventType.PURSUIT)
+            if (ent.Round.Event.Type == EventType.PursuitRun)
             {
                 rt_Data.Cells[col, 0].RenderObject =
                       new RenderText(ent.PursuitStartTimeText, boldFont, AlignHorzEnum.Center);
@@ -167,7 +167,7 @@ namespace norririo.Printing.Executionlist
             {
                 // With hip numbers in side or parallel mode, the cell stacks the position over the
                 // simplified position in brackets.
-                if (hipNumber && (heatgroup.Round.EffectiveSetMode == SetMode.SIDE || heatgroup.Round.EffectiveSetMode == SetMode.PARALLEL))
+                if (hipNumber && (heatgroup.Round.EffectiveSetMode == SetMode.Double || heatgroup.Round.EffectiveSetMode == SetMode.Groups))
                 {
                     RenderTable rt = new RenderTable();
                     // In empty-lanes mode the raw Position is shown, so it matches the slot labels
@@ -190,7 +190,7 @@ namespace norririo.Printing.Executionlist
 
             string name = ent.Competitor.Name;
 
-            if (ent.Competitor.Warnings != CompetitorWarnings.NONE)
+            if (ent.Competitor.Warnings != CompetitorWarnings.None)
             {
                 name += " " + ent.Competitor.PrintWarningText;
             }
@@ -203,7 +203,7 @@ namespace norririo.Printing.Executionlist
 
             // The category column is filled only for technical relay runs when chosen. Otherwise
             // the name spans it.
-            if (printHeightWeightColumn && ent.Round.Event.Type == EventType.TECHNICAL_RELAY_RUN)
+            if (printHeightWeightColumn && ent.Round.Event.Type == EventType.TechnicalRun)
             {
                 rt_Data.Cells[col, 2].RenderObject = new RenderText(ent?.EventClass?.getDetail(), defaultfont, AlignHorzEnum.Center);
             }
@@ -232,7 +232,7 @@ namespace norririo.Printing.Executionlist
             }
             // A guest team in a round with fewer than two tries gets a "without evaluation" note
             // in the rank column.
-            if (ent.Type == EntryType.GuestCompetitor && ent.Round.Tries < 2)
+            if (ent.Type == EntryType.WE && ent.Round.Tries < 2)
             {
                 rt_Data.Cells[col, 6].RenderObject =
                    new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), AlignHorzEnum.Center);
@@ -300,17 +300,17 @@ namespace norririo.Printing.Executionlist
                     // after a dash, as in "3-2".
                     string text = currentSlot.LineNumber.ToString();
 
-                    if (heatgroup.Round.EffectiveSetMode == SetMode.SIDE || heatgroup.Round.EffectiveSetMode == SetMode.PARALLEL)
+                    if (heatgroup.Round.EffectiveSetMode == SetMode.Double || heatgroup.Round.EffectiveSetMode == SetMode.Groups)
                     {
                         text += "-" + currentSlot.Sub;
                     }
                     // A pursuit event has no lane label, because its first column holds start
                     // times.
-                    if (heatgroup.Round.Event.Type == EventType.PURSUIT)
+                    if (heatgroup.Round.Event.Type == EventType.PursuitRun)
                     {
                         rt_Data.Cells[col, 0].RenderObject = new RenderText(" ", boldFont, AlignHorzEnum.Center);
                     }
-                    else if (hipNumber && (heatgroup.Round.EffectiveSetMode == SetMode.SIDE))
+                    else if (hipNumber && (heatgroup.Round.EffectiveSetMode == SetMode.Double))
                     {
                         RenderTable rtp = new();
                         rtp.Cells[0, 0].RenderObject = new RenderText(text, boldFont, AlignHorzEnum.Center);
@@ -332,7 +332,7 @@ namespace norririo.Printing.Executionlist
                     col++;
                     rt_Data.Cells[col, 0].RenderObject = new RenderText(" ", spaceFont, AlignHorzEnum.Left);
 
-                    if (heatgroup.Round.EffectiveSetMode == SetMode.SIDE || heatgroup.Round.EffectiveSetMode == SetMode.PARALLEL)
+                    if (heatgroup.Round.EffectiveSetMode == SetMode.Double || heatgroup.Round.EffectiveSetMode == SetMode.Groups)
                     {
                         col++;
                     }

@@ -24,7 +24,7 @@ namespace norririo.Printing.Executionlist
         {
             this.hg = hg;
             round = hg.Round;
-            Type = PrintBlockType.HEADER;
+            Type = PrintBlockType.Header;
             Continue = false;
             _options = options;
         }
@@ -41,7 +41,7 @@ namespace norririo.Printing.Executionlist
                 return ra;
 
             //Round Qual
-            bool withCategory = _options.HeightWeightInColumn && round.Event.Type is EventType.TECHNICAL_RELAY_RUN;
+            bool withCategory = _options.HeightWeightInColumn && round.Event.Type is EventType.TechnicalRun;
             // Blank-wind round header. The category flag matches the category column the content
             // block shows for technical relay runs.
             ra.Children.Add(HeaderFooterHelper.getRoundHeaderEmptyWind(hg, Continue, _options.ResolveCategories, _options.CallroomTimes, withCategory));
@@ -62,7 +62,7 @@ namespace norririo.Printing.Executionlist
 
             // These widths must stay equal to the content block's template, or the headings drift
             // off their columns.
-            if (round.Event.Type == EventType.PURSUIT)
+            if (round.Event.Type == EventType.PursuitRun)
             {
                 rttop.Cols[0].Width = new Unit(2, UnitTypeEnum.Cm);
             }
@@ -99,7 +99,7 @@ namespace norririo.Printing.Executionlist
             //Umrandung der ersten Zeile
             PrintBlock.SetBorderLinings(rttop.Rows[0]);
             //Überschrift
-            if (round.Event.Type == EventType.PURSUIT)
+            if (round.Event.Type == EventType.PursuitRun)
             {
                 rttop.Cells[0, 0].RenderObject =
                     new RenderText("norririo.resources:printing:starttime_short".GetLocalizedValue<string>(), boldFont, AlignHorzEnum.Center);

@@ -23,7 +23,7 @@ namespace norririo.Printing.Executionlist
             TryKeepBlock = true;
             heatgroup = hg;
             slots = new List<ExecSlots>();
-            Type = PrintBlockType.body;
+            Type = PrintBlockType.Content;
 
             // Entries are sorted by position and then sub-position, so a later entry's guide never
             // takes a slot before the entry that owns that slot has been placed.
@@ -43,8 +43,8 @@ namespace norririo.Printing.Executionlist
                 LineCount = orderedEntries.Count + 2;
             }
 
-            // sowohl SetMode.Subsequently (full mode) als auch SetMode.Split (half mode) verwenden die Lines und die Subs
-            if (heatgroup.Round.EffectiveSetMode == SetMode.Subsequently || heatgroup.Round.EffectiveSetMode == SetMode.Split)
+            // sowohl SetMode.Double (full mode) als auch SetMode.Groups (half mode) verwenden die Lines und die Subs
+            if (heatgroup.Round.EffectiveSetMode == SetMode.Double || heatgroup.Round.EffectiveSetMode == SetMode.Groups)
             {
                 // Both set modes place two runners per line, so the line count is doubled before
                 // any slots are built.
@@ -52,7 +52,7 @@ namespace norririo.Printing.Executionlist
             }
 
             // Sub wird verwendet um die Laufreihenfolge im Lauf anzugeben , etwa bei halben 10000er
-            if (heatgroup.Round.EffectiveSetMode == SetMode.Split) // Laufteilung in der zweiten Reihe
+            if (heatgroup.Round.EffectiveSetMode == SetMode.Groups) // Laufteilung in der zweiten Reihe
             {
                 // In Split mode each pass adds a Sub to line 1 and to line 2. With LineCount 16
                 // this makes 32 slots, and the sort below groups all of line 1 before line 2.
@@ -70,7 +70,7 @@ namespace norririo.Printing.Executionlist
                 for (int x = 1; x <= LineCount; x++)
                 {
                     slots.Add(new ExecSlots() { LineNumber = x, Sub = 1 });
-                    if (heatgroup.Round.EffectiveSetMode == SetMode.Subsequently)
+                    if (heatgroup.Round.EffectiveSetMode == SetMode.Double)
                     {
                         slots.Add(new ExecSlots() { LineNumber = x, Sub = 2 });
                     }
@@ -223,7 +223,7 @@ namespace norririo.Printing.Executionlist
                     // Empty slots in the paired set modes are labelled line-sub, for example
                     // "3-2".
                     string number = s.LineNumber.ToString();
-                    if (heatgroup.Round.EffectiveSetMode == SetMode.Subsequently || heatgroup.Round.EffectiveSetMode == SetMode.Split)
+                    if (heatgroup.Round.EffectiveSetMode == SetMode.Double || heatgroup.Round.EffectiveSetMode == SetMode.Groups)
                     {
                         number += "-" + s.Sub.ToString();
                     }
@@ -232,7 +232,7 @@ namespace norririo.Printing.Executionlist
                     {
                         rt_Data.Cells[i, 0].RenderObject = new RenderText(" ", PrintBlock.boldFont, AlignHorzEnum.Center);
                     }
-                    else if (hipNumber && heatgroup.Round.EffectiveSetMode == SetMode.Subsequently) // der im HalbeHeat genutzte Lauf ist mit -1 und -2 versehen ; Soll-Position wird in Klammern angezeigt
+                    else if (hipNumber && heatgroup.Round.EffectiveSetMode == SetMode.Double) // der im HalbeHeat genutzte Lauf ist mit -1 und -2 versehen ; Soll-Position wird in Klammern angezeigt
                     {
                         RenderTable cellTable = new RenderTable();
                         cellTable.Cells[0, 0].RenderObject = new RenderText(number, PrintBlock.boldFont, AlignHorzEnum.Center);
@@ -295,7 +295,7 @@ namespace norririo.Printing.Executionlist
             {
                 rt_Data.Cells[i, 0].RenderObject = new RenderText(ent.PursuitStartTimeText, PrintBlock.boldFont, AlignHorzEnum.Center);
             }
-            else if (hipNumber && (heatgroup.Round.EffectiveSetMode == SetMode.Subsequently || heatgroup.Round.EffectiveSetMode == SetMode.Split))
+            else if (hipNumber && (heatgroup.Round.EffectiveSetMode == SetMode.Double || heatgroup.Round.EffectiveSetMode == SetMode.Groups))
             {
                 // von HeatPosition auf SimplifiedPosition abbilden, weil im HipNumbe Modus nur eine SimplifiedPosition anfällt
                 // wird die ExecList ohne LaneListe erzeugt, kann die Position immer als die anzutreffende Position verwendet werden, wird jedoch die LaneListe mit angewendet
@@ -326,7 +326,7 @@ namespace norririo.Printing.Executionlist
 
             // Height and weight are only printed for combined jump events, and only when the
             // option is on.
-            bool printHeightWeight = printHeightWeightColumn && heatgroup.Round.Event.Type == EventType.JumpCombined;
+            bool printHeightWeight = printHeightWeightColumn && heatgroup.Round.Event.Type == EventType.HurdleRun;
             if (printClassColumn && printHeightWeight)
             {
                 // Stil aussehend wie Eintrag in der EventList
@@ -354,7 +354,7 @@ namespace norririo.Printing.Executionlist
             rt_Data.Cells[i, 6].RenderObject = heatgroup.Round.Event.Competition.IsInternationalPrintout ? new RenderText("", defaultfont) : new RenderText(ent?.GetClubOrTeamNameWithSuffix(renderTeamInfos), defaultfont);
             // Performance entries in rounds with fewer than two tries are marked without
             // evaluation.
-            if (ent.Type == EntryType.Performance && ent.Round.Tries < 2)
+            if (ent.Type == EntryType.WE && ent.Round.Tries < 2)
             {
                 rt_Data.Cells[i, 8].RenderObject = new RenderText(Translation.WithoutEvaluation, AlignHorzEnum.Center);
             }

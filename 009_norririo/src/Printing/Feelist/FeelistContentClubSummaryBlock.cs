@@ -36,7 +36,7 @@ namespace norririo.Printing.Feelist
 
             // Any sorting other than NumericBib falls back to ordering by name. The order has no
             // effect on the sums, which add up every competitor of the club.
-            if (CompetitorSorting == CompetitorSorting.NumericBib)
+            if (CompetitorSorting == CompetitorSorting.Bib)
             {
                 orderedCompetitors = Club.Competitors.OrderBy(c => c.NumericBib).ToList();
             }
@@ -45,7 +45,7 @@ namespace norririo.Printing.Feelist
                 orderedCompetitors = Club.Competitors.OrderBy(c => c.Name).ToList();
             }
 
-            this.Type = PrintBlockType.TableLines;
+            this.Type = PrintBlockType.Content;
         }
 
         public override RenderObject getContentBlock()
@@ -77,13 +77,13 @@ namespace norririo.Printing.Feelist
             // Athletes, relays and teams are summed separately. Each competitor gives its own
             // start count and fee for the chosen payment state, so a filter that leaves a
             // competitor nothing adds zero.
-            int count = orderedCompetitors.Where(oc => oc.Type == CompetitorType.Athlete).Sum(oc => oc.GetFeeStartsCount(Options.FeePaymentState));
-            int iCount = orderedCompetitors.Where(oc => oc.Type == CompetitorType.Athlete).Sum(oc => oc.GetIncreasedFeeStartsCount(Options.FeePaymentState));
+            int count = orderedCompetitors.Where(oc => oc.Type == CompetitorType.Single).Sum(oc => oc.GetFeeStartsCount(Options.FeePaymentState));
+            int iCount = orderedCompetitors.Where(oc => oc.Type == CompetitorType.Single).Sum(oc => oc.GetIncreasedFeeStartsCount(Options.FeePaymentState));
             // Reads "Starts: 5 (2 increased)". The increased count is part of the plain count, not
             // added on top, so the grand total below uses only count, count2 and count3.
             rt_Data.Cells[row, 2].RenderObject = new RenderText(norririo.resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:starts") + ": " + count.ToString() + " (" + iCount.ToString() + " " + norririo.resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:increased") + ")", PrintBlock.defaultfont, AlignHorzEnum.Left);
 
-            decimal fees = orderedCompetitors.Where(oc => oc.Type == CompetitorType.Athlete).Sum(oc => oc.getFee(Options.FeePaymentState));
+            decimal fees = orderedCompetitors.Where(oc => oc.Type == CompetitorType.Single).Sum(oc => oc.getFee(Options.FeePaymentState));
 
             // Fees print with two decimals, e.g. 12.5 shows as "12.50", followed by the localized
             // currency symbol.

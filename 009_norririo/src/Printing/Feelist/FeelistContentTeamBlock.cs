@@ -31,7 +31,7 @@ namespace norririo.Printing.Feelist
             CompetitorSorting = options.CompetitorSorting;
             Options = options;
 
-            if (CompetitorSorting == CompetitorSorting.NumericBib)
+            if (CompetitorSorting == CompetitorSorting.Bib)
             {
                 orderedCompetitors = Club.Competitors.Where(c => c.Type == CompetitorType.Team).OrderBy(c => c.NumericBib).ToList();
             }
@@ -43,18 +43,18 @@ namespace norririo.Printing.Feelist
             // Invoice keeps teams with paid fees and Cash keeps teams with unpaid fees. Other
             // filters keep all teams. LineCount must be set after this filtering so that
             // CurrentLineIndex stays inside the list.
-            if (Options.FeePaymentState == FeePaymentFilter.Invoice)
+            if (Options.FeePaymentState == FeePaymentFilter.UnPayed)
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasPayedFees).ToList();
             }
-            else if (Options.FeePaymentState == FeePaymentFilter.Cash)
+            else if (Options.FeePaymentState == FeePaymentFilter.Payed)
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasUnPayedFees).ToList();
             }
 
             LineCount = orderedCompetitors.Count;
 
-            this.Type = PrintBlockType.TableLines;
+            this.Type = PrintBlockType.Content;
 
             // Layout template for the table lines. rt_Data, which GetCurrentLine fills, is taken
             // from this template.

@@ -29,7 +29,7 @@ namespace norririo.Printing.Feelist
 
             // Teams are ordered by numeric bib in start-number mode; every other sorting mode
             // falls back to ordering by name.
-            if (CompetitorSorting == CompetitorSorting.StartnrOrder)
+            if (CompetitorSorting == CompetitorSorting.Bib)
             {
                 orderedCompetitors = Club.Competitors.Where((Competitor c) => c.Type == CompetitorType.Team).OrderBy((Competitor c) => c.NumericBib).ToList();
             }
@@ -44,7 +44,7 @@ namespace norririo.Printing.Feelist
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasPayedFees).ToList();
             }
-            else if (Options.FeePaymentState == FeePaymentFilter.Unpayed)
+            else if (Options.FeePaymentState == FeePaymentFilter.UnPayed)
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasUnPayedFees).ToList();
             }
@@ -52,7 +52,7 @@ namespace norririo.Printing.Feelist
             // One logical line per remaining team; the base class walks CurrentLineIndex from 0 to
             // LineCount - 1.
             LineCount = orderedCompetitors.Count;
-            Type = PrintBlockType.LineBased;
+            Type = PrintBlockType.Content;
 
 
             rt_Template = new RenderTable();
@@ -102,7 +102,7 @@ namespace norririo.Printing.Feelist
             {
                 paymentItems = paymentItems.Where(p => p.IsPayed).ToList();
             }
-            else if ( Options.FeePaymentState == FeePaymentFilter.Unpayed)
+            else if ( Options.FeePaymentState == FeePaymentFilter.UnPayed)
             {
                 paymentItems = paymentItems.Where(p => !p.IsPayed).ToList();
             }

@@ -25,7 +25,7 @@ namespace norririo.Printing.Feelist
         public FeelistOverviewContentBlock(List<Club> clubs , Competition comp, PrintOptions options)
         {
             this.clubs = clubs;
-            Type = PrintBlockType.LineBased;
+            Type = PrintBlockType.Content;
             PrintRegion = options.PrintRegion;
             Options = options;
             competition = comp;
@@ -81,8 +81,8 @@ namespace norririo.Printing.Feelist
 
             // Each competitor's start count and fee are taken for the selected payment filter, so
             // a club with no matching competitors of a type shows "0 starts" and 0.00.
-            int maleCount = c.Competitors.Where(oc=> oc.Type == CompetitorType.Male).Sum(oc => oc.GetFeeStartsCount(Options.FeePaymentState));
-            decimal maleFees = c.Competitors.Where(oc=> oc.Type == CompetitorType.Male).Sum(oc => oc.getFee(Options.FeePaymentState));
+            int maleCount = c.Competitors.Where(oc=> oc.Type == CompetitorType.Single && oc.Gender == Gender.Male).Sum(oc => oc.GetFeeStartsCount(Options.FeePaymentState));
+            decimal maleFees = c.Competitors.Where(oc=> oc.Type == CompetitorType.Single && oc.Gender == Gender.Male).Sum(oc => oc.getFee(Options.FeePaymentState));
             if (PrintRegion)
             {
                 rt_Data.Cells[targetline, 1].RenderObject = new RenderText(c.Region, defaultfont, AlignHorzEnum.Center);
@@ -90,8 +90,8 @@ namespace norririo.Printing.Feelist
             rt_Data.Cells[targetline, 2].RenderObject = new RenderText(maleCount.ToString() + " " + "norririo.resources:printing:starts".GetLocalizedValue<string>(), defaultfont, AlignHorzEnum.Right);
             rt_Data.Cells[targetline, 3].RenderObject = new RenderText(maleFees.ToString("F2") + " " + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:currencysymbol"), defaultfont, AlignHorzEnum.Right);
 
-            int femaleCount = c.Competitors.Where(oc => oc.Type == CompetitorType.Female).Sum(oc => oc.GetFeeStartsCount(Options.FeePaymentState));
-            decimal femaleFees = c.Competitors.Where(oc => oc.Type == CompetitorType.Female).Sum(oc => oc.getFee(Options.FeePaymentState));
+            int femaleCount = c.Competitors.Where(oc => oc.Type == CompetitorType.Single && oc.Gender == Gender.Female).Sum(oc => oc.GetFeeStartsCount(Options.FeePaymentState));
+            decimal femaleFees = c.Competitors.Where(oc => oc.Type == CompetitorType.Single && oc.Gender == Gender.Female).Sum(oc => oc.getFee(Options.FeePaymentState));
             rt_Data.Cells[targetline, 4].RenderObject = new RenderText(femaleCount.ToString() + " " + "norririo.resources:printing:starts".GetLocalizedValue<string>(), defaultfont, AlignHorzEnum.Right);
             rt_Data.Cells[targetline, 5].RenderObject = new RenderText(femaleFees.ToString("F2") + " " + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:currencysymbol"), defaultfont, AlignHorzEnum.Right);
 

@@ -24,7 +24,7 @@ namespace norririo.Printing.Feelist
 
         public FeelistOverviewHeaderBlock(Competition comp, PrintOptions options)
         {
-            Type = PrintBlockType.PageHeader;
+            Type = PrintBlockType.Header;
             Options = options;
             PrintRegion = options.PrintRegion;
             this.competition = comp;
@@ -125,7 +125,7 @@ namespace norririo.Printing.Feelist
         public FeelistOverviewSumBlock(List<Club> clubs, Competition comp, PrintOptions options)
         {
             this.clubs = clubs;
-            Type = PrintBlockType.TableBody;
+            Type = PrintBlockType.Content;
             PrintRegion = options.PrintRegion;
             Options = options;
             this.competition = comp;
@@ -176,7 +176,7 @@ namespace norririo.Printing.Feelist
             table.Rows[row].Style.Borders.Top = PrintBlock.thinLine;
             // Each category counts only the competitors of that CompetitorType. Fees are filtered
             // by the payment state in the options, so the totals change with that setting.
-            decimal sumSinglesFee = clubs.Sum(c => c.Competitors.Where(co => co.Type == CompetitorType.Competitor).Sum(oc => oc.getFee(Options.FeePaymentState)));
+            decimal sumSinglesFee = clubs.Sum(c => c.Competitors.Where(co => co.Type == CompetitorType.Single).Sum(oc => oc.getFee(Options.FeePaymentState)));
             decimal sumRelaysFee = clubs.Sum(c => c.Competitors.Where(co => co.Type == CompetitorType.Relay).Sum(oc => oc.getFee(Options.FeePaymentState)));
             decimal sumTeamsFee = clubs.Sum(c => c.Competitors.Where(co => co.Type == CompetitorType.Team).Sum(oc=> oc.getFee(Options.FeePaymentState)));
             // Extra fees are summed over every competitor, whatever its type.

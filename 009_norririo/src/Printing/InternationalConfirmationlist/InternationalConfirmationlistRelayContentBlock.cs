@@ -29,7 +29,7 @@ namespace norririo.Printing.InternationalConfirmationlist
             lpc = printContainer;
             squad = lpc.Squad;
             round = lpc.Round;
-            Type = PrintBlockType.table;
+            Type = PrintBlockType.Content;
             orderedEntries = printContainer.Entries.ToList();
             LineCount = orderedEntries.Count;
             // Prepare the template:
@@ -76,7 +76,7 @@ namespace norririo.Printing.InternationalConfirmationlist
             // Both leading cells are empty boxes to be ticked by hand.
             rt_Data.Cells[clcellidx, 0].RenderObject = new RenderText("[   ]", boldFont, AlignHorzEnum.Center);
             rt_Data.Cells[clcellidx, 1].RenderObject = new RenderText("[   ]", boldFont, AlignHorzEnum.Center);
-            if (se.Type == EntryType.ignore)
+            if (se.Type == EntryType.WE)
             {
                 rt_Data.Cells[clcellidx, 2].RenderObject =
                     new RenderText(se.Competitor.Name + " (" +
@@ -101,11 +101,11 @@ namespace norririo.Printing.InternationalConfirmationlist
             var entryInfoString = "";
             if (!string.IsNullOrWhiteSpace(se.Info) && round.Event.Competition.ExportEntryInfos)
                 entryInfoString = se.Info;
-            // ValueSelection.list prints no marks; measures prints season and personal best; any
+            // ValueSelection.None prints no marks; measures prints season and personal best; any
             // other value prints entry value with place and date.
-            if (vs != ValueSelection.list)
+            if (vs != ValueSelection.None)
             {
-                if (vs == ValueSelection.measures)
+                if (vs == ValueSelection.SBandPB)
                 {
                     var seas = (string) cbvc.Convert(se.Seasonbest, typeof(string), se, null);
                     rt_Data.Cells[clcellidx, 6 + add].RenderObject =

@@ -114,9 +114,9 @@ namespace norririo.Printing.InternationalConfirmationlist
 
             // The two value columns get captions only when a value selection is made: SB/PB for
             // best values, otherwise entry value and its info.
-            if (vs != ValueSelection._Nothing)
+            if (vs != ValueSelection.None)
             {
-                if (vs == ValueSelection.Bestwert)
+                if (vs == ValueSelection.SBandPB)
                 {
                     rt_header.Cells[0, 6 + catToAdd].RenderObject = new RenderText(
                         NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:sb"), PrintBlock.boldFont,

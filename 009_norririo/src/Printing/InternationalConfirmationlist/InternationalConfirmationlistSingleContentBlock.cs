@@ -97,7 +97,7 @@ namespace norririo.Printing.InternationalConfirmationlist
             }
 
             // LOGIN entries are marked "without evaluation" after the name.
-            if (entry.Type == EntryType.LOGIN)
+            if (entry.Type == EntryType.WE)
             {
                 rt_Data.Cells[rowIndex, 3].RenderObject = new RenderText(
                     entry.Competitor.Name + " (" +
@@ -123,9 +123,9 @@ namespace norririo.Printing.InternationalConfirmationlist
                 : new RenderText(entry?.GetClubOrTeamNameWithSuffix(usesTeamIfAvailable),
                     PrintBlock.defaultfont);
 
-            if (vs != ValueSelection._Nothing)
+            if (vs != ValueSelection.None)
             {
-                if (vs == ValueSelection.Bestwert)
+                if (vs == ValueSelection.SBandPB)
                 {
                     // Season and personal bests are formatted by the converter with the entry as
                     // parameter, and each is cast to string.

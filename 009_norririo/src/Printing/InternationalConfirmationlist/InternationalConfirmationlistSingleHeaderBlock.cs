@@ -126,9 +126,9 @@ namespace norririo.Printing.InternationalConfirmationlist
 
             // With no value selection, columns 8 and 9 (+catToAdd) keep their widths but get no
             // captions.
-            if (vs != ValueSelection._Nothing)
+            if (vs != ValueSelection.None)
             {
-                if (vs == ValueSelection.Bestwert)
+                if (vs == ValueSelection.SBandPB)
                 {
                     rt_header.Cells[0, 8 + catToAdd].RenderObject = new RenderText(
                         NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:sb"), PrintBlock.boldFont,

@@ -37,7 +37,7 @@ namespace norririo.Printing.KiLaTeamResults
             this.round = round;
             this.untilEvent = untilEvent;
             this.squad = squad;
-            Type = PrintBlockType.table;
+            Type = PrintBlockType.Content;
             IgnoreAutomaticStatus = ignoreAutomaticStatus;
             if (printcontainer == null)
             {
@@ -135,7 +135,7 @@ namespace norririo.Printing.KiLaTeamResults
             var rankString = "";
             // Excluded, failed and not yet point-earning entries get no rank; the rank source
             // depends on squad, class or alternative evaluation.
-            if (mpe.Type == EntryType.ignore)
+            if (mpe.Type == EntryType.WE)
             {
                 rankString = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation");
             }
@@ -278,7 +278,7 @@ namespace norririo.Printing.KiLaTeamResults
                                                                        se.State.ToString()),
                                 defaultfont, AlignHorzEnum.Center);
                         // Ignored and withdrawn entries show only their state, no points.
-                        if (se.State == EntryState.ignore || se.State == EntryState.withdraw)
+                        if (se.State == EntryState.Can || se.State == EntryState.Dns)
                         {
                             rt_Data.Cells[cell_idx + 1, i + 1].RenderObject =
                                 new RenderText(" ", defaultfont, AlignHorzEnum.Center);
@@ -304,7 +304,7 @@ namespace norririo.Printing.KiLaTeamResults
                         var currentMultiPoint = se.getMultiPoints(mpe, 100);
                         curenttMpointsString = string.Format(IO2D, currentMultiPoint);
                         // Nested combined disciplines show no points in their cell.
-                        if (se.Round.Event.Type == EventType.Combined)
+                        if (se.Round.Event.Type == EventType.Multi)
                         {
                             curenttMpointsString = " ";
                         }

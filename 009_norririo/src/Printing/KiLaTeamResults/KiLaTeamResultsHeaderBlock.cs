@@ -26,7 +26,7 @@ namespace norririo.Printing.KiLaTeamResults
             this.round = round;
             this.untilEvent = untilEvent;
             this.squad = squad;
-            Type = PrintBlockType.block;
+            Type = PrintBlockType.Content;
             Continue = false;
             Lpc = lpc;
             WithoutDetails = withoutDetails;

@@ -98,7 +98,7 @@ namespace norririo.Printing.MultiAppeallist
       {
         rt_Data.Cells[rowIndex, 1].RenderObject = new RenderText(" ", boldFont, AlignHorzEnum.Center);
       }
-      if (entry.Type == EntryType.Result)
+      if (entry.Type == EntryType.WE)
       {
         // Result-type entries take part without being scored, so the localized note is appended to
         // the name.
@@ -130,16 +130,16 @@ namespace norririo.Printing.MultiAppeallist
       }
 
       // With ScoreOnly both value columns stay empty.
-      if (_options.ValueSelection != ValueSelection.ScoreOnly)
+      if (_options.ValueSelection != ValueSelection.None)
       {
-        if (_options.ValueSelection == ValueSelection.Bests)
+        if (_options.ValueSelection == ValueSelection.SBandPB)
         {
           var seasonbest = (string)bestsValueConverter.Convert(entry.Seasonbest, typeof(string), entry, null);
           rt_Data.Cells[rowIndex, 6 + extra].RenderObject = new RenderText(seasonbest, defaultfont, AlignHorzEnum.Center);
           var personalbest = (string)bestsValueConverter.Convert(entry.Personalbest, typeof(string), entry, null);
           rt_Data.Cells[rowIndex, 7 + extra].RenderObject = new RenderText(personalbest, defaultfont, AlignHorzEnum.Center);
         }
-        else if (_options.ValueSelection == ValueSelection.EvalWithRank)
+        else if (_options.ValueSelection == ValueSelection.SBandPBWithRanking)
         {
           var seasonBestFirstLine = (string)bestsValueConverter.Convert(entry.Seasonbest, typeof(string), entry, null);
           if (entry.SeasonBestRank.HasValue)
@@ -292,9 +292,9 @@ namespace norririo.Printing.MultiAppeallist
       }
       // Titles for the value columns follow the same ValueSelection branches as the rows: SB/PB
       // for Bests and EvalWithRank, entry value and info otherwise.
-      if (_options.ValueSelection != ValueSelection.ScoreOnly)
+      if (_options.ValueSelection != ValueSelection.None)
       {
-        if (_options.ValueSelection == ValueSelection.Bests || _options.ValueSelection == ValueSelection.EvalWithRank)
+        if (_options.ValueSelection == ValueSelection.SBandPB || _options.ValueSelection == ValueSelection.SBandPBWithRanking)
         {
           rt.Cells[0, 6 + extra].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:sb"), boldFont, AlignHorzEnum.Center);
           rt.Cells[0, 7 + extra].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:pb"), boldFont, AlignHorzEnum.Center);

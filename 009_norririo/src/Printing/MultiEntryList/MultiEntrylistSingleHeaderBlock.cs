@@ -24,7 +24,7 @@ namespace norririo.Printing.MultiEntryList
             _options = options;
             squad = lpc.Squad;
             round = lpc.Round;
-            this.Type = PrintBlockType.eHeader;
+            this.Type = PrintBlockType.Header;
         }
 
         /// <summary>
@@ -108,9 +108,9 @@ namespace norririo.Printing.MultiEntryList
             }
             // EV_xxx_xxx prints no value captions; SB_PB and SB_PB_Aka caption season and personal
             // best, every other selection gets entry value and info.
-            if (_options.ValueSelection != ValueSelection.EV_xxx_xxx)
+            if (_options.ValueSelection != ValueSelection.None)
             {
-                if (_options.ValueSelection == ValueSelection.SB_PB || _options.ValueSelection == ValueSelection.SB_PB_Aka)
+                if (_options.ValueSelection == ValueSelection.SBandPB || _options.ValueSelection == ValueSelection.SBandPBWithRanking)
                 {
                     table.Cells[0, 6 + additionalCols].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:sb"), PrintBlock.boldFont, AlignHorzEnum.Center);
                     table.Cells[0, 7 + additionalCols].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:pb"), PrintBlock.boldFont, AlignHorzEnum.Center);

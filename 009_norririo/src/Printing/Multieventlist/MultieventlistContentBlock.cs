@@ -142,7 +142,7 @@ namespace norririo.Printing.Multieventlist
             string rankString = "";
             // Guest entries get a fixed label instead of a rank; entries with a fail state or not
             // yet receiving points up to untilEvent get no rank.
-            if (multiEntry.Type == EntryType.Guestrank)
+            if (multiEntry.Type == EntryType.WE)
                 rankString = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation");
             else if (multiEntry.HasFailState())
                 rankString = "";
@@ -351,7 +351,7 @@ namespace norririo.Printing.Multieventlist
                 // Disciplines without a matched entry, without a heat group or whose heat group is
                 // not yet closed get blank cells in every detail row, so the row heights stay
                 // equal across columns.
-                if (multiEntryChild == null || multiEntryChild.HeatGroup == null || multiEntryChild.HeatGroup.RoundSquadState < RoundState.Closed)
+                if (multiEntryChild == null || multiEntryChild.HeatGroup == null || multiEntryChild.HeatGroup.RoundSquadState < RoundState.Finished)
                 {
                     this.rt_Data.Cells[indx, i + 1].RenderObject = new RenderText(" ", defaultfont, AlignHorzEnum.Center);
                     this.rt_Data.Cells[indx + 1, i + 1].RenderObject = new RenderText(" ", defaultfont, AlignHorzEnum.Center);
@@ -372,7 +372,7 @@ namespace norririo.Printing.Multieventlist
                     if (multiEntryChild.HasFailState())
                     {
                         rt_Data.Cells[indx, i + 1].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:EntryState_" + multiEntryChild.State.ToString()), defaultfont, AlignHorzEnum.Center);
-                        if (multiEntryChild.State == EntryState.Disqualified || multiEntryChild.State == EntryState.DidNotStart)
+                        if (multiEntryChild.State == EntryState.Dsq || multiEntryChild.State == EntryState.Dns)
                         {
                             this.rt_Data.Cells[indx + 1, i + 1].RenderObject = new RenderText(" ", defaultfont, AlignHorzEnum.Center);
                             if (anyWind || !isKIMultiEvent)

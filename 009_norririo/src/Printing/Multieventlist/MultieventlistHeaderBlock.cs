@@ -23,7 +23,7 @@ namespace norririo.Printing.Multieventlist
             this.round = round;
             this.untilEvent = untilEvent;
             this.squad = squad;
-            this.Type = PrintBlockType.eHeader;
+            this.Type = PrintBlockType.Header;
             this.Continue = false;
             Lpc = lpc;
         }

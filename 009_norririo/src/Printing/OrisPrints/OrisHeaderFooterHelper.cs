@@ -54,7 +54,7 @@ namespace norririo.Printing.OrisPrints
 
 			// recordlines reports the row count so callers can skip an empty table without
 			// measuring it.
-			List<Record> ros = rd.GetRecordsListforHeader(before, RecordTrackCaller.StarterListSummary, cls, true);
+			List<Record> ros = rd.GetRecordsListforHeader(before, RecordTrackCaller.PrintHeader, cls, true);
 
 			recordlines = ros.Count;
 

@@ -28,7 +28,7 @@ namespace norririo.Printing.PaymentList
             PaymentItems = paymentItems;
             SignatureLine = signatureLine;
             lastindex = 0;
-            Type = PrintBlockType.Footer;
+            Type = PrintBlockType.Content;
         }
 
         public override RenderObject getContentBlock()

@@ -31,7 +31,7 @@ namespace norririo.Printing.PaymentList
             PaymentItems = paymentItems.OrderBy(pi => pi.Competitor.Type).ThenBy(pi => pi.Competitor.Name).ThenBy(pi => pi.CompetitorFeeItem == null).ThenBy(pi => pi.Entry?.Round.Event.Order).ThenBy(pi => pi.Entry?.ObjId).ThenBy(pi => pi.EntryExtraFee != null).ToList();
             // LineCount is fixed here; assigning PaymentItems later does not change it.
             LineCount = PaymentItems.Count;
-            Type = PrintBlockType.Footer;
+            Type = PrintBlockType.Content;
 
             rt_Template = new RenderTable();
 

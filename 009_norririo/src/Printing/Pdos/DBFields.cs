@@ -297,7 +297,7 @@ namespace norririo.Printing.Pdos {
                     int temp = 0;
                     // Only persons are listed, sorted by name, so a nested team among the members
                     // is left out.
-                    foreach (RelayMember mem in ent.Entry.RelayMembers.Where(rm => rm.Competitor.Type == CompetitorType.Person).OrderBy(rm => rm.Competitor.Name)) {
+                    foreach (RelayMember mem in ent.Entry.RelayMembers.Where(rm => rm.Competitor.Type == CompetitorType.Single).OrderBy(rm => rm.Competitor.Name)) {
                         // With PrintOnlyHeatEntries a member is skipped when none of their single
                         // entries has a heat group and none of their relay participations has this
                         // team entry as parent.
@@ -330,7 +330,7 @@ namespace norririo.Printing.Pdos {
                     int temp = 0;
 
                     if (!ent.AeTeam.Entries.IsNullOrEmtpy()) {
-                        foreach (MultiEntry rm in ent.AeTeam.Entries.Where(rm => rm.Competitor.Type == CompetitorType.Person).OrderBy(rm => rm.Competitor.Name)) {
+                        foreach (MultiEntry rm in ent.AeTeam.Entries.Where(rm => rm.Competitor.Type == CompetitorType.Single).OrderBy(rm => rm.Competitor.Name)) {
                             wert = wert + rm.Competitor.Firstname + " " + rm.Competitor.Lastname;
                             temp++;
 
@@ -342,7 +342,7 @@ namespace norririo.Printing.Pdos {
                             }
                         }
                     } else if (!ent.AeTeam.SingleEntries.IsNullOrEmtpy()) {
-                        foreach (SingleEntry rm in ent.AeTeam.SingleEntries.Where(rm => rm.Competitor.Type == CompetitorType.Person).OrderBy(rm => rm.BestValue).ThenBy(rm => rm.Competitor.Name)) {
+                        foreach (SingleEntry rm in ent.AeTeam.SingleEntries.Where(rm => rm.Competitor.Type == CompetitorType.Single).OrderBy(rm => rm.BestValue).ThenBy(rm => rm.Competitor.Name)) {
                             wert = wert + rm.Competitor.Firstname + " " + rm.Competitor.Lastname;
                             temp++;
 
@@ -816,8 +816,8 @@ namespace norririo.Printing.Pdos {
                         // Team points are printed as hours for this evaluation type only when the
                         // best results are added; otherwise they are points with at most one
                         // decimal. Points uses the same rule.
-                        if (ent.AlternativeEvaluation.Type == EvaluationType.avMannschaftApngLauf) {
-                            if(ent.AlternativeEvaluation.Calculation == EvaluationCalculation.AddBest) {
+                        if (ent.AlternativeEvaluation.Type == EvaluationType.Team_Event_Competition) {
+                            if(ent.AlternativeEvaluation.Calculation == EvaluationCalculation.Rank) {
                                 wert = ent.AeTeam.Points.GetTimeHoursString();
                             }else {
                                 wert = ent.AeTeam.Points.ToString("#,0.#");
@@ -842,7 +842,7 @@ namespace norririo.Printing.Pdos {
                     if (ent.AeTeam != null) {
                         // Here the hours format and unit depend only on the evaluation type,
                         // unlike Value, which also checks the calculation.
-                        if(ent.AlternativeEvaluation.Type == EvaluationType.avMannschaftApngLauf) {
+                        if(ent.AlternativeEvaluation.Type == EvaluationType.Team_Event_Competition) {
                             wert = ent.AeTeam.Points.GetTimeHoursString();
                             wert = wert + " " + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:hour_short");
                         } else {
@@ -990,19 +990,19 @@ namespace norririo.Printing.Pdos {
                 } else if (field == DBFields.EventBegin.ToLower()) {
                     // Team events print the entry's own start time, other events the event's start
                     // time; the date fields use the same rule.
-                    if (ent.Entry.Round.Event.Type == EventType.Team) {
+                    if (ent.Entry.Round.Event.Type == EventType.MultiTeam) {
                         wert = ent.Entry.GetEntryStartDateTime().ToString(@"HH\:mm");
                     } else {
                         wert = ent.Entry.GetEventStartDateTime().ToString(@"HH\:mm");
                     }
                 } else if (field == DBFields.EventBeginDate.ToLower()) {
-                    if (ent.Entry.Round.Event.Type == EventType.Team) {
+                    if (ent.Entry.Round.Event.Type == EventType.MultiTeam) {
                         wert = ent.Entry.GetEntryStartDateTime().ToString(@"dd.MM.yyyy");
                     } else {
                         wert = ent.Entry.GetEventStartDateTime().ToString(@"dd.MM.yyyy");
                     }
                 } else if (field == DBFields.FullEventBeginDate.ToLower()) {
-                    if (ent.Entry.Round.Event.Type == EventType.Team) {
+                    if (ent.Entry.Round.Event.Type == EventType.MultiTeam) {
                         wert = ent.Entry.GetEntryStartDateTime().ToString(@"dd. MMMM yyyy", cultureInfo);
                     } else {
                         wert = ent.Entry.GetEventStartDateTime().ToString(@"dd. MMMM yyyy", cultureInfo);
@@ -1032,8 +1032,8 @@ namespace norririo.Printing.Pdos {
                 } else if (field == DBFields.Points.ToLower()) {
 
                     if(ent.AeTeam != null) {
-                        if (ent.AlternativeEvaluation.Type == EvaluationType.avMannschaftApngLauf) {
-                            if(ent.AlternativeEvaluation.Calculation == EvaluationCalculation.AddBest) {
+                        if (ent.AlternativeEvaluation.Type == EvaluationType.Team_Event_Competition) {
+                            if(ent.AlternativeEvaluation.Calculation == EvaluationCalculation.Rank) {
                                 wert = ent.AeTeam.Points.GetTimeHoursString();
                             }else {
                                 wert = ent.AeTeam.Points.ToString("#,0.#");
@@ -1119,7 +1119,7 @@ namespace norririo.Printing.Pdos {
                             wert = t.Children.OrderBy(c => c.Order).LastOrDefault().Child.FirstRound.Date.ToString(@"dd.MM.yyyy");
                         }
 
-                    } else if (ent.Entry.Round.Event.Type == EventType.Team) {
+                    } else if (ent.Entry.Round.Event.Type == EventType.MultiTeam) {
                         //nehme das letzte Event z.B. bei Spezialstaffeln
                         wert = ent.Entry.Round.Event.Children.OrderBy(c => c.Order).LastOrDefault().Child.FirstRound.Date.ToString(@"dd.MM.yyyy");
                     } else {
@@ -1133,7 +1133,7 @@ namespace norririo.Printing.Pdos {
                             wert = t.Children.OrderBy(c => c.Order).LastOrDefault().Child.FirstRound.Date.ToString(@"dd. MMMM yyyy", cultureInfo);
                         }
 
-                    } else if (ent.Entry.Round.Event.Type == EventType.Team) {
+                    } else if (ent.Entry.Round.Event.Type == EventType.MultiTeam) {
                         //nehme das letzte Event z.B. bei Spezialstaffeln
                         wert = ent.Entry.Round.Event.Children.OrderBy(c => c.Order).LastOrDefault().Child.FirstRound.Date.ToString(@"dd. MMMM yyyy", cultureInfo);
                     } else {

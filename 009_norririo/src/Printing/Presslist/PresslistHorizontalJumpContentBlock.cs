@@ -28,7 +28,7 @@ namespace norririo.Printing.Presslist
         readonly RankType rankType;
         readonly bool useAlternative;
 
-        public PresslistHorizontalJumpContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer, RankType rt = RankType.byAge, bool useAlternative = false)
+        public PresslistHorizontalJumpContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer, RankType rt = RankType.GroupRank, bool useAlternative = false)
         {
             this.printContainer = printContainer;
             this.heatgroup = hg;
@@ -41,7 +41,7 @@ namespace norririo.Printing.Presslist
             if (printContainer.AlternativeEvaluation != null)
             {
                 // An alternative evaluation forces byRank, overriding the rank type passed in.
-                this.rankType = RankType.byRank;
+                this.rankType = RankType.AlternativeRank;
             }
             this.useAlternative = useAlternative;
 
@@ -99,7 +99,7 @@ namespace norririo.Printing.Presslist
                 entry = orderedEntries[CurrentLineIndex];
             }
 
-            if (entry.Type == EntryType.DidNotStart)
+            if (entry.Type == EntryType.WE)
             {
                 rt_Data.Cells[currentRow, 0]
                     .RenderObject = new RenderText(
@@ -110,15 +110,15 @@ namespace norririo.Printing.Presslist
             {
                 // Failed entries get no rank; rank text depends on class count and whether a
                 // single class is printed.
-                if ((this.rankType == RankType.byAge || this.rankType == RankType.byRound) && (!entry.HasFailState()))
+                if ((this.rankType == RankType.GroupRank || this.rankType == RankType.RoundRank) && (!entry.HasFailState()))
                 {
                     var ranktxt = "";
                     // Several classes printed together show the group or round rank.
                     if (printContainer.Round.Classes.Count > 1 && printContainer.Class == null)
                     {
-                        if (this.rankType == RankType.byAge)
+                        if (this.rankType == RankType.GroupRank)
                             ranktxt = entry.Grouprank.ToString();
-                        else if (this.rankType == RankType.byRound)
+                        else if (this.rankType == RankType.RoundRank)
                             ranktxt = entry.Roundrank.ToString();
                     }
                     else if (printContainer.Round.Classes.Count > 1)
@@ -130,15 +130,15 @@ namespace norririo.Printing.Presslist
                         else
                             ranktxt = entry.Classrank.ToString() + " (" + entry.Grouprank.ToString() + ")";
                     }
-                    else if (this.rankType == RankType.byAge)
+                    else if (this.rankType == RankType.GroupRank)
                         ranktxt = entry.Grouprank.ToString();
-                    else if (this.rankType == RankType.byRound)
+                    else if (this.rankType == RankType.RoundRank)
                         ranktxt = entry.Roundrank.ToString();
 
                     rt_Data.Cells[currentRow, 0]
                         .RenderObject = new RenderText(ranktxt, boldFont, AlignHorzEnum.Right);
                 }
-                else if (this.rankType == RankType.byRank && !entry.HasFailState())
+                else if (this.rankType == RankType.AlternativeRank && !entry.HasFailState())
                 {
                     // byRank is only reached with an alternative evaluation; otherwise aentry is
                     // null and the cell is left without text.
@@ -150,7 +150,7 @@ namespace norririo.Printing.Presslist
             rt_Data.Cells[currentRow, 1].RenderObject = PrintHelper.getCompetitorBib(entry);
 
             var displayName = entry.Competitor.Name;
-            if (entry.Competitor.Warnings != CompetitorWarnings.Empty)
+            if (entry.Competitor.Warnings != CompetitorWarnings.None)
             {
                 displayName += " " + entry.Competitor.PrintWarningText;
             }
@@ -227,7 +227,7 @@ namespace norririo.Printing.Presslist
                 text = "";
             }
 
-            if (entry.State == EntryState.OK || entry.State == EntryState.Empty)
+            if (entry.State == EntryState.Set || entry.State == EntryState.Finished)
             {
                 rt_Data
                 .Cells[currentRow, 14]
@@ -242,7 +242,7 @@ namespace norririo.Printing.Presslist
                 // "2./III".
                 if (entry.HeatGroup.Round.HeatGroups.Count > 1)
                 {
-                    if (entry.Type != EntryType.DidNotStart)
+                    if (entry.Type != EntryType.WE)
                     {
                         rt_Data.Cells[currentRow, 17].RenderObject = new RenderText(entry.GrouprankObj.RankValue + "./" + TextHelper.NumberToRoman(entry.HeatGroup.VirtualOutputHeatNr), defaultfont);
                     }

@@ -44,7 +44,7 @@ namespace norririo.Printing.Presslist
             Class = ptc.Class;
             Type = PrintBlockType.Header;
 
-            if (round.Event.Type == EventType.FIELD)
+            if (round.Event.Type == EventType.HorizontalJump)
             {
                 Landscape = true;
             }

@@ -19,10 +19,10 @@ namespace norririo.Printing.Presslist
             : base()
         {
             this.round = round;
-            this.Type = resources.Printing.PrintBlockType.header;
+            this.Type = resources.Printing.PrintBlockType.Header;
 
             // Single track events print in landscape, every other event type in portrait.
-            if (this.round.Event.Type == EventType.SingleTrackEvent)
+            if (this.round.Event.Type == EventType.GenericRun)
             {
                 this.Landscape = true;
             }

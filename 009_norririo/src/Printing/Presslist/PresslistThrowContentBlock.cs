@@ -33,16 +33,16 @@ namespace norririo.Printing.Presslist
         /// Any alternative evaluation on the container forces alternative ranks, whatever rt says.
         /// useAlternative separately decides which list the lines are read from.
         /// </summary>
-        public PresslistThrowContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer, RankType rt = RankType.Regular, bool useAlternative = false)
+        public PresslistThrowContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer, RankType rt = RankType.GroupRank, bool useAlternative = false)
         {
             this.printContainer = printContainer;
             this.heatgroup = hg;
             this.rankType = rt;
             if (printContainer.AlternativeEvaluation != null)
             {
-                this.rankType = RankType.Alternative;
+                this.rankType = RankType.AlternativeRank;
             }
-            Type = PrintBlockType.Data;
+            Type = PrintBlockType.Content;
             this.useAlternative = useAlternative;
             if (this.useAlternative)
             {
@@ -83,14 +83,14 @@ namespace norririo.Printing.Presslist
             }
 
             // Entries without evaluation show a fixed label in the rank cell instead of a rank.
-            if (entry.Type == EntryType.WITHOUT_ENTRY)
+            if (entry.Type == EntryType.WE)
             {
                 rt_Data.Cells[current, 0].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), PrintBlock.boldFont, AlignHorzEnum.Right);
             }
             else
             {
                 // Entries in a fail state get no rank text.
-                if ((rankType == RankType.Regular || rankType == RankType.RankingInHeat) && !entry.HasFailState())
+                if ((rankType == RankType.GroupRank || rankType == RankType.RoundRank) && !entry.HasFailState())
                 {
                     string ranktext = "";
                     // With several classes and no single class selected, the rank is the group or
@@ -98,9 +98,9 @@ namespace norririo.Printing.Presslist
                     // rank follows in brackets.
                     if (printContainer.Round.Classes.Count > 1 && printContainer.Class == null)
                     {
-                        if (rankType == RankType.Regular)
+                        if (rankType == RankType.GroupRank)
                             ranktext = entry.Grouprank.ToString();
-                        else if (rankType == RankType.RankingInHeat)
+                        else if (rankType == RankType.RoundRank)
                             ranktext = entry.Roundrank.ToString();
                     }
                     else
@@ -119,15 +119,15 @@ namespace norririo.Printing.Presslist
                         }
                         else
                         {
-                            if (rankType == RankType.Regular)
+                            if (rankType == RankType.GroupRank)
                                 ranktext = entry.Grouprank.ToString();
-                            else if (rankType == RankType.RankingInHeat)
+                            else if (rankType == RankType.RoundRank)
                                 ranktext = entry.Roundrank.ToString();
                         }
                     }
                     rt_Data.Cells[current, 0].RenderObject = new RenderText(ranktext, PrintBlock.boldFont, AlignHorzEnum.Right);
                 }
-                if (rankType == RankType.Alternative && !entry.HasFailState())
+                if (rankType == RankType.AlternativeRank && !entry.HasFailState())
                 {
                     rt_Data.Cells[current, 0].RenderObject = new RenderText(altEntry?.OutputRank.ToString(), PrintBlock.boldFont, AlignHorzEnum.Right);
                 }
@@ -187,7 +187,7 @@ namespace norririo.Printing.Presslist
                 // rank.
                 if (entry.HeatGroup.Round.HeatGroups.Count > 1)
                 {
-                    if (entry.Type != EntryType.WITHOUT_ENTRY)
+                    if (entry.Type != EntryType.WE)
                     {
                         rt_Data.Cells[current, 17].RenderObject = new RenderText(
                             entry.GrouprankObj.RankValue.ToString() + "./" + TextHelper.NumberToRoman(entry.HeatGroup.VirtualOutputHeatNr),

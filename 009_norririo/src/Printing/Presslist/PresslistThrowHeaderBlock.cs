@@ -44,9 +44,9 @@ namespace norririo.Printing.Presslist
             }
             PrintContainer = ptc;
             this.Class = ptc.Class;
-            Type = PrintBlockType.RoundHeader;
+            Type = PrintBlockType.Header;
             // Only complete field events print in landscape; every other event type is portrait.
-            if (round.Event.Type == EventType.FieldComplete)
+            if (round.Event.Type == EventType.Throw)
             {
                 Landscape = true;
             }

@@ -27,15 +27,15 @@ namespace norririo.Printing.Presslist
         /// When the container has an alternative evaluation, rankType is forced to OutputRank
         /// regardless of rt.
         /// </summary>
-        public PresslistVerticalJumpContentBlock(HeatGroup hg, List<SingleEntry> entries, PrintContainer printContainer, RankType rt = RankType.RoundRankPrintRoundOrder, bool useAlternative = false)
+        public PresslistVerticalJumpContentBlock(HeatGroup hg, List<SingleEntry> entries, PrintContainer printContainer, RankType rt = RankType.GroupRank, bool useAlternative = false)
         {
             this.printContainer = printContainer;
             heatgroup = hg;
             rankType = rt;
-            Type = PrintBlockType.EventOneline;
+            Type = PrintBlockType.Content;
             if (printContainer.AlternativeEvaluation != null)
             {
-                rankType = RankType.OutputRank;
+                rankType = RankType.AlternativeRank;
             }
             this.useAlternative = useAlternative;
             // In alternative mode the entries argument is ignored and ranking uses the container's
@@ -92,14 +92,14 @@ namespace norririo.Printing.Presslist
                 currentEntry = orderedEntries[CurrentLineIndex];
             }
             //Ranking
-            if (currentEntry.Type == EntryType.Evaluation)
+            if (currentEntry.Type == EntryType.WE)
             {
                 rt_Data.Cells[lineIndex, 0].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), PrintBlock.boldFont, AlignHorzEnum.Right);
             }
             else
             {
                 String rString = "";
-                if ((rankType == RankType.RoundRankPrintRoundOrder || rankType == RankType.RoundRankPrintHeatOrder)
+                if ((rankType == RankType.GroupRank || rankType == RankType.RoundRank)
                     && !currentEntry.HasFailState())
                 {
                     rString = "";
@@ -107,11 +107,11 @@ namespace norririo.Printing.Presslist
                     // rank prints depending on rankType.
                     if (printContainer.Round.Classes.Count > 1 && printContainer.Class == null)
                     {
-                        if (rankType == RankType.RoundRankPrintRoundOrder)
+                        if (rankType == RankType.GroupRank)
                         {
                             rString = currentEntry.Grouprank.ToString();
                         }
-                        else if (rankType == RankType.RoundRankPrintHeatOrder)
+                        else if (rankType == RankType.RoundRank)
                         {
                             rString = currentEntry.Roundrank.ToString();
                         }
@@ -131,18 +131,18 @@ namespace norririo.Printing.Presslist
                     }
                     else
                     {
-                        if (rankType == RankType.RoundRankPrintRoundOrder)
+                        if (rankType == RankType.GroupRank)
                         {
                             rString = currentEntry.Grouprank.ToString();
                         }
-                        else if (rankType == RankType.RoundRankPrintHeatOrder)
+                        else if (rankType == RankType.RoundRank)
                         {
                             rString = currentEntry.Roundrank.ToString();
                         }
                     }
                     rt_Data.Cells[lineIndex, 0].RenderObject = new RenderText(rString, PrintBlock.boldFont, AlignHorzEnum.Right);
                 }
-                else if (rankType == RankType.OutputRank
+                else if (rankType == RankType.AlternativeRank
                     && !currentEntry.HasFailState())
                 {
                     // output rank
@@ -196,7 +196,7 @@ namespace norririo.Printing.Presslist
             rt_Data.Cells[lineIndex, 14].SpanCols = 2;
             // Only active or top-8 entries show a mark, ranking and qualification; all other
             // states print the localized state name instead.
-            if (currentEntry.State == EntryState.Active || currentEntry.State == EntryState.Top8)
+            if (currentEntry.State == EntryState.Set || currentEntry.State == EntryState.Finished)
             {
                 if (currentEntry.Best == null)
                 {
@@ -213,7 +213,7 @@ namespace norririo.Printing.Presslist
                 // numerals, e.g. "3./II"; evaluation entries show "-" for the rank.
                 if (currentEntry.HeatGroup.Round.HeatGroups.Count > 1)
                 {
-                    if (currentEntry.Type != EntryType.Evaluation)
+                    if (currentEntry.Type != EntryType.WE)
                     {
                         rt_Data.Cells[lineIndex, 17].RenderObject = new RenderText(currentEntry.GrouprankObj.RankValue + "./" + TextHelper.NumberToRoman(currentEntry.HeatGroup.VirtualOutputHeatNr), PrintBlock.defaultfont);
                     }

@@ -39,7 +39,7 @@ namespace norririo.Printing.Presslist
 
             PrintContainer = ptc;
             Class = ptc.Class;
-            Type = PrintBlockType.HEAD;
+            Type = PrintBlockType.Header;
             Continue = false;
             isChild = ptc.IsChild;
         }

@@ -65,7 +65,7 @@ namespace norririo.Printing.Printtypes
                     // on Key.
                     r.Event.AlternativeEvaluations.ForEach(sq => { aes.Add(new AlternativeEvaluationItem { AlternativeEvaluation = sq, IsAll = false, IsNothing = false}); });
                 }
-                else if (PrintRange == PrintRange.RangeOfList)
+                else if (PrintRange == PrintRange.FromTo)
                 {
                     foreach (var o in FromSource)
                     {

@@ -24,7 +24,7 @@ namespace norririo.Printing.Printtypes
         {
             this.WithOverview = true;
             this.AllClubsInOverview = true;
-            this.FeePaymentState = FeePaymentFilter.none;
+            this.FeePaymentState = FeePaymentFilter.All;
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace norririo.Printing.Printtypes
             printOptions.Points = true;
             printOptions.RoundSorting = RoundSorting.Time;
             printOptions.ResolveCategories = true;
-            printOptions.HeatSplit = HeatSplit.none;
+            printOptions.HeatSplit = HeatSplit.NoSplit;
             printOptions.AppendCompetitionReport = true;
             printOptions.RecordHeader = true;
             printOptions.ReactionTimes = true;
@@ -35,7 +35,7 @@ namespace norririo.Printing.Printtypes
             printOptions.SpeakerComment = false;
             printOptions.Previewer = previewer;
             printOptions.SplashWindow = splash;
-            printOptions.ClassSplitPrintMethod = ClassSplitPrintMethod.previousRank;
+            printOptions.ClassSplitPrintMethod = ClassSplitPrintMethod.SummaryOnly;
             printOptions.AppendClassRank = true;
 
             print.printFlashQuotes(this.CurrentCompetition, printOptions);

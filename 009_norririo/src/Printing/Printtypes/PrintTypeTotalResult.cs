@@ -45,9 +45,9 @@ namespace norririo.Printing.Printtypes
             {
                 PageBreak = false,
                 Points = true,
-                RoundSorting = RoundSorting.byEvent,
+                RoundSorting = RoundSorting.Eventtype,
                 ResolveCategories = true,
-                HeatSplit = HeatSplit.noSeparation,
+                HeatSplit = HeatSplit.NoSplit,
                 AppendCompetitionReport = true,
                 RecordHeader = true,
                 ReactionTimes = true,
@@ -60,7 +60,7 @@ namespace norririo.Printing.Printtypes
                 SpeakerComment = false,
                 Previewer = previewer,
                 SplashWindow = splash,
-                ClassSplitPrintMethod = resources.Enums.ClassSplitPrintMethod.byRound,
+                ClassSplitPrintMethod = resources.Enums.ClassSplitPrintMethod.SummaryOnly,
                 AppendClassRank = true,
                 PrintMultiEvals = true
             };

@@ -49,7 +49,7 @@ namespace norririo.Printing.RecordsSet
 			records = dayFilter != null ? calculate.Where(r => r.Date.Date == dayFilter.Value.Date).ToList() : calculate;
 
 			// Blockbased or rowbased.
-			this.Type = PrintBlockType.rowBased;
+			this.Type = PrintBlockType.Content;
 			// One print line per record, so an empty list prints no lines.
 			base.LineCount = records.Count;
 
@@ -132,7 +132,7 @@ namespace norririo.Printing.RecordsSet
 				// Club records use the same area resource key prefix as area records.
 				area = ("norririo.resources:printing:AreaRecord_" + rec.TypeValue).GetLocalizedValue<string>();
 			}
-			else if (rec.ResolverTracker?.RecordType == RecordType.Nation && !string.IsNullOrEmpty(rec.TypeValue))
+			else if (rec.ResolverTracker?.RecordType == RecordType.NR && !string.IsNullOrEmpty(rec.TypeValue))
 			{
 				// The country is matched by code ignoring case. Its own name is the fallback when
 				// no localized country name exists, and the raw code is the fallback when no

@@ -50,7 +50,7 @@ namespace norririo.Printing.RecordsSet
 
 			records = new Dictionary<string, List<Record>>();
 
-			Type = PrintBlockType.blockBased;
+			Type = PrintBlockType.Content;
 		}
 
 

@@ -27,7 +27,7 @@ namespace norririo.Printing.ResultOverviewlist
 
             // Block sorting orders by type then numeric bib; every other sorting falls back to
             // type then name.
-            if (cs == CompetitorSorting.block)
+            if (cs == CompetitorSorting.Bib)
             {
                 orderedCompetitors = Club.Competitors
                   .OrderBy(c => c.Type)
@@ -58,7 +58,7 @@ namespace norririo.Printing.ResultOverviewlist
                     multiround.CalculateMultiPointsAndRanks(100);
             }
 
-            Type = PrintBlockType.smallvertical;
+            Type = PrintBlockType.Content;
         }
 
         public Club Club { get; set; }
@@ -105,9 +105,9 @@ namespace norririo.Printing.ResultOverviewlist
             rowindex++;
 
 
-            var athCount = orderedCompetitors.Count(oc => oc.Type == CompetitorType.athlete);
+            var athCount = orderedCompetitors.Count(oc => oc.Type == CompetitorType.Single);
             rt.Cells[rowindex, 1].RenderObject = new C1.C1Preview.RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:athletes") + ": " + athCount.ToString(), defaultfont, C1.C1Preview.AlignHorzEnum.Left);
-            var startsCount = orderedCompetitors.Where(oc => oc.Type == CompetitorType.athlete).Sum(oc => oc.StartsCount(false));
+            var startsCount = orderedCompetitors.Where(oc => oc.Type == CompetitorType.Single).Sum(oc => oc.StartsCount(false));
             rt.Cells[rowindex, 2].RenderObject = new C1.C1Preview.RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:starts") + ": " + startsCount.ToString(), defaultfont, C1.C1Preview.AlignHorzEnum.Left);
 
 
@@ -115,16 +115,16 @@ namespace norririo.Printing.ResultOverviewlist
 
 
 
-            var relaysCount = orderedCompetitors.Count(oc => oc.Type == CompetitorType.relay);
+            var relaysCount = orderedCompetitors.Count(oc => oc.Type == CompetitorType.Relay);
             rt.Cells[rowindex, 1].RenderObject = new C1.C1Preview.RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:relays") + ": " + relaysCount.ToString(), defaultfont, C1.C1Preview.AlignHorzEnum.Left);
-            var startsCount2 = orderedCompetitors.Where(oc => oc.Type == CompetitorType.relay).Sum(oc => oc.StartsCount(false));
+            var startsCount2 = orderedCompetitors.Where(oc => oc.Type == CompetitorType.Relay).Sum(oc => oc.StartsCount(false));
             rt.Cells[rowindex, 2].RenderObject = new C1.C1Preview.RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:starts") + ": " + startsCount2.ToString(), defaultfont, C1.C1Preview.AlignHorzEnum.Left);
 
             rowindex++;
 
-            var teamsCount = orderedCompetitors.Count(oc => oc.Type == CompetitorType.team);
+            var teamsCount = orderedCompetitors.Count(oc => oc.Type == CompetitorType.Team);
             rt.Cells[rowindex, 1].RenderObject = new C1.C1Preview.RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:teams") + ": " + teamsCount.ToString(), defaultfont, C1.C1Preview.AlignHorzEnum.Left);
-            var startsCount3 = orderedCompetitors.Where(oc => oc.Type == CompetitorType.team).Sum(oc => oc.StartsCount(false));
+            var startsCount3 = orderedCompetitors.Where(oc => oc.Type == CompetitorType.Team).Sum(oc => oc.StartsCount(false));
             rt.Cells[rowindex, 2].RenderObject = new C1.C1Preview.RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:starts") + ": " + startsCount3.ToString(), defaultfont, C1.C1Preview.AlignHorzEnum.Left);
             // The thin bottom border sits under the teams row to separate the three type rows from
             // the sum row.

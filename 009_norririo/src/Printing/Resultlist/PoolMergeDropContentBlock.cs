@@ -17,7 +17,7 @@ namespace norririo.Printing.Resultlist
         /// </summary>
         public PoolMergeDropContentBlock(Round rd = null)
         {
-            Type = PrintBlockType.smallvertical;
+            Type = PrintBlockType.Content;
             Round = rd;
         }
         public override C1.C1Preview.RenderObject getContentBlock()

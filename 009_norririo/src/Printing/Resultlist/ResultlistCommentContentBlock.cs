@@ -26,7 +26,7 @@ namespace norririo.Printing.Resultlist
             Timeslot = timeslot;
 
             printed = false;
-            Type = PrintBlockType.smallvertical;
+            Type = PrintBlockType.Content;
         }
 
         public HeatGroup HeatGroup { get; set; }

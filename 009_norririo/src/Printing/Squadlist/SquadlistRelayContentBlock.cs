@@ -30,7 +30,7 @@ namespace norririo.Printing.Squadlist
             classColumn = showClassColumn;
             this.lpc = lpc;
             this.round = lpc.Round;
-            Type = PrintBlockType.Relay;
+            Type = PrintBlockType.Content;
             orderedEntries = lpc.Entries.ToList();
             // One line per entry; each line renders two table rows.
             LineCount = orderedEntries.Count;
@@ -73,7 +73,7 @@ namespace norririo.Printing.Squadlist
             int currentLine = 0;
             SingleEntry entry = orderedEntries[CurrentLineIndex];
 
-            if (entry.Type == EntryType.Relay)
+            if (entry.Type == EntryType.WE)
             {
                 // Entries of type Relay get a localized suffix after the team name.
                 rt_Data.Cells[currentLine, 1].RenderObject = new RenderText(entry.Competitor.Name + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")", boldFont);
@@ -100,9 +100,9 @@ namespace norririo.Printing.Squadlist
 
             // noshow leaves both value columns empty; showBests fills season and personal best;
             // any other selection shows the entry value and, if allowed, the entry info.
-            if (vs != ValueSelection.noshow)
+            if (vs != ValueSelection.None)
             {
-                if (vs == ValueSelection.showBests)
+                if (vs == ValueSelection.SBandPB)
                 {
                     string seasonbestvalue = (string)beste.Convert(entry.Seasonbest, typeof(string), entry, null);
                     rt_Data.Cells[currentLine, 6 + classShift].RenderObject = new RenderText(seasonbestvalue, defaultfont, AlignHorzEnum.Center);

@@ -20,7 +20,7 @@ namespace norririo.Printing.Squadlist
             this.vs = vs;
             this.classColumn = showClassColumn;
             this.round = lpc.Round;
-            this.Type = PrintBlockType.HEADER;
+            this.Type = PrintBlockType.Header;
         }
 
         public Round round { get; set; }
@@ -80,9 +80,9 @@ namespace norririo.Printing.Squadlist
             rt.Cells[0, 5 + offset].RenderObject = new RenderText(
                 NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:squad"), PrintBlock.smallerBoldFont);
             // With EMPTY, the two value columns keep their width but get no title.
-            if (vs != ValueSelection.EMPTY)
+            if (vs != ValueSelection.None)
             {
-                if (vs == ValueSelection.SB_PB)
+                if (vs == ValueSelection.SBandPB)
                 {
                     rt.Cells[0, 6 + offset].RenderObject = new RenderText(
                     NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:sb"), PrintBlock.smallerBoldFont, AlignHorzEnum.Center);

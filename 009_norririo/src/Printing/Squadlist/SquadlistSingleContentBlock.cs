@@ -20,7 +20,7 @@ namespace norririo.Printing.Squadlist
             this.lpc = lpc;
             this.classColumn = showClassColumn;
             this.round = lpc.Round;
-            this.Type = PrintBlockType.SINGLE_CONTENT;
+            this.Type = PrintBlockType.Content;
 
             // The entries are copied once, so LineCount and the CurrentLineIndex lookups both work
             // on the same fixed list.
@@ -72,7 +72,7 @@ namespace norririo.Printing.Squadlist
             var row = 0;
             rt_Data.Cells[row, 0].RenderObject = PrintHelper.getCompetitorBib(item);
             // Entries without evaluation get the localized marker in brackets after the name.
-            if (item.Type == EntryType.NO_EVALUATION)
+            if (item.Type == EntryType.WE)
                 rt_Data.Cells[row, 1].RenderObject = new RenderText(item.Competitor.Name + $" ({LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation", null, null)})", PrintBlock.boldFont);
             else
                 rt_Data.Cells[row, 1].RenderObject = new RenderText(item.Competitor.Name, PrintBlock.boldFont);
@@ -95,9 +95,9 @@ namespace norririo.Printing.Squadlist
                     item.Squad.PrintName, PrintBlock.defaultfont);
             }
            
-            if (vs != ValueSelection.EMPTY)
+            if (vs != ValueSelection.None)
             {
-                if (vs == ValueSelection.SB_PB)
+                if (vs == ValueSelection.SBandPB)
                 {
                     // Both bests go through the bests converter with the entry as parameter, so
                     // the format can depend on the entry.

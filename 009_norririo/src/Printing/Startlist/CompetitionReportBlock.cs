@@ -40,7 +40,7 @@ namespace norririo.Printing.Startlist
             // Line height 3.5 is passed to the base PrintBlock together with the section header
             // type.
             LineHeight = 3.5;
-            Type = PrintBlockType.SectionHeader;
+            Type = PrintBlockType.Header;
             this.pages = pages;
         }
 
@@ -122,7 +122,7 @@ namespace norririo.Printing.Startlist
             {
                 // An athlete entered in several classes is counted once in each of them, so the
                 // sum below can exceed the number of distinct athletes.
-                int members = competition.Competitors.Where(c => c.Type == CompetitorType.Athlet).Count(c => c.getClasses.Contains(competition.Classes[i]));
+                int members = competition.Competitors.Where(c => c.Type == CompetitorType.Single).Count(c => c.getClasses.Contains(competition.Classes[i]));
                 // Classes without athletes get no column, so the table holds only classes that
                 // have entries and column positions do not match class indexes.
                 if (members > 0)
@@ -245,7 +245,7 @@ namespace norririo.Printing.Startlist
             rtTechnical.Cells[0, 1].SpanCols = 2;
             // The manufacturer row is printed for every timing device except FAT; for FAT row 1
             // stays empty and the table keeps its fixed row positions.
-            if (competition.Timingdevice != TimingDevice.FAT)
+            if (competition.Timingdevice != TimingDevice.Photofinish)
             {
                 rtTechnical.Cells[1, 0].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:manufacturer", null, null) + ": ", PrintBlock.boldFont, AlignHorzEnum.Left);
                 rtTechnical.Cells[1, 1].RenderObject = new RenderText(competition.Timingdevicemanufacturer, PrintBlock.defaultfont, AlignHorzEnum.Left);

@@ -21,7 +21,7 @@ namespace norririo.Printing.Startlist
         {
             this.competition = competition;
             this.LineHeight = normalLineHeight;
-            this.Type = PrintBlockType.Table;
+            this.Type = PrintBlockType.Content;
 
             //Select different competitors with a bib assigned
             this.competitors = new List<Competitor>(competition.Competitors.Where(e => e.Type == CompetitorType.Single && e.Bib != null));

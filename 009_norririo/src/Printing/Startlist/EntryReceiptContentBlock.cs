@@ -28,7 +28,7 @@ namespace norririo.Printing.Startlist
         {
             entryLogItems = elis;
             LineHeight = 4d;
-            Type = PrintBlockType.CONTENT;
+            Type = PrintBlockType.Content;
 
             // Starts at the first entry; every call to getContentWithHeight moves this forward, so
             // one instance prints the list only once.

@@ -14,7 +14,7 @@ namespace norririo.Printing.Startlist
         public EntryReceiptHeaderBlock(System.Collections.Generic.List<EntryLogItem> elis)
         {
             entryLogItems = elis;
-            Type = PrintBlockType.HEADER;
+            Type = PrintBlockType.Header;
         }
 
         public override RenderArea getContentWithHeight(double height)

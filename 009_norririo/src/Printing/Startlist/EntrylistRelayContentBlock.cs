@@ -31,7 +31,7 @@ namespace norririo.Printing.Startlist
             // Each relay entry takes a normal line plus the block for the team members, so paging
             // counts that sum per entry.
             this.LineHeight = normalLineHeight + relayLineBlockHeight;
-            this.Type = PrintBlockType.TableRange;
+            this.Type = PrintBlockType.Content;
             // The entries are copied once here so that lastindex keeps pointing at the same order
             // on every later call.
             this.orderedEntries = printContainer.Entries.ToList();
@@ -78,7 +78,7 @@ namespace norririo.Printing.Startlist
             var rowCount = 0;
             for (var i = lastindex; i < orderedEntries.Count; i++)
             {
-                if (orderedEntries[i].Type == EntryType.NoEvaluation)
+                if (orderedEntries[i].Type == EntryType.WE)
                 {
                     // Entries without evaluation keep their name but get the localized marker in
                     // brackets, so they still appear in the list.

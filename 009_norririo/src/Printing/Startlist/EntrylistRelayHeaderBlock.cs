@@ -25,7 +25,7 @@ namespace norririo.Printing.Startlist
             this.classColumn = showClassColumn;
             this.lpc = printContainer;
             round = lpc.Round;
-            this.Type = PrintBlockType.TableInfo;
+            this.Type = PrintBlockType.Content;
             // Continue starts false and becomes true once a call with height 1 has been seen;
             // after that it stays true.
             this.Continue = false;

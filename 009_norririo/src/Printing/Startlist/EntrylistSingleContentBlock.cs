@@ -28,7 +28,7 @@ namespace norririo.Printing.Startlist
             this.squad = lpc.Squad;
             round = lpc.Round;
             this.LineHeight = normalLineHeight;
-            this.Type = PrintBlockType.TableRange;
+            this.Type = PrintBlockType.Content;
             // A fixed copy of the entries keeps the order stable while lastindex moves through it.
             this.orderedEntries = printContainer.Entries.ToList();
             lastindex = 0;
@@ -73,7 +73,7 @@ namespace norririo.Printing.Startlist
             for (var i = lastindex; i < orderedEntries.Count; i++)
             {
                 t.Cells[rowCount, 0].RenderObject = PrintHelper.getCompetitorBib(orderedEntries[i]);
-                if (orderedEntries[i].Type == EntryType.NoEvaluation)
+                if (orderedEntries[i].Type == EntryType.WE)
                 {
                     t.Cells[rowCount, 1].RenderObject = new RenderText(
                         $"{orderedEntries[i].Competitor.Name} ({WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation", default(System.Windows.Data.IValueConverter), default(System.Globalization.CultureInfo))})",

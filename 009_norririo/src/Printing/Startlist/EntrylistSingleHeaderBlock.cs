@@ -25,7 +25,7 @@ namespace norririo.Printing.Startlist
             this.classColumn = showClassColumn;
             this.squad = lpc.Squad;
             round = lpc.Round;
-            this.Type = PrintBlockType.TableInfo;
+            this.Type = PrintBlockType.Content;
             // Continue starts false and turns true once a call with height 1 arrives; it is not
             // reset afterwards.
             this.Continue = false;

@@ -47,7 +47,7 @@ namespace norririo.Printing.Startlist
             explicit_wind = options.ExplicitWind;
             if (explicit_wind)
                 LineHeight = 36;
-            Type = PrintBlockType.HeatgroupContent;
+            Type = PrintBlockType.Content;
             // Sorted once here so every page slice sees the same order; HeatSubPosition breaks
             // ties within a position.
             orderedEntries = heatgroup.Entries.OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition).ToList();
@@ -61,7 +61,7 @@ namespace norririo.Printing.Startlist
                 numEntries += 2;
             // This check runs after explicit_wind is read from the options, so for HJ LineHeight
             // stays 36 while only one attempt row is drawn.
-            if (hg.Round.Event.Type == Resources.Enums.EventType.HJ)
+            if (hg.Round.Event.Type == Dradetra.Athletics.Enums.EventType.VerticalJump)
                 explicit_wind = false;
         }
 
@@ -187,7 +187,7 @@ namespace norririo.Printing.Startlist
                     data.Cells[c, 8].Style.BackColor = System.Windows.Media.Colors.LightGray;
                     if (ent != null)
                     {
-                        if (ent.Type == EntryType.Reserve)
+                        if (ent.Type == EntryType.OC)
                         {
                             // Reserve entries are marked as not evaluated in the grey final
                             // column.

@@ -88,7 +88,7 @@ namespace norririo.Printing.Startlist
             rttop.Cells[0, 7].SpanCols = 2;
             // The weight column is labelled only for individual jump events with more than one
             // class.
-            if (round.Event.Classes.Count > 1 && round.Event.Type == EventType.individual_jump)
+            if (round.Event.Classes.Count > 1 && round.Event.Type == EventType.HorizontalJump)
             {
                 rttop.Cells[0, 9].RenderObject = new RenderText(
                     LocExtension.GetLocalizedValue<string>("norririo.resources:printing:weight_short"), boldFont, AlignHorzEnum.Center);

@@ -50,8 +50,8 @@ namespace norririo.Printing.Startlist
             {
                 count = heatgroup.Round.Event.AvailableLanes;
                 // 2 subs per lane in case of 4 lane races.
-                if (heatgroup.Round.Event.SetMode == SetMode.four_lane_race ||
-                    heatgroup.Round.Event.SetMode == SetMode.four_lane_race_half)
+                if (heatgroup.Round.Event.SetMode == SetMode.Double ||
+                    heatgroup.Round.Event.SetMode == SetMode.Groups)
                     count *= 2;
             }
             else
@@ -92,11 +92,11 @@ namespace norririo.Printing.Startlist
             var sub = 1;
             // The default is one sub-position per lane across all available lanes.
             var laneCount = heatgroup.Round.Event.AvailableLanes;
-            if (heatgroup.Round.Event.SetMode == SetMode.four_lane_race)
+            if (heatgroup.Round.Event.SetMode == SetMode.Double)
             {
                 sub = 2;
             }
-            if (heatgroup.Round.Event.SetMode == SetMode.four_lane_race_half)
+            if (heatgroup.Round.Event.SetMode == SetMode.Groups)
             {
                 // In a half four-lane race the lanes and sub-positions are swapped: 2 outer
                 // positions, each with AvailableLanes sub-positions. With 6 lanes this gives 2 x 6
@@ -146,7 +146,7 @@ namespace norririo.Printing.Startlist
                                 AlignHorzEnum.Center);
                             var name = single.Competitor.Name;
                             // Any warning other than Free is appended to the team name.
-                            if (single.Competitor.Warnings != CompetitorWarnings.Free)
+                            if (single.Competitor.Warnings != CompetitorWarnings.None)
                             {
                                 name = name + " " + single.Competitor.PrintWarningText;
                             }
@@ -163,7 +163,7 @@ namespace norririo.Printing.Startlist
                             rtData.Cells[rtc, 6].Style.Borders.All = thinLine;
                             // A disqualification entry is still printed, marked as running without
                             // evaluation.
-                            if (single.Type == EntryType.disqualification)
+                            if (single.Type == EntryType.WE)
                             {
                                 rtData.Cells[rtc, 6].RenderObject =
                                     new RenderText(
@@ -192,8 +192,8 @@ namespace norririo.Printing.Startlist
                             rtData.Cells[rtc, 6].Style.Borders.All = thinLine;
                             // Four-lane races label the slot "lane/sub", for example "3/2".
                             var name2 = (p + 1).ToString();
-                            if (heatgroup.Round.Event.SetMode == SetMode.four_lane_race ||
-                                heatgroup.Round.Event.SetMode == SetMode.four_lane_race_half)
+                            if (heatgroup.Round.Event.SetMode == SetMode.Double ||
+                                heatgroup.Round.Event.SetMode == SetMode.Groups)
                             {
                                 name2 = name2 + "/" + s;
                             }
@@ -213,8 +213,8 @@ namespace norririo.Printing.Startlist
                     // separate the sub-positions.
                     rtc++;
                     rtData.Cells[rtc, 0].RenderObject = new RenderText(" ", spaceFont, AlignHorzEnum.Left);
-                    if (heatgroup.Round.Event.SetMode == SetMode.four_lane_race ||
-                        heatgroup.Round.Event.SetMode == SetMode.four_lane_race_half)
+                    if (heatgroup.Round.Event.SetMode == SetMode.Double ||
+                        heatgroup.Round.Event.SetMode == SetMode.Groups)
                     {
                         rtc++;
                     }

@@ -32,7 +32,7 @@ namespace norririo.Printing.Startlist
             heatgroup = hg;
 
             LineHeight = normalProtocolLineHeight;
-            Type = PrintBlockType.ContentSingle;
+            Type = PrintBlockType.Content;
 
             // Entries are sorted by lane, then by sub position, but each row is looked up below by
             // exact lane and sub number, so this order does not drive the output order.
@@ -51,7 +51,7 @@ namespace norririo.Printing.Startlist
             if (blanko || emptylanes)
             {
                 _count = heatgroup.Round.Event.AvailableLanes;
-                if (heatgroup.Round.Event.SetMode == SetMode.Side || heatgroup.Round.Event.SetMode == SetMode.SideAndRun)
+                if (heatgroup.Round.Event.SetMode == SetMode.Double || heatgroup.Round.Event.SetMode == SetMode.Groups)
                 {
                     _count *= 2;
                 }
@@ -110,11 +110,11 @@ namespace norririo.Printing.Startlist
             // swaps them to 2 x lanes, so lane numbers run only 1 and 2 and sub numbers run up to
             // AvailableLanes.
             var cols = heatgroup.Round.Event.AvailableLanes;
-            if (heatgroup.Round.Event.SetMode == SetMode.Side)
+            if (heatgroup.Round.Event.SetMode == SetMode.Double)
             {
                 rows = 2;
             }
-            if (heatgroup.Round.Event.SetMode == SetMode.SideAndRun)
+            if (heatgroup.Round.Event.SetMode == SetMode.Groups)
             {
                 cols = 2;
                 rows = heatgroup.Round.Event.AvailableLanes;
@@ -177,7 +177,7 @@ namespace norririo.Printing.Startlist
                             bucket.Cells[currentrow, 6].RenderObject = new RenderText((newentry.Competitor.Club?.Name), defaultfont);
 
                             //print dummy string for empty time
-                            if (newentry.Type == EntryType.EvaluationFree)
+                            if (newentry.Type == EntryType.WE)
                                 bucket.Cells[currentrow, 8].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), AlignHorzEnum.Center);
                             else
                                 bucket.Cells[currentrow, 8].RenderObject = new RenderText(" ", AlignHorzEnum.Center);
@@ -191,7 +191,7 @@ namespace norririo.Printing.Startlist
                             //postion
                             var pos = (i + 1).ToString();
                             //if setmode is sideandrun or side, then print side position
-                            if (heatgroup.Round.Event.SetMode == SetMode.Side || heatgroup.Round.Event.SetMode == SetMode.SideAndRun)
+                            if (heatgroup.Round.Event.SetMode == SetMode.Double || heatgroup.Round.Event.SetMode == SetMode.Groups)
                             {
                                 pos += "/" + sub;
                             }
@@ -200,7 +200,7 @@ namespace norririo.Printing.Startlist
                     }//blanko
 
                     //increase rows if setmode is side or sideandrun
-                    if (heatgroup.Round.Event.SetMode == SetMode.Side || heatgroup.Round.Event.SetMode == SetMode.SideAndRun)
+                    if (heatgroup.Round.Event.SetMode == SetMode.Double || heatgroup.Round.Event.SetMode == SetMode.Groups)
                     {
                         currentrow += 1;
                     }

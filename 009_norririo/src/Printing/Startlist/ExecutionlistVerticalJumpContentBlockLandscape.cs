@@ -24,7 +24,7 @@ namespace norririo.Printing.Startlist
         {
             this.options = options;
             this.heatgroup = hg;
-            this.Type = PrintBlockType.TableBody;
+            this.Type = PrintBlockType.Content;
 
             // Entries are ordered by heat position and then by sub-position. This list index is
             // the line index used in GetCurrentLine.
@@ -163,7 +163,7 @@ namespace norririo.Printing.Startlist
             rt_Data.Cells[row, 17].Style.Borders.All = PrintBlock.thinLine;
 
             rt_Data.Cells[row, 17].Style.BackColor = System.Windows.Media.Colors.LightGray;
-            if (competitor != null && competitor.Type == EntryType.SuperCompetitor)
+            if (competitor != null && competitor.Type == EntryType.WE)
             {
                 rt_Data.Cells[row, 17].RenderObject = new C1.C1Preview.RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), C1.C1Preview.AlignHorzEnum.Center);
             }

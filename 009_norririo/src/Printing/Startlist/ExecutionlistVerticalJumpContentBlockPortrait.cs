@@ -23,7 +23,7 @@ namespace norririo.Printing.Startlist {
         public ExecutionlistVerticalJumpContentBlockPortrait(competition.HeatGroup hg, resources.Printing.PrintOptions options) {
             this.options = options;
             heatgroup = hg;
-            Type = resources.Printing.PrintBlockType.content;
+            Type = resources.Printing.PrintBlockType.Content;
             // Entries are sorted by HeatPosition, with HeatSubPosition breaking ties between
             // entries that share a position.
             orderedEntries = heatgroup.RealCompetingSingleEntries
@@ -143,7 +143,7 @@ namespace norririo.Printing.Startlist {
 
             // Entries of type Foul get the localized "without evaluation" text in the grey box
             // instead of a blank.
-            if (entry != null  && entry.Type == competition.EntryType.Foul) {
+            if (entry != null  && entry.Type == Dradetra.Athletics.Enums.EntryType.WE) {
                 rt_Data.Cells[row, 13].RenderObject = new RenderText(WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), AlignHorzEnum.Center);
             } else {
                 rt_Data.Cells[row, 13].RenderObject = new RenderText(" ", AlignHorzEnum.Center);

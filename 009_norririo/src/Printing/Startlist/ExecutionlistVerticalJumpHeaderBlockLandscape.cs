@@ -16,7 +16,7 @@ namespace norririo.Printing.Startlist {
         public ExecutionlistVerticalJumpHeaderBlockLandscape(competition.HeatGroup hg, resources.Printing.PrintOptions options) {
             this.hg = hg;
             round = hg.Round;
-            Type = resources.Printing.PrintBlockType.header;
+            Type = resources.Printing.PrintBlockType.Header;
             Landscape = true;
             Continue = false;
             _options = options;

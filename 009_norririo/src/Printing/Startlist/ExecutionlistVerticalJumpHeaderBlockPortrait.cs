@@ -14,7 +14,7 @@ namespace norririo.Printing.Startlist
         {
             this.hg = hg;
             round = hg.Round;
-            Type = resources.Printing.PrintBlockType.ROUNDHEADER;
+            Type = resources.Printing.PrintBlockType.Header;
             Continue = false;
             _options = options;
         }

@@ -31,7 +31,7 @@ namespace norririo.Printing.Startlist
             CompetitorSorting = cs;
             this.lastindex = 0;
             // Any sorting other than by bib falls back to sorting by name.
-            if (cs == CompetitorSorting.BYBIB)
+            if (cs == CompetitorSorting.Bib)
             {
                 this.orderedCompetitors = this.Club.Competitors.OrderBy(c => c.NumericBib).ToList();
             }
@@ -40,7 +40,7 @@ namespace norririo.Printing.Startlist
                 this.orderedCompetitors = this.Club.Competitors.OrderBy(c => c.Name).ToList();
             }
             this.LineHeight = PrintBlock.normalLineHeight;
-            this.Type = PrintBlockType.CONTENT;
+            this.Type = PrintBlockType.Content;
         }
 
         public Club Club { get; set; }
@@ -84,30 +84,30 @@ namespace norririo.Printing.Startlist
             rt.Cells[ind, 1].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:athletes"), PrintBlock.defaultfont, AlignHorzEnum.Left);
             // Start counts and fees are summed separately for athletes, relays and teams;
             // competitors of any other type are not counted in any line or in the total.
-            int fees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.ATHLETE).Sum(oc => oc.FeeStartsCount());
-            int increasedFees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.ATHLETE).Sum(oc => oc.IncreasedFeeStartsCount());
+            int fees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.Single).Sum(oc => oc.FeeStartsCount());
+            int increasedFees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.Single).Sum(oc => oc.IncreasedFeeStartsCount());
             // Shown as, for example, "Starts: 12 (3 increased)", with the increased starts being
             // part of the total rather than added to it.
             rt.Cells[ind, 2].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:starts") + ": " + fees + " (" + increasedFees + " " + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:increased") + ")", PrintBlock.defaultfont, AlignHorzEnum.Left);
-            double indFeeSum = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.ATHLETE).Sum(oc => oc.getFee());
+            double indFeeSum = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.Single).Sum(oc => oc.getFee());
             // Two decimals with a euro sign, e.g. 45 becomes "45.00 €", with the decimal separator
             // taken from the current culture.
             rt.Cells[ind, 3].RenderObject = new RenderText(indFeeSum.ToString("F2") + " €", PrintBlock.defaultfont, AlignHorzEnum.Left);
             ++ind;
             rt.Cells[ind, 1].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:relays"), PrintBlock.defaultfont, AlignHorzEnum.Left);
-            int relFees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.RELAY).Sum(oc => oc.FeeStartsCount());
+            int relFees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.Relay).Sum(oc => oc.FeeStartsCount());
             // The same variable is reused for each type, so the grand total line below shows no
             // increased count.
-            increasedFees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.RELAY).Sum(oc => oc.IncreasedFeeStartsCount());
+            increasedFees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.Relay).Sum(oc => oc.IncreasedFeeStartsCount());
             rt.Cells[ind, 2].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:starts") + ": " + relFees + " (" + increasedFees + " " + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:increased") + ")", PrintBlock.defaultfont, AlignHorzEnum.Left);
-            double relFeeSum = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.RELAY).Sum(oc => oc.getFee());
+            double relFeeSum = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.Relay).Sum(oc => oc.getFee());
             rt.Cells[ind, 3].RenderObject = new RenderText(relFeeSum.ToString("F2") + " €", PrintBlock.defaultfont, AlignHorzEnum.Left);
             ++ind;
             rt.Cells[ind, 1].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:teams"), PrintBlock.defaultfont, AlignHorzEnum.Left);
-            int teamFees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.TEAM).Sum(oc => oc.FeeStartsCount());
-            increasedFees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.TEAM).Sum(oc => oc.IncreasedFeeStartsCount());
+            int teamFees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.Team).Sum(oc => oc.FeeStartsCount());
+            increasedFees = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.Team).Sum(oc => oc.IncreasedFeeStartsCount());
             rt.Cells[ind, 2].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:starts") + ": " + teamFees + " (" + increasedFees + " " + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:increased") + ")", PrintBlock.defaultfont, AlignHorzEnum.Left);
-            double teamFeeSum = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.TEAM).Sum(oc => oc.getFee());
+            double teamFeeSum = this.orderedCompetitors.Where(oc => oc.Type == CompetitorType.Team).Sum(oc => oc.getFee());
             rt.Cells[ind, 3].RenderObject = new RenderText(teamFeeSum.ToString("F2") + " €", PrintBlock.defaultfont, AlignHorzEnum.Left);
             rt.Rows[ind].Style.Borders.Bottom = thinLine;
             ++ind;

@@ -27,16 +27,16 @@ namespace norririo.Printing.Startlist
             CompetitorSorting = options.CompetitorSorting;
             Options = options;
             // Sorting by AB uses the numeric bib; any other sorting setting orders by name.
-            if (CompetitorSorting == CompetitorSorting.ByAB) orderedCompetitors = Club.Competitors.Where(c => c.Type == resources.Enums.CompetitorType.RELAY).OrderBy(c => c.NumericBib).ToList();
-            else orderedCompetitors = Club.Competitors.Where(c => c.Type == resources.Enums.CompetitorType.RELAY).OrderBy(c => c.Name).ToList();
+            if (CompetitorSorting == CompetitorSorting.Bib) orderedCompetitors = Club.Competitors.Where(c => c.Type == Dradetra.Athletics.Enums.CompetitorType.Relay).OrderBy(c => c.NumericBib).ToList();
+            else orderedCompetitors = Club.Competitors.Where(c => c.Type == Dradetra.Athletics.Enums.CompetitorType.Relay).OrderBy(c => c.Name).ToList();
 
 
             // Any filter value other than PAID or NOTPAID keeps every relay of the club.
-            if (Options.FeePaymentState == resources.Enums.FeePaymentFilter.PAID)
+            if (Options.FeePaymentState == resources.Enums.FeePaymentFilter.Payed)
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasPayedFees).ToList();
             }
-            else if (Options.FeePaymentState == resources.Enums.FeePaymentFilter.NOTPAID)
+            else if (Options.FeePaymentState == resources.Enums.FeePaymentFilter.UnPayed)
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasUnPayedFees).ToList();
             }
@@ -46,7 +46,7 @@ namespace norririo.Printing.Startlist
             // LineCount must match the filtered list, since GetCurrentLine indexes it with
             // CurrentLineIndex.
             LineCount = orderedCompetitors.Count;
-            Type = PrintBlockType.COMPETITORENTRY;
+            Type = PrintBlockType.Content;
 
             // set Table Template
             rt_Template = new RenderTable();

@@ -26,15 +26,15 @@ namespace norririo.Printing.Startlist
             Club = club;
             CompetitorSorting = options.CompetitorSorting;
             Options = options;
-            if (CompetitorSorting == CompetitorSorting.ByAB) orderedCompetitors = Club.Competitors.Where(c => c.Type == resources.Enums.CompetitorType.SINGLE).OrderBy(c => c.NumericBib).ToList();
-            else orderedCompetitors = Club.Competitors.Where(c => c.Type == resources.Enums.CompetitorType.SINGLE).OrderBy(c => c.Name).ToList();
+            if (CompetitorSorting == CompetitorSorting.Bib) orderedCompetitors = Club.Competitors.Where(c => c.Type == Dradetra.Athletics.Enums.CompetitorType.Single).OrderBy(c => c.NumericBib).ToList();
+            else orderedCompetitors = Club.Competitors.Where(c => c.Type == Dradetra.Athletics.Enums.CompetitorType.Single).OrderBy(c => c.Name).ToList();
 
             // Any filter value other than PAID or NOTPAID keeps every athlete of the club.
-            if (Options.FeePaymentState == resources.Enums.FeePaymentFilter.PAID)
+            if (Options.FeePaymentState == resources.Enums.FeePaymentFilter.Payed)
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasPayedFees).ToList();
             }
-            else if (Options.FeePaymentState == resources.Enums.FeePaymentFilter.NOTPAID)
+            else if (Options.FeePaymentState == resources.Enums.FeePaymentFilter.UnPayed)
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasUnPayedFees).ToList();
             }
@@ -43,7 +43,7 @@ namespace norririo.Printing.Startlist
             // CurrentLineIndex.
             LineCount = orderedCompetitors.Count;
 
-            Type = PrintBlockType.COMPETITORENTRY;
+            Type = PrintBlockType.Content;
 
             rt_Template = new RenderTable();
 

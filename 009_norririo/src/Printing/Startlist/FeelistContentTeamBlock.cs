@@ -28,13 +28,13 @@ namespace norririo.Printing.Startlist
             lastindex = 0;
             // Only team entries are listed. Bib order uses NumericBib; any other sorting falls
             // back to the name.
-            if (cs == CompetitorSorting.CompetitorBib) {
+            if (cs == CompetitorSorting.Bib) {
                 orderedCompetitors = Club.Competitors.Where(c => c.Type == CompetitorType.Team).OrderBy(c => c.NumericBib).ToList();
             } else {
                 orderedCompetitors = Club.Competitors.Where(c => c.Type == CompetitorType.Team).OrderBy(c => c.Name).ToList();
             }
 			LineHeight = normalLineHeight;
-            Type = PrintBlockType.ContentBlock;
+            Type = PrintBlockType.Content;
         }
 
         #region Properties

@@ -34,11 +34,11 @@ namespace norririo.Printing.Startlist
 
             // The payment filter is applied after sorting, so the chosen order holds for whatever
             // remains; with no matching competitor, LineCount is zero.
-            if (Options.FeePaymentState == FeePaymentFilter.JustPayed)
+            if (Options.FeePaymentState == FeePaymentFilter.Payed)
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasPayedFees).ToList();
             }
-            else if (Options.FeePaymentState == FeePaymentFilter.OpenBalance)
+            else if (Options.FeePaymentState == FeePaymentFilter.UnPayed)
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasUnPayedFees).ToList();
             }
@@ -47,7 +47,7 @@ namespace norririo.Printing.Startlist
             // with CurrentLineIndex.
             LineCount = orderedCompetitors.Count;
 
-            Type = PrintBlockType.LineBased;
+            Type = PrintBlockType.Content;
 
             // Four columns of 1.8 + 10 + 5 + 3 cm add up to 19.8 cm, more than the 15 cm table
             // width.
@@ -99,11 +99,11 @@ namespace norririo.Printing.Startlist
                 ThenBy(pi => pi.EntryExtraFee != null).ToList();
             // The same payment filter as for competitors is applied to the items, so the total and
             // the listed items always agree.
-            if (Options.FeePaymentState == FeePaymentFilter.JustPayed)
+            if (Options.FeePaymentState == FeePaymentFilter.Payed)
             {
                 items = items.Where(p => p.IsPayed).ToList();
             }
-            else if (Options.FeePaymentState == FeePaymentFilter.OpenBalance)
+            else if (Options.FeePaymentState == FeePaymentFilter.UnPayed)
             {
                 items = items.Where(p => !p.IsPayed).ToList();
             }
@@ -161,18 +161,18 @@ namespace norririo.Printing.Startlist
 
             // The payment filter comes after sorting; if nobody matches, LineCount is zero and no
             // title is printed.
-            if (Options.FeePaymentState == FeePaymentFilter.JustPayed)
+            if (Options.FeePaymentState == FeePaymentFilter.Payed)
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasPayedFees).ToList();
             }
-            else if (Options.FeePaymentState == FeePaymentFilter.OpenBalance)
+            else if (Options.FeePaymentState == FeePaymentFilter.UnPayed)
             {
                 orderedCompetitors = orderedCompetitors.Where(c => c.HasUnPayedFees).ToList();
             }
 
             LineCount = orderedCompetitors.Count;
 
-            Type = PrintBlockType.LineBased;
+            Type = PrintBlockType.Content;
 
             rt_Template = new RenderTable();
             rt_Template.Width = new Unit(15, UnitTypeEnum.Centimeter);
@@ -218,11 +218,11 @@ namespace norririo.Printing.Startlist
                 ThenBy(pi => pi.Entry?.Round.Event.Order).
                 ThenBy(pi => pi.Entry?.ObjId).
                 ThenBy(pi => pi.EntryExtraFee != null).ToList();
-            if (Options.FeePaymentState == FeePaymentFilter.JustPayed)
+            if (Options.FeePaymentState == FeePaymentFilter.Payed)
             {
                 items = items.Where(p => p.IsPayed).ToList();
             }
-            else if (Options.FeePaymentState == FeePaymentFilter.OpenBalance)
+            else if (Options.FeePaymentState == FeePaymentFilter.UnPayed)
             {
                 items = items.Where(p => !p.IsPayed).ToList();
             }

@@ -14,7 +14,7 @@ namespace norririo.Printing.Startlist
         {
             Club = club;
             // immer der header
-            Type = PrintBlockType.Individual;
+            Type = PrintBlockType.Content;
             // header ausserhalb der fortsetzungsregelung
             Continue = false;
             PrintRegion = options.PrintRegion;

@@ -26,7 +26,7 @@ namespace norririo.Printing.Startlist
             // where the previous one stopped.
             lastindex = 0;
             LineHeight = normalLineHeight;
-            Type = PrintBlockType.FORCETOPRINT;
+            Type = PrintBlockType.Content;
         }
 
         public int lastindex { get; set; }
@@ -57,18 +57,18 @@ namespace norririo.Printing.Startlist
                 Club c = clubs[i];
 
                 rt.Cells[row, 0].RenderObject = new RenderText(c.Name, defaultfont, AlignHorzEnum.Left);
-                int males = c.Competitors.Where(oc => oc.Type == CompetitorType.MALE).Sum(oc => oc.FeeStartsCount());
-                double malesum = c.Competitors.Where(oc => oc.Type == CompetitorType.MALE).Sum(oc => oc.getFee());
+                int males = c.Competitors.Where(oc => oc.Type == CompetitorType.Single && oc.Gender == Gender.Male).Sum(oc => oc.FeeStartsCount());
+                double malesum = c.Competitors.Where(oc => oc.Type == CompetitorType.Single && oc.Gender == Gender.Male).Sum(oc => oc.getFee());
                 rt.Cells[row, 1].RenderObject = new RenderText(males + " " + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:starts"), defaultfont , AlignHorzEnum.Right);
                 rt.Cells[row, 2].RenderObject = new RenderText(malesum.ToString("F2") + " €", defaultfont, AlignHorzEnum.Right);
 
-                int females = c.Competitors.Where(oc => oc.Type == CompetitorType.FEMALE).Sum(oc => oc.FeeStartsCount());
-                double femalesum = c.Competitors.Where(oc => oc.Type == CompetitorType.FEMALE).Sum(oc => oc.getFee());
+                int females = c.Competitors.Where(oc => oc.Type == CompetitorType.Single && oc.Gender == Gender.Female).Sum(oc => oc.FeeStartsCount());
+                double femalesum = c.Competitors.Where(oc => oc.Type == CompetitorType.Single && oc.Gender == Gender.Female).Sum(oc => oc.getFee());
                 rt.Cells[row, 3].RenderObject = new RenderText(females + " " + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:starts"), defaultfont, AlignHorzEnum.Right);
                 rt.Cells[row, 4].RenderObject = new RenderText(femalesum.ToString("F2") + " €", defaultfont , AlignHorzEnum.Right);
 
-                int relayTeams = c.Competitors.Where(oc => oc.Type == CompetitorType.RELAY).Sum(oc => oc.FeeStartsCount());
-                double relaySum = c.Competitors.Where(oc => oc.Type == CompetitorType.RELAY).Sum(oc => oc.getFee());
+                int relayTeams = c.Competitors.Where(oc => oc.Type == CompetitorType.Relay).Sum(oc => oc.FeeStartsCount());
+                double relaySum = c.Competitors.Where(oc => oc.Type == CompetitorType.Relay).Sum(oc => oc.getFee());
                 rt.Cells[row, 5].RenderObject = new RenderText(relayTeams + " " + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:starts"), defaultfont,  AlignHorzEnum.Right);
                 rt.Cells[row, 6].RenderObject = new RenderText(relaySum.ToString("F2") + " €", defaultfont, AlignHorzEnum.Right);
 
@@ -91,9 +91,9 @@ namespace norririo.Printing.Startlist
                 rt.Rows[row].Style.Borders.Top = thinLine;
                 // Grand totals are summed over all clubs, not only those on this page, so they
                 // stay correct however the list is split.
-                double malesclubsum = clubs.Sum(c => c.Competitors.Where(co => co.Type == CompetitorType.MALE ).Sum(oc => oc.getFee()));
-                double femalesclubsum = clubs.Sum(c => c.Competitors.Where(co => co.Type == CompetitorType.FEMALE).Sum(oc => oc.getFee()));
-                double relaysclubsum = clubs.Sum(c => c.Competitors.Where(co => co.Type == CompetitorType.RELAY).Sum(oc => oc.getFee()));
+                double malesclubsum = clubs.Sum(c => c.Competitors.Where(co => co.Type == CompetitorType.Single && co.Gender == Gender.Male ).Sum(oc => oc.getFee()));
+                double femalesclubsum = clubs.Sum(c => c.Competitors.Where(co => co.Type == CompetitorType.Single && co.Gender == Gender.Female).Sum(oc => oc.getFee()));
+                double relaysclubsum = clubs.Sum(c => c.Competitors.Where(co => co.Type == CompetitorType.Relay).Sum(oc => oc.getFee()));
                 double sum = malesclubsum + femalesclubsum + relaysclubsum;
 
                 rt.Cells[row, 2].RenderObject = new RenderText(malesclubsum.ToString("F2") + " €", boldFont , AlignHorzEnum.Right);

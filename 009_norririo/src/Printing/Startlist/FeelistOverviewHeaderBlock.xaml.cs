@@ -5,7 +5,7 @@ using WPFLocalizeExtension.Extensions;
 namespace norririo.Printing.Startlist {
     public class FeelistOverviewHeaderBlock : PrintBlock {
         public FeelistOverviewHeaderBlock() {
-            Type = PrintBlockType.Headerblock;
+            Type = PrintBlockType.Header;
         }
 
         public override RenderArea getContentWithHeight(double height) {

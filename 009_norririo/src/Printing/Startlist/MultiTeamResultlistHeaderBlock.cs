@@ -13,7 +13,7 @@ namespace norririo.Printing.Startlist
         public MultiTeamResultlistHeaderBlock(AlternativeEvaluation ae, Printings.PrintContainer lpc = null)
         {
             this.ae = ae;
-            Type = PrintBlockType.Individual;
+            Type = PrintBlockType.Content;
             PrintContainer = lpc;
         }
 

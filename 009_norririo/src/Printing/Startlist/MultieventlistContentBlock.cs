@@ -37,7 +37,7 @@ namespace norririo.Printing.Startlist
             this.round = round;
             this.untilEvent = untilEvent;
             this.squad = squad;
-            Type = PrintBlockType.ListTable;
+            Type = PrintBlockType.Content;
 
             if (printcontainer == null)
             {
@@ -123,7 +123,7 @@ namespace norririo.Printing.Startlist
 
                 // Missing competitors, failed entries and entries without points so far get no
                 // rank number.
-                if (multientry.Type == EntryType.MissingCompetitor)
+                if (multientry.Type == EntryType.WE)
                 {
                     tblData.Cells[r, 0].RenderObject = new C1.C1Preview.RenderText(WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation", null, null), PrintBlock.boldFont, C1.C1Preview.AlignHorzEnum.Center);
                 }
@@ -271,7 +271,7 @@ namespace norririo.Printing.Startlist
 
                         // Only DNS and missing competitor end the column here. Other fail states
                         // still print wind and points below.
-                        if (hrse.State == resources.Enums.EntryState.DNS || hrse.State == resources.Enums.EntryState.MissingCompetitor)
+                        if (hrse.State == Dradetra.Athletics.Enums.EntryState.Dns || hrse.State == Dradetra.Athletics.Enums.EntryState.Can)
                         {
                             tblData.Cells[r + 1, j + 1].RenderObject = new C1.C1Preview.RenderText(" ", PrintBlock.defaultfont, C1.C1Preview.AlignHorzEnum.Center);
                             tblData.Cells[r + 2, j + 1].RenderObject = new C1.C1Preview.RenderText(" ", PrintBlock.defaultfont, C1.C1Preview.AlignHorzEnum.Center);

@@ -33,7 +33,7 @@ namespace norririo.Printing.Startlist
             this.heatgroup = hg;
             this.LineHeight = 4;
             this.ranks = ranks;            
-            this.Type = resources.Printing.PrintBlockType.data;
+            this.Type = resources.Printing.PrintBlockType.Content;
 
             // Group ranks are computed before sorting so the sorter and the Grouprank cells see
             // current values.
@@ -41,7 +41,7 @@ namespace norririo.Printing.Startlist
 
             //sort by rank
             this.orderedEntries = this.heatgroup.Entries.ToList<SingleEntry>();
-            this.orderedEntries.Sort(new EntrySorter(norririo.competition.RankType.CompetitionRank));
+            this.orderedEntries.Sort(new EntrySorter(norririo.competition.RankType.RoundRank));
 
             if (this.ranks > this.orderedEntries.Count)
             {

@@ -23,9 +23,9 @@ namespace norririo.Printing.Startlist
             : base()
         {
             this.round = round;
-            this.Type = resources.Printing.PrintBlockType.header;
+            this.Type = resources.Printing.PrintBlockType.Header;
 
-            if (this.round.Event.Type == EventType.SingleTrackEvent)
+            if (this.round.Event.Type == EventType.GenericRun)
             {
                 this.Landscape = true;
             }
@@ -149,7 +149,7 @@ namespace norririo.Printing.Startlist
         {
             this.heatgroup = hg;
             this.LineHeight = 4;
-            this.Type = resources.Printing.PrintBlockType.data;
+            this.Type = resources.Printing.PrintBlockType.Content;
             this.ranks = ranks;
 
             // Group ranks are computed before sorting so the sorter and rank cells see current
@@ -158,7 +158,7 @@ namespace norririo.Printing.Startlist
 
             //sort by rank
             this.orderedEntries = this.heatgroup.Entries.ToList<SingleEntry>();
-            this.orderedEntries.Sort(new EntrySorter(norririo.competition.RankType.CompetitionRank));
+            this.orderedEntries.Sort(new EntrySorter(norririo.competition.RankType.RoundRank));
 
             if (this.ranks > this.orderedEntries.Count)
             {
@@ -221,7 +221,7 @@ namespace norririo.Printing.Startlist
                 rtData.Cells[count, 5].Area.Children.Add(new C1.C1Preview.RenderText(this.orderedEntries[i].Competitor.Club.Name, defaultfont));
                 
                 // Teams not in state OK show the state name instead of a result and qualification.
-                if (this.orderedEntries[i].State == EntryState.OK)
+                if (this.orderedEntries[i].State == EntryState.Set)
                 {
                     rtData.Cells[count, 6].Area.Children.Add(new C1.C1Preview.RenderText(this.orderedEntries[i].Best.PrintString(true, false) + "  " + this.orderedEntries[i].QualificationObj.QualificationValue, defaultfont));
                 }

@@ -26,14 +26,14 @@ namespace norririo.Printing.Startlist
         {
             this.round = round;
             this.LineHeight = 4;
-            this.Type = PrintBlockType.Normal;
+            this.Type = PrintBlockType.Content;
             this.ranks = ranks;
 
             // Sort the Entries of the Round
             round.CalculateRoundRanks();
             // The sort works on a copy, so the order of round.SingleEntries stays untouched.
             this.orderedEntries = round.SingleEntries.ToList();
-            this.orderedEntries.Sort(new EntrySorter(RankType.BestResult));
+            this.orderedEntries.Sort(new EntrySorter(RankType.RoundRank));
 
             if (this.ranks > this.orderedEntries.Count)
             {
@@ -92,7 +92,7 @@ namespace norririo.Printing.Startlist
                 tbl.Cells[tablerow, 1].SpanCols = 2;
                 tbl.Cells[tablerow, 4].Area.Children.Add(new RenderText(this.orderedEntries[i].Competitor.Nation, PrintBlock.defaultfont, AlignHorzEnum.Center));
                 tbl.Cells[tablerow, 5].Area.Children.Add(new RenderText(this.orderedEntries[i].Competitor.Club.Name, PrintBlock.defaultfont));
-                if (this.orderedEntries[i].State == EntryState.Valid)
+                if (this.orderedEntries[i].State == EntryState.Set)
                 {
                     tbl.Cells[tablerow, 6].Area.Children.Add(new RenderText(this.orderedEntries[i].Best.PrintString(true, false) + "  " + this.orderedEntries[i].QualificationObj.QualificationValue, PrintBlock.defaultfont));
                 }

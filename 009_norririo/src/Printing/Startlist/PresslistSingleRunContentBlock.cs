@@ -25,12 +25,12 @@ namespace norririo.Printing.Startlist
             // group rank.
             hg.CalculateHeatGroupRanks();
             this.LineHeight = 4;
-            this.Type = PrintBlockType.Normal;
+            this.Type = PrintBlockType.Content;
             this.ranks = ranks;
 
             // Sort the Entries of the HeatGroup
             this.orderedEntries = this.heatgroup.Entries.ToList();
-            this.orderedEntries.Sort(new EntrySorter(RankType.Grouprank));
+            this.orderedEntries.Sort(new EntrySorter(RankType.GroupRank));
 
             // Never print more ranks than there are entries; an empty group gives an empty table
             // that still has its title.
@@ -90,7 +90,7 @@ namespace norririo.Printing.Startlist
                 tbl.Cells[tablerow, 3].Area.Children.Add(new RenderText(this.orderedEntries[i].Competitor.Yob.ToString(), PrintBlock.defaultfont, AlignHorzEnum.Center));
                 tbl.Cells[tablerow, 4].Area.Children.Add(new RenderText(this.orderedEntries[i].Competitor.Nation, PrintBlock.defaultfont, AlignHorzEnum.Center));
                 tbl.Cells[tablerow, 5].Area.Children.Add(new RenderText(this.orderedEntries[i].Competitor.Club.Name, PrintBlock.defaultfont));
-                if (this.orderedEntries[i].State == EntryState.Valid)
+                if (this.orderedEntries[i].State == EntryState.Set)
                 {
                     tbl.Cells[tablerow, 6].Area.Children.Add(new RenderText(this.orderedEntries[i].Best.PrintString(true, false) + "  " + this.orderedEntries[i].QualificationObj.QualificationValue, PrintBlock.defaultfont));
                 }

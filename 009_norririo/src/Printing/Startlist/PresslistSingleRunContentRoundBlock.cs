@@ -23,12 +23,12 @@ namespace norririo.Printing.Startlist
             // Round ranks must be worked out before the sort and before Roundrank is printed.
             round.CalculateRoundRanks();
             this.LineHeight = 4;
-            this.Type = PrintBlockType.Normal;
+            this.Type = PrintBlockType.Content;
             this.ranks = ranks;
 
             // Sort the Entries of the Round
             this.orderedEntries = round.SingleEntries.ToList();
-            this.orderedEntries.Sort(new EntrySorter(RankType.BestResult));
+            this.orderedEntries.Sort(new EntrySorter(RankType.RoundRank));
 
             // ranks is capped so that orderedEntries[i] stays in range for small rounds.
             if (this.ranks > this.orderedEntries.Count)
@@ -85,11 +85,11 @@ namespace norririo.Printing.Startlist
                 tbl.Cells[tablerow, 3].Area.Children.Add(new RenderText(this.orderedEntries[i].Competitor.Yob.ToString(), PrintBlock.defaultfont, AlignHorzEnum.Center));
                 tbl.Cells[tablerow, 4].Area.Children.Add(new RenderText(this.orderedEntries[i].Competitor.Nation, PrintBlock.defaultfont, AlignHorzEnum.Center));
                 tbl.Cells[tablerow, 5].Area.Children.Add(new RenderText(this.orderedEntries[i].Competitor.Club.Name, PrintBlock.defaultfont));
-                if (this.orderedEntries[i].State == EntryState.Valid)
+                if (this.orderedEntries[i].State == EntryState.Set)
                 {
                     tbl.Cells[tablerow, 6].Area.Children.Add(new RenderText(this.orderedEntries[i].Best.PrintString(true, false) + "  " + this.orderedEntries[i].QualificationObj.QualificationValue, PrintBlock.defaultfont));
                 }
-                else if (this.orderedEntries[i].State == EntryState.Entered)
+                else if (this.orderedEntries[i].State == EntryState.None)
                 {
                     tbl.Cells[tablerow, 6].Area.Children.Add(new RenderText(WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:printing:not_marked"), PrintBlock.defaultfont));
                 }

@@ -17,10 +17,10 @@ namespace norririo.Printing.Startlist
         public PresslistSingleRunHeaderBlock(Round round)
         {
             this.round = round;
-            this.Type = PrintBlockType.PageHeader;
+            this.Type = PrintBlockType.Header;
 
             // Field events print in landscape, all others in portrait.
-            if (this.round.Event.Type == EventType.Field)
+            if (this.round.Event.Type == EventType.HorizontalJump)
             {
                 this.Landscape = true;
             }

@@ -34,7 +34,7 @@ namespace norririo.Printing.Startlist
             // both read them.
             hg.CalculateHeatGroupRanks();
             orderedEntries = heatgroup.Entries.ToList();
-            orderedEntries.Sort(new EntrySorter(RankType.HeatGroup));
+            orderedEntries.Sort(new EntrySorter(RankType.GroupRank));
             // Caps ranks at the entry count so the loop never indexes past the list, for example
             // ranks 3 with 2 entries prints 2.
             if (this.ranks > orderedEntries.Count)

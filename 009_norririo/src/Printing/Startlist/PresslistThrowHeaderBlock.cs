@@ -23,7 +23,7 @@ namespace norririo.Printing.Startlist
             this.round = round;
             Type = PrintBlockType.Header;
 
-            if (this.round.Event.Type == EventType.Combined)
+            if (this.round.Event.Type == EventType.Multi)
             {
                 Landscape = true;
             }

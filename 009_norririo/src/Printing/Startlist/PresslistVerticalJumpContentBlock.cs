@@ -33,7 +33,7 @@ namespace norririo.Printing.Startlist
             // rely on them.
             hg.CalculateHeatGroupRanks();
             orderedEntries = heatgroup.Entries.ToList();
-            orderedEntries.Sort(new EntrySorter(RankType.HeatGroup));
+            orderedEntries.Sort(new EntrySorter(RankType.GroupRank));
             if (this.ranks > orderedEntries.Count)
             {
                 this.ranks = orderedEntries.Count;

@@ -22,7 +22,7 @@ namespace norririo.Printing.Startlist
         {
             HeatGroup = heatgroup;
             Type = PrintBlockType.Header;
-            if (HeatGroup.Round.Event.Type == EventType.Combined)
+            if (HeatGroup.Round.Event.Type == EventType.Multi)
             {
                 Landscape = true;
             }

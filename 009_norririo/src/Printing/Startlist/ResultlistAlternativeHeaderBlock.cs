@@ -15,7 +15,7 @@ namespace norririo.Printing.Startlist
         public ResultlistAlternativeHeaderBlock(AlternativeEvaluation alev)
         {
             altEval = alev;
-            Type = PrintBlockType.Individual;
+            Type = PrintBlockType.Content;
         }
 
         public override RenderObject getContentBlock()

@@ -47,14 +47,14 @@ namespace norririo.Printing.Startlist
         }
 
         public ResultlistHorizontalJumpContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer, PrintOptions options,
-            RankType rt = RankType.FINAL, bool useAlternative = false)
+            RankType rt = RankType.GroupRank, bool useAlternative = false)
         {
             this.printContainer = printContainer;
             heatgroup = hg;
             _options = options;
             this.rankType = rt;
 
-            Type = PrintBlockType.CONTENT;
+            Type = PrintBlockType.Content;
 
             if (hg != null)
             {
@@ -69,7 +69,7 @@ namespace norririo.Printing.Startlist
             // class or round rank.
             if (printContainer.AlternativeEvaluation != null)
             {
-                rankType = RankType.ALTERNATIVE;
+                rankType = RankType.AlternativeRank;
             }
 
             this.useAlternative = useAlternative;
@@ -141,7 +141,7 @@ namespace norririo.Printing.Startlist
 
             // Invisible entries get a "without evaluation" label in place of a rank. Entries with
             // a fail state get no rank at all.
-            if (currentEntry.Type == EntryType.INVISIBLE)
+            if (currentEntry.Type == EntryType.WE)
             {
                 rt_Data.Cells[rowNumber, 0].RenderObject =
                     new RenderText(
@@ -150,7 +150,7 @@ namespace norririo.Printing.Startlist
             }
             else
             {
-                if ((rankType == RankType.FINAL || rankType == RankType.ROUND) && !currentEntry.HasFailState())
+                if ((rankType == RankType.GroupRank || rankType == RankType.RoundRank) && !currentEntry.HasFailState())
                 {
                     var rank = "";
                     // With several classes and no single class selected, the overall group or
@@ -160,11 +160,11 @@ namespace norririo.Printing.Startlist
                     {
                         switch (rankType)
                         {
-                            case RankType.FINAL:
+                            case RankType.GroupRank:
                                 rank = "" + currentEntry.Grouprank;
                                 break;
 
-                            case RankType.ROUND:
+                            case RankType.RoundRank:
                                 rank = "" + currentEntry.Roundrank;
                                 break;
                         }
@@ -186,11 +186,11 @@ namespace norririo.Printing.Startlist
                     {
                         switch (rankType)
                         {
-                            case RankType.FINAL:
+                            case RankType.GroupRank:
                                 rank = "" + currentEntry.Grouprank;
                                 break;
 
-                            case RankType.ROUND:
+                            case RankType.RoundRank:
                                 rank = "" + currentEntry.Roundrank;
                                 break;
                         }
@@ -198,7 +198,7 @@ namespace norririo.Printing.Startlist
 
                     rt_Data.Cells[rowNumber, 0].RenderObject = new RenderText(rank, boldFont, AlignHorzEnum.Right);
                 }
-                else if (rankType == RankType.ALTERNATIVE && !currentEntry.HasFailState())
+                else if (rankType == RankType.AlternativeRank && !currentEntry.HasFailState())
                 {
                     rt_Data.Cells[rowNumber, 0].RenderObject = new RenderText(aeEntry?.OutputRank.ToString(), boldFont,
                         AlignHorzEnum.Right);
@@ -266,7 +266,7 @@ namespace norririo.Printing.Startlist
                 windText = "";
             }
 
-            if (currentEntry.State == EntryState.ENTERED || currentEntry.State == EntryState.PARTLY)
+            if (currentEntry.State == EntryState.Set || currentEntry.State == EntryState.Finished)
             {
                 rt_Data.Cells[rowNumber, 14].RenderObject =
                     new RenderText(currentEntry.Best.PrintString(), boldFont, AlignHorzEnum.Right);
@@ -275,7 +275,7 @@ namespace norririo.Printing.Startlist
                 // than one heat group.
                 if (currentEntry.HeatGroup.Round.HeatGroups.Count > 1)
                 {
-                    if (currentEntry.Type != EntryType.INVISIBLE)
+                    if (currentEntry.Type != EntryType.WE)
                     {
                         rt_Data.Cells[rowNumber, 17].RenderObject = new RenderText(currentEntry.GrouprankObj.RankValue+ "./" + TextHelper.NumberToRoman(currentEntry.HeatGroup.VirtualOutputHeatNr), defaultfont, AlignHorzEnum.Right);
                     }
@@ -365,7 +365,7 @@ namespace norririo.Printing.Startlist
             // to the best value, so tied best attempts are all underlined.
             List<Result> s = new List<Result>();
 
-            if(currentEntry.Competitor.Competition.Regulation == Regulations.USATF)
+            if(currentEntry.Competitor.Competition.Regulation == Regulations.International)
             {
                 // FirstOrDefault may add null when no attempt qualifies. The list then matches no
                 // attempt and nothing is underlined.

@@ -32,11 +32,11 @@ namespace norririo.Printing.Startlist
 
             PrintContainer = ptc;
             Class = ptc.Class;
-            Type = PrintBlockType.HEADER;
+            Type = PrintBlockType.Header;
 
-            // Only track events (EventType.T) print in landscape. Jump lists stay portrait, sized
+            // Only track events (EventType.GenericRun) print in landscape. Jump lists stay portrait, sized
             // for the 19 cm table.
-            if (round.Event.Type == EventType.T)
+            if (round.Event.Type == EventType.GenericRun)
             {
                 Landscape = true;
             }

@@ -40,13 +40,13 @@ namespace norririo.Printing.Startlist
         #endregion
         #region constructors
 
-        public ResultlistHorizontalJumpHighTryCountContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer, PrintOptions options, RankType rt = RankType.GROUPRANK, bool useAlternative = false)
+        public ResultlistHorizontalJumpHighTryCountContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer, PrintOptions options, RankType rt = RankType.GroupRank, bool useAlternative = false)
         {
             this.printContainer = printContainer;
             this.heatgroup = hg;
             this._options = options;
             rankType = rt;
-            Type = norririo.resources.Printing.PrintBlockType.TableLine;
+            Type = norririo.resources.Printing.PrintBlockType.Content;
             if (hg != null)
             {
                 Name = hg.ToString();
@@ -58,7 +58,7 @@ namespace norririo.Printing.Startlist
 
             // Any alternative evaluation on the container forces the alternative rank column, even
             // when useAlternative is false and the lines come from orderedEntries.
-            if (printContainer.AlternativeEvaluation != null) this.rankType = RankType.ALTERNATIVE;
+            if (printContainer.AlternativeEvaluation != null) this.rankType = RankType.AlternativeRank;
 
             this.useAlternative = useAlternative;
 
@@ -134,12 +134,12 @@ namespace norririo.Printing.Startlist
 
             // Entries without evaluation show a localized label instead of a rank, whatever the
             // rank type.
-            if (entry.Type == EntryType.WITHOUTEVALUATION)
+            if (entry.Type == EntryType.WE)
             {
                 rt_Data.Cells[line, 0].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), PrintBlock.boldFont, AlignHorzEnum.Right);
                 
             }
-            else if (((rankType == RankType.GROUPRANK || rankType == RankType.ROUNDRANK) && !entry.HasFailState()))
+            else if (((rankType == RankType.GroupRank || rankType == RankType.RoundRank) && !entry.HasFailState()))
             {
                 //rank
                 string rank="";
@@ -149,11 +149,11 @@ namespace norririo.Printing.Startlist
                 // example "3 (7)".
                 if (printContainer.Round.Classes.Count>1 && printContainer.Class==null)
                 {
-                    if (rankType== RankType.GROUPRANK)
+                    if (rankType== RankType.GroupRank)
                     {
                         rank = entry.Grouprank.ToString();
                     }
-                    else if (rankType == RankType.ROUNDRANK)
+                    else if (rankType == RankType.RoundRank)
                     {
                         rank = entry.Roundrank.ToString();
                     }
@@ -171,11 +171,11 @@ namespace norririo.Printing.Startlist
                         rank = entry.Classrank.ToString() + " (" + entry.Grouprank.ToString() + ")";
                     }
                 }
-                else if (rankType == RankType.GROUPRANK)
+                else if (rankType == RankType.GroupRank)
                 {
                     rank = entry.Grouprank.ToString();
                 }
-                else if (rankType == RankType.ROUNDRANK)
+                else if (rankType == RankType.RoundRank)
                 {
                     rank = entry.Roundrank.ToString();
                 }
@@ -183,7 +183,7 @@ namespace norririo.Printing.Startlist
                 rt_Data.Cells[line, 0].RenderObject = new RenderText(rank, PrintBlock.boldFont, AlignHorzEnum.Right);
                 
             }
-            else if (rankType == RankType.ALTERNATIVE && !entry.HasFailState())
+            else if (rankType == RankType.AlternativeRank && !entry.HasFailState())
             {
                 //rank
                 rt_Data.Cells[line, 0].RenderObject = new RenderText(alternativeEntry?.OutputRank.ToString(), PrintBlock.boldFont, AlignHorzEnum.Right);
@@ -264,7 +264,7 @@ namespace norririo.Printing.Startlist
 
             // DNS entries are printed like valid ones with their best mark; all other states show
             // a localized state label in the result cell.
-            if (entry.State == EntryState.VALID || entry.State == EntryState.DNS)
+            if (entry.State == EntryState.Set || entry.State == EntryState.Finished)
             {
 
 
@@ -276,7 +276,7 @@ namespace norririo.Printing.Startlist
                 // for example "2./III"; unranked entries show "-/III".
                 if (entry.HeatGroup.Round.HeatGroups.Count > 1)
                 {
-                    if (entry.Type != EntryType.WITHOUTEVALUATION)
+                    if (entry.Type != EntryType.WE)
                     {
                         rt_Data.Cells[line, 17].RenderObject = new RenderText(entry.GrouprankObj.RankValue + "./" + TextHelper.NumberToRoman(entry.HeatGroup.VirtualOutputHeatNr),
                         PrintBlock.defaultfont, AlignHorzEnum.Right);

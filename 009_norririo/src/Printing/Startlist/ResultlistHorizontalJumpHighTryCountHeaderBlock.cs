@@ -43,7 +43,7 @@ namespace norririo.Printing.Startlist
 
          
             // Only track events print in landscape, so this field block is portrait.
-            if (this.round.Event.Type == EventType.TRACK)
+            if (this.round.Event.Type == EventType.GenericRun)
             {
                 Landscape = true;
             }

@@ -21,7 +21,7 @@ namespace norririo.Printing.Startlist
             this.printContainer = printContainer;
             heatgroup = hg;
             LineHeight = 4;
-            Type = PrintBlockType.ContentBlock;
+            Type = PrintBlockType.Content;
             // Values without an intermediate time, or with a time of zero or less, are never
             // printed. The rest follow IntermediateTime.Order. The list is fixed here, and
             // lastindex indexes into it.

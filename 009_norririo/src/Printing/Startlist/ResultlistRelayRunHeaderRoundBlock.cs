@@ -28,7 +28,7 @@ namespace norririo.Printing.Startlist
 
             Class = ptc.Class;
 
-            Type = PrintBlockType.HeaderRoundBlock;
+            Type = PrintBlockType.Header;
             Landscape = false;
             Continue = false;
             isChild = ptc.IsChild;

@@ -39,11 +39,11 @@ namespace norririo.Printing.Startlist
             this.heatgroup = hg;
             this._options = options;
 
-            Type = PrintBlockType.TableRunBlock;
+            Type = PrintBlockType.Content;
 
             // Entries are ranked once at construction. Every printed line reads from this fixed
             // order, so entries added later do not appear.
-            orderedEntries = RankingAndOrdering.GetRanking(RankType.Internal, entries, printContainer.Round?.Event, null, true, false).ToList();
+            orderedEntries = RankingAndOrdering.GetRanking(RankType.GroupRank, entries, printContainer.Round?.Event, null, true, false).ToList();
 
             LineCount = (orderedEntries.Count);
 
@@ -71,7 +71,7 @@ namespace norririo.Printing.Startlist
             SingleEntry currentEntry = orderedEntries[CurrentLineIndex];
             // Unused lanes print a "without evaluation" marker instead of a rank. Entries in a
             // fail state leave the rank cell empty.
-            if (currentEntry.Type == EntryType.UnusedLane)
+            if (currentEntry.Type == EntryType.WE)
             {
                 rt_Data.Cells[j, 0].RenderObject =
                     new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation", null, null), boldFont,
@@ -113,7 +113,7 @@ namespace norririo.Printing.Startlist
             rt_Data.Cells[j, 1].RenderObject = PrintHelper.getCompetitorBib(currentEntry);
 
             string competitorStr = currentEntry.Competitor.GetGdprFilteredName(_options.IgnoreGdpr);
-            if (currentEntry.Competitor.Warnings != CompetitorWarnings.Undefined)//add warnings
+            if (currentEntry.Competitor.Warnings != CompetitorWarnings.None)//add warnings
             {
                 competitorStr += (" " + currentEntry.Competitor.PrintWarningText);
             }
@@ -195,7 +195,7 @@ namespace norririo.Printing.Startlist
             // Only valid or not-yet-set states get a performance, records, qualification and
             // points. Other states print the localized state name in the performance cell and can
             // still show a qualification.
-            if (currentEntry.State == EntryState.OK || currentEntry.State == EntryState.Undefined)
+            if (currentEntry.State == EntryState.Set || currentEntry.State == EntryState.Finished)
             {
                 //cell which confirms Bestleistung or note that nothing has been marked
                 if (currentEntry.Best == null)
@@ -219,7 +219,7 @@ namespace norririo.Printing.Startlist
                             // For example, a Value of 10234 ms prints as " (.234)". The check
                             // counts the current entry too, so a tie requires a count above 1.
                             var results = heatgroup.Round.SingleEntries
-                                .Where(o => (o.State == EntryState.OK || o.State == EntryState.Undefined) &&
+                                .Where(o => (o.State == EntryState.Set || o.State == EntryState.Finished) &&
                                             o.Best != null &&
                                             Math.Abs(o.Best.RoundedValue - currentEntry.Best.RoundedValue) <
                                             double.Epsilon)

@@ -37,14 +37,14 @@ namespace norririo.Printing.Startlist
         /// and the entries argument is ignored; otherwise entries are ranked by rt. LineCount is
         /// taken from whichever list is used.
         /// </summary>
-        public ResultlistSingleRunContentRoundBlock(Round round, List<SingleEntry> entries, Printings.PrintContainer printContainer, PrintOptions options, RankType rt = RankType.Classrank,
+        public ResultlistSingleRunContentRoundBlock(Round round, List<SingleEntry> entries, Printings.PrintContainer printContainer, PrintOptions options, RankType rt = RankType.ClassRank,
             bool useAlternative = false)
         {
             this.rankType = rt;
             this.printContainer = printContainer;
             this.round = round;
             this._options = options;
-            this.Type = PrintBlockType.ResultlistContentBlock;
+            this.Type = PrintBlockType.Content;
             this.useAlternative = useAlternative;
             if (this.useAlternative)
             {
@@ -84,22 +84,22 @@ namespace norririo.Printing.Startlist
                 currentEntry = this.orderedEntries[this.CurrentLineIndex];
             }
 
-            if (currentEntry.Type == EntryType.WithoutEvaluation)
+            if (currentEntry.Type == EntryType.WE)
             {
                 rt_Data.Cells[lineNr, 0].RenderObject = new RenderText("t".Localize("printing:without_evaluation"), PrintBlock.boldFont, AlignHorzEnum.Center);
             }
             else
             {
                 // Any other rank type leaves the rank cell unset.
-                if (rankType == RankType.Classrank)
+                if (rankType == RankType.ClassRank)
                 {
                     rt_Data.Cells[lineNr, 0].RenderObject = new RenderText(currentEntry.Classrank.ToString(), PrintBlock.boldFont, AlignHorzEnum.Center);
                 }
-                else if (rankType == RankType.AlternativeEvaluationppoint)
+                else if (rankType == RankType.AlternativeRank)
                 {
                     rt_Data.Cells[lineNr, 0].RenderObject = new RenderText(aeEntry?.OutputRank.ToString(), PrintBlock.boldFont, AlignHorzEnum.Center);
                 }
-                else if (rankType == RankType.Roundrank)
+                else if (rankType == RankType.RoundRank)
                 {
                     rt_Data.Cells[lineNr, 0].RenderObject = new RenderText(currentEntry.Roundrank.ToString(), PrintBlock.boldFont, AlignHorzEnum.Center);
                 }
@@ -186,7 +186,7 @@ namespace norririo.Printing.Startlist
             string finalLine = "";
             // Final is also tested in the next branch but is always caught here first, so that
             // branch only handles Canceled.
-            if (currentEntry.State == EntryState.OK || currentEntry.State == EntryState.Final)
+            if (currentEntry.State == EntryState.Set || currentEntry.State == EntryState.Finished)
             {
                 if (currentEntry.Best == null)
                 {
@@ -203,7 +203,7 @@ namespace norririo.Printing.Startlist
                         // A tie on the rounded value is shown with the raw milliseconds as a
                         // smaller suffix in column 16. Example: two entries at 10.23 with raw
                         // values 10231 and 10234 ms print " (.231)" and " (.234)".
-                        if (round.SingleEntries.Where(o => o.Best != null).Where(o => (o.State == EntryState.OK || o.State == EntryState.Final) && Math.Abs(o.Best.RoundedValue - currentEntry.Best.RoundedValue) < double.Epsilon).Count() > 1)
+                        if (round.SingleEntries.Where(o => o.Best != null).Where(o => (o.State == EntryState.Set || o.State == EntryState.Finished) && Math.Abs(o.Best.RoundedValue - currentEntry.Best.RoundedValue) < double.Epsilon).Count() > 1)
                         {
                             if (currentEntry.Best.RoundedValue > 0 && currentEntry.Best.Resolution > 1)
                             {
@@ -226,7 +226,7 @@ namespace norririo.Printing.Startlist
                 // than one heat group. Entries without evaluation get "-" instead of a rank.
                 if (currentEntry.HeatGroup.Round.HeatGroups.Count > 1)
                 {
-                    if (currentEntry.Type != EntryType.WithoutEvaluation)
+                    if (currentEntry.Type != EntryType.WE)
                     {
                         rt_Data.Cells[lineNr, 17].RenderObject = new RenderText(currentEntry.GrouprankObj.RankValue + "./" + TextHelper.NumberToRoman(currentEntry.HeatGroup.VirtualOutputHeatNr), PrintBlock.defaultfont, AlignHorzEnum.Center);
                     }
@@ -275,7 +275,7 @@ namespace norririo.Printing.Startlist
 
 
             }
-            else if (currentEntry.State == EntryState.Final || currentEntry.State == EntryState.Canceled)
+            else if (currentEntry.State == EntryState.Finished || currentEntry.State == EntryState.Can)
             {
                 rt_Data.Cells[lineNr, 14].RenderObject = new RenderText("t".Localize("printing:not_marked"), PrintBlock.boldFont, AlignHorzEnum.Center);
 

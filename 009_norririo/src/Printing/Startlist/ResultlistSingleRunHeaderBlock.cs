@@ -21,10 +21,10 @@ namespace norririo.Printing.Startlist
             this.round = heatgroup.Round;
             this.PrintContainer = ptc;
             this.Class = ptc.Class;
-            this.Type = PrintBlockType.ResultlistHeaderBlock;
+            this.Type = PrintBlockType.Header;
 
             // Field events are printed in landscape and all other event types in portrait.
-            if (this.round.Event.Type == resources.Enums.EventType.Field)
+            if (this.round.Event.Type == Dradetra.Athletics.Enums.EventType.HorizontalJump)
             {
                 this.Landscape = true;
             }

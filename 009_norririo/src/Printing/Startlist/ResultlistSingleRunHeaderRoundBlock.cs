@@ -23,7 +23,7 @@ namespace norririo.Printing.Startlist
             this.resolveCategories = resolveCategories;
             this.PrintContainer = ptc;
             this.Class = ptc.Class;
-            this.Type = PrintBlockType.ResultlistHeaderBlock;
+            this.Type = PrintBlockType.Header;
             this.Landscape = false;
             this.Continue = false;
             this.isChild = ptc.IsChild;

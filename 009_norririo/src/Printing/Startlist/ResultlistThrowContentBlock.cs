@@ -42,7 +42,7 @@ namespace norririo.Printing.Startlist
         /// Rows come either from the container's alternative evaluation entries or from the given
         /// entries, never from both, and LineCount follows whichever list was chosen.
         /// </summary>
-        public ResultlistThrowContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer, PrintOptions options, RankType rt = RankType.GROUP, bool useAlternative = false)
+        public ResultlistThrowContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer, PrintOptions options, RankType rt = RankType.GroupRank, bool useAlternative = false)
         {
             this.printContainer = printContainer;
             this.heatgroup = hg;
@@ -54,7 +54,7 @@ namespace norririo.Printing.Startlist
             // entry.
             if (printContainer.AlternativeEvaluation != null)
             {
-                this.rankType = RankType.ALTERNATIVE;
+                this.rankType = RankType.AlternativeRank;
             }
 
             this.Type = PrintBlockType.Content;
@@ -115,7 +115,7 @@ namespace norririo.Printing.Startlist
                 currentEntry = this.orderedEntries[this.CurrentLineIndex];
             }
 
-            if (currentEntry.Type == EntryType.WITHOUT_EVALUATION)
+            if (currentEntry.Type == EntryType.WE)
             {
                 this.rt_Data.Cells[index, 0].RenderObject = new RenderText(
                     LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation", null, null),
@@ -126,7 +126,7 @@ namespace norririo.Printing.Startlist
             {
                 // With RankType.ALL or any type other than GROUP, ROUND or ALTERNATIVE, the rank
                 // cell stays empty.
-                if (this.rankType == RankType.GROUP || this.rankType == RankType.ROUND)
+                if (this.rankType == RankType.GroupRank || this.rankType == RankType.RoundRank)
                 {
                     if (currentEntry.HasFailState() == false)
                     {
@@ -136,12 +136,12 @@ namespace norririo.Printing.Startlist
                         // in brackets.
                         if (printContainer.Round.Classes.Count > 1 && printContainer.Class == null)
                         {
-                            if (this.rankType == RankType.GROUP)
+                            if (this.rankType == RankType.GroupRank)
                             {
                                 rankText = currentEntry.Grouprank.ToString();
                             }
 
-                            else if (this.rankType == RankType.ROUND)
+                            else if (this.rankType == RankType.RoundRank)
                             {
                                 rankText = currentEntry.Roundrank.ToString();
                             }
@@ -160,11 +160,11 @@ namespace norririo.Printing.Startlist
                                 rankText = currentEntry.Classrank.ToString() + " (" + currentEntry.Grouprank.ToString() + ")";
                             }
                         }
-                        else if (this.rankType == RankType.GROUP)
+                        else if (this.rankType == RankType.GroupRank)
                         {
                             rankText = currentEntry.Grouprank.ToString();
                         }
-                        else if (this.rankType == RankType.ROUND)
+                        else if (this.rankType == RankType.RoundRank)
                         {
                             rankText = currentEntry.Roundrank.ToString();
                         }
@@ -172,7 +172,7 @@ namespace norririo.Printing.Startlist
                         this.rt_Data.Cells[index, 0].RenderObject = new RenderText(rankText, boldFont, AlignHorzEnum.Right);
                     }
                 }
-                else if (this.rankType == RankType.ALTERNATIVE)
+                else if (this.rankType == RankType.AlternativeRank)
                 {
                     if (currentEntry.HasFailState() == false)
                     {
@@ -185,7 +185,7 @@ namespace norririo.Printing.Startlist
 
             this.rt_Data.Cells[index, 1].RenderObject = PrintHelper.getCompetitorBib(currentEntry);
             string name = currentEntry.Competitor.GetGdprFilteredName(_options.IgnoreGdpr);
-            if (currentEntry.Competitor.Warnings != competition.CompetitorWarnings.NONE)
+            if (currentEntry.Competitor.Warnings != competition.CompetitorWarnings.None)
             {
                 name += " " + currentEntry.Competitor.PrintWarningText;
             }
@@ -256,7 +256,7 @@ namespace norririo.Printing.Startlist
                 // group; entries without evaluation get "-" in place of the rank.
                 if (currentEntry.HeatGroup.Round.HeatGroups.Count > 1)
                 {
-                    if (currentEntry.Type != EntryType.WITHOUT_EVALUATION)
+                    if (currentEntry.Type != EntryType.WE)
                     {
                         this.rt_Data.Cells[index, 17].RenderObject = new RenderText(currentEntry.GrouprankObj.RankValue.ToString() + "./" + currentEntry.HeatGroup.VirtualOutputHeatNr.NumberToRoman(), PrintBlock.defaultfont, AlignHorzEnum.Right);
                     }

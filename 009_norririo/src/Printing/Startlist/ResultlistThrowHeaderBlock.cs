@@ -48,10 +48,10 @@ namespace norririo.Printing.Startlist
 
             this.PrintContainer = ptc;
             this.Class = ptc.Class;
-            this.Type = PrintBlockType.Block;
+            this.Type = PrintBlockType.Content;
 
             // Result-type events are laid out in landscape, all others in portrait.
-            if (this.round.Event.Type == EventType.RESULT)
+            if (this.round.Event.Type == EventType.Throw)
             {
                 this.Landscape = true;
             }

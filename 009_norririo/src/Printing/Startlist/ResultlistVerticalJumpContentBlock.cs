@@ -36,16 +36,16 @@ namespace norririo.Printing.Startlist
         /// EvaluationGroup ranking.
         /// </summary>
         public ResultlistVerticalJumpContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer,
-            PrintOptions options, RankType rt = RankType.Group, bool useAlternative = false)
+            PrintOptions options, RankType rt = RankType.GroupRank, bool useAlternative = false)
         {
             this.printContainer = printContainer;
             heatgroup = hg;
             rankType = rt;
             this._options = options;
-            Type = PrintBlockType.Data;
+            Type = PrintBlockType.Content;
             if (printContainer.AlternativeEvaluation != null)
             {
-                rankType = RankType.EvaluationGroup;
+                rankType = RankType.AlternativeRank;
             }
 
             this.useAlternative = useAlternative;
@@ -111,12 +111,12 @@ namespace norririo.Printing.Startlist
 
             // Attempt entries get a "without evaluation" label in place of a rank; entries with a
             // fail state get no rank at all.
-            if (currentEntry.Type == EntryType.Attempt)
+            if (currentEntry.Type == EntryType.WE)
             {
                 rt_Data.Cells[i, 0].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"),
                     boldFont, AlignHorzEnum.Right);
             }
-            else if ((rankType == RankType.Group || rankType == RankType.Round) && !currentEntry.HasFailState())
+            else if ((rankType == RankType.GroupRank || rankType == RankType.RoundRank) && !currentEntry.HasFailState())
             {
                 var s = "";
                 // With several classes and no class filter the group or round rank is shown; with
@@ -124,11 +124,11 @@ namespace norririo.Printing.Startlist
                 // brackets, e.g. "3 (7)".
                 if (printContainer.Round.Classes.Count > 1 && printContainer.Class == null)
                 {
-                    if (rankType == RankType.Group)
+                    if (rankType == RankType.GroupRank)
                     {
                         s = currentEntry.Grouprank.ToString();
                     }
-                    else if (rankType == RankType.Round)
+                    else if (rankType == RankType.RoundRank)
                     {
                         s = currentEntry.Roundrank.ToString();
                     }
@@ -144,18 +144,18 @@ namespace norririo.Printing.Startlist
                         s = currentEntry.Classrank + " (" + currentEntry.Grouprank + ")";
                     }
                 }
-                else if (rankType == RankType.Group)
+                else if (rankType == RankType.GroupRank)
                 {
                     s = currentEntry.Grouprank.ToString();
                 }
-                else if (rankType == RankType.Round)
+                else if (rankType == RankType.RoundRank)
                 {
                     s = currentEntry.Roundrank.ToString();
                 }
 
                 rt_Data.Cells[i, 0].RenderObject = new RenderText(s, boldFont, AlignHorzEnum.Right);
             }
-            else if (rankType == RankType.EvaluationGroup && !currentEntry.HasFailState())
+            else if (rankType == RankType.AlternativeRank && !currentEntry.HasFailState())
             {
                 // altEntry is null when useAlternative is false, so the rank cell then holds a
                 // null text.
@@ -165,7 +165,7 @@ namespace norririo.Printing.Startlist
             rt_Data.Cells[i, 1].RenderObject = PrintHelper.getCompetitorBib(currentEntry);
 
             var NameString = currentEntry.Competitor.GetGdprFilteredName(_options.IgnoreGdpr);
-            if (currentEntry.Competitor.Warnings != CompetitorWarnings.NONE)
+            if (currentEntry.Competitor.Warnings != CompetitorWarnings.None)
             {
                 NameString += " " + currentEntry.Competitor.PrintWarningText;
             }
@@ -215,7 +215,7 @@ namespace norririo.Printing.Startlist
             }
 
             rt_Data.Cells[i, 14].SpanCols = 2;
-            if (currentEntry.State == EntryState.Valid || currentEntry.State == EntryState.Undefined)
+            if (currentEntry.State == EntryState.Set || currentEntry.State == EntryState.Finished)
             {
                 if (currentEntry.Best == null)
                 {
@@ -231,7 +231,7 @@ namespace norririo.Printing.Startlist
                 // Roman numerals, e.g. "2./III"; attempt entries show "-" in place of the rank.
                 if (currentEntry.HeatGroup.Round.HeatGroups.Count > 1)
                 {
-                    if (currentEntry.Type != EntryType.Attempt)
+                    if (currentEntry.Type != EntryType.WE)
                     {
                         rt_Data.Cells[i, 17].RenderObject = new RenderText(
                             currentEntry.GrouprankObj.RankValue + "./" + TextHelper.NumberToRoman(currentEntry.HeatGroup.VirtualOutputHeatNr),

@@ -46,10 +46,10 @@ namespace norririo.Printing.Startlist
         {
             this.printContainer = printContainer;
             this.heatgroup = hg;
-            this.Type = PrintBlockType.Body;
+            this.Type = PrintBlockType.Content;
             // Ranked once here; LineCount and CurrentLineIndex both index this list, so it must
             // not be reordered or resized after construction.
-            this.orderedEntries = RankingAndOrdering.GetRanking(RankType.HeatGroupRunner, entries, this.printContainer.Round?.Event).ToList();
+            this.orderedEntries = RankingAndOrdering.GetRanking(RankType.GroupRank, entries, this.printContainer.Round?.Event).ToList();
             this.LineCount = this.orderedEntries.Count;
             this.Name = hg.ToString();
             // The grid has 19 base columns; the cell indexes 0 to 19 below and the header's column
@@ -71,7 +71,7 @@ namespace norririo.Printing.Startlist
             var entry = this.orderedEntries[this.CurrentLineIndex];
             // Start-list entries have no result yet, so the rank cell shows the "without
             // evaluation" text instead of a number.
-            if (entry.Type == EntryType.StartlistEntry)
+            if (entry.Type == EntryType.WE)
             {
                 this.rt_Data.Cells[rtLineIndex, 0].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), PrintBlock.boldFont, AlignHorzEnum.Right);
             }
@@ -205,8 +205,8 @@ namespace norririo.Printing.Startlist
 
             // Only pending or active entries have a mark, records, qualification and points; any
             // other state prints the localized state name instead.
-            if (entry.State == EntryState.PENDING
-                || entry.State == EntryState.ACTIVE)
+            if (entry.State == EntryState.Finished
+                || entry.State == EntryState.Set)
             {
                 if (entry.Best == null)
                 {
@@ -322,7 +322,7 @@ namespace norririo.Printing.Startlist
             this.printContainer = printContainer;
             this.round = round;
             this.rankType = rt;
-            this.Type = PrintBlockType.Body;
+            this.Type = PrintBlockType.Content;
             this._options = options;
             this.useAlternative = useAlternative;
 
@@ -361,15 +361,15 @@ namespace norririo.Printing.Startlist
                 ? (alternativeEntry = this.alternativeEntries[this.CurrentLineIndex]).SingleEntry
                 : this.orderedEntries[this.CurrentLineIndex];
 
-            if (entry.Type == EntryType.StartlistEntry)
+            if (entry.Type == EntryType.WE)
             {
                 this.rt_Data.Cells[rtLineIndex, 0].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), PrintBlock.boldFont, AlignHorzEnum.Right);
             }
-            else if (this.rankType == RankType.UrcRoundRankThenTime)
+            else if (this.rankType == RankType.RoundRank)
             {
                 this.rt_Data.Cells[rtLineIndex, 0].RenderObject = new RenderText(entry.Roundrank.ToString(), PrintBlock.boldFont, AlignHorzEnum.Right);
             }
-            else if (this.rankType == RankType.OverallRunnerClass)
+            else if (this.rankType == RankType.ClassRank)
             {
                 var rankstr = entry.Classrank.ToString();
                 // The overall rank is bracketed only when the round has several classes, e.g. "1
@@ -382,7 +382,7 @@ namespace norririo.Printing.Startlist
 
                 this.rt_Data.Cells[rtLineIndex, 0].RenderObject = new RenderText(rankstr, PrintBlock.boldFont, AlignHorzEnum.Right);
             }
-            else if (this.rankType == RankType.AlternativeRunnerOverall)
+            else if (this.rankType == RankType.AlternativeRank)
             {
                 this.rt_Data.Cells[rtLineIndex, 0].RenderObject =
                     new RenderText(alternativeEntry?.OutputRank.ToString(), PrintBlock.boldFont, AlignHorzEnum.Right);
@@ -463,8 +463,8 @@ namespace norririo.Printing.Startlist
             this.rt_Data.Cells[rtLineIndex, 14].SpanCols = 2;
             var additionalInfo = "";
 
-            if (entry.State == EntryState.PENDING
-    || entry.State == EntryState.ACTIVE)
+            if (entry.State == EntryState.Finished
+    || entry.State == EntryState.Set)
             {
                 if (entry.Best == null)
                 {
@@ -486,7 +486,7 @@ namespace norririo.Printing.Startlist
                 // heat", e.g. "2./III"; start-list entries show "-" for the rank.
                 if (entry.HeatGroup.Round.HeatGroups.Count > 1)
                 {
-                    if (entry.Type != EntryType.StartlistEntry)
+                    if (entry.Type != EntryType.WE)
                     {
                         this.rt_Data.Cells[rtLineIndex, 17].RenderObject = new RenderText($"{entry.GrouprankObj.RankValue}./{TextHelper.NumberToRoman(entry.HeatGroup.VirtualOutputHeatNr)}", PrintBlock.defaultfont, AlignHorzEnum.Right);
                     }
@@ -585,7 +585,7 @@ namespace norririo.Printing.Startlist
             this.Type = PrintBlockType.Header;
 
             // Only sprint events print in landscape; every other event type uses portrait.
-            if (this.round.Event.Type == EventType.Sprint)
+            if (this.round.Event.Type == EventType.SprintRun)
             {
                 this.Landscape = true;
             }

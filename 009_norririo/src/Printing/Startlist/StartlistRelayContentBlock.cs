@@ -31,7 +31,7 @@ namespace norririo.Printing.Startlist
         {
             this._options = options;
             heatgroup = hg;
-            Type = PrintBlockType.StandardTable;            
+            Type = PrintBlockType.Content;            
             // Only RealCompetingSingleEntries are listed; LineCount follows this count, so an
             // empty heat prints no lines.
             orderedEntries = heatgroup.RealCompetingSingleEntries.OrderBy(e => e.HeatPosition).ThenBy(e=>e.HeatSubPosition).ToList();
@@ -53,8 +53,8 @@ namespace norririo.Printing.Startlist
             rt_Template.Cols[8].Width = new Unit(2, UnitTypeEnum.Inch);
             // Column 9 holds the previous-round result and only gets a width in the two Preround
             // modes that fill it.
-            if (options.ValueSelection == ValueSelection.Preround ||
-                _options.ValueSelection == ValueSelection.PreroundAll)
+            if (options.ValueSelection == ValueSelection.SBandPBWithRankingAndPreRound ||
+                _options.ValueSelection == ValueSelection.SBandPBAndPreRound)
             {
                 rt_Template.Cols[9].Width = new Unit(2, UnitTypeEnum.Inch);
             }
@@ -82,7 +82,7 @@ namespace norririo.Printing.Startlist
             String athleteName = entry.Competitor.Name;
             // Warning and lane-infringement markers are appended to the name so they print in the
             // same bold cell.
-            if (entry.Competitor.Warnings != CompetitorWarnings.No)
+            if (entry.Competitor.Warnings != CompetitorWarnings.None)
             {
                 athleteName += " " + entry.Competitor.PrintWarningText;
             }
@@ -91,7 +91,7 @@ namespace norririo.Printing.Startlist
                 athleteName += " " + NorririoLocExtension.GetLocalizedValue<String>("norririo.resources:printing:LaneInfringement_WarningCode");
             }
             // Wild-card entries get a localized "without evaluation" suffix after the name.
-            if (entry.Type == EntryType.wildCard)
+            if (entry.Type == EntryType.WE)
             {
                 rt_Data.Cells[rowIndex, 1].RenderObject = new RenderText(athleteName + " (" + LocExtension.GetLocalizedValue<String>("norririo.resources:printing:without_evaluation") + ")", boldFont);
             }
@@ -123,7 +123,7 @@ namespace norririo.Printing.Startlist
 
                     rt_Data.Cells[rowIndex, 8].RenderObject = new RenderText(pbValueString, defaultfont, AlignHorzEnum.Center);
                 }
-                else if (_options.ValueSelection == ValueSelection.SBandPBWithDetails)
+                else if (_options.ValueSelection == ValueSelection.SBandPBWithRanking)
                 {
                     string sbValueString = (String)bestConverter.Convert(entry.Seasonbest, typeof(String), entry, null);
                     if (entry.SeasonBestRank.HasValue)
@@ -142,7 +142,7 @@ namespace norririo.Printing.Startlist
                     }
 
                     rt_Data.Cells[rowIndex, 8].RenderObject = new RenderText(pbValueString, defaultfont, AlignHorzEnum.Center);
-                }else if ( _options.ValueSelection == ValueSelection.Preround)
+                }else if ( _options.ValueSelection == ValueSelection.SBandPBWithRankingAndPreRound)
                 {
                     string sbValueString = (String)bestConverter.Convert(entry.Seasonbest, typeof(String), entry, null);
                     if (entry.SeasonBestRank.HasValue)
@@ -170,7 +170,7 @@ namespace norririo.Printing.Startlist
                         }
                     }
                 }
-                else if (_options.ValueSelection == ValueSelection.PreroundAll)
+                else if (_options.ValueSelection == ValueSelection.SBandPBAndPreRound)
                 {
                     // PreroundAll prints plain season and personal bests without rank or year,
                     // unlike Preround.
@@ -191,7 +191,7 @@ namespace norririo.Printing.Startlist
                         }
                     }
                 }
-                else if (_options.ValueSelection == ValueSelection.Qualification)
+                else if (_options.ValueSelection == ValueSelection.PreRoundOnly)
                 {
                     if (entry.Round.PreviousRound != null)
                     {

@@ -58,8 +58,8 @@ namespace norririo.Printing.Startlist
             rt_top.Cols[6].Width = new Unit(0.3, UnitTypeEnum.Inch);
             rt_top.Cols[7].Width = new Unit(2, UnitTypeEnum.Inch);
             rt_top.Cols[8].Width = new Unit(2, UnitTypeEnum.Inch);
-            if (_options.ValueSelection == ValueSelection.Preround ||
-                _options.ValueSelection == ValueSelection.PreroundAll)
+            if (_options.ValueSelection == ValueSelection.SBandPBWithRankingAndPreRound ||
+                _options.ValueSelection == ValueSelection.SBandPBAndPreRound)
             {
                 rt_top.Cols[9].Width = new Unit(2, UnitTypeEnum.Inch);
             }
@@ -116,19 +116,19 @@ namespace norririo.Printing.Startlist
             if (_options.ValueSelection != ValueSelection.None)
             {
                 if (_options.ValueSelection == ValueSelection.SBandPB ||
-                    _options.ValueSelection == ValueSelection.SBandPBWithDetails)
+                    _options.ValueSelection == ValueSelection.SBandPBWithRanking)
                 {
                     rt_top.Cells[0, 7].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<String>("norririo.resources:printing:sb"), boldFont, AlignHorzEnum.Center);
                     rt_top.Cells[0, 8].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<String>("norririo.resources:printing:pb"), boldFont, AlignHorzEnum.Center);
                 }
-                else if (_options.ValueSelection == ValueSelection.Preround ||
-                        _options.ValueSelection == ValueSelection.PreroundAll)
+                else if (_options.ValueSelection == ValueSelection.SBandPBWithRankingAndPreRound ||
+                        _options.ValueSelection == ValueSelection.SBandPBAndPreRound)
                 {
                     rt_top.Cells[0, 7].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<String>("norririo.resources:printing:sb"), boldFont, AlignHorzEnum.Center);
                     rt_top.Cells[0, 8].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<String>("norririo.resources:printing:pb"), boldFont, AlignHorzEnum.Center);
                     rt_top.Cells[0, 9].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<String>("norririo.resources:printing:preround_short"), boldFont, AlignHorzEnum.Center);
                 }
-                else if (_options.ValueSelection == ValueSelection.Qualification)
+                else if (_options.ValueSelection == ValueSelection.PreRoundOnly)
                 {
                     rt_top.Cells[0, 7].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<String>("norririo.resources:printing:preround_short"), boldFont, AlignHorzEnum.Center);
                     rt_top.Cells[0, 8].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<String>("norririo.resources:printing:info"), boldFont, AlignHorzEnum.Center);

@@ -21,7 +21,7 @@ namespace norririo.Printing.Startlist
 			// This is the first header of the heat group, not a continuation, so the athlete-count
 			// heading is built with Continue false.
 			Continue = false;
-			Type = PrintBlockType.Singleheader;
+			Type = PrintBlockType.Header;
 		}
 
 		public override RenderObject getContentBlock() {
@@ -56,7 +56,7 @@ namespace norririo.Printing.Startlist
 			table.Cols[9].Width = new Unit(2, UnitTypeEnum.Cm);
 			// Column 10 exists only for End and EndWindSpeed, matching the third value header set
 			// for those selections further down.
-			if (_options.ValueSelection == ValueSelection.End || _options.ValueSelection == ValueSelection.EndWindSpeed)
+			if (_options.ValueSelection == ValueSelection.SBandPBAndPreRound || _options.ValueSelection == ValueSelection.SBandPBWithRankingAndPreRound)
 				table.Cols[10].Width = new Unit(2, UnitTypeEnum.Cm);
 			// Only the header row gets border linings here.
 			PrintBlock.SetBorderLinings(table.Rows[0]);
@@ -98,14 +98,14 @@ namespace norririo.Printing.Startlist
 			// personal best. End adds the pre-round value. Qualification shows pre-round and info.
 			// Any other non-None value shows ev and info.
 			if (_options.ValueSelection != ValueSelection.None)
-				if (_options.ValueSelection == ValueSelection.SB || _options.ValueSelection == ValueSelection.OM) {
+				if (_options.ValueSelection == ValueSelection.SBandPB || _options.ValueSelection == ValueSelection.SBandPBWithRanking) {
 					table.Cells[0, 8].RenderObject = new RenderText("norririo.resources:printing:sb".GetLocalizedValue<string>(), norririo.resources.Printing.PrintBlock.boldFont, AlignHorzEnum.Center);
 					table.Cells[0, 9].RenderObject = new RenderText("norririo.resources:printing:pb".GetLocalizedValue<string>(), norririo.resources.Printing.PrintBlock.boldFont, AlignHorzEnum.Center);
-				} else if (_options.ValueSelection == ValueSelection.End || _options.ValueSelection == ValueSelection.EndWindSpeed) {
+				} else if (_options.ValueSelection == ValueSelection.SBandPBAndPreRound || _options.ValueSelection == ValueSelection.SBandPBWithRankingAndPreRound) {
 					table.Cells[0, 8].RenderObject = new RenderText("norririo.resources:printing:sb".GetLocalizedValue<string>(), norririo.resources.Printing.PrintBlock.boldFont, AlignHorzEnum.Center);
 					table.Cells[0, 9].RenderObject = new RenderText("norririo.resources:printing:pb".GetLocalizedValue<string>(), norririo.resources.Printing.PrintBlock.boldFont, AlignHorzEnum.Center);
 					table.Cells[0, 10].RenderObject = new RenderText("norririo.resources:printing:preround_short".GetLocalizedValue<string>(), norririo.resources.Printing.PrintBlock.boldFont, AlignHorzEnum.Center);
-				} else if (_options.ValueSelection == ValueSelection.Qualification) {
+				} else if (_options.ValueSelection == ValueSelection.PreRoundOnly) {
 					table.Cells[0, 8].RenderObject = new RenderText("norririo.resources:printing:preround_short".GetLocalizedValue<string>(), norririo.resources.Printing.PrintBlock.boldFont, AlignHorzEnum.Center);
 					table.Cells[0, 9].RenderObject = new RenderText("norririo.resources:printing:info".GetLocalizedValue<string>(), norririo.resources.Printing.PrintBlock.boldFont, AlignHorzEnum.Center);
 				} else {

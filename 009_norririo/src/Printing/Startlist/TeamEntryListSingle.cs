@@ -25,7 +25,7 @@ namespace norririo.Printing.Startlist
             // page through them.
             TeamEntries = club.getTeams().SelectMany(t => t.MultiEntries).ToList();
             LineHeight = 3;
-            Type = PrintBlockType.FORCETOPRINT;
+            Type = PrintBlockType.Content;
         }
 
         public Club Club { get; set; }
@@ -75,10 +75,10 @@ namespace norririo.Printing.Startlist
                     case CompetitorSorting.Bib:
                         // false sorts before true, so non-female members come first, then bib or
                         // name decides within each group.
-                        rms = rms.OrderBy(rm => rm.Competitor.Type == CompetitorType.FEMALE).ThenBy(rm => rm.Competitor.NumericBib).ToList();
+                        rms = rms.OrderBy(rm => rm.Competitor.Gender == Gender.Female).ThenBy(rm => rm.Competitor.NumericBib).ToList();
                         break;
                     case CompetitorSorting.Name:
-                        rms = rms.OrderBy(rm => rm.Competitor.Type == CompetitorType.FEMALE).ThenBy(rm => rm.Competitor.Name).ToList();
+                        rms = rms.OrderBy(rm => rm.Competitor.Gender == Gender.Female).ThenBy(rm => rm.Competitor.Name).ToList();
                         break;
                 }
 
@@ -132,7 +132,7 @@ namespace norririo.Printing.Startlist
         public TeamEntrylistSingleHeaderBlock(Club club)
         {
             Club = club;
-            Type = PrintBlockType.TOPOFPAGE;
+            Type = PrintBlockType.Header;
         }
 
         public Club Club { get; set; }

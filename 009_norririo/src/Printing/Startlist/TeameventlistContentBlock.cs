@@ -37,7 +37,7 @@ namespace norririo.Printing.Startlist
             this.singleEntries = singleEntries;
             this.parentEntry = parentEntry;
             this.untilEvent = untilEvent;
-            Type = PrintBlockType.list;
+            Type = PrintBlockType.Content;
             this.countedEntries = countedEntries;
             this.scratchedEntries = scratchedEntries;
 
@@ -81,7 +81,7 @@ namespace norririo.Printing.Startlist
                 string eventname = singleEntry.Round.Event.Name;
                 if (singleEntry.Round.Event.Rounds.Count > 1)
                     eventname += " (" + singleEntry.Round.Name + ")";
-                if (parentEntry.Round.Event.Gender == Gender.MIXED)
+                if (parentEntry.Round.Event.Gender == Gender.Mixed)
                     eventname += " (" + singleEntry.Class.Short + ")";
                 var joker = parentEntry.JokerEvents.FirstOrDefault(je => je.Evt == singleEntry.Round.Event);
                 bool strikeout = false;
@@ -125,7 +125,7 @@ namespace norririo.Printing.Startlist
                     }
                     // Until the round is past the official start list, the result and points cells
                     // stay blank. The rows are still printed so the list keeps its layout.
-                    if (singleEntry.Round.State <= RoundState.STARTLIST_OFFICAL)
+                    if (singleEntry.Round.State <= RoundState.StartlistOfficial)
                     {
                         resultstring = " ";
                         multistring = " ";
@@ -167,7 +167,7 @@ namespace norririo.Printing.Startlist
             foreach (var ei in notusedEvents)
             {
                 string eventname = ei.Evt.Name;
-                if (parentEntry.Round.Event.Gender == Gender.MIXED)
+                if (parentEntry.Round.Event.Gender == Gender.Mixed)
                     eventname += " (" + ei.Evt.getClassesString() + ")";
                 table.Cells[j, 1].RenderObject = new RenderText(eventname, defaultfont, AlignHorzEnum.Left);
                 table.Cells[j, 3].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:no_competitor"), defaultfont, AlignHorzEnum.Left);

@@ -16,7 +16,7 @@ namespace norririo.Printing.Startlist
             this.entry = entry;
             this.multipoints = multipoints;
             this.untilEvent = untilEvent;
-            Type = PrintBlockType.SubheaderBlock;
+            Type = PrintBlockType.SubHeader;
             Name = entry.ToString();
             // This starts false and is only set to true in getContentWithHeight, so once set it
             // stays true for later calls.
@@ -55,7 +55,7 @@ namespace norririo.Printing.Startlist
             rt.Cols[7].Width = new Unit(3);
             rt.Name = "rtData";
             rt.BreakAfter = BreakEnum.None;
-            if (entry.Type == EntryType.WithoutEvaluation)
+            if (entry.Type == EntryType.WE)
             {
                 rt.Cells[0, 0].RenderObject = new RenderText("printing:without_evaluation".Localize(), boldFont, AlignHorzEnum.Center);
             }

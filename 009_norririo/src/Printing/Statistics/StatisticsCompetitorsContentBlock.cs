@@ -68,7 +68,7 @@ namespace norririo.Printing.Statistics
                 rt_Data.Cells[r, 0].RenderObject = new RenderText(club.Name, defaultfont, AlignHorzEnum.Left);
                 // lineSum carries over between calls, so it has to be reset for each club.
                 lineSum = 0;
-                v = club.Competitors.Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Participant);
+                v = club.Competitors.Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Single);
                 
                 // The date filter compares only the Date part, so the time of day of a round never
                 // matters. A competitor with several entries that day is still counted once.
@@ -76,79 +76,79 @@ namespace norririo.Printing.Statistics
                 {
                     v = club.Competitors.Where(c => 
                         c.SingleEntries.Any(
-                            se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Participant);
+                            se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Single);
                 }
                 
                 lineSum += v;
                 rt_Data.Cells[r, 1].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-                v = club.Competitors.Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Participant);
+                v = club.Competitors.Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Single);
                 if (_dt.HasValue)
                 {
                     v = club.Competitors.Where(c => c.SingleEntries.Any(
-                        se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Participant);
+                        se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Single);
                 }
                 
                 lineSum += v;
                 rt_Data.Cells[r, 2].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
                 // The participant total goes to its own column but is not added to lineSum,
                 // because the gender counts above already were.
-                v = club.Competitors.Count(c => c.Type == CompetitorType.Participant);
+                v = club.Competitors.Count(c => c.Type == CompetitorType.Single);
                 if (_dt.HasValue)
                 {
                     v = club.Competitors.Where(c => c.SingleEntries.Any(
-                            se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Type == CompetitorType.Participant);
+                            se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Type == CompetitorType.Single);
                 }
                 
                 rt_Data.Cells[r, 3].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-                v = club.Competitors.Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Coach);
+                v = club.Competitors.Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Relay);
                 if (_dt.HasValue)
                 {
                     v = club.Competitors.Where(c => c.SingleEntries.Any(
                         se => se.Round.Date.Date == _dt.Value.Date)).Count(c =>
-                        c.Gender == Gender.Male && c.Type == CompetitorType.Coach);
+                        c.Gender == Gender.Male && c.Type == CompetitorType.Relay);
                 }
                 
                 lineSum += v;
                 rt_Data.Cells[r, 4].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-                v = club.Competitors.Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Coach);
+                v = club.Competitors.Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Relay);
                 if (_dt.HasValue)
                 {
                     v = club.Competitors.Where(c => c.SingleEntries.Any(
                         se => se.Round.Date.Date == _dt.Value.Date)).Count(c =>
-                        c.Gender == Gender.Female && c.Type == CompetitorType.Coach);
+                        c.Gender == Gender.Female && c.Type == CompetitorType.Relay);
                 }
                 
                 lineSum += v;
                 rt_Data.Cells[r, 5].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-                // Coaches with Gender.Other get their own column, and they are included in
+                // Coaches with Gender.Mixed get their own column, and they are included in
                 // lineSum.
-                v = club.Competitors.Count(c => c.Gender == Gender.Other && c.Type == CompetitorType.Coach);
+                v = club.Competitors.Count(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Relay);
                 if (_dt.HasValue)
                 {
                     v = club.Competitors.Where(c => c.SingleEntries.Any(
                         se => se.Round.Date.Date == _dt.Value.Date)).Count(c =>
-                        c.Gender == Gender.Other && c.Type == CompetitorType.Coach);
+                        c.Gender == Gender.Mixed && c.Type == CompetitorType.Relay);
                 }
                 
                 lineSum += v;
                 rt_Data.Cells[r, 6].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
                 // As with participants, the coach total is shown but not added, so coaches are not
                 // counted twice.
-                v = club.Competitors.Count(c => c.Type == CompetitorType.Coach);
+                v = club.Competitors.Count(c => c.Type == CompetitorType.Relay);
                 if (_dt.HasValue)
                 {
                     v = club.Competitors.Where(c => c.SingleEntries.Any(
                         se => se.Round.Date.Date == _dt.Value.Date)).Count(c =>
-                        c.Type == CompetitorType.Coach);
+                        c.Type == CompetitorType.Relay);
                 }
                 
                 rt_Data.Cells[r, 7].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-                v = club.Competitors.Count(c => c.Type == CompetitorType.Jury);
+                v = club.Competitors.Count(c => c.Type == CompetitorType.Team);
                 if (_dt.HasValue)
                 {
                     // Jury members are filtered by Entries rather than SingleEntries.
                     v = club.Competitors.Where(c => c.Entries.Any(
-                        se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Type == CompetitorType.Jury);
+                        se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Type == CompetitorType.Team);
                 }
                 
                 lineSum += v;
@@ -178,75 +178,75 @@ namespace norririo.Printing.Statistics
             
             // Sums count over competition.Competitors directly, not by adding up the club rows
             // above.
-            v = this.competition.Competitors.Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Participant);
+            v = this.competition.Competitors.Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Single);
             if (_dt.HasValue)
             {
                 v = this.competition.Competitors.Where(c => c.SingleEntries.Any(
-                    se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Participant);
+                    se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Single);
             }
             
             rt_Data.Cells[r, 1].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-            v = this.competition.Competitors.Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Participant);
+            v = this.competition.Competitors.Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Single);
             if (_dt.HasValue)
             {
                 v = this.competition.Competitors.Where(c => c.SingleEntries.Any(
-                    se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Participant);
+                    se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Single);
             }
             
             rt_Data.Cells[r, 2].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-            v = this.competition.Competitors.Count(c => c.Type == CompetitorType.Participant);
+            v = this.competition.Competitors.Count(c => c.Type == CompetitorType.Single);
             if (_dt.HasValue)
             {
                 v = this.competition.Competitors.Where(c => c.SingleEntries.Any(
-                    se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Type == CompetitorType.Participant);
+                    se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Type == CompetitorType.Single);
             }
             
             // The participant total is the one added here, in place of the separate gender counts.
             lineSum += v;
             rt_Data.Cells[r, 3].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-            v = this.competition.Competitors.Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Coach);
+            v = this.competition.Competitors.Count(c => c.Gender == Gender.Male && c.Type == CompetitorType.Relay);
             if (_dt.HasValue)
             {
                 v = this.competition.Competitors.Where(c => c.SingleEntries.Any(
                     se => se.Round.Date.Date == _dt.Value.Date)).Count(c =>
-                    c.Gender == Gender.Male && c.Type == CompetitorType.Coach);
+                    c.Gender == Gender.Male && c.Type == CompetitorType.Relay);
             }
             
             rt_Data.Cells[r, 4].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-            v = this.competition.Competitors.Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Coach);
+            v = this.competition.Competitors.Count(c => c.Gender == Gender.Female && c.Type == CompetitorType.Relay);
             if (_dt.HasValue)
             {
                 v = this.competition.Competitors.Where(c => c.SingleEntries.Any(
                     se => se.Round.Date.Date == _dt.Value.Date)).Count(c =>
-                    c.Gender == Gender.Female && c.Type == CompetitorType.Coach);
+                    c.Gender == Gender.Female && c.Type == CompetitorType.Relay);
             }
             
             rt_Data.Cells[r, 5].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-            v = this.competition.Competitors.Count(c => c.Gender == Gender.Other && c.Type == CompetitorType.Coach);
+            v = this.competition.Competitors.Count(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Relay);
             if (_dt.HasValue)
             {
                 v = this.competition.Competitors.Where(c => c.SingleEntries.Any(
                     se => se.Round.Date.Date == _dt.Value.Date)).Count(c =>
-                    c.Gender == Gender.Other && c.Type == CompetitorType.Coach);
+                    c.Gender == Gender.Mixed && c.Type == CompetitorType.Relay);
             }
             
             rt_Data.Cells[r, 6].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-            v = this.competition.Competitors.Count(c => c.Type == CompetitorType.Coach);
+            v = this.competition.Competitors.Count(c => c.Type == CompetitorType.Relay);
             if (_dt.HasValue)
             {
                 v = this.competition.Competitors.Where(c => c.SingleEntries.Any(
                     se => se.Round.Date.Date == _dt.Value.Date)).Count(c =>
-                    c.Type == CompetitorType.Coach);
+                    c.Type == CompetitorType.Relay);
             }
             
             // Likewise the coach total is added, while columns 4 to 6 are only displayed.
             lineSum += v;
             rt_Data.Cells[r, 7].RenderObject = new RenderText($"{v}", defaultfont, AlignHorzEnum.Right);
-            v = this.competition.Competitors.Count(c => c.Type == CompetitorType.Jury);
+            v = this.competition.Competitors.Count(c => c.Type == CompetitorType.Team);
             if (_dt.HasValue)
             {
                 v = this.competition.Competitors.Where(c => c.Entries.Any(
-                    se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Type == CompetitorType.Jury);
+                    se => se.Round.Date.Date == _dt.Value.Date)).Count(c => c.Type == CompetitorType.Team);
             }
             
             lineSum += v;

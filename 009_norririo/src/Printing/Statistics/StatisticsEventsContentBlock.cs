@@ -34,7 +34,7 @@ namespace norririo.Printing.Statistics
 			this.competition = competition;
 			LineHeight = normalLineHeight;
 			Landscape = true;
-			Type = r6.PrintBlockType.Statistics;
+			Type = r6.PrintBlockType.Content;
 			// Single events sharing a Name, e.g. one per age class, collapse to the first by
 			// Order.
 			this.singleEvents = (from e in competition.Events

@@ -18,7 +18,7 @@ namespace norririo.Printing.Statistics
         public StatisticsEventsHeaderBlock(Competition competition = null)
         {
             this.competition = competition;
-            this.Type = PrintBlockType.Singleline;
+            this.Type = PrintBlockType.Content;
             this.Landscape = true;
 
             // Classes are copied once here, so classes added to the competition later do not

@@ -70,40 +70,40 @@ namespace norririo.Printing.Statistics
 
                 // Counts entries, not distinct people. An athlete entered in three first-round
                 // events adds 3.
-                counted = club.Competitors.Where(c => c.Gender == Gender.None && c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = club.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
                     // The unfiltered count above is replaced, not narrowed, when a day is set. The
                     // time of day in _dt is dropped, so a Round.Date only matches if it also has
                     // no time part.
-                    counted = club.Competitors.Where(c => c.Gender == Gender.None && c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = club.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 // The club total in column 8 adds columns 1, 2, 4, 5 and 6. Columns 3 and 7 are
                 // shown but not added in.
                 lineSum += counted;
                 rt_Data.Cells[i, 1].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
-                counted = club.Competitors.Where(c => c.Gender == Gender.Male && c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = club.Competitors.Where(c => c.Gender == Gender.Male && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = club.Competitors.Where(c => c.Gender == Gender.Male && c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = club.Competitors.Where(c => c.Gender == Gender.Male && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 lineSum += counted;
                 rt_Data.Cells[i, 2].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
                 // Takes persons of every gender, so this column counts all person entries,
                 // including genders with no column of their own.
-                counted = club.Competitors.Where(c => c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = club.Competitors.Where(c => c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = club.Competitors.Where(c => c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = club.Competitors.Where(c => c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 rt_Data.Cells[i, 3].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
-                counted = club.Competitors.Where(c => c.Gender == Gender.None && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = club.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = club.Competitors.Where(c => c.Gender == Gender.None && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = club.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 lineSum += counted;
                 rt_Data.Cells[i, 4].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
@@ -153,33 +153,33 @@ namespace norririo.Printing.Statistics
 
                 // Summary figures are counted from competition.Competitors directly, not by adding
                 // up the club rows above.
-                counted = competition.Competitors.Where(c => c.Gender == Gender.None && c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = competition.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = competition.Competitors.Where(c => c.Gender == Gender.None && c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = competition.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 rt_Data.Cells[i, 1].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
-                counted = competition.Competitors.Where(c => c.Gender == Gender.Male && c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = competition.Competitors.Where(c => c.Gender == Gender.Male && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = competition.Competitors.Where(c => c.Gender == Gender.Male && c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = competition.Competitors.Where(c => c.Gender == Gender.Male && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 rt_Data.Cells[i, 2].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
-                counted = competition.Competitors.Where(c => c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = competition.Competitors.Where(c => c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = competition.Competitors.Where(c => c.Type == CompetitorType.Person).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = competition.Competitors.Where(c => c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 // One of the two values that make up the summary total in column 8.
                 lineSum += counted;
                 rt_Data.Cells[i, 3].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
-                counted = competition.Competitors.Where(c => c.Gender == Gender.None && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = competition.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = competition.Competitors.Where(c => c.Gender == Gender.None && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = competition.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 rt_Data.Cells[i, 4].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 

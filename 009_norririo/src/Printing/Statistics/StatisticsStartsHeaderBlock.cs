@@ -20,7 +20,7 @@ namespace norririo.Printing.Statistics
         public StatisticsStartsHeaderBlock(Competition competition = null, DateTime? dt = null)
         {
             this.competition = competition;
-            this.Type = PrintBlockType.HeaderOfScrollableDocument;
+            this.Type = PrintBlockType.Header;
             _dt = dt;
         }
 

@@ -23,7 +23,7 @@ namespace norririo.Printing.SwissStartFee
 		public SwissStartFeeContentBlock(Competition competition)
 		{
 			this.competition = competition;
-			Type = PrintBlockType.CONTENT;
+			Type = PrintBlockType.Content;
 			// Clubs are sorted by name once here, so the line index maps to the same club on every
 			// call.
 			clubs = new List<Club>(from  c in competition.Clubs

@@ -16,7 +16,7 @@ namespace norririo.Printing.SwissStartFee
 		public SwissStartFeeHeaderBlock( Competition competition = null)
         {
 			this.competition = competition;
-			Type = PrintBlockType.HEADER;
+			Type = PrintBlockType.Header;
 		}
 
 		/// <summary>

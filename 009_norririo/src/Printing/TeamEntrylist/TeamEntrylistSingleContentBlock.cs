@@ -84,10 +84,10 @@ namespace norririo.Printing.TeamEntrylist
                 case CompetitorSorting.Bib:
                     // Members of competitor type R are sorted after all others, then by bib and
                     // then by name.
-                    RelayMembers = RelayMembers.OrderBy(rm => rm.Competitor.Type == CompetitorType.R).ThenBy(rm => rm.Competitor.NumericBib).ThenBy(rm => rm.Competitor.Name).ToList();
+                    RelayMembers = RelayMembers.OrderBy(rm => rm.Competitor.Type == CompetitorType.Relay).ThenBy(rm => rm.Competitor.NumericBib).ThenBy(rm => rm.Competitor.Name).ToList();
                     break;
                 case CompetitorSorting.Name:
-                    RelayMembers = RelayMembers.OrderBy(rm => rm.Competitor.Type == CompetitorType.R).ThenBy(rm => rm.Competitor.Name).ToList();
+                    RelayMembers = RelayMembers.OrderBy(rm => rm.Competitor.Type == CompetitorType.Relay).ThenBy(rm => rm.Competitor.Name).ToList();
                     break;
             }
 
@@ -111,7 +111,7 @@ namespace norririo.Printing.TeamEntrylist
 
                 // For type R members, each relay entry adds an extra row below the member with the
                 // relay area spanning columns 1 to 4. The member row gets extra top space.
-                if (rm.Competitor.Type == CompetitorType.R)
+                if (rm.Competitor.Type == CompetitorType.Relay)
                 {
                     foreach (Entry e in entries.Where(e => e.Round.Event.IsRelayEvent))
                     {

@@ -110,7 +110,7 @@ namespace norririo.Printing.Teameventlist
                         eventname += " (" + entry.Round.Name + ")";
                     }
 
-                    if (parentEntry.Round.Event.Gender == Gender.Other)
+                    if (parentEntry.Round.Event.Gender == Gender.Mixed)
                     {
                         eventname += " (" + entry.Class.Short + ")";
                     }
@@ -262,7 +262,7 @@ namespace norririo.Printing.Teameventlist
                     EventItem currEventItem = _notusedEvents.ToList()[CurrentLineIndex - singleEntries.Count];
                     string eventname = currEventItem.Evt.Name;
 
-                    if (parentEntry.Round.Event.Gender == Gender.Other)
+                    if (parentEntry.Round.Event.Gender == Gender.Mixed)
                     {
                         eventname += " (" + currEventItem.Evt.getClassesString(false, true, true) + ")";
                     }

@@ -27,7 +27,7 @@ namespace norririo.Printing.Teameventlist
         {
             this.round = round;
             this.untilEvent = untilEvent;
-            Type = PrintBlockType.CompetitionHeader;
+            Type = PrintBlockType.Header;
             Continue = false;
             AlternativeEvaluation = altEval;
             WithoutDetails = withoutDetails;

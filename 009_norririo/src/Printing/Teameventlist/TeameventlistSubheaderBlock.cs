@@ -24,7 +24,7 @@ namespace norririo.Printing.Teameventlist
             this.entry = entry;
             this.multipoints = multipoints;
             this.untilEvent = untilEvent;
-            this.Type = PrintBlockType.Subheader;
+            this.Type = PrintBlockType.SubHeader;
             this.Name = entry.ToString();
             Continue = false;
 
@@ -59,7 +59,7 @@ namespace norririo.Printing.Teameventlist
 
             // Entries of type Wertung get a "without evaluation" label instead of a rank, even
             // when they are in a fail state.
-            if (entry.Type == EntryType.Wertung)
+            if (entry.Type == EntryType.WE)
             {
                 innerTable.Cells[0, 0].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), PrintBlock.boldFont, AlignHorzEnum.Center);
             }

@@ -22,7 +22,7 @@ namespace norririo.Printing.Timetable
             this.printCrt = printCrt;
             ttBlock = ttblock;
             this.printHeats = printHeats;
-            this.Type = PrintBlockType.TableLinebased;
+            this.Type = PrintBlockType.Content;
             this.LineCount = ttblock.OrderedLines.Count;
             this.hideStatus = hideStatus;
             this.rt_Template = new RenderTable();

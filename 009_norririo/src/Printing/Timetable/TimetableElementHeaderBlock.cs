@@ -22,7 +22,7 @@ namespace norririo.Printing.Timetable
             ttBlock = ttblock;
             this.printHeats = printHeats;
             // BlockbasedNoBreak keeps the title and caption row together on one page.
-            this.Type = PrintBlockType.BlockbasedNoBreak;
+            this.Type = PrintBlockType.Content;
             this.hideStatus = hideStatus;
         }
 

@@ -23,7 +23,7 @@ namespace norririo.Printing.Timetable
             this.printCrt = printCrt;
             // The sort makes equal start times print in a stable, readable order.
             this.HeatGroups = HeatGroups.OrderBy(r => r.Time).ThenBy(hg => hg.Round.Event.Name).ThenBy(hg => hg.Round.Name).ThenBy(hg => hg.Name).ToList();
-            this.Type = PrintBlockType.TableLinebased;
+            this.Type = PrintBlockType.Content;
             this.lastindex = 0;
         }
 
@@ -61,7 +61,7 @@ namespace norririo.Printing.Timetable
 
                 // A group set to HeatSet but with no competing entries gets a separate
                 // pseudo-state text.
-                if(hg.State == competition.HeatgroupState.HeatSet && hg.RealCompetingSingleEntries.Count == 0)
+                if(hg.State == Dradetra.Athletics.Enums.HeatgroupState.HeatSet && hg.RealCompetingSingleEntries.Count == 0)
                             hgState = LocExtension.GetLocalizedValue<string>("norririo.resources:printing:HeatgroupPseudoState_HeatSet");
 
                 rt.Cells[linectr, 4].RenderObject = new RenderText(hgState, PrintBlock.defaultfont);

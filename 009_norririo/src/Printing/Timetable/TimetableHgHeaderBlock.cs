@@ -21,7 +21,7 @@ namespace norririo.Printing.Timetable
         {
             this.printCrt = printCrt;
             this.Heatgroups = Heatgroups;
-            this.Type = PrintBlockType.BlockbasedNoBreak;
+            this.Type = PrintBlockType.Content;
         }
 
         public override C1.C1Preview.RenderObject getContentBlock()

@@ -23,7 +23,7 @@ namespace norririo.Printing.Timetable
             // Only StartTime is sorted on; OrderBy is stable, so rounds with equal times keep
             // their input order.
             this.RoundItems = Rounds.OrderBy(r => r.StartTime).ToList();
-            this.Type = PrintBlockType.TableLinebased;
+            this.Type = PrintBlockType.Content;
             this.lastindex = 0;
         }
 

@@ -22,7 +22,7 @@ namespace norririo.Printing.Timetable
             this.printCrt = printCrt;
             this.Rounds = Rounds;
             // No-break type keeps title and captions on one page.
-            this.Type = PrintBlockType.BlockbasedNoBreak;
+            this.Type = PrintBlockType.Content;
         }
 
         public override C1.C1Preview.RenderObject getContentBlock()

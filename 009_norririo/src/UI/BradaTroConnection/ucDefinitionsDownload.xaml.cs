@@ -63,7 +63,7 @@ namespace norririo.UI.BradaTroConnection
         }
 
         public static readonly DependencyProperty AlabusServerProperty =
-            DependencyProperty.Register("AlabusServer", typeof(AlabusServer), typeof(ucDefinitionsDownload), new PropertyMetadata(AlabusServer.LIVE));
+            DependencyProperty.Register("AlabusServer", typeof(AlabusServer), typeof(ucDefinitionsDownload), new PropertyMetadata(AlabusServer.Live));
 
         private readonly TimeSpan searchDelay = TimeSpan.FromMilliseconds(250);
         readonly BradaTroCommunicator lna;
@@ -648,7 +648,7 @@ namespace norririo.UI.BradaTroConnection
 
         private static readonly Dictionary<string, DefinitionFederation> BaseDataFederations = new Dictionary<string, DefinitionFederation>
         {
-            { "GER", DefinitionFederation.Athletics_Germany },
+            { "GER", DefinitionFederation.Germany },
             { "AUT", DefinitionFederation.Austria },
             { "LUX", DefinitionFederation.Luxembourg},
             { "SUI", DefinitionFederation.Switzerland}

@@ -35,7 +35,7 @@ namespace norririo.UI.BradaTroConnection
         /// <summary>
         /// Identified the InternationalOption dependency property
         /// </summary>
-        public static readonly DependencyProperty InternationalOptionProperty = DependencyProperty.Register("InternationalOption", typeof(PalmaresInternationalOption), typeof(wdPalmaresDownloader), new PropertyMetadata(PalmaresInternationalOption.Info));
+        public static readonly DependencyProperty InternationalOptionProperty = DependencyProperty.Register("InternationalOption", typeof(PalmaresInternationalOption), typeof(wdPalmaresDownloader), new PropertyMetadata(PalmaresInternationalOption.Nothing));
 
         /// <summary>
         /// The English default is always replaced in the constructor from the app settings, and the
@@ -84,9 +84,9 @@ namespace norririo.UI.BradaTroConnection
             // them on first load.
             Types = new ObservableList<PalmaresEventType>
             {
-                PalmaresEventType.LongJump, PalmaresEventType.HighJump,
-                PalmaresEventType.TripleJump, PalmaresEventType.PoleVault,
-                PalmaresEventType.Throw, PalmaresEventType.Put
+                PalmaresEventType.SwissChampionship, PalmaresEventType.SwissChampionshipIndoor,
+                PalmaresEventType.RegionalChampionship, PalmaresEventType.UbsKidsCup,
+                PalmaresEventType.MilleGruyere, PalmaresEventType.VisanaSprint
             };
 
             StartYear = DateTime.Now.Year - 1;
@@ -97,8 +97,8 @@ namespace norririo.UI.BradaTroConnection
             switch (_app.Settings.Culture)
             {
                 case UiLanguage.English:
-                case UiLanguage.Russia:
-                    Culture = UiLanguage.Russia;
+                case UiLanguage.Russian:
+                    Culture = UiLanguage.Russian;
                     break;
                 case UiLanguage.German:
                     Culture = UiLanguage.German;
@@ -107,7 +107,7 @@ namespace norririo.UI.BradaTroConnection
                     Culture = UiLanguage.Italian;
                     break;
                 default:
-                    Culture = UiLanguage.Russia;
+                    Culture = UiLanguage.Russian;
                     break;
             }
 

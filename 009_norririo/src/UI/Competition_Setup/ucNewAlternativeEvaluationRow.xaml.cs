@@ -56,9 +56,9 @@ namespace norririo.UI.Competition_Setup
       var ae = new AlternativeEvaluation(context.CurrentCompetition.Serie);
       ae.Competition = context.CurrentCompetition;
       if (IsEndurance)
-        ae.Type = norririo.jsondata.EvaluationType.Endurance;
+        ae.Type = Dradetra.Athletics.Enums.EvaluationType.Endurance_Event_Competition;
       else
-        ae.Type = norririo.jsondata.EvaluationType.WholeEvaluation;
+        ae.Type = Dradetra.Athletics.Enums.EvaluationType.Single_Event_Competition;
       // A blank or non-numeric order falls back to one past the current count, so an empty order
       // field still appends the evaluation at the end.
       try {

@@ -62,7 +62,7 @@ namespace norririo.UI.Competition_Setup
 
             var team = new AlternativeEvaluation(app.CurrentCompetition.Serie);
             team.Competition = app.CurrentCompetition;
-            team.Type = EvaluationType.ChampionshipTeam;
+            team.Type = EvaluationType.Team_Event_Competition;
 
             team.Key = default(EvaluationKeyType);
 

@@ -86,7 +86,7 @@ namespace norririo.UI.Competition_Setup
             // Pushes the typed time into RoundTime now; without it, text the binding has not yet
             // written back would be ignored.
             BindingOperations.GetBindingExpression(tb_time, TextBox.TextProperty).UpdateSource();
-            var type = RoundType.RankingSameClass;
+            var type = RoundType.Final;
             string name = null;
             DateTime? date = null;
             TimeSpan? time = null;

@@ -494,7 +494,7 @@ namespace norririo.UI.EnduranceExecution
 
             if (CurrentHeatGroup != null && this.DataContext != CurrentHeatGroup && AnnounceHeatChangeToNetwork)
             {
-                await NetworkApp.SendDataAsync(CurrentHeatGroup, NetworkChangeHandleType.Display, null).ConfigureAwait(false);
+                await NetworkApp.SendDataAsync(CurrentHeatGroup, NetworkChangeHandleType.Instance, null).ConfigureAwait(false);
             }
 
             if (this.DataContext != null && this.DataContext is HeatGroup)
@@ -534,7 +534,7 @@ namespace norririo.UI.EnduranceExecution
 
                     // States at or below calculateProtocol, or at or above roundOfficial, show the
                     // grid without raising the selection event.
-                    if (CurrentHeatGroup.RoundSquadState <= RoundState.calculateProtocol || CurrentHeatGroup.RoundSquadState >= RoundState.roundOfficial)
+                    if (CurrentHeatGroup.RoundSquadState <= RoundState.StartlistOfficial || CurrentHeatGroup.RoundSquadState >= RoundState.ResultsOfficial)
                     {
                         sp_ExecutionGrid.Visibility = Visibility.Visible;
                         currentlyRefreshing = false;
@@ -594,13 +594,13 @@ namespace norririo.UI.EnduranceExecution
                 var round = CurrentHeatGroup.Round;
                 // In client mode, the round moves to in progress when any heat is running and to
                 // finished when all heats are finished. The state only advances, never regresses.
-                if (round.HeatGroups.Any(hg => hg.State == HeatgroupState.Running) && round.State < RoundState.roundInProgress)
+                if (round.HeatGroups.Any(hg => hg.State == HeatgroupState.InProgress) && round.State < RoundState.InProgress)
                 {
-                    CurrentHeatGroup.RoundSquadState = RoundState.roundInProgress;
+                    CurrentHeatGroup.RoundSquadState = RoundState.InProgress;
                 }
-                if (round.HeatGroups.All(hg => hg.State == HeatgroupState.Finished) && round.State < RoundState.roundFinished)
+                if (round.HeatGroups.All(hg => hg.State == HeatgroupState.Finished) && round.State < RoundState.Finished)
                 {
-                    CurrentHeatGroup.RoundSquadState = RoundState.roundFinished;
+                    CurrentHeatGroup.RoundSquadState = RoundState.Finished;
                 }
             }
 
@@ -645,7 +645,7 @@ namespace norririo.UI.EnduranceExecution
             inputBox.InputText = CurrentHeatGroup.ValidComment;
             inputBox.ShowDialog();
             CurrentHeatGroup.ValidComment = inputBox.InputText;
-            await NetworkApp.SendDataAsync(CurrentHeatGroup, NetworkChangeHandleType.Update, null).ConfigureAwait(false);
+            await NetworkApp.SendDataAsync(CurrentHeatGroup, NetworkChangeHandleType.Instance, null).ConfigureAwait(false);
         }
 
         private void UpdateTextboxBindings(TextBox sender)
@@ -710,7 +710,7 @@ namespace norririo.UI.EnduranceExecution
             if (currentEntry != null && CommandHelper.wasFailKeyPressed(e.Key))
             {
                 UpdateTextboxBindings(textBox);
-                if (currentEntry.State == EntryState.Disqualified)
+                if (currentEntry.State == EntryState.Dsq)
                 {
                     // After a fail key makes the entry disqualified, focus jumps to its comment
                     // field.
@@ -985,11 +985,11 @@ namespace norririo.UI.EnduranceExecution
             ucp.cmb_From.SelectedItem = CurrentRoundItem;
             ucp.LoadPreview();
 
-            if (CurrentRoundItem.State < RoundState.roundFinished)
+            if (CurrentRoundItem.State < RoundState.Finished)
             {
-                if (CurrentRoundItem.HeatGroups.All(h => h.State != HeatgroupState.Running))
+                if (CurrentRoundItem.HeatGroups.All(h => h.State != HeatgroupState.InProgress))
                 {
-                    CurrentRoundItem.State = RoundState.roundFinished;
+                    CurrentRoundItem.State = RoundState.Finished;
                     if (EventTypeHelper.isRun(CurrentRoundItem.Round.Event.Type) && CurrentRoundItem.Round.Event.Wind)
                     {
                         if (CurrentRoundItem.Round.HeatGroups.Any(h => !h.Wind.HasValue))
@@ -1044,7 +1044,7 @@ namespace norririo.UI.EnduranceExecution
                     certificateEditor.cmbEvent.SelectedItem = round.Event;
                     certificateEditor.SelectedRound = round;
                     certificateEditor.GeneratePreview();
-                    await NetworkApp.SendDataAsync(round, NetworkChangeHandleType.Update, null);
+                    await NetworkApp.SendDataAsync(round, NetworkChangeHandleType.Instance, null);
                 }
             }
             this.App.wdMain.ForceDisplaySwitch(typeof(ucCertificateEditor));
@@ -1060,7 +1060,7 @@ namespace norririo.UI.EnduranceExecution
             {
                 return;
             }
-            if (CurrentRoundItem.State <= RoundState.roundInProgress)
+            if (CurrentRoundItem.State <= RoundState.InProgress)
             {
                 return;
             }
@@ -1598,10 +1598,10 @@ namespace norririo.UI.EnduranceExecution
                 return;
             // Sends the slip to every heat of every endurance event at calculateProtocol or later.
             // It then marks each heat's squad state as roundFinished and the heat as finished.
-            foreach (var hg in this.CurrentHeatGroup.Round.Event.Competition.EnduranceEvents.SelectMany(ev => ev.Rounds).SelectMany(r => r.HeatGroups).Where(h => h.RoundSquadState >= RoundState.calculateProtocol))
+            foreach (var hg in this.CurrentHeatGroup.Round.Event.Competition.EnduranceEvents.SelectMany(ev => ev.Rounds).SelectMany(r => r.HeatGroups).Where(h => h.RoundSquadState >= RoundState.StartlistOfficial))
             {
                 await sendSlipToHeat(hg, this.SummarySlipLines);
-                hg.RoundSquadState = RoundState.roundFinished;
+                hg.RoundSquadState = RoundState.Finished;
                 hg.State = HeatgroupState.Finished;
             }
         }
@@ -1646,12 +1646,12 @@ namespace norririo.UI.EnduranceExecution
                     heatmatch.Best.Value += 0.001 * sameTimeInHeat.IndexOf(summarySlipLine);
                 }
 
-                var timeline = heatmatch.Timelines.FirstOrDefault(t => t.TimelineType == TimelineType.Time);
+                var timeline = heatmatch.Timelines.FirstOrDefault(t => t.TimelineType == TimelineType.Finishtime);
                 if (timeline == null)
                 {
                     timeline = new norririo.competition.Timeline(heat.Serie);
                     timeline.SingleEntry = heatmatch;
-                    timeline.TimelineType = TimelineType.Time;
+                    timeline.TimelineType = TimelineType.Finishtime;
                     timeline.UpdateNavigation();
 
                 }
@@ -1666,12 +1666,12 @@ namespace norririo.UI.EnduranceExecution
 
                 if (summarySlipLine.NettoTimeValue.HasValue)
                 {
-                    Timeline timelinen = heatmatch.Timelines.FirstOrDefault(t => t.TimelineType == TimelineType.TimeNetto);
+                    Timeline timelinen = heatmatch.Timelines.FirstOrDefault(t => t.TimelineType == TimelineType.NettoFinishtime);
                     if (timelinen == null)
                     {
                         timelinen = new norririo.competition.Timeline(heat.Serie);
                         timelinen.SingleEntry = heatmatch;
-                        timelinen.TimelineType = TimelineType.TimeNetto;
+                        timelinen.TimelineType = TimelineType.NettoFinishtime;
                         timelinen.UpdateNavigation();
                     }
                     timelinen.TimeValue = summarySlipLine.NettoTimeValue.Value;
@@ -1680,7 +1680,7 @@ namespace norririo.UI.EnduranceExecution
                 // Entries already in a fail state keep that state and only receive the times.
                 if (!heatmatch.HasFailState())
                 {
-                    heatmatch.State = EntryState.Valid;
+                    heatmatch.State = EntryState.Set;
                 }
 
                 heatmatch.HeatGroup.hasDirtyResults = true;
@@ -1696,21 +1696,21 @@ namespace norririo.UI.EnduranceExecution
                 // Resets every entry of the current heat to no time and state NotValid, then
                 // recalculates.
                 ee.Best.Value = 0;
-                var t = ee.Timelines.FirstOrDefault(tl => tl.TimelineType == TimelineType.Time);
+                var t = ee.Timelines.FirstOrDefault(tl => tl.TimelineType == TimelineType.Finishtime);
                 if (t != null)
                 {
                     t.TimeValue = 0;
                     t.AbsoluteDateTime = new DateTime(2018, 1, 1, 0, 0, 0);
                 }
 
-                var tn = ee.Timelines.FirstOrDefault(tl => tl.TimelineType == TimelineType.TimeNetto);
+                var tn = ee.Timelines.FirstOrDefault(tl => tl.TimelineType == TimelineType.NettoFinishtime);
                 if (tn != null)
                 {
                     tn.TimeValue = 0;
                     tn.AbsoluteDateTime = new DateTime(2018, 1, 1, 0, 0, 0);
                 }
 
-                ee.State = EntryState.NotValid;
+                ee.State = EntryState.None;
                 ee.HeatGroup.hasDirtyResults = true;
             }
             await this.CurrentHeatGroup.RecalcResultChangeAsync();
@@ -1950,10 +1950,10 @@ namespace norririo.UI.EnduranceExecution
                 LocExtension.GetLocalizedValue<string>("norririo.resources:ui:set_starttime_to_all_caption"),
                 MessageBoxButton.YesNo) == MessageBoxResult.No)
                 return;
-            foreach (var hg in this.CurrentHeatGroup.Round.Event.Competition.EnduranceEvents.SelectMany(ev => ev.Rounds).SelectMany(r => r.HeatGroups).Where(h => h.RoundSquadState >= RoundState.calculateProtocol))
+            foreach (var hg in this.CurrentHeatGroup.Round.Event.Competition.EnduranceEvents.SelectMany(ev => ev.Rounds).SelectMany(r => r.HeatGroups).Where(h => h.RoundSquadState >= RoundState.StartlistOfficial))
             {
                 sendStartToHeat(hg);
-                hg.RoundSquadState = RoundState.roundFinished;
+                hg.RoundSquadState = RoundState.Finished;
                 hg.State = HeatgroupState.Finished;
             }
         }

@@ -111,7 +111,7 @@ namespace norririo.UI.Entries
 
                 // For team entries the first class is taken as is. Otherwise the best-fitting
                 // class is used when the event offers one, and the first class when it does not.
-                if (Entry.Type == EntryType.Team)
+                if (Entry.Type == EntryType.WE)
                 {
                     cmbClass.SelectedIndex = 0;
                 }
@@ -378,7 +378,7 @@ namespace norririo.UI.Entries
         }
 
         /// <summary>Identifies the <see cref="EntryType" /> dependency property.</summary>
-        public static readonly DependencyProperty EntryTypeProperty = DependencyProperty.Register("EntryType", typeof(EntryType), typeof(ucLateSingleEntryRow), new PropertyMetadata(EntryType.Single));
+        public static readonly DependencyProperty EntryTypeProperty = DependencyProperty.Register("EntryType", typeof(EntryType), typeof(ucLateSingleEntryRow), new PropertyMetadata(EntryType.NO));
 
         /// <summary>
         /// Gets or sets the <see cref="EntryType"/> of this <see cref="ucLateSingleEntryRow"/>
@@ -409,11 +409,11 @@ namespace norririo.UI.Entries
             List<competition.Class> cls = new List<competition.Class>();
             // Single entries list only classes the competitor fits. Relays list classes of the
             // competitor's gender or mixed ones. Other types list every class of the event.
-            if (EntryType == EntryType.Single)
+            if (EntryType == EntryType.NO)
             {
                 ev.EventsClasses.Where(evcl => evcl.Class.FitInCompetitor(Competitor)).ForEach(evcl => cls.Add(evcl.Class));
             }
-            else if (EntryType == EntryType.Relay)
+            else if (EntryType == EntryType.OC)
             {
                 ev.EventsClasses.Where(evcl => evcl.Class.Gender == Competitor.Gender || evcl.Class.Gender == Gender.Mixed).ForEach(evcl => cls.Add(evcl.Class));
             }
@@ -692,7 +692,7 @@ namespace norririo.UI.Entries
             // The second-lane block list applies only to runs in set mode, where each lane holds
             // two sub positions. Sub position 2 is checked against this list instead of the
             // event's own blocked lanes.
-            List<int> blockedDouble = isRun && hg.Round.EffectiveSetMode == SetMode.On && comp?.BlockedLanes != null ? comp.BlockedLanes[BlocklaneType.Lane2] : null;
+            List<int> blockedDouble = isRun && hg.Round.EffectiveSetMode == SetMode.Double && comp?.BlockedLanes != null ? comp.BlockedLanes[BlocklaneType.RoundlaneDouble] : null;
 
             // Field events never block positions. In set mode, sub position 1 uses the event's
             // blocked lanes and sub position 2 uses the competition's second-lane list. With set
@@ -700,7 +700,7 @@ namespace norririo.UI.Entries
             bool LaneBlocked(int lane, int subPos)
             {
                 if (!isRun) return false;
-                if (hg.Round.EffectiveSetMode == SetMode.On && subPos == 2)
+                if (hg.Round.EffectiveSetMode == SetMode.Double && subPos == 2)
                     return blockedDouble != null && blockedDouble.Contains(lane);
                 return blockedMain != null && blockedMain.Contains(lane);
             }
@@ -708,7 +708,7 @@ namespace norririo.UI.Entries
             // Position and sub position are both 1-based. A slot is offered only if no entry in
             // the heat group already holds that exact pair. For example, Size 8 gives at most 8
             // items with set mode off and at most 16 with set mode on.
-            if (hg.Round.EffectiveSetMode == SetMode.Off)
+            if (hg.Round.EffectiveSetMode == SetMode.Single)
             {
                 for (var i = 1; i <= hg.Size; i++)
                 {
@@ -720,7 +720,7 @@ namespace norririo.UI.Entries
                     }
                 }
             }
-            else if (hg.Round.EffectiveSetMode == SetMode.On)
+            else if (hg.Round.EffectiveSetMode == SetMode.Double)
             {
                 for (var i = 1; i <= hg.Size; i++)
                 {
@@ -799,7 +799,7 @@ namespace norririo.UI.Entries
                 if (HeatGroup?.Round?.Event == null) return "";
                 // With set mode off the sub position is always 1, so it is left out. For example,
                 // position 3 shows as "<name> - 3", and in other modes as "<name> - 3/2".
-                if (HeatGroup.Round.EffectiveSetMode == SetMode.Off)
+                if (HeatGroup.Round.EffectiveSetMode == SetMode.Single)
                 {
                     return HeatGroup.Name + " - " + HeatPosition;
                 }

@@ -32,7 +32,7 @@ namespace norririo.UI.Entries
 		/// </summary>
 		public static readonly DependencyProperty CompetitorProperty = DependencyProperty.Register(nameof(Competitor), typeof(Competitor), typeof(ucNewEntryRow), new FrameworkPropertyMetadata(CompetitorChanged));
 		public static readonly DependencyProperty EntryProperty = DependencyProperty.Register(nameof(Entry), typeof(Entry), typeof(ucNewEntryRow), new PropertyMetadata(null));
-		public static readonly DependencyProperty EntryTypeProperty = DependencyProperty.Register(nameof(EntryType), typeof(EntryType), typeof(ucNewEntryRow), new PropertyMetadata(EntryType.Normal));
+		public static readonly DependencyProperty EntryTypeProperty = DependencyProperty.Register(nameof(EntryType), typeof(EntryType), typeof(ucNewEntryRow), new PropertyMetadata(EntryType.NO));
 
 		public static readonly DependencyProperty IsOnlyNewEntryProperty = DependencyProperty.Register("IsOnlyNewEntry", typeof(bool), typeof(ucNewEntryRow), new PropertyMetadata(false));
 		public bool IsOnlyNewEntry
@@ -512,11 +512,11 @@ namespace norririo.UI.Entries
 				return;
 			}
 
-			if (EntryType == EntryType.Normal)
+			if (EntryType == EntryType.NO)
 			{
 				ev.EventsClasses.Where(evcl => evcl.Class.FitInCompetitor(Competitor)).ForEach(evcl => cls.Add(evcl.Class));
 			}
-			else if (EntryType == EntryType.Extra)
+			else if (EntryType == EntryType.OC)
 			{
 				ev.EventsClasses.Where(evcl => (evcl.Class.Gender == Competitor.Gender || evcl.Class.Gender == Gender.Mixed)).ForEach(evcl => cls.Add(evcl.Class));
 			}

@@ -43,7 +43,7 @@ namespace norririo.UI.Execution
             if (app != null)
             {
                 // The entry is sent as an update whatever the dialog's result.
-                await app.SendDataAsync(entry, NetworkChangeHandleType.Update, null);
+                await app.SendDataAsync(entry, NetworkChangeHandleType.Instance, null);
             }
         }
     }

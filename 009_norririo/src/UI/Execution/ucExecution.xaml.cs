@@ -123,11 +123,11 @@ namespace norririo.UI.Execution
             }
             // A round already at results_ok or beyond is printed as it stands, with no state
             // change, wind check or network send.
-            if (Executiongrid.CurrentRoundItem.State < resources.Enums.RoundState.results_ok)
+            if (Executiongrid.CurrentRoundItem.State < Dradetra.Athletics.Enums.RoundState.Finished)
             {
-                if (Executiongrid.CurrentRoundItem.HeatGroups.All(h => h.State != HeatgroupState.result_checked))
+                if (Executiongrid.CurrentRoundItem.HeatGroups.All(h => h.State != HeatgroupState.Finished))
                 {
-                    Executiongrid.CurrentRoundItem.State = resources.Enums.RoundState.results_ok;
+                    Executiongrid.CurrentRoundItem.State = Dradetra.Athletics.Enums.RoundState.Finished;
                     // The wind check is only a warning; printing continues even when readings are
                     // missing.
                     if (Executiongrid.CurrentRoundItem.Round.Event.Wind)
@@ -139,7 +139,7 @@ namespace norririo.UI.Execution
                                 MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:wind_missing"));
                             }
                         }
-                        else if (Executiongrid.CurrentRoundItem.Round.Event.Type == resources.Enums.EventType.tech_multiple_result && Executiongrid.CurrentRoundItem.Round.Event.Competition.DetailedExecution)
+                        else if (Executiongrid.CurrentRoundItem.Round.Event.Type == Dradetra.Athletics.Enums.EventType.Throw && Executiongrid.CurrentRoundItem.Round.Event.Competition.DetailedExecution)
                         {
                             bool hasmissing = false;
                             foreach (SingleEntry se in Executiongrid.CurrentRoundItem.HeatGroups.SelectMany(hh => hh.Entries))
@@ -206,7 +206,7 @@ namespace norririo.UI.Execution
                 return;
             }
 
-            if (Executiongrid.CurrentRoundItem.State >= resources.Enums.RoundState.results_ok)
+            if (Executiongrid.CurrentRoundItem.State >= Dradetra.Athletics.Enums.RoundState.Finished)
             {
                 if (Executiongrid.CurrentRoundItem.Round.Event.Wind)
                 {
@@ -217,7 +217,7 @@ namespace norririo.UI.Execution
                             MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:wind_missing"));
                         }
                     }
-                    else if (Executiongrid.CurrentRoundItem.Round.Event.Type == resources.Enums.EventType.tech_multiple_result && Executiongrid.CurrentRoundItem.Round.Event.Competition.DetailedExecution)
+                    else if (Executiongrid.CurrentRoundItem.Round.Event.Type == Dradetra.Athletics.Enums.EventType.Throw && Executiongrid.CurrentRoundItem.Round.Event.Competition.DetailedExecution)
                     {
                         bool hasmissing = false;
                         foreach (SingleEntry se in Executiongrid.CurrentRoundItem.HeatGroups.SelectMany(hh => hh.Entries))

@@ -537,7 +537,7 @@ namespace norririo.UI.Files
                         case ImportField.Birthdate:
                         case ImportField.Email:
                         case ImportField.Bib:
-                        case ImportField.Type:
+                        case ImportField.TeamName:
                         case ImportField.KidId:
                         case ImportField.GerGuid:
                         case ImportField.EventCode:
@@ -863,7 +863,7 @@ namespace norririo.UI.Files
                                 break;
                             }
 
-                            Dradetra.Athletics.Enums.CompetitionEnvironment helper = Dradetra.Athletics.Enums.CompetitionEnvironment.Outside;
+                            Dradetra.Athletics.Enums.CompetitionEnvironment helper = Dradetra.Athletics.Enums.CompetitionEnvironment.Outdoor;
                             // Enum names are tried first, and Enum.TryParse also accepts numeric
                             // strings. After that "i"/"o" and the localized names are compared
                             // case-insensitively. Anything else leaves the environment unchanged.
@@ -885,13 +885,13 @@ namespace norririo.UI.Files
 
                             if (strLow != "o" && strLow !=
                                 LocExtension.GetLocalizedValue<string>(
-                                    "norririo.resources:ui:CompetitionEnvironment_" + Dradetra.Athletics.Enums.CompetitionEnvironment.Outside)
+                                    "norririo.resources:ui:CompetitionEnvironment_" + Dradetra.Athletics.Enums.CompetitionEnvironment.Outdoor)
                                 .ToLower())
                             {
                                 break;
                             }
 
-                            ent.EntryValueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Outside;
+                            ent.EntryValueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Outdoor;
                             break;
 
                         }
@@ -1062,7 +1062,7 @@ namespace norririo.UI.Files
             ent.Competitor = comp;
             ent.Round = evcl.Event.FirstRound;
             ent.Class = evcl.Class;
-            ent.Type = EntryType.Physical;
+            ent.Type = EntryType.NO;
             ent.EntryValueEnvironment = comp.Competition.Environment;
 
             this.setEntryImporterFields(impC, ent, evcl);
@@ -1099,7 +1099,7 @@ namespace norririo.UI.Files
             ent.Competitor = comp;
             ent.Round = evcl.Event.FirstRound;
             ent.Class = evcl.Class;
-            ent.Type = EntryType.Physical;
+            ent.Type = EntryType.NO;
             ent.EntryValueEnvironment = comp.Competition.Environment;
 
             this.setEntryImporterFields(impC, ent, evcl);
@@ -1318,24 +1318,24 @@ namespace norririo.UI.Files
                     // makes repeated rows harmless.
                     if (dbEvent.Type.isSingleEvent() && !EventTypeHelper.isEndurance(dbEvent.Type))
                     {
-                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Individual);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Stadium_Competition);
                     }
 
                     if (dbEvent.Type.isTeamEventWithoutKiLa())
                     {
-                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Individual);
-                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Team);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Stadium_Competition);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Team_Competition);
                     }
 
                     if (dbEvent.Type.isKilaTeamEvent() && LicenseHost.License.IsModuleLicensed(NorririoModule.KiLa))
                     {
-                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.KiLa);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Kids_Athletic_Competition);
                     }
 
                     if (dbEvent.Type == Dradetra.Athletics.Enums.EventType.Multi)
                     {
-                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Individual);
-                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Relay);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Stadium_Competition);
+                        dbEvent.Competition.Types.AddIfNotExists(Dradetra.Athletics.Enums.CompetitionType.Multievent_Competition);
                     }
                 }
             }

@@ -192,10 +192,10 @@ namespace norririo.UI.Helper
                                     continue;
                                 }
                                 var currentValue = wdEntryValueSelector.SelectedEntryValueSource ==
-                                                   CompetitorPerformanceType.Season
+                                                   CompetitorPerformanceType.Seasonbest
                                     ? ce.Seasonbest
                                     : wdEntryValueSelector.SelectedEntryValueSource ==
-                                      CompetitorPerformanceType.Personal
+                                      CompetitorPerformanceType.Personalbest
                                         ? ce.Personalbest
                                         : ce.EntryValue;
                                 // An existing positive value is kept unless overwrite was chosen;
@@ -205,10 +205,10 @@ namespace norririo.UI.Helper
                                     amountOverride++;
                                     continue;
                                 }
-                                if (wdEntryValueSelector.SelectedEntryValueSource == CompetitorPerformanceType.Season)
+                                if (wdEntryValueSelector.SelectedEntryValueSource == CompetitorPerformanceType.Seasonbest)
                                 {
                                     ce.Seasonbest = value;
-                                } else if (wdEntryValueSelector.SelectedEntryValueSource == CompetitorPerformanceType.Personal)
+                                } else if (wdEntryValueSelector.SelectedEntryValueSource == CompetitorPerformanceType.Personalbest)
                                 {
                                     ce.Personalbest = value;
                                 }
@@ -405,15 +405,15 @@ namespace norririo.UI.Helper
                         // The SDMS ID is tried first; the fallback by name, nation and gender only
                         // takes competitors without an ID, so two athletes with different IDs are
                         // never merged by name.
-                        var competitor = competition.Competitors.FirstOrDefault(c => c.Type == CompetitorType.SDMSCompetitor && !string.IsNullOrWhiteSpace(sdmsId) && c.SdmsId == sdmsId)
-                            ?? competition.Competitors.FirstOrDefault(c => c.Type == CompetitorType.SDMSCompetitor && string.IsNullOrWhiteSpace(c.SdmsId)
+                        var competitor = competition.Competitors.FirstOrDefault(c => c.Type == CompetitorType.Single && !string.IsNullOrWhiteSpace(sdmsId) && c.SdmsId == sdmsId)
+                            ?? competition.Competitors.FirstOrDefault(c => c.Type == CompetitorType.Single && string.IsNullOrWhiteSpace(c.SdmsId)
                                 && SameText(c.Firstname, firstname) && SameText(c.Lastname, lastname)
                                 && SameText(c.Nation, npc) && c.Gender == gender);
                         if (competitor == null)
                         {
                             competitor = new Competitor(competition.Serie)
                             {
-                                Type = CompetitorType.SDMSCompetitor, Competition = competition, Firstname = firstname, Lastname = lastname,
+                                Type = CompetitorType.Single, Competition = competition, Firstname = firstname, Lastname = lastname,
                                 Gender = gender, Nation = npc
                             };
                             // DoB must be exactly yyyy-MM-dd, for example "1998-04-07" gives Yob
@@ -448,7 +448,7 @@ namespace norririo.UI.Helper
                         var entry = round.SingleEntries.FirstOrDefault(s => s.Competitor == competitor);
                         if (entry == null)
                         {
-                            entry = new SingleEntry(competition.Serie) { Competitor = competitor, Round = round, Type = EntryType.Normal, Class = eventClass.Class };
+                            entry = new SingleEntry(competition.Serie) { Competitor = competitor, Round = round, Type = EntryType.NO, Class = eventClass.Class };
                             entry.UpdateNavigation();
                             amountEntriesCreated++;
                         }
@@ -575,7 +575,7 @@ namespace norririo.UI.Helper
                 // keeps the type from being listed twice.
                 if (!EventTypeHelper.isEndurance(workingEvent.Type))
                 {
-                    competition.Types.AddIfNotExists(CompetitionType.Paralympic);
+                    competition.Types.AddIfNotExists(CompetitionType.Stadium_Competition);
                 }
             eventsCreated++;
             var eventclass = new EventsClasses(competition.Serie) { Competition = competition, Event = workingEvent, Class = cls };

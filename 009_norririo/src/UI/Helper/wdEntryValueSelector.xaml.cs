@@ -28,7 +28,7 @@ namespace norririo.UI.Helper
                 if(cmb_EntryValueSource.SelectedValue is CompetitorPerformanceType cpt)
                     return cpt;
 
-                return CompetitorPerformanceType.Personal;
+                return CompetitorPerformanceType.Personalbest;
             }
             set => cmb_EntryValueSource.SelectedValue = value;
         }

@@ -72,7 +72,7 @@ public partial class wdTeamdebug : Window
             comp.Bib = i + "";
             comp.Club = c;
             comp.Nation = "AUT";
-            comp.Gender = Gender.m;
+            comp.Gender = Gender.Male;
             comp.Competition = competition;
 
             competition.Competitors.Add(comp);

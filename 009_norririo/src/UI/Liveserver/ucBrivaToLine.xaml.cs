@@ -129,10 +129,10 @@ namespace norririo.UI.Liveserver
 
                 // The local state is set to start list regardless of the server's returned value;
                 // an exception skips both assignments.
-                bool bsuccess = NorririoServer.norririoHub.Invoke<bool>("SendStartlistStatus", ahil.HeatId, LiveEventState.Startlist).Result;
+                bool bsuccess = NorririoServer.norririoHub.Invoke<bool>("SendStartlistStatus", ahil.HeatId, LiveEventState.StartlistAvailable).Result;
 
-                ahil.EventState = LiveEventState.Startlist;
-                ahg.State = HeatgroupState.startlist;
+                ahil.EventState = LiveEventState.StartlistAvailable;
+                ahg.State = HeatgroupState.StartlistOfficial;
             }
             catch (Exception ex)
             {

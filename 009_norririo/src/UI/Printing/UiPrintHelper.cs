@@ -107,8 +107,8 @@ namespace norririo.UI.Printing
             foreach (var p1 in p.Settings.PrintTypes)
             {
                 p1.SourceMode = chosensource
-                    ? PrintSourceMode.ApplySelection
-                    : PrintSourceMode.ApplyToAll;
+                    ? PrintSourceMode.RoundItem
+                    : PrintSourceMode.Round;
             }
 
             // The round item must be set before the preview is loaded so the preview shows that

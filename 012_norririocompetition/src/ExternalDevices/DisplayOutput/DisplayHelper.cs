@@ -227,7 +227,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
         /// </summary>
         public static string GetName(Competitor comp, bool lastNameToUpper, bool teamNameToUpper)
         {
-            if (comp != null && comp.Type == CompetitorType.INDIVIDUAL)
+            if (comp != null && comp.Type == CompetitorType.Single)
             {
                 List<string> names = new List<string>();
                 names.Add(comp?.Firstname);
@@ -251,7 +251,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
         /// </summary>
         public static string GetShortName(Competitor comp, bool lastNameFallbackToUpper, bool teamNameToUpper, bool isTV)
         {
-            if (comp != null && comp.Type == CompetitorType.INDIVIDUAL)
+            if (comp != null && comp.Type == CompetitorType.Single)
             {
                 var names = comp.ExtraNames?.DisplayBoard?.ShortName;
                 if (isTV) names = comp.ExtraNames?.TVGfx?.ShortName;
@@ -268,7 +268,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
 
         public static string GetClubName(Competitor comp)
         {
-            if (comp?.Club != null && comp.Type == CompetitorType.INDIVIDUAL && !string.IsNullOrWhiteSpace(comp.Club.Name))
+            if (comp?.Club != null && comp.Type == CompetitorType.Single && !string.IsNullOrWhiteSpace(comp.Club.Name))
             {
                 return comp.Club.Name.Trim();
             }
@@ -409,7 +409,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
             if (se == null || se.HasFailState() || !se.AnyAttemptedResultSubmitted) return "";
 
             // A height jump without a best result shows no points.
-            if (se.Round.Event.Type == EventType.HeightJump && se.Best == null) return "";
+            if (se.Round.Event.Type == EventType.VerticalJump && se.Best == null) return "";
 
             string ret = se.getMultiPointsStringList(false).FirstOrDefault();
             if (!string.IsNullOrWhiteSpace(ret)) return ret;
@@ -437,7 +437,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
 
             // A height jump with attempts but no cleared height shows the no-mark text instead of
             // a value.
-            if (se.Round.Event.Type == EventType.HeightJump && se.Best == null) return DisplayLanguage.Instance.NoMark;
+            if (se.Round.Event.Type == EventType.VerticalJump && se.Best == null) return DisplayLanguage.Instance.NoMark;
 
             return GetValueFormatted(se.Best, true);
         }
@@ -446,7 +446,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
         {
             if (me == null) return "";
 
-			if (me.Round.Event.Type == EventType.Combined)
+			if (me.Round.Event.Type == EventType.Multi)
 			{
 				EntryState state = me.GetMultiState();
 				if (state.IsFailState())
@@ -510,7 +510,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
                 }
 
             }
-            else if (result.Entry.Round.Event.Type == EventType.HeightJump)
+            else if (result.Entry.Round.Event.Type == EventType.VerticalJump)
             {
                 //Hoch-/Hoehenspringen
                 if (result.oCount == 0 & isBest) return DisplayLanguage.Instance.NoMark;
@@ -595,7 +595,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
                 // Without a rank, an entry of type WE that has not failed shows its type text;
                 // height jump uses a neutral no-mark text.
                 if (entry?.Type == EntryType.WE && !entry.HasFailState()) return DisplayLanguage.Instance.EntryTypeWE;
-                else if (entry == null || entry.Round.Event.Type != EventType.HeightJump) return DisplayLanguage.Instance.TecNoMark;
+                else if (entry == null || entry.Round.Event.Type != EventType.VerticalJump) return DisplayLanguage.Instance.TecNoMark;
                 else return DisplayLanguage.Instance.TecNoMarkNeutral;
             }
         }
@@ -625,7 +625,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
                     EntryState state = entry.State;
                     // Combined events judge the whole multi state, not the entry state, so a
                     // failed discipline hides the WE text.
-                    if (entry is MultiEntry && ((MultiEntry)entry).Round.Event.Type == EventType.Combined)
+                    if (entry is MultiEntry && ((MultiEntry)entry).Round.Event.Type == EventType.Multi)
                         state = ((MultiEntry)entry).GetMultiState();
 
                     if (entry.Type == EntryType.WE && !state.IsFailState()) return DisplayLanguage.Instance.EntryTypeWE;
@@ -670,8 +670,8 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
         public static string GetGenderCode(Competitor c)
         {
             // Anything besides male and female, null included, is coded "X".
-            if (c != null && c.Gender == Gender.MALE) return "M";
-            else if (c != null && c.Gender == Gender.FEMALE) return "W";
+            if (c != null && c.Gender == Gender.Male) return "M";
+            else if (c != null && c.Gender == Gender.Female) return "W";
             else return "X";
         }
 

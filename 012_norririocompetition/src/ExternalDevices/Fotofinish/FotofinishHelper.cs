@@ -1,4 +1,6 @@
 using System.Linq;
+using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.Fotofinish
 {

@@ -32,6 +32,10 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
         private static JsonSerializerOptions JSON_SETTINGS = new JsonSerializerOptions
         {
             DefaultIgnoreCondition = System.Text.Json.Serialization.JsonIgnoreCondition.WhenWritingNull,
+            // RaceResult, RankingResult, RankingInformation and ThrowLongInformation come from the older model
+            // generation without JsonPropertyName; camel case gives them the wire names their DataMember
+            // attributes state (participantId, ...). Members with JsonPropertyName keep their names.
+            PropertyNamingPolicy = JsonNamingPolicy.CamelCase,
             Converters =
             {
                 new JsonStringEnumConverter()
@@ -220,7 +224,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 // Rounds of events that carry an unkeyed endurance-competition evaluation also get
                 // an endurance cup document, both for rounds changed directly and for rounds of
                 // changed heats.
-                if (r.Event.AlternativeEvaluations.Any(ae => ae.Key == EvaluationKeyType.None && ae.Type == jsondata.EvaluationType.Endurance_Event_Competition))
+                if (r.Event.AlternativeEvaluations.Any(ae => ae.Key == EvaluationKeyType.Team && ae.Type == EvaluationType.Endurance_Event_Competition))
                 {
                     enduranceCupUpdates.AddIfNotExists(r);
                 }
@@ -228,7 +232,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
             foreach (var hg in heatUpdates)
             {
-                if (hg.Round.Event.AlternativeEvaluations.Any(ae => ae.Key == EvaluationKeyType.None && ae.Type == jsondata.EvaluationType.Endurance_Event_Competition))
+                if (hg.Round.Event.AlternativeEvaluations.Any(ae => ae.Key == EvaluationKeyType.Team && ae.Type == EvaluationType.Endurance_Event_Competition))
                 {
                     enduranceCupUpdates.AddIfNotExists(hg.Round);
                 }
@@ -237,7 +241,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             // checking interview
             foreach (Communication com in entries.Where(se => se is Communication).Cast<Communication>())
             {
-                if (!interviewUpdates.Contains(com) && com.CommunicationType == CommunicationType.Quote && com.Entry != null)
+                if (!interviewUpdates.Contains(com) && com.CommunicationType == CommunicationType.Interview && com.Entry != null)
                 {
                     interviewUpdates.AddIfNotExists(com);
                 }
@@ -246,7 +250,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             // checking official communication 
             foreach (Communication offCom in entries.Where(se => se is Communication).Cast<Communication>())
             {
-                if (!offComUpdates.Contains(offCom) && offCom.CommunicationType == CommunicationType.Information)
+                if (!offComUpdates.Contains(offCom) && offCom.CommunicationType == CommunicationType.OfficialCommunication)
                 {
                     offComUpdates.Add(offCom);
                 }
@@ -624,10 +628,10 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             }
             List<RecordType> recordTypesToOutput = new List<RecordType>
             {
-                RecordType.CompetitionRecord,
-                RecordType.GameRecord,
-                RecordType.AreaRecord,
-                RecordType.WorldRecord
+                RecordType.MR,
+                RecordType.SR,
+                RecordType.AR,
+                RecordType.WR
             };
             foreach (var rt in recordTypesToOutput)
             {

@@ -64,11 +64,11 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 {
                     switch (ae.Calculation)
                     {
-                        case EvaluationCalculation.Absolute_Time:
+                        case EvaluationCalculation.Time:
                             node.CupType = CupType.SingleEventTimes;
 
                             break;
-                        case EvaluationCalculation.Absolute_Rank:
+                        case EvaluationCalculation.Rank:
                             node.CupType = CupType.SingleEventRanks;
 
                             break;
@@ -117,10 +117,10 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 {
                     switch (ae.Calculation)
                     {
-                        case EvaluationCalculation.Absolute_Time:
+                        case EvaluationCalculation.Time:
                             node.CupType = CupType.SingleEventTimes;
                             break;
-                        case EvaluationCalculation.Absolute_Rank:
+                        case EvaluationCalculation.Rank:
                             node.CupType = CupType.SingleEventRanks;
                             break;
                         default:

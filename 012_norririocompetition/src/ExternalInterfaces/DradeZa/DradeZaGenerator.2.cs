@@ -27,7 +27,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             var events = comp.Events.Where(e => e.IsMedalEvent && EventTypeHelper.isSingleEvent(e.Type)).ToList();
             res.RankingInformation.Of = events.Count();
             // "After" counts events whose last round has reached Unofficial or later.
-            res.RankingInformation.After = events.Count(m => m.LastRound.State >= RoundStatus.Unofficial);
+            res.RankingInformation.After = events.Count(m => m.LastRound.State >= RoundState.Finished);
             res.RankingResults = new List<RankingResult>();
             // Nations without a rank are dropped. OrderByDescending on HasValue is therefore
             // always true and has no effect; the order comes from rank, then club name. Index
@@ -91,7 +91,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             {
                 // Medallists are listed only once the last round is official. The standings count
                 // rounds already at Unofficial.
-                if (evt.LastRound.State >= RoundStatus.Official)
+                if (evt.LastRound.State >= RoundState.ResultsOfficial)
                 {
                     // Rank 0 or negative also passes this filter and falls through the switch with
                     // no medal set.
@@ -139,7 +139,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
                     // Team medals come from AE evaluations only, recomputed from the last round's
                     // entries.
-                    foreach (var evaluation in evt.AlternativeEvaluations.Where(a => a.IsMedalEvent && a.Key == EvaluationKeyType.AE))
+                    foreach (var evaluation in evt.AlternativeEvaluations.Where(a => a.IsMedalEvent && a.Key == EvaluationKeyType.Team))
                     {
                         var aeTeams = evaluation.GenerateAeTeams(evt.LastRound);
                         aeTeams = evaluation.CalcAePointsAndRanks(aeTeams);
@@ -241,7 +241,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 {
                     rr.Result = cupRes.HighestSplitAeTeam.Points.ToString();
                     rr.RawResult = cupRes.HighestSplitAeTeam.NullablePoints;
-                    rr.HighestSplit = cupRes.HighestSplitIntermediateTime;
+                    rr.HighestSplit = cupRes.HighestSplitIntermediateTime?.Name;
                     rr.IntermediateRank = cupRes.HighestSplitAeTeam.Rank;
                 }
 

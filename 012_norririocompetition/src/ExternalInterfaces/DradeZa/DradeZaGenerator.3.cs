@@ -30,10 +30,10 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
             switch (rd.Event.Type)
             {
-                case EventType.None:
-                case EventType.Behinderung:
-                case EventType.Einzelzeit:
-                case EventType.Mehrkampf:
+                case EventType.GenericRun:
+                case EventType.SprintRun:
+                case EventType.RoundRun:
+                case EventType.HurdleRun:
                     if (rd.Event.IsRelayEvent)
                     {
                         st.EventType = AthEventType.Relay;
@@ -46,8 +46,8 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                     st.RaceInformation = GenerateRaceInformation(rd);
                     st.RaceResults = GenerateRaceResults(rd);
                     break;
-                case EventType.Weitsprung:
-                case EventType.VerHochspringen:
+                case EventType.HorizontalJump:
+                case EventType.Throw:
                     st.EventType = AthEventType.ThrowLong;
 
                     // A round with exactly one heat group is built from that group directly;
@@ -63,7 +63,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                         st.ThrowLongResults = GenerateThrowLongResults(rd);
                     }
                     break;
-                case EventType.Hochsprung:
+                case EventType.VerticalJump:
                     st.EventType = AthEventType.Height;
                     if (rd.HeatGroups.Count == 1)
                     {
@@ -76,8 +76,9 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                         st.HeightResults = GenerateHeightResults(rd);
                     }
                     break;
-                case EventType.VerRace:
-                case EventType.VerLauf:
+                case EventType.Endurance:
+                case EventType.PursuitRun:
+                case EventType.TechnicalRun:
                     if (rd.Event.IsRelayEvent)
                     {
                         st.EventType = AthEventType.Relay;
@@ -107,10 +108,10 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
             switch (hg.Round.Event.Type)
             {
-                case EventType.None:
-                case EventType.Behinderung:
-                case EventType.Einzelzeit:
-                case EventType.Mehrkampf:
+                case EventType.GenericRun:
+                case EventType.SprintRun:
+                case EventType.RoundRun:
+                case EventType.HurdleRun:
                     if (hg.Round.Event.IsRelayEvent)
                     {
                         st.EventType = AthEventType.Relay;
@@ -123,19 +124,20 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                     st.RaceInformation = GenerateRaceInformation(hg);
                     st.RaceResults = GenerateRaceResults(hg);
                     break;
-                case EventType.Weitsprung:
-                case EventType.VerHochspringen:
+                case EventType.HorizontalJump:
+                case EventType.Throw:
                     st.EventType = AthEventType.ThrowLong;
                     st.ThrowLongInformation = GenerateThrowLongInformation(hg);
                     st.ThrowLongResults = GenerateThrowLongResults(hg);
                     break;
-                case EventType.Hochsprung:
+                case EventType.VerticalJump:
                     st.EventType = AthEventType.Height;
                     st.HeightInformation = GenerateHeightInformation(hg);
                     st.HeightResults = GenerateHeightResults(hg);
                     break;
-                case EventType.VerRace:
-                case EventType.VerLauf:
+                case EventType.Endurance:
+                case EventType.PursuitRun:
+                case EventType.TechnicalRun:
                     if (hg.Round.Event.IsRelayEvent)
                     {
                         st.EventType = AthEventType.Relay;
@@ -191,16 +193,16 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
             switch (type)
             {
-                case RecordType.World:
+                case RecordType.WR:
                     st.DocumentKey = "WORLD";
                     break;
-                case RecordType.Europe:
+                case RecordType.AR:
                     st.DocumentKey = "EUROPE";
                     break;
-                case RecordType.National:
+                case RecordType.NR:
                     st.DocumentKey = "NATIONAL";
                     break;
-                case RecordType.Meeting:
+                case RecordType.MR:
                     st.DocumentKey = "MEETING";
                     break;
                 default:
@@ -284,7 +286,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 case Gender.Female:
                     athlete.GenderId = "F";
                     break;
-                case Gender.Neutral:
+                case Gender.Mixed:
                     athlete.GenderId = "X";
                     break;
                 // Any other gender leaves GenderId unset.
@@ -381,13 +383,13 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
         {
             switch (rd.State)
             {
-                case RoundState.Wait:
-                case RoundState.Heat:
-                case RoundState.HeatFinished:
+                case RoundState.None:
+                case RoundState.RoundSet:
+                case RoundState.StartlistSetting:
+                case RoundState.StartlistSet:
                     return ResultStatus.Initial;
 
                 case RoundState.StartlistOfficial:
-                case RoundState.StartlistOfficial2:
                     return ResultStatus.StartList;
 
                 case RoundState.InProgress:
@@ -396,8 +398,8 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 case RoundState.Finished:
                     return ResultStatus.Unofficial;
 
-                case RoundState.Offical:
-                case RoundState.Protocol:
+                case RoundState.ResultsOfficial:
+                case RoundState.CertificatePrinted:
                     return ResultStatus.Official;
 
                 default:
@@ -413,9 +415,9 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 return ResultStatus.Protested;
             }
 
-            // Relies on RoundState ordering: any round state at or after Offical marks every heat
+            // Relies on RoundState ordering: any round state at or after ResultsOfficial marks every heat
             // group official regardless of its own state.
-            if (hg.Round.State >= RoundState.Offical)
+            if (hg.Round.State >= RoundState.ResultsOfficial)
             {
                 return ResultStatus.Official;
             }

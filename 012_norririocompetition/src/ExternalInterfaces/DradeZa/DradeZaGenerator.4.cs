@@ -247,7 +247,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
             // Relay legs are only written for team entries that have relay members; a member
             // without a matching leg gets bib and id but no times.
-            if (singleEntry.Competitor.Type == CompetitorType.TEAM && singleEntry.RelayMembers.Any())
+            if (singleEntry.Competitor.Type == CompetitorType.Team && singleEntry.RelayMembers.Any())
             {
                 result.RaceMembers = new List<RaceMember>();
 
@@ -330,7 +330,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
                     // At the finish split, a valid best result replaces the timeline time, so the
                     // finish split matches the official result.
-                    if (singleEntry.Best != null && singleEntry.Best > 0 && !singleEntry.HasFailState() && t.IntermediateTime.IsFinish)
+                    if (singleEntry.Best != null && singleEntry.Best.Value > 0 && !singleEntry.HasFailState() && t.IntermediateTime.IsFinish)
                     {
                         ri.Time = singleEntry.BestResultString.Replace(",", ".");
                     }
@@ -413,7 +413,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 // leave the record unchanged.
                 switch (singleEntry.State)
                 {
-                    case EntryState.DISQUALIFIED:
+                    case EntryState.Dsq:
 
                         result.Irm = "DQ";
 
@@ -421,11 +421,11 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                         result.DqDescription = singleEntry.AppliedRuleDescription;
                         result.Result = "";
                         break;
-                    case EntryState.FAILED:
+                    case EntryState.Dnf:
                         result.Irm = "DNF";
                         result.Result = "";
                         break;
-                    case EntryState.UNNECESSARY:
+                    case EntryState.Dns:
                         result.Irm = "DNS";
                         result.Result = "";
                         break;

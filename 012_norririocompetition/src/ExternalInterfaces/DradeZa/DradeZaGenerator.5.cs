@@ -13,6 +13,7 @@ using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.competition.ExternalInterfaces.DradeZa.Client;
 using norririo.competition.Converter;
 using MoreLinq;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa
 {
@@ -112,10 +113,10 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
 			switch (singleEntry.Competitor.Type)
 			{
-				case Dradetra.Athletics.Enums.CompetitorType.athlete:
+				case Dradetra.Athletics.Enums.CompetitorType.Single:
 					rr.ParticipantType = ParticipantType.Athlete;
 					break;
-				case Dradetra.Athletics.Enums.CompetitorType.team:
+				case Dradetra.Athletics.Enums.CompetitorType.Team:
 					rr.ParticipantType = ParticipantType.Team;
 					break;
 			}
@@ -191,7 +192,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 				var orderedEntries = singleEntry.HeatGroup.Entries.OrderBy(r => r.HeatPosition).ThenBy(r => r.HeatSubPosition).ToList();
 
 				rr.StartOrder = orderedEntries.IndexOf(singleEntry) + 1;
-				if (singleEntry.Round.EffectiveSetMode == Dradetra.Athletics.Enums.SetMode.final)
+				if (singleEntry.Round.EffectiveSetMode == Dradetra.Athletics.Enums.SetMode.Single)
 					rr.StartPosition = singleEntry.SimplifiedPosition.ToString();
 				else
 					rr.StartPosition = singleEntry.PositionForDisplay;
@@ -317,7 +318,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 			ri.ScheduleStatus = GetScheduleStatus(hg);
 
 			// Lane range is only sent in time set mode and only when the heat has entries.
-			if (hg.Round.EffectiveSetMode == Dradetra.Athletics.Enums.SetMode.time)
+			if (hg.Round.EffectiveSetMode == Dradetra.Athletics.Enums.SetMode.Mass)
 			{
 				if (hg.Entries != null && hg.Entries.Any())
 				{

@@ -62,11 +62,11 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 ri.Distance = (int)rd.Event.CourseLength;
             }
             // Lane start flag: Y for lanes, D for mixed, N for every other set mode.
-            if (rd.EffectiveSetMode == SetMode.modlanes)
+            if (rd.EffectiveSetMode == SetMode.Single)
             {
                 ri.StartInLanes = "Y";
             }
-            else if (rd.EffectiveSetMode == SetMode.mixed)
+            else if (rd.EffectiveSetMode == SetMode.Double)
             {
                 ri.StartInLanes = "D";
             }
@@ -79,14 +79,14 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             ri.IsFinal = rd.NextRound == null;
             ri.IsPartOfCombinedEvent = rd.Event.Children.Any();
             ri.IsPreFinal = rd.NextRound != null;
-            ri.IsRoadRace = rd.Event.Type == EventType.er_athlet || rd.Event.Type == EventType.er_marathonstaffel;
+            ri.IsRoadRace = rd.Event.Type == EventType.Endurance || rd.Event.Type == EventType.EnduranceTeam;
             ri.NextPhases = GetNextPhaseFromRound(rd);
             ri.NoQualifiersByRank = rd.BestofHeat;
             ri.NoQualifiersByTime = rd.Fastest;
             if (!rd.Event.Type.isEndurance())
             {
                 // calculate number of laps... this is not beautiful but works
-                int distTrackLen = rd.Event.DynamicCompetitionEnvironment == CompetitionEnvironment.stadium ? 200 : 400;
+                int distTrackLen = rd.Event.DynamicCompetitionEnvironment == CompetitionEnvironment.Indoor ? 200 : 400;
                 // Truncating division, so a partial lap is dropped: 1000 on a 400 track gives 2
                 // laps, 1000 on a 200 track gives 5. A course shorter than one lap gives 0.
                 ri.NoLaps = (int)(rd.Event.CourseLength / (double)distTrackLen);
@@ -207,23 +207,21 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
         {
             switch (rd.State)
             {
-                case RoundState.dsqll:
+                case RoundState.RoundSet:
                     return TournamentNodeStatus.Scheduled;
-                case RoundState.dsqmlll:
+                case RoundState.StartlistSetting:
                     return TournamentNodeStatus.Scheduled;
-                case RoundState.dsqmsll:
+                case RoundState.StartlistSet:
                     return TournamentNodeStatus.Scheduled;
-                case RoundState.w:
+                case RoundState.StartlistOfficial:
                     return TournamentNodeStatus.Scheduled;
-                case RoundState.raw:
-                    return TournamentNodeStatus.Scheduled;
-                case RoundState.p:
+                case RoundState.InProgress:
                     return TournamentNodeStatus.Running;
-                case RoundState.i:
+                case RoundState.Finished:
                     return TournamentNodeStatus.Finished;
-                case RoundState.pi:
+                case RoundState.ResultsOfficial:
                     return TournamentNodeStatus.Finished;
-                case RoundState.piwol:
+                case RoundState.CertificatePrinted:
                     return TournamentNodeStatus.Finished;
                 default:
                     return TournamentNodeStatus.Unscheduled;

@@ -21,7 +21,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             participantsRoot.DocumentKeyType = DocumentKeyType.Competition;
             //Athletes
             participantsRoot.Athletes = new List<AthleteParticipant>();
-            foreach (var c in comp.Competitors.Where(c => c.Type == CompetitorType.Athlete))
+            foreach (var c in comp.Competitors.Where(c => c.Type == CompetitorType.Single))
             {
                 var ath = new AthleteParticipant();
                 participantsRoot.Athletes.Add(ath);
@@ -151,13 +151,13 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 }
                 catch (Exception ex) { GlobalListener.Instance.NotifyGlobalLog(this, $"Error Schedule Event {e}" + $"Error: {ex}", GlobalLogLevel.Error); }
             }
-            foreach (Event e in comp.Events.Where(c => c.Classes != null && c.Classes.Any()).Where(e => e.Type == EventType.Challenge))
+            foreach (Event e in comp.Events.Where(c => c.Classes != null && c.Classes.Any()).Where(e => e.Type == EventType.Cup))
             {
                 scheduleRoot.Cups.Add(BuildCupNodeFromEvent(e));
             }
             // Only challenge evaluations with exactly one event are used, so FirstOrDefault below
             // always finds an event.
-            foreach (AlternativeEvaluation ae in comp.AlternativeEvaluations.Where(c => c.Classes != null && c.Classes.Any()).Where(ae => ae.Key == EvaluationKeyType.Challenge && ae.Events.Count() == 1))
+            foreach (AlternativeEvaluation ae in comp.AlternativeEvaluations.Where(c => c.Classes != null && c.Classes.Any()).Where(ae => ae.Key == EvaluationKeyType.FreeEval && ae.Events.Count() == 1))
             {
                 if (ae.Events.FirstOrDefault().InternationalShort == "CL")
                 {

@@ -82,7 +82,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             ceremony.Type = TournamentNodeType.Unit;
 
             // Relay ceremonies get the location and venue code "CCC", all other events "STA".
-            if (ev.Type == EventType.Relay)
+            if (ev.IsRelayEvent)
             {
                 ceremony.LocationCode = "CCC";
                 ceremony.VenueCode = "CCC";
@@ -173,7 +173,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             ceremony.ScheduleStatus = TournamentNodeStatus.Scheduled;
             ceremony.Type = TournamentNodeType.Unit;
 
-            if (ev.Type == EventType.Relay)
+            if (ev.IsRelayEvent)
             {
                 ceremony.LocationCode = "CCC";
                 ceremony.VenueCode = "CCC";

@@ -44,7 +44,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             // The Cup code is added only for endurance events that have a TotalTime alternative
             // evaluation. Phases use the same rule.
             if (hg.Round.Event.Type.isEndurance()
-                && hg.Round.Event.AlternativeEvaluations.Any(ae => ae.Key == EvaluationKeyType.TotalTime))
+                && hg.Round.Event.AlternativeEvaluations.Any(ae => ae.Calculation == EvaluationCalculation.Time))
             {
                 node.RelatedId.Cup = _odfMapper.GetCodeForTeamRanking(hg.Round.Event);
             }
@@ -154,7 +154,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 node.HasResultsDocument = true;
             }
             if (rd.Event.Type.isEndurance()
-                && rd.Event.AlternativeEvaluations.Any(ae => ae.Key == EvaluationKeyType.TotalTime))
+                && rd.Event.AlternativeEvaluations.Any(ae => ae.Calculation == EvaluationCalculation.Time))
             {
                 node.RelatedId.Cup = _odfMapper.GetCodeForTeamRanking(rd.Event);
             }
@@ -169,9 +169,9 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
             node.ScheduleDisplayType = "Y";
             node.ScheduledStartTime = (rd.Date.Date + rd.Time).ToString(API_DATE_FORMAT, CultureInfo.InvariantCulture);
-            // The round finish time follows the same rule, with EvaluationBasic or later as the
+            // The round finish time follows the same rule, with Finished or later as the
             // state threshold.
-            if (rd.EndTime.TotalSeconds > 0 && rd.State >= RoundState.EvaluationBasic)
+            if (rd.EndTime.TotalSeconds > 0 && rd.State >= RoundState.Finished)
             {
                 node.ActualFinishTime = (rd.Date.Date + rd.EndTime).ToString(API_DATE_FORMAT, CultureInfo.InvariantCulture);
             }
@@ -180,19 +180,18 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             // States not listed here leave ScheduleStatus at its default value.
             switch (rd.State)
             {
-                case RoundState.NoHeats:
-                case RoundState.HeatsSet:
-                case RoundState.NoStart:
-                case RoundState.HalfEvent:
-                case RoundState.Staggered:
+                case RoundState.RoundSet:
+                case RoundState.StartlistSetting:
+                case RoundState.StartlistSet:
+                case RoundState.StartlistOfficial:
                     node.ScheduleStatus = TournamentNodeStatus.Scheduled;
                     break;
-                case RoundState.Started:
+                case RoundState.InProgress:
                     node.ScheduleStatus = TournamentNodeStatus.Running;
                     break;
-                case RoundState.EvaluationBasic:
-                case RoundState.EvaluationOfficialInitial:
-                case RoundState.EvaluationOfficial:
+                case RoundState.Finished:
+                case RoundState.ResultsOfficial:
+                case RoundState.CertificatePrinted:
                     node.ScheduleStatus = TournamentNodeStatus.Finished;
                     break;
             }
@@ -204,11 +203,11 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             // The order of these checks matters. A single Clock event makes the whole competition
             // "CCC" even if it also has relays. "ROC" needs Relays without Road, and everything
             // else is "STA".
-            if (comp.Events.Any(e => e.Type == EventType.Clock))
+            if (comp.Events.Any(e => e.Type == EventType.Endurance))
             {
                 return "CCC";
             }
-            if (comp.Types.Contains(CompetitionType.Relays) && !comp.Types.Contains(CompetitionType.Road))
+            if (comp.Types.Contains(CompetitionType.Team_Competition) && !comp.Types.Contains(CompetitionType.Endurance_Competition))
             {
                 return "ROC";
             }
@@ -234,18 +233,19 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             {
                 switch (ev.Type)
                 {
-                    case EventType.Track:
-                    case EventType.Hurdles:
-                    case EventType.Steeplechase:
-                    case EventType.ClockRelay24Hours:
+                    case EventType.GenericRun:
+                    case EventType.SprintRun:
+                    case EventType.RoundRun:
+                    case EventType.HurdleRun:
+                    case EventType.TechnicalRun:
                         tourNode.EventType = AthEventType.Race;
                         tourNode.DetailedEventType = AthDetailedEventType.Track;
                         break;
-                    case EventType.Jump:
+                    case EventType.VerticalJump:
                         tourNode.EventType = AthEventType.Height;
                         tourNode.DetailedEventType = AthDetailedEventType.VerticalJump;
                         break;
-                    case EventType.LongJump:
+                    case EventType.HorizontalJump:
                         tourNode.EventType = AthEventType.ThrowLong;
                         tourNode.DetailedEventType = AthDetailedEventType.HorizontalJump;
                         break;
@@ -256,27 +256,22 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                         else
                             tourNode.DetailedEventType = AthDetailedEventType.Throw;
                         break;
-                    case EventType.Combined:
+                    case EventType.Multi:
+                    case EventType.MultiTeam:
+                    case EventType.MultiCup:
                         tourNode.EventType = AthEventType.Combined;
                         tourNode.DetailedEventType = AthDetailedEventType.Combined;
                         break;
-                    case EventType.Marathon:
-                    case EventType.Clock:
+                    case EventType.Endurance:
+                    case EventType.PursuitRun:
                         tourNode.EventType = AthEventType.Race;
                         tourNode.DetailedEventType = AthDetailedEventType.Road;
                         break;
-                    case EventType.ClockIndianMarathon:
-                    case EventType.ClockPayAndRun:
-                    case EventType.ClockPartners:
-                    case EventType.AllDay:
+                    case EventType.EnduranceTeam:
                         tourNode.EventType = AthEventType.Combined;
                         tourNode.DetailedEventType = AthDetailedEventType.Combined;
                         break;
-                    case EventType.CrossCountry1500m:
-                    case EventType.CrossCountry4000m:
-                    case EventType.CrossCountry8000m:
-                    case EventType.CrossCountry12000m:
-                    case EventType.CrossCountry10000m:
+                    case EventType.NonMeasuredEndurance:
                         // Cross-country types throw ArgumentOutOfRangeException, so building a
                         // unit or phase for such an event fails before its Id, names or times are
                         // set. Types not listed fall through and leave EventType and

@@ -9,6 +9,7 @@ using norririo.competition.Converter;
 using norririo.competition.ExternalInterfaces.DradeZa.Model;
 using norririo.competition.ExternalInterfaces.ODF;
 using norririo.resources.Helper;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalInterfaces.DradeZa
 {
@@ -52,7 +53,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             // After counts only child events whose last round has reached at least the Result
             // state, while Of counts all children. For example, 3 of 5 finished children gives
             // After 3 and Of 5.
-            rankingDoc.RankingInformation.After = teamEvent.Children.Count(c => c.Child.LastRound.State >= EntryState.Result);
+            rankingDoc.RankingInformation.After = teamEvent.Children.Count(c => c.Child.LastRound.State >= RoundState.Finished);
             rankingDoc.RelatedNodes = new List<RelatedTournamentNode>();
             // Children are ordered by Order and numbered from 1. The same order and numbering are
             // reused for the per-event detail keys below, so both loops must keep the same
@@ -71,7 +72,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             var entries = new List<MultiEntry>();
             if (teamEvent.NationsCupMode)
             {
-                entries = teamEvent.GetNationsCupEntries();
+                entries = teamEvent.GetNationsCupEntries().Cast<MultiEntry>().ToList();
             }
             else
             {
@@ -131,13 +132,13 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                         {
                             switch (counted.SingleEntry.State)
                             {
-                                case EntryState.NoStart:
+                                case EntryState.Dns:
                                     x.Details.Add("Performance_" + i, "DQ");
                                     break;
-                                case EntryState.Retired:
+                                case EntryState.Dnf:
                                     x.Details.Add("Performance_" + i, "DNF");
                                     break;
-                                case EntryState.Scratched:
+                                case EntryState.Can:
                                     x.Details.Add("Performance_" + i, "DNS");
                                     break;
                             }
@@ -210,7 +211,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             r.DocumentKey = "OFFCOMMS";
             r.DocumentKeyType = DocumentKeyType.StaticCode;
             r.Communications = new List<Model.Communication>();
-            foreach (var item in comp.Communications.Where(c => c.CommunicationType == resources.Enums.CommunicationType.Techmeeting).Index())
+            foreach (var item in comp.Communications.Where(c => c.CommunicationType == Dradetra.Athletics.Enums.CommunicationType.OfficialCommunication).Index())
             {
                 var c = item.Value;
                 var newX = new Model.Communication();
@@ -247,7 +248,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             r.DocumentKeyType = DocumentKeyType.StaticCode;
             r.RankingInformation = new RankingInformation();
             r.RankingResults = new List<RankingResult>();
-            foreach (var eventItem in comp.Events.Where(e => EventTypeHelper.isSingleEvent(e.Type) && e.LastRound.State >= EntryState.Result))
+            foreach (var eventItem in comp.Events.Where(e => EventTypeHelper.isSingleEvent(e.Type) && e.LastRound.State >= RoundState.Finished))
             {
                 // The rank is lifted to a nullable compare, so the null check only makes the
                 // exclusion of unranked entries explicit.
@@ -294,10 +295,10 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
             // Only single events whose last round has reached Report count here. Because of this
             // filter, After always equals Of.
-            List<Event> AllFinishedEvents = comp.Events.Where(e => EventTypeHelper.isSingleEvent(e.Type) && e.LastRound.State >= EntryState.Report).ToList();
+            List<Event> AllFinishedEvents = comp.Events.Where(e => EventTypeHelper.isSingleEvent(e.Type) && e.LastRound.State >= RoundState.ResultsOfficial).ToList();
 
             r.RankingInformation.Of = AllFinishedEvents.Count;
-            r.RankingInformation.After = AllFinishedEvents.Count(m => m.LastRound.State >= EntryState.Report);
+            r.RankingInformation.After = AllFinishedEvents.Count(m => m.LastRound.State >= RoundState.ResultsOfficial);
 
             r.RankingResults = new List<RankingResult>();
 

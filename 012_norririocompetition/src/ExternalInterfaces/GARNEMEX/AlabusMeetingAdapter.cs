@@ -61,13 +61,13 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 		/// </summary>
 		public async System.Threading.Tasks.Task<bool> ImportAlabusCompetition(AlabusCompetition ac, Competition comp)
 		{
-			if (ac.EventTypeParsed == AlabusEventType.DANTE_COMPETITION || ac.EventTypeParsed == AlabusEventType.DANTE_TEAMCOMP)
+			if (ac.EventTypeParsed == AlabusEventType.Normal || ac.EventTypeParsed == AlabusEventType.SVM)
 			{
 				MeetDatasetAdapter md = new MeetDatasetAdapter(this._user, this._pass, this._server, this._statusDelegate);
 				await md.DownloadAndImport(comp, ac);
 				return true;
 			}
-			if (ac.EventTypeParsed == AlabusEventType.NWP_COMPETITION || ac.EventTypeParsed == AlabusEventType.NWP_SMALLCOMP || ac.EventTypeParsed == AlabusEventType.NWP_HALFDAY)
+			if (ac.EventTypeParsed == AlabusEventType.VisanaSprint || ac.EventTypeParsed == AlabusEventType.MilleGruyere || ac.EventTypeParsed == AlabusEventType.AthleticCup)
 			{
 				NachwuchsImportAdapter nc = new NachwuchsImportAdapter(this._user, this._pass, this._server, this._statusDelegate);
 				await nc.DownloadAndImport(comp, ac);
@@ -246,7 +246,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 			NachwuchsProjekte.KidResult result = new NachwuchsProjekte.KidResult();
 			try
 			{
-				result.eventId = competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.NwpSprint);
+				result.eventId = competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.GARNEMEX_Nachwuchssprint);
 				result.athlete = new List<NachwuchsProjekte.KidResultAthlete>();
 
 				foreach (Event ev in competition.SingleEvents.Where(mv => mv.IsVisanaSprint))
@@ -309,19 +309,19 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 						// dataset null.
 						switch (se.Round.Type)
 						{
-							case RoundType.None:
-							case RoundType.Normal:
-							case RoundType.PreRun:
+							case RoundType.Run_PreliminaryHeats:
+							case RoundType.Tech_PreEndRound:
+							case RoundType.Tech_Qualification:
 								resultDiscipline.qualificationround = "Lov.Sat.Qualificationsround.ForeRun";
 								break;
-							case RoundType.Semifinal:
-							case RoundType.SemifinalLooser:
+							case RoundType.Run_IntermediateHeats:
+							case RoundType.Run_ABFinal:
 								resultDiscipline.qualificationround = "Lov.Sat.Qualificationsround.SemiFinal";
 								break;
 							case RoundType.Final:
 								resultDiscipline.qualificationround = "Lov.Sat.Qualificationsround.Final";
 								break;
-							case RoundType.TimeTrial:
+							case RoundType.Run_TimedHeats:
 								resultDiscipline.qualificationround = "Lov.Sat.Qualificationsround.TimeRun";
 								break;
 							default:
@@ -334,7 +334,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 						// and is dropped from the JSON.
 						if (se.Round.HeatGroups.Count > 1)
 						{
-							if (se.Round.Type == RoundType.SemifinalLooser)
+							if (se.Round.Type == RoundType.Run_ABFinal)
 							{
 								resultDiscipline.lap = "Lov.Sat.NWPLap." + TextHelper.Number2String(se.HeatGroup.HeatNr, true);
 							}
@@ -394,7 +394,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 			NachwuchsProjekte.KidResult result = new NachwuchsProjekte.KidResult();
 			try
 			{
-				result.eventId = competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.NwpMilleGruyere);
+				result.eventId = competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.GARNEMEX_Nachwuchs1000);
 				result.athlete = new List<NachwuchsProjekte.KidResultAthlete>();
 
 				foreach (Event ev in competition.SingleEvents.Where(mv => mv.IsMilleGruyere))
@@ -446,19 +446,19 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 
 						switch (se.Round.Type)
 						{
-							case RoundType.None:
-							case RoundType.Normal:
-							case RoundType.PreRun:
+							case RoundType.Run_PreliminaryHeats:
+							case RoundType.Tech_PreEndRound:
+							case RoundType.Tech_Qualification:
 								resultDiscipline.qualificationround = "Lov.Sat.Qualificationsround.ForeRun";
 								break;
-							case RoundType.Semifinal:
-							case RoundType.SemifinalLooser:
+							case RoundType.Run_IntermediateHeats:
+							case RoundType.Run_ABFinal:
 								resultDiscipline.qualificationround = "Lov.Sat.Qualificationsround.SemiFinal";
 								break;
 							case RoundType.Final:
 								resultDiscipline.qualificationround = "Lov.Sat.Qualificationsround.Final";
 								break;
-							case RoundType.TimeTrial:
+							case RoundType.Run_TimedHeats:
 								resultDiscipline.qualificationround = "Lov.Sat.Qualificationsround.TimeRun";
 								break;
 							default:
@@ -467,7 +467,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 
 						if (se.Round.HeatGroups.Count > 1)
 						{
-							if (se.Round.Type == RoundType.SemifinalLooser)
+							if (se.Round.Type == RoundType.Run_ABFinal)
 							{
 								resultDiscipline.lap = "Lov.Sat.NWPLap." + TextHelper.Number2String(se.HeatGroup.HeatNr, true);
 							}
@@ -526,7 +526,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 
 			try
 			{
-				result.eventId = competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.UbsKidsCup);
+				result.eventId = competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.GARNEMEX_AthleticCup);
 				result.athlete = new List<NachwuchsProjekte.KidResultAthlete>();
 
 				foreach (Event ev in competition.MultiEventsWithoutKiLa.Where(mv => mv.IsUBSKidsCup))
@@ -590,7 +590,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 							resultUkc.throwResult = throwPoint.SingleEntry.BestValue.ToString("N2", System.Globalization.CultureInfo.InvariantCulture);
 						}
 
-						MultiPoint jumpPoint = mp.Children.FirstOrDefault(c => c.SingleEntry.Round.Event.Type == EventType.Jump);
+						MultiPoint jumpPoint = mp.Children.FirstOrDefault(c => c.SingleEntry.Round.Event.Type == EventType.HorizontalJump);
 
 						if (jumpPoint?.SingleEntry?.Best != null && jumpPoint.SingleEntry.BestValue > 0 && !jumpPoint.SingleEntry.HasFailState())
 						{
@@ -634,7 +634,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 			bool success = false;
 			string url = AlabusServerHelper.ToBaseUrl(_server) + "/rest/Event/NORRIRIO/";
 
-			if (competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.UbsKidsCup) != null)
+			if (competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.GARNEMEX_AthleticCup) != null)
 			{
 				GlobalListener.Instance.NotifyGlobalLog(this, "Uploading UKC", GlobalLogLevel.Debug);
 				NachwuchsProjekte.KidResult ukcKids = GenerateUbsKidsCupResults(competition);
@@ -643,7 +643,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 					success = UploadNachwuchsResult(ukcKids, url + "ImportKidsCupKidEventResult");
 				}
 			}
-			if (competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.NwpSprint) != null)
+			if (competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.GARNEMEX_Nachwuchssprint) != null)
 			{
 				GlobalListener.Instance.NotifyGlobalLog(this, "Uploading Nachwuchs Sprint", GlobalLogLevel.Debug);
 				NachwuchsProjekte.KidResult nwpSprint = GenerateKidsResultSprint(competition);
@@ -652,7 +652,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 					success = UploadNachwuchsResult(nwpSprint, url + "ImportNwpKidEventResult");
 				}
 			}
-			if (competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.NwpMilleGruyere) != null)
+			if (competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.GARNEMEX_Nachwuchs1000) != null)
 			{
 				GlobalListener.Instance.NotifyGlobalLog(this, "Uploading Nachwuchs 1000", GlobalLogLevel.Debug);
 				NachwuchsProjekte.KidResult nwp1000 = GenerateKidsResult1000(competition);

@@ -59,7 +59,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 
                 comp.SwissKidsQsCount = (ac.BigQKids);
 
-                if (ac.EventTypeParsed == AlabusEventType.UBSKidsCup)
+                if (ac.EventTypeParsed == AlabusEventType.UbsKidsCup)
                 {
                     // Event types other than the three programmes still update the name and
                     // qualifier count but import no kids.
@@ -225,14 +225,14 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
             {
                 case "W":
                 case "Lov.Sat.Sex.Female":
-                    athlete.Gender = Gender.female;
+                    athlete.Gender = Gender.Female;
                     break;
                 case "M":
                 case "Lov.Sat.Sex.Male":
-                    athlete.Gender = Gender.male;
+                    athlete.Gender = Gender.Male;
                     break;
                 default:
-                    athlete.Gender = Gender.unknown;
+                    athlete.Gender = Gender.Mixed;
                     break;
             }
 
@@ -287,7 +287,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
             {
                 // Only gendered, non-para classes spanning at most three birth years are accepted.
                 // This keeps wide open classes from catching a kid.
-                cls = comp.Classes.FirstOrDefault(c => c.FitInCompetitor(athlete) && c.Gender != Gender.unknown && string.IsNullOrEmpty(c.ParaClassification) && (c.End - c.Start <= 2));
+                cls = comp.Classes.FirstOrDefault(c => c.FitInCompetitor(athlete) && c.Gender != Gender.Mixed && string.IsNullOrEmpty(c.ParaClassification) && (c.End - c.Start <= 2));
             }
 
             if (cls == null)
@@ -440,13 +440,13 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
                     {
                         if (ev.IsMilleGruyere)
                         {
-                            ev.CreateDefaultRound(RoundType.qualification);
+                            ev.CreateDefaultRound(RoundType.Run_TimedHeats);
                         }
                         else if (ev.IsVisanaSprint)
                         {
-                            ev.CreateDefaultRound(RoundType.image1);
-                            ev.CreateDefaultRound(RoundType.image2);
-                            ev.CreateDefaultRound(RoundType.prelim);
+                            ev.CreateDefaultRound(RoundType.Run_TimedHeats);
+                            ev.CreateDefaultRound(RoundType.Run_IntermediateHeats);
+                            ev.CreateDefaultRound(RoundType.Run_PreliminaryHeats);
                         }
                     }
 
@@ -510,7 +510,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
             norririo.resources.ExternalInterfaces.InternalFormats.BaseData.Competitor athlete = EntryHelper.LookupCompetitor(se.Competitor);
             if (athlete != null)
             {
-                CompetitorPerformanceType type = CompetitorPerformanceType.BestAll;
+                CompetitorPerformanceType type = CompetitorPerformanceType.Personalbest;
                 CompetitionEnvironment? environment;
 
 
@@ -699,10 +699,10 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 
         public void ImportUKCToDatabase(EventKidData meetDataset, Competition comp)
         {
-            comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.Alabus, meetDataset.EventId);
+            comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.GARNEMEX_Alabus, meetDataset.EventId);
             comp.Country = "SUI";
-            comp.Regulation = Regulations.swissAthleticsRuleBook;
-            comp.Level = CompetitionLevel.UBSKidsCup;
+            comp.Regulation = Regulations.Garnemex;
+            comp.Level = CompetitionLevel.UBS_Kids_Cup;
             comp.Notify("ExternalId");
 
             foreach (var kid in meetDataset.Kids)
@@ -720,16 +720,16 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
                 comp.End = sortedRounds.LastOrDefault().Round.Date;
             }
 
-            comp.Types.AddIfNotExists(CompetitionType.Outdoor);
+            comp.Types.AddIfNotExists(CompetitionType.Stadium_Competition);
 
-            // Team events add the Rankings type and multi events add BradaTro.
+            // Team events add the team type and multi events the multi-event type.
             if (comp.Events.Any(e => EventTypeHelper.isTeamEvent(e.Type)))
             {
-                comp.Types.AddIfNotExists(CompetitionType.Rankings);
+                comp.Types.AddIfNotExists(CompetitionType.Team_Competition);
             }
-            if (comp.Events.Any(e => e.Type == EventType.multi))
+            if (comp.Events.Any(e => e.Type == EventType.Multi))
             {
-                comp.Types.AddIfNotExists(CompetitionType.BradaTro);
+                comp.Types.AddIfNotExists(CompetitionType.Multievent_Competition);
             }
 
             // Clubs left without competitors are removed. Reverse iterates a snapshot, so deleting
@@ -745,10 +745,10 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 
         public void ImportMilleGruyereToDatabase(EventKidData meetDataset, Competition comp)
         {
-            comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.MilleGruyere, meetDataset.EventId);
+            comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.GARNEMEX_Nachwuchs1000, meetDataset.EventId);
             comp.Country = "SUI";
-            comp.Regulation = Regulations.swissAthleticsRuleBook;
-            comp.Level = CompetitionLevel.MilleGruyere;
+            comp.Regulation = Regulations.Garnemex;
+            comp.Level = CompetitionLevel.Mille_Gruyere;
             comp.Notify("ExternalId");
 
             foreach (var kid in meetDataset.Kids)
@@ -764,7 +764,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
                 comp.End = sortedRounds.LastOrDefault().Round.Date;
             }
 
-            comp.Types.AddIfNotExists(CompetitionType.Outdoor);
+            comp.Types.AddIfNotExists(CompetitionType.Stadium_Competition);
 
             foreach (Club c in comp.Clubs.Reverse())
             {
@@ -777,10 +777,10 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 
         private void ImportVisanaSprintToDatabase(EventKidData meetDataset, Competition comp)
         {
-            comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.VisanaSprint, meetDataset.EventId);
+            comp.SetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.GARNEMEX_Nachwuchssprint, meetDataset.EventId);
             comp.Country = "SUI";
-            comp.Regulation = Regulations.swissAthleticsRuleBook;
-            comp.Level = CompetitionLevel.VisanaSprint;
+            comp.Regulation = Regulations.Garnemex;
+            comp.Level = CompetitionLevel.Swiss_Athletics_Sprint;
             comp.Notify("ExternalId");
 
             foreach (var kid in meetDataset.Kids)
@@ -796,7 +796,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
                 comp.End = sortedRounds.LastOrDefault().Round.Date;
             }
 
-            comp.Types.AddIfNotExists(CompetitionType.Outdoor);
+            comp.Types.AddIfNotExists(CompetitionType.Stadium_Competition);
 
             foreach (Club c in comp.Clubs.Reverse())
             {

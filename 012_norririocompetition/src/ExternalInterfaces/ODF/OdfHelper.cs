@@ -134,7 +134,7 @@ namespace norririo.competition.ExternalInterfaces.ODF
                     body.DocumentCode = eventID;
                     body.Competition.ExtendedInfos.SportDescription.EventName = event1.ExtraNames.Print.LongName;
                     // Any gender other than male, including none, is written as "W".
-                    body.Competition.ExtendedInfos.SportDescription.Gender = event1.Gender == resources.Enums.Gender.Male ? "M" : "W";
+                    body.Competition.ExtendedInfos.SportDescription.Gender = event1.Gender == Dradetra.Athletics.Enums.Gender.Male ? "M" : "W";
                 }
                 else if (concerns is Round round1)
                 {
@@ -143,7 +143,7 @@ namespace norririo.competition.ExternalInterfaces.ODF
                     body.DocumentCode = roundID;
                     body.Competition.ExtendedInfos.SportDescription.EventName = round1.Event.ExtraNames.Print.LongName;
                     body.Competition.ExtendedInfos.SportDescription.SubEventName = round1.ExtraNames.Print.LongName;
-                    body.Competition.ExtendedInfos.SportDescription.Gender = round1.Event.Gender == resources.Enums.Gender.Male ? "M" : "W";
+                    body.Competition.ExtendedInfos.SportDescription.Gender = round1.Event.Gender == Dradetra.Athletics.Enums.Gender.Male ? "M" : "W";
                 }
                 else if (concerns is HeatGroup heat)
                 {
@@ -152,7 +152,7 @@ namespace norririo.competition.ExternalInterfaces.ODF
                     body.DocumentCode = heatgroupId;
                     body.Competition.ExtendedInfos.SportDescription.EventName = heat.Round.Event.ExtraNames.Print.LongName;
                     body.Competition.ExtendedInfos.SportDescription.SubEventName = heat.ExtraNames.Print.LongName;
-                    body.Competition.ExtendedInfos.SportDescription.Gender = heat.Round.Event.Gender == resources.Enums.Gender.Male ? "M" : "W";
+                    body.Competition.ExtendedInfos.SportDescription.Gender = heat.Round.Event.Gender == Dradetra.Athletics.Enums.Gender.Male ? "M" : "W";
                 }
 
                 // The decision unit always equals the document code, so both name the same event,

@@ -35,7 +35,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
                 EventClassGender evg = this._odfEventMapper.GetNorririoCodeFromODF(evODF.Key);
                 if (evg == null)
                 {
-                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to find Resolve Event " + evODF.Key + " in Competition " + comp.Name, GlobalLogLevel.ERROR);
+                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to find Resolve Event " + evODF.Key + " in Competition " + comp.Name, GlobalLogLevel.Error);
                     continue;
                 }
 
@@ -46,7 +46,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
                 Event ev = comp.Serie.Events.Where(e => string.Equals(e.InternationalShort, (evg.EventCode), StringComparison.InvariantCultureIgnoreCase)).Where(e => e.Classes.Select(c => c.Short.ToUpper()).Contains(evg.ClassCode.ToUpper())).FirstOrDefault();
                 if (ev == null)
                 {
-                    GlobalListener.Instance.NotifyGlobalLog(this, $"Unable to find Event {evODF.Key} resolved to {evg} in Competition {comp.Name}", GlobalLogLevel.ERROR);
+                    GlobalListener.Instance.NotifyGlobalLog(this, $"Unable to find Event {evODF.Key} resolved to {evg} in Competition {comp.Name}", GlobalLogLevel.Error);
                     continue;
                 }
 
@@ -54,7 +54,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
                 Class waClass = ev.Classes.Where(c => String.Equals(c.Short, evg.ClassCode, StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
                 // Reached only after the event was found; multi-event finals stop the whole import
                 // with an exception instead of being logged and skipped.
-                if (ev.Type == EventType.MULTI_FINAL) throw new Exception("No Multi Entries implemented");
+                if (ev.Type == EventType.Multi) throw new Exception("No Multi Entries implemented");
 
                 // Confirmations are applied to the first round only.
                 Round r = ev.FirstRound;
@@ -63,23 +63,23 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
                 {
                     if (worldAthleticsEntry.athleteId == null)
                     {
-                        GlobalListener.Instance.NotifyGlobalLog(this, "WA Entry without Athlete id found", GlobalLogLevel.ERROR);
+                        GlobalListener.Instance.NotifyGlobalLog(this, "WA Entry without Athlete id found", GlobalLogLevel.Error);
                         continue;
                     }
 
                     // Athletes are matched by World Athletics id compared as a string, so
                     // competitors without an id or of another type never match.
-                    Competitor competitor = comp.Competitors.Where(d => !String.IsNullOrWhiteSpace(d.WorldAthleticsId) && d.Type == CompetitorType.ATH).Where(d => d.WorldAthleticsId == worldAthleticsEntry.athleteId.ToString()).FirstOrDefault();
+                    Competitor competitor = comp.Competitors.Where(d => !String.IsNullOrWhiteSpace(d.WorldAthleticsId) && d.Type == CompetitorType.Single).Where(d => d.WorldAthleticsId == worldAthleticsEntry.athleteId.ToString()).FirstOrDefault();
                     if (competitor == null)
                     {
-                        GlobalListener.Instance.NotifyGlobalLog(this, $"Unable to find Competitor with WorldAthleticsID {worldAthleticsEntry.athleteId}", GlobalLogLevel.ERROR);
+                        GlobalListener.Instance.NotifyGlobalLog(this, $"Unable to find Competitor with WorldAthleticsID {worldAthleticsEntry.athleteId}", GlobalLogLevel.Error);
                         continue;
                     }
 
                     // A different bib is only logged; the entry is still matched and updated.
                     if (!String.IsNullOrWhiteSpace(worldAthleticsEntry.bib) && worldAthleticsEntry.bib != competitor.Bib)
                     {
-                        GlobalListener.Instance.NotifyGlobalLog(this, "WA sent different Bib for " + competitor.Name, GlobalLogLevel.ERROR);
+                        GlobalListener.Instance.NotifyGlobalLog(this, "WA sent different Bib for " + competitor.Name, GlobalLogLevel.Error);
                     }
 
                     // Find Entry of Competitor
@@ -98,7 +98,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
 
                     if (entry == null)
                     {
-                        GlobalListener.Instance.NotifyGlobalLog(this, "Unable to find Entry for " + competitor.Name, GlobalLogLevel.ERROR);
+                        GlobalListener.Instance.NotifyGlobalLog(this, "Unable to find Entry for " + competitor.Name, GlobalLogLevel.Error);
                         continue;
                     }
 
@@ -107,7 +107,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
                     entry.Start = worldAthleticsEntry.confirmationStatus == "Y";
 
                     entry.StartChangedDateTime = System.DateTime.Now;
-                    entry.StartChangedEditor = EntryEditor.NONE;
+                    entry.StartChangedEditor = EntryEditor.Unknown;
 
                    // A relay sends one confirmation per team member, all matching the same team
                    // entry, so the list check keeps that entry from being returned more than once.

@@ -64,7 +64,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
 
                 {
 
-                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to find ODF Event " + eventGroup.Key + " in Competition " + comp.Name, GlobalLogLevel.ERROR);
+                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to find ODF Event " + eventGroup.Key + " in Competition " + comp.Name, GlobalLogLevel.Error);
 
                     continue;
 
@@ -90,7 +90,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
 
                 {
 
-                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to find Event " + eventGroup.Key + " resolved to " + norririoEvt.EventCode + " in Competition " + comp.Name, GlobalLogLevel.WARNING);
+                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to find Event " + eventGroup.Key + " resolved to " + norririoEvt.EventCode + " in Competition " + comp.Name, GlobalLogLevel.Warning);
 
                     continue;
 
@@ -106,7 +106,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
 
                 {
 
-                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to find Class " + eventGroup.Key + " resolved to " + norririoEvt.ClassCode + " in Competition " + comp.Name, GlobalLogLevel.WARNING);
+                    GlobalListener.Instance.NotifyGlobalLog(this, "Unable to find Class " + eventGroup.Key + " resolved to " + norririoEvt.ClassCode + " in Competition " + comp.Name, GlobalLogLevel.Warning);
 
                     continue;
 
@@ -116,7 +116,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
 
                 // Throwing aborts the whole import, so entries already changed in earlier groups
                 // are not returned.
-                if (norririoEvent.Type == EventType.MULTI)
+                if (norririoEvent.Type == EventType.Multi)
 
                 {
 
@@ -134,7 +134,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
 
                     // One relay team per nation and gender, shared by every event of that class
                     // gender.
-                    Competitor relayTeam = comp.Competitors.Where(c => c.Type == CompetitorType.RELAY).Where(c => c.Nation == nationTeam.Key).Where(c => c.Gender == norririoClass.Gender).FirstOrDefault();
+                    Competitor relayTeam = comp.Competitors.Where(c => c.Type == CompetitorType.Relay).Where(c => c.Nation == nationTeam.Key).Where(c => c.Gender == norririoClass.Gender).FirstOrDefault();
 
                     if (relayTeam == null)
 
@@ -144,7 +144,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
 
                         relayTeam.Competition = comp;
 
-                        relayTeam.Type = CompetitorType.RELAY;
+                        relayTeam.Type = CompetitorType.Relay;
 
                         relayTeam.Gender = norririoClass.Gender;
 
@@ -244,7 +244,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
 
                             // The athlete is skipped and that relay order stays unfilled for this
                             // entry.
-                            GlobalListener.Instance.NotifyGlobalLog(this, $"Unable to find Athlete with WAID {relayAthlete.athleteId}", GlobalLogLevel.WARNING);
+                            GlobalListener.Instance.NotifyGlobalLog(this, $"Unable to find Athlete with WAID {relayAthlete.athleteId}", GlobalLogLevel.Warning);
 
                             continue;
 

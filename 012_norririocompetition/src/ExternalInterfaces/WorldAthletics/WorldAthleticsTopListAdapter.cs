@@ -141,7 +141,7 @@ namespace norririo.competition.ExternalInterfaces.WorldAthletics
 
             {
 
-                GlobalListener.Instance.NotifyGlobalLog(this,"Error saving results to file: "+e.Message,GlobalLogLevel.WARNING);
+                GlobalListener.Instance.NotifyGlobalLog(this,"Error saving results to file: "+e.Message,GlobalLogLevel.Warning);
 
             }
 

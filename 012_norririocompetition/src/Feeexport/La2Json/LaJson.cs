@@ -24,7 +24,7 @@ namespace norririo.competition.Feeexport.La2Json
             LV = compClub.Region;
 
             // Unlike the CSV export, paid and unpaid entries are both listed here.
-            foreach (var c in compClub.Competitors.Where(c => c.Type == CompetitorType.Normal).OrderBy(c => c.NumericBib))
+            foreach (var c in compClub.Competitors.Where(c => c.Type == CompetitorType.Single).OrderBy(c => c.NumericBib))
             {
                 foreach (var e in c.FeeRelevantEntries)
                 {
@@ -59,7 +59,7 @@ namespace norririo.competition.Feeexport.La2Json
             }
 
 
-            foreach (var c in compClub.Competitors.Where(c => c.Type == CompetitorType.Massstart).OrderBy(c => c.NumericBib))
+            foreach (var c in compClub.Competitors.Where(c => c.Type == CompetitorType.Relay).OrderBy(c => c.NumericBib))
             {
                 foreach (var e in c.FeeRelevantEntries)
                 {

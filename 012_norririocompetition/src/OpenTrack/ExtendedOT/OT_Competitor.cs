@@ -46,7 +46,7 @@ namespace norririo.competition.OpenTrack.ExtendedOT
         public OT_Competitor(norririo.competition.Competitor c)
         {
             this.Bib = c.Bib;
-            if (c.Type == resources.Enums.CompetitorType.Relay || c.Type == resources.Enums.CompetitorType.Massstart )
+            if (c.Type == Dradetra.Athletics.Enums.CompetitorType.Relay || c.Type == Dradetra.Athletics.Enums.CompetitorType.Relay )
             {
                 this.Firstname = "";
             }

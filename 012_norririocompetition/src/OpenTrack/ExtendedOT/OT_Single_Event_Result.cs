@@ -181,7 +181,7 @@ namespace norririo.competition.OpenTrack.ExtendedOT
 
             // Once the heat is Locked or beyond, the final qualification is published; before that
             // only the direct qualification is shown.
-            if (ent.HeatGroup != null && ent.HeatGroup.RoundSquadState >= resources.Enums.RoundSquadState.Locked)
+            if (ent.HeatGroup != null && ent.HeatGroup.RoundSquadState >= Dradetra.Athletics.Enums.RoundState.StartlistOfficial)
             {
                 this.Qualification = ent.Qualification;
             }
@@ -223,7 +223,7 @@ namespace norririo.competition.OpenTrack.ExtendedOT
         /// </summary>
         public OT_DetailResult(norririo.competition.Result res)
         {
-            if (res.Entry?.Round?.Event?.Type == resources.Enums.EventType.Highjump)
+            if (res.Entry?.Round?.Event?.Type == Dradetra.Athletics.Enums.EventType.VerticalJump)
             {
                 // Assumes high jump results always have a height; a null height throws here.
                 this.TryHeight = res.Height.Value.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
@@ -231,7 +231,7 @@ namespace norririo.competition.OpenTrack.ExtendedOT
             }
             else
             {
-                if (res.Entry?.Round?.Event?.Type == resources.Enums.EventType.Longjump)
+                if (res.Entry?.Round?.Event?.Type == Dradetra.Athletics.Enums.EventType.HorizontalJump)
                 {
                     // The attempt number is one-based, e.g. Order 0 becomes "1".
                     this.TryHeight = (res.Order + 1).ToString();
@@ -244,7 +244,7 @@ namespace norririo.competition.OpenTrack.ExtendedOT
                 }
                 else
                 {
-                    if (res.Entry?.Round?.Event?.Type == resources.Enums.EventType.Throw)
+                    if (res.Entry?.Round?.Event?.Type == Dradetra.Athletics.Enums.EventType.Throw)
                     {
                         this.TryHeight = (res.Order + 1).ToString();
                         this.Value = res.GetResolutionValueString(System.Globalization.CultureInfo.InvariantCulture);

@@ -35,7 +35,7 @@ namespace norririo.competition.OpenTrack.ExtendedOT
 
             this.Combined = new List<OT_Combined_Event>();
 
-            foreach(var e in comp.Events.Where(e => e.Type == resources.Enums.EventType.Combined).OrderBy(e => e.Order))
+            foreach(var e in comp.Events.Where(e => e.Type == Dradetra.Athletics.Enums.EventType.Multi).OrderBy(e => e.Order))
             {
                 this.Combined.Add(new OT_Combined_Event(e));
             }

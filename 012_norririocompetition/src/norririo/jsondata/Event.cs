@@ -16,7 +16,7 @@ namespace norririo.jsondata
         /// </summary>
         public Event()
         {
-            Type = EventType.Sprint;
+            Type = EventType.SprintRun;
             Order = 1;
             RelayMembers = 1;
             IsRelayEvent = false;
@@ -122,67 +122,8 @@ namespace norririo.jsondata
             }
 
 
-            // A type not listed in the cases leaves the event's current Type unchanged.
-            switch (Type)
-            {
-                case EventType.Sprint:
-                    ev.Type = EventType.Sprint;
-                    break;
-                case EventType.Middledistance:
-                    ev.Type = EventType.Middledistance;
-                    break;
-                case EventType.Longdistance:
-                    ev.Type = EventType.Longdistance;
-                    break;
-                case EventType.Hurdles:
-                    ev.Type = EventType.Hurdles;
-                    break;
-                case EventType.Relays:
-                    ev.Type = EventType.Relays;
-                    break;
-                case EventType.Decathlon:
-                    ev.Type = EventType.Decathlon;
-                    break;
-                case EventType.LongJump:
-                    ev.Type = EventType.LongJump;
-                    break;
-                case EventType.BroadJump:
-                    ev.Type = EventType.BroadJump;
-                    break;
-                case EventType.Putting:
-                    ev.Type = EventType.Putting;
-                    break;
-                case EventType.Throwing:
-                    ev.Type = EventType.Throwing;
-                    break;
-                case EventType.HighJump:
-                    ev.Type = EventType.HighJump;
-                    break;
-                case EventType.Team_Long:
-                    ev.Type = EventType.Team_Long;
-                    break;
-                case EventType.Team_Long_Kurz:
-                    ev.Type = EventType.Team_Long_Kurz;
-                    break;
-                case EventType.Kurz_Lang:
-                    ev.Type = EventType.Kurz_Lang;
-                    break;
-                case EventType.Kurz_Lang_Lang:
-                    ev.Type = EventType.Kurz_Lang_Lang;
-                    break;
-                case EventType.Long_Kurz:
-                    ev.Type = EventType.Long_Kurz;
-                    break;
-                case EventType.Pentahlon:
-                    ev.Type = EventType.Pentahlon;
-                    break;
-                case EventType.Team_Multi:
-                    ev.Type = EventType.Team_Multi;
-                    break;
-                case EventType.Endurance:
-                    ev.Type = EventType.Endurance;
-                    break;
-            }
+            // The stored definition and the event share one EventType, so the type is copied as it is.
+            ev.Type = Type;
 
             // An evaluation type not listed in the cases leaves the event's current EvaluationType
             // unchanged.

@@ -74,7 +74,7 @@ namespace norririo.jsondata
                 strParaClass = "F11",
                 strIdEvent = "SP",
                 dblConstant = 0.01526,
-                intSex = Gender.Men
+                intSex = Gender.Male
 
             });
 
@@ -84,7 +84,7 @@ namespace norririo.jsondata
                 strParaClass = "F38",
                 strIdEvent = "LJ",
                 dblConstant = 0.00713,
-                intSex = Gender.Men
+                intSex = Gender.Male
 
             });
 
@@ -94,7 +94,7 @@ namespace norririo.jsondata
                 strParaClass = "T28",
                 strIdEvent = "1K5",
                 dblConstant = 225.5,
-                intSex = Gender.Men
+                intSex = Gender.Male
             });
         }
     }
@@ -112,7 +112,7 @@ namespace norririo.jsondata
             strIdEvent = "";
             dblConstant = 0.0;
             strParaClass = "";
-            intSex = Gender.Undefined;
+            intSex = Gender.Mixed;
             intUnit = PointtableUnit.M;
         }
 

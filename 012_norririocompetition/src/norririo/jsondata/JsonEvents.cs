@@ -143,7 +143,7 @@ namespace norririo.jsondata
             {
                 // Only the Decathlon type counts here; any other event type, Pentahlon included,
                 // is not listed.
-                return Values.Where(e => e.Type == EventType.Decathlon).ToList();
+                return Values.Where(e => e.Type == EventType.Multi).ToList();
             }
         }
 
@@ -170,7 +170,7 @@ namespace norririo.jsondata
         {
             get
             {
-                return Values.Where(e => e.Type == EventType.Team_Multi).ToList();
+                return Values.Where(e => e.Type == EventType.MultiTeam).ToList();
             }
         }
 

@@ -86,11 +86,11 @@ namespace norririo.jsondata {
                     BradaTroIdEvent = (string)o2["BradaTroIdEvent"],
                     EventCode = (string)o2["EventCode"],
                     ClassCode = (string)o2["ClassCode"],
-                    Wind = Helper.JsonHelper.ParseBool(o2["Wind"]),
-                    WeightHeight = Helper.JsonHelper.ParseDecimal(o2["WeightHeight"]),
-                    Best = Helper.JsonHelper.ParseDouble(o2["Best"]),
-                    Worst = Helper.JsonHelper.ParseDouble(o2["Worst"]),
-                    bolStats = Helper.JsonHelper.ParseBool(o2["bolStats"])
+                    Wind = norririo.resources.Helper.JsonHelper.ParseBool(o2["Wind"]),
+                    WeightHeight = norririo.resources.Helper.JsonHelper.ParseDecimal(o2["WeightHeight"]),
+                    Best = norririo.resources.Helper.JsonHelper.ParseDouble(o2["Best"]),
+                    Worst = norririo.resources.Helper.JsonHelper.ParseDouble(o2["Worst"]),
+                    bolStats = norririo.resources.Helper.JsonHelper.ParseBool(o2["bolStats"])
                 };
                 
                 jsett.Values.Add(ev);
@@ -252,8 +252,8 @@ namespace norririo.jsondata {
                 return;
             }
 
-            var isWT = (evcl.Event.Type == resources.Enums.EventType.WT);
-            var isHJ = (evcl.Event.Type == resources.Enums.EventType.HJ);
+            var isWT = (evcl.Event.Type == Dradetra.Athletics.Enums.EventType.Throw);
+            var isHJ = (evcl.Event.Type == Dradetra.Athletics.Enums.EventType.VerticalJump);
 
             if (!isWT && !isHJ) {
                 return;
@@ -330,7 +330,7 @@ namespace norririo.jsondata {
         /// object that was passed in is returned.
         /// </summary>
         public competition.EventsClasses SetNORRIRIOEventClassSettings(competition.EventsClasses evcl) {
-            if(evcl.Event.Type == resources.Enums.EventType.WT)
+            if(evcl.Event.Type == Dradetra.Athletics.Enums.EventType.Throw)
                 evcl.Weight = WeightHeight;
             else if (resources.Helper.EventTypeHelper.isRun(evcl.Event.Type) && (WeightHeight > 0.0M))
                 evcl.Height = WeightHeight;

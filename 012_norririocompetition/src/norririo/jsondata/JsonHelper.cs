@@ -86,7 +86,7 @@ namespace norririo.jsondata
         /// </summary>
         public override void Init()
         {
-            this.Values.Add(new Raza() { idPointTable = 1, strParaClass = "", strIdEvent = "HOC", A = 1, B = 2, C = 3, intSex = Dradetra.Athletics.Enums.Gender.male });
+            this.Values.Add(new Raza() { idPointTable = 1, strParaClass = "", strIdEvent = "HOC", A = 1, B = 2, C = 3, intSex = Dradetra.Athletics.Enums.Gender.Male });
         }
     }
 
@@ -102,7 +102,7 @@ namespace norririo.jsondata
             this.B = 0;
             this.C = 0;
             this.strParaClass = "";
-            this.intSex = Dradetra.Athletics.Enums.Gender.unknown;
+            this.intSex = Dradetra.Athletics.Enums.Gender.Mixed;
             this.intUnit = PointtableUnit.Sec;
         }
         public int idPointTable { get; set; }
@@ -180,9 +180,9 @@ namespace norririo.jsondata
 
         public override void Init()
         {
-            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = Dradetra.Athletics.Enums.RecordType.wr, SubType = Dradetra.Athletics.Enums.RecordSubType.evt, Value = 1234 });
-            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = Dradetra.Athletics.Enums.RecordType.nr, TypeValue = "GER", SubType = Dradetra.Athletics.Enums.RecordSubType.evt, Value = 2345 });
-            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = Dradetra.Athletics.Enums.RecordType.nr, TypeValue = "AUT", SubType = Dradetra.Athletics.Enums.RecordSubType.evt, Value = 2345 });
+            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = Dradetra.Athletics.Enums.RecordType.WR, SubType = Dradetra.Athletics.Enums.RecordSubType.Record, Value = 1234 });
+            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = Dradetra.Athletics.Enums.RecordType.NR, TypeValue = "GER", SubType = Dradetra.Athletics.Enums.RecordSubType.Record, Value = 2345 });
+            this.Values.Add(new Record() { ClassShort = "M", EventShort = "800", Type = Dradetra.Athletics.Enums.RecordType.NR, TypeValue = "AUT", SubType = Dradetra.Athletics.Enums.RecordSubType.Record, Value = 2345 });
         }
     }
 
@@ -193,14 +193,14 @@ namespace norririo.jsondata
         {
             this.Priority = 0;
             this.Name = "";
-            this.Type = Dradetra.Athletics.Enums.RecordType.wr;
-            this.SubType = Dradetra.Athletics.Enums.RecordSubType.evt;
+            this.Type = Dradetra.Athletics.Enums.RecordType.WR;
+            this.SubType = Dradetra.Athletics.Enums.RecordSubType.Record;
             this.Shortname = "";
             this.Shortcode = "";
             this.TypeValue = "";
             this.EventShort = "";
             this.Value = 0;
-            this.Gender = Dradetra.Athletics.Enums.Gender.unknown;
+            this.Gender = Dradetra.Athletics.Enums.Gender.Mixed;
             this.ClassShort = "";
             decimal wind = new decimal();
             this.Wind = wind;
@@ -262,7 +262,7 @@ namespace norririo.jsondata
             var stb = new StringBuilder();
             foreach (JProperty property in o.Children<JProperty>())
             {
-                Dradetra.Athletics.Enums.Gender gender = property.Name == "male" ? Dradetra.Athletics.Enums.Gender.male : Dradetra.Athletics.Enums.Gender.female;
+                Dradetra.Athletics.Enums.Gender gender = property.Name == "male" ? Dradetra.Athletics.Enums.Gender.Male : Dradetra.Athletics.Enums.Gender.Female;
                 foreach (var item in property.First.Children<JProperty>())
                 {
                     WorldAthleticsScorePoint r = new WorldAthleticsScorePoint();

@@ -3,6 +3,7 @@ using System;
 using System.Text;
 using norririo.resources;
 using norririo.resources.Helper;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.jsondata
 {
@@ -36,7 +37,7 @@ namespace norririo.jsondata
                 value.EventShort = (string)jValues["EventShort"];
                 // Enum.Parse matches the stored member name, as written by the serializer. A null
                 // or unknown name throws.
-                value.Type = (competition.IntermediateType)Enum.Parse(typeof(competition.IntermediateType), (string)jValues["Type"]);
+                value.Type = (Dradetra.Athletics.Enums.IntermediateType)Enum.Parse(typeof(Dradetra.Athletics.Enums.IntermediateType), (string)jValues["Type"]);
                 value.RoundNumber = JsonHelper.ParseInt32(jValues["RoundNumber"]);
 
                 obj.Values.Add(value);
@@ -55,14 +56,14 @@ namespace norririo.jsondata
             // Default split points per event and venue. Order sets the sequence within an event,
             // and RoundNumber 1 is the intermediate split while 2 is the finish. Outdoors only has
             // the 800 m; indoors also has a 4x1 relay split.
-            Values.Add(new IntermediateTime { Order = 0, EventShort = "800", Type = competition.IntermediateType.Round, Name = "400m", RoundNumber = 1, Outdoor = true });
-            Values.Add(new IntermediateTime { Order = 1, EventShort = "800", Type = competition.IntermediateType.Finish, Name = "Finish", RoundNumber = 2, Outdoor = true });
+            Values.Add(new IntermediateTime { Order = 0, EventShort = "800", Type = Dradetra.Athletics.Enums.IntermediateType.Round, Name = "400m", RoundNumber = 1, Outdoor = true });
+            Values.Add(new IntermediateTime { Order = 1, EventShort = "800", Type = Dradetra.Athletics.Enums.IntermediateType.Finish, Name = "Finish", RoundNumber = 2, Outdoor = true });
 
-            Values.Add(new IntermediateTime { Order = 0, EventShort = "800", Type = competition.IntermediateType.Round, Name = "400m", RoundNumber = 1, Outdoor = false });
-            Values.Add(new IntermediateTime { Order = 1, EventShort = "800", Type = competition.IntermediateType.Finish, Name = "Finish", RoundNumber = 2, Outdoor = false });
+            Values.Add(new IntermediateTime { Order = 0, EventShort = "800", Type = Dradetra.Athletics.Enums.IntermediateType.Round, Name = "400m", RoundNumber = 1, Outdoor = false });
+            Values.Add(new IntermediateTime { Order = 1, EventShort = "800", Type = Dradetra.Athletics.Enums.IntermediateType.Finish, Name = "Finish", RoundNumber = 2, Outdoor = false });
 
-            Values.Add(new IntermediateTime { Order = 0, EventShort = "4x1", Type = competition.IntermediateType.Round, Name = "Round 1", RoundNumber = 1, Outdoor = false });
-            Values.Add(new IntermediateTime { Order = 1, EventShort = "4x1", Type = competition.IntermediateType.Finish, Name = "Finish", RoundNumber = 2, Outdoor = false });
+            Values.Add(new IntermediateTime { Order = 0, EventShort = "4x1", Type = Dradetra.Athletics.Enums.IntermediateType.Round, Name = "Round 1", RoundNumber = 1, Outdoor = false });
+            Values.Add(new IntermediateTime { Order = 1, EventShort = "4x1", Type = Dradetra.Athletics.Enums.IntermediateType.Finish, Name = "Finish", RoundNumber = 2, Outdoor = false });
         }
     }
 
@@ -77,7 +78,7 @@ namespace norririo.jsondata
 
         public int RoundNumber { get; set; }
 
-        public competition.IntermediateType Type { get; set; }
+        public Dradetra.Athletics.Enums.IntermediateType Type { get; set; }
 
         public string Name { get; set; }
 

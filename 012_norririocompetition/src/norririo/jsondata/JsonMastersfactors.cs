@@ -19,7 +19,7 @@ namespace norririo.jsondata {
         }
 
 
-        public JsonMastersfactors(Newtonsoft.Json.Linq.JObject o): base(o) {            
+        public JsonMastersfactors(Newtonsoft.Json.Linq.JObject o): this() {            
         }
 
         public ObservableList<Mastersfactor> Values { get; set; } 
@@ -49,8 +49,8 @@ namespace norririo.jsondata {
                 ev = new Mastersfactor {
                     Event = (string)o2["Event"],
                     Class = (string)o2["Class"],
-                    Factor = Helper.JsonHelper.ParseDouble(o2["Factor"]),
-                    Indoor = Helper.JsonHelper.ParseBool(o2["Indoor"])
+                    Factor = norririo.resources.Helper.JsonHelper.ParseDouble(o2["Factor"]),
+                    Indoor = norririo.resources.Helper.JsonHelper.ParseBool(o2["Indoor"])
                 }; 
                 
                 jsett.Values.Add(ev);

@@ -85,7 +85,7 @@ namespace norririo.jsondata
         strIdEvent = "";
         dblConstant = 0;
         strParaClass = "";
-        intSex = Gender.X;
+        intSex = Gender.Mixed;
         intUnit = PointtableUnit.M;
       }
       public PointtableUnit intUnit { get; set; }

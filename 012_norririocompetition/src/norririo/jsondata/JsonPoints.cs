@@ -43,14 +43,14 @@ namespace norririo.jsondata {
             Points pt;
             foreach (Newtonsoft.Json.Linq.JToken o2 in o["Values"].Children()) {
                 pt = new Points {
-                    idPointTable = Helper.JsonHelper.ParseInt32(o2["idPointTable"]),
+                    idPointTable = norririo.resources.Helper.JsonHelper.ParseInt32(o2["idPointTable"]),
                     strIdEvent = (string)o2["strIdEvent"],
                     strIdEventInternational = (string)o2["strIdEventInternational"],
                     strFormula = (string)o2["strFormula"],
                     strConstants = (string)o2["strConstants"],
-                    minValue = Helper.JsonHelper.ParseDouble(o2["minValue"]),
-                    maxValue = Helper.JsonHelper.ParseDouble(o2["maxValue"]),
-                    intWeightHeight = Helper.JsonHelper.ParseDecimal(o2["intWeightHeight"])
+                    minValue = norririo.resources.Helper.JsonHelper.ParseDouble(o2["minValue"]),
+                    maxValue = norririo.resources.Helper.JsonHelper.ParseDouble(o2["maxValue"]),
+                    intWeightHeight = norririo.resources.Helper.JsonHelper.ParseDecimal(o2["intWeightHeight"])
                 };
 
                 // strConstants is split on semicolons. The values go in order only to the letters
@@ -90,7 +90,7 @@ namespace norririo.jsondata {
                     // Gender and unit are stored as enum names. If the gender fails to parse, the
                     // unit is not read either. The entry is still added, and the error text goes
                     // into the build log.
-                    pt.intSex = (resources.Enums.Gender)Enum.Parse(typeof(resources.Enums.Gender), (string)o2["intSex"]);
+                    pt.intSex = (Dradetra.Athletics.Enums.Gender)Enum.Parse(typeof(Dradetra.Athletics.Enums.Gender), (string)o2["intSex"]);
                     pt.intUnit = (PointtableUnit)Enum.Parse(typeof(PointtableUnit), (string)o2["intUnit"]);
                 } catch (Exception e) {
                     sb.Append(e);
@@ -106,7 +106,7 @@ namespace norririo.jsondata {
         public override void Init() {
             // Appends one HOC entry whose constants are set directly instead of being parsed from
             // strConstants.
-            Values.Add(new Points { idPointTable = 1, strFormula = "1", strIdEvent = "HOC", A = 1.0, B = 2.0, C = 3.0,intSex = resources.Enums.Gender.FEMALE});
+            Values.Add(new Points { idPointTable = 1, strFormula = "1", strIdEvent = "HOC", A = 1.0, B = 2.0, C = 3.0,intSex = Dradetra.Athletics.Enums.Gender.Female});
         }
     }
 }

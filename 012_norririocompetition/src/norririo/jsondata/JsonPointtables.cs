@@ -30,7 +30,7 @@ namespace norririo.jsondata
             this.B = 0;
             this.C = 0;
             this.strFormula = "1";
-            this.intSex = Gender.F;
+            this.intSex = Gender.Female;
             this.intUnit = PointtableUnit.Sec;
             this.minValue = 0;
             // Defaults to 0 to 100000, the full range ToString treats as unrestricted.

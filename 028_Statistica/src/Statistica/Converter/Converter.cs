@@ -37,28 +37,28 @@ namespace Statistica.Converter
             if (item is EventsClasses)
             {
                 EventsClasses t = (EventsClasses)item;
-                if (t.Event.Type == EventType.Pentathlon)
+                if (t.Event.Type == EventType.Multi)
                 {
                     return TeamTemplate;
                 }
                 // A relay that is not team-evaluated matches no case here and gets no template.
-                if (t.Event.Type == EventType.Relay && t.Event.EvalType == EvaluationType.Team)
+                if (t.Event.IsRelayEvent && t.Event.EvalType == EvaluationType.Team_Event_Competition)
                 {
                     return TeamTemplate;
                 }
-                if (t.Event.Type == EventType.Hurdle)
+                if (t.Event.Type == EventType.HurdleRun)
                 {
                     return HurdleTemplate;
                 }
-                if (t.Event.Type == EventType.DividedMarathon || t.Event.Type == EventType.DividedRace)
+                if (t.Event.Type == EventType.DMM)
                 {
                     return DmmTemplate;
                 }
-                if (t.Event.Type == EventType.Run || t.Event.Type == EventType.Walk || t.Event.Type == EventType.Steeplechase)
+                if (t.Event.Type == EventType.GenericRun || t.Event.Type == EventType.SprintRun || t.Event.Type == EventType.Endurance)
                 {
                     return RunTemplate;
                 }
-                if (t.Event.Type == EventType.Jump)
+                if (t.Event.Type == EventType.HorizontalJump)
                 {
                     return HorizontalJumpTemplate;
                 }
@@ -66,7 +66,7 @@ namespace Statistica.Converter
                 {
                     return ThrowTemplate;
                 }
-                if (t.Event.Type == EventType.MultiJump)
+                if (t.Event.Type == EventType.MultiCup)
                 {
                     return MultiTemplate;
                 }
@@ -208,7 +208,7 @@ namespace Statistica.Converter
             {
                 // For a Legal_Adjusted entry the typed text is ignored and the points are always
                 // cleared.
-                if (_sourceElement.EntryState == EntryState.Legal_Adjusted)
+                if (_sourceElement.EntryState == EntryState.Dns)
                 {
                     _sourceElement.Points = null;
                     result[0] = _sourceElement.Points;
@@ -277,7 +277,7 @@ namespace Statistica.Converter
             {
                 // For a pentathlon relay each member shows points instead of a time; in both
                 // branches zero and null show as an empty field.
-                if (relayMember.Performance != null && relayMember.Performance.EventsClasses.Event.Type == EventType.Pentathlon)
+                if (relayMember.Performance != null && relayMember.Performance.EventsClasses.Event.Type == EventType.Multi)
                 {
                     if (!relayMember.Points.HasValue)
                         return "";
@@ -312,7 +312,7 @@ namespace Statistica.Converter
             object[] result = new object[1];
             // The TextBox parameter is required; without it _sourceElement is null and this line
             // throws outside any try block.
-            if (_sourceElement.Performance.EventsClasses.Event.Type == EventType.Pentathlon)
+            if (_sourceElement.Performance.EventsClasses.Event.Type == EventType.Multi)
             {
                 try
                 {
@@ -346,13 +346,12 @@ namespace Statistica.Converter
                     int resInt = _sourceElement.Performance.Resolution;
                     switch (_sourceElement.Performance.EventsClasses.Event.Measurement)
                     {
-                        case MeasurementType.Meter:
-                        case MeasurementType.Centimeter:
+                        case MeasurementType.Distance:
                             resInt = _sourceElement.Performance.Resolution;
                             _sourceElement.Value = TextHelper.TimestringToMilliseconds(strNewVal, ref resInt);
                             _sourceElement.Performance.Resolution = resInt;
                             break;
-                        case MeasurementType.Pentathlon:
+                        case MeasurementType.Points:
                             // For Pentathlon measurement the resolution is reset to zero before
                             // parsing, and the resolution chosen by the parser is then written
                             // back to the performance.

@@ -48,11 +48,11 @@ namespace Statistica.Converter
             {
                 // The entry state takes precedence over any stored value, so a disqualified
                 // athlete shows "dsq" even when a value exists.
-                if (value.EntryState == EntryState.AnnouncedNotStated)
+                if (value.EntryState == EntryState.Can)
                     return "abg.";
-                else if (value.EntryState == EntryState.Disqualified)
+                else if (value.EntryState == EntryState.Dsq)
                     return "dsq";
-                else if (value.EntryState == EntryState.CompetingNotFinished)
+                else if (value.EntryState == EntryState.Dnf)
                     return "aufg.";
                 else if (value.Value == null || value.Value == 0)
                     return "";
@@ -62,25 +62,25 @@ namespace Statistica.Converter
                 // A measurement type not listed here leaves the string empty.
                 switch (value.EventsClasses.Event.Measurement)
                 {
-                    case MeasurementType.Laufzeit:
+                    case MeasurementType.Minutes:
                         // Times are stored in milliseconds and formatted with the stored
                         // resolution; the -1 is passed unchanged to all three time formatters.
                         sstring = TextHelper.GetTimeMinutesString((double) value.Value, value.Resolution, -1);
                         break;
 
-                    case MeasurementType.Normalzeit:
+                    case MeasurementType.Hours:
                         sstring = TextHelper.GetTimeNormalString((double) value.Value, value.Resolution, -1);
                         break;
 
-                    case MeasurementType.Zeit:
+                    case MeasurementType.Seconds:
                         sstring = TextHelper.GetTimeSecondsString((double) value.Value, value.Resolution, -1);
                         break;
 
-                    case MeasurementType.Weite:
+                    case MeasurementType.Distance:
                         sstring = ((double) value.Value).ToString("F");
                         break;
 
-                    case MeasurementType.Punkte:
+                    case MeasurementType.Points:
                         // Points events display the integer Points, not Value, so a fractional
                         // Value is never shown.
                         sstring = value.Points.ToString();
@@ -123,8 +123,8 @@ namespace Statistica.Converter
                 {
                     // For masters relays, clearing the field stores the sum of the member values,
                     // skipping members without a value; with no members this gives 0.
-                    if (_sourceElement.EventsClasses.Event.Type == EventType.Staffel &&
-                        _sourceElement.EventsClasses.Event.EvalType == EvaluationType.Senioren)
+                    if (_sourceElement.EventsClasses.Event.IsRelayEvent &&
+                        _sourceElement.EventsClasses.Event.EvalType == EvaluationType.Team_Event_Competition)
                     {
                         var relaySum = 0.0;
 
@@ -150,7 +150,7 @@ namespace Statistica.Converter
 
                 switch (_sourceElement.EventsClasses.Event.Measurement)
                 {
-                    case MeasurementType.Normalzeit:
+                    case MeasurementType.Hours:
                         // Normal times reset the resolution to 0 before parsing, so the resolution
                         // comes only from the typed text.
                         _sourceElement.Resolution = 0;
@@ -159,8 +159,8 @@ namespace Statistica.Converter
                         _sourceElement.Resolution = ref_resolution;
                         break;
 
-                    case MeasurementType.Laufzeit:
-                    case MeasurementType.Zeit:
+                    case MeasurementType.Minutes:
+                    case MeasurementType.Seconds:
                         // Running times and times start from the stored resolution, which the
                         // parser may update through the ref argument.
                         ref_resolution = _sourceElement.Resolution;
@@ -168,7 +168,7 @@ namespace Statistica.Converter
                         _sourceElement.Resolution = ref_resolution;
                         break;
 
-                    case MeasurementType.Weite:
+                    case MeasurementType.Distance:
                         {
                             // Input without a decimal separator is read as centimetres: "745"
                             // becomes "7.45", and a single digit "5" becomes ".5".
@@ -189,7 +189,7 @@ namespace Statistica.Converter
                             break;
                         }
                         
-                    case MeasurementType.Punkte:
+                    case MeasurementType.Points:
                         {
                             double points = double.Parse(text);
                             _sourceElement.Value = points;

@@ -24,11 +24,11 @@ namespace Statistica.Converter
                 Performance parentPerf = values[1] as Performance;
                 if (per == null || parentPerf == null)
                     return true;
-                if (per.EntryState == Dradetra.Athletics.Enums.EntryState.Ok)
+                if (per.EntryState == Dradetra.Athletics.Enums.EntryState.Finished)
                     return true;
                 // Children are ordered by Subevent order; the first Ok one in that order is the
                 // reference, and null orders sort first.
-                Performance lastOk = parentPerf.Children.OrderBy(cc => cc.Subevent?.Order).FirstOrDefault(cc => cc.EntryState == Dradetra.Athletics.Enums.EntryState.Ok);
+                Performance lastOk = parentPerf.Children.OrderBy(cc => cc.Subevent?.Order).FirstOrDefault(cc => cc.EntryState == Dradetra.Athletics.Enums.EntryState.Finished);
                 // Only non-Ok entries reach here; an entry at or before the reference stays true.
                 if (lastOk != null && per.Subevent.Order > lastOk.Subevent.Order)
                 {

@@ -43,7 +43,7 @@ namespace Statistica.Converter
                         result = TextHelper.GetTimeMinutesString(per.PrintMinumumValue);
                         break;
 
-                    case MeasurementType.Normal:
+                    case MeasurementType.Hours:
                         result = TextHelper.GetTimeNormalString(per.PrintMinumumValue);
                         break;
 
@@ -93,7 +93,7 @@ namespace Statistica.Converter
                 {
                     case MeasurementType.Minutes:
                     case MeasurementType.Seconds:
-                    case MeasurementType.Normal:
+                    case MeasurementType.Hours:
                         // The index passed by ref starts at 2; TextHelper updates it while
                         // parsing.
                         int index = 2;

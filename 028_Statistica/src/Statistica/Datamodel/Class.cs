@@ -19,7 +19,7 @@ namespace Statistica.Datamodel
             this.Name = "";
             this.Short = "";
             this.EventsClasses = new ObservableList<EventsClasses>();
-            this.Gender = Gender.Woman;
+            this.Gender = Gender.Female;
             Start = 0;
             End = 100;
             Official = false;

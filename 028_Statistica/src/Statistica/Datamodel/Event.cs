@@ -54,7 +54,7 @@ namespace Statistica.Datamodel {
         /// <summary>
         /// A multi-event is identified only by its type, not by having sub-events.
         /// </summary>
-        [NotMapped] [JsonIgnore] public bool IsMultiEvent { get { return Type == EventType.Mehrkampf; } }
+        [NotMapped] [JsonIgnore] public bool IsMultiEvent { get { return Type == EventType.Multi; } }
 
         [NotMapped]
         [JsonIgnore]
@@ -66,7 +66,7 @@ namespace Statistica.Datamodel {
                 {
                     // Only the Punktehinzu type counts as a point event; every other type returns
                     // false.
-                    if ( Type == EventType.Punktehinzu )
+                    if ( Type == EventType.Cup )
                         return true;
 
                     return false;
@@ -88,7 +88,7 @@ namespace Statistica.Datamodel {
                 {
                     // True only when the type is HM and the evaluation is by value; both must
                     // hold.
-                    if ( Type == EventType.HM && EvalType == EvaluationType.Value )
+                    if ( Type == EventType.Endurance && EvalType == EvaluationType.Endurance_Event_Competition )
                         return true;
 
                     return false;
@@ -106,7 +106,7 @@ namespace Statistica.Datamodel {
             get {
                 // An event is per athlete unless it is a relay, a point or team event, or
                 // evaluated by value; any one of these makes it false.
-                if ( IsRelayEvent || Type == EventType.Punktehinzu || Type == EventType.Mannschaft || EvalType == EvaluationType.Value ) {
+                if ( IsRelayEvent || Type == EventType.Cup || Type == EventType.MultiTeam || EvalType == EvaluationType.Endurance_Event_Competition ) {
                     return false;
                 }
 

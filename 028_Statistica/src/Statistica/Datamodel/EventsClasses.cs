@@ -196,7 +196,7 @@ namespace Statistica.Datamodel {
                 // and "Höhe:" for all other types.
                 if ( !HasWeightHeight )
                     return "";
-                else if ( Event.Type == EventType.SK )
+                else if ( Event.Type == EventType.Throw )
                     return "Gewicht:";
                 else
                     return "Höhe:";
@@ -285,7 +285,7 @@ namespace Statistica.Datamodel {
 
             // SK stores grams and other types millimetres; 7260 shows as "7.26 kg", 800 as "800
             // g", and for other types 1060 shows as "1.06 m".
-            if (this.Event.Type == EventType.SK)
+            if (this.Event.Type == EventType.Throw)
             {
                 if (WeightHeight >= 1000)
                     return (WeightHeight / 1000.0).ToString() + " kg";

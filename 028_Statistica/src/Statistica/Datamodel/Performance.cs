@@ -7,7 +7,7 @@ using System.Data.SqlTypes;
 using System.Linq;
 using MoreLinq;
 using Newtonsoft.Json;
-using norririo.calc;
+using NCalc;
 using norririo.competition;
 using norririo.competition.JsonData;
 using norririo.jsondata;
@@ -67,7 +67,7 @@ namespace Statistica.Datamodel
 
             Resolution = 2;
 
-            EntryState = EntryState.Ok;
+            EntryState = EntryState.Finished;
         }
 
         public string Rankcode { get; set; }
@@ -507,7 +507,7 @@ namespace Statistica.Datamodel
             }
             else 
             {
-                if (EventsClasses.Event.Type == EventType.MultiFinal)
+                if (EventsClasses.Event.Type == EventType.Multi)
                 {
                     foreach (var rm in RelayMembers)
                     {

@@ -1,7 +1,6 @@
 using GongSolutions.Wpf.DragDrop;
 using MoreLinq;
 using Newtonsoft.Json;
-using Statistica.Datamodel.Helper;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -54,7 +53,7 @@ namespace Statistica.Datamodel
             }
 
             // With multi-team punching disabled, team sections show only their own performances.
-            if (EventsClasses != null && EventsClasses.Event.Type == Dradetra.Athletics.Enums.EventType.Team && ((App)Application.Current).Settings.DisableMultiTeamPunching)
+            if (EventsClasses != null && EventsClasses.Event.Type == Dradetra.Athletics.Enums.EventType.MultiTeam && ((App)Application.Current).Settings.DisableMultiTeamPunching)
             {
                 return;
             }
@@ -347,7 +346,7 @@ namespace Statistica.Datamodel
                 printperformances = printperformances.DistinctBy(p => new { p.Club, p.RelayNumber }).ToList();
             }
 
-            printperformances = printperformances.Where(p => p.Value > 0 && (p.EntryState == EntryState.EntryOk || p.EntryState == EntryState.CheckOk)).ToList();
+            printperformances = printperformances.Where(p => p.Value > 0 && (p.EntryState == EntryState.Finished || p.EntryState == EntryState.Set)).ToList();
 
             // A count of zero or less prints every qualifying entry.
             if (PrintCount > 0)
@@ -458,11 +457,11 @@ namespace Statistica.Datamodel
             {
                 PrintCount = perfliste.PrintCount_Multi;
             }
-            else if (EventsClasses.Event.Type == EventType.Team)
+            else if (EventsClasses.Event.Type == EventType.MultiTeam)
             {
                 PrintCount = perfliste.PrintCount_Team;
             }
-            else if (EventsClasses.Event.Type == EventType.Distance && EventsClasses.Event.EvalType == norririo.jsondata.EvaluationType.DistanceTeam)
+            else if (EventsClasses.Event.Type == EventType.EnduranceTeam && EventsClasses.Event.EvalType == EvaluationType.Team_Event_Competition)
             {
                 PrintCount = perfliste.PrintCount_EnduranceTeam;
             }

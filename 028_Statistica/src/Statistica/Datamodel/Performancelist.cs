@@ -285,7 +285,7 @@ namespace Statistica.Datamodel
             var ec = new EventsClasses();
             ec.Event = evt;
             ec.Class = cls;
-            ec.ChangeState = ChangeState.Insert;
+            ec.ChangeState = ChangeState.Modified;
             EventsClasses.Add(ec);
 
             var jec = StaticJsonStore.JEventsClasses.Values.FirstOrDefault(je => je.EventCode == evt.Discipline && je.ClassCode == cls.Short);
@@ -294,7 +294,7 @@ namespace Statistica.Datamodel
                 ec.WeightHeight = (int)jec.WeightHeight;
                 ec.Wind = jec.Wind;
                 // Multi-event finals and relays never record wind, whatever the stored entry says.
-                if (ec.Event.Type == EventType.MultiFinal || ec.Event.Type == EventType.Relay)
+                if (ec.Event.Type == EventType.Multi || ec.Event.IsRelayEvent)
                 {
                     ec.Wind = false;
                 }
@@ -302,7 +302,7 @@ namespace Statistica.Datamodel
                 ec.Worst = jec.Worst;
                 // Once copied from the stored entry, the link is no longer marked as a pending
                 // insert.
-                ec.ChangeState = ChangeState.None;
+                ec.ChangeState = ChangeState.Original;
             }
             return ec;
         }

@@ -34,16 +34,16 @@ namespace Statistica.Dto
                 {
                     switch (Event.Measurement)
                     {
-                        case MeasurementType.IAAF_Time:
+                        case MeasurementType.Hours:
                             s += TextHelper.GetTimeNormalString((double)bestvalue, 2, -1);
                             break;
-                        case MeasurementType.AbsolutTime:
+                        case MeasurementType.Minutes:
                             s += TextHelper.GetTimeNormalString((double)this.bestvalue, 2, -1);
                             break;
                         case MeasurementType.Seconds:
                             s += TextHelper.GetTimeSecondsString((double)this.bestvalue, 2, -1, null);
                             break;
-                        case MeasurementType.Meters:
+                        case MeasurementType.Distance:
                             s += bestvalue.ToString("F");
                             break;
                         case MeasurementType.Points:
@@ -179,7 +179,7 @@ namespace Statistica.Dto
                     string sp = "";
                     if (Event != null)
                     {
-                        if (Event.Type == EventType.Throws)
+                        if (Event.Type == EventType.Throw)
                         {
                             // Values of 1000 or more are shown in the larger unit with at least
                             // one decimal, e.g. 7260 gives "7.26kg" and 4000 gives "4.0kg".
@@ -189,7 +189,7 @@ namespace Statistica.Dto
                             else
                                 sp = string.Format("{0:0.#}", weihei.Value) + "g";
                         }
-                        else if (Event.Type == EventType.Jumps)
+                        else if (Event.Type == EventType.VerticalJump)
                         {
                             // Same scaling for jump heights, e.g. 1067 gives "1.067m" and 914
                             // gives "914mm".

@@ -20,7 +20,7 @@ namespace Statistica.Printing
         {
             // A single row per entry, so the line height is lower than in the two-row blocks.
             LineHeight = 3.8;
-            Type = PrintBlockType.Table;
+            Type = PrintBlockType.Content;
 
             performances = performanceSection.Performances.Where(p => p.Club != null).ToList();
             if (performances.Count > 0)

@@ -23,7 +23,7 @@ namespace Statistica.Printing
         public EnduranceTeamPerformanceContentBlock(PerformanceSection performanceSection)
         {
             LineHeight = 8;
-            Type = PrintBlockType.Table;
+            Type = PrintBlockType.Content;
 
             // Teams without a club are dropped here, so the later null check on Club never skips
             // anything.

@@ -32,7 +32,7 @@ namespace Statistica.Printing
             rt.Name = "rtData";
             string text1 = evcl.Event.Name;
             string text2 = "";
-            if (evcl.Event.Type == EventType.MultiCombined || evcl.Event.Type == EventType.MultiDual || evcl.Event.Type == EventType.MultiMulti)
+            if (evcl.Event.Type == EventType.Multi || evcl.Event.Type == EventType.MultiTeam || evcl.Event.Type == EventType.MultiCup)
             {
                 int day = 1;
                 foreach (Subevent se in evcl.Children.OrderBy(c => c.Order))

@@ -19,7 +19,7 @@ namespace Statistica.Printing
         public MultiPerformanceContentBlock(PerformanceSection performanceSection)
         {
             LineHeight = 8;
-            Type = PrintBlockType.Table;
+            Type = PrintBlockType.Content;
 
             performances = performanceSection.GetPrintPerfList().Where(p => p.Competitor != null && p.Club != null).ToList();
             // Keeps only the first performance of each competitor, so a competitor appears once

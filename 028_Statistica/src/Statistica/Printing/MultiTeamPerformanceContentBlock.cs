@@ -22,7 +22,7 @@ namespace Statistica.Printing
         public MultiTeamPerformanceContentBlock(PerformanceSection performanceSection)
         {
             LineHeight = 8;
-            Type = PrintBlockType.Table;
+            Type = PrintBlockType.Content;
 
             // Entries without a club are removed, so the null check in the loop only guards
             // against later changes to the list.

@@ -23,7 +23,7 @@ namespace Statistica.Printing
         public SinglePerformanceContentBlock(PerformanceSection performanceSection)
         {
             this.LineHeight = 3.8;
-            this.Type = PrintBlockType.Static;
+            this.Type = PrintBlockType.Content;
             // Rows without competitor or club are dropped here, so the null check in the loop
             // below never fires for this list.
             performances = performanceSection.GetPrintPerfList().Where(p => p.Competitor != null && p.Club != null).ToList();

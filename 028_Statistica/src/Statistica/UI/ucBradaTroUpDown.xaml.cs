@@ -255,7 +255,7 @@ namespace Statistica.UI
 
             lna.Username = "YOUR_BRADATRO_USER";
             lna.Password = "YOUR_BRADATRO_PASSWORD";
-            lna.ServerSelection = BradaTroServer.LIVE;
+            lna.ServerSelection = BradaTroServer.Live;
             lna.SettingsPath = App.SettingsPath;
             // The culture is set after the switch so that the download uses the value just chosen.
             lna.Culture = App.Settings.DefinitionCulture;
@@ -280,7 +280,7 @@ namespace Statistica.UI
             {
                 // Stage events are never copied into the performance list. The team-combined pass
                 // below skips them too.
-                if (x.Type == EventType.Stageevent)
+                if (x.Type == EventType.EnduranceTeam)
                     continue;
                 Event cur = null;
                 // Events are matched by BradaTro id first. Only if that fails are they matched by
@@ -296,7 +296,7 @@ namespace Statistica.UI
                 {
                     cur = new Event();
                     cur.BradaTroId = x.BradaTroId;
-                    cur.ChangeState = ChangeState.New;
+                    cur.ChangeState = ChangeState.Modified;
 
                     App.CurrentPerformancelist.Events.AddWithoutNotificationIfNotExists(cur);
                     cur.Performancelist = App.CurrentPerformancelist;
@@ -319,13 +319,13 @@ namespace Statistica.UI
                         cur.Measurement = MeasurementType.Distance;
                         break;
                     case "s":
-                        cur.Measurement = MeasurementType.Hundredths;
+                        cur.Measurement = MeasurementType.Seconds;
                         break;
                     case "h":
-                        cur.Measurement = MeasurementType.Time;
+                        cur.Measurement = MeasurementType.Hours;
                         break;
                     case "d":
-                        cur.Measurement = MeasurementType.Centimeters;
+                        cur.Measurement = MeasurementType.Distance;
                         break;
                     case "p":
                         cur.Measurement = MeasurementType.Points;
@@ -360,7 +360,7 @@ namespace Statistica.UI
                 }
 
                 // Every class touched here is flagged New, including classes that already existed.
-                cur.ChangeState = ChangeState.New;
+                cur.ChangeState = ChangeState.Modified;
                 // Short is stored upper-case. The event-class lookup further down compares Short
                 // against an upper-cased ClassCode with plain equality, so it depends on this.
                 cur.Short = x.Shortname.ToUpperInvariant();
@@ -441,7 +441,7 @@ namespace Statistica.UI
                 if (cur == null)
                 {
                     cur = new EventsClasses();
-                    cur.ChangeState = ChangeState.New;
+                    cur.ChangeState = ChangeState.Modified;
                     cur.BradaTroId = x.BradaTroId;
                     App.CurrentPerformancelist.EventsClasses.AddWithoutNotificationIfNotExists(cur);
                     cur.Performancelist = App.CurrentPerformancelist;
@@ -465,7 +465,7 @@ namespace Statistica.UI
                     cur.Wind = x.Wind;
                     // Wind is forced off for combined and relay events, whatever the definition
                     // says.
-                    if (cur.Event.Type == EventType.Combined || cur.Event.Type == EventType.Relay)
+                    if (cur.Event.Type == EventType.Multi || cur.Event.IsRelayEvent)
                     {
                         cur.Wind = false;
                     }
@@ -579,7 +579,7 @@ namespace Statistica.UI
             // no such class stay unlinked.
             foreach (var ev in StaticJsonStore.JEvents.Values.Where(je => je.ParentId != null))
             {
-                if (ev.Type == EventType.Stageevent)
+                if (ev.Type == EventType.EnduranceTeam)
                     continue;
 
                 var child = App.CurrentPerformancelist.Events.FirstOrDefault(evt => evt.BradaTroId == ev.BradaTroId);
@@ -728,12 +728,12 @@ namespace Statistica.UI
                         }
                     case "2":
                         {
-                            cur.Gender = Gender.Neutral;
+                            cur.Gender = Gender.Mixed;
                             break;
                         }
                     default:
                         {
-                            cur.Gender = Gender.Neutral;
+                            cur.Gender = Gender.Mixed;
                             break;
                         }
                 }

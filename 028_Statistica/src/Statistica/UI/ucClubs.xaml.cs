@@ -6,8 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Statistica.Datamodel;
-using Statistica.Datamodel.Enum;
-using Statistica.Preview;
 using norririo.resources.Helper;
 
 namespace Statistica.UI

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media.Animation;
 using Statistica.Datamodel;
-using Statistica.Tools;
 
 namespace Statistica.UI
 {

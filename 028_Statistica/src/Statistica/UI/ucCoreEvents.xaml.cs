@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Statistica.Datamodel;
-using Statistica.Tools;
 
 namespace Statistica.UI
 {

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Newtonsoft.Json.Linq;
 using Statistica.Datamodel;
-using Statistica.Tools;
 using norririo.resources.Controls.MultiSelectGrid;
 using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
@@ -78,7 +77,7 @@ namespace Statistica.UI
         private FrameworkElement findContentTemplate(EventsClasses evcl)
         {
             DataTemplate dt = null;
-            if (evcl.Event.Type == EventType.HurdleRace)
+            if (evcl.Event.Type == EventType.HurdleRun)
                 dt = (DataTemplate) FindResource("HurdleTemplate");
             else if (evcl.Event.Type == EventType.Throw)
                 dt = (DataTemplate) FindResource("ThrowTemplate");
@@ -193,7 +192,7 @@ namespace Statistica.UI
                 var et = (EventType)cmb_EventType.SelectedItem;
                 // Only hurdle races show both toggles, since they carry both a wind flag and a
                 // hurdle height.
-                if (et == EventType.HurdleRace)
+                if (et == EventType.HurdleRun)
                 {
                     rb_Wind.Visibility = Visibility.Visible;
                     rb_WeightHeight.Visibility = Visibility.Visible;
@@ -209,7 +208,7 @@ namespace Statistica.UI
 
                 // Relays reuse the weight/height display flag; mass edit writes EvaluatedMembers
                 // for them.
-                if (et == EventType.Relay)
+                if (et == EventType.MultiTeam)
                 {
                     ShowWind = false;
                     ShowWeightHeight = true;
@@ -258,9 +257,9 @@ namespace Statistica.UI
                 var et = (EventType)cmb_EventType.SelectedItem;
                 // Wind is toggled for wind-measured types, and for hurdles only while the wind
                 // option is checked.
-                if ((et == EventType.Sprint || et == EventType.Racewalk ||
-                     et == EventType.Jump ||
-                     et == EventType.Walk) || et == EventType.HurdleRace && rb_Wind.IsChecked == true)
+                if ((et == EventType.SprintRun || et == EventType.GenericRun ||
+                     et == EventType.HorizontalJump ||
+                     et == EventType.Endurance) || et == EventType.HurdleRun && rb_Wind.IsChecked == true)
                 {
                     // Acts as a toggle: if every selected cell already measures wind, all are
                     // cleared; otherwise every event-class cell is set. An empty selection counts
@@ -273,7 +272,7 @@ namespace Statistica.UI
                             if (i.ResolvedObject is EventsClasses)
                                 ((EventsClasses) i.ResolvedObject).Wind = true;
                 }
-                else if (et == EventType.Throw || (et == EventType.HurdleRace && rb_WeightHeight.IsChecked == true))
+                else if (et == EventType.Throw || (et == EventType.HurdleRun && rb_WeightHeight.IsChecked == true))
                 {
                     int res;
                     // Text that does not parse as an integer leaves the selected cells unchanged.
@@ -284,7 +283,7 @@ namespace Statistica.UI
                           ((EventsClasses)i.ResolvedObject).WeightHeight = res;
                     }
                 }
-                else if (et == EventType.Relay)
+                else if (et == EventType.MultiTeam)
                 {
                     // The same mass-edit text box sets the number of scored relay members.
                     int res;

@@ -6,7 +6,6 @@ using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using UserControl = System.Windows.Controls.UserControl;
 using norririo;
-using norririo.calc;
 using norririo.competition;
 using norririo.Properties;
 using Statistica.Datamodel;

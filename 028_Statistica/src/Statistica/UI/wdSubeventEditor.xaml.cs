@@ -58,7 +58,7 @@ namespace Statistica.UI
                         SelectedEvents.Add(sub.Child.Event);
                     }
                     // Offers only single events that are not already selected.
-                    lb_allSingleEvents.ItemsSource = EventsClasses.Performancelist.Events.Where(e => e.EvalType == EvaluationType.SingleEvent && !SelectedEvents.Contains(e));
+                    lb_allSingleEvents.ItemsSource = EventsClasses.Performancelist.Events.Where(e => e.EvalType == EvaluationType.Single_Event_Competition && !SelectedEvents.Contains(e));
                 }
             }
         }
@@ -161,7 +161,7 @@ namespace Statistica.UI
             }
             // Where is deferred. Reassigning ItemsSource makes the pool list re-run the filter
             // against the changed selection.
-            lb_allSingleEvents.ItemsSource = EventsClasses.Performancelist.Events.Where(e => e.EvalType == EvaluationType.SingleEvent && !SelectedEvents.Contains(e));
+            lb_allSingleEvents.ItemsSource = EventsClasses.Performancelist.Events.Where(e => e.EvalType == EvaluationType.Single_Event_Competition && !SelectedEvents.Contains(e));
         }
 
         public override void OnApplyTemplate()

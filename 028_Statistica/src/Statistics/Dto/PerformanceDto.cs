@@ -95,7 +95,7 @@ namespace Statistics.Dto
             // last text. Here it holds the sub-results in subevent order. " - " separates results
             // of the same day and " || " marks a day change. For example, two day-one results and
             // one day-two result give "a - b || c".
-            if (perf.EventsClasses.Event.Type == EventType.Combined)
+            if (perf.EventsClasses.Event.Type == EventType.Multi)
             {
                 string relayMembers = "";
                 int actualDay = 1;
@@ -125,7 +125,7 @@ namespace Statistics.Dto
 
             // Each member is written as name (year) - points, joined by "; ", and the last
             // separator is trimmed.
-            if (perf.EventsClasses.Event.Type == EventType.Penta)
+            if (perf.EventsClasses.Event.Type == EventType.Multi)
             {
                 string relayMembers = "";
                 foreach (var relayMember in perf.RelayMembers)
@@ -141,7 +141,7 @@ namespace Statistics.Dto
 
             // Lap runs list each member with the value from the relay-member converter, in the
             // same "; " format.
-            if (perf.EventsClasses.Event.Type == EventType.Running && perf.EventsClasses.Event.EvalType == EvaluationType.Laps)
+            if (perf.EventsClasses.Event.Type == EventType.RoundRun && perf.EventsClasses.Event.EvalType == EvaluationType.Team_Event_Competition)
             {
                 string relayMembers = "";
                 foreach (var relayMember in perf.RelayMembers)

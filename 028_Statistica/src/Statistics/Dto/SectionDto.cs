@@ -39,7 +39,7 @@ namespace Statistics.Dto
             // Builds the discipline header with the same separators as the combined sub-results in
             // PerformanceDto, so the two line up. " - " goes within a day and " || " at a day
             // change, with weight or height in parentheses.
-            if (sect.EventsClasses.Event.Type == EventType.Combined)
+            if (sect.EventsClasses.Event.Type == EventType.Multi)
             {
                 string relayMembers = "";
                 int actualDay = 1;

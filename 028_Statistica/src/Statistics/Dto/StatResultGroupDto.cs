@@ -81,11 +81,11 @@ namespace Statistics.Dto {
             // With several matches, look for a joint class spanning the lowest Start to the
             // highest End. It is male or female when all matches agree, otherwise WappenTeam; e.g.
             // 14–14 and 15–15 give 14–15. If none exists, the first match is used.
-            Gender gender = Gender.WappenTeam;
-            if (contained_classes.All(c => c.Gender == Gender.male))
-                gender = Gender.male;
-            else if (contained_classes.All(c => c.Gender == Gender.female))
-                gender = Gender.female;
+            Gender gender = Gender.Mixed;
+            if (contained_classes.All(c => c.Gender == Gender.Male))
+                gender = Gender.Male;
+            else if (contained_classes.All(c => c.Gender == Gender.Female))
+                gender = Gender.Female;
 
             var minAge = contained_classes.OrderBy(c => c.Start).FirstOrDefault().Start;
             var maxAge = contained_classes.OrderByDescending(c => c.End).FirstOrDefault().End;
@@ -118,9 +118,9 @@ namespace Statistics.Dto {
                 item.EventsClasses = evCls;
                 // Entries in other states keep their state but still take the new Event, Class and
                 // EventsClasses.
-                if (item.state == EntryState.Original ||
-                    item.state == EntryState.infected )
-                    item.state = EntryState.identified;
+                if (item.state == EntryState.None ||
+                    item.state == EntryState.Set )
+                    item.state = EntryState.Finished;
             }
         }
 

@@ -22,7 +22,7 @@ namespace norririo.Printing.Presslist.Run
             this.printContainer = printContainer;
             this.heatgroup = hg;
             this.LineHeight = 4;
-            this.Type = PrintBlockType.Table;
+            this.Type = PrintBlockType.Content;
 
             // Only values with a split definition and a positive time are printed, ordered by the
             // split's order, so zero or unset times leave no row.

@@ -22,7 +22,7 @@ namespace norririo.Printing.Presslist.Run
             this.printContainer = printContainer;
             this.heatgroup = hg;
             this.LineHeight = 4;
-            this.Type = PrintBlockType.Singleline;
+            this.Type = PrintBlockType.Content;
 
             // Same filter and order as the data block, so the heading is shown exactly when that
             // block has rows.

@@ -35,7 +35,7 @@ namespace norririo.Printing.Presslist.Run
             this.printContainer = printContainer;
             this.round = round;
             rankType = rt;
-            Type = PrintBlockType.TABLE;
+            Type = PrintBlockType.Content;
             this.useAlternative = useAlternative;
             if (this.useAlternative)
             {
@@ -79,13 +79,13 @@ namespace norririo.Printing.Presslist.Run
             string competitorString;
             // DNS takes precedence over every rank type; the alternative output rank is blank when
             // no alternative entry is set.
-            if (entry.Type == EntryType.DNS)
+            if (entry.Type == EntryType.WE)
                 rt_Data.Cells[row, 0].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), boldFont, AlignHorzEnum.Right);
-            else if (rankType == RankType.OutputRank)
+            else if (rankType == RankType.RoundRank)
                 rt_Data.Cells[row, 0].RenderObject = new RenderText((entry.Roundrank).ToString(), boldFont, AlignHorzEnum.Right);
             else if (rankType == RankType.ClassRank)
                 rt_Data.Cells[row, 0].RenderObject = new RenderText((entry.Classrank) + (" (") + (entry.Roundrank) + (")"), boldFont, AlignHorzEnum.Right);
-            else if (rankType == RankType.AlternativeEvaluationOutputRank)
+            else if (rankType == RankType.AlternativeRank)
                 rt_Data.Cells[row, 0].RenderObject = new RenderText((alternativeEntry?.OutputRank.ToString()), boldFont, AlignHorzEnum.Right);
             competitorString = entry.Competitor.Name;
             if (entry.Competitor.Warnings != CompetitorWarnings.None)
@@ -134,7 +134,7 @@ namespace norririo.Printing.Presslist.Run
             rt_Data.Cells[row, 14].SpanCols = 2;
             // Only valid or estimated results print the best mark, heat place, record,
             // qualification and points; every other state prints its localized state name.
-            if (entry.State == EntryState.OK || entry.State == EntryState.Estimated_from_protocol)
+            if (entry.State == EntryState.Set || entry.State == EntryState.Finished)
             {
 
                 rt_Data.Cells[row, 14].RenderObject = new RenderText(entry.Best.PrintString(true), boldFont, AlignHorzEnum.Right);
@@ -142,7 +142,7 @@ namespace norririo.Printing.Presslist.Run
                 // heat group.
                 if (entry.HeatGroup.Round.HeatGroups.Count > 1)
                 {
-                    if (entry.Type != EntryType.DNS)
+                    if (entry.Type != EntryType.WE)
                         rt_Data.Cells[row, 17].RenderObject = new RenderText((entry.GrouprankObj.RankValue) + ("./") + (entry.HeatGroup.VirtualOutputHeatNr.NumberToRoman()), defaultfont);
                     else
                         rt_Data.Cells[row, 17].RenderObject = new RenderText(("-/") + (entry.HeatGroup.VirtualOutputHeatNr.NumberToRoman()), defaultfont);

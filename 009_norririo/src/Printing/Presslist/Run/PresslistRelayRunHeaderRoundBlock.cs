@@ -26,7 +26,7 @@ namespace norririo.Printing.Presslist.Run
             this.resolveCategories = resolveCategories;
             PrintContainer = ptc;
             Class = ptc.Class;
-            Type = PrintBlockType.HEAD;
+            Type = PrintBlockType.Header;
             Landscape = false;
             Continue = false;
             isChild = ptc.IsChild;

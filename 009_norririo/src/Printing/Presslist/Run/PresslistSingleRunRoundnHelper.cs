@@ -26,7 +26,7 @@ namespace norririo.Printing.Presslist.Run
             this.resolveCategories = resolveCategories;
             this.PrintContainer = ptc;
             this.Class = ptc.Class;
-            this.Type = PrintBlockType.HeaderRound;
+            this.Type = PrintBlockType.Header;
             this.Landscape = false;
             this.Continue = false;
             this.isChild = ptc.IsChild;
@@ -148,7 +148,7 @@ namespace norririo.Printing.Presslist.Run
         private readonly RankType rankType;
         private readonly bool useAlternative;
 
-        public PresslistSingleRunContentRoundBlock(Round round, List<SingleEntry> entries, Printings.PrintContainer printContainer, RankType rt = RankType.RoundClassRank, bool useAlternative = false)
+        public PresslistSingleRunContentRoundBlock(Round round, List<SingleEntry> entries, Printings.PrintContainer printContainer, RankType rt = RankType.ClassRank, bool useAlternative = false)
         {
             this.rankType = rt;
             this.printContainer = printContainer;
@@ -204,19 +204,19 @@ namespace norririo.Printing.Presslist.Run
 
             // Mixed entries show the without-evaluation label instead of a rank, whatever the rank
             // type.
-            if (currentEntry.Type == EntryType.Mixed)
+            if (currentEntry.Type == EntryType.WE)
             {
                 rt_Data.Cells[i, 0].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), PrintBlock.boldFont,
                     AlignHorzEnum.Right);
             }
             else
             {
-                if (rankType == RankType.RoundClassRank)
+                if (rankType == RankType.ClassRank)
                 {
                     rt_Data.Cells[i, 0].RenderObject = new RenderText($"{currentEntry.Classrank}", PrintBlock.boldFont,
                         AlignHorzEnum.Right);
                 }
-                else if (rankType == RankType.AlternativeEvaluation)
+                else if (rankType == RankType.AlternativeRank)
                 {
                     // currentEntryAlt is set only when useAlternative is true, so this rank is
                     // empty if the rank type is AlternativeEvaluation but the block was built
@@ -292,14 +292,14 @@ namespace norririo.Printing.Presslist.Run
             }
 
             rt_Data.Cells[i, 14].SpanCols = 2;
-            if (currentEntry.State == EntryState.Evaluated || currentEntry.State == EntryState.Retired)
+            if (currentEntry.State == EntryState.Set || currentEntry.State == EntryState.Finished)
             {
                 rt_Data.Cells[i, 14].RenderObject = new RenderText(currentEntry.Best.PrintString(true), PrintBlock.boldFont, AlignHorzEnum.Right);
 
                 // Print only if competition has more than one evalutaion (in Order to inform Athlete, that qualification is not final )
                 if (currentEntry.HeatGroup.Round.HeatGroups.Count > 1)
                 {
-                    if (currentEntry.Type != EntryType.Mixed)
+                    if (currentEntry.Type != EntryType.WE)
                     {
                         // Shows group rank and output heat, for example rank 2 in heat 3 prints as
                         // 2./III.
@@ -345,7 +345,7 @@ namespace norririo.Printing.Presslist.Run
                 rt_Data.Cells[i, 18].RenderObject.Style.Spacing = PrintBlock.lastColRightOffset;
                 rt_Data.Cells[i, 18].SpanCols = 2;
             }
-            else if (currentEntry.State == EntryState.Retired || currentEntry.State == EntryState.NotMarked)
+            else if (currentEntry.State == EntryState.Finished || currentEntry.State == EntryState.None)
             {
                 rt_Data.Cells[i, 14].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:not_marked"), PrintBlock.boldFont,
                     AlignHorzEnum.Right);

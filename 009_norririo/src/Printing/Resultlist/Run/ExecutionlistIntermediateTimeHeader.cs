@@ -21,7 +21,7 @@ namespace norririo.Printing.Resultlist.Run
         {
             this.heatgroup = hg;
             this.LineHeight = 4;
-            this.Type = PrintBlockType.Singleline;
+            this.Type = PrintBlockType.Content;
 
             // Uses the event's defined splits rather than recorded values, so the heading appears
             // before any time is taken.

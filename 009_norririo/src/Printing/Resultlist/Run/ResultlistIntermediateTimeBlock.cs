@@ -21,11 +21,11 @@ namespace norririo.Printing.Resultlist.Run
         {
             this.printContainer = printContainer;
             heatgroup = hg;
-            this.Type = PrintBlockType.smallvertical;
+            this.Type = PrintBlockType.Content;
             // Splits are dropped when they have no definition, are marked DoNotShow, or have no
             // positive time, so LineCount matches only printable lines.
             intermediateTimesValues = heatgroup.IntermediateTimeValues
-                .Where(inter => inter.IntermediateTime != null && inter.IntermediateTime.Type != IntermediateType.DoNotShow && inter.TimeValue > 0).OrderBy(it => it.IntermediateTime.Order).ToList();
+                .Where(inter => inter.IntermediateTime != null && inter.IntermediateTime.Type != IntermediateType.Other && inter.TimeValue > 0).OrderBy(it => it.IntermediateTime.Order).ToList();
             LineCount = intermediateTimesValues.Count;
 
             rt_Template = new C1.C1Preview.RenderTable();

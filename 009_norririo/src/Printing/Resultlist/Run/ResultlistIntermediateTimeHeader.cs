@@ -22,11 +22,11 @@ namespace norririo.Printing.Resultlist.Run
         {
             this.printContainer = printContainer;
             heatgroup = hg;
-            this.Type = PrintBlockType.vertical;
+            this.Type = PrintBlockType.Content;
             // Uses the same filter as ResultlistIntermediateTimeBlock, so the caption appears only
             // when at least one line will be printed.
             intermediateTimeValues = heatgroup.IntermediateTimeValues
-                .Where(inter => inter.IntermediateTime != null && inter.IntermediateTime.Type != IntermediateType.DoNotShow && inter.TimeValue > 0).OrderBy(it => it.IntermediateTime.Order).ToList();
+                .Where(inter => inter.IntermediateTime != null && inter.IntermediateTime.Type != IntermediateType.Other && inter.TimeValue > 0).OrderBy(it => it.IntermediateTime.Order).ToList();
             lastindex = 0;
         }
 

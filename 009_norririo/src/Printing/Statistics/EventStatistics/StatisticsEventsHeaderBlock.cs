@@ -15,7 +15,7 @@ namespace norririo.Printing.Statistics.EventStatistics
         public StatisticsEventsHeaderBlock(Competition competition, List<Class> cls)
         {
             this.competition = competition;
-            this.Type = PrintBlockType.HeaderOfScrollableDocument;
+            this.Type = PrintBlockType.Header;
             this.Landscape = true;
             classes = cls;
         }

@@ -26,7 +26,7 @@ namespace norririo.Printing.Statistics.EventStatistics
         {
             this.competition = competition;
             Landscape = true;
-            Type = PrintBlockType.titlepage;
+            Type = PrintBlockType.Content;
             classes = cls;
 
             // Both indexes start at zero and are not changed anywhere in this block.
@@ -123,7 +123,7 @@ namespace norririo.Printing.Statistics.EventStatistics
                 // that class; an athlete entered in several classes appears in each of those
                 // columns.
                 int competitors = competition.Competitors
-                    .Where(e => e.Type == CompetitorType.Athlete)
+                    .Where(e => e.Type == CompetitorType.Single)
                     .Where(e => e.SingleEntries.Any(se => se.Class == cls) || e.getRelayParticipations().Any(r => r.Class == cls))
                     .Count();
 
@@ -132,7 +132,7 @@ namespace norririo.Printing.Statistics.EventStatistics
             }
             // The total also counts athletes with only multi entries, which no class column
             // counts, so it can be larger than any single column.
-            result.Cells[row, classes.Count + 2].RenderObject = new RenderText(competition.Competitors.Where(c => c.Type == CompetitorType.Athlete)
+            result.Cells[row, classes.Count + 2].RenderObject = new RenderText(competition.Competitors.Where(c => c.Type == CompetitorType.Single)
                 .Where(c => c.SingleEntries.Any() || c.MultiEntries.Any() || c.getRelayParticipations().Any())
                 .Count().ToString()
                 , defaultfont, AlignHorzEnum.Center);
@@ -149,7 +149,7 @@ namespace norririo.Printing.Statistics.EventStatistics
                 Class cls = classes[col - 1];
                 // A start needs an entry in the class that HasCompeted reports true for, either as
                 // an individual or in a relay.
-                int starts = competition.Competitors.Where(e=>e.Type == CompetitorType.Athlete)
+                int starts = competition.Competitors.Where(e=>e.Type == CompetitorType.Single)
                     .Where(e=>e.SingleEntries.Any(se => se.Class == cls && se.HasCompeted())||e.getRelayParticipations().Any(r=>r.Class == cls && r.HasCompeted()))
                     .Count();
 
@@ -159,7 +159,7 @@ namespace norririo.Printing.Statistics.EventStatistics
             // The total looks only at single entries, so athletes who competed only in relays or
             // multi events are missing here but counted in the class columns.
             result.Cells[row, classes.Count+ 2].RenderObject = new RenderText(
-                competition.Competitors.Where(c=>c.Type == CompetitorType.Athlete).Where(c => c.SingleEntries.Any(ee => ee.HasCompeted()))
+                competition.Competitors.Where(c=>c.Type == CompetitorType.Single).Where(c => c.SingleEntries.Any(ee => ee.HasCompeted()))
                     .Count().ToString(), defaultfont, AlignHorzEnum.Center);
 
             result.Cells[row, 0].RenderObject.Style.Spacing = normalLineOffset;

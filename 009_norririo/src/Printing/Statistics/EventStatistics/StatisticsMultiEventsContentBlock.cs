@@ -28,11 +28,11 @@ namespace norririo.Printing.Statistics.EventStatistics
             this.competition = competition;
 
             Landscape = true;
-            Type = PrintBlockType.Relay;
+            Type = PrintBlockType.Content;
 
             // Events sharing a name collapse to the first by Order, so one row covers every event
             // of that name.
-            multiEvents = competition.Events.Where(e => e.Type == EventType.Combined).OrderBy(e => e.Order).DistinctBy(e => e.Name).ToList();
+            multiEvents = competition.Events.Where(e => e.Type == EventType.Multi).OrderBy(e => e.Order).DistinctBy(e => e.Name).ToList();
             classes = cls;
             multiSummaryPrinted = false;
 

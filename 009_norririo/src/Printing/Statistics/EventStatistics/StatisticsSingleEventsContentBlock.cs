@@ -25,7 +25,7 @@ namespace norririo.Printing.Statistics.EventStatistics
             this.competition = competition;
 
             Landscape = true;
-            Type = PrintBlockType.Relay;
+            Type = PrintBlockType.Content;
 
             // Same-named single events share one row, taken in the order of the first by Order.
             singleEvents = competition.Events.Where(e => EventTypeHelper.isSingleEvent(e.Type)).OrderBy(e => e.Order).DistinctBy(e => e.Name).ToList();

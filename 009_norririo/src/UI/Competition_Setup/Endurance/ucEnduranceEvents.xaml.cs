@@ -90,8 +90,8 @@ namespace norririo.UI.Competition_Setup.Endurance
         private bool FilterTeams(object item)
         {
             if (item is AlternativeEvaluation ae
-                && ae.Type == EvaluationType.Team
-                && ae.Key == EvaluationKeyType.Standard)
+                && ae.Type == EvaluationType.Team_Event_Competition
+                && ae.Key == EvaluationKeyType.Team)
             {
                 return true;
             }
@@ -457,7 +457,7 @@ namespace norririo.UI.Competition_Setup.Endurance
         {
             Event ev = (Event)item;
 
-            return (ev.Type == EventType.SPEED || ev.Type == EventType.NORM || EventTypeHelper.isRun(ev.Type) || ev.Type == EventType.TEAM);
+            return (ev.Type == EventType.Endurance || ev.Type == EventType.NonMeasuredEndurance || EventTypeHelper.isRun(ev.Type) || ev.Type == EventType.EnduranceTeam);
         }
 
         /// <summary>

@@ -99,7 +99,7 @@ namespace norririo.UI.Competition_Setup.Endurance
             newEvent.UpdateNavigation();
 
             // Mode endurance
-            newEvent.SetMode = SetMode.Eventmode;
+            newEvent.SetMode = SetMode.Mass;
 
             if (mscb_Classes.SelectedItems.Count > 0)
             {

@@ -97,9 +97,9 @@ namespace norririo.UI.Competition_Setup.Endurance
             {
                 Competition = AlternativeEvaluation.Competition,
                 AeParents = { AlternativeEvaluation },
-                Type = EvaluationType.Team,
-                Key = EvaluationKeyType.sum,
-                Calculation = EvaluationCalculation.time,
+                Type = EvaluationType.Team_Event_Competition,
+                Key = EvaluationKeyType.Team,
+                Calculation = EvaluationCalculation.Time,
                 Code = "LMT",
                 Name = "ui:endurance_team_evaluation".Localize(),
             };
@@ -146,9 +146,9 @@ namespace norririo.UI.Competition_Setup.Endurance
             {
                 Competition = Event.Competition,
                 Events = {Event},
-                Type = EvaluationType.Team,
-                Key = EvaluationKeyType.sum,
-                Calculation = EvaluationCalculation.time,
+                Type = EvaluationType.Team_Event_Competition,
+                Key = EvaluationKeyType.Team,
+                Calculation = EvaluationCalculation.Time,
                 Code = "LMT",
                 Name = "ui:endurance_team_evaluation".Localize(),
             };
@@ -201,7 +201,7 @@ namespace norririo.UI.Competition_Setup.Endurance
             // touched.
             if (mscb_Classes.Visibility == Visibility.Visible)
             {
-                if (method == QuickselectMethod.All)
+                if (method == QuickselectMethod.AllClasses)
                 {
                     // The selection is replaced, not extended. ItemsSource must be non-null and
                     // hold only Class items, or Cast throws InvalidCastException.
@@ -209,26 +209,26 @@ namespace norririo.UI.Competition_Setup.Endurance
                 }
                 else if (method == QuickselectMethod.AllMale)
                 {
-                    mscb_Classes.SelectedItems = ((IEnumerable)mscb_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.male).ToList();
+                    mscb_Classes.SelectedItems = ((IEnumerable)mscb_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.Male).ToList();
                 }
                 else if (method == QuickselectMethod.AllFemale)
                 {
-                    mscb_Classes.SelectedItems = ((IEnumerable)mscb_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.female).ToList();
+                    mscb_Classes.SelectedItems = ((IEnumerable)mscb_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.Female).ToList();
                 }
             }
             else
             {
-                if (method == QuickselectMethod.All)
+                if (method == QuickselectMethod.AllClasses)
                 {
                     mscb_ae_Classes.SelectedItems = ((IEnumerable)mscb_ae_Classes.ItemsSource).Cast<Class>().ToList();
                 }
                 else if (method == QuickselectMethod.AllMale)
                 {
-                    mscb_ae_Classes.SelectedItems = ((IEnumerable)mscb_ae_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.male).ToList();
+                    mscb_ae_Classes.SelectedItems = ((IEnumerable)mscb_ae_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.Male).ToList();
                 }
                 else if (method == QuickselectMethod.AllFemale)
                 {
-                    mscb_ae_Classes.SelectedItems = ((IEnumerable)mscb_ae_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.female).ToList();
+                    mscb_ae_Classes.SelectedItems = ((IEnumerable)mscb_ae_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.Female).ToList();
                 }
             }
 
@@ -255,8 +255,8 @@ namespace norririo.UI.Competition_Setup.Endurance
                     {
                         continue;
                     }
-                    if (altEventAlternativeEvaluation.Type != EvaluationType.Team ||
-                        altEventAlternativeEvaluation.Key != EvaluationKeyType.sum)
+                    if (altEventAlternativeEvaluation.Type != EvaluationType.Team_Event_Competition ||
+                        altEventAlternativeEvaluation.Key != EvaluationKeyType.Team)
                     {
                         continue;
                     }

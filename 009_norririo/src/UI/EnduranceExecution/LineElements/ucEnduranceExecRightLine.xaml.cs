@@ -23,9 +23,9 @@ namespace norririo.UI.EnduranceExecution.LineElements
                 {
                     // Choosing GOOD_RESULT when a best value other than zero already exists sets
                     // DISQUALIFIED instead.
-                    if (st == EntryState.GOOD_RESULT && se.Best != null && se.Best.Value != 0)
+                    if (st == EntryState.Dnf && se.Best != null && se.Best.Value != 0)
                     {
-                        se.State = EntryState.DISQUALIFIED;
+                        se.State = EntryState.Set;
                     }
                     else
                     {

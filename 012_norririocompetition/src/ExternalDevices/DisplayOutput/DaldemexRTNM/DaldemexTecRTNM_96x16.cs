@@ -45,7 +45,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DaldemexRTNM
 			int? entryRank = RankOfInterestHelper.GetRank(result.Entry, RankOfInterestHelper.GetRankOfInterest(result.Entry));
 			string rank = string.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:display:rank_short_colon_x"), entryRank?.ToString() ?? "-");
 			string value;
-			if (result.Entry?.HeatGroup?.Round?.Event?.Type == EventType.FieldHeightAttempts)
+			if (result.Entry?.HeatGroup?.Round?.Event?.Type == EventType.VerticalJump)
 				value = DisplayHelper.GetHeightAndTriesFormatted(result);
 			else
 				value = DisplayHelper.GetValueFormatted(result, false);
@@ -64,7 +64,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DaldemexRTNM
 			}
 			string nameNation = GetNameNationLine(result.Entry?.Competitor);
 			string bib = result.Entry?.Competitor?.Bib ?? "";
-			bool heightAttempts = result.Entry?.HeatGroup?.Round?.Event?.Type == EventType.FieldHeightAttempts;
+			bool heightAttempts = result.Entry?.HeatGroup?.Round?.Event?.Type == EventType.VerticalJump;
 			string bibTimeTryHeight;
 			if (!ts.HasValue)
 			{

@@ -75,7 +75,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DaldemexRTNM
 			string bib = result.Entry?.Competitor?.Bib ?? "";
 
 			string line = "";
-			if ((result.Entry?.HeatGroup?.Round?.Event?.Type == EventType.FieldHeightAttempts))
+			if ((result.Entry?.HeatGroup?.Round?.Event?.Type == EventType.VerticalJump))
 			{
 				line = DisplayHelper.GetHeightAndTriesFormatted(result);
 			}

@@ -169,11 +169,11 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
             {
                 switch (result.Entry.TripleJumpBoardDistance)
                 {
-                    case resources.Enums.TripleJumpBoardDistance._9m:
+                    case resources.Enums.TripleJumpBoardDistance.Meter9:
                         return OffsetToBoardTripleJump9;
-                    case resources.Enums.TripleJumpBoardDistance._11m:
+                    case resources.Enums.TripleJumpBoardDistance.Meter11:
                         return OffsetToBoardTripleJump11;
-                    case resources.Enums.TripleJumpBoardDistance._13m:
+                    case resources.Enums.TripleJumpBoardDistance.Meter13:
                         return OffsetToBoardTripleJump13;
                     default:
                         return OffsetToBoardDefault;

@@ -278,7 +278,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.ST_SCB068_OIN
             string markResult = "";
             if (result == null) { Clear(); return; }
             // Result.Entry, Round and Event are read without null checks.
-            if (result.Entry.Round.Event.Type == EventType.HighJump)
+            if (result.Entry.Round.Event.Type == EventType.VerticalJump)
             {
                 string s = DisplayHelper.GetHighJumpTriesFormatted(result);
                 if (!String.IsNullOrWhiteSpace(s))

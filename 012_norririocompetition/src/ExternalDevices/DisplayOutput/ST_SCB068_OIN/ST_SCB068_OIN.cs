@@ -356,7 +356,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.ST_SCB068_OIN
             string line2ID = "";
             string line3ID = "";
 
-            if(result.Entry.Round.Event.Type == EventType.HighJump)
+            if(result.Entry.Round.Event.Type == EventType.VerticalJump)
             {
                 frameID = "00";
                 line1ID = "0000";
@@ -417,7 +417,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.ST_SCB068_OIN
             string line2ID = "";
             string line3ID = "";
 
-            if( result.Entry.Round.Event.Type == EventType.HighJump )
+            if( result.Entry.Round.Event.Type == EventType.VerticalJump )
             {
                 frameID = "01";
                 line1ID = "0000";

@@ -144,7 +144,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.UdpDataOut
             if (entry == null) return;
 
             var evt = entry.Round?.Event;
-            bool isHighJump = evt?.Type == EventType.HighJump;
+            bool isHighJump = evt?.Type == EventType.VerticalJump;
 
             string markResult = "";
             string markWind = "";

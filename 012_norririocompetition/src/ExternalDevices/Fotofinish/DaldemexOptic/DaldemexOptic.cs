@@ -80,8 +80,8 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOptic
             var hrg = currentHeatGroup;
             // Only heats that are assembled but whose start list has not yet been sent get
             // written; anything outside that state range returns false without touching the disk.
-            if (hrg.RoundSquadState < RoundSquadState.Assembled) return false;
-            if (hrg.RoundSquadState >= RoundSquadState.StartlistSent) return false;
+            if (hrg.RoundSquadState < RoundState.StartlistSet) return false;
+            if (hrg.RoundSquadState >= RoundState.InProgress) return false;
             if (hrg.Entries == null || hrg.RealCompetingSingleEntries.Count == 0) return false;
             
             // The heat start time as hh_mm, plus event short name and classes, for example
@@ -168,11 +168,11 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOptic
             {
                 str.Append("\t"); //Organ.-No.
                 string organizerCode = "";
-                if (he.Competitor.Type == CompetitorType.Athlete)
+                if (he.Competitor.Type == CompetitorType.Single)
                 {
                     organizerCode = he.Competitor.Bib;
                 }
-                else if (he.Competitor.Type == CompetitorType.TeamRelay)
+                else if (he.Competitor.Type == CompetitorType.Relay)
                 {
                     // A relay is identified by the bib of its last ordered competing member; if
                     // none has a bib, the competitor's ShortID is used instead.
@@ -186,7 +186,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOptic
                 str.Append("\t"); //Nachname
                 str.Append(he.Competitor.InfixLastname);
                 str.Append("\t"); //Vorname
-                str.Append(he.Competitor.Type == CompetitorType.Athlete ? he.Competitor.Firstname : "");
+                str.Append(he.Competitor.Type == CompetitorType.Single ? he.Competitor.Firstname : "");
                 str.Append("\t"); //Verein
                 // Club names are cut to 29 characters.
                 str.Append(he.Competitor.Club == null ? "- No Club -" : StringExt.Truncate(he.Competitor.Club.Name, 29));

@@ -134,7 +134,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.Finishlynx
             {
                 // Only heats whose entries are complete but not yet finished are exported;
                 // finished heats drop out of the file on the next write.
-                if (hg.RoundSquadState >= RoundSquadStates.RsEntriesComplete && hg.RoundSquadState < RoundSquadStates.RsFinished)
+                if (hg.RoundSquadState >= RoundState.StartlistSet && hg.RoundSquadState < RoundState.Finished)
                 {
                     // Heats with no competing entries are skipped so the camera gets no empty
                     // start list.
@@ -258,11 +258,11 @@ namespace norririo.competition.ExternalDevices.Fotofinish.Finishlynx
                         sb.Append(",");
 
                         string bibOrShortID = "";
-                        if (se.Competitor.Type == CompetitorType.CtAthlete)
+                        if (se.Competitor.Type == CompetitorType.Single)
                         {
                             bibOrShortID = se.Competitor.Bib;
                         }
-                        else if (se.Competitor.Type == CompetitorType.CtRelay)
+                        else if (se.Competitor.Type == CompetitorType.Relay)
                         {
                             // For a relay the bib of the last competing member in order is sent;
                             // when there is none, or the athlete has no bib, the competitor
@@ -294,7 +294,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.Finishlynx
                         }
                         sb.Append(",");
 
-                        string firstname = se.Competitor.Type == CompetitorType.CtAthlete ? se.Competitor.Firstname : "";
+                        string firstname = se.Competitor.Type == CompetitorType.Single ? se.Competitor.Firstname : "";
                         if (firstname.Contains(","))
                         {
                             sb.Append("\"" + firstname + "\"");

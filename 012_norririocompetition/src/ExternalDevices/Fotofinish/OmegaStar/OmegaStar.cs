@@ -169,7 +169,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                     // Only heats from Created up to but not including Finished are exported. The
                     // same range filter is used in every per-heat list below, so finished heats
                     // drop out of the start lists.
-                    if (e.HeatGroup.RoundSquadState >= RoundSquadState.Created && e.HeatGroup.RoundSquadState < RoundSquadState.Finished)
+                    if (e.HeatGroup.RoundSquadState >= RoundState.RoundSet && e.HeatGroup.RoundSquadState < RoundState.Finished)
                     {
                         Competitor competitor = e.Competitor;
 
@@ -178,7 +178,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                         sb.Append("\";\"");
 
                         var bib = "";
-                        if (competitor.Type == CompetitorType.Person)
+                        if (competitor.Type == CompetitorType.Single)
                         {
                             bib = competitor.Bib;
                         }
@@ -195,7 +195,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
 
                         sb.Append(bib);
                         sb.Append("\";\"");
-                        sb.Append(competitor.Type == CompetitorType.Person ? competitor.Firstname : "");
+                        sb.Append(competitor.Type == CompetitorType.Single ? competitor.Firstname : "");
                         sb.Append("\";\"");
                         sb.Append(competitor.InfixLastname);
                         sb.Append("\";\"");
@@ -269,7 +269,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
 
                 foreach (var heats in Competition.Serie.Events.Where(e => EventTypeHelper.isRun(e.Type)).SelectMany(e => e.Rounds).SelectMany(h => h.HeatGroups).OrderBy(h => h.Round.Date).ThenBy(h => h.Time))
                 {
-                    if (heats.RoundSquadState >= RoundSquadState.Created && heats.RoundSquadState < RoundSquadState.Finished)
+                    if (heats.RoundSquadState >= RoundState.RoundSet && heats.RoundSquadState < RoundState.Finished)
                     {
                         var ids = DradeZaHelper.DradeZaRaceId.FromHeatGroup(heats);
 
@@ -315,7 +315,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                 foreach (var e in Competition.Serie.Events.Where(e => EventTypeHelper.isRun(e.Type)).SelectMany(e => e.Rounds).SelectMany(h => h.HeatGroups)
                     .SelectMany(ent => ent.RealCompetingSingleEntries).OrderBy(ent => ent.Round.Event.OmegaExportID).ThenBy(ent => ent.Round.Order).ThenBy(ent => ent.HeatGroup.Squad?.Number ?? 0).ThenBy(ent => ent.HeatGroup.HeatNr).ThenBy(ent => ent.HeatPosition).ThenBy(ent => ent.HeatSubPosition))
                 {
-                    if (e.HeatGroup.RoundSquadState >= RoundSquadState.Created && e.HeatGroup.RoundSquadState < RoundSquadState.Finished)
+                    if (e.HeatGroup.RoundSquadState >= RoundState.RoundSet && e.HeatGroup.RoundSquadState < RoundState.Finished)
                     {
                         var ids = DradeZaHelper.DradeZaRaceId.FromHeatGroup(e.HeatGroup);
 
@@ -369,7 +369,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                         var allSquads = round.RoundSquads.OrderBy(s => s.SquadStart?.Number);
                         foreach (var squad in allSquads)
                         {
-                            if (squad.State >= RoundState.Created)
+                            if (squad.State >= RoundState.RoundSet)
                             {
                                 DradeZaHelper.DradeZaRoundId ids = DradeZaHelper.DradeZaRoundId.FromRoundSquad(squad);
 
@@ -394,7 +394,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                         var allSquads = round.Timeslots.OrderBy(s => s.Order);
                         foreach (var squad in allSquads)
                         {
-                            if (squad.State >= RoundState.Created)
+                            if (squad.State >= RoundState.RoundSet)
                             {
                                 DradeZaHelper.DradeZaRoundId ids = DradeZaHelper.DradeZaRoundId.FromTimeslot(squad);
 
@@ -416,7 +416,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                     }
                     else
                     {
-                        if (round.State >= RoundState.Created)
+                        if (round.State >= RoundState.RoundSet)
                         {
                             DradeZaHelper.DradeZaRoundId ids = DradeZaHelper.DradeZaRoundId.FromRound(round);
 
@@ -455,7 +455,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                     .SelectMany(e => e.Rounds).SelectMany(h => h.HeatGroups)
                     .OrderBy(h => h.Round.Date).ThenBy(h => h.Time))
                 {
-                    if (heats.RoundSquadState >= RoundSquadState.Created && heats.RoundSquadState < RoundSquadState.Finished)
+                    if (heats.RoundSquadState >= RoundState.RoundSet && heats.RoundSquadState < RoundState.Finished)
                     {
                         DradeZaHelper.DradeZaRaceId ids =
                             DradeZaHelper.DradeZaRaceId.FromHeatGroup(heats);
@@ -487,7 +487,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                         string value2 = "";
                         // At most two records with different codes are used, for Record 1 and
                         // Record 2. If there are fewer, those fields stay empty.
-                        List<Record> records = heats.Round.GetRecordsList(heats.StartDateTime, RecordTrackCaller.Startlist, false)
+                        List<Record> records = heats.Round.GetRecordsList(heats.StartDateTime, RecordTrackCaller.Other, false)
                             .DistinctBy(r => r.Code).Take(2).ToList();
                         for (int i = 0; i < records.Count; i++)
                         {
@@ -525,7 +525,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                             sb.Append(entry.SimplifiedPosition);
                             sb.Append(";");
                             var bib = "";
-                            if (entry.Competitor.Type == CompetitorType.Person)
+                            if (entry.Competitor.Type == CompetitorType.Single)
                             {
                                 // The CSV uses NumericBib, unlike LstConc, which uses the text
                                 // Bib. A relay takes the last competing member's bib. With no
@@ -542,7 +542,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                             sb.Append(";\"");
                             sb.Append(entry.Competitor.Lastname.Truncate(15));
                             sb.Append("\";\"");
-                            sb.Append(entry.Competitor.Type == CompetitorType.Person
+                            sb.Append(entry.Competitor.Type == CompetitorType.Single
                                 ? entry.Competitor.Firstname.Truncate(15)
                                 : "");
                             sb.Append("\";\"");

@@ -98,7 +98,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.SportronicFiles
 
 				// Only heats that are ready for verification but not yet verified are exported;
 				// earlier or finished heats are skipped.
-				if (hg.RoundSquadState < RoundSquadState.VerificationReady || hg.RoundSquadState >= RoundSquadState.Verified)
+				if (hg.RoundSquadState < RoundState.Finished || hg.RoundSquadState >= RoundState.ResultsOfficial)
 					continue;
 
 				if (hg.Entries == null || hg.RealCompetingSingleEntries.Count == 0)
@@ -160,11 +160,11 @@ namespace norririo.competition.ExternalDevices.Fotofinish.SportronicFiles
 				string round;
 				switch (hg.Round.Type)
 				{
-					case RoundType.SemiFinal: round = "ZE"; break;
-					case RoundType.OneRound: round = "EL"; break;
+					case RoundType.Run_IntermediateHeats: round = "ZE"; break;
+					case RoundType.Run_TimedHeats: round = "EL"; break;
 					case RoundType.Final: round = "EL"; break;
-					case RoundType.Eliminations: round = "VL"; break;						
-					case RoundType.QualificationRound: round = "HL"; break;
+					case RoundType.Run_PreliminaryHeats: round = "VL"; break;						
+					case RoundType.Tech_Qualification: round = "HL"; break;
 					// Round types without a code stop the whole export with an exception.
 					default: throw new ArgumentOutOfRangeException();
 				}

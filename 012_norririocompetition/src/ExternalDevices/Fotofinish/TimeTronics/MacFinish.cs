@@ -104,8 +104,8 @@ namespace norririo.competition.ExternalDevices.Fotofinish.TimeTronics {
 
             // Only heats at least Official but below Json2CreationState, with competing entries,
             // are exported.
-            if (hg.RoundSquadState < HeatgroupState.Official ||
-                hg.RoundSquadState >= HeatgroupState.Json2CreationState ||
+            if (hg.RoundSquadState < RoundState.StartlistOfficial ||
+                hg.RoundSquadState >= RoundState.Finished ||
                 hg.Entries == null ||
                 hg.RealCompetingSingleEntries.Count == 0) continue;
 
@@ -118,7 +118,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.TimeTronics {
             writer.Append(Environment.NewLine);
             foreach (var se in hg.RealCompetingSingleEntries.OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition)) {
                string bib = "";
-               if (se.Competitor.Type == CompetitorType.Athlete) {
+               if (se.Competitor.Type == CompetitorType.Single) {
                   bib = se.Competitor.Bib;
                } else if (se.Competitor.Type == CompetitorType.Team) {
                   // Relays are written under the bib of the last ordered competing member.
@@ -138,7 +138,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.TimeTronics {
                   writer.Append(", ");
                }
                writer.Append(NationText.ToSelectedNationText(se.Competitor));
-               if (se.Competitor.Type == CompetitorType.Athlete) {
+               if (se.Competitor.Type == CompetitorType.Single) {
                   writer.Append(", ");
                   writer.Append(se.Competitor.Yob);
                }

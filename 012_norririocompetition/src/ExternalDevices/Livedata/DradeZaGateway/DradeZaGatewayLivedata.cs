@@ -352,7 +352,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway
             if (raceId?.HeatGroup == null) return result;
 
             // Only one record per code is sent, so duplicate codes from the round do not repeat.
-            List<Record> records = raceId.HeatGroup.Round.GetRecordsList(raceId.HeatGroup.StartDateTime, RecordTrackCaller.LIVEDEVICE, false).DistinctBy(r => r.Code).ToList();
+            List<Record> records = raceId.HeatGroup.Round.GetRecordsList(raceId.HeatGroup.StartDateTime, RecordTrackCaller.Other, false).DistinctBy(r => r.Code).ToList();
 
             for(int i = 0; i < records.Count; i++)
             {
@@ -387,7 +387,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway
             
             foreach (var hg in allHeats)
             {
-                if (hg.RoundSquadState >= SquadState.CLAIMED && hg.RoundSquadState < SquadState.PUBLISHED)
+                if (hg.RoundSquadState >= RoundState.StartlistOfficial && hg.RoundSquadState < RoundState.ResultsOfficial)
                 {
                     var raceId = DradeZaHelper.DradeZaRaceId.FromHeatGroup(hg);
 

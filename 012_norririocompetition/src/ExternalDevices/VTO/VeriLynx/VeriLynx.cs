@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using norririo.resources.Enums;
+using norririo.resources.Helper;
 using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.VTO.VeriLynx {
@@ -21,14 +22,14 @@ namespace norririo.competition.ExternalDevices.VTO.VeriLynx {
             // Heats are ordered by round date, then time, so the file lists them in schedule order
             // across days.
             var heatGroupsInOrder = competition.Serie.Events
-                .Where(e => e.Type == EventType.RaceApparatusEvent)
+                .Where(e => e.Type.IsRun())
                 .SelectMany(r => r.Rounds).SelectMany(h => h.HeatGroups)
                 .OrderBy(h => h.Round.Date).ThenBy(h => h.Time);
 
             foreach(HeatGroup heatGroup in heatGroupsInOrder) {
                 // Only heats from called-up through closed that have at least one real competing
                 // entry are written; empty heats are skipped.
-                if(heatGroup.RoundSquadState >= RoundSquadState.CalledUp && heatGroup.RoundSquadState <= RoundSquadState.Closed 
+                if(heatGroup.RoundSquadState >= RoundState.StartlistOfficial && heatGroup.RoundSquadState <= RoundState.ResultsOfficial 
                     && heatGroup.Entries != null && heatGroup.RealCompetingSingleEntries.Count > 0) {
                     builder.Append(heatGroup.Round.Event.ShortID);
                     builder.Append(",");

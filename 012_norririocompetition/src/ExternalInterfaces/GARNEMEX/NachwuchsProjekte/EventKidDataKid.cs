@@ -58,14 +58,14 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX.NachwuchsProjekte
 
             switch (competitor.Gender)
             {
-                case resources.Enums.Gender.Male:
+                case Dradetra.Athletics.Enums.Gender.Male:
                     sex = "Lov.Sat.Sex.Male";
                     break;
-                case resources.Enums.Gender.Female:
+                case Dradetra.Athletics.Enums.Gender.Female:
                     sex = "Lov.Sat.Sex.Female";
                     break;
                 // The registry needs a sex value, so a competitor with no gender is sent as male.
-                case resources.Enums.Gender.Mixed:
+                case Dradetra.Athletics.Enums.Gender.Mixed:
                     //Male als Notlösung
                     sex = "Lov.Sat.Sex.Male";
                     break;

@@ -455,6 +455,26 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
         [DataMember(Name="intermediates", EmitDefaultValue=false)]
         public List<RaceIntermediate> Intermediates { get; set; }
         /// <summary>
+        /// Unformatted result of a cup ranking (points), next to the formatted Result
+        /// </summary>
+        [DataMember(Name="rawResult", EmitDefaultValue=false)]
+        public double? RawResult { get; set; }
+        /// <summary>
+        /// Name of the split at which a cup ranking is decided
+        /// </summary>
+        [DataMember(Name="highestSplit", EmitDefaultValue=false)]
+        public string HighestSplit { get; set; }
+        /// <summary>
+        /// Rank at that split
+        /// </summary>
+        [DataMember(Name="intermediateRank", EmitDefaultValue=false)]
+        public int? IntermediateRank { get; set; }
+        /// <summary>
+        /// Wind speed of the unit, formatted with sign and one decimal
+        /// </summary>
+        [DataMember(Name="unitWindSpeed", EmitDefaultValue=false)]
+        public string UnitWindSpeed { get; set; }
+        /// <summary>
         /// Returns the string presentation of the object
         /// </summary>
         /// <returns>String presentation of the object</returns>

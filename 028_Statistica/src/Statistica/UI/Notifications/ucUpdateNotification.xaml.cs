@@ -24,7 +24,7 @@ namespace Statistica.UI.Notifications
 
         private void btn_UpdateNow_Click(object sender, RoutedEventArgs e)
         {
-            App.Notify(NotificationLevel.Info, LocExtension.GetLocalizedValue<string>("norririo.resources:ui:start_update_download_notification", null, null));
+            App.Notify(NotificationLevel.Information, LocExtension.GetLocalizedValue<string>("norririo.resources:ui:start_update_download_notification", null, null));
             App.AutoUpdater.TryUpdate();
         }
 

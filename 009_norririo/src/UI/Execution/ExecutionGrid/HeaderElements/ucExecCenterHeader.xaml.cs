@@ -114,7 +114,7 @@ namespace norririo.UI.Execution.ExecutionGrid.HeaderElements
             {
                 tempCount = resultsGroup.Round.Tries;
             }
-            else if (resultsGroup.Round.Event.Type == EventType.hj)
+            else if (resultsGroup.Round.Event.Type == EventType.VerticalJump)
             {
                 tempCount = resultsGroup.Heights.Count;
             }
@@ -155,7 +155,7 @@ namespace norririo.UI.Execution.ExecutionGrid.HeaderElements
 
             // High jump tiles show heights sorted by Order and tag the Height itself; tile count
             // equals Heights.Count, so the index stays in range.
-            if (resultsGroup.Round.Event.Type == EventType.hj)
+            if (resultsGroup.Round.Event.Type == EventType.VerticalJump)
             {
                 int index = 0;
 

@@ -290,7 +290,7 @@ public partial class ucExecCenterLine
         }
 
         // Single-try rounds of non-field events have no per-attempt boxes.
-        if (context.Round.Tries <= 1 && context.Round.Event.Type != EventType.Field)
+        if (context.Round.Tries <= 1 && context.Round.Event.Type != EventType.VerticalJump)
         {
             foreach (ClickSelectTextBox lab in this.resultsCache)
                 lab.Visibility = Visibility.Collapsed;
@@ -421,7 +421,7 @@ public partial class ucExecCenterLine
 	        }
 
 	        // Everything below handles vertical-jump try strings and runs only for field events.
-	        if (r.Entry.Round.Event.Type != EventType.Field)
+	        if (r.Entry.Round.Event.Type != EventType.VerticalJump)
 	        {
 		        return;
 	        }
@@ -480,7 +480,7 @@ public partial class ucExecCenterLine
 		        if (CommandHelper.SetEntryState(userinput, r.Entry))
 		        {
 			        r.Entry.RecalcResultChange(null, null, false);
-			        if (r.Entry.State == EntryState.RULE)
+			        if (r.Entry.State == EntryState.Dsq)
 			        {
 				        wdApplyRule dlgApplyRule = new();
 				        dlgApplyRule.Entry = r.Entry;
@@ -504,7 +504,7 @@ public partial class ucExecCenterLine
 			        userinput = userinput.Substring(0, userinput.IndexOf('O') + 1);
 		        }
 
-		        r.Entry.State = EntryState.OK;
+		        r.Entry.State = EntryState.Set;
 		        r.Highjumptries = userinput;
 	        }
 

@@ -53,9 +53,9 @@ public partial class ucExecRightLine
             {
                 // An athlete injured after a valid nonzero best mark keeps state OK so that mark
                 // still counts.
-                if (state == EntryState.INJURED_DURING && entry.Best != null && entry.Best.Value != 0)
+                if (state == EntryState.Dnf && entry.Best != null && entry.Best.Value != 0)
                 {
-                    entry.State = EntryState.OK;
+                    entry.State = EntryState.Set;
                 }
                 else
                 {
@@ -67,7 +67,7 @@ public partial class ucExecRightLine
                 await entry.RecalcResultChange(null, null, true);
 
                 entry.HeatGroup.hasDirtyResults = true;
-                if (state == EntryState.RULE)
+                if (state == EntryState.Dsq)
                 {
                     wdApplyRule dlgApplyRule = new()
                     { Entry = entry };
@@ -91,7 +91,7 @@ public partial class ucExecRightLine
                 if (entry.GrouprankObj != null)
                 {
                     // if we switched back to OFFICIAL entry , but rankObj was overriden, we discard it!
-                    if (entry.Type == EntryType.OFFICIAL && entry.GrouprankObj.IsOverriden)
+                    if (entry.Type == EntryType.NO && entry.GrouprankObj.IsOverriden)
                     {
                         entry.GrouprankObj.IsOverriden = false;
                         entry.GrouprankObj.RankValue = null;

@@ -55,7 +55,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
     {
       var roi = RankOfInterestHelper.GetRankOfInterest(entry);
 
-      if(roi == RankType.None)
+      if(roi == RankType.ClassRank)
       {
         SetEventTitle(null, entry?.Round, entry?.Class, listTitle, windInfo);
       }
@@ -145,7 +145,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
     {
       var c = entry.Competitor;
       // Non-athletes have no first name or infix, so their name fills the name columns.
-      if (c.Type == CompetitorType.Athlete)
+      if (c.Type == CompetitorType.Single)
       {
         var upper = c.Competition?.LastnameUppercase ?? false;
         row["Lastname"] = upper ? c.InfixLastname?.ToUpperInvariant() : c.InfixLastname;

@@ -7,6 +7,8 @@ using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Language;
 using Language = norririo.resources.Language;
+using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.TecLayouts
 {
@@ -64,7 +66,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
                 {
                     SetText("NoMark", Language.DisplayLanguage.Instance.EntryTypeWE);
                 }
-                else if (result.Entry?.Round.Event.Type == EventType.Neutral)
+                else if (result.Entry?.Round.Event.Type == EventType.VerticalJump)
                 {
                     SetText("NoMark", Language.DisplayLanguage.Instance.TecNoMarkNeutral);
                 }
@@ -118,7 +120,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
 
             // Neutral events show height and tries; all other events show the attempt, distance
             // and wind.
-            if (result?.Entry?.HeatGroup?.Round?.Event?.Type == EventType.Neutral)
+            if (result?.Entry?.HeatGroup?.Round?.Event?.Type == EventType.VerticalJump)
             {
                 isVerticalJump = true;
                 heightText = DisplayHelper.GetHeightFormatted(result);

@@ -61,7 +61,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
 
             // Every field on both branches is written or blanked, so nothing stays from the
             // previous screen.
-            if (result.Entry?.HeatGroup?.Round?.Event?.Type == EventType.Neutral)
+            if (result.Entry?.HeatGroup?.Round?.Event?.Type == EventType.VerticalJump)
             {
                 SetProperty("IsVerticalJump", "Value", true);
                 SetText("Height", DisplayHelper.GetHeightFormatted(result));
@@ -121,7 +121,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
 
                 // The cutoff is one day ahead, so records from today are included. DistinctBy
                 // keeps one record per code, and only the first is used.
-                Record record1 = result.Entry.Round.GetRecordsList(DateTime.Now + TimeSpan.FromDays(1), RecordTrackCaller.Page_RecordListDef, false).DistinctBy(r => r.Code).FirstOrDefault();
+                Record record1 = result.Entry.Round.GetRecordsList(DateTime.Now + TimeSpan.FromDays(1), RecordTrackCaller.Other, false).DistinctBy(r => r.Code).FirstOrDefault();
                 if (record1 != null)
                 {
                     SetProperty("Ruler", "Record1Distance", record1.Value);

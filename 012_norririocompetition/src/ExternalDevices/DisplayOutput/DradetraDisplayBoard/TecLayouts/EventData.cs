@@ -5,6 +5,8 @@ using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Language;
 using Language = norririo.resources.Language;
+using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.TecLayouts
 {

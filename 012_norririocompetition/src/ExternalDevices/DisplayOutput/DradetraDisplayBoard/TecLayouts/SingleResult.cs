@@ -6,6 +6,8 @@ using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Language;
 using Language = norririo.resources.Language;
+using norririo.resources.Enums;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.TecLayouts
 {
@@ -103,7 +105,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
 
             if (entry.Best != null)
             {
-                if (entry?.HeatGroup?.Round?.Event?.Type == EventType.Neutral)
+                if (entry?.HeatGroup?.Round?.Event?.Type == EventType.VerticalJump)
                 {
                     isVerticalJump = true;
                     // On neutral events a height is shown only when oCount is above 0; otherwise

@@ -42,7 +42,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
 
             // The female caption is used only when every class of the event is female. Mixed
             // events, and a missing round, use the male caption.
-            if (hg.Round != null && hg.Round.Event.Classes.All(c => c.Gender == Gender.Weiblich))
+            if (hg.Round != null && hg.Round.Event.Classes.All(c => c.Gender == Gender.Female))
                 SetText("NumEntriesCaption", DisplayLanguage.Instance.NumEntriesLabelFemale);
             else
                 SetText("NumEntriesCaption", DisplayLanguage.Instance.NumEntriesLabelMale);

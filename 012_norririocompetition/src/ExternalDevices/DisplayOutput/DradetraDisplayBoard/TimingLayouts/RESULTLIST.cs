@@ -116,7 +116,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
                 // instead of a rank, and everything else shows "-".
                 if (se.Grouprank.HasValue)
                     dr["Rank"] = se.Grouprank.Value;
-                else if (se.Type == resources.Enums.EntryType.WE && !se.HasFailState())
+                else if (se.Type == EntryType.WE && !se.HasFailState())
                     dr["Rank"] = DisplayLanguage.Instance.EntryTypeWE;
                 else
                     dr["Rank"] = "-";

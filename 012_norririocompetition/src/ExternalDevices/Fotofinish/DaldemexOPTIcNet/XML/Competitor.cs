@@ -47,13 +47,13 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML
             res.Nation = NationText.ToSelectedNationText(entry.Competitor);
             res.Lane = entry.SimplifiedPosition;
             res.Lastname = entry.Competitor.InfixLastname;
-            res.Firstname = entry.Competitor.Type == CompetitorType.Athlete ? entry.Competitor.Firstname : "";
+            res.Firstname = entry.Competitor.Type == CompetitorType.Single ? entry.Competitor.Firstname : "";
 
-            if (entry.Competitor.Type == CompetitorType.Athlete)
+            if (entry.Competitor.Type == CompetitorType.Single)
             {
                 res.Bib = entry.Competitor.NumericBib;
             }
-            else if (entry.Competitor.Type == CompetitorType.TeamRelay)
+            else if (entry.Competitor.Type == CompetitorType.Relay)
             {
                 // As in the text start list, a relay gets its last ordered competing member's bib.
                 // With no members, Bib stays 0.

@@ -89,7 +89,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML {
                 ret.DistanceType = DistanceTypeEnum.Relay;
             } else if(r.Event.IsSteeplechase) {
                 ret.DistanceType = DistanceTypeEnum.Steeplechase;
-            } else if(r.Event.Type == Dradetra.Athletics.Enums.EventType.Hurdle) {
+            } else if(r.Event.Type == Dradetra.Athletics.Enums.EventType.HurdleRun) {
                 ret.DistanceType = DistanceTypeEnum.Hurdles;
             }
 
@@ -101,7 +101,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML {
                     ret.Id = rSquad.ObjId.ToString();
                     ret.ScheduledStarttime = rSquad.Time.ToString("hh\\:mm");
 
-                    if(rSquad.State < Dradetra.Athletics.Enums.RoundState.GunReady || rSquad.State >= Dradetra.Athletics.Enums.RoundState.Done) {       // Es ist noch nicht gestartet, oder soll einen Neulauf erfolgen: gar nicht mitliefern
+                    if(rSquad.State < Dradetra.Athletics.Enums.RoundState.StartlistOfficial || rSquad.State >= Dradetra.Athletics.Enums.RoundState.Finished) {       // Es ist noch nicht gestartet, oder soll einen Neulauf erfolgen: gar nicht mitliefern
                         return ret;
                     }
                 }
@@ -109,14 +109,14 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML {
                 ret.Id = timeslot.ObjId.ToString();
                 ret.ScheduledStarttime = timeslot.Time.ToString("hh\\:mm");
 
-                if(timeslot.State < Dradetra.Athletics.Enums.RoundState.GunReady || timeslot.State >= Dradetra.Athletics.Enums.RoundState.Done) {       // Es ist noch nicht gestartet, oder soll einen Neulauf erfolgen: gar nicht mitliefern
+                if(timeslot.State < Dradetra.Athletics.Enums.RoundState.StartlistOfficial || timeslot.State >= Dradetra.Athletics.Enums.RoundState.Finished) {       // Es ist noch nicht gestartet, oder soll einen Neulauf erfolgen: gar nicht mitliefern
                     return ret;
                 }
             } else {
                 ret.Id = r.ObjId.ToString();
                 ret.ScheduledStarttime = r.Time.ToString("hh\\:mm");
 
-                if(r.State < Dradetra.Athletics.Enums.RoundState.GunReady || r.State >= Dradetra.Athletics.Enums.RoundState.Done) {       // Es ist noch nicht gestartet, oder soll einen Neulauf erfolgen: gar nicht mitliefern
+                if(r.State < Dradetra.Athletics.Enums.RoundState.StartlistOfficial || r.State >= Dradetra.Athletics.Enums.RoundState.Finished) {       // Es ist noch nicht gestartet, oder soll einen Neulauf erfolgen: gar nicht mitliefern
                     return ret;
                 }
             }

@@ -99,7 +99,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOPTIcNet.XML {
             // events stay Regular.
             if(hg.Round.Event.IsRelayEvent) {
                 ret.DistanceType = DistanceTypeEnum.Relay;
-            } else if(hg.Round.Event.Type == Dradetra.Athletics.Enums.EventType.Hurdle) {
+            } else if(hg.Round.Event.Type == Dradetra.Athletics.Enums.EventType.HurdleRun) {
                 ret.DistanceType = DistanceTypeEnum.Hurdles;
             }
 

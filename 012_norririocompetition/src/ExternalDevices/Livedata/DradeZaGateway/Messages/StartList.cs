@@ -94,7 +94,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
                 RaceId = raceId.FullId,
                 StartOrder = entry.SimplifiedPosition,
                 LastName = entry.Competitor.Lastname,
-                FirstName = entry.Competitor.Type == CompetitorType.Person ? entry.Competitor.Firstname : "",
+                FirstName = entry.Competitor.Type == CompetitorType.Single ? entry.Competitor.Firstname : "",
                 PhotoFinishName = entry.Competitor.Lastname,
                 Nation = NationText.ToSelectedNationText(entry.Competitor),
                 SportClass = "",
@@ -105,7 +105,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
             // Only persons and relays get a bib. Any other competitor type, or a relay with no
             // members, sends an empty bib.
             string bib = "";
-            if (entry.Competitor.Type == CompetitorType.Person)
+            if (entry.Competitor.Type == CompetitorType.Single)
             {
                 bib = entry.Competitor.NumericBib.ToString();
             }

@@ -37,7 +37,7 @@ namespace norririo.competition.ExternalDevices.VideoOutput.DradetraVideowall.Vid
                     break;
                 case "ResultValue":
                     // High jump shows the attempt record instead of the resolved result value.
-                    if (res.Entry.Round.Event.Type == EventType.HighJump)
+                    if (res.Entry.Round.Event.Type == EventType.VerticalJump)
                         sb.Append(res.Highjumptries);
                     else
                         sb.Append(res.ResolutionValueString);
