@@ -78,7 +78,8 @@ namespace Dradetra.Athletics.Enums
         District,
         Area,
         Club,
-        FreeEval
+        FreeEval,
+        Category
     }
     /// <summary>
     /// Fullfillment, Summary, Evaluation types.
@@ -94,7 +95,9 @@ namespace Dradetra.Athletics.Enums
         Kila_Competition,
         KiLa_SingleCompetitorEvent,
         KiLa_SingleTeamEvent,
-        NedAthleticsChamps //Used for three day competition
+        NedAthleticsChamps, //Used for three day competition
+        TmpMultiTeam1,
+        TmpMultiTeam2
     }
     public enum EventEnvironment
     {
