@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Dradetra.Athletics.Enums;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Linq;
 using norririo.jsondata;
@@ -11,6 +12,19 @@ namespace norririo.competition {
     {
         public AlternativeEvaluation AlternativeEvaluation { get; set; }
         public Club Club { get; set; }
+
+        /// <summary>
+        /// Id of the team, the same on every calculation (teams are rebuilt each time): made from the
+        /// evaluation, the club and the club order.
+        /// </summary>
+        public Guid ObjId
+        {
+            get
+            {
+                using (var md5 = System.Security.Cryptography.MD5.Create())
+                    return new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(AlternativeEvaluation?.ObjId + "|" + Club?.ObjId + "|" + ClubOrder)));
+            }
+        }
         public int ClubOrder { get; set; }
         public List<MultiEntry> Entries { get; set; }
         /// <summary>
@@ -31,7 +45,7 @@ namespace norririo.competition {
             {
                 // Group ranks skip unranked entries and any entry with a lapped timeline, keeping
                 // the lowest ranks.
-                if (AlternativeEvaluation.Calculation == Dradetra.Athletics.Enums.EvaluationCalculation.Grouprank)
+                if (AlternativeEvaluation.Calculation == Dradetra.Athletics.Enums.EvaluationCalculation.Rank)
                 {
                     return SingleEntries
                         .Where(a => a.Grouprank != null)
@@ -67,10 +81,10 @@ namespace norririo.competition {
 
         public double sumPoints() {
             double sumPoints = 0;
-            // Only Pointsum sums times, preferring the rounded net finish time over Best, e.g.
+            // Only Time sums times, preferring the rounded net finish time over Best, e.g.
             // 35.2 + 36.1 = 71.3.
             if (AlternativeEvaluation.Type == EvaluationType.Endurance_Event_Competition) {
-                if (AlternativeEvaluation.Calculation == Dradetra.Athletics.Enums.EvaluationCalculation.Pointsum) {
+                if (AlternativeEvaluation.Calculation == Dradetra.Athletics.Enums.EvaluationCalculation.Time) {
                     foreach (var singleEntry in CountedSingleEntries) {
                         if (singleEntry.NettoFinishtime != null) {
                             sumPoints += singleEntry.RoundedNettoFinishtime.Value;

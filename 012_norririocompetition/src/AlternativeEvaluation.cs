@@ -302,6 +302,40 @@ namespace norririo.competition
 
         #region teams
         /// <summary>
+        /// Team standing at one split of an endurance race (Round.GenerateEnduranceCupRaceResults): the
+        /// entries are grouped by Key (one team per group); a team scores the sum of the split ranks of its
+        /// best Members runners there (fewest points first, equal sums share the rank). A team with fewer
+        /// ranked runners at the split gets no points and comes after the others.
+        /// </summary>
+        public List<AeTeam> GetEnduranceQuickRanking(IntermediateTime split, List<SingleEntry> entries)
+        {
+            int size = Math.Max(1, Members);
+            var teams = new List<AeTeam>();
+            foreach (var group in (entries ?? new List<SingleEntry>()).Where(se => TeamKey(se) != null).GroupBy(TeamKey))
+            {
+                var ranked = group.Select(se => new { Entry = se, Timeline = se.Timelines.FirstOrDefault(t => t.IntermediateTime == split && t.Rank != null) })
+                    .OrderBy(x => x.Timeline?.Rank ?? int.MaxValue).ToList();
+                var counted = ranked.Where(x => x.Timeline != null).Take(size).ToList();
+                teams.Add(new AeTeam
+                {
+                    AlternativeEvaluation = this,
+                    Club = group.Key as Club ?? group.Select(m => m.Club ?? m.Competitor?.Club).FirstOrDefault(),
+                    ClubOrder = 1,
+                    SingleEntries = ranked.Select(x => x.Entry).ToList(),
+                    Entries = new List<MultiEntry>(),
+                    Timelines = ranked.Where(x => x.Timeline != null).Select(x => x.Timeline).ToList(),
+                    NullablePoints = counted.Count >= size ? counted.Sum(x => x.Timeline.Rank.Value) : (double?)null
+                });
+            }
+            var complete = teams.Where(t => t.NullablePoints.HasValue).OrderBy(t => t.Points).ToList();
+            AssignRanks(complete, t => t.Points, true, (t, r) => t.Rank = r);
+            var incomplete = teams.Where(t => !t.NullablePoints.HasValue).ToList();
+            int last = complete.Count;
+            foreach (var t in incomplete) t.Rank = ++last;
+            return complete.Concat(incomplete).ToList();
+        }
+
+        /// <summary>
         /// The key an entry is grouped by for team building (club, nation, region ...).
         /// </summary>
         private object TeamKey(Entry e)

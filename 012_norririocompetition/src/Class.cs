@@ -485,7 +485,7 @@ namespace norririo.competition
             }
 
             int age = c.ClassAge;
-            if (c.Type == CompetitorType.SingleAthlete)
+            if (c.Type == CompetitorType.Single)
             {
                 if (this.Gender == c.Gender || this.Gender == Gender.Mixed)
                 {
@@ -512,7 +512,7 @@ namespace norririo.competition
                 }
             }
 
-            if (c.Type == CompetitorType.MultiAthlete)
+            if (c.Type == CompetitorType.Team)
             {
                 if (this.Gender == c.Gender || this.Gender == Gender.Mixed)
                 {

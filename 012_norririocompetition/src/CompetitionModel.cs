@@ -286,6 +286,9 @@ namespace norririo.competition
         #region settings kept in the generic store
         [NotMapped, JsonIgnore]
         public CompetitionLevel? Level { get => RetrieveGenericStoreItem<CompetitionLevel?>(); set => UpsertGenericStoreItem(value); }
+        /// <summary>The federation the competition belongs to (null: none), as Competitor.Tenant.</summary>
+        [NotMapped, JsonIgnore]
+        public TenantIdentifier? Tenant { get => RetrieveGenericStoreItem<TenantIdentifier?>(); set => UpsertGenericStoreItem(value); }
         [NotMapped, JsonIgnore]
         public bool AllowDuplicateEntries { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
         [NotMapped, JsonIgnore]

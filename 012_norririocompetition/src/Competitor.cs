@@ -668,12 +668,12 @@ namespace norririo.competition
 			if(Competition==null)
 				return list;
 
-			// DM lists only events whose classes fit the athlete. OC needs only a gender match,
+			// NO (normal) lists only events whose classes fit the athlete. OC needs only a gender match,
 			// either the athlete's gender or Mixed. Any other type lists every event of the
-			// matching kind. Teams under DM get team events of their own gender that they are not
+			// matching kind. Teams under NO get team events of their own gender that they are not
 			// yet entered in. An event counts as already entered when either entry list holds its
 			// first round, unless allowDuplicate is set.
-			if(type==EntryType.DM)
+			if(type==EntryType.NO)
 			{
 				if(Type==CompetitorType.Team)
 				{
@@ -829,7 +829,7 @@ namespace norririo.competition
 			if (onlyparentless)
 			{
 				int parentHeatCount = SingleEntries.Count(e => e.HeatGroup!= null && e.Parents.Count==0);
-				int parentCount = SingleEntries.Count(e => e.HeatGroup!= null && e.Parents.Any(p => p.MultiEntry!=null && p.MultiEntry.Round.Event.Type!=EventType.VirtualFinal));
+				int parentCount = SingleEntries.Count(e => e.HeatGroup!= null && e.Parents.Any(p => p.MultiEntry!=null && p.MultiEntry.Round.Event.Type!=EventType.Cup));
 				return parentHeatCount + parentCount + multiCount;
 			}
 			else
@@ -849,7 +849,7 @@ namespace norririo.competition
 			if (onlyparentless)
 			{
 				int parentHeatCount = SingleEntries.Count(e => e.Round.PreviousRound==null && e.Parents.Where(p=>p.MultiEntry!=null).Count() == 0);
-				int parentCount = SingleEntries.Count(e => e.Round.PreviousRound == null && e.Parents.Any(p => p.MultiEntry != null && p.MultiEntry.Round.Event.Type != EventType.VirtualFinal));
+				int parentCount = SingleEntries.Count(e => e.Round.PreviousRound == null && e.Parents.Any(p => p.MultiEntry != null && p.MultiEntry.Round.Event.Type != EventType.Cup));
 				return parentHeatCount + parentCount + multiCount;
 			}
 			else
@@ -1851,7 +1851,7 @@ namespace norririo.competition
 		{
 				get
 				{
-                    return ListExt.ToDelimitedString(new List<String>() { Infix, Lastname }, " ", true, true);
+                    return StringExtensions.ToDelimitedString(new List<String>() { Infix, Lastname }, " ", true, true);
 				}
 		}
 
@@ -1936,8 +1936,8 @@ namespace norririo.competition
 
 					return SingleEntries.Where(ee =>
 						ee != null && ee.Round != null && ee.Round.Event != null &&
-						(EventTypeHelper.isEndurance(ee.Round.Event.Type) || ee.Round.Event.Type == EventType.JUMPSINGLEHEIGHT ||
-						 EventTypeHelper.isRun(ee.Round.Event.Type) || ee.Round.Event.Type == EventType.MISC || ee.Round.Event.Type==EventType.MultipleEvent) &&
+						(EventTypeHelper.isEndurance(ee.Round.Event.Type) || ee.Round.Event.Type == EventType.VerticalJump ||
+						 EventTypeHelper.isRun(ee.Round.Event.Type) || ee.Round.Event.Type == EventType.Children || ee.Round.Event.Type==EventType.Multi) &&
 						ee.Parents.Count == 0).ToList();
 				}
 				catch (Exception e)

@@ -151,9 +151,12 @@ namespace norririo.competition
         public string AppliedRuleCode { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
         [NotMapped, JsonIgnore]
         public string AppliedRuleDescription { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
-        /// <summary>Seeding number for Swiss championships (start list order), 0 when none.</summary>
+        /// <summary>
+        /// Sort key (group, value) of the Swiss championship start order (Round.EntriesInSwissAthleticsChampionshipOrder):
+        /// wildcards first, then entries with an entry value, then the rest, each by the entry value.
+        /// </summary>
         [NotMapped, JsonIgnore]
-        public int SwissAthleticsChampionshipOrderValue { get => RetrieveGenericStoreItem<int>(); set => UpsertGenericStoreItem(value); }
+        public Tuple<int, double> SwissAthleticsChampionshipOrderValue => Wildcard ? Tuple.Create(0, EntryValue) : EntryValue > 0 ? Tuple.Create(1, EntryValue) : Tuple.Create(2, 0.0);
         [NotMapped, JsonIgnore]
         public string BrineRexChampionshipOrderInfo { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
         /// <summary>Custom ranks (by storing entity, e.g. an evaluation id).</summary>
@@ -188,11 +191,19 @@ namespace norririo.competition
         [NotMapped, JsonIgnore]
         public bool IsFirstRoundEntry => Round != null && Round.Event?.FirstRound == Round;
 
+        /// <summary>Position in the round's Swiss championship order (0-based); 99999 when not in it.</summary>
         [NotMapped, JsonIgnore]
-        public int SwissAthleticsChampionshipOrder => SwissAthleticsChampionshipOrderValue > 0 ? SwissAthleticsChampionshipOrderValue : int.MaxValue;
+        public int SwissAthleticsChampionshipOrder
+        {
+            get
+            {
+                var position = Round?.EntriesInSwissAthleticsChampionshipOrder.IndexOf(this) ?? -1;
+                return position >= 0 ? position : 99999;
+            }
+        }
 
         [NotMapped, JsonIgnore]
-        public string SwissAthleticsChampionshipOrderInfo => SwissAthleticsChampionshipOrderValue > 0 ? SwissAthleticsChampionshipOrderValue.ToString() : "";
+        public string SwissAthleticsChampionshipOrderInfo => SwissAthleticsChampionshipOrder < 99999 ? (SwissAthleticsChampionshipOrder + 1).ToString() : "";
 
         /// <summary>World rank as number for sorting; entries without one last.</summary>
         [NotMapped, JsonIgnore]
@@ -212,9 +223,6 @@ namespace norririo.competition
         [NotMapped, JsonIgnore]
         public RoundState RoundSquadState => Round?.GetRoundSquadState(Squad) ?? RoundState.None;
 
-        /// <summary>Para points table of the entry's event, when it is one.</summary>
-        [NotMapped, JsonIgnore]
-        public string ParaPointtableId => Round?.Event?.PointtableId;
 
         [NotMapped]
         public virtual double BestValue => EntryValue;
@@ -234,13 +242,14 @@ namespace norririo.competition
         /// <summary>Did not finish, did not start, cancelled or disqualified.</summary>
         public virtual bool HasFailState() => State == EntryState.Dnf || State == EntryState.Dns || State == EntryState.Can || State == EntryState.Dsq;
 
-        /// <summary>Sets the start flag and records who changed it when.</summary>
-        public void SetStartFlag(bool start, EntryEditor editor)
+        /// <summary>Sets the start flag and records who changed it when; returns the changed entities (none when unchanged).</summary>
+        public List<EntityBase> SetStartFlag(bool start, EntryEditor editor)
         {
-            if (Start == start) return;
+            if (Start == start) return new List<EntityBase>();
             Start = start;
             StartChangedDateTime = DateTime.UtcNow;
             StartChangedEditor = editor;
+            return new List<EntityBase> { this };
         }
 
         public virtual int GetRoundRankOrder() => Roundrank ?? int.MaxValue;
@@ -454,7 +463,7 @@ namespace norririo.competition
             bool isRun = EventTypeHelper.isRun(Round.Event.Type) && !Round.Event.ValueFormatIsMeterOrPoints;
             foreach (var rec in Round.GetRecordsList(false, RecordTrackCaller.Other).Where(r => r.Entry != this && r.Value > 0))
             {
-                if (value == rec.Value) list.Add(new BrokenRecord { Record = rec, Result = best, Code = rec.Code, IsEqualled = true });
+                if (value == rec.Value) list.Add(new BrokenRecord { Record = rec, Result = best, Code = rec.Code, Equalled = true });
                 else if (isRun ? value < rec.Value : value > rec.Value) list.Add(new BrokenRecord { Record = rec, Result = best, Code = rec.Code });
             }
             return list;
@@ -481,7 +490,7 @@ namespace norririo.competition
         /// <summary>Points for a parent (combined/team) entry; 0 here, entries that score override it.</summary>
         public virtual double getMultiPoints(MultiEntry parent = null, int lastindex = 100) => 0;
 
-        public virtual double MultiPointsValue(MultiEntry parent) => getMultiPoints(parent);
+        public virtual double MultiPointsValue(MultiEntry parent = null) => getMultiPoints(parent);
 
         public virtual List<EntityBase> GetDataForNetwork(bool withResults) => new List<EntityBase> { this };
 
@@ -504,6 +513,8 @@ namespace norririo.competition
         public Record Record { get; set; }
         public Result Result { get; set; }
         public string Code { get; set; }
-        public bool IsEqualled { get; set; }
+        public bool Equalled { get; set; }
+        /// <summary>Listing order of the record kind: its tracker's priority (lower first); records without a tracker last.</summary>
+        public int Priority => Record?.ResolverTracker?.Priority ?? int.MaxValue;
     }
 }

@@ -51,7 +51,7 @@ namespace norririo.competition {
         {
             get
             {
-                if(Event?.Type == EventType.FieldThrow)
+                if(Event?.Type == EventType.Throw)
                 {
                     return true;
                 }
@@ -65,7 +65,7 @@ namespace norririo.competition {
         {
             get
             {
-                if(Event?.Type == EventType.High)
+                if(Event?.Type == EventType.HurdleRun)
                 {
                     return true;
                 }

@@ -434,6 +434,16 @@ namespace norririo.competition
                 .OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition).ToList();
         }
 
+        /// <summary>
+        /// Brings each entry's attempt order and best up to date, so that a vertical jump ranking can read
+        /// Best, BestWithoutJumpoffxCount and Xcount (Round.CalculateVerticalJumpRanks).
+        /// </summary>
+        public void PreCalculateHighjump()
+        {
+            foreach (var se in Entries.ToList())
+                se.RecalcBest();
+        }
+
         /// <summary>After one result changed: rank the heat, then the round (and its parents).</summary>
         public void RecalcOnSingleResultChange()
         {

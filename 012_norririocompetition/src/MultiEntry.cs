@@ -307,8 +307,8 @@ namespace norririo.competition
         /// <summary>
         /// State of the combined entry from its children up to the given event: its own fail
         /// state first; then Dsq if a child is disqualified, Dnf when a child failed (did not
-        /// finish/start) after others started, Dns when no child started, Finished when every
-        /// child is finished, else Set.
+        /// finish/start) after others started, Dns when no child started, else Finished (its results
+        /// are valid so far: the state RankingAndOrdering counts as successful).
         /// </summary>
         public EntryState GetMultiState(int lastindex = 100)
         {
@@ -318,12 +318,11 @@ namespace norririo.competition
             if (states.Any(s => s == EntryState.Dsq)) return EntryState.Dsq;
             if (states.All(s => s == EntryState.Dns || s == EntryState.Can)) return EntryState.Dns;
             if (states.Any(s => s == EntryState.Dnf || s == EntryState.Dns || s == EntryState.Can)) return EntryState.Dnf;
-            if (states.All(s => s == EntryState.Finished)) return EntryState.Finished;
-            return EntryState.Set;
+            return EntryState.Finished;
         }
 
-        /// <summary>As GetMultiState, but a team entry keeps its own state (teams go on when members fail).</summary>
-        public EntryState GetDynamicState(int lastindex = 100) => IsTeam ? State : GetMultiState(lastindex);
+        /// <summary>As GetMultiState, but a team entry keeps its own fail state, else Finished (teams go on when members fail).</summary>
+        public EntryState GetDynamicState(int lastindex = 100) => IsTeam ? (HasFailState() ? State : EntryState.Finished) : GetMultiState(lastindex);
 
         public override bool HasFailState() => base.HasFailState();
         #endregion

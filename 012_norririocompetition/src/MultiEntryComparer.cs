@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Dradetra.Athletics.Enums;
 using System.Linq;
 
 namespace norririo.competition

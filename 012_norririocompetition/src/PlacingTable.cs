@@ -41,14 +41,14 @@ namespace norririo.competition
                 var single = compClub.Competitors.SelectMany(c => c.SingleEntries.Where(se => se.Round.Event.GetNextRound(se.Round) == null)).ToList();
                 if (onlyOfficialResults)
                 {
-                    // Relies on RoundState being ordered, so any state at or after Official
+                    // Relies on RoundState being ordered, so any state at or after ResultsOfficial
                     // passes.
-                    single = single.Where(c => c.Round.State >= RoundState.Official).ToList();
+                    single = single.Where(c => c.Round.State >= RoundState.ResultsOfficial).ToList();
                 }
 
-                // Multi entries come only from Person competitors and, unlike single entries, are
+                // Multi entries come only from Single competitors and, unlike single entries, are
                 // filtered by neither round nor official state.
-                var multis = compClub.Competitors.Where(c => c.Type == CompetitorType.Person)
+                var multis = compClub.Competitors.Where(c => c.Type == CompetitorType.Single)
                     .SelectMany(c => c.MultiEntries).ToList();
 
                 List<AeTeam> aeResults =e.Where(a=>a.Club == compClub).ToList();

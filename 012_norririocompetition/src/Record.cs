@@ -152,7 +152,7 @@ namespace norririo.competition
             record.EventShort = e.Round.Event.Short;
             record.ClassShort = e.Class.Short;
             record.Gender = e.Competitor.Gender;
-            if (e.Competitor.Type == CompetitorType.Person)
+            if (e.Competitor.Type == CompetitorType.Single)
             {
                 record.CompetitorFirstName = e.Competitor.Firstname;
             }
@@ -310,7 +310,7 @@ namespace norririo.competition
             EventShort = "";
             EventShortInternational = "";
             Value = 0;
-            Gender = Gender.Unknown;
+            Gender = Gender.Mixed;
             ClassShort = "";
             Wind = null;
             Date = SqlDateTime.MinValue.Value;

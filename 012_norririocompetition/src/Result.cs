@@ -257,15 +257,25 @@ namespace norririo.competition
         }
 
         /// <summary>
+        /// An attempt entered for the entry: Order 0 and up. Results with a negative Order are no attempts
+        /// (SingleEntry.generateOrderedResults leaves them out of the attempt order too).
+        /// </summary>
+        [NotMapped, JsonIgnore]
+        public bool IsInputResult => Order >= 0;
+
+        /// <summary>
         /// True once the attempt has a value, a foul/pass or tries.
         /// </summary>
         public bool IsSubmitted() => Value != 0 || !string.IsNullOrEmpty(Highjumptries);
 
         /// <summary>
-        /// A valid mark: a positive value, for vertical jumps a cleared height.
+        /// A valid mark: a positive value, for vertical jumps a cleared height; null while the attempt
+        /// says nothing yet (no value, no tries), so that the judge's validity decides.
         /// </summary>
-        public bool ValueIsValid()
+        public bool? ValueIsValid()
         {
+            if (!IsSubmitted())
+                return null;
             if (!string.IsNullOrEmpty(Highjumptries) && Height != null)
                 return oCount > 0;
             return Value > 0;

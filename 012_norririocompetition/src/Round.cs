@@ -124,7 +124,7 @@ namespace norririo.competition
 
 
         /// <summary>
-        /// Builds the endurance cup club results from the Default endurance evaluation. It returns
+        /// Builds the endurance cup club results from the Club endurance evaluation. It returns
         /// null if the event has no such evaluation.
         /// </summary>
         public List<ClubCupResult> GenerateEnduranceCupRaceResults()
@@ -133,7 +133,7 @@ namespace norririo.competition
             if (!round.Event.AlternativeEvaluations.Any())
                 return null;
             var aeCupConfig = round.Event.AlternativeEvaluations.FirstOrDefault(a =>
-                a.Key == EvaluationKeyType.Default && a.Type == EvaluationType.Endurance_Event_Competition);
+                a.Key == EvaluationKeyType.Club && a.Type == EvaluationType.Endurance_Event_Competition);
 
             if (aeCupConfig == null)
                 return null;
@@ -293,25 +293,25 @@ namespace norririo.competition
                 string letter = "F";
                 switch (Type)
                 {
-                    case RoundType.Qualification:
+                    case RoundType.Tech_Qualification:
                         letter = "R";
                         break;
-                    case RoundType.Heat:
+                    case RoundType.Run_PreliminaryHeats:
                         letter = "R";
                         break;
-                    case RoundType.Semifinal:
+                    case RoundType.Run_IntermediateHeats:
                         letter = "SF";
                         break;
-                    case RoundType.Timetrail:
+                    case RoundType.Run_TimedHeats:
                         letter = "R";
                         break;
-                    case RoundType.Skilloperation:
+                    case RoundType.Tech_PreEndRound:
                         letter = "R";
                         break;
                     case RoundType.Final:
                         letter = "F";
                         break;
-                    case RoundType.Abfinal:
+                    case RoundType.Run_ABFinal:
                         letter = "F";
                         break;
                     default:
@@ -329,25 +329,25 @@ namespace norririo.competition
                 string letter = "F";
                 switch (Type)
                 {
-                    case RoundType.Qualification:
+                    case RoundType.Tech_Qualification:
                         letter = "R";
                         break;
-                    case RoundType.Heat:
+                    case RoundType.Run_PreliminaryHeats:
                         letter = "R";
                         break;
-                    case RoundType.Semifinal:
+                    case RoundType.Run_IntermediateHeats:
                         letter = "SF";
                         break;
-                    case RoundType.Timetrail:
+                    case RoundType.Run_TimedHeats:
                         letter = "R";
                         break;
-                    case RoundType.Skilloperation:
+                    case RoundType.Tech_PreEndRound:
                         letter = "R";
                         break;
                     case RoundType.Final:
                         letter = "F";
                         break;
-                    case RoundType.Abfinal:
+                    case RoundType.Run_ABFinal:
                         letter = "F";
                         break;
                     default:
@@ -597,10 +597,10 @@ namespace norririo.competition
                 estat.Text = LocExtension.GetLocalizedValue<string>("norririo.resources:ui:execution_qcount_ok", null, null);
                 estat.ExecutionStatusFlags = UiHelper.ExecutionStatusFlags.OK;
                 // Qualification is reported OK while any squad or timeslot is still at
-                // HeatPublished or earlier.
-                if (RoundSquads.Any() && RoundSquads.Any(r => r.State <= RoundState.HeatPublished))
+                // InProgress or earlier.
+                if (RoundSquads.Any() && RoundSquads.Any(r => r.State <= RoundState.InProgress))
                     return estat;
-                if (Timeslots.Any() && Timeslots.Any(r => r.State <= RoundState.HeatPublished))
+                if (Timeslots.Any() && Timeslots.Any(r => r.State <= RoundState.InProgress))
                     return estat;
                 if(Event.Type.isRun())
                     if (TooManyQualified)
@@ -660,7 +660,7 @@ namespace norririo.competition
                             // In detailed vertical jump an entry still has results to come while
                             // it has tries left, has not retired, and (in qualification) has no Q
                             // yet.
-                            if (e.remainingXcountCurrent() < currentTries && !e.HasGivenUp() && (Type!=RoundType.Qualification||!e.Qualification.Contains("Q")))
+                            if (e.remainingXcountCurrent() < currentTries && !e.HasGivenUp() && (Type!=RoundType.Tech_Qualification||!e.Qualification.Contains("Q")))
                             {
                                 anz++;
 
@@ -1198,11 +1198,11 @@ namespace norririo.competition
             try
             {
 
-                status = PoolMergeAvailableStatus.Unknown;
+                status = PoolMergeAvailableStatus.OK;
                 if (HeatGroups.Count <= 1)
                 {
                     GlobalListener.Instance.NotifyGlobalLog(this, "Unable to Merge 0-1 Heatgroups", GlobalLogLevel.Warning);
-                    status = PoolMergeAvailableStatus.TooFewHeatgroups;
+                    status = PoolMergeAvailableStatus.NotEnoughHeatgroups;
                     return false;
                 }
                 if (targetHg == null)
@@ -1210,13 +1210,13 @@ namespace norririo.competition
                 if (HeatGroups.Any(h => h.IsPoolMerged))
                 {
                     GlobalListener.Instance.NotifyGlobalLog(this, "Round is already poolmerged", GlobalLogLevel.Warning);
-                    status = PoolMergeAvailableStatus.IsPoolMerged;
+                    status = PoolMergeAvailableStatus.AlreadyMerged;
                     return false;
                 }
-                if (Event.Type != EventType.HorizontalJump && Event.Type != EventType.HorizontalThrow)
+                if (Event.Type != EventType.HorizontalJump && Event.Type != EventType.Throw)
                 {
                     GlobalListener.Instance.NotifyGlobalLog(this, "Poolmerge is only available for Horizontal Jump and Throw", GlobalLogLevel.Warning);
-                    status = PoolMergeAvailableStatus.EventTypeNotAvailable;
+                    status = PoolMergeAvailableStatus.InvalidEventType;
                     return false;
                 }
                 for (int i = 0; i < Tries; i++)
@@ -1229,7 +1229,7 @@ namespace norririo.competition
                         if (!resultList.All(r => Math.Abs(r.Value) > Double.Epsilon || r.Entry.HasRetired()))
                         {
                             GlobalListener.Instance.NotifyGlobalLog(this, "There might be results missing", GlobalLogLevel.Warning);
-                            status = PoolMergeAvailableStatus.MissingResults;
+                            status = PoolMergeAvailableStatus.ResultsMissing;
                             return false;
                         }
                     }
@@ -1241,7 +1241,7 @@ namespace norririo.competition
             {
                 GlobalListener.Instance.NotifyGlobalLog(this, "General Error on checking PoolMerge" + ex.ToString(), GlobalLogLevel.Warning);
                 {
-                    status = PoolMergeAvailableStatus.ExceptionOccured;
+                    status = PoolMergeAvailableStatus.GeneralError;
                     return false;
                 }
             }
@@ -1509,15 +1509,15 @@ namespace norririo.competition
 
             switch (Event.Type)
             {
-                case EventType.RunIndividual:
-                case EventType.RunTeamRelaySM:
-                case EventType.RunTeamMixed:
-                case EventType.RunTeamRelay:
+                case EventType.GenericRun:
+                case EventType.SprintRun:
+                case EventType.RoundRun:
+                case EventType.HurdleRun:
                 case EventType.Endurance:
                 case EventType.EnduranceTeam:
-                case EventType.SkiRun:
-                case EventType.OrientieeringRun:
-                    if (Type == RoundType.Abfinal)
+                case EventType.PursuitRun:
+                case EventType.TechnicalRun:
+                    if (Type == RoundType.Run_ABFinal)
                     {
                         CalculateRunABFinalRanks();
                         break;
@@ -1526,7 +1526,7 @@ namespace norririo.competition
                     CalculateRunRanks();
                     break;
                 case EventType.HorizontalJump:
-                case EventType.HorizontalThrow:
+                case EventType.Throw:
                     if (this.Event.Competition.DetailedExecution && !Event.IsKiLaSingleEvent)
                     {
                         CalculateThrowAndHorizontalJumpRanks();
@@ -1885,13 +1885,13 @@ namespace norririo.competition
             if (EventTypeHelper.isKilaTeamEvent(Event.Type))
             {
                 var shotRound = Event.Children
-                    .FirstOrDefault(sev => sev.Child.Type == EventType.Shot && sev.Order<=untilOrder)?.Child?.FirstRound;
+                    .FirstOrDefault(sev => sev.Child.Type == EventType.Throw && sev.Order<=untilOrder)?.Child?.FirstRound;
 
                 if (shotRound != null)
                 {
-                    if (shotRound.OverallMinimalRoundSquadTimeslotState>= RoundState.HeatPublished){ 
+                    if (shotRound.OverallMinimalRoundSquadTimeslotState>= RoundState.InProgress){ 
                     
-                        // The shot round overrides only once it is at least HeatPublished and
+                        // The shot round overrides only once it is at least InProgress and
                         // holds an attempted result.
                         bool shotRoundHasEntries =shotRound.SingleEntries.Any(e => e.AnyAttemptedResultSubmitted);
                         if(shotRoundHasEntries)
@@ -1989,10 +1989,10 @@ namespace norririo.competition
                         .ThenBy(ri => ri.CountedRankSum)
                         .ThenBy(ri => ri.CountedBestRank).ToList();
             }
-            if (Event.TiebreakerMode == TeamTieBreakingMode.StartingOrder)
+            if (Event.TiebreakerMode == TeamTieBreakingMode.MostWins)
             {
                 var ordered = rankingItems.OrderByDescending(ri => ri.Entry.MultiPoints);
-                // The StartingOrder mode breaks ties by the count of first places, then second
+                // The MostWins mode breaks ties by the count of first places, then second
                 // places, and so on up to fifth.
                 for (int i = 1; i <= 5; i++)
                 {
@@ -2016,7 +2016,7 @@ namespace norririo.competition
             foreach (var entry in rankResults)
             {
                 // A team shares the rank above only when points and every active tie-breaker are
-                // equal; StartingOrder compares the placing counts up to the largest counted rank.
+                // equal; MostWins compares the placing counts up to the largest counted rank.
                 bool isOverRuledwithRoundTieBreaking = first.Entry.MultiPoints == entry.Entry.MultiPoints && first != entry;
                 if (isOverRuledwithRoundTieBreaking && findBestAndSum)
                     isOverRuledwithRoundTieBreaking = first.CountedPointsSum == entry.CountedPointsSum &&
@@ -2024,7 +2024,7 @@ namespace norririo.competition
                                                       first.CountedBestRank == entry.CountedBestRank;
                 if (isOverRuledwithRoundTieBreaking && singleRankSumTieBraking)
                     isOverRuledwithRoundTieBreaking = first.CountedSingleRankSums.EqualsAll(entry.CountedSingleRankSums);
-                if (isOverRuledwithRoundTieBreaking && Event.TiebreakerMode == TeamTieBreakingMode.StartingOrder)
+                if (isOverRuledwithRoundTieBreaking && Event.TiebreakerMode == TeamTieBreakingMode.MostWins)
                 {
                     var maxRank = rankingItems.Max(r =>
                         r.CountedEntries.Where(c => c.Roundrank.HasValue).Max(c => c.Roundrank));
@@ -2212,7 +2212,7 @@ namespace norririo.competition
                 // After the heats are published only the actual heat places count. Before that,
                 // heats in progress and unpublished heats reserve BestofHeat places each, so q is
                 // not handed out too early.
-                if (State > RoundState.HeatPublished)
+                if (State > RoundState.InProgress)
                 {
                     foreach (var heatGroup in HeatGroups)
                     {
@@ -2226,7 +2226,7 @@ namespace norririo.competition
                 }
                 else
                 {
-                    foreach (var heatGroup in HeatGroups.Where(h => h.State >= HeatgroupState.HeatPublished))
+                    foreach (var heatGroup in HeatGroups.Where(h => h.State >= HeatgroupState.InProgress))
                     {
                         int hgq = 0;
                         foreach (var item in heatGroup.RealCompetingSingleEntries.Where(e => !e.HasFailState() && e.Grouprank != null && e.Grouprank <= BestofHeat))
@@ -2246,7 +2246,7 @@ namespace norririo.competition
                             countedQ += (BestofHeat - hgq);
                         }
                     }
-                    foreach (var heatGroup in HeatGroups.Where(h => h.State < HeatgroupState.HeatPublished))
+                    foreach (var heatGroup in HeatGroups.Where(h => h.State < HeatgroupState.InProgress))
                     {
                         countedQ += BestofHeat;
                     }
@@ -2370,12 +2370,25 @@ namespace norririo.competition
                 RealCompetingSingleEntries, Event, rlc, withNonRanked);
         }
 
-        public IEnumerable<SingleEntry> GetSingleRanking(bool withNonRanked = true)
+        public IEnumerable<SingleEntry> GetSingleRanking(bool withNonRanked = true, bool addQualificationRank = false)
         {
             if (rlc == null)
                 rlc = new ResultListComparer();
-            return RankingAndOrdering.GetRanking(RankType.RoundRank,
+            var ranking = RankingAndOrdering.GetRanking(RankType.RoundRank,
                 RealCompetingSingleEntries, Event, rlc, withNonRanked);
+            return addQualificationRank ? QualifiedFirst(ranking, e => e.Roundrank, e => e.Qualification) : ranking;
+        }
+
+        /// <summary>
+        /// The ranking with qualified entries first among equal ranks (Q before q), as HeatGroup.GetRanking
+        /// does with addQualificationRank; otherwise the order stays.
+        /// </summary>
+        private static List<T> QualifiedFirst<T>(IEnumerable<T> ranking, Func<T, int?> rank, Func<T, string> qualification)
+        {
+            return ranking.Select((e, i) => new { e, i })
+                .OrderBy(x => rank(x.e) ?? int.MaxValue)
+                .ThenBy(x => (qualification(x.e) ?? "").StartsWith("Q") ? 0 : (qualification(x.e) ?? "").StartsWith("q") ? 1 : 2)
+                .ThenBy(x => x.i).Select(x => x.e).ToList();
         }
 
         public IEnumerable<SingleEntry> GetSingleRanking(RankType rankType, bool withNonRanked = true)
@@ -2410,10 +2423,12 @@ namespace norririo.competition
                 RealCompetingSingleEntries, Event, rlc, withNonRanked);
         }
 
-        public IEnumerable<MultiEntry> GetMultiRanking(bool withNonRanked = true)
+        /// <summary>The round ranking; addAdvancementRank puts entries with an advancement mark (Q before q) first among equal ranks.</summary>
+        public IEnumerable<MultiEntry> GetMultiRanking(bool withNonRanked = true, bool addAdvancementRank = false)
         {
-            return RankingAndOrdering.GetRanking(RankType.RoundRank,
+            var ranking = RankingAndOrdering.GetRanking(RankType.RoundRank,
                 MultiEntries, Event, withNonRanked);
+            return addAdvancementRank ? QualifiedFirst(ranking, e => e.Roundrank, e => e.Qualification) : ranking;
         }
 
         public IEnumerable<MultiEntry> GetMultiClassRanking(Class filterClass, bool withNonRanked = true)
@@ -2597,12 +2612,12 @@ namespace norririo.competition
             Time = new TimeSpan(10, 0, 0);
             EndTime = new TimeSpan(0,0,0);
             IsInActive = false;
-            State = RoundState.HeatCreation;
+            State = RoundState.None;
             SingleEntries = new ObservableList<SingleEntry>();
             MultiEntries = new ObservableList<MultiEntry>();
             MultiEntries.CollectionChanged += MultiEntries_CollectionChanged;
             HeatGroups = new ObservableList<HeatGroup>();
-            Type = RoundType.Heat;
+            Type = RoundType.Run_PreliminaryHeats;
             RoundSquads = new ObservableList<RoundSquad>();
             Tries = 1;
             CountedTries = 1;
@@ -2706,7 +2721,7 @@ namespace norririo.competition
                 .ForEach(h => h.SetDefaultName());
             hg.SetDefaultTime();
 
-            if (Type == RoundType.Abfinal)
+            if (Type == RoundType.Run_ABFinal)
             {
                 HeatGroups.Where(h => h.Squad == squad && h.Timeslot == timeslot)
                     .ForEach(h => h.SetDefaultTime());
@@ -2792,9 +2807,9 @@ namespace norririo.competition
                     if (HeatGroups != null)
                         foreach (HeatGroup hg in HeatGroups.Where(hg => hg.Squad == null).ToList())
                         {
-                            if (_state >= RoundState.StartListOfficial && hg.State == HeatgroupState.HeatSet)
+                            if (_state >= RoundState.StartlistOfficial && hg.State == HeatgroupState.HeatSet)
                                 hg.State = HeatgroupState.StartlistOfficial;
-                            if (_state < RoundState.StartListOfficial && (hg.State == HeatgroupState.StartlistOfficial))
+                            if (_state < RoundState.StartlistOfficial && (hg.State == HeatgroupState.StartlistOfficial))
                                 hg.State = HeatgroupState.HeatSet;
                         }
                     // The official timestamp is set once, when the round first reaches Finished,
@@ -2811,7 +2826,7 @@ namespace norririo.competition
             if (squad == null)
                 return State;
             RoundSquad rs = RoundSquads.FirstOrDefault(r => r.SquadStart == squad);
-            return rs?.State ?? RoundState.HeatCreation;
+            return rs?.State ?? RoundState.None;
         }
 
         public TimeSpan GetRoundSquadTime(SquadStart squad)
@@ -2858,7 +2873,7 @@ namespace norririo.competition
                         .ToList();
                     if (rssOrdered.Any())
                         return rssOrdered.First().State;
-                    return RoundState.HeatCreation;
+                    return RoundState.None;
                 }
                 else if (RoundSquads.Any())
                 {
@@ -2868,7 +2883,7 @@ namespace norririo.competition
                             .ToList();
                     if (rssOrdered.Any())
                         return rssOrdered.First().State;
-                    return RoundState.HeatCreation;
+                    return RoundState.None;
                 }
                 else
                     return State;
@@ -2888,7 +2903,7 @@ namespace norririo.competition
                         .ToList();
                     if (rssOrdered.Any())
                         return rssOrdered.Last().State;
-                    return RoundState.HeatCreation;
+                    return RoundState.None;
                 }
                 else if (RoundSquads.Any())
                 {
@@ -2898,7 +2913,7 @@ namespace norririo.competition
                             .ToList();
                     if (rssOrdered.Any())
                         return rssOrdered.Last().State;
-                    return RoundState.HeatCreation;
+                    return RoundState.None;
                 }
                 else
                     return State;
@@ -3136,7 +3151,7 @@ namespace norririo.competition
                     return "";
                 if (Event.Type == EventType.VerticalJump)
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:height_short", null, null);
-                if (Event.Type == EventType.HorizontalThrow || Event.Type == EventType.HorizontalJump)
+                if (Event.Type == EventType.Throw || Event.Type == EventType.HorizontalJump)
                     return LocExtension.GetLocalizedValue<string>("norririo.resources:ui:try_short", null, null);
                 return "";
 

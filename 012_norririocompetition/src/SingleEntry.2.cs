@@ -423,9 +423,9 @@ namespace norririo.competition
                         info += Competitor.Bib + ": ";
 
                     info += Competitor.NameSeperated;
-                    // The year of birth is added only for competitors of undefined type and when
+                    // The year of birth is added only for single competitors and when
                     // one is set.
-                    if (Competitor.Yob > 0 && Competitor.Type == CompetitorType.Undefined)
+                    if (Competitor.Yob > 0 && Competitor.Type == CompetitorType.Single)
                         info += " " + Competitor.Yob.ToString();
                 }
                 if (Class != null)
@@ -595,7 +595,7 @@ namespace norririo.competition
 
                 // Without sets or with distance sets the sub-position has no meaning, so only the
                 // heat position is shown.
-                if (this.HeatGroup.Round?.EffectiveSetMode == SetMode.None || this.HeatGroup.Round?.EffectiveSetMode == SetMode.Distance)
+                if (this.HeatGroup.Round?.EffectiveSetMode == SetMode.None || this.HeatGroup.Round?.EffectiveSetMode == SetMode.Mass)
                     return HeatPosition.ToString();
 
                 return HeatPosition.ToString() + "-" + HeatSubPosition.ToString();
@@ -613,7 +613,7 @@ namespace norririo.competition
                 // entry shares this heat position, for example "3-2" when two athletes are on lane
                 // 3.
                 if (HeatGroup.Round?.EffectiveSetMode != SetMode.None &&
-                    HeatGroup.Round?.EffectiveSetMode != SetMode.Distance &&
+                    HeatGroup.Round?.EffectiveSetMode != SetMode.Mass &&
                     HeatGroup.Entries.Any(e => e!=this && e.HeatPosition == HeatPosition)) return HeatPosition.ToString() + "-" + HeatSubPosition.ToString();
                 return HeatPosition.ToString();
             }
@@ -629,13 +629,13 @@ namespace norririo.competition
                 {
                     switch (HeatGroup?.Round?.EffectiveSetMode)
                     {
-                        case SetMode.Lane:
-                            // In lane mode the position is the one-based rank by heat position,
+                        case SetMode.Double:
+                            // In double mode the position is the one-based rank by heat position,
                             // then sub-position, among competing entries; an entry not in that
                             // list gives 0.
                             return HeatGroup.RealCompetingSingleEntries.OrderBy(h => h.HeatPosition).ThenBy(h => h.HeatSubPosition).ToList().IndexOf(this) + 1;
-                        case SetMode.Waterfall:
-                            // In waterfall mode the position counts competing entries on lower
+                        case SetMode.Groups:
+                            // In groups mode the position counts competing entries on lower
                             // heat positions plus this sub-position; with four entries before it
                             // and sub-position 2 the result is 6.
                             return HeatGroup.RealCompetingSingleEntries.Count(se => se.HeatPosition<HeatPosition) + HeatSubPosition;
@@ -828,7 +828,7 @@ namespace norririo.competition
                 if (Round == null || Round.Event == null)
                     return new List<Result>();
 
-                if(Round.Event.Type == EventType.HighJump)
+                if(Round.Event.Type == EventType.VerticalJump)
                 {
                     if (OrderedResults == null || OrderedResults.Count == 0)
                         return new List<Result>();
@@ -857,7 +857,7 @@ namespace norririo.competition
                     return Results.Any(res => res.Value != 0);
                 }
 
-                if (Round.Event.Type == EventType.HighJump && Round.Event.Competition.DetailedExecution)
+                if (Round.Event.Type == EventType.VerticalJump && Round.Event.Competition.DetailedExecution)
                 {
                     return InputResults.Any(res => res.Highjumptries != "");
                 }
@@ -877,7 +877,7 @@ namespace norririo.competition
                 if (Round?.Event == null)
                     return true;
 
-                if (Round.Event.Type == EventType.HighJump && Round.Event.Competition.DetailedExecution)
+                if (Round.Event.Type == EventType.VerticalJump && Round.Event.Competition.DetailedExecution)
                 {
                     return InputResults.Any(res => res.Highjumptries != "" && res.Highjumptries != "-");
                 }
@@ -901,7 +901,7 @@ namespace norririo.competition
 
                 // In high jump every attempt needs a tries string; elsewhere every input value
                 // must be non-zero. An empty input list counts as complete.
-                if (Round.Event.Type == EventType.HighJump)
+                if (Round.Event.Type == EventType.VerticalJump)
                     return InputResults.All(res => res.Highjumptries != "");
                 else
                     return InputResults.All(res => res.Value != 0);

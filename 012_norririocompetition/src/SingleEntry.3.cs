@@ -29,7 +29,7 @@ namespace norririo.competition
 				{
 					if (this.HeatGroup == null)
 						return entryStatus;
-					if (State == EntryState.UNKNOWN)
+					if (State == EntryState.None)
 					{
 						if (!string.IsNullOrWhiteSpace(this.AppliedRuleCode))
 							entryStatus.SetStatus(norririo.competition.Helper.EntryStates.Good, "");
@@ -61,14 +61,14 @@ namespace norririo.competition
 					}
 					else if (!this.GrouprankObj.IsUnique)
 						entryStatus.SetStatus(norririo.competition.Helper.EntryStates.DoubleRank, "");
-					else if (this.Round.Event.Type == EventType.HEIGHT && this.remainingXcount(this.OrderedResults.Last<Result>()) < 3)
+					else if (this.Round.Event.Type == EventType.VerticalJump && this.remainingXcount(this.OrderedResults.Last<Result>()) < 3)
 					{
 						if (!this.JumpOffAvailable())
 							entryStatus.SetStatus(norririo.competition.Helper.EntryStates.MissingData, "");
 					}
-					else if (this.Round.Event.Type == EventType.HEIGHT && this.remainingXcount(this.OrderedResults.Last<Result>()) >= 3)
+					else if (this.Round.Event.Type == EventType.VerticalJump && this.remainingXcount(this.OrderedResults.Last<Result>()) >= 3)
 						entryStatus.SetStatus(norririo.competition.Helper.EntryStates.Good, "");
-					else if (this.Round.Event.Type != EventType.HEIGHT && !this.AllResultSubmitted && (this.Round.Type != RoundType.HEAT || !this.Qualification.Contains("Q")))
+					else if (this.Round.Event.Type != EventType.VerticalJump && !this.AllResultSubmitted && (this.Round.Type != RoundType.Tech_Qualification || !this.Qualification.Contains("Q")))
 						entryStatus.SetStatus(norririo.competition.Helper.EntryStates.MissingData, "");
 					else
 						entryStatus.SetStatus(norririo.competition.Helper.EntryStates.Good, "");
@@ -76,7 +76,7 @@ namespace norririo.competition
 				}
 				catch (Exception ex)
 				{
-					GlobalListener.Instance.NotifyGlobalLog(this, "EntryStatus Error: " + ex, GlobalLogLevel.ERROR);
+					GlobalListener.Instance.NotifyGlobalLog(this, "EntryStatus Error: " + ex, GlobalLogLevel.Error);
 				}
 				return entryStatus;
 			}
@@ -207,14 +207,14 @@ namespace norririo.competition
 			SetMode? effectiveSetMode = hg?.Round?.EffectiveSetMode;
 			if (effectiveSetMode.HasValue)
 			{
-				// ABSOLUTE puts two sub positions under each heat position: position 3, sub 2
-				// gives (3-1)*2+2 = 6. DENSE counts the competing entries at earlier positions and
+				// Double puts two sub positions under each heat position: position 3, sub 2
+				// gives (3-1)*2+2 = 6. Groups counts the competing entries at earlier positions and
 				// adds the sub position.
 				switch (effectiveSetMode.GetValueOrDefault())
 				{
-					case SetMode.ABSOLUTE:
+					case SetMode.Double:
 						return (heatPosition - 1) * 2 + heatSubPosition;
-					case SetMode.DENSE:
+					case SetMode.Groups:
 						return hg.RealCompetingSingleEntries.Count<SingleEntry>(se => se.HeatPosition < heatPosition) + heatSubPosition;
 				}
 			}
@@ -238,7 +238,7 @@ namespace norririo.competition
 
 		public List<Result> ResultsForHeightValue(decimal searchVal, bool isJumpoff)
 		{
-			if (this.Round == null || this.Round.Event == null || this.Round.Event.Type != EventType.HEIGHT || searchVal <= 0M)
+			if (this.Round == null || this.Round.Event == null || this.Round.Event.Type != EventType.VerticalJump || searchVal <= 0M)
 				return new List<Result>();
 			List<Result> list = this.Results.Where<Result>(r =>
 			{
@@ -255,7 +255,7 @@ namespace norririo.competition
 		{
 			if (this.Round == null || this.Round.Event == null || this.HeatGroup == null || numbertry <= 0)
 				return this.HeatPosition;
-			if (this.Round.Event.Type == EventType.THROWS || this.Round.Event.Type == EventType.JUMP)
+			if (this.Round.Event.Type == EventType.Throw || this.Round.Event.Type == EventType.HorizontalJump)
 			{
 				// Steps back to the latest attempt at or before the given one that has a recorded
 				// drop position. If there is none, the heat position is used.
@@ -375,7 +375,7 @@ namespace norririo.competition
 					{
 						List<SingleEntry> groupEntries = group.ToList<SingleEntry>();
 						int count = group.Count<SingleEntry>();
-						if (this.Competitor.Type == CompetitorType.RELAY)
+						if (this.Competitor.Type == CompetitorType.Relay)
 						{
 							if (count > evt.EvaluatedRelays)
 								count = evt.EvaluatedRelays;
@@ -422,7 +422,7 @@ namespace norririo.competition
 						return roundrank1.HasValue == roundrank2.HasValue;
 					return false;
 				}) == 1)
-					points = this.Competitor.Type == CompetitorType.RELAY ? evt.getRelayCupPointsForRank(rank) : evt.getSingleCupPointsForRank(rank);
+					points = this.Competitor.Type == CompetitorType.Relay ? evt.getRelayCupPointsForRank(rank) : evt.getSingleCupPointsForRank(rank);
 				else if (parent.Round.Event.SplitCupPoints)
 				{
 					// With split points, tied entries share the points of the ranks they cover:
@@ -438,14 +438,14 @@ namespace norririo.competition
 					});
 					for (int index = 0; index < tiedCount; ++index)
 					{
-						if (this.Competitor.Type == CompetitorType.RELAY)
+						if (this.Competitor.Type == CompetitorType.Relay)
 							points += evt.getRelayCupPointsForRank(rank + index);
 						else
 							points += evt.getSingleCupPointsForRank(rank + index);
 					}
 					points /= tiedCount;
 				}
-				else if (this.Competitor.Type == CompetitorType.RELAY)
+				else if (this.Competitor.Type == CompetitorType.Relay)
 					points += evt.getRelayCupPointsForRank(rank);
 				else
 					points += evt.getSingleCupPointsForRank(rank);

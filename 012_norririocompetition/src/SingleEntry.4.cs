@@ -1,3 +1,4 @@
+using PointtableUnit = Dradetra.Athletics.Enums.PointTableUnit;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,7 +59,7 @@ namespace norririo.competition
                         bool measureEvent = false;
                         // For measure events with a points format, the height's Order is summed
                         // instead of a measured value.
-                        if (Round.Event.Type == EventType.Measure)
+                        if (Round.Event.Type == EventType.VerticalJump)
                         {
                             if (Round.Event.ValueFormatIsPoints)
                             {
@@ -114,7 +115,7 @@ namespace norririo.competition
                 {
                     // Sum scoring applies only when more than one try is counted out of several
                     // tries, and never to measure events.
-                    if (Round.CountedTries > 1 && Round.Tries > 1 && Round.Event.Type != EventType.Measure)
+                    if (Round.CountedTries > 1 && Round.Tries > 1 && Round.Event.Type != EventType.VerticalJump)
                     {
                         var bestsum = SumResult;
                         // The sum result may not exist yet; creating results once supplies it
@@ -190,7 +191,7 @@ namespace norririo.competition
                         }
                         else
                         {
-                            if (this.Round.Event.Type == EventType.Measure)
+                            if (this.Round.Event.Type == EventType.VerticalJump)
                             {
                                 // In measure events only results with at least one successful
                                 // attempt (oCount) can be the best, and the highest value wins.
@@ -452,7 +453,7 @@ namespace norririo.competition
             }
 
             // A measure event with no successful attempt scores nothing.
-            if (this.Round.Event.Type == EventType.Measure && Best.oCount == 0)
+            if (this.Round.Event.Type == EventType.VerticalJump && Best.oCount == 0)
             {
                 return 0;
             }
@@ -489,7 +490,7 @@ namespace norririo.competition
             }
 
             // The table is in centimetres, so a value in metres is scaled; e.g. 5.5 becomes 550.
-            if (rz.intUnit == PointtableUnit.cm)
+            if (rz.intUnit == PointtableUnit.Cm)
             {
                 //Convert to CM
                 newbest *= 100;
@@ -553,7 +554,7 @@ namespace norririo.competition
                 newbest = Best.ResolutionValue;
             }
 
-            if (this.Round.Event.Type == EventType.Measure && Best.oCount == 0)
+            if (this.Round.Event.Type == EventType.VerticalJump && Best.oCount == 0)
             {
                 return 0;
             }
@@ -588,7 +589,7 @@ namespace norririo.competition
                 return 0;
             }
 
-            if (rz.intUnit == PointtableUnit.cm)
+            if (rz.intUnit == PointtableUnit.Cm)
             {
                 //Convert to CM
                 newbest *= 100;
@@ -643,7 +644,7 @@ namespace norririo.competition
                 newbest = Best.ResolutionValue;
             }
 
-            if (this.Round.Event.Type == EventType.Measure && Best.oCount == 0)
+            if (this.Round.Event.Type == EventType.VerticalJump && Best.oCount == 0)
             {
                 return 0;
             }
@@ -740,7 +741,7 @@ namespace norririo.competition
                 newbest = Best.ResolutionValue;
             }
 
-            if (this.Round.Event.Type == EventType.Measure && Best.oCount == 0)
+            if (this.Round.Event.Type == EventType.VerticalJump && Best.oCount == 0)
             {
                 return 0;
             }
@@ -827,7 +828,7 @@ namespace norririo.competition
                 newbest = Best.ResolutionValue;
             }
 
-            if (this.Round.Event.Type == EventType.Measure && Best.oCount == 0)
+            if (this.Round.Event.Type == EventType.VerticalJump && Best.oCount == 0)
             {
                 return 0;
             }

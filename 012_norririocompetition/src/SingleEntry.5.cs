@@ -1,3 +1,4 @@
+using PointtableUnit = Dradetra.Athletics.Enums.PointTableUnit;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
@@ -38,7 +39,7 @@ namespace norririo.competition
             }
             // A horizontal jump with no 'O' attempt scores nothing, even when Best carries a
             // resolution value.
-            if (Round.Event.Type == EventType.horizontalJump && Best.oCount == 0)
+            if (Round.Event.Type == EventType.HorizontalJump && Best.oCount == 0)
             {
                 return 0;
             }
@@ -91,7 +92,7 @@ namespace norririo.competition
             var expr = new Expression(pt.strFormula);
 
             // Tables kept in centimetres expect M in cm, so a 2.05 m mark is evaluated as M = 205.
-            if (pt.intUnit == PointtableUnit.cm)
+            if (pt.intUnit == PointtableUnit.Cm)
             {
                 bestValue = bestValue * 100.0;
             }
@@ -371,7 +372,7 @@ namespace norririo.competition
 
             // In horizontal jumps, an entry with attempts but no valid mark prints "not marked".
             // In other events it prints an empty string, because Best is null.
-            if (Round.Event.Type == EventType.horizontalJump)
+            if (Round.Event.Type == EventType.HorizontalJump)
             {
                 if (Best == null)
                 {
@@ -614,7 +615,7 @@ namespace norririo.competition
            
         }
 
-        public override double MultiPointsValue(MultiEntry parent)
+        public override double MultiPointsValue(MultiEntry parent = null)
         {
             var mp = this.Parents.FirstOrDefault(c => c.MultiEntry == parent);
             if (mp != null)
@@ -629,7 +630,7 @@ namespace norririo.competition
             return 0.0;
         }
 
-        public override double getMultiPoints(MultiEntry parent, int lastindex = 100)
+        public override double getMultiPoints(MultiEntry parent = null, int lastindex = 100)
         {
             if (Class == null)
             {
@@ -683,7 +684,7 @@ namespace norririo.competition
 
         public void SetTypeByParents()
         {
-            var parents = Parents.Where(mp => mp.MultiEntry != null && mp.MultiEntry.Round.Event.Type == EventType.multi).ToList();
+            var parents = Parents.Where(mp => mp.MultiEntry != null && mp.MultiEntry.Round.Event.Type == EventType.Multi).ToList();
             if (parents.Count > 0)
             {
                 // The entry becomes WE only when every multi-event parent is WE. A mix of types
@@ -758,7 +759,7 @@ namespace norririo.competition
             List<EntityBase> result = new List<EntityBase>();
             var teamEntries = getTeamRelations();
 	        
-            foreach (var t in Parents.Where(t => t.MultiEntry.Round.Event.Type == EventType.team))
+            foreach (var t in Parents.Where(t => t.MultiEntry.Round.Event.Type.isTeamEvent()))
             {
                 if (IsTeamCalcHelper || Round.Event.IsKiLaSingleTeamEvent)
                 {

@@ -38,7 +38,7 @@ namespace norririo.competition
 			{
 				lock (_results)
 				{
-					if (Round.Event.Type == EventType.Throws)
+					if (Round.Event.Type == EventType.VerticalJump)
 					{
 						if (Round.Event.Competition.DetailedExecution)
 						{
@@ -473,10 +473,10 @@ namespace norririo.competition
 			});
 
 			// exit if there are marking failures in this MulitRound
-			if (checkEvalEntries.Any(c => c.State == EntryState.Disqualification || c.State == EntryState.Resigned)) return false;
+			if (checkEvalEntries.Any(c => c.State == EntryState.Dsq || c.State == EntryState.Can)) return false;
 
 			// Check if athlete was started in heatgroup
-			if (checkEvalEntries.Any(c => c.HeatGroup == null && c.Round.State >= RoundState.ResultCaptured)) return false;
+			if (checkEvalEntries.Any(c => c.HeatGroup == null && c.Round.State >= RoundState.Finished)) return false;
 
 			return true;
 
@@ -527,7 +527,7 @@ namespace norririo.competition
 				//Set to squad of last Stageheat
 				MultiEntry meSquad = Parents.
 					Where(m => m.MultiEntry != null).
-					Select(mp => mp.MultiEntry).FirstOrDefault(me => me.Round.Event.Type == EventType.Stage &&
+					Select(mp => mp.MultiEntry).FirstOrDefault(me => me.Round.Event.Type == EventType.Multi &&
 					Round.RoundSquads.Any(rs => rs.SquadStart == me.Squad));
 				if (meSquad != null)
 				{
@@ -552,7 +552,7 @@ namespace norririo.competition
 				return ret;
 			}
 			// Abort for KiLaChefCoach as it shares its squad with the TeamCalcHelper
-			if (IsTeamCalcHelper && Round.GetRoundSquadState(Squad) >= RoundSquadState.StatusChange)
+			if (IsTeamCalcHelper && Round.GetRoundSquadState(Squad) >= RoundState.StartlistOfficial)
 			{
 				return ret;
 			}
@@ -677,7 +677,7 @@ namespace norririo.competition
 			Fee = FeeType.Normal;
 			Comment = "";
 			Type = EntryType.NO;
-			State = EntryState.NotStarted;
+			State = EntryState.None;
 			ShortID = -1;
 			HeatPosition = 1;
 			HeatSubPosition = 1;
@@ -742,7 +742,7 @@ namespace norririo.competition
 			if (!HasQualification) return false;
 
 			//if athlete has been disqualified in another heat don't allow start
-			if (Competitor.SingleEntries.Any(e => e.HeatGroup != null && e.State == EntryState.Disqualification)) return false;
+			if (Competitor.SingleEntries.Any(e => e.HeatGroup != null && e.State == EntryState.Dsq)) return false;
 
 			// if Athlete has active RedCard dont allow start
 			if (Competitor.Warnings == CompetitorWarnings.RedCard) return false;

@@ -32,7 +32,7 @@ namespace norririo.competition
                 Results = new ObservableList<Result>();
             if (this.Round.Event?.Competition == null)
             {
-                norririo.resources.GlobalListener.Instance.NotifyGlobalLog(this, "Unable to Create Results, Comp is null", GlobalLogLevel.warning);
+                norririo.resources.GlobalListener.Instance.NotifyGlobalLog(this, "Unable to Create Results, Comp is null", GlobalLogLevel.Warning);
                 return;
             }
 
@@ -98,7 +98,7 @@ namespace norririo.competition
                 };
                 Results.Add(newResult);
             }
-            else if (this.Round.Event.Type == EventType.HighJump)
+            else if (this.Round.Event.Type == EventType.VerticalJump)
             {
 
                 // Without detailed execution, a high jump keeps one summary result with Order 0
@@ -161,7 +161,7 @@ namespace norririo.competition
 
                 }
             }
-            else if (EventTypeHelper.isEndurance(Round.Event.Type) || Round.Event.Type == EventType.Hurdling3000m)
+            else if (EventTypeHelper.isEndurance(Round.Event.Type) || Round.Event.IsSteeplechase)
             {
                 if (Results.Count == 1)
                     return;
@@ -330,7 +330,7 @@ namespace norririo.competition
         /// </summary>
         public int XcountWithoutJumpOff()
         {
-            if (Round.Event.Type != EventType.HighJump) return 0;
+            if (Round.Event.Type != EventType.VerticalJump) return 0;
             String toCount = "";
             foreach (Result r in OrderedResultsWithoutJumpOff)
             {
@@ -349,7 +349,7 @@ namespace norririo.competition
         /// </summary>
         public int TotalXcountWithoutJumpOff()
         {
-            if (Round.Event.Type != EventType.HighJump) return 0;
+            if (Round.Event.Type != EventType.VerticalJump) return 0;
             String toCount = "";
             foreach (Result r in OrderedResultsWithoutJumpOff)
             {
@@ -392,7 +392,7 @@ namespace norririo.competition
         }
         public int Xcount()
         {
-            if (Round.Event.Type != EventType.HighJump) return 0;
+            if (Round.Event.Type != EventType.VerticalJump) return 0;
             String toCount = "";
             foreach (Result r in OrderedResults)
             {
@@ -407,7 +407,7 @@ namespace norririo.competition
         }
         public int TotalXcount()
         {          
-            if (Round.Event.Type != EventType.HighJump) return 0;
+            if (Round.Event.Type != EventType.VerticalJump) return 0;
             String toCount = "";
             foreach (Result r in OrderedResults)
             {
@@ -489,7 +489,7 @@ namespace norririo.competition
             // Passings are ignored for entries in a fail state or entries that have been lapped.
             if (EntryStateHelper.IsFailState(State) || IsLapped)
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, $"Passing ignored ({(!IsLapped ? State.ToString() : "lapped")}): Bib {Competitor?.Bib}, Time {passing.Time}, Transponder {passing.TransponderID}, Channel {channel}", GlobalLogLevel.warning);
+                GlobalListener.Instance.NotifyGlobalLog(this, $"Passing ignored ({(!IsLapped ? State.ToString() : "lapped")}): Bib {Competitor?.Bib}, Time {passing.Time}, Transponder {passing.TransponderID}, Channel {channel}", GlobalLogLevel.Warning);
                 return null;
             }
 
@@ -504,7 +504,7 @@ namespace norririo.competition
 
             if (!IntermediateTimelines.Any())
             {
-                GlobalListener.Instance.NotifyGlobalLog(this, "No Timelines for Passing found", GlobalLogLevel.error);
+                GlobalListener.Instance.NotifyGlobalLog(this, "No Timelines for Passing found", GlobalLogLevel.Error);
                 return null;
             }
 
@@ -520,7 +520,7 @@ namespace norririo.competition
 
                     if (diffToLastPassing < TransponderStaticValues.PASSING_BLOCKTIME_SAME_INTERMEDIATE)
                     {
-                        GlobalListener.Instance.NotifyGlobalLog(this, "Passing too close to Same intermediate time, ignoring passing", GlobalLogLevel.warning);
+                        GlobalListener.Instance.NotifyGlobalLog(this, "Passing too close to Same intermediate time, ignoring passing", GlobalLogLevel.Warning);
                         return null;
                     }
                 }
@@ -528,7 +528,7 @@ namespace norririo.competition
                 {
                     if (diffToLastPassing < TransponderStaticValues.PASSING_BLOCKTIME)
                     {
-                        GlobalListener.Instance.NotifyGlobalLog(this, "Passing too close to last intermediate time, ignoring passing", GlobalLogLevel.warning);
+                        GlobalListener.Instance.NotifyGlobalLog(this, "Passing too close to last intermediate time, ignoring passing", GlobalLogLevel.Warning);
                         return null;
                     }
                 }
@@ -543,7 +543,7 @@ namespace norririo.competition
                 // rejected, and that timeline stays open.
                 if (!finishArmed && timeline.IntermediateTime.IsFinish)
                 {
-                    GlobalListener.Instance.NotifyGlobalLog(this, $"Finish not armed, ignoring passing {passing.TransponderID} at {passing.Time}", GlobalLogLevel.warning);
+                    GlobalListener.Instance.NotifyGlobalLog(this, $"Finish not armed, ignoring passing {passing.TransponderID} at {passing.Time}", GlobalLogLevel.Warning);
                     return null;
                 }
 

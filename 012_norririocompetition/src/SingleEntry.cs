@@ -564,7 +564,7 @@ namespace norririo.competition
         public bool IsTeamCalcHelper => 
             Round?.Event != null && 
             Competitor != null && Competitor.Type == CompetitorType.Team && 
-            Round.Event.EvaluationType != jsondata.EvaluationType.KiLa_SingleTeamEvent;
+            Round.Event.EvaluationType != Dradetra.Athletics.Enums.EvaluationType.KiLa_SingleTeamEvent;
 
         public bool StartlistCheck
         {
@@ -601,11 +601,11 @@ namespace norririo.competition
                         {
                             StartlistCheck = false;
                         }
-                        else if (Competitor.SingleEntries.Any(s => s.HeatGroup != null &&s.State == EntryState.PerformanceCheck))
+                        else if (Competitor.SingleEntries.Any(s => s.HeatGroup != null &&s.State == EntryState.Dsq))
                         {
                             StartlistCheck = false;
                         }
-                        else if (Competitor.SingleEntries.Any(s => s.State == EntryState.QualificationDone && s.Parents.Where(p => p.MultiEntry?.Round?.Event != null).Any(p => EventTypeHelper.isMultiEvent(p.MultiEntry.Round.Event.Type))))
+                        else if (Competitor.SingleEntries.Any(s => s.State == EntryState.Dns && s.Parents.Where(p => p.MultiEntry?.Round?.Event != null).Any(p => EventTypeHelper.isMultiEvent(p.MultiEntry.Round.Event.Type))))
                         {
                             StartlistCheck = false;
                         }
@@ -613,7 +613,7 @@ namespace norririo.competition
                         {
                             StartlistCheck = false;
                         }
-                        else if (WaitinglistStatus == EntryWaitinglistStatus.Waiting || WaitinglistStatus == EntryWaitinglistStatus.Candidate)
+                        else if (WaitinglistStatus == EntryWaitinglistStatus.Waitinglist)
                         {
                             StartlistCheck = false;
                         }
@@ -645,9 +645,9 @@ namespace norririo.competition
 
         public bool HasCompeted()
         {
-            // Counts as competed only when placed in a heat and past the Declared and Registered
+            // Counts as competed only when placed in a heat and past the None and Set
             // states.
-            if (HeatGroup != null && State != EntryState.Declared && State != EntryState.Registered)
+            if (HeatGroup != null && State != EntryState.None && State != EntryState.Set)
             {
                 return true;
             }
@@ -690,7 +690,7 @@ namespace norririo.competition
         {
             get
             {
-                var timeLine = Timelines.FirstOrDefault(t => t.TimelineType == TimelineType.NettoFinish);
+                var timeLine = Timelines.FirstOrDefault(t => t.TimelineType == TimelineType.NettoFinishtime);
                 // Non-positive times are treated as no finish time.
                 if (timeLine == null || timeLine.TimeValue == null || timeLine.TimeValue <= 0)
                 {
@@ -729,7 +729,7 @@ namespace norririo.competition
         [NotMapped]
         [JsonIgnore]
         public List<Timeline> IntermediateTimelines
-            => Timelines.Where(t => t.TimelineType == TimelineType.IntermediateTime && t.IntermediateTime != null)
+            => Timelines.Where(t => t.TimelineType == TimelineType.Intermediate && t.IntermediateTime != null)
                 .OrderBy(r => r.IntermediateTime.Distance).ToList();
 
         /// <summary>
@@ -746,7 +746,7 @@ namespace norririo.competition
                     timeline = new Timeline(this.Serie);
                     timeline.IntermediateTime = eventIntermediateTime;
                     timeline.SingleEntry = this;
-                    timeline.TimelineType = TimelineType.IntermediateTime;
+                    timeline.TimelineType = TimelineType.Intermediate;
                     timeline.Order = eventIntermediateTime.Order;
                     Timelines.Add(timeline);
                     timeline.UpdateNavigation();
@@ -754,7 +754,7 @@ namespace norririo.competition
             }
             // Timelines of intermediate type whose intermediate time is gone are removed. Reverse
             // buffers the sequence first, so the deletions do not disturb the enumeration.
-            foreach (var singleEntryTimeline in Timelines.Where(t => t.TimelineType == TimelineType.IntermediateTime && t.IntermediateTime == null).Reverse())
+            foreach (var singleEntryTimeline in Timelines.Where(t => t.TimelineType == TimelineType.Intermediate && t.IntermediateTime == null).Reverse())
             {
                 singleEntryTimeline.DeleteNavigations();
             }

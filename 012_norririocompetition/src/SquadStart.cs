@@ -129,7 +129,7 @@ namespace norririo.competition
                 var multiComps = mes.Select(me => me.Competitor)
                     .Distinct();
                 var singleCount = SingleEntries.Where(se => se.Competitor != null
-                                                            && se.Competitor.Type != CompetitorType.Multi
+                                                            && se.Competitor.Type != CompetitorType.Team
                                                             && !multiComps.Contains(se.Competitor))
                     .Select(se => se.Competitor)
                     .Distinct()

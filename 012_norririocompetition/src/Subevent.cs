@@ -114,34 +114,34 @@ namespace norririo.competition {
 			}
 
 			if (Parent.Type == EventType.Multi) {
-                    // Only a child that has exactly one round, still at StatusReport or earlier in
+                    // Only a child that has exactly one round, still at StartlistSet or earlier in
                     // the enum order, is changed.
-                    if (Child.FirstRound.State <= RoundState.StatusReport && Child.Rounds.Count == 1) {
+                    if (Child.FirstRound.State <= RoundState.StartlistSet && Child.Rounds.Count == 1) {
                         // Set Medal-Event flag
                         if (!Child.IsKiLaEvent && !Child.Parents.Any(sev => sev.Parent != Parent)) {
                             Child.FirstRound.Name = Parent.Name;
                             Child.IsMedalEvent = false;
                         }
 
-                        // A time-based round becomes Multi and returns before any tries default is
+                        // A timed-heats round becomes Final and returns before any tries default is
                         // applied.
-                        if (Child.FirstRound.Type == RoundType.Timebased) {
-                            Child.FirstRound.Type = RoundType.Multi;
+                        if (Child.FirstRound.Type == RoundType.Run_TimedHeats) {
+                            Child.FirstRound.Type = RoundType.Final;
                             return;
                         } 
                         
-                        if (Child.Type != EventType.Athletics && EventTypeHelper.isTechnicalEvent(Child.Type) && Child.IsKiLaEvent == false) {
-                           if (Child.FirstRound.Type == RoundType.Direct)
+                        if (Child.Type != EventType.VerticalJump && EventTypeHelper.isTechnicalEvent(Child.Type) && Child.IsKiLaEvent == false) {
+                           if (Child.FirstRound.Type == RoundType.Final)
                            {
                                Child.FirstRound.Tries = 3;
-                               Child.FirstRound.Type = RoundType.Multi;
+                               Child.FirstRound.Type = RoundType.Final;
                                return;
                            }
                         }
                     }
              
             } else if (Parent.Type.isTeamEvent()) {
-                if(Child.FirstRound.State <= RoundState.StatusReport && Child.Rounds.Count == 1) {
+                if(Child.FirstRound.State <= RoundState.StartlistSet && Child.Rounds.Count == 1) {
                     if (!Child.IsKiLaEvent && !Child.Parents.Any(sev => sev.Parent != Parent)) {
                         Child.FirstRound.Name = Parent.Name;
                         Child.IsMedalEvent = false;
@@ -155,10 +155,10 @@ namespace norririo.competition {
                     }
 
                     // Time-based rounds are left as they are in team events. Direct and Multi
-                    // technical rounds get 3 tries and end as Multi.
-                    if (Child.FirstRound.Type != RoundType.Timebased && Child.Type != EventType.Athletics && EventTypeHelper.isTechnicalEvent(Child.Type) &&
+                    // technical rounds get 3 tries and end as Final.
+                    if (Child.FirstRound.Type != RoundType.Run_TimedHeats && Child.Type != EventType.VerticalJump && EventTypeHelper.isTechnicalEvent(Child.Type) &&
                         Child.IsKiLaEvent == false) {
-                        if (Child.FirstRound.Type == RoundType.Direct || Child.FirstRound.Type == RoundType.Multi) {
+                        if (Child.FirstRound.Type == RoundType.Final) {
                             Child.FirstRound.Tries = 3;
 
                             if (Parent.IsSVM == true && Parent.EventsClasses.Any()) {
@@ -167,7 +167,7 @@ namespace norririo.competition {
                                 }
                             }
 
-                            Child.FirstRound.Type = RoundType.Multi;
+                            Child.FirstRound.Type = RoundType.Final;
                         }
                     }
                 }

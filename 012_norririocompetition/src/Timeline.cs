@@ -255,7 +255,7 @@ namespace norririo.competition
             Serie = serie;
             Serie?.Timelines.AddIfNotExists(this);
 
-            TimelineType = TimelineType.Time;
+            TimelineType = TimelineType.Unknown;
             // Order -1 marks a record whose ordering has not been assigned yet.
             Order = -1;
             AbsoluteDateTime = DateTime.Now;

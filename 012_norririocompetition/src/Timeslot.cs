@@ -102,7 +102,7 @@ namespace norririo.competition {
 						}
 
 						// wenn neuer Status unter OP und alter nicht, dann auf HG zurückstellen
-						if (_state <= RoundState.StatusReport && heat.State == HeatgroupState.StartlistOfficial) {
+						if (_state <= RoundState.StartlistSet && heat.State == HeatgroupState.StartlistOfficial) {
 							heat.State = HeatgroupState.HeatSet;
 						}
 					}

@@ -34,8 +34,8 @@ namespace norririo.competition
             {
                 Serie.TrackingRecordItems.AddIfNotExists(this);
             }
-            RecordType = RecordType.None;
-            RecordSubType = RecordSubType.None;
+            RecordType = RecordType.Other;
+            RecordSubType = RecordSubType.Record;
         }
 
         public int Id { get; set; }
@@ -318,7 +318,7 @@ namespace norririo.competition
             string value = "";
             switch (RecordType)
             {
-                case RecordType.Continent:
+                case RecordType.AR:
                     value = StaticJsonStore.JCountries.getAreaCodeForCountry(e.Competitor.Nation).ToString();
                     break;
                 case RecordType.AreaCalc:
@@ -332,13 +332,13 @@ namespace norririo.competition
 
                     value = ((int)caclArea).ToString();
                     break;
-                case RecordType.Nation:
+                case RecordType.NR:
                     value = e.Competitor.Nation;
                     break;
-                case RecordType.Region:
+                case RecordType.Regional:
                     value = e.Competitor.Club?.Region;
                     break;
-                case RecordType.LocalClub:
+                case RecordType.Club:
                     value = e.Competitor.Club?.Name;
                     break;
                 case RecordType.District:
@@ -379,7 +379,7 @@ namespace norririo.competition
             }
             else
             {
-                if (RecordType == RecordType.None || RecordType == RecordType.Dynamic || RecordType == RecordType.WRRequest || RecordType == RecordType.Ranking)
+                if (RecordType == RecordType.Other || RecordType == RecordType.WR)
                 {
                     allRecords = from r in allRecords select r;
                 }
@@ -411,7 +411,7 @@ namespace norririo.competition
         public List<Record> GenerateEntryRecords(Entry e)
         {
             var result = new List<Record>();
-            if (RecordSubType == RecordSubType.Random)
+            if (RecordSubType == RecordSubType.Other)
             {
                 return result;
             }

@@ -58,7 +58,10 @@ namespace Dradetra.Athletics.Enums
         Dnf,
         Can,
         Dns,
-        Dsq
+        Dsq,
+        // seeding states that 012 Competitor.RelaySeeding/RelaySeedingTooltip look for
+        NETRaceSeeding,
+        NETTimeSeeding
     }
     /// <summary>
     /// Evaluations are calculated on an actual basis.The can be ranked and put into order.
@@ -175,6 +178,14 @@ namespace Dradetra.Athletics.Enums
         /// value; new members after it continue from 19.
         /// </summary>
         SelleLix_EXR = 18,
+        /// <summary>
+        /// Event id on the result sharing portal (009 ResultQRContentBlock prints its link as QR code).
+        /// </summary>
+        NORRIRIO_SHARE = 19,
+        /// <summary>
+        /// Competitions with this id get their extra names ensured before broker clients connect (009 ucBrokerserver).
+        /// </summary>
+        AW = 20,
     }
     public enum FeeItemType
     {
@@ -253,7 +264,8 @@ namespace Dradetra.Athletics.Enums
 
         , Other,
 
-        PAR//Paralympics
+        PAR,//Paralympics
+        AreaCalc // continental by World Athletics areas, NACAC and CONSUDATLE counted as one (012 TrackingRecordItem)
     }
 
     public enum Regulations

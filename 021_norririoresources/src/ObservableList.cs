@@ -36,6 +36,16 @@ namespace norririo.resources
         [XmlIgnore]
         public ListCollectionView DefaultView => (ListCollectionView)(_defaultView ?? (_defaultView = new ListCollectionView(this)));
 
+        /// <summary>
+        /// The number of items. Assigning it changes no item: it announces Count, e.g. after the
+        /// silent ...WithoutNotification calls.
+        /// </summary>
+        public new int Count
+        {
+            get { return base.Count; }
+            set { OnPropertyChanged(new PropertyChangedEventArgs("Count")); }
+        }
+
         public void AddIfNotExists(T item)
         {
             if (!Contains(item)) Add(item);

@@ -36,13 +36,13 @@ namespace norririo.Converter
         ret = true;
       }
       // no id assigned yet
-      else if(competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.Bradatro) == null &&
+      else if(competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.BradaTro2) == null &&
         competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.WorldAthletics) == null)
       {
         ret = true;
       }
       // external id found
-      else if (competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.Bradatro) == le.id)
+      else if (competition.GetExternalId(Dradetra.Athletics.Enums.ExternalIdProvider.BradaTro2) == le.id)
       {
         ret = true;
       }

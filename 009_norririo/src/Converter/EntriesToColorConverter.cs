@@ -5,6 +5,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using norririo.competition;
 using norririo.resources;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {

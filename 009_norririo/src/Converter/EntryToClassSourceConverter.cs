@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Data;
 using norririo.competition;
 using MoreLinq;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {

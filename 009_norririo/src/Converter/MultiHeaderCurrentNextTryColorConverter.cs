@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media;
 using norririo.competition;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Converter
 {

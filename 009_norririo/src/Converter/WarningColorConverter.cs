@@ -15,11 +15,11 @@ namespace norririo.Converter
             {
                 var temp = (norririo.competition.CompetitorWarnings)value;
 
-                if (temp == competition.CompetitorWarnings.YellowOnly)
+                if (temp == competition.CompetitorWarnings.YellowCard)
                     return Application.Current.FindResource("Warning_Yellow");
-                if (temp == competition.CompetitorWarnings.Red)
+                if (temp == competition.CompetitorWarnings.RedCard)
                     return Application.Current.FindResource("Warning_Red");
-                if (temp == competition.CompetitorWarnings.YellowRed)
+                if (temp == competition.CompetitorWarnings.YellowRedCard)
                     return Application.Current.FindResource("Warning_YellowRed");
             }
             // Any other value, including null or another enum member, gets the no-warning

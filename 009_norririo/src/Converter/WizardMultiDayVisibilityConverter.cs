@@ -1,4 +1,5 @@
 using System;
+using norririo.resources.Helper;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;

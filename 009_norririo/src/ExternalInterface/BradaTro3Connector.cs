@@ -34,6 +34,7 @@ using CType = SyvotoStructure.Enums.SyvotoClubType;
 using CClubType = Dradetra.Athletics.Enums.ClubType;
 using GType = SyvotoStructure.Enums.SyvotoGender;
 using Gender = Dradetra.Athletics.Enums.Gender;
+using SyvotoCompetition = norririo.competition.Syvoto.SyvotoCompetition;
 
 namespace norririo.ExternalInterface
 {
@@ -495,23 +496,23 @@ namespace norririo.ExternalInterface
 
                     switch (ac.Type)
                     {
-                        case CType.Misc:
-                            club.Type = CClubType.Misc;
+                        case CType.Unknown:
+                            club.Type = CClubType.Sonstige;
                             break;
                         case CType.Club:
-                            club.Type = CClubType.Club;
+                            club.Type = CClubType.Stammverein;
                             break;
-                        case CType.Association:
-                            club.Type = CClubType.Association;
+                        case CType.ClubAlliance:
+                            club.Type = CClubType.Lg;
                             break;
-                        case CType.District:
-                            club.Type = CClubType.District;
+                        case CType.City:
+                            club.Type = CClubType.Ort;
                             break;
-                        case CType.National:
-                            club.Type = CClubType.National;
+                        case CType.Nation:
+                            club.Type = CClubType.Sonstige;
                             break;
-                        case CType.Federation:
-                            club.Type = CClubType.Misc;
+                        case CType.RelayAlliance:
+                            club.Type = CClubType.Sonstige;
                             break;
                     }
 
@@ -569,7 +570,7 @@ namespace norririo.ExternalInterface
                             case GType.Mixed:
                                 competitor.Gender = Gender.Mixed;
                                 break;
-                            case GType.Team:
+                            case GType.NonBinary:
                                 competitor.Gender = Gender.Mixed;
                                 break;
 

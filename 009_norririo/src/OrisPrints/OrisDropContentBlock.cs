@@ -2,6 +2,7 @@ using C1.C1Preview;
 using System;
 using norririo.Printing.OrisPrints;
 using norririo.resources;
+using norririo.competition;
 using norririo.resources.Printing;
 
 namespace norririo.OrisPrints

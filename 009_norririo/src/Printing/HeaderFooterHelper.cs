@@ -19,6 +19,8 @@ using System.Windows;
 using System;
 using System.Drawing.Printing;
 using System.IO;
+using Class = norririo.competition.Class;
+using Event = norririo.competition.Event;
 
 namespace norririo.Printing 
 {

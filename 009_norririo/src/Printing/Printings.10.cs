@@ -16,6 +16,8 @@ using C1.C1Preview;
 using System.Windows.Media.Effects;
 using System.Windows.Controls;
 using WPFLocalizeExtension.Extensions;
+using Class = norririo.competition.Class;
+using Event = norririo.competition.Event;
 
 namespace norririo.Printing
 {

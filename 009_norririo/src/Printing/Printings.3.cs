@@ -17,6 +17,7 @@ using BrivaTo2.LinkObjects;
 using norririo.jsondata;
 using norririo.Printing.EnduranceResultlist;
 using norririo.Printing.EnduranceTeamResultlist;
+using Class = norririo.competition.Class;
 
 namespace norririo.Printing
 {

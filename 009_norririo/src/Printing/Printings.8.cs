@@ -37,10 +37,10 @@ namespace norririo.Printing
             {
                 // The copy is added only when at least one item is cancelled, so it never prints
                 // empty.
-                if (elis.Any(l => l.Action == EntryLogItem.EntryAction.Cancelled))
+                if (elis.Any(l => l.Action == EntryLogItem.EntryAction.CancelStart))
                 {
                     string cancelCopyText = originalText + " (" + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:copy") + ")";
-                    List<EntryLogItem> cancelElis = elis.Where(li => li.Action == EntryLogItem.EntryAction.Cancelled).ToList();
+                    List<EntryLogItem> cancelElis = elis.Where(li => li.Action == EntryLogItem.EntryAction.CancelStart).ToList();
 
                     headerList.Add(new Tuple<string, List<EntryLogItem>>(cancelCopyText, cancelElis));
                 }
@@ -83,7 +83,7 @@ namespace norririo.Printing
 
             switch (eli.Action)
             {
-                case EntryLogItem.EntryAction.Accepted:
+                case EntryLogItem.EntryAction.ConfirmStart:
                     // Accepted items print only when they are both late and marked for a receipt;
                     // otherwise the case adds nothing, though a registration card can still
                     // follow.
@@ -115,13 +115,13 @@ namespace norririo.Printing
                         }
                     }
                     break;
-                case EntryLogItem.EntryAction.Submited:
+                case EntryLogItem.EntryAction.NewReceipt:
                     // Submitted entries share the receipt layout of GetEntryLogBlockList without
                     // the cancelled copy.
                     var eliBlocks = GetEntryLogBlockList(competition, elis, false);
                     blocklist.AddRange(eliBlocks);
                     break;
-                case EntryLogItem.EntryAction.LateSubmited:
+                case EntryLogItem.EntryAction.LateSubmit:
                     //late start entry submit printing
                     string originalTextLateSubmit = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:receipt");
                     string headerLateSubmit = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:late_submit");
@@ -148,9 +148,9 @@ namespace norririo.Printing
                     break;
                 // These actions print no receipt themselves; they print only when a registration
                 // card is requested.
-                case EntryLogItem.EntryAction.Changed:
-                case EntryLogItem.EntryAction.Cancelled:
-                case EntryLogItem.EntryAction.ConflictBookingDeletion:
+                case EntryLogItem.EntryAction.RelayMembersChanged:
+                case EntryLogItem.EntryAction.CancelStart:
+                case EntryLogItem.EntryAction.NONE:
                     break;
                 default:
                     // Any action not listed here throws, so a new action has to be handled

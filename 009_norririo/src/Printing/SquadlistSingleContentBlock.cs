@@ -7,6 +7,7 @@ using norririo.competition.Helper;
 using norririo.Converter;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing
 {

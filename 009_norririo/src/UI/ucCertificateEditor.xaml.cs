@@ -21,6 +21,7 @@ using norririo.competition.Events;
 using norririo.competition.Helper;
 
 using WPFLocalizeExtension.Extensions;
+using Class = norririo.competition.Class;
 
 namespace norririo.UI {
     /// <summary>

@@ -49,7 +49,7 @@ namespace norririo.UI
 				new Binding()
 				{
 					Source = App,
-					Path = new PropertyPath(nameof(norririo.Base.App.CurrentCompetition))
+					Path = new PropertyPath(nameof(norririo.App.CurrentCompetition))
 				};
 
 			cvsbinding.Bindings.Add(b3);

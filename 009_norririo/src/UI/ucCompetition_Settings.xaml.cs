@@ -455,7 +455,7 @@ namespace norririo.UI
             var dlg = new wdCompetitionExternalIdEditor();
             dlg.Width = 400;
             dlg.Competition = this.App.CurrentCompetition;
-            WindowHelper.SetDefaultWindowStartupLocation(dlg);
+            norririo.Helpers.WindowHelper.SetDefaultWindowStartupLocation(dlg);
 
             var res = dlg.ShowDialog();
         }

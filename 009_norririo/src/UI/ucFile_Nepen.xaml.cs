@@ -275,7 +275,7 @@ namespace norririo.UI
             }
             // The "other file" entry always sits at the top. It is a FreeText item, and open()
             // checks for it by reference.
-            items.Insert(0,new ImageListboxItem(_otherFile, "/norririo.resources;component/Resources/32/light/file.png", ImageListboxItem.ValueType.FreeText));
+            items.Insert(0,new ImageListboxItem(_otherFile, "/norririo.resources;component/Resources/32/light/file.png", ImageListboxItem.ValueType.SingleLineString));
             lst_RecentOpened.ItemsSource = items;
         }
 

@@ -356,7 +356,7 @@ namespace norririo.UI
             {
                 // ConfigureAwait(false) lets the rest run off the UI thread; nothing after the
                 // await touches the UI.
-                await norririo.NetworkApp.SendDataAsync(si.Round.GetRoundDataForNetwork(null, si.Timeslot, si.Squad)).ConfigureAwait(false);
+                await NetworkApp.SendDataAsync(si.Round.GetRoundDataForNetwork(null, si.Timeslot, si.Squad)).ConfigureAwait(false);
             }
         }
 

@@ -21,6 +21,7 @@ using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using DialogResult = System.Windows.Forms.DialogResult;
 using WPFLocalizeExtension.Extensions;
+using Record = norririo.competition.Record;
 
 namespace norririo.UI {
     /// <summary>

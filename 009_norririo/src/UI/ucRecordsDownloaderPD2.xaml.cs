@@ -15,6 +15,7 @@ using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.UI.Helper;
+using Record = norririo.competition.Record;
 
 namespace norririo.UI
 {

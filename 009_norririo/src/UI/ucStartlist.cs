@@ -2053,7 +2053,7 @@ namespace norririo.UI
                 if (en.Competitor.Type != CompetitorType.Single && en.Round.Event.IsRelayEvent)
                 {
                     wdRelayMembers we = new wdRelayMembers(en);
-                    WindowHelper.SetDefaultWindowStartupLocation(we);
+                    norririo.Helpers.WindowHelper.SetDefaultWindowStartupLocation(we);
                     we.ShowDialog();
                 }
             }

@@ -69,7 +69,7 @@ namespace norririo.UI
         {
             btn_Previous.IsEnabled = true;
             btn_Next.IsEnabled = true;
-            btn_Next.Content = resources.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:next");
+            btn_Next.Content = resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:next");
 
             if (CurrentStep == 0)
             {
@@ -85,7 +85,7 @@ namespace norririo.UI
 
             if (CurrentStep == 4)
             {
-                btn_Next.Content = resources.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:create");
+                btn_Next.Content = resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:create");
             }
 
             //Hinweis wenn schon bestehende events vorhanden sind wird einfach noch mehr hinzugefügt
@@ -103,7 +103,7 @@ namespace norririo.UI
                         Dispatcher.BeginInvoke(
                         new Action(() =>
                         {
-                            MessageBox.Show(resources.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:wizard_doublecreate_warning"));
+                            MessageBox.Show(resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:wizard_doublecreate_warning"));
                         })
                            );
                     }
@@ -119,7 +119,7 @@ namespace norririo.UI
                 // and is disabled afterwards to stop a second creation run.
                 if (CurrentStep == 4)
                 {
-                    MessageBoxResult result = MessageBox.Show(resources.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:wizard_generate_database_text"), resources.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:wizard_generate_database_caption"), MessageBoxButton.YesNo);
+                    MessageBoxResult result = MessageBox.Show(resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:wizard_generate_database_text"), resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:wizard_generate_database_caption"), MessageBoxButton.YesNo);
 
                     if (result != MessageBoxResult.Yes)
                         return;
@@ -312,21 +312,21 @@ namespace norririo.UI
                     {
                         e.CreateDefaultRound(
                             p.FirstRoundType,
-                            resources.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:RoundType_" + p.FirstRoundType.ToString()),
+                            resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:RoundType_" + p.FirstRoundType.ToString()),
                             p.FirstRoundDate == null ? competition.Start : p.FirstRoundDate, p.FirstRoundTime);
                     }
                     if (p.SecondRoundTime != null)
                     {
                         e.CreateDefaultRound(
                             p.SecondRoundType,
-                            resources.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:RoundType_" + p.SecondRoundType.ToString()),
+                            resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:RoundType_" + p.SecondRoundType.ToString()),
                             p.SecondRoundDate == null ? competition.Start : p.SecondRoundDate, p.SecondRoundTime);
                     }
                     if (p.ThirdRoundTime != null)
                     {
                         e.CreateDefaultRound(
                             p.ThirdRoundType,
-                            resources.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:RoundType_" + p.ThirdRoundType.ToString()),
+                            resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:RoundType_" + p.ThirdRoundType.ToString()),
                             p.ThirdRoundDate == null ? competition.Start : p.ThirdRoundDate, p.ThirdRoundTime);
                     }
                     e.SetDefaultLanes();
@@ -339,7 +339,7 @@ namespace norririo.UI
             // fail.
             App.DataBase.SaveChanges();
 
-            MessageBox.Show(resources.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:wizard_all_events_generated"));
+            MessageBox.Show(resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:wizard_all_events_generated"));
 
             // All wizard inputs are cleared and every page reloaded so the wizard starts empty for
             // the next run.

@@ -29,7 +29,7 @@ namespace norririo.UI
             // At least one class must be marked before the wizard can continue.
             if (_globalclasses.Count(gc => gc.IsMarked) == 0)
             {
-                Error = resources.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:no_class_selected");
+                Error = resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:no_class_selected");
                 return false;
             }
 

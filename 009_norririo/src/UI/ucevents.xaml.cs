@@ -19,6 +19,7 @@ using norririo.UI.Competition_Setup;
 using norririo.UI.Extras;
 using WPFLocalizeExtension.Engine;
 using WPFLocalizeExtension.Extensions;
+using Event = norririo.competition.Event;
 
 namespace norririo.UI
 {

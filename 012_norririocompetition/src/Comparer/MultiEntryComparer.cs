@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.Comparer
 {

@@ -24,9 +24,9 @@ namespace norririo.competition.Helper {
 		/// case only universal subclasses fit; otherwise genders must match.
 		/// </summary>
 		public static bool IsSubClassOf(int parentStart, int parentEnd, Gender parentGender, int subStart, int subEnd, Gender subGender, bool allowAllGenderForMixed = true) {
-			if (parentGender == Gender.Universal) {
+			if (parentGender == Gender.Mixed) {
 				if (allowAllGenderForMixed == false) {
-					if (subGender != Gender.Universal) {
+					if (subGender != Gender.Mixed) {
 						return false;
 					}
 				}

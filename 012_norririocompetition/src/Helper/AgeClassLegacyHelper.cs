@@ -105,7 +105,7 @@ namespace norririo.competition.Helper {
 				return ageClass.Short + "_";
 			}
 
-			GlobalListener.Instance.NotifyGlobalLog(nameof(SwissClassAdapter), "SwissShort Generator found unusable Classcode", GlobalLogLevel.Error);
+			GlobalListener.Instance.NotifyGlobalLog(nameof(AgeClassLegacyHelper), "SwissShort Generator found unusable Classcode", GlobalLogLevel.Error);
 
 			return ageClass.Short;
 		}

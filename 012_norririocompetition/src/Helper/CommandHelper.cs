@@ -23,22 +23,22 @@ namespace norririo.competition.Helper
         static CommandHelper()
         {
             fullCodesStates = new Dictionary<string, EntryState>();
-            fullCodesStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dsq"), EntryState.Disqualified);
-            fullCodesStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dns"), EntryState.NotStarted);
-            fullCodesStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Can"), EntryState.Cancelled);
-            fullCodesStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dnf"), EntryState.NotFinished);
+            fullCodesStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dsq"), EntryState.Dsq);
+            fullCodesStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dns"), EntryState.Dns);
+            fullCodesStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Can"), EntryState.Can);
+            fullCodesStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dnf"), EntryState.Dnf);
 
             fullCodesStatesLowerCase = new Dictionary<string, EntryState>();
-            fullCodesStatesLowerCase.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dsq").ToLowerInvariant(), EntryState.Disqualified);
-            fullCodesStatesLowerCase.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dns").ToLowerInvariant(), EntryState.NotStarted);
-            fullCodesStatesLowerCase.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Can").ToLowerInvariant(), EntryState.Cancelled);
-            fullCodesStatesLowerCase.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dnf").ToLowerInvariant(), EntryState.NotFinished);
+            fullCodesStatesLowerCase.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dsq").ToLowerInvariant(), EntryState.Dsq);
+            fullCodesStatesLowerCase.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dns").ToLowerInvariant(), EntryState.Dns);
+            fullCodesStatesLowerCase.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Can").ToLowerInvariant(), EntryState.Can);
+            fullCodesStatesLowerCase.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_Dnf").ToLowerInvariant(), EntryState.Dnf);
 
             entryStates = new Dictionary<string, EntryState>();
-            entryStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:command_DSQ"), EntryState.Disqualified);
-            entryStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:command_DNS"), EntryState.NotStarted);
-            entryStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:command_CAN"), EntryState.Cancelled);
-            entryStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:command_DNF"), EntryState.NotFinished);
+            entryStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:command_DSQ"), EntryState.Dsq);
+            entryStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:command_DNS"), EntryState.Dns);
+            entryStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:command_CAN"), EntryState.Can);
+            entryStates.Add(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:command_DNF"), EntryState.Dnf);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace norririo.competition.Helper
             if (found != null)
             {
                 //prevent that the command DNF is processed for anything else than runs (e.g. fields)
-                if (found != EntryState.NotFinished || input?.Round?.Event != null && input.Round.Event.Type.isRun())
+                if (found != EntryState.Dnf || input?.Round?.Event != null && input.Round.Event.Type.isRun())
                 {
                     return found;
                 }

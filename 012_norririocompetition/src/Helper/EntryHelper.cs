@@ -299,7 +299,7 @@ namespace norririo.competition.Helper
             }
             // Only Best-type performances are ranked. The implement ordering above does not affect
             // the count.
-            var perf = disciplines.SelectMany(d => d.Performances).Where(p => p.Type == CompetitorPerformanceType.Best);
+            var perf = disciplines.SelectMany(d => d.Performances).Where(p => p.Type == CompetitorPerformanceType.Seasonbest);
 
             // Runs rank ascending, where a smaller value is better. Team or multi events also rank
             // ascending when their points table says so, and everything else ranks descending.
@@ -331,7 +331,7 @@ namespace norririo.competition.Helper
         /// </summary>
         public static void UpdateSeasonBest(this Entry entry, Class cls, Competitor comp, double value)
         {
-            var perf = LookupBaseData(entry, cls, comp, CompetitorPerformanceType.Best, out _);
+            var perf = LookupBaseData(entry, cls, comp, CompetitorPerformanceType.Seasonbest, out _);
             if(perf != null)
             {
                 perf.Value = value;
@@ -430,7 +430,7 @@ namespace norririo.competition.Helper
                         // used. After the indoor-to-outdoor fallback it can differ from the
                         // competition's environment.
                         valueEnvironment = paramDisc.Environment;
-                        if (type == CompetitorPerformanceType.Entry)
+                        if (type == CompetitorPerformanceType.EntryValue)
                         {
                             // An outdoor entry mark is reported as indoor when any discipline with
                             // the same event and class code holds an entry performance of equal
@@ -440,7 +440,7 @@ namespace norririo.competition.Helper
                                     baseAthlete.Disciplines
                                         .Where(d => d.EventCode == paramDisc.EventCode && d.ClassCode == paramDisc.ClassCode)
                                         .Any(a => a.Performances
-                                            .Where(p => p.Type == CompetitorPerformanceType.Entry)
+                                            .Where(p => p.Type == CompetitorPerformanceType.EntryValue)
                                             .Any(se => Math.Abs(se.Value - compperf.Value) < double.Epsilon)))
                             {
                                 valueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Indoor;
@@ -462,7 +462,7 @@ namespace norririo.competition.Helper
         {
            //EntryValue
 
-            var entryPerf = entry.LookupBaseData(cls, comp, CompetitorPerformanceType.Entry, out var entryEnv, true);
+            var entryPerf = entry.LookupBaseData(cls, comp, CompetitorPerformanceType.EntryValue, out var entryEnv, true);
             if(entryPerf != null)
             {
                 entry.EntryValue = entryPerf.Value;
@@ -475,7 +475,7 @@ namespace norririo.competition.Helper
             }
 
             //Seasonbest und Personalbest
-            var sb = entry.LookupBaseDataValue(cls, comp, CompetitorPerformanceType.Best, out _);
+            var sb = entry.LookupBaseDataValue(cls, comp, CompetitorPerformanceType.Seasonbest, out _);
             if (sb != null)
             {                
                 entry.Seasonbest = sb.Value;
@@ -484,7 +484,7 @@ namespace norririo.competition.Helper
                 entry.SeasonBestRank = entry.FindSeasonBestRankFromBaseData(cls, comp);
             }
 
-            var pb = entry.LookupBaseData(cls, comp, CompetitorPerformanceType.Personal);
+            var pb = entry.LookupBaseData(cls, comp, CompetitorPerformanceType.Personalbest);
             if (pb != null)
             {
                 entry.Personalbest = pb.Value;

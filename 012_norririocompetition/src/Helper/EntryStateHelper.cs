@@ -6,32 +6,32 @@ namespace norririo.competition.Helper
     public static class EntryStateHelper
     {
         /// <summary>
-        /// NoMark, DidNotStart, DidNotFinish and Pass count as failures. Every other state,
+        /// Dsq, Dns, Dnf and Can count as failures. Every other state,
         /// including any added later to the enum, does not.
         /// </summary>
         public static bool IsFailState(this EntryState state)
         {
             switch (state)
             {
-                case EntryState.NoMark:
-                case EntryState.DidNotStart:
-                case EntryState.DidNotFinish:
-                case EntryState.Pass: return true;
+                case EntryState.Dsq:
+                case EntryState.Dns:
+                case EntryState.Dnf:
+                case EntryState.Can: return true;
             }
 
             return false;
         }
 
         /// <summary>
-        /// Only DidNotStart and DidNotFinish qualify, so NoMark and Pass are failures that still
+        /// Only Dns and Dnf qualify, so Dsq and Can are failures that still
         /// count as having started.
         /// </summary>
         public static bool IsNonStartState(this EntryState state)
         {
             switch (state)
             {
-                case EntryState.DidNotStart:
-                case EntryState.DidNotFinish: return true;
+                case EntryState.Dns:
+                case EntryState.Dnf: return true;
             }
 
             return false;

@@ -57,9 +57,9 @@ namespace norririo.competition.Helper
 
         public static bool IsOxCountHorizontalJump(Round round)
         {
-            // A null round or event yields false. For example, a Single event with 8 tries, all 8
+            // A null round or event yields false. For example, a horizontal jump with 8 tries, all 8
             // counted, and a non-meter format gives true; 6 tries gives false.
-            return round?.Event != null && round.Event.Type == EventType.Single
+            return round?.Event != null && round.Event.Type == EventType.HorizontalJump
                    && round.Tries > 6 && round.Tries == round.CountedTries && !round.Event.ValueFormatIsMeter;
         }
     }

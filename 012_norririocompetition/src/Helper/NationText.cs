@@ -28,7 +28,7 @@ namespace norririo.competition.Helper
         {
             // With no competition, or a null competitor, this falls back to Country. That overload
             // returns "" for a null competitor.
-            return competitor?.Competition != null ? competitor.ToSelectedNationText(competitor.Competition.NationPrintout) : competitor.ToSelectedNationText(NationPrintout.Country);
+            return competitor?.Competition != null ? competitor.ToSelectedNationText(competitor.Competition.NationPrintout) : competitor.ToSelectedNationText(NationPrintout.NationCode);
         }
 
         public static string ToSelectedNationText(this Competitor competitor, NationPrintout np)
@@ -40,7 +40,7 @@ namespace norririo.competition.Helper
 
             switch (np)
             {
-                case NationPrintout.Country:
+                case NationPrintout.NationCode:
                     // The competitor's own nation wins, and a blank one counts as unset. The club
                     // nation is returned even when empty, since only null is checked.
                     if (!string.IsNullOrWhiteSpace(competitor.Nation))
@@ -55,7 +55,7 @@ namespace norririo.competition.Helper
 
                     return "";
 
-                case NationPrintout.Region:
+                case NationPrintout.ClubRegionCode:
                     // Uses DynamicRegion, not Region. Null gives "".
                     return competitor.DynamicRegion ?? "";
 
@@ -66,7 +66,7 @@ namespace norririo.competition.Helper
 
         public static string ToSelectedNationText(this Club club)
         {
-            return club?.Competition != null ? club.ToSelectedNationText(club.Competition.NationPrintout) : club.ToSelectedNationText(NationPrintout.Country);
+            return club?.Competition != null ? club.ToSelectedNationText(club.Competition.NationPrintout) : club.ToSelectedNationText(NationPrintout.NationCode);
         }
 
         public static string ToSelectedNationText(this Club club, NationPrintout np)
@@ -78,12 +78,12 @@ namespace norririo.competition.Helper
 
             switch (np)
             {
-                case NationPrintout.Country:
+                case NationPrintout.NationCode:
                     // Unlike the competitor overloads, this can return null when the club has no
                     // nation.
                     return club.Nation;
 
-                case NationPrintout.Region:
+                case NationPrintout.ClubRegionCode:
                     // Region text is cleaned of the prefix here, but the flag name further down
                     // uses the raw club region.
                     return club?.Region != null ? CleanRegion(club.Region) : "";
@@ -95,7 +95,7 @@ namespace norririo.competition.Helper
 
         public static string ToSelectedNationFlagName(this Competitor competitor)
         {
-            return competitor?.Competition != null ? competitor.ToSelectedNationFlagName(competitor.Competition.NationPrintout) : ToSelectedNationFlagName(competitor, NationPrintout.Country);
+            return competitor?.Competition != null ? competitor.ToSelectedNationFlagName(competitor.Competition.NationPrintout) : ToSelectedNationFlagName(competitor, NationPrintout.NationCode);
         }
 
         public static string ToSelectedNationFlagName(this Competitor competitor, NationPrintout np)
@@ -107,7 +107,7 @@ namespace norririo.competition.Helper
 
             switch (np)
             {
-                case NationPrintout.Country:
+                case NationPrintout.NationCode:
                     if (!string.IsNullOrWhiteSpace(competitor.Nation))
                     {
                         return competitor.Nation;
@@ -120,7 +120,7 @@ namespace norririo.competition.Helper
 
                     return "";
 
-                case NationPrintout.Region:
+                case NationPrintout.ClubRegionCode:
                     if (!string.IsNullOrWhiteSpace(competitor.Region))
                     {
                         // The test is on Region, but the name is built from DynamicRegion. The
@@ -143,7 +143,7 @@ namespace norririo.competition.Helper
 
         public static string ToSelectedNationFlagName(this Club club)
         {
-            return club?.Competition != null ? club.ToSelectedNationFlagName(club.Competition.NationPrintout) : ToSelectedNationFlagName(club, NationPrintout.Country);
+            return club?.Competition != null ? club.ToSelectedNationFlagName(club.Competition.NationPrintout) : ToSelectedNationFlagName(club, NationPrintout.NationCode);
         }
 
         public static string ToSelectedNationFlagName(this Club club, NationPrintout np)
@@ -155,10 +155,10 @@ namespace norririo.competition.Helper
 
             switch (np)
             {
-                case NationPrintout.Country:
+                case NationPrintout.NationCode:
                     return club.Nation;
 
-                case NationPrintout.Region:
+                case NationPrintout.ClubRegionCode:
                     return club?.Region != null ? club.Nation + "_" + club.Region : "";
 
                 default:

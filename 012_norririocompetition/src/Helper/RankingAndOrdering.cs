@@ -201,12 +201,12 @@ namespace norririo.competition.Helper
             {
                 // For runs a lower SortValue ranks higher, so the sort is ascending.
                 outputEntries.AddIfNotExists(succEntries.OrderBy(e => e.Best.SortValue).ThenBy(e => e.Competitor?.NumericBib ?? 0));
-            } else if (ev.Type == EventType.EVENT_TYPE_FIELD && ev.Competition != null && ev.Competition.DetailedExecution)
+            } else if (ev.Type == EventType.VerticalJump && ev.Competition != null && ev.Competition.DetailedExecution)
             {
                 // Detailed field events break ties on equal distance by fewer x counts.
                 // Best.xCount is checked first, then the entry's Xcount().
                 outputEntries.AddIfNotExists(succEntries.OrderByDescending(e => e.Best.Value).ThenBy(e => e.Best.xCount).ThenBy(e => e.Xcount()).ThenBy(e => e.Competitor?.NumericBib ?? 0));
-            } else if (ev.Competition != null && ev.Competition.DetailedExecution && ev.Type != EventType.EVENT_TYPE_FIELD)
+            } else if (ev.Competition != null && ev.Competition.DetailedExecution && ev.Type != EventType.VerticalJump)
             {
                 // A default comparer is made here only when none is given. It compares the whole
                 // list of input results, not just the best one.
@@ -222,10 +222,10 @@ namespace norririo.competition.Helper
             // Best.Highjumptries is "XXX". Sorting on the bool puts entries that are not WE ahead
             // of WE entries, because false sorts before true.
             outputEntries.AddIfNotExists(rankEntries.Where(e => ((e.Best == null || e.Best.Value <= 0.0 || e.Best.Highjumptries == "XXX") && !e.HasFailState() && e.AnyAttemptedResultSubmitted)).OrderBy(e => e.Type == EntryType.WE).ThenBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition));
-            outputEntries.AddIfNotExists(rankEntries.Where(e => e.State == EntryState.EntryState_INVALID).OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition));
-            outputEntries.AddIfNotExists(rankEntries.Where(e => e.State == EntryState.EntryState_DNS).OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition));
-            outputEntries.AddIfNotExists(rankEntries.Where(e => e.State == EntryState.EntryState_DNF).OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition));
-            outputEntries.AddIfNotExists(rankEntries.Where(e => e.State == EntryState.EntryState_DSQ).OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition));
+            outputEntries.AddIfNotExists(rankEntries.Where(e => e.State == EntryState.Can).OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition));
+            outputEntries.AddIfNotExists(rankEntries.Where(e => e.State == EntryState.Dns).OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition));
+            outputEntries.AddIfNotExists(rankEntries.Where(e => e.State == EntryState.Dnf).OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition));
+            outputEntries.AddIfNotExists(rankEntries.Where(e => e.State == EntryState.Dsq).OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition));
             // Covers entries that have no result and have not attempted anything. They are sorted
             // by heat position after all failed states.
             outputEntries.AddIfNotExists(rankEntries.Where(e => (e.Best == null || e.Best.Value <= 0.0) && !e.HasFailState() && !e.AnyAttemptedResultSubmitted).OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition));
@@ -371,10 +371,10 @@ namespace norririo.competition.Helper
                 }
             }
 
-            // Only entries of type WE whose state is RESOK count as successful. Every other entry
-            // goes to failEntries. Of those, only INVALID, DNS, DNF and DSQ are output below, so
+            // Only entries of type WE whose state is Finished count as successful. Every other entry
+            // goes to failEntries. Of those, only Can, Dns, Dnf and Dsq are output below, so
             // entries in other states are not returned.
-            List<MultiEntry> succEntries = rankEntries.Where(e => e.Type == EntryType.WE && !e.HasFailState() && stateDict[e] == EntryState.EntryState_RESOK).ToList();
+            List<MultiEntry> succEntries = rankEntries.Where(e => e.Type == EntryType.WE && !e.HasFailState() && stateDict[e] == EntryState.Finished).ToList();
             List<MultiEntry> failEntries = rankEntries.Except(succEntries).ToList();
 
             // For these points table types fewer points rank higher, so the sorts are ascending.
@@ -382,17 +382,17 @@ namespace norririo.competition.Helper
             if (ev.PointsTable.intType == 7 || ev.PointsTable.intType == 9)
             {
                 outputEntries.AddRange(succEntries.OrderBy(e => e.MultiPoints));
-                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.EntryState_INVALID).OrderBy(e => e.Type == EntryType.WE).ThenBy(e => e.MultiPoints));
-                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.EntryState_DNS).OrderBy(e => e.Type == EntryType.WE).ThenBy(e => e.MultiPoints));
-                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.EntryState_DNF).OrderBy(e => e.Type == EntryType.WE).ThenBy(e => e.MultiPoints));
-                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.EntryState_DSQ).OrderBy(e => e.Type == EntryType.WE).ThenBy(e => e.MultiPoints));
+                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.Can).OrderBy(e => e.Type == EntryType.WE).ThenBy(e => e.MultiPoints));
+                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.Dns).OrderBy(e => e.Type == EntryType.WE).ThenBy(e => e.MultiPoints));
+                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.Dnf).OrderBy(e => e.Type == EntryType.WE).ThenBy(e => e.MultiPoints));
+                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.Dsq).OrderBy(e => e.Type == EntryType.WE).ThenBy(e => e.MultiPoints));
             } else
             {
                 outputEntries.AddRange(succEntries.OrderByDescending(e => e.MultiPoints));
-                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.EntryState_INVALID).OrderBy(e => e.Type == EntryType.WE).ThenByDescending(e => e.MultiPoints));
-                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.EntryState_DNS).OrderBy(e => e.Type == EntryType.WE).ThenByDescending(e => e.MultiPoints));
-                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.EntryState_DNF).OrderBy(e => e.Type == EntryType.WE).ThenByDescending(e => e.MultiPoints));
-                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.EntryState_DSQ).OrderBy(e => e.Type == EntryType.WE).ThenByDescending(e => e.MultiPoints));
+                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.Can).OrderBy(e => e.Type == EntryType.WE).ThenByDescending(e => e.MultiPoints));
+                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.Dns).OrderBy(e => e.Type == EntryType.WE).ThenByDescending(e => e.MultiPoints));
+                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.Dnf).OrderBy(e => e.Type == EntryType.WE).ThenByDescending(e => e.MultiPoints));
+                outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.Dsq).OrderBy(e => e.Type == EntryType.WE).ThenByDescending(e => e.MultiPoints));
             }
 
             return outputEntries;
@@ -402,7 +402,7 @@ namespace norririo.competition.Helper
         /// Unranked entries take the order GetNoRankEntriesOrdered gives their SingleEntry objects.
         /// It is found by their index in that sorted list.
         /// </summary>
-        public static IEnumerable<AlternativeEvaluationSingleEntry> GetRanking(IEnumerable<AlternativeEvaluationSingleEntry> entries, Event ev, ResultListComparer rlc, bool withNonRanked = true)
+        public static IEnumerable<AlternativeEvaluationSingleEntry> GetRanking(this IEnumerable<AlternativeEvaluationSingleEntry> entries, Event ev, ResultListComparer rlc = null, bool withNonRanked = true, bool addQualificationRank = false)
         {
             List<AlternativeEvaluationSingleEntry> rankingEntries = new List<AlternativeEvaluationSingleEntry>();
 
@@ -420,6 +420,11 @@ namespace norririo.competition.Helper
                 rankingEntries.AddRange(nonRankEntries.OrderBy(e => sortedSE.IndexOf(e.SingleEntry)));
             }
 
+            // addQualificationRank: qualified entries (Q before q) first among equal output ranks.
+            if (addQualificationRank)
+                return rankingEntries.Select((e, i) => new { e, i }).OrderBy(x => x.e.OutputRank ?? int.MaxValue)
+                    .ThenBy(x => (x.e.SingleEntry?.Qualification ?? "").StartsWith("Q") ? 0 : (x.e.SingleEntry?.Qualification ?? "").StartsWith("q") ? 1 : 2)
+                    .ThenBy(x => x.i).Select(x => x.e).ToList();
             return rankingEntries;
         }
 
@@ -427,7 +432,7 @@ namespace norririo.competition.Helper
         /// Unranked entries take the order GetNoRankEntriesOrdered gives their MultiEntry objects.
         /// It is found by their index in that sorted list.
         /// </summary>
-        public static IEnumerable<AlternativeEvaluationMultiEntry> GetRanking(IEnumerable<AlternativeEvaluationMultiEntry> entries, Event ev, bool withNonRanked = true)
+        public static IEnumerable<AlternativeEvaluationMultiEntry> GetRanking(this IEnumerable<AlternativeEvaluationMultiEntry> entries, Event ev, bool withNonRanked = true)
         {
             List<AlternativeEvaluationMultiEntry> rankingEntries = new List<AlternativeEvaluationMultiEntry>();
 

@@ -76,17 +76,17 @@ namespace norririo.competition.Helper
                     if (!((FilterEvent?.Type ?? FilterJsonEvent?.Type) is EventType evt))
                         return true;
 
-                    // Runs may use any type except the field and jump round types.
+                    // Runs may use any type except the technical round types.
                     if (EventTypeHelper.isRun(evt))
                     {
-                        return rt != RoundType.FieldEvent && rt != RoundType.Jump;
+                        return rt != RoundType.Tech_PreEndRound && rt != RoundType.Tech_Qualification;
                     }
 
-                    // Technical events allow only field, jump and summary rounds; other event
+                    // Technical events allow only the technical round types and the final; other event
                     // types allow everything.
                     if (EventTypeHelper.isTechnicalEvent(evt))
                     {
-                        return rt == RoundType.FieldEvent || rt == RoundType.Jump || rt == RoundType.SummaryRound;
+                        return rt == RoundType.Tech_PreEndRound || rt == RoundType.Tech_Qualification || rt == RoundType.Final;
                     }
                 }
             }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Dradetra.Athletics.Enums;
 using BRARETEC;
 using norririo.resources.Internationalization;
 
@@ -112,7 +113,7 @@ namespace norririo.competition.Helper
                     // A heat marked Set but with nobody competing gets a separate pseudo-state
                     // text instead of the normal Set text.
                     if (
-                            heat.State == RoundSquadState.Set && heat.RealCompetingSingleEntries.Count == 0
+                            heat.State == HeatgroupState.HeatSet && heat.RealCompetingSingleEntries.Count == 0
                         )
                     {
                         status = "norririo.resources:printing:HeatgroupPseudoState_HeatSet".GetLocalizedValue<string>();

@@ -66,7 +66,7 @@ namespace norririo.competition.JsonData
         public override void Init()
         {
             Values = new ObservableList<IaafPoint>();
-            Values.Add(new IaafPoint() { intSex = Gender.M, strIdEvent = "100", intPoints = 0, curValue = 100000 });
+            Values.Add(new IaafPoint() { intSex = Gender.Male, strIdEvent = "100", intPoints = 0, curValue = 100000 });
         }
     }
     [System.Serializable]

@@ -65,13 +65,13 @@ namespace norririo.competition.NetworkJson
                             RoundSquad roundSquad = heatGroup.Squad.RoundSquadForRound(eRound);
                             // A heat group whose squad start is running in this round is kept even
                             // when the record no longer lists it.
-                            if (roundSquad == null || roundSquad.State != Dradetra.Athletics.Enums.RoundState.Running) { heatGroup.DeleteNavigations(); }
+                            if (roundSquad == null || roundSquad.State != Dradetra.Athletics.Enums.RoundState.InProgress) { heatGroup.DeleteNavigations(); }
                         }
                         else if (heatGroup.Timeslot != null)
                         {
                             // The same rule applies to timeslot groups: a running timeslot keeps
                             // its group.
-                            if (heatGroup.Timeslot.State != Dradetra.Athletics.Enums.RoundState.Running) { heatGroup.DeleteNavigations(); }
+                            if (heatGroup.Timeslot.State != Dradetra.Athletics.Enums.RoundState.InProgress) { heatGroup.DeleteNavigations(); }
                         }
                         else 
                         {

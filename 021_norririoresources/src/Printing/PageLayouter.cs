@@ -52,6 +52,13 @@ namespace norririo.resources.Printing
                 return;
             }
 
+            if (block is ControlPrintBlock control)
+            {
+                _headers.RemoveAll(h => (control.ClearHeader && h.Key.Type == PrintBlockType.Header)
+                                        || (control.ClearSubheader && h.Key.Type == PrintBlockType.SubHeader));
+                return;
+            }
+
             if (block is EmptyBlock empty)
             {
                 RenderArea space = empty.getContentWithHeight(_remaining, _available);

@@ -11,6 +11,7 @@ using norririo.resources.Helper;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
 using BRARETEC;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.OrisPrints.EntryListByEvent {
     /// <summary>

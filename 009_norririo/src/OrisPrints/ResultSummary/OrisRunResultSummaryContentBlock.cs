@@ -11,6 +11,7 @@ using norririo.competition.Helper;
 using norririo.resources.Internationalization;
 using norririo.competition.Comparer;
 using norririo.competition.Converter;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.OrisPrints.ResultSummary {
     /// <summary>

@@ -10,6 +10,7 @@ using norririo.resources;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.OrisPrints.Results
 {

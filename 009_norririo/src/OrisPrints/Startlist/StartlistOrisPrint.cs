@@ -9,6 +9,7 @@ using System.Windows;
 using norririo.competition;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.OrisPrints.Startlist
 {

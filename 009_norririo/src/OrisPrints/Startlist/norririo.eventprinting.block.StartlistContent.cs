@@ -10,6 +10,7 @@ using norririo.resources.Internationalization;
 using System.Collections.Generic;
 using System.Linq;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.OrisPrints.Startlist
 {

@@ -10,6 +10,7 @@ using norririo.Converter;
 using norririo.resources;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Appeallist
 {

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using norririo.resources.Internationalization;
 using norririo.competition.Helper;
+using norririo.competition;
 
 namespace norririo.Printing.EntryOverviewlist
 {

@@ -56,16 +56,16 @@ namespace norririo.Printing.EntryReceipt
             string appendix = "";
             // A start gets the late-start note only when the entry was late. The notes are
             // appended, so more than one can appear together.
-            if (elis.Action == EntryLogItem.EntryAction.Start && elis.IsLate)
+            if (elis.Action == EntryLogItem.EntryAction.NewReceipt && elis.IsLate)
             {
                 appendix += Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:late_start_confirmed_short");
             }
-            if (elis.Action == EntryLogItem.EntryAction.Cancel)
+            if (elis.Action == EntryLogItem.EntryAction.CancelStart)
             {
                 appendix += Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:start_cancelled");
             }
             // A start confirmation is noted only if the entry is still set to start.
-            if (elis.Action == EntryLogItem.EntryAction.StartConfirmed && elis.Entry.Start)
+            if (elis.Action == EntryLogItem.EntryAction.ConfirmStart && elis.Entry.Start)
             { // im Zurücksetzen gibt es den Entrytyp nicht
                 appendix += Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:start_confirmed");
             }

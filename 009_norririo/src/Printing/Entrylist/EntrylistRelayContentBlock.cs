@@ -10,6 +10,7 @@ using norririo.resources;
 using norririo.resources.Printing;
 using norririo.Converter;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Entrylist
 {

@@ -10,6 +10,7 @@ using norririo.resources;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
 using BRARETEC;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Entrylist
 {
@@ -157,7 +158,7 @@ namespace norririo.Printing.Entrylist
 
                         // The waiting list marker is added only when the competition uses a
                         // waiting list and this entry is waitlisted.
-                        if (entry.Round.Event.Competition.UseWaitinglist && entry.WaitinglistStatus == norririo.resources.Enums.EntryWaitinglistStatus.Waitinglisted)
+                        if (entry.Round.Event.Competition.UseWaitinglist && entry.WaitinglistStatus == norririo.resources.Enums.EntryWaitinglistStatus.Waitinglist)
                         {
                             EvComment += " " + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:waitinglist_print_marker");
                         }

@@ -135,7 +135,7 @@ namespace norririo.Printing.Executionlist
                 string name = entry?.Competitor.Name;
                 // When entry is null this comparison is null != None, which is true, so the
                 // warning text gets added to a null name.
-                if (entry?.Competitor.Warnings != Competitor.WarningEnum.None)
+                if (entry?.Competitor.Warnings != CompetitorWarnings.None)
                 {
                     name += " " + entry?.Competitor.PrintWarningText;
                 }

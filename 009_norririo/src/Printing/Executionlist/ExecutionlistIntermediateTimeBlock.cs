@@ -19,7 +19,7 @@ namespace norririo.Printing.Executionlist
             // Split times are left out and the rest sorted by Order; the header block filters the
             // same way, so both agree on which checkpoints exist.
             intermediateTimeValues = heatgroup.Round.Event.IntermediateTimes
-                .Where(it => it.Type != competition.Enums.IntermediateTimeType.SPLIT)
+                .Where(it => it.Type != Dradetra.Athletics.Enums.IntermediateType.Other)
                 .OrderBy(it => it.Order)
                 .ToList();
             // LineCount counts checkpoints, not printed lines; each call to GetCurrentLine uses

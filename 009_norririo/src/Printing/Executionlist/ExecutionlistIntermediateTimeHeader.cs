@@ -21,7 +21,7 @@ namespace norririo.Printing.Executionlist
             // Same filter and order as the line block, so the header is omitted exactly when there
             // are no lines to print.
             intermediateTimesValues = heatgroup.Round.Event.IntermediateTimes
-                .Where(it => it.Type != competition.Enums.IntermediateTimeType.SPLIT)
+                .Where(it => it.Type != Dradetra.Athletics.Enums.IntermediateType.Other)
                 .OrderBy(it => it.Order)
                 .ToList();
         }

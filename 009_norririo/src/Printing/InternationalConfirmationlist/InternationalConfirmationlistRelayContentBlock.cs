@@ -8,6 +8,7 @@ using norririo.resources;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using norririo.UI;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.InternationalConfirmationlist
 {

@@ -11,6 +11,7 @@ using norririo.resources.Internationalization;
 using norririo.competition.Converter;
 using static norririo.Printing.Printings;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.MultiAppeallist
 {

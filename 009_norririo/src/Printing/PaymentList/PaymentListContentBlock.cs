@@ -70,10 +70,10 @@ namespace norririo.Printing.PaymentList
                     rt_Data.Cells[r, 3].RenderObject = new RenderText(pi.Entry?.Class?.Short, PrintBlock.defaultfont);
                     break;
                 // Competitor fees have no entry, so column 3 stays empty.
-                case PaymentItem.PaymentItemType.CompetitorFee:
+                case PaymentItem.PaymentItemType.FeeItemCompetitor:
                     rt_Data.Cells[r, 2].RenderObject = new RenderText(pi.CompetitorFeeItem?.FeeItem?.Name, PrintBlock.defaultfont);
                     break;
-                case PaymentItem.PaymentItemType.EntryExtraFee:
+                case PaymentItem.PaymentItemType.FeeItemEntry:
                     // Null parts concatenate as empty strings, so a missing event leaves a leading
                     // space before the fee name.
                     string entryExtraFeeText = (pi.Entry?.Round?.Event?.NameWithInfo + " " + pi.EntryExtraFee?.ExtraFee?.FeeItem?.Name);

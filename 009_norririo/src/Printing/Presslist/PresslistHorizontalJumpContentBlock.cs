@@ -12,6 +12,7 @@ using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
 using static norririo.resources.Printing.PrintBlock;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Presslist
 {

@@ -14,6 +14,7 @@ using norririo.competition.Helper;
 using WPFLocalizeExtension.Extensions;
 using static WPFLocalizeExtension.Extensions.LocExtension;
 using static norririo.resources.Internationalization.NorririoLocExtension;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Presslist
 {

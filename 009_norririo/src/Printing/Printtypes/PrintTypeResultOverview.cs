@@ -11,7 +11,7 @@ namespace norririo.Printing.Printtypes
         public override void Printpreview(Printings print, wdSplash splash = null, ucPrintpreview previewer = null)
         {
             var dlg = new wdClubselection(CurrentCompetition);
-            WindowHelper.SetDefaultWindowStartupLocation(dlg, true);
+            norririo.Helpers.WindowHelper.SetDefaultWindowStartupLocation(dlg, true);
             dlg.ShowDialog();
             // DialogResult is a nullable bool, so a closed or cancelled dialog prints nothing;
             // only an explicit true continues.

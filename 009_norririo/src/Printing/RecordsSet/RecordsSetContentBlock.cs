@@ -8,6 +8,7 @@ using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
+using Record = norririo.competition.Record;
 
 namespace norririo.Printing.RecordsSet
 {

@@ -1,6 +1,7 @@
 using C1.C1Preview;
 using norririo.competition;
 using norririo.resources;
+using norririo.resources.Printing;
 
 namespace norririo.Printing.RoundCounter
 {

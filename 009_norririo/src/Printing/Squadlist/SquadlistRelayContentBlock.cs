@@ -8,6 +8,7 @@ using norririo.Converter;
 using norririo.resources.Helper;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Squadlist
 {

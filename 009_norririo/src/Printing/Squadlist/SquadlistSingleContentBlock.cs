@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using norririo.Printing;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Squadlist
 {

@@ -5,6 +5,7 @@ using System.Linq;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Printing;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Startlist
 {

@@ -6,6 +6,7 @@ using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Startlist
 {

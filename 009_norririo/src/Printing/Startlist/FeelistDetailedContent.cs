@@ -91,7 +91,7 @@ namespace norririo.Printing.Startlist
             // Items follow competitor, then competitor fee items before the others (false sorts
             // before true), then event order and entry, with an entry's extra fee after its base
             // fee.
-            List<Helper.PaymentItem> items = c.PaymentItems.OrderBy(pi => pi.Competitor.Type).
+            List<competition.Helper.PaymentItem> items = c.PaymentItems.OrderBy(pi => pi.Competitor.Type).
                 ThenBy(pi => pi.Competitor.Name).
                 ThenBy(pi => pi.CompetitorFeeItem == null).
                 ThenBy(pi => pi.Entry?.Round.Event.Order).
@@ -119,7 +119,7 @@ namespace norririo.Printing.Startlist
             
             // Each item takes its own row under the competitor row; with no items, only the
             // competitor row is printed.
-            foreach (Helper.PaymentItem ei in items)
+            foreach (competition.Helper.PaymentItem ei in items)
             {
                 r++;
                 rt_Data.Cells[r, 1].RenderObject = new RenderText(ei.ItemText, defaultfont, AlignHorzEnum.Left);
@@ -212,7 +212,7 @@ namespace norririo.Printing.Startlist
             rt_Data.Cells[r, 1].RenderObject = new RenderText(c.Name, boldFont, AlignHorzEnum.Left);
             // Same item order as in the relay block: competitor fee items first, then by event
             // order and entry, with extra fees after their entry.
-            List<Helper.PaymentItem> items = c.PaymentItems.OrderBy(pi => pi.Competitor.Type).
+            List<competition.Helper.PaymentItem> items = c.PaymentItems.OrderBy(pi => pi.Competitor.Type).
                 ThenBy(pi => pi.Competitor.Name).
                 ThenBy(pi => pi.CompetitorFeeItem == null).
                 ThenBy(pi => pi.Entry?.Round.Event.Order).
@@ -235,7 +235,7 @@ namespace norririo.Printing.Startlist
             // The sum covers only the items that passed the filter, formatted with two decimals.
             rt_Data.Cells[r, 3].RenderObject = new RenderText(items.Sum(p => p.Fee).ToString("F2") + " " + WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:printing:currencysymbol"), boldFont, AlignHorzEnum.Right);
 
-            foreach (Helper.PaymentItem ei in items)
+            foreach (competition.Helper.PaymentItem ei in items)
             {
                 r++;
                 rt_Data.Cells[r, 1].RenderObject = new RenderText(ei.ItemText, defaultfont, AlignHorzEnum.Left);

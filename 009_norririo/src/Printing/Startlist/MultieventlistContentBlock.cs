@@ -6,6 +6,7 @@ using norririo.competition.Helper;
 using norririo.Converter;
 using norririo.resources.Helper;
 using norririo.resources.Printing;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Startlist
 {

@@ -12,6 +12,7 @@ namespace norririo.Printing.Startlist
     using norririo.resources.Internationalization;
     using norririo.resources.Printing;
     using WPFLocalizeExtension.Extensions;
+    using Dradetra.Athletics.Enums;
 
     /// <summary>
     /// For all not split block resultlist:

@@ -5,6 +5,7 @@ namespace norririo.Printing.Startlist
     using competition;
     using resources;
     using resources.Enums;
+    using Dradetra.Athletics.Enums;
     using resources.Printing;
     using resources.Internationalization;
     using WPFLocalizeExtension.Extensions;

@@ -12,6 +12,7 @@ using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
 
 using EventTypeHelper = norririo.resources.Helper.EventTypeHelper;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Startlist
 {

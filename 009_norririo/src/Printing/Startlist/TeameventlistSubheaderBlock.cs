@@ -3,6 +3,7 @@ using norririo.competition;
 using norririo.resources;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Startlist
 {

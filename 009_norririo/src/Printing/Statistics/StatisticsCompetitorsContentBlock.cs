@@ -7,6 +7,7 @@ namespace norririo.Printing.Statistics
     using System.Windows.Data;
     using C1.C1Preview;
     using resources.Enums;
+    using Dradetra.Athletics.Enums;
     using resources.Printing;
     using competition;
     using WPFLocalizeExtension.Extensions;

@@ -4,7 +4,7 @@ using r6 = norririo.resources.Printing;
 using r = norririo.resources;
 using r3 = norririo.resources.Helper;
 using MoreLinq;
-using r2 = norririo.resources.Enums;
+using r2 = Dradetra.Athletics.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

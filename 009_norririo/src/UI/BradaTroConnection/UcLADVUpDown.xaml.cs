@@ -26,7 +26,7 @@ namespace norririo.UI.BradaTroConnection
         {
             InitializeComponent();
             ladvcom = new LadvCommunicator();
-            ladvcom.setStatus = new Helper.setStatusDelegate(setStatus);
+            ladvcom.setStatus = new resources.Helper.setStatusDelegate(setStatus);
             ladvcom.OnLadvImportFinished += ladvcom_OnLadvImportFinished;
         }
 

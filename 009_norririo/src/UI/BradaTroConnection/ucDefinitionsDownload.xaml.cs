@@ -24,6 +24,8 @@ using WPFLocalizeExtension.Extensions;
 using Control = System.Windows.Controls.Control;
 using DataFormats = System.Windows.DataFormats;
 using Point = System.Windows.Point;
+using Competitor = norririo.resources.ExternalInterfaces.InternalFormats.BaseData.Competitor;
+using Club = norririo.resources.ExternalInterfaces.InternalFormats.BaseData.Club;
 
 namespace norririo.UI.BradaTroConnection
 {

@@ -9,6 +9,7 @@ namespace norririo.UI.Clubs {
     using System.Windows.Input;
     using resources;
     using resources.Enums;
+    using Dradetra.Athletics.Enums;
     using WPFLocalizeExtension.Extensions;
     using competition;
     using resources.Controls;

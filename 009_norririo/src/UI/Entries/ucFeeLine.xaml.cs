@@ -18,7 +18,7 @@ namespace norririo.UI.Entries
                 var symbol = WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:currency_symbol");
                 // Only entry items with an entry get the broken-down fees and the override box;
                 // every other case shows the item's own Fee in all three fee columns.
-                if (line.PaymentItem.Type == competition.Helper.PaymentItem.PaymentItemType.ENTRY && line.PaymentItem.Entry != null)
+                if (line.PaymentItem.Type == competition.Helper.PaymentItem.PaymentItemType.EntryFee && line.PaymentItem.Entry != null)
                 {
                     line.tb_FeeOverride.Visibility = Visibility.Visible;
                     line.tb_nominalFee.Text = line.PaymentItem.Entry.getNominalFee().ToString("F") + symbol;

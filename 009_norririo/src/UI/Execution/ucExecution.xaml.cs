@@ -8,6 +8,7 @@ using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Helper;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.UI.Execution
 {

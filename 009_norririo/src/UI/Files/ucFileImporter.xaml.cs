@@ -26,6 +26,7 @@ namespace norririo.UI.Files
     using WPFLocalizeExtension.Extensions;
 
     using ImportContent = System.Collections.Generic.List<System.Object>;
+    using Dradetra.Athletics.Enums;
 
 
     /// <summary>
@@ -876,10 +877,10 @@ namespace norririo.UI.Files
                             var strLow = strValue.ToLower();
                             if (strLow == "i" || strLow ==
                                 LocExtension.GetLocalizedValue<string>(
-                                    "norririo.resources:ui:CompetitionEnvironment_" + Dradetra.Athletics.Enums.CompetitionEnvironment.Inside)
+                                    "norririo.resources:ui:CompetitionEnvironment_" + Dradetra.Athletics.Enums.CompetitionEnvironment.Indoor)
                                 .ToLower())
                             {
-                                ent.EntryValueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Inside;
+                                ent.EntryValueEnvironment = Dradetra.Athletics.Enums.CompetitionEnvironment.Indoor;
                                 break;
                             }
 

@@ -116,6 +116,23 @@ namespace norririo.jsondata
             cls.ParaClassification = ParaClassification;
         }
 
+        /// <summary>The entry's class is this definition (same short name); TrackingRecordItem.GenerateEntryRecords.</summary>
+        public bool IsExact(norririo.competition.Entry e)
+        {
+            return e?.Class != null && string.Equals(e.Class.Short, Shortname, System.StringComparison.InvariantCultureIgnoreCase);
+        }
+
+        /// <summary>
+        /// The entry's athlete may set a record of this class: competition.Class.IsPermeable(Competitor) on this
+        /// definition's gender and age range.
+        /// </summary>
+        public bool IsPermeable(norririo.competition.Entry e)
+        {
+            var cls = new norririo.competition.Class();
+            Copy(cls);
+            return cls.IsPermeable(e?.Competitor);
+        }
+
         public override string ToString()
         {
             return Shortname + " " + Longname;

@@ -17,7 +17,7 @@ namespace Statistica.UI
     public partial class ucCoreData : ucPerformanceBase
     {
         /// <summary>
-        /// Adds nothing to its base class; the markup holds only an empty Grid.
+        /// Adds nothing to its base class; the markup hosts the core-data panels as tabs.
         /// </summary>
         public ucCoreData()
         {

@@ -7,6 +7,7 @@ using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Resultlist.Run
 {

@@ -16,6 +16,7 @@ using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using EntityBase = norririo.resources.EntityBase;
+using Event = norririo.competition.Event;
 
 namespace norririo.UI.Competition_Setup.Endurance
 {

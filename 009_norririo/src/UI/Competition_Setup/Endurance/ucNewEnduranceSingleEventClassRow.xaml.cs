@@ -10,6 +10,7 @@ using norririo.resources;
 using WPFLocalizeExtension.Extensions;
 using Event = norririo.competition.Event;
 using Key = System.Windows.Input.Key;
+using Class = norririo.competition.Class;
 
 namespace norririo.UI.Competition_Setup.Endurance
 {

@@ -11,6 +11,7 @@ using norririo.resources;
 using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
+using Event = norririo.competition.Event;
 
 namespace norririo.UI.Competition_Setup.Endurance
 {

@@ -1,0 +1,11 @@
+namespace norririo.resources.Printing
+{
+    /// <summary>
+    /// The print layer's static copy of program settings; 009's Settings.MaximumRbc keeps
+    /// RBCMaximum in step.
+    /// </summary>
+    public static class GenericPrint
+    {
+        public static int RBCMaximum { get; set; }
+    }
+}
