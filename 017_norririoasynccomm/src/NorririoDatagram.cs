@@ -7,6 +7,7 @@ using Newtonsoft.Json.Bson;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using norririo.competition;
+using Helper = norririo.competition.Helper;
 using norririo.competition.NetworkJson;
 using norririo.competition.NetworkJsonCompetition;
 using norririo.resources;

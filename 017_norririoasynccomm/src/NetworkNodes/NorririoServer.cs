@@ -347,7 +347,7 @@ namespace norririo.asynccomm.NetworkNodes
                         Database.Serie.HeatGroups.FirstOrDefault(a => (a.ObjId == selection.HeatId));
                     if (HeatList != null && localHeat != null)
                     {
-                        HeatList.TransferContent(localHeat);
+                        HeatList.TransferContentAsync(localHeat).Wait();
                         if (HeatList.LastRemoteChange == null || HeatList.LastRemoteChange == 0)
                             HeatList.LastRemoteChange = 1;
                         localHeat.LastBrivaToTransfer = HeatList.LastRemoteChange;
