@@ -458,24 +458,20 @@ namespace norririo.competition
         #endregion
 
         #region classes / categories
-        /// <summary>The classes and, for each category, a pseudo class (its classes as one).</summary>
+        /// <summary>The class filter entries (CategoryClass): all, each class, each category.</summary>
         [NotMapped, JsonIgnore]
-        public List<Class> CatClasses => _catClasses ??= GenerateCatClasses();
-        private List<Class> _catClasses;
+        public List<CategoryClass> CatClasses => _catClasses ??= GenerateCatClasses();
+        private List<CategoryClass> _catClasses;
 
         /// <summary>
-        /// Rebuilds CatClasses: every class of the competition in class order, each category
-        /// after them as an unstored class named after it.
+        /// Rebuilds CatClasses, the class filter entries: the "all" entry first, then every class of
+        /// the competition in class order, then every category.
         /// </summary>
-        public List<Class> GenerateCatClasses()
+        public List<CategoryClass> GenerateCatClasses()
         {
-            var list = RankingAndOrdering.GetClassesOrdered(Classes).ToList();
-            foreach (var cat in Categories)
-            {
-                if (list.Any(c => c.Name == cat.Name)) continue;
-                var pseudo = new Class(null) { Name = cat.Name, Short = cat.Name };
-                list.Add(pseudo);
-            }
+            var list = new List<CategoryClass> { new CategoryClass() };
+            list.AddRange(RankingAndOrdering.GetClassesOrdered(Classes).Select(c => new CategoryClass { cls = c }));
+            list.AddRange(Categories.Select(c => new CategoryClass { cat = c }));
             _catClasses = list;
             Notify(nameof(CatClasses));
             return list;

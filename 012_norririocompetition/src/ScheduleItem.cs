@@ -141,6 +141,29 @@ namespace norririo.competition
         }
 
         /// <summary>
+        /// Official timestamp of the squad, timeslot or round (as State); setting it sets that object's.
+        /// </summary>
+        public DateTime? OfficialTimestamp
+        {
+            get
+            {
+                if (Round == null) return null;
+                if (Squad != null) return RoundSquad?.OfficialTimestamp;
+                if (Timeslot != null) return Timeslot.OfficialTimestamp;
+                return Round.OfficialTimestamp;
+            }
+            set
+            {
+                if (Round == null) return;
+                var rs = RoundSquad;
+                if (rs != null) rs.OfficialTimestamp = value;
+                else if (Timeslot != null) Timeslot.OfficialTimestamp = value;
+                else Round.OfficialTimestamp = value;
+                Notify();
+            }
+        }
+
+        /// <summary>
         /// Entries of the item: those of its squad or timeslot, else all of the round (single
         /// entries for single events, multi entries otherwise).
         /// </summary>

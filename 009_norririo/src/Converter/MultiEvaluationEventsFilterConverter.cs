@@ -9,6 +9,7 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
+using Event = norririo.competition.Event;
 
 namespace norririo.Converter
 {

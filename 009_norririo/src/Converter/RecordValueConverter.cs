@@ -9,6 +9,7 @@ using norririo.resources;
 using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
+using Record = norririo.competition.Record;
 
 namespace norririo.Converter
 {

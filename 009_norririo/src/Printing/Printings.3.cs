@@ -18,6 +18,7 @@ using norririo.jsondata;
 using norririo.Printing.EnduranceResultlist;
 using norririo.Printing.EnduranceTeamResultlist;
 using Class = norririo.competition.Class;
+using Entry = norririo.competition.Entry;
 
 namespace norririo.Printing
 {

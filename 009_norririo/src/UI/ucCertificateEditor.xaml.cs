@@ -22,6 +22,7 @@ using norririo.competition.Helper;
 
 using WPFLocalizeExtension.Extensions;
 using Class = norririo.competition.Class;
+using Event = norririo.competition.Event;
 
 namespace norririo.UI {
     /// <summary>

@@ -10,6 +10,7 @@ using norririo.resources;
 using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
+using Class = norririo.competition.Class;
 
 namespace norririo.UI
 {

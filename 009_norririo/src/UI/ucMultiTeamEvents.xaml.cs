@@ -12,6 +12,7 @@ using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using Event = norririo.competition.Event;
 using JEvent = norririo.jsondata.Event;
+using Class = norririo.competition.Class;
 
 namespace norririo.UI
 {

@@ -22,6 +22,9 @@ using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using DialogResult = System.Windows.Forms.DialogResult;
 using WPFLocalizeExtension.Extensions;
 using Record = norririo.competition.Record;
+using Event = norririo.competition.Event;
+using RecordSubType = Dradetra.Athletics.Enums.RecordSubType;
+using RecordType = Dradetra.Athletics.Enums.RecordType;
 
 namespace norririo.UI {
     /// <summary>

@@ -16,6 +16,8 @@ using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.UI.Helper;
 using Record = norririo.competition.Record;
+using RecordSubType = Dradetra.Athletics.Enums.RecordSubType;
+using RecordType = Dradetra.Athletics.Enums.RecordType;
 
 namespace norririo.UI
 {

@@ -15,6 +15,7 @@ using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.UI.Helper;
 using WPFLocalizeExtension.Extensions;
+using Event = norririo.competition.Event;
 
 namespace norririo.UI {
     /// <summary>

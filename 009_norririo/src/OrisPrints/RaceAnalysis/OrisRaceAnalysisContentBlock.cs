@@ -14,6 +14,7 @@ using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
+using EntryBestsValueConverter = norririo.Converter.EntryBestsValueConverter;
 
 namespace norririo.OrisPrints.RaceAnalysis
 {

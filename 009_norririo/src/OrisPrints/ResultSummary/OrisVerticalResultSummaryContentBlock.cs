@@ -13,6 +13,7 @@ using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
+using EntryBestsValueConverter = norririo.Converter.EntryBestsValueConverter;
 
 namespace norririo.OrisPrints.ResultSummary
 {

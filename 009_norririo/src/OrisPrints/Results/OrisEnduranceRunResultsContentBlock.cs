@@ -13,6 +13,7 @@ using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
 using AlignHorzEnum = C1.C1Preview.AlignHorzEnum;
 using Unit = C1.C1Preview.Unit;
+using EntryBestsValueConverter = norririo.Converter.EntryBestsValueConverter;
 
 namespace norririo.OrisPrints.Results
 {

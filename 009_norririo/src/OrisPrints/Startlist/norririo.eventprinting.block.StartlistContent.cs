@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using WPFLocalizeExtension.Extensions;
 using Dradetra.Athletics.Enums;
+using EntryBestsValueConverter = norririo.Converter.EntryBestsValueConverter;
 
 namespace norririo.OrisPrints.Startlist
 {

@@ -11,6 +11,7 @@ using norririo.resources;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
 using Dradetra.Athletics.Enums;
+using EntryBestsValueConverter = norririo.Converter.EntryBestsValueConverter;
 
 namespace norririo.Printing.Appeallist
 {

@@ -11,6 +11,7 @@ using norririo.resources.Printing;
 using norririo.Converter;
 using WPFLocalizeExtension.Extensions;
 using Dradetra.Athletics.Enums;
+using EntryBestsValueConverter = norririo.Converter.EntryBestsValueConverter;
 
 namespace norririo.Printing.Entrylist
 {

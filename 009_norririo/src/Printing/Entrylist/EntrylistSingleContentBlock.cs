@@ -11,6 +11,7 @@ using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
 using BRARETEC;
 using Dradetra.Athletics.Enums;
+using EntryBestsValueConverter = norririo.Converter.EntryBestsValueConverter;
 
 namespace norririo.Printing.Entrylist
 {

@@ -9,6 +9,7 @@ using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using norririo.UI;
 using Dradetra.Athletics.Enums;
+using EntryBestsValueConverter = norririo.Converter.EntryBestsValueConverter;
 
 namespace norririo.Printing.InternationalConfirmationlist
 {

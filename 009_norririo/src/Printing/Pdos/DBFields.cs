@@ -13,6 +13,7 @@ using norririo.competition.Helper;
 using norririo.jsondata;
 using WPFLocalizeExtension.Extensions;
 using BRARETEC;
+using Event = norririo.competition.Event;
 
 namespace norririo.Printing.Pdos {
     static public class DBFields {

@@ -9,6 +9,7 @@ using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using Record = norririo.competition.Record;
+using RecordType = Dradetra.Athletics.Enums.RecordType;
 
 namespace norririo.Printing.RecordsSet
 {

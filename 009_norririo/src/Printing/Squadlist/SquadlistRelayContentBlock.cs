@@ -9,6 +9,7 @@ using norririo.resources.Helper;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
 using Dradetra.Athletics.Enums;
+using EntryBestsValueConverter = norririo.Converter.EntryBestsValueConverter;
 
 namespace norririo.Printing.Squadlist
 {

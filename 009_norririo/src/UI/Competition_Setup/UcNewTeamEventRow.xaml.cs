@@ -8,6 +8,7 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Controls;
 using TextBox = System.Windows.Controls.TextBox;
+using Class = norririo.competition.Class;
 
 namespace norririo.UI.Competition_Setup
 {

@@ -27,6 +27,8 @@ namespace norririo.UI.Files
 
     using ImportContent = System.Collections.Generic.List<System.Object>;
     using Dradetra.Athletics.Enums;
+    using Class = norririo.competition.Class;
+    using Event = norririo.competition.Event;
 
 
     /// <summary>

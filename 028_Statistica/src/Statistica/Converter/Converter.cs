@@ -13,6 +13,7 @@ using norririo.jsondata;
 using norririo.resources;
 using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
+using RelayMember = Statistica.Datamodel.RelayMember;
 
 namespace Statistica.Converter
 {

@@ -9,6 +9,7 @@ using norririo.UI.Helper;
 using norririo.jsondata;
 using norririo.resources;
 using Statistica.Datamodel;
+using Event = Statistica.Datamodel.Event;
 
 namespace Statistica.UI
 {

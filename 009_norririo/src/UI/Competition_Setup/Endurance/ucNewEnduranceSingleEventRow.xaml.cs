@@ -11,6 +11,7 @@ using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using WPFLocalizeExtension.Extensions;
 using Event = norririo.competition.Event;
+using Class = norririo.competition.Class;
 
 namespace norririo.UI.Competition_Setup.Endurance
 {
