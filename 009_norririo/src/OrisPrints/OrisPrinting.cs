@@ -700,7 +700,7 @@ namespace norririo.OrisPrints
                 {
                     group.Add(new Startlist.OrisEnduranceStartlistHeaderBlock(heatgroup));
 
-                    foreach (var clubgroup in heatgroup.RealCompetingSingleEntries.GroupBy(r => r.Entry.Competitor.Club).OrderBy(g => g.Key?.Name))
+                    foreach (var clubgroup in heatgroup.RealCompetingSingleEntries.GroupBy(r => r.Competitor.Club).OrderBy(g => g.Key?.Name))
                     {
                         group.Add(new Startlist.OrisEnduranceStartlistSubHeaderBlock(clubgroup.Key));
                         group.Add(new Startlist.OrisEnduranceStartlistContentBlock(clubgroup.ToList()));

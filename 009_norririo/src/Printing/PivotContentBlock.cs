@@ -31,7 +31,7 @@ namespace norririo.Printing
             this.Rounds = Rounds.OrderBy(r => r.Time).ToList();
             // Rounds are already sorted, so the groups come out in time order; each distinct
             // BaseSpan becomes one row.
-            timegroups = this.Rounds.GroupBy(r => r.Time.BaseSpan).ToList();
+            timegroups = this.Rounds.GroupBy(r => r.Time).ToList();
             this.Type = PrintBlockType.Content;
             this.classes = classes;
             lastindex = 0;

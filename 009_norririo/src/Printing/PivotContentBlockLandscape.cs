@@ -34,7 +34,7 @@ namespace norririo.Printing
             this.Rounds = Rounds.OrderBy(r => r.Time).ToList();
             // Rounds sharing the same BaseSpan share one row, so several rounds can land in one
             // cell.
-            timegroups = this.Rounds.GroupBy(r => r.Time.BaseSpan).ToList();
+            timegroups = this.Rounds.GroupBy(r => r.Time).ToList();
             this.Type = PrintBlockType.Content;
             this.Landscape = true;
             this.classes = classes;

@@ -125,7 +125,7 @@ namespace norririo.Printing
             return true;
         }
 
-        public static string GetClubOrTeamHeaderText(Event ev)
+        public static string GetClubOrTeamHeaderText(this Event ev)
         {
             if (PrintHelper.UseTeamIfAvailable(ev))
             {
@@ -134,7 +134,7 @@ namespace norririo.Printing
             return NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:club");
         }
 
-        public static bool UseTeamIfAvailable(Event singleEvent)
+        public static bool UseTeamIfAvailable(this Event singleEvent)
         {
             if (singleEvent != null && singleEvent.IsPartOfTeamEvent)
             {
@@ -143,7 +143,7 @@ namespace norririo.Printing
             return false;
         }
 
-        public static RenderText getCompetitorBib(Entry ent)
+        public static RenderText getCompetitorBib(this Entry ent)
         {
             Event ev = ent?.Round?.Event;
             if(ev!=null)

@@ -62,7 +62,7 @@ namespace norririo.Printing
                     competitors = (from c in competitors where c.SingleEntries.Any(se => se.Round.Event.Type == EventType.VerticalJump) select c).ToList();
                     break;
                 case PrintEventType.HorizontalJump:
-                    competitors = (from c in competitors where c.SingleEntries.Any(se => se.Round.Event.IsHorizontalJump) select c).ToList();
+                    competitors = (from c in competitors where c.SingleEntries.Any(se => se.Round.Event.Type == EventType.HorizontalJump) select c).ToList();
                     break;
                 case PrintEventType.Throw:
                     competitors = (from c in competitors where c.SingleEntries.Any(se => se.Round.Event.Type == EventType.Throw) select c).ToList();

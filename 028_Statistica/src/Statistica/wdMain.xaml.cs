@@ -799,7 +799,7 @@ namespace Statistica
                 // Event-classes with no performances are collected into a list first, so the
                 // collection is not changed while the Where query still reads it.
                 var ecs = _app.CurrentPerformancelist.EventsClasses.Where((ec) => ec.Performances == null || ec.Performances.Count==0).ToList();
-                _app.CurrentPerformancelist.EventsClasses.Remove(ecs);
+                _app.CurrentPerformancelist.EventsClasses.RemoveAll(ec => ecs.Contains(ec));
 
                 foreach (var evcl in _app.CurrentPerformancelist.EventsClasses)
                 {

@@ -11,6 +11,7 @@ using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using AlignHorzEnum = C1.C1Preview.AlignHorzEnum;
 using Unit = C1.C1Preview.Unit;
+using MoreLinq;
 
 namespace norririo.OrisPrints.Results
 {

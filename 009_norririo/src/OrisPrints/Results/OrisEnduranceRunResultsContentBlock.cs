@@ -14,6 +14,7 @@ using WPFLocalizeExtension.Extensions;
 using AlignHorzEnum = C1.C1Preview.AlignHorzEnum;
 using Unit = C1.C1Preview.Unit;
 using EntryBestsValueConverter = norririo.Converter.EntryBestsValueConverter;
+using MoreLinq;
 
 namespace norririo.OrisPrints.Results
 {

@@ -135,7 +135,7 @@ namespace norririo.Printing.Statistics
 					where en.Round == en.Round.Event.FirstRound && en.Class == cls
 					select en))
 					where en.Competitor.Type == r2.CompetitorType.Single
-					select en.Competitor).DistinctBy(e => e.ObjectUid).Count();
+					select en.Competitor).DistinctBy(e => e.ObjId).Count();
 					lineSum += c;
 					tblData.Cells [r, i].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
 				}
@@ -153,7 +153,7 @@ namespace norririo.Printing.Statistics
 					where en.Round == en.Round.Event.FirstRound && en.HeatGroup != null && en.Class == cls
 					select en))
 					where en.Competitor.Type == r2.CompetitorType.Single
-					select en.Competitor).DistinctBy(e => e.ObjectUid).Count();
+					select en.Competitor).DistinctBy(e => e.ObjId).Count();
 					lineSum += c;
 					tblData.Cells [r, i].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
 				}
@@ -171,7 +171,7 @@ namespace norririo.Printing.Statistics
 					where en.Round == en.Round.Event.FirstRound && en.Class == cls
 					select en))
 					where en.Competitor.Type == r2.CompetitorType.Team
-					select en.Competitor).DistinctBy(e => e.ObjectUid).Count();
+					select en.Competitor).DistinctBy(e => e.ObjId).Count();
 					lineSum += c;
 					tblData.Cells [r, i].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
 				}
@@ -189,7 +189,7 @@ namespace norririo.Printing.Statistics
 					where en.Round == en.Round.Event.FirstRound && en.HeatGroup != null && en.Class == cls
 					select en))
 					where en.Competitor.Type == r2.CompetitorType.Team
-					select en.Competitor).DistinctBy(e => e.ObjectUid).Count();
+					select en.Competitor).DistinctBy(e => e.ObjId).Count();
 					lineSum += c;
 					tblData.Cells [r, i].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
 				}
@@ -218,7 +218,7 @@ namespace norririo.Printing.Statistics
 						where en.Round == en.Round.Event.FirstRound && en.Class == cls
 						select en))
 						where !(en.Competitor.Type == r2.CompetitorType.Relay)
-						select en.Competitor).DistinctBy(e => e.ObjectUid).Count();
+						select en.Competitor).DistinctBy(e => e.ObjId).Count();
 						lineSum += c;
 						tblData.Cells [r, j].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
 					}
@@ -280,7 +280,7 @@ namespace norririo.Printing.Statistics
 						where en.Round == en.Round.Event.FirstRound && en.Class == cls
 						select en))
 						where !(en.Competitor.Type == r2.CompetitorType.Relay)
-						select en.Competitor).DistinctBy(e => e.ObjectUid).Count();
+						select en.Competitor).DistinctBy(e => e.ObjId).Count();
 						lineSum += c;
 						tblData.Cells [r, j].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
 					}

@@ -27,6 +27,7 @@ namespace norririo.UI.Files
 
     using ImportContent = System.Collections.Generic.List<System.Object>;
     using Dradetra.Athletics.Enums;
+    using BRARETEC;
     using Class = norririo.competition.Class;
     using Event = norririo.competition.Event;
 

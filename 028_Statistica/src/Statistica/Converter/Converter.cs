@@ -14,6 +14,7 @@ using norririo.resources;
 using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using RelayMember = Statistica.Datamodel.RelayMember;
+using EventsClasses = Statistica.Datamodel.EventsClasses;
 
 namespace Statistica.Converter
 {

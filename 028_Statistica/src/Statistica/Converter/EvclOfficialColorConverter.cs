@@ -6,6 +6,9 @@ using System.Windows.Controls;
 using System.Globalization;
 
 using Statistica.Datamodel;
+using Event = Statistica.Datamodel.Event;
+using Class = Statistica.Datamodel.Class;
+using EventsClasses = Statistica.Datamodel.EventsClasses;
 using System.Windows.Media;
 using System.Linq;
 using norririo.jsondata;

@@ -642,7 +642,7 @@ namespace Statistica.Datamodel
                 throw new Exception("Unable to find Pointsformula!");
             }
             var e = new Expression(jp.strFormula);
-            if (jp.intUnit == PointtableUnit.Meter)
+            if (jp.intUnit == PointTableUnit.M)
             {
                 bestValue = bestValue*100;
             }

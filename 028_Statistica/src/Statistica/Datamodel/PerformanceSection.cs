@@ -282,7 +282,7 @@ namespace Statistica.Datamodel
                 // The value, wind and location are written after the add, so the SetSorting below
                 // is what sorts on the new values.
                 Performances.AddIfNotExists(perf);
-                perf.Value = resDto.bestvalue;
+                perf.Value = (double)resDto.bestvalue;
                 perf.Wind = resDto.bestwind;
                 perf.Location = resDto.loc;
                 // Without a date in the result, the performance keeps its previous DateTime.
@@ -416,9 +416,9 @@ namespace Statistica.Datamodel
                 CompositePerformances.DefaultView.IsLiveSorting = true;
 
                 //sort ascending for time measurements, otherwise descending
-                if (EventsClasses.Event.Measurement == norririo.resources.Enums.MeasurementType.E_T_RealTimeTransparency ||
-                    EventsClasses.Event.Measurement == norririo.resources.Enums.MeasurementType.E_R_DefaultTimeWithoutHundereds ||
-                    EventsClasses.Event.Measurement == norririo.resources.Enums.MeasurementType.E_H_DefaultTimeWithHundereds)
+                if (EventsClasses.Event.Measurement == norririo.resources.Enums.MeasurementType.Seconds ||
+                    EventsClasses.Event.Measurement == norririo.resources.Enums.MeasurementType.Minutes ||
+                    EventsClasses.Event.Measurement == norririo.resources.Enums.MeasurementType.Hours)
                 {
                     CompositePerformances.DefaultView.SortDescriptions.Add(new SortDescription("SortValue", ListSortDirection.Ascending));
                 }

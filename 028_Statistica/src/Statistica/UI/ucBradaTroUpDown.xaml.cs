@@ -21,8 +21,12 @@ using Club = Statistica.Datamodel.Club;
 using Event = Statistica.Datamodel.Event;
 using MeasurementType = norririo.resources.Enums.MeasurementType;
 using Region = norririo.jsondata.Region;
-using JsonBaseAthlete = norririo.competition.BradaTro.JsonBaseAthlete;
-using JsonBaseClub = norririo.competition.BradaTro.JsonBaseClub;
+// StaticJsonStore holds the register as 021's base-data records (JsonData.BaseData lists).
+using JsonBaseAthlete = norririo.resources.ExternalInterfaces.InternalFormats.BaseData.Competitor;
+using JsonBaseClub = norririo.resources.ExternalInterfaces.InternalFormats.BaseData.Club;
+using Competitor = Statistica.Datamodel.Competitor;
+using EventsClasses = Statistica.Datamodel.EventsClasses;
+using Subevent = Statistica.Datamodel.Subevent;
 
 namespace Statistica.UI
 {
@@ -677,44 +681,44 @@ namespace Statistica.UI
             {
                 // Clubs and athletes are matched only by BradaTro id. Entries without a match are
                 // added as new rows.
-                Club cur = App.CurrentPerformancelist.Clubs.FirstOrDefault(c => c.BradaTroId == jsonBaseClub.BradaTroID);
+                Club cur = App.CurrentPerformancelist.Clubs.FirstOrDefault(c => c.BradaTroId == jsonBaseClub.ExternalId);
                 if (cur == null)
                 {
                     cur = new Club();
                     App.CurrentPerformancelist.Clubs.Add(cur);
                 }
 
-                cur.Name = jsonBaseClub.strName;
-                cur.Nation = jsonBaseClub.idNation;
-                cur.Region = jsonBaseClub.strLV;
-                cur.BradaTroId = jsonBaseClub.BradaTroID;
-                cur.Town = jsonBaseClub.strTown;
-                cur.ImportId = jsonBaseClub.strIDVerein;
+                cur.Name = jsonBaseClub.Name;
+                cur.Nation = jsonBaseClub.Nation;
+                cur.Region = jsonBaseClub.LV;
+                cur.BradaTroId = jsonBaseClub.ExternalId;
+                cur.Town = jsonBaseClub.Town;
+                cur.ImportId = jsonBaseClub.Code;
             }
 
 
             foreach (JsonBaseAthlete jsonBaseAthlete in StaticJsonStore.JBaseAthletes.Values)
             {
                 Competitor cur = App.CurrentPerformancelist.Competitors.FirstOrDefault(c =>
-                  c.BradaTroId == jsonBaseAthlete.BradaTroID);
+                  c.BradaTroId == jsonBaseAthlete.ExternalId);
                 if (cur == null)
                 {
                     cur = new Competitor();
                     App.CurrentPerformancelist.Competitors.Add(cur);
                 }
 
-                cur.Firstname = jsonBaseAthlete.strFirstName;
-                cur.Lastname = jsonBaseAthlete.strLastName;
+                cur.Firstname = jsonBaseAthlete.Firstname;
+                cur.Lastname = jsonBaseAthlete.Lastname;
                 // An empty year of birth keeps the previous value. A non-numeric value makes
                 // int.Parse throw, which stops the import of all remaining athletes.
-                if (!string.IsNullOrEmpty(jsonBaseAthlete.intYob))
-                    cur.Yob = int.Parse(jsonBaseAthlete.intYob);
-                cur.BradaTroId = jsonBaseAthlete.BradaTroID;
-                cur.Code = jsonBaseAthlete.intCode;
-                cur.Nation = jsonBaseAthlete.idNation;
-                cur.LV_Short = jsonBaseAthlete.strLV;
+                if (jsonBaseAthlete.Yob > 0)
+                    cur.Yob = jsonBaseAthlete.Yob;
+                cur.BradaTroId = jsonBaseAthlete.ExternalId;
+                cur.Code = jsonBaseAthlete.Code;
+                cur.Nation = jsonBaseAthlete.Nation;
+                cur.LV_Short = jsonBaseAthlete.LV;
                 // Sex codes map as 0 to Male, 1 to Female, and 2 or anything else to Neutral.
-                switch (jsonBaseAthlete.intSex)
+                switch (((int)jsonBaseAthlete.Gender).ToString())
                 {
                     case "0":
                         {
@@ -740,7 +744,7 @@ namespace Statistica.UI
 
                 // If no club has this ImportId, the athlete is stored without a club membership.
                 Club club =
-                    App.CurrentPerformancelist.Clubs.FirstOrDefault(c => c.ImportId == jsonBaseAthlete.strIDVerein);
+                    App.CurrentPerformancelist.Clubs.FirstOrDefault(c => c.ImportId == jsonBaseAthlete.ClubCode);
                 if (club != null)
                 {
                     // There is at most one membership per athlete and club. An existing one is

@@ -198,14 +198,14 @@ namespace Statistica.UI
             foreach (var item in App.Settings.LastDatabases)
             {
                 l.Add(new ImageListboxItem(item, "/norririo.resources;component/Resources/32/light/database_global.png",
-                    ImageListboxItem.ValueType.Object));
+                    ImageListboxItem.ValueType.Path));
             }
 
             // The "other file" entry is always first, ahead of the recent databases, even when
             // there are none.
             l.Insert(0,
                 new ImageListboxItem(_otherFile, "/norririo.resources;component/Resources/32/light/file.png",
-                    ImageListboxItem.ValueType.String));
+                    ImageListboxItem.ValueType.SingleLineString));
 
             lst_RecentOpened.ItemsSource = l;
         }

@@ -46,7 +46,7 @@ namespace Statistica.UI
                 me.EntryState = Dradetra.Athletics.Enums.EntryState.Dnf;
                 // Marking a result DNF still sets the parent entry to Valid, so the parent stays
                 // counted while only this result is flagged.
-                me.Parent.EntryState = Dradetra.Athletics.Enums.EntryState.Valid;
+                me.Parent.EntryState = Dradetra.Athletics.Enums.EntryState.Finished;
 
             }
         }
@@ -59,7 +59,7 @@ namespace Statistica.UI
                 // A disqualified result is handled the same way as DNF: only this result is
                 // flagged and the parent is set to Valid.
                 me.EntryState = Dradetra.Athletics.Enums.EntryState.Dsq;
-                me.Parent.EntryState = Dradetra.Athletics.Enums.EntryState.Valid;
+                me.Parent.EntryState = Dradetra.Athletics.Enums.EntryState.Finished;
 
             }
         }
@@ -69,8 +69,8 @@ namespace Statistica.UI
             if (this.DataContext is Performance)
             {
                 Performance me = this.DataContext as Performance;
-                me.EntryState = Dradetra.Athletics.Enums.EntryState.Valid;
-                me.Parent.EntryState = Dradetra.Athletics.Enums.EntryState.Valid;
+                me.EntryState = Dradetra.Athletics.Enums.EntryState.Finished;
+                me.Parent.EntryState = Dradetra.Athletics.Enums.EntryState.Finished;
             }
         }
 

@@ -10,6 +10,7 @@ using norririo.jsondata;
 using norririo.resources;
 using Statistica.Datamodel;
 using Event = Statistica.Datamodel.Event;
+using Dradetra.Athletics.Enums;
 
 namespace Statistica.UI
 {
@@ -220,7 +221,7 @@ namespace Statistica.UI
                     sub.Parent = EventsClasses;
                     EventsClasses.Children.Add(sub);
                     evcl.Parent = sub;
-                    sub.ChangeState = norririo.resources.Enums.ChangeState.Added;
+                    sub.ChangeState = norririo.resources.Enums.ChangeState.Modified;
                 }
                 sub.Day = day;
                 // Order runs 0,1,2… across all days; markers take no number.

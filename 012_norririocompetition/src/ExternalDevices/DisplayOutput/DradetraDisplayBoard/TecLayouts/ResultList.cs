@@ -7,6 +7,7 @@ using norririo.competition.Helper;
 using norririo.resources;
 using norririo.resources.Language;
 using Language = norririo.resources.Language;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.TecLayouts
 {

@@ -3,6 +3,7 @@ using System.Data;
 using DisplayBoard.Communication;
 using norririo.competition.Converter;
 using norririo.resources.Language;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoard.TimingLayouts
 {
