@@ -457,6 +457,24 @@ namespace norririo.competition
         public List<Event> ScheduledEvents => Ordered(Events.Where(e => e.Rounds.Any() && (e.HasNoParent || EventTypeHelper.isSingleEvent(e.Type))));
         #endregion
 
+        /// <summary>
+        /// Print, board and TV names of every event, round, heat and evaluation of the competition
+        /// (their EnsureExtraNames); force overwrites names already set. Saving is the caller's.
+        /// </summary>
+        public void EnsureAllExtraNames(bool force)
+        {
+            foreach (var ev in Events.ToList())
+            {
+                ev.EnsureExtraNames(force);
+                foreach (var round in ev.Rounds.ToList())
+                {
+                    round.EnsureExtraNames(force);
+                    foreach (var hg in round.HeatGroups.ToList()) hg.EnsureExtraNames();
+                }
+            }
+            foreach (var ae in AlternativeEvaluations.ToList()) ae.EnsureExtraNames(force);
+        }
+
         #region classes / categories
         /// <summary>The class filter entries (CategoryClass): all, each class, each category.</summary>
         [NotMapped, JsonIgnore]

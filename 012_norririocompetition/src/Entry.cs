@@ -422,6 +422,9 @@ namespace norririo.competition
         /// <summary>Record and best marks of the entry ("NR, PB").</summary>
         public string GetRecordString(bool withBests = true) => string.Join(", ", GetRecordStringList(withBests).Select(t => t.Item1).Distinct());
 
+        /// <summary>As GetRecordString(), at most maxCount marks (in record priority order); null: all.</summary>
+        public string GetRecordString(int? maxCount) => string.Join(", ", GetRecordStringList(true).Select(t => t.Item1).Distinct().Take(maxCount ?? int.MaxValue));
+
         public virtual string GetBetterAsPersonalbest() => "";
 
         public virtual string GetBetterAsSeasonbest() => "";

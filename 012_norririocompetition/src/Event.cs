@@ -51,7 +51,7 @@ namespace norririo.competition
         private int _shortId;
         private int _maxMembers;
         private string _eventCode;
-        private TimeSpan? _leadTime;
+        private TimeSpan _leadTime;
         private bool _evaluateFirstRound;
         private bool _useParentForRankingPointsCount;
         private bool? _allowPoolMerge;
@@ -178,7 +178,7 @@ namespace norririo.competition
         public int ShortID { get => _shortId; set => SetProperty(ref _shortId, value); }
         public int MaxMembers { get => _maxMembers; set => SetProperty(ref _maxMembers, value); }
         public string EventCode { get => _eventCode; set => SetProperty(ref _eventCode, value); }
-        public TimeSpan? LeadTime { get => _leadTime; set => SetProperty(ref _leadTime, value); }
+        public TimeSpan LeadTime { get => _leadTime; set => SetProperty(ref _leadTime, value); }
         public bool EvaluateFirstRound { get => _evaluateFirstRound; set => SetProperty(ref _evaluateFirstRound, value); }
         public bool UseParentForRankingPointsCount { get => _useParentForRankingPointsCount; set => SetProperty(ref _useParentForRankingPointsCount, value); }
         public bool? AllowPoolMerge { get => _allowPoolMerge; set => SetProperty(ref _allowPoolMerge, value); }
@@ -370,11 +370,11 @@ namespace norririo.competition
         /// <summary>
         /// Nations cup: the team (multi) entries of the event, in their round ranking.
         /// </summary>
-        public IEnumerable<Entry> GetNationsCupEntries()
+        public List<MultiEntry> GetNationsCupEntries()
         {
             var round = FirstRound;
-            if (round == null) return Enumerable.Empty<Entry>();
-            return round.MultiEntries.OrderBy(me => me.Roundrank ?? int.MaxValue).ThenByDescending(me => me.getMultiPoints());
+            if (round == null) return new List<MultiEntry>();
+            return round.MultiEntries.OrderBy(me => me.Roundrank ?? int.MaxValue).ThenByDescending(me => me.getMultiPoints()).ToList();
         }
 
         /// <summary>
@@ -557,7 +557,7 @@ namespace norririo.competition
         [NotMapped, JsonIgnore]
         public bool AllClassMultiEvent => EventTypeHelper.isMultiEvent(Type) && Classes.Count > 1;
         [NotMapped, JsonIgnore]
-        public bool ValueFormatIsMeter => ValueFormat == "meter";
+        public bool ValueFormatIsMeter => ValueFormat == "d";
         [NotMapped, JsonIgnore]
         public bool ValueFormatIsPoints => ValueFormat == "p" || ValueFormat == "points";
         [NotMapped, JsonIgnore]

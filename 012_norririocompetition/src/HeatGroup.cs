@@ -220,9 +220,9 @@ namespace norririo.competition
 
         public TimeSpan getCallroomTime() => Time - TimeSpan.FromMinutes(Round?.Event?.Callroomtime ?? 0);
 
-        /// <summary>End of the warm-up: the start minus the lead time of the event (or the call room time).</summary>
+        /// <summary>End of the warm-up: the start minus the lead time of the event (or, without one, the call room time).</summary>
         [NotMapped, JsonIgnore]
-        public TimeSpan DynamicWarmUpEndTime => Time - (Round?.Event?.LeadTime ?? TimeSpan.FromMinutes(Round?.Event?.Callroomtime ?? 0));
+        public TimeSpan DynamicWarmUpEndTime => Time - (Round?.Event != null && Round.Event.LeadTime > TimeSpan.Zero ? Round.Event.LeadTime : TimeSpan.FromMinutes(Round?.Event?.Callroomtime ?? 0));
 
         [NotMapped, JsonIgnore]
         public string FullInfoName => (Round?.Event?.Name + " " + Round?.Name + " " + Name).Trim();
@@ -313,7 +313,7 @@ namespace norririo.competition
             TimeSpan start = Timeslot?.Time ?? Round.GetRoundSquadTime(Squad);
             if (Round.Event != null && EventTypeHelper.isRun(Round.Event.Type))
             {
-                var perHeat = Round.Event.LeadTime ?? TimeSpan.FromMinutes(5);
+                var perHeat = Round.Event.LeadTime > TimeSpan.Zero ? Round.Event.LeadTime : TimeSpan.FromMinutes(5);
                 start += TimeSpan.FromTicks(perHeat.Ticks * Math.Max(0, HeatNr - 1));
             }
             Time = start;

@@ -1159,6 +1159,9 @@ namespace norririo.competition
             return GetStartDateTime(squad) - new TimeSpan(0, Event.Callroomtime, 0);
         }
 
+        /// <summary>Time of day the call room opens for the round (as HeatGroup.getCallroomTime): the start minus Callroomtime minutes.</summary>
+        public TimeSpan getCallroomTime() => GetCallroomDateTime(null).TimeOfDay;
+
         public List<EntityBase> CreateEntriesForNextRound()
         {
             var retVal = new ObservableList<EntityBase>();
@@ -2841,7 +2844,7 @@ namespace norririo.competition
             return Time;
         }
 
-        public DateTime GetStartDateTime(SquadStart squad)
+        public DateTime GetStartDateTime(SquadStart squad = null)
         {
             if (Event != null
                 && EventTypeHelper.isTeamOrMultiEvent(Event.Type)

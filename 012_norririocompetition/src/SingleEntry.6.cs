@@ -404,7 +404,7 @@ namespace norririo.competition
 		/// and the record checks all read it. Records are recalculated even when notifications are
 		/// off only if the early return is not reached.
 		/// </summary>
-		public async Task RecalcResultChange(object oldvalue = null, object newvalue = null, bool reCalcRecords = false)
+		public async Task RecalcResultChange(object oldvalue = null, object newvalue = null, bool fullRecalc = false)
 		{
 			bool hasRecord = RecalcBest();
 			HeatGroup?.RecalcOnSingleResultChange();
@@ -421,7 +421,7 @@ namespace norririo.competition
 
 			// A non-short-circuit | is used; both operands are plain bools, so the result is the
 			// same as ||.
-			if (reCalcRecords | hasRecord)
+			if (fullRecalc | hasRecord)
 			{
 				ReCalcRecords();
 			}

@@ -116,7 +116,7 @@ namespace norririo.resources
             }
         }
 
-        public static string ToIsoString(UiLanguage language)
+        public static string ToIsoString(this UiLanguage language)
         {
             return ToCultureInfo(language).TwoLetterISOLanguageName;
         }

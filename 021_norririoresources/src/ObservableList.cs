@@ -109,6 +109,14 @@ namespace norririo.resources
             return toRemove.Count;
         }
 
+        /// <summary>
+        /// True when every item of other is in this list.
+        /// </summary>
+        public bool ContainsAllItems(IEnumerable<T> other)
+        {
+            return other.All(Contains);
+        }
+
         public int FindIndex(Predicate<T> match)
         {
             for (int i = 0; i < Count; i++)
@@ -129,6 +137,64 @@ namespace norririo.resources
         public Task ParallelForEachAsync(Func<T, Task> body)
         {
             return Task.WhenAll(this.ToList().Select(body));
+        }
+
+        [NonSerialized]
+        private HashSet<INotifyPropertyChanged> _trackedItems;
+
+        /// <summary>
+        /// After setupproptrack: a property of an item changed; the item is the sender.
+        /// </summary>
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyOfCollectionChanged;
+
+        /// <summary>
+        /// Starts passing on PropertyChanged of the items, present and added later (silently added
+        /// ones from the next change or SendGuiRefresh on).
+        /// </summary>
+        public void setupproptrack()
+        {
+            if (_trackedItems == null) _trackedItems = new HashSet<INotifyPropertyChanged>(new ReferenceComparer());
+            SyncTrackedItems();
+        }
+
+        public void delproptrack()
+        {
+            if (_trackedItems == null) return;
+            foreach (var item in _trackedItems) item.PropertyChanged -= TrackedItem_PropertyChanged;
+            _trackedItems = null;
+        }
+
+        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        {
+            if (_trackedItems != null) SyncTrackedItems();
+            base.OnCollectionChanged(e);
+        }
+
+        private void SyncTrackedItems()
+        {
+            var current = new HashSet<INotifyPropertyChanged>(Items.OfType<INotifyPropertyChanged>(), new ReferenceComparer());
+            foreach (var gone in _trackedItems.Where(i => !current.Contains(i)).ToList())
+            {
+                gone.PropertyChanged -= TrackedItem_PropertyChanged;
+                _trackedItems.Remove(gone);
+            }
+            foreach (var item in current)
+            {
+                if (_trackedItems.Add(item)) item.PropertyChanged += TrackedItem_PropertyChanged;
+            }
+        }
+
+        private void TrackedItem_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            PropertyOfCollectionChanged?.Invoke(sender, e);
+        }
+
+        private class ReferenceComparer : IEqualityComparer<INotifyPropertyChanged>
+        {
+            public bool Equals(INotifyPropertyChanged x, INotifyPropertyChanged y) => ReferenceEquals(x, y);
+
+            public int GetHashCode(INotifyPropertyChanged obj) => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(obj);
         }
 
         /// <summary>

@@ -222,10 +222,10 @@ namespace norririo.resources
         /// <summary>
         /// Wind in m/s ("+1,2", "-0.4"); an empty text gives null.
         /// </summary>
-        public static double? WindToValue(string value)
+        public static decimal? WindToValue(string value)
         {
             if (string.IsNullOrWhiteSpace(value)) return null;
-            return ParseNumber(value);
+            return decimal.Parse(value.Trim().Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -237,6 +237,11 @@ namespace norririo.resources
             if (wind == null) return "";
             double rounded = Math.Ceiling(Math.Round(wind.Value * 10, 6)) / 10;
             return rounded.ToString(withSign ? "+0.0;-0.0;0.0" : "0.0", CultureInfo.CurrentCulture);
+        }
+
+        public static string FormatWind(decimal? wind, bool withSign = true)
+        {
+            return FormatWind((double?)wind, withSign);
         }
 
         private static double ParseNumber(string value)
@@ -252,7 +257,7 @@ namespace norririo.resources
         /// <summary>
         /// 1 gives "a" (or "A" with upperCase), 26 "z", 27 "aa": the letter of a group.
         /// </summary>
-        public static string Number2String(double number, bool upperCase = false)
+        public static string Number2String(this double number, bool upperCase = false)
         {
             int n = (int)number;
             string text = "";
@@ -265,7 +270,12 @@ namespace norririo.resources
             return text;
         }
 
-        public static string NumberToRoman(int number)
+        public static string Number2String(this int number, bool upperCase = false)
+        {
+            return Number2String((double)number, upperCase);
+        }
+
+        public static string NumberToRoman(this int number)
         {
             if (number <= 0) return number.ToString();
             int[] values = { 1000, 900, 500, 400, 100, 90, 50, 40, 10, 9, 5, 4, 1 };
@@ -286,7 +296,7 @@ namespace norririo.resources
         /// International printouts show "12 MAY 2024", others the short date of the current
         /// culture; withDayOfWeek puts the day name first.
         /// </summary>
-        public static string ConvertInternationalDate(DateTime date, bool international, bool withDayOfWeek = false)
+        public static string ConvertInternationalDate(this DateTime date, bool international, bool withDayOfWeek = false)
         {
             CultureInfo culture = international ? CultureInfo.InvariantCulture : CultureInfo.CurrentCulture;
             string text = international ? date.ToString("d MMM yyyy", culture).ToUpperInvariant() : date.ToString("d", culture);
@@ -332,7 +342,7 @@ namespace norririo.resources
             return new string(chars);
         }
 
-        public static string ReplaceLastOccurrence(string source, string find, string replace)
+        public static string ReplaceLastOccurrence(this string source, string find, string replace)
         {
             int index = source.LastIndexOf(find, StringComparison.Ordinal);
             if (index < 0) return source;

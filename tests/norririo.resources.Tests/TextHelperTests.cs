@@ -50,7 +50,7 @@ namespace norririo.resources.Tests
             Assert.Equal("7.45", TextHelper.TechResultToString(7.456, "m"));
             Assert.Equal("+2.1", TextHelper.FormatWind(2.03));
             Assert.Equal("-2.0", TextHelper.FormatWind(-2.03));
-            Assert.Equal(-0.4, TextHelper.WindToValue("-0,4"));
+            Assert.Equal(-0.4m, TextHelper.WindToValue("-0,4"));
         }
     }
 }

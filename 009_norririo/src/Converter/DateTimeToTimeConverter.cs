@@ -46,12 +46,12 @@ namespace norririo.Converter
             // "9:30:15".
             if (!timeString.Contains(":"))
             {
-                timeString = timeString.Reverse();
+                timeString = new string(timeString.Reverse().ToArray());
                 timeString = Regex.Replace(timeString, "(.{2})", "$1:");
                 if (!string.IsNullOrEmpty(timeString))
                 {
                     if (timeString.Last() == ':') timeString = timeString.Substring(0, timeString.Length - 1);
-                    timeString = timeString.Reverse();
+                    timeString = new string(timeString.Reverse().ToArray());
                 }
             }
 

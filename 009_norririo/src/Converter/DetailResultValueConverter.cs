@@ -146,15 +146,15 @@ namespace norririo.Converter
             // best value so its displayed wind refreshes.
             if (ShowWind == WindPerformance.Wind)
             {
-                res.Wind = TextHelper.WindToValue(newinput);
+                res.Wind = (decimal?)TextHelper.WindToValue(newinput);
                 if (res?.Entry?.Best != null)
                 {
                     if (res.Value == res.Entry.Best.Value)
                     {
-                        ((Entry)res.Entry).Notify(nameof(Entry.Best));
+                        ((Entry)res.Entry).Notify(nameof(SingleEntry.Best));
                     }
                 }
-                ((Entry)res.Entry).HeatGroup.hasDirtyResults = true;
+                ((SingleEntry)res.Entry).HeatGroup.hasDirtyResults = true;
                 return results;
             }
 

@@ -7,7 +7,7 @@ using norririo.competition;
 using norririo.competition.JsonHelper;
 using norririo.jsondata;
 using norririo.resources;
-using Class = norririo.competition.Class;
+using Class = norririo.jsondata.Class;
 
 namespace norririo.Converter
 {

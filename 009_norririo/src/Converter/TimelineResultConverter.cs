@@ -95,7 +95,7 @@ namespace norririo.Converter
                 resolution = System.Convert.ToInt32(formatStr);
             }
 
-            int time = TextHelper.TimestringToMilliseconds(value.ToString(), ref resolution);
+            int time = (int)TextHelper.TimestringToMilliseconds(value.ToString(), ref resolution);
             // Writes straight into the timeline as a side effect, before the binding itself
             // assigns the returned value.
             timeline.TimeValue = time;

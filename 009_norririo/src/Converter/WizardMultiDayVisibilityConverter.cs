@@ -1,5 +1,4 @@
 using System;
-using norririo.resources.Helper;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
@@ -19,12 +18,12 @@ namespace norririo.Converter
             var day = int.Parse(parameter.ToString());
 
             var temp = values[0];
-            var jei = temp as JsonHelper.JsonEventItem;
+            var jei = temp as competition.JsonHelper.JsonEventItem;
 
             if (jei != null)
             {
                 temp = values[1];
-                var cls = temp as JsonHelper.JsonClassItem;
+                var cls = temp as competition.JsonHelper.JsonClassItem;
 
                 if (cls != null)
                 {

@@ -9,6 +9,7 @@ using norririo.competition.OpenTrack.ExtendedOT;
 using norririo.resources;
 using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
+using BRARETEC.Core.Dispatcher;
 
 namespace norririo.Helpers
 {

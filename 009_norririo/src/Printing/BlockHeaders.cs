@@ -150,7 +150,7 @@ namespace norririo.Printing
                 // default header keeps its own title.
                 if (AlternativeEvaluation != null)
                 {
-                    area.Children.Add(HeaderFooterHelper.getMultiHeaderFinal(this.round, null, null, untilEvent.Order, lastEvent.Order, base.Continue, altEvalHeader: AlternativeEvaluation.Name));
+                    area.Children.Add(HeaderFooterHelper.getMultiHeaderFinal(this.round, null, null, untilEvent.Order, lastEvent.Order, base.Continue, eventname: AlternativeEvaluation.Name));
                 }
                 else
                 {
@@ -162,7 +162,7 @@ namespace norririo.Printing
             {
                 if (AlternativeEvaluation != null)
                 {
-                    area.Children.Add(HeaderFooterHelper.getMultiHeaderFinal(this.round, null, null, -1, -1, base.Continue, altEvalHeader: AlternativeEvaluation.Name));
+                    area.Children.Add(HeaderFooterHelper.getMultiHeaderFinal(this.round, null, null, -1, -1, base.Continue, eventname: AlternativeEvaluation.Name));
                 }
                 else
                 {
@@ -287,7 +287,7 @@ namespace norririo.Printing
             {
                 if (Lpc != null)
                 {
-                    area.Children.Add(HeaderFooterHelper.getMultiHeaderFinal(this.round, this.squad, this.Class, untilEvent.Order, lastEvent.Order, base.Continue, showClassColumn, resolveCategories, altEvalHeader: this.Lpc.AlternativeEvaluation?.Name));
+                    area.Children.Add(HeaderFooterHelper.getMultiHeaderFinal(this.round, this.squad, this.Class, untilEvent.Order, lastEvent.Order, base.Continue, showClassColumn, resolveCategories, eventname: this.Lpc.AlternativeEvaluation?.Name));
                 }
                 else
                 {
@@ -298,7 +298,7 @@ namespace norririo.Printing
             {
                 if (Lpc != null)
                 {
-                    area.Children.Add(HeaderFooterHelper.getMultiHeaderFinal(this.round, this.squad, this.Class, -1, -1, base.Continue, showClassColumn, resolveCategories, altEvalHeader: this.Lpc.AlternativeEvaluation?.Name));
+                    area.Children.Add(HeaderFooterHelper.getMultiHeaderFinal(this.round, this.squad, this.Class, -1, -1, base.Continue, showClassColumn, resolveCategories, eventname: this.Lpc.AlternativeEvaluation?.Name));
                 }
                 else
                 {

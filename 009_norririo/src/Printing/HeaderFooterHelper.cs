@@ -394,9 +394,9 @@ namespace norririo.Printing
                 // A sub-event counts as started once the lowest state across its first round has
                 // reached CALLROOM. With a specific squad, that squad's own round state is used
                 // instead.
-                var subevents = round.Event.Children.Where(sev => sev.Order <= curOrder && (sev.Child.FirstRound.OverallMinimalRoundSquadTimeslotState >= RoundSquadStateEnum.CALLROOM)).ToList();
+                var subevents = round.Event.Children.Where(sev => sev.Order <= curOrder && (sev.Child.FirstRound.OverallMinimalRoundSquadTimeslotState >= RoundState.StartlistOfficial)).ToList();
                 if( squad != null && !squad.IsAll && squad.Squad != null)
-                    subevents = round.Event.Children.Where(sev => sev.Order <= curOrder && (squad.Squad.RoundSquadForRound(sev.Child.FirstRound)?.State >= RoundSquadStateEnum.CALLROOM)).ToList();
+                    subevents = round.Event.Children.Where(sev => sev.Order <= curOrder && (squad.Squad.RoundSquadForRound(sev.Child.FirstRound)?.State >= RoundState.StartlistOfficial)).ToList();
 
                 // The standing is only "final" when every sub-event has started. Otherwise it
                 // shows "started / total".

@@ -40,6 +40,13 @@ namespace norririo.Printing
         /// <summary>
         /// A null container leaves cls unset, so the records header is built without a class.
         /// </summary>
+        /// <summary>
+        /// Records of the whole round, without a class filter.
+        /// </summary>
+        public RecordContentBlock(Round rd, bool before) : this(rd, before, (Printings.PrintContainer)null)
+        {
+        }
+
         public RecordContentBlock(Round rd, bool before, Printings.PrintContainer ptc)
         {
             this.Type = PrintBlockType.Content;

@@ -249,7 +249,7 @@ namespace norririo.Printing
                         {
                             if(options.RecordHeader)
                             {
-                                printBlocks.Add(new RecordContentBlock(round, true, null));
+                                printBlocks.Add(new RecordContentBlock(round, true));
                                 printBlocks.Add(new EmptyBlock(BreakEnum.None, 1));
                             }
                             printBlocks.Add(new MultieventlistHeaderBlock(round, untilEvent, squadItem,options, null, null));
@@ -281,7 +281,7 @@ namespace norririo.Printing
                         }
 
                         //alternevals - must be output for every class!
-                        var containers = getAlternativeMultiPCs(round, aeItem);
+                        var containers = getAlternativeMultiPCs(round, aeItem, options.Points);
                         foreach (var con in containers)
                         {
                             printBlocks.Add(new MultieventlistHeaderBlock(round, untilEvent, squadItem, options, con.Class, con));
@@ -300,7 +300,7 @@ namespace norririo.Printing
                                 printBlocks.Add(new MultiTeamResultlistHeaderBlock(ae, null));
                                 printBlocks.Add(new MultiTeamResultlistContentBlock(ae, options.WithoutDetails, null, options));
 
-                                var aeTeamContainers = getAlternativAeTeamPCs(ae, aeItem);
+                                var aeTeamContainers = getAlternativAeTeamPCs(ae, aeItem, options.Points);
                                 foreach (var con in aeTeamContainers)
                                 {
                                     if (con.AlternativeEvaluationAeTeams.Count() > 0)
@@ -413,7 +413,7 @@ namespace norririo.Printing
                     {
                         if (options.RecordHeader)
                         {
-                            printBlocks.Add(new RecordContentBlock(round, true, null));
+                            printBlocks.Add(new RecordContentBlock(round, true));
                             printBlocks.Add(new EmptyBlock(BreakEnum.None, 1));
                         }
                         printBlocks.Add(new KiLaTeamResultsHeaderBlock(round, untilEvent, squadItem, null, options.ResolveCategories, options.WithoutDetails));

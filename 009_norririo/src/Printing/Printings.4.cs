@@ -68,7 +68,7 @@ namespace norririo.Printing
             if (endurancerounds.Any())
             {
                 var items1 = endurancerounds.Select(r => new RoundItem() { Round = r }).ToList();
-                List<PrintBlock> blocks1 = generateEnduranceResultListBlocks(out lpc, items1, options, endurancerounds.SelectMany(e => e.Classes).Distinct().OrderBy(c => c.Order), enduranceAeItem: enduranceAeItem);
+                List<PrintBlock> blocks1 = generateEnduranceResultListBlocks(out lpc, items1, options, endurancerounds.SelectMany(e => e.Classes).Distinct().OrderBy(c => c.Order), aeItem: enduranceAeItem);
 
                 printBlocks.AddRange(blocks1);
                 // A trailing spacer or page break is dropped before the page break is added, so
@@ -160,12 +160,12 @@ namespace norririo.Printing
                         if (r.Event.IsRelayEvent)
                         {
                             printBlocks.Add(new ResultlistRelayRunHeaderRoundBlock(r, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistRelayRunContentRoundBlock(r, lse, pc, options: options, type: RankType.AlternativeRank, aeType : true));
+                            printBlocks.Add(new ResultlistRelayRunContentRoundBlock(r, lse, pc, options: options, rt: RankType.AlternativeRank, useAlternative: true));
                         }
                         else
                         {
                             printBlocks.Add(new ResultlistSingleRunHeaderRoundBlock(r, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistSingleRunContentRoundBlock(r, lse, pc, options: options, type: RankType.AlternativeRank, aeType: true));
+                            printBlocks.Add(new ResultlistSingleRunContentRoundBlock(r, lse, pc, options: options, rt: RankType.AlternativeRank, useAlternative: true));
                         }
                     }
                     else if (r.Event.Type == EventType.HorizontalJump)
@@ -175,23 +175,23 @@ namespace norririo.Printing
                         if (r.Tries > 6)
                         {
                             printBlocks.Add(new ResultlistHorizontalJumpHighTryCountHeaderBlock(null, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(null, lse, pc, options: options, type: RankType.AlternativeRank, aeType: true));
+                            printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(null, lse, pc, options: options, rt: RankType.AlternativeRank, useAlternative: true));
                         }
                         else
                         {
                             printBlocks.Add(new ResultlistHorizontalJumpHeaderBlock(null, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistHorizontalJumpContentBlock(null, lse, pc, options: options, type: RankType.AlternativeRank, aeType: true));
+                            printBlocks.Add(new ResultlistHorizontalJumpContentBlock(null, lse, pc, options: options, rt: RankType.AlternativeRank, useAlternative: true));
                         }
                     }
                     else if (r.Event.Type == EventType.Throw)
                     {
                         printBlocks.Add(new ResultlistThrowHeaderBlock(null, pc, options.ResolveCategories));
-                        printBlocks.Add(new ResultlistThrowContentBlock(null, lse, pc, options: options, type: RankType.AlternativeRank, aeType: true));
+                        printBlocks.Add(new ResultlistThrowContentBlock(null, lse, pc, options: options, rt: RankType.AlternativeRank, useAlternative: true));
                     }
                     else if (r.Event.Type == EventType.VerticalJump)
                     {
                         printBlocks.Add(new ResultlistVerticalJumpHeaderBlock(null, pc, options.ResolveCategories));
-                        printBlocks.Add(new ResultlistVerticalJumpContentBlock(null, lse, pc, options: options, type: RankType.AlternativeRank, aeType: true));
+                        printBlocks.Add(new ResultlistVerticalJumpContentBlock(null, lse, pc, options: options, rt: RankType.AlternativeRank, useAlternative: true));
                     }
                     // Alternative-evaluation containers get only a header and content block with
                     // seconds/points ranking. The sponsor, record, comment and trailing break
@@ -235,7 +235,7 @@ namespace norririo.Printing
                         if (r.Event.IsRelayEvent)
                         {
                             pbg.Add(new ResultlistRelayRunHeaderRoundBlock(r, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistRelayRunContentRoundBlock(r, lse, pc, options: options, type: rt));
+                            printBlocks.Add(new ResultlistRelayRunContentRoundBlock(r, lse, pc, options: options, rt: rt));
                         }
                         else
                         {
@@ -244,11 +244,11 @@ namespace norririo.Printing
                             {
                                 // Finals are always ranked by the invariant points, ignoring the
                                 // class rank chosen above.
-                                printBlocks.Add(new ResultlistSingleRunContentRoundBlock(r, lse, pc, options: options, type: RankType.RoundRank));
+                                printBlocks.Add(new ResultlistSingleRunContentRoundBlock(r, lse, pc, options: options, rt: RankType.RoundRank));
                             }
                             else
                             {
-                                printBlocks.Add(new ResultlistSingleRunContentRoundBlock(r, lse, pc, options: options, type: rt));
+                                printBlocks.Add(new ResultlistSingleRunContentRoundBlock(r, lse, pc, options: options, rt: rt));
                             }
                         }
 
@@ -287,12 +287,12 @@ namespace norririo.Printing
                             if (r.Tries > 6)
                             {
                                 pbg.Add(new ResultlistHorizontalJumpHighTryCountHeaderBlock(null, pc, options.ResolveCategories));
-                                printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(null, lse, pc, options: options, type: RankType.RoundRank));
+                                printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(null, lse, pc, options: options, rt: RankType.RoundRank));
                             }
                             else
                             {
                                 pbg.Add(new ResultlistHorizontalJumpHeaderBlock(null, pc, options.ResolveCategories));
-                                printBlocks.Add(new ResultlistHorizontalJumpContentBlock(null, lse, pc, options: options, type: RankType.RoundRank));
+                                printBlocks.Add(new ResultlistHorizontalJumpContentBlock(null, lse, pc, options: options, rt: RankType.RoundRank));
                             }
 
                             // Pool merge and drop order is appended only for horizontal jumps and
@@ -302,13 +302,13 @@ namespace norririo.Printing
                         else if (r.Event.Type == EventType.Throw)
                         {
                             pbg.Add(new ResultlistThrowHeaderBlock(null, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistThrowContentBlock(null, lse, pc, options: options, type: RankType.RoundRank));
+                            printBlocks.Add(new ResultlistThrowContentBlock(null, lse, pc, options: options, rt: RankType.RoundRank));
                             if (pc.AppendDropMergeOrder) printBlocks.Add(new PoolMergeDropContentBlock(r));
                         }
                         else if (r.Event.Type == EventType.VerticalJump)
                         {
                             pbg.Add(new ResultlistVerticalJumpHeaderBlock(null, pc, options.ResolveCategories));
-                            printBlocks.Add(new ResultlistVerticalJumpContentBlock(null, lse, pc, options: options, type: RankType.RoundRank));
+                            printBlocks.Add(new ResultlistVerticalJumpContentBlock(null, lse, pc, options: options, rt: RankType.RoundRank));
                         }
                         printBlocks.Add(new ResultlistCommentContentBlock(null, r, pc.Squad, pc.Timeslot));
                     }
@@ -390,20 +390,20 @@ namespace norririo.Printing
                                 {
                                     if (r.Tries > 6)
                                     {
-                                        printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(hg, les, pc, options: options, type: RankType.GroupRank));
+                                        printBlocks.Add(new ResultlistHorizontalJumpHighTryCountContentBlock(hg, les, pc, options: options, rt: RankType.GroupRank));
                                     }
                                     else
                                     {
-                                        printBlocks.Add(new ResultlistHorizontalJumpContentBlock(hg, les, pc, options: options, type: RankType.GroupRank));
+                                        printBlocks.Add(new ResultlistHorizontalJumpContentBlock(hg, les, pc, options: options, rt: RankType.GroupRank));
                                     }
                                 }
                                 else if (r.Event.Type == EventType.Throw)
                                 {
-                                    printBlocks.Add(new ResultlistThrowContentBlock(hg, les, pc, options: options, type: RankType.GroupRank));
+                                    printBlocks.Add(new ResultlistThrowContentBlock(hg, les, pc, options: options, rt: RankType.GroupRank));
                                 }
                                 else if (r.Event.Type == EventType.VerticalJump)
                                 {
-                                    printBlocks.Add(new ResultlistVerticalJumpContentBlock(hg, les, pc, options: options, type: RankType.GroupRank));
+                                    printBlocks.Add(new ResultlistVerticalJumpContentBlock(hg, les, pc, options: options, rt: RankType.GroupRank));
                                 }
                                 printBlocks.Add(new ResultlistCommentContentBlock(hg, null, null, null));
 

@@ -124,7 +124,7 @@ namespace norririo.Printing
           && entries.Any()
           && !entries.All(e => e.HeatGroup == null))
         {
-          RecordContentBlock recordContentBlock = new RecordContentBlock(r, headerOnly: true);
+          RecordContentBlock recordContentBlock = new RecordContentBlock(r, true);
           printBlocks.Add(recordContentBlock);
           // Landscape applies only when every selected round is a high jump, so a mixed selection
           // always prints portrait even with the option set.
@@ -444,7 +444,7 @@ namespace norririo.Printing
       RenderObject headerRender = HeaderFooterHelper.getPortraitHeader(comp,
         NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:results").ToUpper(), true);
       // The footer for this page omits the print date and carries the QR code instead.
-      RenderObject footerRender = HeaderFooterHelper.getPortraitFooter(comp, printDate: false, printQrCode: true);
+      RenderObject footerRender = HeaderFooterHelper.getPortraitFooter(comp);
 
       List<PrintBlock> printBlocks = new List<PrintBlock>();
       printBlocks.Add(new ResultQR.ResultQRContentBlock(comp));

@@ -63,7 +63,7 @@ namespace norririo.Printing
             table.Cols[5].Width = new Unit(2, UnitTypeEnum.Centimeter);
 
             // Set Style for the row
-            this.SetBorderLinings(table.Rows[0]);
+            PrintBlock.SetBorderLinings(table.Rows[0]);
 
             // Fill in the Headers
             table.Cells[0, 0].RenderObject = new RenderText(LocExtension.GetLocalizedValue<string>("norririo.resources:printing:time", null, null), boldFont);

@@ -125,11 +125,11 @@ namespace norririo.UI
                 {
                     if (oldRelay != null)
                     {
-                        oldRelay.RelayMembers.PropertyChanged -= RelayMembers_PropertyChanged;
+                        ((System.ComponentModel.INotifyPropertyChanged)oldRelay.RelayMembers).PropertyChanged -= RelayMembers_PropertyChanged;
                     }
                     if (value != null)
                     {
-                        value.RelayMembers.PropertyChanged += RelayMembers_PropertyChanged;
+                        ((System.ComponentModel.INotifyPropertyChanged)value.RelayMembers).PropertyChanged += RelayMembers_PropertyChanged;
                     }
                     CheckMembersCount();
                     Notify(nameof(Name));
@@ -154,7 +154,7 @@ namespace norririo.UI
         {
             if (Entry != null)
             {
-                Entry.RelayMembers.PropertyChanged -= RelayMembers_PropertyChanged;
+                ((System.ComponentModel.INotifyPropertyChanged)Entry.RelayMembers).PropertyChanged -= RelayMembers_PropertyChanged;
             }
         }
         private bool _wrongmembercount;

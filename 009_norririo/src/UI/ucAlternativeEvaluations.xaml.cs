@@ -11,6 +11,7 @@ using norririo.competition.Helper;
 using norririo.jsondata;
 using GongSolutions.Wpf.DragDrop;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 using Class = norririo.competition.Class;
 
 namespace norririo.UI

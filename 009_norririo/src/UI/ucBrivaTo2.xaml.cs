@@ -15,6 +15,7 @@ using norririo.resources.Dto.LiveResultsLink;
 using norririo.resources.Helper;
 using norririo.UI.Helper;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 
 namespace norririo.UI
@@ -98,7 +99,7 @@ namespace norririo.UI
                 if (cb_FilterLocalHeats.IsChecked.Value)
                 {
                     // startbereit oder bereit
-                    if (hg.State < HeatState.Marshalled || hg.State > HeatState.Ready) return false;
+                    if (hg.State < HeatgroupState.StartlistOfficial || hg.State > HeatgroupState.InProgress) return false;
                 }
             }
 

@@ -324,7 +324,7 @@ namespace norririo.UI
                 heatDataContext.RoundSquadState = RoundState.InProgress;
             }
 
-            await this.NetworkApp.SendDataAsync(heatDataContext.Round.GetRoundDataForNetwork(timeslot: heatDataContext.Timeslot, squad: heatDataContext.Squad)).ConfigureAwait(false);
+            await this.NetworkApp.SendDataAsync(heatDataContext.Round.GetRoundDataForNetwork(ts: heatDataContext.Timeslot, sq: heatDataContext.Squad)).ConfigureAwait(false);
 
         }
 
@@ -461,7 +461,7 @@ namespace norririo.UI
             heatDataContext.RoundSquadState = state;
             // Without a Round the state changes locally but nothing is sent.
             if (heatDataContext.Round != null)
-                await this.NetworkApp.SendDataAsync(heatDataContext.Round.GetRoundDataForNetwork(timeslot: heatDataContext.Timeslot, squad: heatDataContext.Squad)).ConfigureAwait(false);
+                await this.NetworkApp.SendDataAsync(heatDataContext.Round.GetRoundDataForNetwork(ts: heatDataContext.Timeslot, sq: heatDataContext.Squad)).ConfigureAwait(false);
         }
 
         private void border_OnContextMenuOpening(object sender, ContextMenuEventArgs e)

@@ -30,6 +30,9 @@ namespace norririo.UI {
     /// </summary>
     public partial class ucCertificateEditor : ucNorririoBase, INotifyPropertyChanged {
 
+        private PrintFile printFile;
+        private PrintDesign currentDesign;
+
         #region Constructor
         public ucCertificateEditor() {
             if (this.App.CertificatePrintFile != null) {

@@ -467,7 +467,7 @@ namespace norririo.UI
 				// SaveChanges, so linked entries are detached in the same save.
 				comp.DeleteNavigations();
 				this.App.CurrentCompetition.Competitors.Remove(comp);
-				this.App.DataBase.SaveChanges(fire: true);
+				this.App.DataBase.SaveChanges();
 				// The network delete is sent after the local save; ConfigureAwait(false) means
 				// nothing after it may touch the UI, and nothing does.
 				await NetworkApp.SendDataAsync(comp, NetworkChangeHandleType.Delete).ConfigureAwait(false);
@@ -521,7 +521,7 @@ namespace norririo.UI
 			{
 				comp.DeleteNavigations();
 				this.App.CurrentCompetition.Competitors.Remove(comp);
-				this.App.DataBase.SaveChanges(fire: true);
+				this.App.DataBase.SaveChanges();
 				await NetworkApp.SendDataAsync(comp, NetworkChangeHandleType.Delete).ConfigureAwait(false);
 			}
 		}
@@ -572,7 +572,7 @@ namespace norririo.UI
 			{
 				comp.DeleteNavigations();
 				this.App.CurrentCompetition.Competitors.Remove(comp);
-				this.App.DataBase.SaveChanges(fire: true);
+				this.App.DataBase.SaveChanges();
 				await NetworkApp.SendDataAsync(comp, NetworkChangeHandleType.Delete).ConfigureAwait(false);
 			}
 		}

@@ -271,7 +271,7 @@ namespace norririo.UI
             var items = new List<ImageListboxItem>();;
             foreach (string item in App.Settings.LastDatabases)
             {
-                items.Add(new ImageListboxItem(item, "/norririo.resources;component/Resources/32/light/database_global.png"));
+                items.Add(new ImageListboxItem(item, "/norririo.resources;component/Resources/32/light/database_global.png", ImageListboxItem.ValueType.Path));
             }
             // The "other file" entry always sits at the top. It is a FreeText item, and open()
             // checks for it by reference.

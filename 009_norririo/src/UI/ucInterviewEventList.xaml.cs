@@ -164,7 +164,7 @@ namespace norririo.UI
                     {
                         // Relevant keeps states from CONFIRMED (inclusive) up to PRINT2
                         // (exclusive). This relies on the enum's numeric order.
-                        if (hg.RoundSquadState >= RoundSquadState.PRINT2 || hg.RoundSquadState < RoundSquadState.CONFIRMED)
+                        if (hg.RoundSquadState >= RoundState.ResultsOfficial || hg.RoundSquadState < RoundState.InProgress)
                             return false;
                     }
                 }

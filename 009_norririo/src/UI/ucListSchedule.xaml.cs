@@ -307,7 +307,7 @@ namespace norririo.UI
                 ScheduleItem SI = ((FrameworkElement)sender).DataContext as ScheduleItem;
                 if (SI == null) return;
 
-                EditStartlists(SI);
+                EditStartlists(SI as RoundItem);
             }
             catch (Exception ex)
             {
@@ -414,7 +414,7 @@ namespace norririo.UI
 
                 if (si == null) return;
 
-                EditResults(si);
+                EditResults(si as RoundItem);
             }
             catch (Exception ex)
             {
@@ -509,7 +509,7 @@ namespace norririo.UI
                     // later state opens results.
                     if (SI.State <= RoundState.StartlistOfficial)
                     {
-                        EditStartlists(SI);
+                        EditStartlists(SI as RoundItem);
                     }
                     else
                     {

@@ -170,7 +170,7 @@ namespace norririo.UI
             {
                 if (!(((FrameworkElement) sender).DataContext is ScheduleItem si)) return;
 
-                EditStartlists(si);
+                EditStartlists(si as RoundItem);
             }
             catch (Exception ex)
             {

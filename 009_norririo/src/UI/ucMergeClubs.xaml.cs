@@ -45,12 +45,12 @@ namespace norririo.UI {
             }
             // All moved competitors go out in one flush before the club is deleted, so they never
             // point at a removed club.
-            GlobalListener.Instance.NotifyNetwork("this", lcompetitors, handletype: NetworkChangeHandleType.Instance);
+            GlobalListener.Instance.NotifyNetwork("this", lcompetitors, handleType: NetworkChangeHandleType.Instance);
             // The emptied club is removed from the competition, its navigations dropped, and then
             // the deletion is broadcast.
             fromclub.Competition.Clubs.Remove(fromclub);
             fromclub.DeleteNavigations();
-            GlobalListener.Instance.NotifyNetwork("delete", fromclub, handletype: NetworkChangeHandleType.Delete);
+            GlobalListener.Instance.NotifyNetwork("delete", fromclub, handleType: NetworkChangeHandleType.Delete);
         }
 
         private void cmbClubs_SelectionChanged(object sender, SelectionChangedEventArgs e) {

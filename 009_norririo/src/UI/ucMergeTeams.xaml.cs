@@ -124,7 +124,7 @@ namespace norririo.UI
             var srcTeam = cmbTeams.SelectedItem as Competitor;
             // The team picked on the left is left out of the merge-with list; same-team selection
             // is still checked on click.
-            cmbMergeWith.ItemsSource = App.CurrentCompetition?.Teams?.Where(c => c != srcTeam);
+            cmbMergeWith.ItemsSource = App.CurrentCompetition?.Competitors?.Where(c => c.Type == CompetitorType.Team && c != srcTeam);
         }
     }
 }

@@ -239,7 +239,7 @@ namespace norririo.UI
                     return;
                 }
 
-                EditResults(si);
+                EditResults(si as RoundItem);
 
 
             }
@@ -330,7 +330,7 @@ namespace norririo.UI
 
                 // Schedule items are rebuilt because the dialog may have changed rounds or times
                 // of this event.
-                ScheduleProviderHost.ScheduleProvider.SetSchedulerItems();
+                ScheduleProviderHost.ScheduleProvider.SetSchedulerItems(false);
             }
             catch (Exception ex)
             {
@@ -370,7 +370,7 @@ namespace norririo.UI
                     return;
                 }
                
-                EditStartlists(si);
+                EditStartlists(si as RoundItem);
                
 
 

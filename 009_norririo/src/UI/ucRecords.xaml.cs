@@ -22,7 +22,7 @@ using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using DialogResult = System.Windows.Forms.DialogResult;
 using WPFLocalizeExtension.Extensions;
 using Record = norririo.competition.Record;
-using Event = norririo.competition.Event;
+using Event = norririo.jsondata.Event;
 using RecordSubType = Dradetra.Athletics.Enums.RecordSubType;
 using RecordType = Dradetra.Athletics.Enums.RecordType;
 
@@ -644,6 +644,39 @@ namespace norririo.UI {
             }
         }
 
+        /// <summary>
+        /// Reads the first sheet of an Excel file into the preview rows, one cell value per column,
+        /// the same way importCsv fills them from a CSV file.
+        /// </summary>
+        private void importExcel(string filename) {
+            int maxLength = 0;
+            try {
+                using (FileStream fs = File.Open(filename, FileMode.Open, FileAccess.Read)) {
+                    using (var reader = ExcelDataReader.ExcelReaderFactory.CreateReader(fs)) {
+                        while (reader.Read()) {
+                            List<object> content = new List<object>();
+                            for (int i = 0; i < reader.FieldCount; i++) {
+                                content.Add(reader.GetValue(i)?.ToString() ?? "");
+                            }
+                            ImportContent.AddWithoutNotification(content);
+                            if (content.Count > maxLength) {
+                                maxLength = content.Count;
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex) {
+                MessageBox.Show(string.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:import_csv_exception"), ex));
+                return;
+            }
+
+            if (ImportContent.FirstOrDefault() != null) {
+                generateGridColumns(maxLength);
+                ImportContent.SendGuiRefresh();
+            }
+        }
+
         private void btn_importExcel_Click(object sender, RoutedEventArgs e) {
             OpenFileDialog openFileDialog = new OpenFileDialog();
             if (openFileDialog.ShowDialog() != DialogResult.OK) {
@@ -1104,7 +1137,7 @@ namespace norririo.UI {
                     bestValue = double.MaxValue;
                 }
 
-                Competitor bestCompetitor = null;
+                norririo.resources.ExternalInterfaces.InternalFormats.BaseData.Competitor bestCompetitor = null;
                 CompetitorPerformance bestPerf = null;
 
                 foreach (var candidat in candidats) {

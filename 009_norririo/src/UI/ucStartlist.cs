@@ -25,6 +25,7 @@ using norririo.resources.Helper;
 using norririo.UI.Printing;
 using WPFLocalizeExtension.Extensions;
 using BRARETEC;
+using BRARETEC.Core.Dispatcher;
 
 namespace norririo.UI
 {
@@ -342,7 +343,7 @@ namespace norririo.UI
                 // First-round entries stay.
                 if (_rounditem.Round != _rounditem.Round.Event.FirstRound)
                 {
-                    _rounditem.Round.SingleEntries.Remove(hg.RealCompetingSingleEntries.ToList());
+                    _rounditem.Round.SingleEntries.RemoveAll(se => hg.RealCompetingSingleEntries.Contains(se));
                 }
             }
             else if (hg.IsPoolMerged &&
@@ -1180,7 +1181,7 @@ namespace norririo.UI
                 else
                 {
                     var removeList = _entries.Where(ee => ee.Entry.Competitor == origEntryItem.Entry?.Competitor && ee.Entry.Round.Event == origEntryItem.Entry?.Round.Event);
-                    _entries.Remove(removeList);
+                    _entries.RemoveAll(e => removeList.Contains(e));
                 }
             }
         }

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using norririo.competition;
+using norririo.resources;
 
 namespace norririo.UI
 {

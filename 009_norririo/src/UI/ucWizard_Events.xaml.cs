@@ -15,7 +15,7 @@ using Dradetra.Athletics.Enums;
 using norririo.resources.Helper;
 using norririo.UI.Helper;
 using WPFLocalizeExtension.Extensions;
-using Event = norririo.competition.Event;
+using Event = norririo.jsondata.Event;
 
 namespace norririo.UI {
     /// <summary>

@@ -665,7 +665,7 @@ namespace norririo.UI
       {
         if (r is Round r1)
         {
-          r1.EnsureExtraNames();
+          r1.EnsureExtraNames(false);
           var wd = new wdExtraNamesEditor();
           wd.ExtraNames = r1.ExtraNames;
           wd.ShowDialog();

@@ -541,7 +541,7 @@ namespace norririo.UI
                         {
                             // The heights are applied to the heat group and passed on over the
                             // network without a change check.
-                            ls.TransferHeights(hg);
+                            ls.TransferHeightsAsync(hg).Wait();
                             hg.LastBrivaToTransfer = ls.LastRemoteChange;
                         }
                         //in sendedStartlist stehen die Heights drin.. daher auch ohne Diffcheck überall verteilen!

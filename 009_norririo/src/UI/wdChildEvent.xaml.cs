@@ -67,7 +67,7 @@ namespace norririo.UI
                             all = ParentEvent.Competition.SingleEvents.Where(se => se.IsKiLaSingleEvent && se.MatchClasses(ParentEvent) > 0);
                         }
                         else
-                        if( ParentEvent.Type.IsKiLaMultiEvent(ParentEvent.EvaluationType))
+                        if( competition.Helper.EventAndEvaluationTypeHelper.IsKiLaMultiEvent(ParentEvent.Type, ParentEvent.EvaluationType))
                         {
                             all = ParentEvent.Competition.SingleEvents.Where(se => se.IsKiLaSingleCompetitorEvent && se.MatchClasses(ParentEvent) > 0);
                         }

@@ -1428,10 +1428,10 @@ namespace norririo.UI
                         sI.State = RoundState.None;
                     else
                     {
-                        if (sI.HeatGroups.Any() && sI.SingleEntries.Any(se => se.HeatGroup != null))
+                        if (sI is RoundItem rI && rI.HeatGroups.Any() && rI.SingleEntries.Any(se => se.HeatGroup != null))
                         {
                             sI.State = RoundState.StartlistSet;
-                            foreach (var hG in sI.HeatGroups)
+                            foreach (var hG in ((RoundItem)sI).HeatGroups)
                             {
                                 hG.State = HeatgroupState.HeatSet;
                             }

@@ -442,12 +442,12 @@ namespace norririo.UI
 
         private async void ButSave_OnClick(object sender, RoutedEventArgs e)
         {
-            await UcCompetitorDetails.SaveAsync(this);
+            await UcCompetitorDetails.SaveAsync(this, null);
         }
 
         private void ButReset_OnClick(object sender, RoutedEventArgs e)
         {
-            UcCompetitorDetails.Reset(this);
+            UcCompetitorDetails.Reset(this, null);
         }
 
         private void btn_SaveAndClose_Click(object sender, RoutedEventArgs e)

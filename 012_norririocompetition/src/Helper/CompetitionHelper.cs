@@ -15,7 +15,7 @@ namespace norririo.competition.Helper
         /// A date counts as set only if it is more than a year after MinDateTime and before
         /// MaxDateTime, so placeholder minimum and maximum values are treated as unset.
         /// </summary>
-        public static bool IsDated(DateTime d) => d.Date > DateTimeHelper.MinDateTime.Date.AddDays(365) && d.Date < DateTimeHelper.MaxDateTime.Date;
+        public static bool IsDated(this DateTime d) => d.Date > DateTimeHelper.MinDateTime.Date.AddDays(365) && d.Date < DateTimeHelper.MaxDateTime.Date;
 
         public static List<EntityBase> ApplyDatesToRounds([NotNull] this Competition competition, DateTime previousStart, bool showMessage = true)
         {

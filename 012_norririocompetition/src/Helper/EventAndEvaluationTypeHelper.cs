@@ -48,7 +48,7 @@ namespace norririo.competition.Helper
             return IsMultiEventWithoutKiLa(eventType, evaluationType) || eventType.isKilaTeamEvent();
         }
 
-        public static bool IsPossibleSplitAndMergeEvent(EventType eventType, EvaluationType evaluationType)
+        public static bool IsPossibleSplitAndMergeEvent(this EventType eventType, EvaluationType evaluationType)
         {
             // Team events and both KiLa kinds are excluded, so ordinary single and multi-events
             // qualify.

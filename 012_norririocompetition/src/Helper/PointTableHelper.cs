@@ -42,7 +42,7 @@ namespace norririo.competition.Helper
             return IsPerformanceOriented(GetPointTableType(intType));
         }
 
-        public static bool IsPerformanceOriented(Pointtable pointTable)
+        public static bool IsPerformanceOriented(this Pointtable pointTable)
         {
             if (pointTable == null) return false;
             return IsPerformanceOriented(pointTable.intType);

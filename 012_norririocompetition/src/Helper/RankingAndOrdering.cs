@@ -92,7 +92,7 @@ namespace norririo.competition.Helper
         /// The output has two blocks. Ranked entries come first, then unranked ones when
         /// withNonRanked is set. Entries without a HeatGroup are left out of both blocks.
         /// </summary>
-        public static IEnumerable<SingleEntry> GetRanking(RankType rankType, IEnumerable<SingleEntry> entries, Event ev, ResultListComparer rlc, bool withNonRanked = true, bool enableHeatPositionSubSort = false)
+        public static IEnumerable<SingleEntry> GetRanking(RankType rankType, IEnumerable<SingleEntry> entries, Event ev, ResultListComparer rlc = null, bool withNonRanked = true, bool enableHeatPositionSubSort = false)
         {
 
             SingleEntryToRankDelegate toRank;

@@ -89,5 +89,6 @@ namespace norririo.resources.Printing
         public int Ranks { get; set; }
         public bool PrintRegistrationTimeHeader { get; set; }
         public bool PrintCallroomTimeHeader { get; set; }
+        public bool SeedTimingColumn { get; set; }
     }
 }

@@ -7,6 +7,7 @@ using norririo.competition;
 using norririo.Converter;
 using norririo.competition.Helper;
 using norririo.resources;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.OrisPrints.Results
 {
@@ -35,7 +36,7 @@ namespace norririo.OrisPrints.Results
             // GetCurrentLine reads.
             if (LineCount == 0)
             {
-                intermediateTimeValues = heatgroup.IntermediateTimeValuesByOrder.Where(il => il.IntermediateTime.Type != IntermediateTimeTypeEnum.NoTime).ToList();
+                intermediateTimeValues = heatgroup.IntermediateTimeValuesByOrder.Where(il => il.IntermediateTime.Type != IntermediateType.Other).ToList();
                 LineCount = intermediateTimeValues.Count;
                 useTrackingIntermediates = false;
             }

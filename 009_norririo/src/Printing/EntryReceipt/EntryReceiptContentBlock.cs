@@ -45,7 +45,7 @@ namespace norririo.Printing.EntryReceipt
             EntryLogItem elis = entryLogItems[CurrentLineIndex];
 
             rt_Data.Cells[i, 1].RenderObject = PrintHelper.getCompetitorBib(elis.Entry);
-            string isWV = elis.Entry.Type == EntryType.WE ? " (" + Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")" : "";
+            string isWV = elis.Entry.Type == EntryType.WE ? " (" + resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")" : "";
             string fullName = elis.Entry.Competitor.Name + isWV;
             rt_Data.Cells[i, 2].RenderObject = new RenderText(fullName, defaultfont, AlignHorzEnum.Left);
             rt_Data.Cells[i, 3].RenderObject = new RenderText(elis.Entry.Round.Event.NameWithInfo, defaultfont, AlignHorzEnum.Left);
@@ -58,16 +58,16 @@ namespace norririo.Printing.EntryReceipt
             // appended, so more than one can appear together.
             if (elis.Action == EntryLogItem.EntryAction.NewReceipt && elis.IsLate)
             {
-                appendix += Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:late_start_confirmed_short");
+                appendix += resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:late_start_confirmed_short");
             }
             if (elis.Action == EntryLogItem.EntryAction.CancelStart)
             {
-                appendix += Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:start_cancelled");
+                appendix += resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:start_cancelled");
             }
             // A start confirmation is noted only if the entry is still set to start.
             if (elis.Action == EntryLogItem.EntryAction.ConfirmStart && elis.Entry.Start)
             { // im Zurücksetzen gibt es den Entrytyp nicht
-                appendix += Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:start_confirmed");
+                appendix += resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:start_confirmed");
             }
             rt_Data.Cells[i, 7].RenderObject = new RenderText(appendix, defaultfont, AlignHorzEnum.Right);
 

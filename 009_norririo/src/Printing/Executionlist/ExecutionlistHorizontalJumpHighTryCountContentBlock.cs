@@ -123,7 +123,7 @@ namespace norririo.Printing.Executionlist
                 string startText = currentCompetitor?.Competitor.Name;
                 // The check also runs when there is no competitor, because null differs from None;
                 // adding null text to a null name leaves just a space.
-                if (currentCompetitor?.Competitor.Warnings != CompetitionWarningTypes.None)
+                if (currentCompetitor?.Competitor.Warnings != CompetitorWarnings.None)
                 {
                     startText += " " + currentCompetitor?.Competitor.PrintWarningText;
                 }

@@ -320,7 +320,7 @@ namespace norririo.Printing.Executionlist
             }
             if ((ent.PreviousLaneInfringements != null) && ent.PreviousLaneInfringements.Any())
             {
-                fullName += " " + Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:LaneInfringement_WarningCode");
+                fullName += " " + resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:LaneInfringement_WarningCode");
             }
             rt_Data.Cells[i, 2].RenderObject = new RenderText(fullName, boldFont);
 
@@ -356,7 +356,7 @@ namespace norririo.Printing.Executionlist
             // evaluation.
             if (ent.Type == EntryType.WE && ent.Round.Tries < 2)
             {
-                rt_Data.Cells[i, 8].RenderObject = new RenderText(Translation.WithoutEvaluation, AlignHorzEnum.Center);
+                rt_Data.Cells[i, 8].RenderObject = new RenderText(norririo.resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), AlignHorzEnum.Center);
             }
             else
             {

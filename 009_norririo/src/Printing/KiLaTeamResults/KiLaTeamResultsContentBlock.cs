@@ -114,7 +114,7 @@ namespace norririo.Printing.KiLaTeamResults
             var nrSevWithStartedOrInProgressRounds =
                 round.Event.Children.Any(sev =>
                     sev.Child?.FirstRound != null
-                    && sev.Child.FirstRound.OverallMinimalRoundSquadTimeslotState >= SquadState.StartedInCompetition);
+                    && sev.Child.FirstRound.OverallMinimalRoundSquadTimeslotState >= RoundState.InProgress);
 
             AlternativeEvaluationMultiEntry orderedEntry = null;
             MultiEntry mpe;
@@ -261,7 +261,7 @@ namespace norririo.Printing.KiLaTeamResults
 
                     // Disciplines that are missing or not yet started in the entry's squad show
                     // blanks in both rows.
-                    if (se == null || se.Round.GetRoundSquadState(se.Squad) < SquadState.StartedInCompetition)
+                    if (se == null || se.Round.GetRoundSquadState(se.Squad) < RoundState.InProgress)
                     {
                         rt_Data.Cells[cell_idx, i + 1].RenderObject =
                             new RenderText(" ", defaultfont, AlignHorzEnum.Center);
@@ -299,7 +299,7 @@ namespace norririo.Printing.KiLaTeamResults
                     }
 
                     string curenttMpointsString = " ";
-                    if (se.Round.OverallMinimalRoundSquadTimeslotState >= SquadState.StartedInCompetition)
+                    if (se.Round.OverallMinimalRoundSquadTimeslotState >= RoundState.InProgress)
                     {
                         var currentMultiPoint = se.getMultiPoints(mpe, 100);
                         curenttMpointsString = string.Format(IO2D, currentMultiPoint);

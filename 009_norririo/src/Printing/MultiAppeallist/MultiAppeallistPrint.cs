@@ -12,6 +12,7 @@ using norririo.competition.Converter;
 using static norririo.Printing.Printings;
 using WPFLocalizeExtension.Extensions;
 using Dradetra.Athletics.Enums;
+using norririo.competition.Helper;
 using EntryBestsValueConverter = norririo.Converter.EntryBestsValueConverter;
 
 namespace norririo.Printing.MultiAppeallist

@@ -566,6 +566,13 @@ namespace norririo.Printing.OrisPrints
 			this.cls = cls;
 			this.Type = PrintBlockType.Content;
 		}
+		/// <summary>
+		/// Records of the whole round, without a class filter.
+		/// </summary>
+		public OrisRecordContentBlock(Round rd, bool before) : this(rd, before, (Printings.PrintContainer)null)
+		{
+		}
+
 		public OrisRecordContentBlock(Round rd, bool before, Printings.PrintContainer ptc)
 		{
 			this.Type = PrintBlockType.Content;

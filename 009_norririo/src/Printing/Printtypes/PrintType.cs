@@ -115,7 +115,10 @@ namespace norririo.Printing.Printtypes
                     }
                     if (items == null || items.Count == 0)
                     {
-                        items = new List<RoundItem> { new RoundItem { Round = round } };
+                        // The schedule's own item for the whole round is reused, so a round item
+                        // handed in from the schedule can be selected in the From/To boxes.
+                        var whole = CurrentCompetition?.SingleRounds?.FirstOrDefault(ri => ri.Round == round && ri.Squad == null && ri.Timeslot == null);
+                        items = new List<RoundItem> { whole ?? new RoundItem { Round = round } };
                     }
                     cache[round] = items;
                 }

@@ -72,7 +72,7 @@ namespace norririo.Printing.Printtypes
                 if (round == null) return aes;
                 // Only category evaluations with a key are listed, since these are the ones the
                 // result list can split by.
-                round.Event.AlternativeEvaluations.Where(ae=>ae.Type == EvaluationType.Endurance_Event_Competition && Utils.Utils.hasValue(ae.Key)).
+                round.Event.AlternativeEvaluations.Where(ae=>ae.Type == EvaluationType.Endurance_Event_Competition && ae.Key != EvaluationKeyType.FreeEval).
                     ForEach(sq =>
                 {
                     aes.Add(new AlternativeEvaluationItem() { AlternativeEvaluation = sq, IsAll = false, IsNothing = false });

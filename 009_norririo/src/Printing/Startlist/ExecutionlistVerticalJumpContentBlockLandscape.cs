@@ -107,7 +107,7 @@ namespace norririo.Printing.Startlist
                 string competitorname = (competitor as Entry)?.Competitor.Name;
                 // For a null competitor the name is null, so this still writes a single space into
                 // the cell.
-                if (competitor == null || (competitor as Entry)?.Competitor.Warnings != Warning.None)
+                if (competitor == null || (competitor as Entry)?.Competitor.Warnings != CompetitorWarnings.None)
                 {
                     competitorname = competitorname + " " + (competitor as Entry)?.Competitor.PrintWarningText;
                 }

@@ -1,5 +1,6 @@
 using C1.C1Preview;
 using System.Linq;
+using norririo.resources.Printing;
 
 namespace norririo.Printing.Startlist
 {

@@ -6,6 +6,7 @@ using norririo.resources;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
 using WPFLocalizeExtension.Extensions;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.Printing.Startlist
 {
@@ -67,7 +68,7 @@ namespace norririo.Printing.Startlist
             var hasAlternativeEntries = PrintContainer.AlternativeEvaluation != null &&
                                         PrintContainer.AlternativeEvaluationSingleEntries != null &&
                                         PrintContainer.AlternativeEvaluationSingleEntries.Any();
-            var hasNoEntries = ((PrintContainer.Entries == null || PrintContainer.Entries.Count == 0) &&
+            var hasNoEntries = ((PrintContainer.Entries == null || PrintContainer.Entries.Count() == 0) &&
                    !hasAlternativeEntries);
 
             if (hasNoEntries)

@@ -2,6 +2,7 @@ using C1.C1Preview;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.resources.Printing;
+using norririo.Printing.Resultlist;
 
 namespace norririo.Printing.Startlist
 {

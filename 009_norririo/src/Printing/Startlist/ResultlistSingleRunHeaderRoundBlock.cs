@@ -5,6 +5,7 @@ using norririo.competition.Helper;
 using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
+using norririo.Printing.Resultlist;
 
 namespace norririo.Printing.Startlist
 {

@@ -70,7 +70,7 @@ namespace norririo.Printing.Startlist
             {
                 // Ranking is computed once here, so later changes to the entries do not reorder
                 // rows already counted in LineCount.
-                this.orderedEntries = entries.GetRanking(this.rankType, printContainer.Round?.Event).ToList();
+                this.orderedEntries = RankingAndOrdering.GetRanking(this.rankType, entries, printContainer.Round?.Event).ToList();
                 this.LineCount = this.orderedEntries.Count;
             }
 

@@ -203,7 +203,7 @@ namespace norririo.Printing.Teameventlist
 
                             // For rounds whose overall timeslot state is at or below AddedNotLive,
                             // the result and points are blanked with a space.
-                            if (entry.Round.OverallMinimalRoundSquadTimeslotState <= RoundSquadTimeslotTypeEnum.AddedNotLive)
+                            if (entry.Round.OverallMinimalRoundSquadTimeslotState <= RoundState.StartlistSet)
                             {
                                 print = " ";
                                 multvalue = " ";

@@ -512,7 +512,7 @@ namespace norririo.UI.BradaTroConnection
                                 // A failure here is only logged. The import is still reported as
                                 // finished, because the base data has already been saved.
                                 App.CurrentCompetition.UpdateAllEntryValues(foroptimze);
-                                App.DataBase.SaveChangesIfOlder();
+                                App.DataBase.SaveChangesIfOlder(0);
                             }
                             catch (Exception ex)
                             {

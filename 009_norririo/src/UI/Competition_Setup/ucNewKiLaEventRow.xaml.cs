@@ -317,7 +317,7 @@ namespace norririo.UI.Competition_Setup
             if (NetApp != null) DataBaseHost?.CurrentCompetition?.Serie.GenerateAllShortIDs(NetApp.ClientShortNumber);
             DataBaseHost?.DataBase?.SaveChanges(true);
 
-            GlobalListener.Instance.NotifyNetwork(this, changed);
+            GlobalListener.Instance.NotifyNetwork("this", changed);
             SetValue(JsonEventAndEventClassItemProperty, null);
             // RowSaved is raised only when AddSubevent returned a subevent.
             if (s != null)

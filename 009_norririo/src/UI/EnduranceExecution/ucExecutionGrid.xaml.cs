@@ -26,6 +26,7 @@ using norririo.resources.Helper;
 using norririo.UI.EnduranceExecution.LineElements;
 using norririo.UI.Helper;
 using WPFLocalizeExtension.Extensions;
+using norririo.UI.Execution;
 
 namespace norririo.UI.EnduranceExecution
 {

@@ -214,6 +214,45 @@ namespace norririo.UI.EnduranceExecution
         }
 
         /// <summary>
+        /// Imports the first sheet of an Excel file, one trimmed cell value per column, as
+        /// importCsv does for CSV files.
+        /// </summary>
+        /// <param name="filename">The filename.</param>
+        private void importExcel(string filename)
+        {
+            int maxColAmount = 0;
+            try
+            {
+                using (FileStream inputFile = File.Open(filename, FileMode.Open, FileAccess.Read))
+                using (var reader = ExcelDataReader.ExcelReaderFactory.CreateReader(inputFile))
+                {
+                    while (reader.Read())
+                    {
+                        dynamic row = new List<dynamic>();
+                        for (int i = 0; i < reader.FieldCount; i++)
+                        {
+                            row.Add((reader.GetValue(i)?.ToString() ?? "").Trim());
+                        }
+                        ImportContent.AddWithoutNotification(row);
+                        if (row.Count > maxColAmount) maxColAmount = row.Count;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(String.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:import_csv_exception"), ex.ToString()));
+            }
+
+            CurrentFileName = filename;
+
+            if (ImportContent.FirstOrDefault() != null)
+            {
+                generateGridColumns(maxColAmount);
+                ImportContent.SendGuiRefresh();
+            }
+        }
+
+        /// <summary>
         /// Imports the file in either CSV or XLS(x) format
         /// </summary>
         /// <param name="fileName">Name of the file.</param>

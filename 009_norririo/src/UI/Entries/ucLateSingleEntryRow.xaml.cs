@@ -41,7 +41,7 @@ namespace norririo.UI.Entries
                 // Both host lookups use "as", so a host that does not implement the interface
                 // gives null. Only the App cast can throw, and that exception is logged.
                 NotificationHost = Application.Current as INotifitcationHost;
-                DataBaseHost = Application.Current as competition.IDatabaseHost;
+                DataBaseHost = Application.Current as IDatabaseHost;
                 App = (App) Application.Current;
             }
             catch (Exception exp)

@@ -201,6 +201,45 @@ namespace norririo.UI.Files
             }
         }
 
+        /// <summary>
+        /// Reads the first sheet of a spreadsheet into the import grid, one trimmed cell value per
+        /// column, the same way importCsv fills it from a CSV file.
+        /// </summary>
+        private void importExcel(string filename)
+        {
+            int maxListCount = 0;
+            try
+            {
+                using (var fs = System.IO.File.Open(filename, FileMode.Open, FileAccess.Read))
+                using (var reader = ExcelDataReader.ExcelReaderFactory.CreateReader(fs))
+                {
+                    while (reader.Read())
+                    {
+                        List<Object> lst = new List<object>();
+                        for (int i = 0; i < reader.FieldCount; i++)
+                        {
+                            lst.Add((reader.GetValue(i)?.ToString() ?? "").Trim());
+                        }
+                        this.ImportContent.AddWithoutNotification(lst);
+                        if (lst.Count > maxListCount)
+                        {
+                            maxListCount = lst.Count;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:import_csv_exception"), ex.ToString()));
+            }
+
+            if (this.ImportContent.FirstOrDefault() != null)
+            {
+                this.generateGridColumns(maxListCount);
+                this.ImportContent.SendGuiRefresh(true);
+            }
+        }
+
         private void btn_importExcel_Click(object sender, RoutedEventArgs e)
         {
             // File import is blocked in network mode, and no dialog is shown.

@@ -17,6 +17,7 @@ using norririo.resources.Internationalization;
 using Path = System.IO.Path;
 using Application = System.Windows.Application;
 using MessageBox = System.Windows.MessageBox;
+using Competitor = norririo.competition.Competitor;
 namespace norririo.UI.Helper
 {
     /// <summary>

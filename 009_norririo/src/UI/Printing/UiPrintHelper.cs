@@ -25,13 +25,13 @@ namespace norririo.UI.Printing
             {
                 // Before printing results, a round whose qualifier count is off asks the user: Yes
                 // opens the qualification overview first, No prints anyway, Cancel aborts.
-                if (selectedRound.QualificationStatus.ExecutionStatusFlags != UiHelper.ExecutionStatusFlags.OkExecution)
+                if (selectedRound.QualificationStatus.ExecutionStatusFlags != competition.UiHelper.ExecutionStatusFlags.OkExecution)
 			{
 			    string msg = LocExtension.GetLocalizedValue<string>("norririo.resources:ui:toomuchq_check_dialog_question");
                 string title = LocExtension.GetLocalizedValue<string>("norririo.resources:ui:execution_toomuchq");
                 // Too many qualifiers is the default wording; missing qualifiers swaps in its own
                 // text.
-                if (selectedRound.QualificationStatus.ExecutionStatusFlags == UiHelper.ExecutionStatusFlags.ExecutionWithMissingQualifiers)
+                if (selectedRound.QualificationStatus.ExecutionStatusFlags == competition.UiHelper.ExecutionStatusFlags.ExecutionWithMissingQualifiers)
 				{
 				    msg = LocExtension.GetLocalizedValue<string>("norririo.resources:ui:notEnoughQ_check_dialog_question");
 				    title = LocExtension.GetLocalizedValue<string>("norririo.resources:ui:execution_notenoughq");

@@ -213,7 +213,7 @@ namespace norririo.UI.Entries.Squads
             {
                 foreach (var r in s.Child.Rounds)
                 {
-                    if (s.Child.RemoveSquad(rs.SquadStart, rs.Round.Event, r))
+                    if (s.Child.RemoveSquad(rs.SquadStart, r, ref ret))
                     {
                         ret.Add(r);
                     }

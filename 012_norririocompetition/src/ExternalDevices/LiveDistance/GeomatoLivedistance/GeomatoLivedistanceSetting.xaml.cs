@@ -22,7 +22,7 @@ namespace norririo.competition.ExternalDevices.LiveDistance.GeomatoLivedistance
                 return;
             }
             this._contentLoaded = true;
-            System.Uri resourceLocator = new System.Uri("/norririo.competition;V1.0.70.0742;component/externaldevices/livedistance/geomatolivedistance/geomatolivedistancesetting.xaml", System.UriKind.Relative);
+            System.Uri resourceLocator = new System.Uri("/norririo.competition;component/externaldevices/livedistance/geomatolivedistance/geomatolivedistancesetting.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocator);
         }
     }

@@ -25,7 +25,7 @@ namespace norririo.competition.ExternalDevices.LiveDistance.LaserLynxLivedistanc
                 return;
             }
             this._contentLoaded = true;
-            System.Uri resourceLocator = new System.Uri("/norririo.competition;V1.0.70.0742;component/externaldevices/livedistance/laserlynx/laserlynxlivedistancesetting.xaml", System.UriKind.Relative);
+            System.Uri resourceLocator = new System.Uri("/norririo.competition;component/externaldevices/livedistance/laserlynx/laserlynxlivedistancesetting.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocator);
         }
     }

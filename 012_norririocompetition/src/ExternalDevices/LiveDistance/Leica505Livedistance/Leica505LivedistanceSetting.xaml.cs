@@ -23,7 +23,7 @@ namespace norririo.competition.ExternalDevices.LiveDistance.Leica505Livedistance
                 return;
             }
             this._contentLoaded = true;
-            System.Uri resourceLocator = new System.Uri("/norririo.competition;V1.0.70.0742;component/externaldevices/livedistance/leica505livedistance/leica505livedistancesetting.xaml", System.UriKind.Relative);
+            System.Uri resourceLocator = new System.Uri("/norririo.competition;component/externaldevices/livedistance/leica505livedistance/leica505livedistancesetting.xaml", System.UriKind.Relative);
             System.Windows.Application.LoadComponent(this, resourceLocator);
         }
     }
