@@ -26,7 +26,7 @@ namespace RegistrationManager
     /// The registration manager: settings, licence, registration log, printing, the open database
     /// and the broker connection to the NORRIRIO server.
     /// </summary>
-    public partial class App : Application, IDatabaseHost, norririo.competition.IDatabaseHost, INotifitcationHost, INetworkApp, IPrintHost,
+    public partial class App : Application, norririo.IDatabaseHost, norririo.competition.IDatabaseHost, INotifitcationHost, INetworkApp, IPrintHost,
         ISyncHost, ILicenseHost, ILicenseModuleCheck, INotifyPropertyChanged
     {
         private Competition _currentCompetition;

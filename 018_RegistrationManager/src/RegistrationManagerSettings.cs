@@ -7,7 +7,7 @@ namespace RegistrationManager
     using System.ComponentModel;
     using System.Globalization;
     using System.Runtime.CompilerServices;
-    using norririo.competition.ExternalDevices.Printer.ESCPOSPrinter;
+    using static norririo.competition.ExternalDevices.Printer.ESCPOSPrinter;
     using norririo.Converter;
     using norririo.resources.Enums;
     using Dradetra.Athletics.Enums;

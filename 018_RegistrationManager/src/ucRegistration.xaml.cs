@@ -102,13 +102,13 @@ namespace RegistrationManager
 
 
         private App _app;
-        IDatabaseHost DataBaseHost;
+        norririo.IDatabaseHost DataBaseHost;
         INotifitcationHost NotifitcationHost;
         private Timer EvalTimer;
 
         public ucRegistration()
         {
-            DataBaseHost = Application.Current as IDatabaseHost;
+            DataBaseHost = Application.Current as norririo.IDatabaseHost;
             NotifitcationHost = Application.Current as INotifitcationHost;
             _app = Application.Current as App;
             Behaviour = _app?.Settings.Behaviour;
@@ -770,14 +770,14 @@ namespace RegistrationManager
             var me = entry as MultiEntry;
             if (me != null)
             {
-                me.SetStartFlag(true, EntryEditor.RegCom);
+                me.SetStartFlag(true, EntryEditor.RegistrationManager);
             }
             else
             {
                 var se = entry as SingleEntry;
                 if (se != null)
                 {
-                    se.SetStartFlag(true, EntryEditor.RegCom);
+                    se.SetStartFlag(true, EntryEditor.RegistrationManager);
 
                     if (se.Round.Event.IsTripleJump && Behaviour.CheckTripleJumpBoard &&
                         se.TripleJumpBoardDistance == TripleJumpBoardDistance.Unknown)
@@ -821,7 +821,7 @@ namespace RegistrationManager
             var me = eli.Entry as MultiEntry;
             if (me != null)
             {
-                me.SetStartFlag(false, EntryEditor.RegCom);
+                me.SetStartFlag(false, EntryEditor.RegistrationManager);
             }
             else
             {
@@ -829,7 +829,7 @@ namespace RegistrationManager
 
                 if (se != null)
                 {
-                    se.SetStartFlag(false, EntryEditor.RegCom);
+                    se.SetStartFlag(false, EntryEditor.RegistrationManager);
                 }
             }
 

@@ -91,6 +91,8 @@ namespace norririo.UI {
 			// Empty or null search text shows every event.
 			if (string.IsNullOrEmpty(SearchText))
 				return true;
+			if (SearchLogic != null)
+				return SearchLogic(item, SearchText);
 			string[] qrys = SearchText.Split(' ');
 
 			if (qrys.Length <= 1) {
