@@ -63,11 +63,11 @@ namespace norririo.liveboard
         void ShowAfterTry(AthleteTechnicalData data);
         void ShowBeforeTry(AthleteTechnicalData data, bool isAfter);
         void ShowName(Entry entry);
-        void ShowNameEntry(Entry entry, bool useRelay);
+        void ShowNameEntry(Entry entry, bool useRelay = false);
         void ShowResult(Entry entry);
-        void ShowResult(Round round, LiveEntrySelectionHelper lesh, Class classOnly, Subevent untilEvent, bool showPoints);
-        void ShowNameVictory(Round round, LiveEntrySelectionHelper lesh, Class classOnly);
-        void ShowVictoryTitle(Round round, LiveEntrySelectionHelper lesh, Class classOnly);
+        void ShowResult(Round round, LiveEntrySelectionHelper lesh, Class classOnly, Subevent untilEvent, bool showPoints = false);
+        void ShowNameVictory(Round round, LiveEntrySelectionHelper lesh, Class classOnly = null);
+        void ShowVictoryTitle(Round round, LiveEntrySelectionHelper lesh, Class classOnly = null);
         void ShowEventTitle(Round round);
         void ShowEventTitle(HeatGroup hg);
         void ShowCard(Entry entry, CardType card);

@@ -16,6 +16,8 @@ using norririo.competition;
 using norririo.competition.Events;
 using norririo.competition.Helper;
 using norririo.jsondata;
+using Class = norririo.competition.Class;
+using Event = norririo.competition.Event;
 using norririo.liveboard.LiveBoardData;
 using norririo.resources;
 using norririo.resources.Controls;
@@ -460,8 +462,8 @@ namespace norririo.liveboard
             switch (forceType)
             {
                 case LiveDataType.Unknown:
-                    if (hg.State >= RoundStates.FirstCheckSubmitted
-                        || hg.RoundSquadState >= NorririoCommunication.SquadStates.Uploaded)
+                    if (hg.State >= HeatgroupState.InProgress
+                        || hg.RoundSquadState >= RoundState.InProgress)
                     {
                         GenerateLiveResultlist();
                     }
@@ -1030,7 +1032,7 @@ namespace norririo.liveboard
             SubEvents.Add(evt.Children.OrderBy(se => se.Order));
             // Defaults to the last sub-event whose first round is at least Finalized, otherwise to
             // the first sub-event.
-            var lastCompletedSubEvent = SubEvents.LastOrDefault(se => se.Child.FirstRound.State >= RoundStates.Finalized);
+            var lastCompletedSubEvent = SubEvents.LastOrDefault(se => se.Child.FirstRound.State >= RoundState.ResultsOfficial);
 
             if (lastCompletedSubEvent != null)
             {
@@ -1042,7 +1044,7 @@ namespace norririo.liveboard
             }
 
             var lastFinishedRound =
-                evt.GetRoundsOrdered().LastOrDefault(r => r.State >= RoundStates.EvaluationCompleted);
+                evt.GetRoundsOrdered().LastOrDefault(r => r.State >= RoundState.Finished);
 
             if (lastFinishedRound != null)
             {

@@ -18,7 +18,7 @@ namespace norririo.liveboard
     public class SelectableSchedulerItem : INotifyPropertyChanged
     {
         private bool _selected;
-        private RoundItem _roundItem;
+        private ScheduleItem _roundItem;
 
 
         public bool Selected
@@ -30,7 +30,7 @@ namespace norririo.liveboard
                 OnPropertyChanged(nameof(Selected));
             }
         }
-        public RoundItem RoundItem
+        public ScheduleItem RoundItem
         {
             get { return _roundItem; }
             set
@@ -65,7 +65,7 @@ namespace norririo.liveboard
             }
         }
 
-        public SelectableSchedulerItem(RoundItem ri)
+        public SelectableSchedulerItem(ScheduleItem ri)
         {
             RoundItem = ri;
         }

@@ -6,6 +6,7 @@ using norririo.competition;
 using norririo.liveboard.InsertData;
 using norririo.resources;
 using norririo.resources.Helper;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.liveboard
 {

@@ -77,7 +77,7 @@ namespace norririo.liveboard
             InitializeComponent();
             app.CurrentCompetitionChanged += LbApp_CurrentCompetitionChanged;
             app.ScheduleProvider.SchedulerItems.CollectionChanged += SchedulerItems_CollectionChanged;
-            app.ScheduleProvider.SchedulerItems.PropertyChanged += SchedulerItems_PropertyChanged;
+            ((INotifyPropertyChanged)app.ScheduleProvider.SchedulerItems).PropertyChanged += SchedulerItems_PropertyChanged;
             app.PropertyChanged += App_PropertyChanged;
         }
 

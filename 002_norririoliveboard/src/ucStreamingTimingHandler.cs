@@ -246,7 +246,7 @@ namespace norririo.liveboard
         this.SetCurrentValue(Record1ValueProperty, null);
         this.SetCurrentValue(Record2Property, null);
         this.SetCurrentValue(Record2ValueProperty, null);
-        var recFrances = this.HG.Round.GetRecordsList(this.HG.StartDateTime);
+        var recFrances = this.HG.Round.GetRecordsList(this.HG.StartDateTime, RecordTrackCaller.GfxTime);
         // At most two records are shown, one per distinct code, taking the first record of each
         // code in list order. Three records coded A, A, B give Record1 = first A and Record2 = B.
         var recs = recFrances.DistinctBy(r => r.Code).Take(2).ToList();

@@ -275,7 +275,7 @@ namespace norririo.liveboard
 
 				// At most two records are shown, the first per record code, e.g. codes WR, WR, ER
 				// give WR and ER. The first fills Record1, the second Record2.
-				var lRecords = HG.Round.GetRecordsList(HG.StartDateTime).DistinctBy(r=>r.Code).Take(2).ToList();
+				var lRecords = HG.Round.GetRecordsList(HG.StartDateTime, RecordTrackCaller.GfxTime).DistinctBy(r=>r.Code).Take(2).ToList();
 				for (int i = 0; i < lRecords.Count; i++)
 				{
 					var record = lRecords[i];

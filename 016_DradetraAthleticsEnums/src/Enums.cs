@@ -211,7 +211,12 @@ namespace Dradetra.Athletics.Enums
         Round,
         km,
         Mixed,
-        Other
+        Other,
+        // Split points of the timing client's live intermediates: two-lap split, one- and
+        // two-lap split, start of the finish straight (no split).
+        TwoLapTime,
+        BothTimes,
+        StraightStartTime
     }
 
     public enum NationPrintout

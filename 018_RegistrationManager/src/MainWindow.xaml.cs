@@ -102,7 +102,7 @@ namespace RegistrationManager
     private async void SearchEntryFound(Entry entry)
     {
       app.RegLog.LogEntrySearch(entry, false);
-      await ucreg.SetEntry(entry);
+      await ucreg.SetEntry(entry, true);
     }
 
     private void Ucreg_EntryEdited(EntryLogItem eli)
@@ -130,17 +130,17 @@ namespace RegistrationManager
       switch (eli.Action)
       {
         case EntryLogItem.EntryAction.NONE:
-        case EntryLogItem.EntryAction.UPDATE_MANUALLY:
-        case EntryLogItem.EntryAction.NEW:
+        case EntryLogItem.EntryAction.NewReceipt:
+        case EntryLogItem.EntryAction.LateSubmit:
           addToEntryLog = false;
           break;
 
-        case EntryLogItem.EntryAction.CANCEL:
-        case EntryLogItem.EntryAction.UPDATE:
+        case EntryLogItem.EntryAction.CancelStart:
+        case EntryLogItem.EntryAction.ConfirmStart:
           addToEntryLog = true;
           break;
 
-        case EntryLogItem.EntryAction.UPDATE_DUPLICATE:
+        case EntryLogItem.EntryAction.RelayMembersChanged:
           // A duplicate update is added only when the log does not already hold this entry. If it
           // is already there, the earlier item stays unchanged.
           var dups = EntryLog.Where(e => e.Entry == eli.Entry).ToList();

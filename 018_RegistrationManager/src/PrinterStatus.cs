@@ -9,5 +9,7 @@ namespace RegistrationManager
         Disabled,
         DeviceNotFound,
         UnknownError,
+        PrinterOffline,
+        PrinterPaperShortage,
     }
 }

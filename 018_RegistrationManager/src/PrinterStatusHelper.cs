@@ -7,7 +7,7 @@ namespace RegistrationManager
     /// </summary>
     public static bool IsError(this PrinterStatus status)
     {
-      if (status == PrinterStatus.PrinterError ||
+      if (status == PrinterStatus.UnknownError ||
         status == PrinterStatus.PrinterOffline ||
         status == PrinterStatus.PrinterPaperShortage)
       {

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows;
+using norririo;
 using norririo.competition;
 using norririo.competition.Helper;
 using norririo.Converter;
@@ -186,7 +187,7 @@ namespace RegistrationManager
       string compInfo = "";
       if (comp != null)
       {
-        if (comp.Type == CompetitorType.Start)
+        if (comp.Type == CompetitorType.Single)
         {
           newType += "norririo.resources:ui:competitor".GetLocalizedValue<string>();
         }

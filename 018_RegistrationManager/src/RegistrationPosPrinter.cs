@@ -47,25 +47,25 @@ namespace RegistrationManager
 
             switch (eli.Action)
             {
-                case EntryLogItem.EntryAction.ConfirmLateStart:
+                case EntryLogItem.EntryAction.ConfirmStart:
                     // A confirmed start gets a fee receipt only if it is late and a receipt was
                     // requested. On-time confirmations fall through and may still print a card.
                     if (eli.IsLate && eli.PrintReceipt) { status = PrintLateConfirmationFee(eli); }
                     break;
 
-                case EntryLogItem.EntryAction.CreateWaiver:
+                case EntryLogItem.EntryAction.NewReceipt:
                     // A waiver is printed through the list overload as a one-item log. That path
                     // ignores PrintReceipt and the item's PrintCopy flag.
                     status = PrintEntryLog(new List<EntryLogItem>() { eli });
                     break;
 
-                case EntryLogItem.EntryAction.SubmitEntry:
+                case EntryLogItem.EntryAction.LateSubmit:
                     status = PrintLateSubmit(eli);
                     break;
 
-                case EntryLogItem.EntryAction.ConfirmStart:
                 case EntryLogItem.EntryAction.CancelStart:
-                case EntryLogItem.EntryAction.DeleteWaiver:
+                case EntryLogItem.EntryAction.RelayMembersChanged:
+                case EntryLogItem.EntryAction.NONE:
                     // These actions print nothing on their own, but they still reach the
                     // registration-card step below.
                     break;
@@ -359,7 +359,7 @@ namespace RegistrationManager
             if (entry.Competitor.Type == CompetitorType.Relay)
             {
                 string name = entry.Competitor.Name;
-                string extraInfo = entry.Type == EntryType.NoEvaluation ? " (" + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")" : "";
+                string extraInfo = entry.Type == EntryType.WE ? " (" + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")" : "";
                 string classNameWithInfo = entry.Round?.Event?.NameWithInfo + " - " + entry.Class?.Short;
                 Printer.PrintLeftLine(name);
 
@@ -408,7 +408,7 @@ namespace RegistrationManager
                 string bib = pSettings.PrintBib ? "[" + entry.Competitor?.Bib + "]   " : "";
                 string name = entry.Competitor.NameSeperated;
                 string club = pSettings.PrintClub ? " (" + entry.Competitor?.Club?.Name + ")" : "";
-                string extraInfo = entry.Type == EntryType.NoEvaluation ? " (" + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")" : "";
+                string extraInfo = entry.Type == EntryType.WE ? " (" + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")" : "";
                 string classNameWithInfo = entry.Round?.Event?.NameWithInfo + " - " + entry?.Class?.Short;
                 Printer.PrintLeftLine(bib + name + club);
 
@@ -574,7 +574,7 @@ namespace RegistrationManager
                         if (pi.Competitor != lastCompetitor)
                         {
                             Printer.FeedLines(1);
-                            if (pi.Competitor.Type == CompetitorType.Individual)
+                            if (pi.Competitor.Type == CompetitorType.Single)
                             {
                                 string bib = pSettings.PrintBib ? "[" + pi.Competitor?.Bib + "]   " : "";
                                 string name = pi.Competitor.NameSeperated;
@@ -594,10 +594,10 @@ namespace RegistrationManager
                             case PaymentItem.PaymentItemType.EntryFee:
                                 feeName = pi.Entry?.Round?.Event?.NameWithInfo + " - " + pi.Entry?.Class?.Short;
                                 break;
-                            case PaymentItem.PaymentItemType.Custom:
+                            case PaymentItem.PaymentItemType.FeeItemCompetitor:
                                 feeName = pi.ItemText;
                                 break;
-                            case PaymentItem.PaymentItemType.ExtraFee:
+                            case PaymentItem.PaymentItemType.FeeItemEntry:
                                 // ExtraFee items must have EntryExtraFee set, or this line throws.
                                 feeName = pi.Entry?.Round?.Event?.NameWithInfo + " - " + pi.Entry?.Class?.Short + " - " + pi.EntryExtraFee.ExtraFee.FeeItem.Name;
                                 break;

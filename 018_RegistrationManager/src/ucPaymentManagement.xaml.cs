@@ -240,7 +240,7 @@ namespace RegistrationManager
 
                 // Entries already queued as an entry fee are skipped, so pressing pay whole club
                 // twice adds no duplicates.
-                if (this.PaymentItems.Any(p => p.Type == PaymentItem.PaymentItemType.Entry && p.Entry == entry))
+                if (this.PaymentItems.Any(p => p.Type == PaymentItem.PaymentItemType.EntryFee && p.Entry == entry))
                 {
                     continue;
                 }
@@ -288,7 +288,7 @@ namespace RegistrationManager
                     var host = Application.Current as IPrintHost;
                     if (host != null)
                     {
-                        host.Printings.printPaymentList(this.CurrentCompetition, itemsToPay, false);
+                        host.Printings.printPaymentList(this.CurrentCompetition, itemsToPay, false, null);
                     }
                 }
                 catch (Exception printExc)

@@ -149,7 +149,7 @@ namespace RegistrationManager
             // For an athlete who belongs to any team, the new-entry dialog may open straight away
             // when the settings allow it.
             if (comp != null &&
-                comp.Type == CompetitorType.Athlete &&
+                comp.Type == CompetitorType.Single &&
                 Behaviour.AllowNewEntry && Behaviour.AutoOpenNewEntryDialogForTeamAthlete &&
                 comp.getCompetitorTeams().Any())
             {
@@ -496,11 +496,11 @@ namespace RegistrationManager
             }
 
             // DNS on any other entry of the same competitor blocks auto-confirm in SetEntry.
-            HasAnyOtherDNS = SelectedCompetitor.Entries.Any(e => e != SelectedEntry && e.State == EntryState.DNS);
+            HasAnyOtherDNS = SelectedCompetitor.Entries.Any(e => e != SelectedEntry && e.State == EntryState.Dns);
 
             var warnings = SelectedCompetitor.Warnings;
             // Only these two warning values count as a red card.
-            HasRedCard = warnings == CompetitorWarnings.Suspension || warnings == CompetitorWarnings.FaultyEntry;
+            HasRedCard = warnings == CompetitorWarnings.RedCard || warnings == CompetitorWarnings.YellowRedCard;
 
         }
 
@@ -548,10 +548,10 @@ namespace RegistrationManager
                 return;
             }
 
-            StartListEditing = (RoundSquadItem.State == RoundState.PublicStartListPrePublished);
+            StartListEditing = (RoundSquadItem.State == RoundState.StartlistSetting);
             // This relies on RoundState values being ordered: every state numerically after
             // PublicStartListPrePublished counts as a set start list.
-            StartlistSet = (int)RoundSquadItem.State > (int)RoundState.PublicStartListPrePublished;
+            StartlistSet = (int)RoundSquadItem.State > (int)RoundState.StartlistSetting;
 
             StartTime = RoundSquadItem.Round.Date + RoundSquadItem.StartTime;
             RegistrationTime = EntryHelper.GetRegistrationDateTime(RoundSquadItem.Round, StartTime);
@@ -706,7 +706,7 @@ namespace RegistrationManager
             }
 
 
-            DataBaseHost?.DataBase.SaveChanges(saveEntityState: false);
+            DataBaseHost?.DataBase.SaveChanges();
         }
 
         /// <summary>
@@ -878,7 +878,7 @@ namespace RegistrationManager
             };
             win.ShowDialog();
 
-            DataBaseHost?.DataBase.SaveChanges(saveEntityState: false);
+            DataBaseHost?.DataBase.SaveChanges();
             List<EntityBase> dataList = new List<EntityBase>();
             dataList.Add(SelectedEntry);
 
@@ -915,7 +915,7 @@ namespace RegistrationManager
 
             // Changes made in the dialog are saved locally, but only a changed order is signalled
             // as an edit.
-            DataBaseHost?.DataBase.SaveChanges(saveEntityState: false);
+            DataBaseHost?.DataBase.SaveChanges();
 
             if (wdRelayMembers.GetOrderChanged())
             {
@@ -1061,7 +1061,7 @@ namespace RegistrationManager
 
             // Saving and sending happen only after the limit check has passed or been accepted, or
             // when the class has no minimum.
-            DataBaseHost?.DataBase.SaveChanges(saveEntityState: false);
+            DataBaseHost?.DataBase.SaveChanges();
             await _app.SendDataAsync(oiles);
         }
 
@@ -1074,7 +1074,7 @@ namespace RegistrationManager
             {
                 if (SelectedEntry != null)
                 {
-                    await _app.SendDataAsync(SelectedEntry, NetworkChangeHandleType.Edit);
+                    await _app.SendDataAsync(SelectedEntry, NetworkChangeHandleType.Instance);
                 }
             }
         }
@@ -1087,7 +1087,7 @@ namespace RegistrationManager
             {
                 if (SelectedEntry != null)
                 {
-                    await _app.SendDataAsync(SelectedEntry, NetworkChangeHandleType.Edit);
+                    await _app.SendDataAsync(SelectedEntry, NetworkChangeHandleType.Instance);
                 }
             }
         }
@@ -1112,8 +1112,8 @@ namespace RegistrationManager
             };
             win.ShowDialog();
 
-            DataBaseHost?.DataBase.SaveChanges(saveEntityState: false);
-            await _app.SendDataAsync(entry, NetworkChangeHandleType.Edit);
+            DataBaseHost?.DataBase.SaveChanges();
+            await _app.SendDataAsync(entry, NetworkChangeHandleType.Instance);
             FocusNextButton();
         }
 

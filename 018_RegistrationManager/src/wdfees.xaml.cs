@@ -153,14 +153,14 @@ namespace RegistrationManager
 
             switch (eli.Action)
             {
-                case EntryLogItem.EntryAction.Confirmation:
+                case EntryLogItem.EntryAction.ConfirmStart:
                     // A late confirmation has no registration card, so the option is both cleared
                     // and disabled in the UI.
                     Fee = Settings.Behaviour.LateConfirmationFee;
                     PrintRegistrationCard = false;
                     CanPrintRegistrationCard = false;
                     break;
-                case EntryLogItem.EntryAction.Registration:
+                case EntryLogItem.EntryAction.LateSubmit:
                     Fee = Settings.Behaviour.EntryFee;
                     // A registration starts from the configured default, and the operator may
                     // still change it because the checkbox stays enabled.

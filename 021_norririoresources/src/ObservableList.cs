@@ -68,6 +68,14 @@ namespace norririo.resources
             AddRange(items);
         }
 
+        /// <summary>
+        /// Removes each of the given items.
+        /// </summary>
+        public void Remove(IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList()) Remove(item);
+        }
+
         public void AddRange(IEnumerable<T> items)
         {
             foreach (var item in items.ToList()) Add(item);

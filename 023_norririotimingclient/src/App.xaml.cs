@@ -23,6 +23,7 @@ using norririo.competition.ExternalDevices.ReactionFile;
 using norririo.competition.ExternalDevices.SerialAdapter;
 using norririo.resources;
 using norririo.resources.Controls;
+using norririo.resources.DeviceInterfaces;
 using norririo.SmallControls;
 using norririo.torrazo;
 using norririo.UI.Helper;
@@ -43,6 +44,7 @@ namespace norririo.timingclient
         private List<IReactionFileDevice> _reactionDevices;
         private List<ILivewindDevice> _liveWindDevices;
         private List<ILiveReactionDevice> _liveReactionDevices;
+        private List<ILivedataDevice> _livedataDevices;
         private List<ISerialDevice> _serialDevices;
         private List<ICommunicationDevice> _communicationDevices;
         private List<ICommunicationDevice> _communicationDevicesWithoutDisplayOutputs;
@@ -93,22 +95,23 @@ namespace norririo.timingclient
         #region Devices (set to null to have them collected again from the plugin list)
         private IEnumerable<IExternalHardware> Devices => TimingPlugins?.LicensedPluginList ?? new List<IExternalHardware>();
 
-        public List<ITimingDevice> TimingDevices { get => _timingDevices ?? (_timingDevices = Devices.OfType<ITimingDevice>().ToList()); set => _timingDevices = value; }
-        public List<IReactionFileDevice> ReactionDevices { get => _reactionDevices ?? (_reactionDevices = Devices.OfType<IReactionFileDevice>().ToList()); set => _reactionDevices = value; }
-        public List<ILivewindDevice> LiveWindDevices { get => _liveWindDevices ?? (_liveWindDevices = Devices.OfType<ILivewindDevice>().ToList()); set => _liveWindDevices = value; }
-        public List<ILiveReactionDevice> LiveReactionDevices { get => _liveReactionDevices ?? (_liveReactionDevices = Devices.OfType<ILiveReactionDevice>().ToList()); set => _liveReactionDevices = value; }
-        public List<ISerialDevice> SerialDevices { get => _serialDevices ?? (_serialDevices = Devices.OfType<ISerialDevice>().ToList()); set => _serialDevices = value; }
-        public List<ICommunicationDevice> CommunicationDevices { get => _communicationDevices ?? (_communicationDevices = Devices.OfType<ICommunicationDevice>().ToList()); set => _communicationDevices = value; }
+        public List<ITimingDevice> TimingDevices { get => _timingDevices ?? (_timingDevices = Devices.OfType<ITimingDevice>().ToList()); set { _timingDevices = value; OnPropertyChanged(); } }
+        public List<IReactionFileDevice> ReactionDevices { get => _reactionDevices ?? (_reactionDevices = Devices.OfType<IReactionFileDevice>().ToList()); set { _reactionDevices = value; OnPropertyChanged(); } }
+        public List<ILivewindDevice> LiveWindDevices { get => _liveWindDevices ?? (_liveWindDevices = Devices.OfType<ILivewindDevice>().ToList()); set { _liveWindDevices = value; OnPropertyChanged(); } }
+        public List<ILivedataDevice> LivedataDevices { get => _livedataDevices ?? (_livedataDevices = Devices.OfType<ILivedataDevice>().ToList()); set { _livedataDevices = value; OnPropertyChanged(); } }
+        public List<ILiveReactionDevice> LiveReactionDevices { get => _liveReactionDevices ?? (_liveReactionDevices = Devices.OfType<ILiveReactionDevice>().ToList()); set { _liveReactionDevices = value; OnPropertyChanged(); } }
+        public List<ISerialDevice> SerialDevices { get => _serialDevices ?? (_serialDevices = Devices.OfType<ISerialDevice>().ToList()); set { _serialDevices = value; OnPropertyChanged(); } }
+        public List<ICommunicationDevice> CommunicationDevices { get => _communicationDevices ?? (_communicationDevices = Devices.OfType<ICommunicationDevice>().ToList()); set { _communicationDevices = value; OnPropertyChanged(); } }
         public List<ICommunicationDevice> CommunicationDevicesWithoutDisplayOutputs
         {
             get => _communicationDevicesWithoutDisplayOutputs ?? (_communicationDevicesWithoutDisplayOutputs = CommunicationDevices.Where(d => !(d is IDisplayOutputDevice)).ToList());
-            set => _communicationDevicesWithoutDisplayOutputs = value;
+            set { _communicationDevicesWithoutDisplayOutputs = value; OnPropertyChanged(); }
         }
-        public List<ITimingDisplayOutputDevice> DisplayOutputDevices { get => _displayOutputDevices ?? (_displayOutputDevices = Devices.OfType<ITimingDisplayOutputDevice>().ToList()); set => _displayOutputDevices = value; }
-        public ILivetimeDevice LivetimeDevice { get => _livetimeDevice ?? (_livetimeDevice = Devices.OfType<ILivetimeDevice>().FirstOrDefault()); set => _livetimeDevice = value; }
-        public ILivedataDevice LivedataDevice { get => _livedataDevice ?? (_livedataDevice = Devices.OfType<ILivedataDevice>().FirstOrDefault()); set => _livedataDevice = value; }
-        public ILivewindDevice LivewindDevice { get => _livewindDevice ?? (_livewindDevice = LiveWindDevices.FirstOrDefault()); set => _livewindDevice = value; }
-        public ILiveReactionDevice LiveReactionDevice { get => _liveReactionDevice ?? (_liveReactionDevice = LiveReactionDevices.FirstOrDefault()); set => _liveReactionDevice = value; }
+        public List<ITimingDisplayOutputDevice> DisplayOutputDevices { get => _displayOutputDevices ?? (_displayOutputDevices = Devices.OfType<ITimingDisplayOutputDevice>().ToList()); set { _displayOutputDevices = value; OnPropertyChanged(); } }
+        public ILivetimeDevice LivetimeDevice { get => _livetimeDevice ?? (_livetimeDevice = Devices.OfType<ILivetimeDevice>().FirstOrDefault()); set { _livetimeDevice = value; OnPropertyChanged(); } }
+        public ILivedataDevice LivedataDevice { get => _livedataDevice ?? (_livedataDevice = LivedataDevices.FirstOrDefault()); set { _livedataDevice = value; OnPropertyChanged(); } }
+        public ILivewindDevice LivewindDevice { get => _livewindDevice ?? (_livewindDevice = LiveWindDevices.FirstOrDefault()); set { _livewindDevice = value; OnPropertyChanged(); } }
+        public ILiveReactionDevice LiveReactionDevice { get => _liveReactionDevice ?? (_liveReactionDevice = LiveReactionDevices.FirstOrDefault()); set { _liveReactionDevice = value; OnPropertyChanged(); } }
 
         /// <summary>Every display output can take the time of day; there must be one.</summary>
         public bool CanSetDisplayTimeOfDay => DisplayOutputDevices.Count > 0;
@@ -142,6 +145,7 @@ namespace norririo.timingclient
                 ClientType = NorririoDatagramSenderType.TimingClient
             }) { AllowAutomaticDegrade = Settings.AllowAutomaticNetworkDegrade };
             BrokerClient.BrokerDisconnected += BrokerClient_BrokerDisconnected;
+            BrokerClient.DatabaseUpdate += BrokerClient_DatabaseUpdate;
             Probe = new Probe();
             Probe.Start();
 
@@ -172,6 +176,7 @@ namespace norririo.timingclient
             ReactionDevices = null;
             LiveWindDevices = null;
             LiveReactionDevices = null;
+            LivedataDevices = null;
             SerialDevices = null;
             CommunicationDevices = null;
             CommunicationDevicesWithoutDisplayOutputs = null;
@@ -190,7 +195,6 @@ namespace norririo.timingclient
             DatabaseIsOpen = true;
             CurrentCompetition = DataBase.Serie?.CurrentCompetition ?? DataBase.Serie?.Competitions.FirstOrDefault();
             OnPropertyChanged(nameof(DataBase));
-            DataBaseLoaded?.Invoke();
         }
 
         public void CloseDatabase()
@@ -216,6 +220,13 @@ namespace norririo.timingclient
         }
 
         #region Network
+        /// <summary>The serie the server sent has been written into the open database: show its competition.</summary>
+        private void BrokerClient_DatabaseUpdate(Serie serie)
+        {
+            CurrentCompetition = serie.CurrentCompetition ?? serie.Competitions.FirstOrDefault();
+            DataBaseLoaded?.Invoke();
+        }
+
         public async Task StartUpToLocal(string ip)
         {
             BrokerClient.Owner.ClientName = Settings.Clientname;

@@ -315,7 +315,7 @@ namespace norririo.timingclient
             if (AutomaticExportNeeded) return;
             var relevantHg = heatGroups?.Any(hg =>
                 (hg.Round?.Event != null) && (hg.Round.Event.IsRun)
-                                          && ((int)hg.RoundSquadState >= (int)RoundState.StartlistCreated) &&
+                                          && ((int)hg.RoundSquadState >= (int)RoundState.StartlistSet) &&
                                           ((int)hg.RoundSquadState < (int)RoundState.Finished));
             if ((relevantHg != null) && (relevantHg.Value))
             {
@@ -1215,14 +1215,14 @@ namespace norririo.timingclient
                             // second stop after the finish; a correction is not stored as a new
                             // intermediate.
                             bool isIncrementPosible = true;
-                            if (currentInter == null || currentInter.IntermediateTime.Type == IntermediateType.FinishTime)
+                            if (currentInter == null || currentInter.IntermediateTime.Type == IntermediateType.Finish)
                             {
                                 isIncrementPosible = await HandleFinish(data,true);
                             }
 
                             if (currentInter !=null)
                             {
-                                if (currentInter.IntermediateTime.Type != IntermediateType.FinishTime)
+                                if (currentInter.IntermediateTime.Type != IntermediateType.Finish)
                                     LiveSender.IntermediateTime(data, currentInter?.IntermediateTime.Name);
 
                                 if (isIncrementPosible)
@@ -1237,11 +1237,11 @@ namespace norririo.timingclient
 
                                     double one = 0;
                                     double two = 0;
-                                    if (currentInter.IntermediateTime.Type == IntermediateType.OneLapTime || currentInter.IntermediateTime.Type == IntermediateType.BothTimes ||
-                                        currentInter.IntermediateTime.Type == IntermediateType.FinishTime)
+                                    if (currentInter.IntermediateTime.Type == IntermediateType.Round || currentInter.IntermediateTime.Type == IntermediateType.BothTimes ||
+                                        currentInter.IntermediateTime.Type == IntermediateType.Finish)
                                     {
                                         var lastToCalculateOne = intermedates.LastOrDefault(i => (
-                                            i.IntermediateTime.Type == IntermediateType.OneLapTime ||
+                                            i.IntermediateTime.Type == IntermediateType.Round ||
                                             i.IntermediateTime.Type == IntermediateType.BothTimes) && (i.IntermediateTime.Order < currentInter.IntermediateTime.Order));
                                         // A split is only computed when the earlier point already
                                         // has a time; a zero or unset time yields no split.
@@ -1249,7 +1249,7 @@ namespace norririo.timingclient
                                             one = (currentInter.TimeValue - lastToCalculateOne.TimeValue);
                                     }
                                     if (currentInter.IntermediateTime.Type == IntermediateType.TwoLapTime || currentInter.IntermediateTime.Type == IntermediateType.BothTimes ||
-                                        currentInter.IntermediateTime.Type == IntermediateType.FinishTime)
+                                        currentInter.IntermediateTime.Type == IntermediateType.Finish)
                                     {
                                         var lastToCalculateTwo = intermedates.LastOrDefault(i => (
                                             i.IntermediateTime.Type == IntermediateType.TwoLapTime ||
@@ -1777,7 +1777,7 @@ namespace norririo.timingclient
             }
             else if(App.Settings.DisplayTimingAutoSwitchTimeToResults & fromExternalData)
             {
-                if (mainDevice != null && (mainDevice.CurrentContent == TimingDisplayContent.Timing || mainDevice.CurrentContent == TimingDisplayContent.TimingInfo))
+                if (mainDevice != null && mainDevice.CurrentContent == TimingDisplayContent.Timing)
                 {
                     if (!LiveHandler.IsRunning)
                     {
@@ -2396,7 +2396,7 @@ namespace norririo.timingclient
                 if (currentContainer?.CurrentHeatGroup == null)
                     return;
 
-                if (!DirectoryExists(currentContainer.CurrentHeatGroup.Round?.Event?.Competition
+                if (!BRARETEC.FileSystemHelper.DirectoryExists(currentContainer.CurrentHeatGroup.Round?.Event?.Competition
                     ?.PhotoFinishImagesFolderPath))
                 {
                     this.App.Notify(NotificationLevel.Error,
@@ -2504,7 +2504,7 @@ namespace norririo.timingclient
         {
             if (hg == null)
                 return;
-            if ((hg.Round != null) && ((int)hg.RoundSquadState >= (int)RoundState.StartlistCreated) && ((int)hg.RoundSquadState <= (int)RoundState.Finished))
+            if ((hg.Round != null) && ((int)hg.RoundSquadState >= (int)RoundState.StartlistSet) && ((int)hg.RoundSquadState <= (int)RoundState.Finished))
             {
                 if (hg.State != HeatgroupState.InProgress)
                 {
@@ -2533,7 +2533,7 @@ namespace norririo.timingclient
         /// </summary>
         public async Task<bool> CloseHeatIfPossible(HeatGroup hg)
         {
-            if (hg != null && (hg.Round != null) && ((int)hg.RoundSquadState >= (int)RoundState.StartlistCreated) && ((int)hg.RoundSquadState <= (int)RoundState.Finished))
+            if (hg != null && (hg.Round != null) && ((int)hg.RoundSquadState >= (int)RoundState.StartlistSet) && ((int)hg.RoundSquadState <= (int)RoundState.Finished))
             {
                 if (hg.State != HeatgroupState.Finished)
                 {

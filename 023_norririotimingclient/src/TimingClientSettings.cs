@@ -296,8 +296,8 @@ namespace norririo.timingclient
             
             AllowAutomaticNetworkDegrade = true;
             DisableScreenshot = false;
-            UiLanguage = UiLanguage.Deutsch;
-            DefinitionFederation = DefinitionFederation.FIS;
+            UiLanguage = UiLanguage.German;
+            DefinitionFederation = DefinitionFederation.International;
             DisplayLanguage = "de";
             Clientname = "";
             // Replaces the list, so all configured devices are dropped. Devices raises no change

@@ -20,6 +20,7 @@ using norririo.competition.ExternalDevices.VideoOutput;
 using norririo.competition.ExternalDevices.SerialAdapter;
 using norririo.resources;
 using norririo.resources.Controls;
+using norririo.resources.DeviceInterfaces;
 using norririo.SmallControls;
 using norririo.torrazo;
 using norririo.UI.Helper;
@@ -72,7 +73,8 @@ namespace norririo.technicalclient
         /// <summary>Takes the remote commands of NORRIRIO and sends it the current competitor.</summary>
         public ExternalCommunicationServer ExCom { get; private set; }
 
-        public TechnicalClient TechnicalClientWindow => MainWindow as TechnicalClient;
+        /// <summary>The main window, kept here because ExCom reads it off the UI thread (Application.MainWindow may not be read there).</summary>
+        public TechnicalClient TechnicalClientWindow { get; private set; }
 
         public Competition CurrentCompetition
         {
@@ -90,17 +92,17 @@ namespace norririo.technicalclient
         #region Devices (set to null to have them collected again from the plugin list)
         private IEnumerable<IExternalHardware> Devices => DevicePlugins?.LicensedPluginList ?? new List<IExternalHardware>();
 
-        public List<ISerialDevice> SerialDevices { get => _serialDevices ?? (_serialDevices = Devices.OfType<ISerialDevice>().ToList()); set => _serialDevices = value; }
-        public List<ICommunicationDevice> CommunicationDevices { get => _communicationDevices ?? (_communicationDevices = Devices.OfType<ICommunicationDevice>().ToList()); set => _communicationDevices = value; }
+        public List<ISerialDevice> SerialDevices { get => _serialDevices ?? (_serialDevices = Devices.OfType<ISerialDevice>().ToList()); set { _serialDevices = value; OnPropertyChanged(); } }
+        public List<ICommunicationDevice> CommunicationDevices { get => _communicationDevices ?? (_communicationDevices = Devices.OfType<ICommunicationDevice>().ToList()); set { _communicationDevices = value; OnPropertyChanged(); } }
         public List<ICommunicationDevice> CommunicationDevicesWithoutDisplayOutputs
         {
             get => _communicationDevicesWithoutDisplayOutputs ?? (_communicationDevicesWithoutDisplayOutputs = CommunicationDevices.Where(d => !(d is IDisplayOutputDevice)).ToList());
-            set => _communicationDevicesWithoutDisplayOutputs = value;
+            set { _communicationDevicesWithoutDisplayOutputs = value; OnPropertyChanged(); }
         }
-        public List<ITecDisplayOutputDevice> DisplayOutputDevices { get => _displayOutputDevices ?? (_displayOutputDevices = Devices.OfType<ITecDisplayOutputDevice>().ToList()); set => _displayOutputDevices = value; }
-        public ILivewindDevice LivewindDevice { get => _livewindDevice ?? (_livewindDevice = Devices.OfType<ILivewindDevice>().FirstOrDefault()); set => _livewindDevice = value; }
-        public ILivedistanceDevice LivedistanceDevice { get => _livedistanceDevice ?? (_livedistanceDevice = Devices.OfType<ILivedistanceDevice>().FirstOrDefault()); set => _livedistanceDevice = value; }
-        public IVideoOutputDevice VideoOutputDevice { get => _videoOutputDevice ?? (_videoOutputDevice = Devices.OfType<IVideoOutputDevice>().FirstOrDefault()); set => _videoOutputDevice = value; }
+        public List<ITecDisplayOutputDevice> DisplayOutputDevices { get => _displayOutputDevices ?? (_displayOutputDevices = Devices.OfType<ITecDisplayOutputDevice>().ToList()); set { _displayOutputDevices = value; OnPropertyChanged(); } }
+        public ILivewindDevice LivewindDevice { get => _livewindDevice ?? (_livewindDevice = Devices.OfType<ILivewindDevice>().FirstOrDefault()); set { _livewindDevice = value; OnPropertyChanged(); } }
+        public ILivedistanceDevice LivedistanceDevice { get => _livedistanceDevice ?? (_livedistanceDevice = Devices.OfType<ILivedistanceDevice>().FirstOrDefault()); set { _livedistanceDevice = value; OnPropertyChanged(); } }
+        public IVideoOutputDevice VideoOutputDevice { get => _videoOutputDevice ?? (_videoOutputDevice = Devices.OfType<IVideoOutputDevice>().FirstOrDefault()); set { _videoOutputDevice = value; OnPropertyChanged(); } }
         #endregion
 
         protected override void OnStartup(StartupEventArgs e)
@@ -131,6 +133,7 @@ namespace norririo.technicalclient
                 ClientType = NorririoDatagramSenderType.TechnicalClient
             }) { AllowAutomaticDegrade = Settings.AllowAutomaticNetworkDegrade };
             BrokerClient.BrokerDisconnected += BrokerClient_BrokerDisconnected;
+            BrokerClient.DatabaseUpdate += BrokerClient_DatabaseUpdate;
             Probe = new Probe();
             Probe.Start();
 
@@ -139,7 +142,7 @@ namespace norririo.technicalclient
             ExCom = new ExternalCommunicationServer();
             ExCom.Start();
 
-            MainWindow = new TechnicalClient();
+            MainWindow = TechnicalClientWindow = new TechnicalClient();
             MainWindow.Width = Settings.WindowWidth;
             MainWindow.Height = Settings.WindowHeight;
             MainWindow.WindowState = Settings.WindowState;
@@ -201,6 +204,12 @@ namespace norririo.technicalclient
         }
 
         #region Network
+        /// <summary>The serie the server sent has been written into the open database: show its competition.</summary>
+        private void BrokerClient_DatabaseUpdate(Serie serie)
+        {
+            CurrentCompetition = serie.CurrentCompetition ?? serie.Competitions.FirstOrDefault();
+        }
+
         public async Task StartUpToLocal(string ip)
         {
             BrokerClient.Owner.ClientName = Settings.Clientname;

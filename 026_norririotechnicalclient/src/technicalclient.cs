@@ -732,7 +732,7 @@ namespace norririo.technicalclient
                         return;
                     }
 
-                    if (uc_distanceGui.CurrentCalibrationState == CalibrationState.Point1)
+                    if (uc_distanceGui.CurrentCalibrationState == CalibrationState.FirstPointGiven)
                     {
                         uc_distanceGui.LeftCalibrationpoint.VerticalAngle = data.VerticalAngle;
                         uc_distanceGui.LeftCalibrationpoint.HeightCorrectionType = data.HeightCorrectionType;
@@ -742,7 +742,7 @@ namespace norririo.technicalclient
                         return;
                     }
 
-                    if (uc_distanceGui.CurrentCalibrationState == CalibrationState.Point2)
+                    if (uc_distanceGui.CurrentCalibrationState == CalibrationState.SecondPointGiven)
                     {
                         uc_distanceGui.RightCalibrationPoint.VerticalAngle = data.VerticalAngle;
                         uc_distanceGui.RightCalibrationPoint.HeightCorrectionType = data.HeightCorrectionType;
@@ -752,7 +752,7 @@ namespace norririo.technicalclient
                         return;
                     }
 
-                    if (uc_distanceGui.CurrentCalibrationState == CalibrationState.Point3)
+                    if (uc_distanceGui.CurrentCalibrationState == CalibrationState.TestMeasureDone)
                     {
                         uc_distanceGui.Measurepoint.VerticalAngle = data.VerticalAngle;
                         uc_distanceGui.Measurepoint.HeightCorrectionType = data.HeightCorrectionType;
@@ -994,37 +994,37 @@ namespace norririo.technicalclient
                         switch (CurrentResult.Entry.Round.Event.InternationalShort)
                         {
                             case "JT":
-                                uc_distanceGui.GuiMode = DistanceGuiMode.Javelin;
+                                uc_distanceGui.GuiMode = DistanceGuiMode.JT;
                                 break;
                             case "SP":
-                                uc_distanceGui.GuiMode = DistanceGuiMode.Shotput;
+                                uc_distanceGui.GuiMode = DistanceGuiMode.SP;
                                 break;
                             case "DT":
-                                uc_distanceGui.GuiMode = DistanceGuiMode.Diskus;
+                                uc_distanceGui.GuiMode = DistanceGuiMode.DT;
                                 break;
                             case "HT":
-                                uc_distanceGui.GuiMode = DistanceGuiMode.Hammer;
+                                uc_distanceGui.GuiMode = DistanceGuiMode.HT;
                                 break;
                             case "LJ":
-                                uc_distanceGui.GuiMode = DistanceGuiMode.LongJump;
+                                uc_distanceGui.GuiMode = DistanceGuiMode.LJ;
                                 break;
                             case "TJ":
-                                uc_distanceGui.GuiMode = DistanceGuiMode.TripleJump;
+                                uc_distanceGui.GuiMode = DistanceGuiMode.TJ;
                                 break;
                             case "CT":
-                                uc_distanceGui.GuiMode = DistanceGuiMode.CodeTransponder;
+                                uc_distanceGui.GuiMode = DistanceGuiMode.CT;
                                 break;
                             case "SBA":
                             case "BAL":
                             case "SCH":
-                                uc_distanceGui.GuiMode = DistanceGuiMode.Throw;
+                                uc_distanceGui.GuiMode = DistanceGuiMode.BALL;
                                 break;
                         }
                     }
 
 
                     if (CurrentResult.Entry.Round.Event.IsTripleJump &&
-                        CurrentResult.Entry.TripleJumpBoardDistance != TripleJumpBoardDistance.NotDefined)
+                        CurrentResult.Entry.TripleJumpBoardDistance != TripleJumpBoardDistance.Unknown)
                     {
                         var currentBoardDobubled = (int) CurrentResult.Entry.TripleJumpBoardDistance;
                         uc_distanceGui.SetTripleJumpBoardDistance(currentBoardDobubled);
@@ -1196,7 +1196,7 @@ namespace norririo.technicalclient
             // Both text bindings use UpdateSourceTrigger.Explicit, so typed text reaches the
             // Result only here. They must be pushed before RecalcResultChange, or the old value
             // would be recalculated and sent.
-            var expr = BindingOperations.GetMultiBindingExpression(tb_ResultValue,
+            BindingExpressionBase expr = BindingOperations.GetMultiBindingExpression(tb_ResultValue,
                 TextBox.TextProperty);
             if (expr != null) expr.UpdateSource();
 
@@ -1232,7 +1232,7 @@ namespace norririo.technicalclient
 
             DisplayOutputsShowAfterTry(CurrentResult);
             if (VideoOutputDevice != null)
-                VideoOutputDevice.SendData(OutputSubDesignTypes.ResultData, CurrentResult);
+                VideoOutputDevice.SendData(OutputSubDesignTypes.AfterAtempt, CurrentResult);
 
             tb_ResultValue.Background = Brushes.Green;
             tb_ResultValue.IsReadOnly = true;

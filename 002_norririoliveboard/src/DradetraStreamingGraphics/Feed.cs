@@ -31,6 +31,7 @@ using norririo.competition.Helper;
 using BRARETEC;
 using BRARETEC.Communication.Tcp;
 using ConnectionState = DisplayBoard.Client.ConnectionState;
+using DisplayBoardHelper = norririo.liveboard.DradetraDisplayBoard.DisplayBoardHelper;
 
 namespace norririo.liveboard.DradetraStreamingGraphics
 {

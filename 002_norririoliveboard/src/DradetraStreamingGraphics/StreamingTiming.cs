@@ -308,7 +308,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
 			RoundKMIn = kmVal != null || roundVal != null;
 			if (kmVal != null)
 			{
-				SetText("text_intermediate", DisplayHelper.FormartValue(kmVal.ToString(), removeLeadingFormatChars: true));
+				SetText("text_intermediate", DisplayHelper.FormartValue(kmVal.ToString(), true));
 				SetDisplay("KM", value: true);
 				SetDisplay("Round", value: false);
 			}
@@ -318,7 +318,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
 				{
 					return;
 				}
-				SetText("text_intermediate", DisplayHelper.FormartValue(roundVal.ToString(), removeLeadingFormatChars: true));
+				SetText("text_intermediate", DisplayHelper.FormartValue(roundVal.ToString(), true));
 				SetDisplay("KM", value: false);
 				SetDisplay("Round", value: true);
 			}
@@ -465,7 +465,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
 				return;
 			}
 			SetText("group_line1/text_recordName", Records[0].ResolverTracker.PrintCode);
-			SetText("group_line1/text_recordTime", DisplayHelper.FormartValue(Records[0].OutputValue(HG.Round.Event.ValueFormat), removeLeadingFormatChars: true));
+			SetText("group_line1/text_recordTime", DisplayHelper.FormartValue(Records[0].OutputValue(HG.Round.Event.ValueFormat), true));
 			if (Records.Count == 1)
 			{
 				SetDisplay("Record1", value: true);
@@ -473,7 +473,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
 				return;
 			}
 			SetText("group_line2/text_recordName", Records[1].ResolverTracker.PrintCode);
-			SetText("group_line2/text_recordTime", DisplayHelper.FormartValue(Records[1].OutputValue(HG.Round.Event.ValueFormat), removeLeadingFormatChars: true));
+			SetText("group_line2/text_recordTime", DisplayHelper.FormartValue(Records[1].OutputValue(HG.Round.Event.ValueFormat), true));
 			SetDisplay("Record1", value: true);
 			SetDisplay("Record2", value: true);
 		}

@@ -165,13 +165,13 @@ namespace norririo.liveboard.LiveBoardData
         /// When entries is null the heat ranking is loaded here; an explicit list, even an empty
         /// one, is used as given.
         /// </summary>
-        public LiveBoardListDto CreateHeatResults(HeatGroup hg, IList<SingleEntry> entries)
+        public LiveBoardListDto CreateHeatResults(HeatGroup hg, IList<SingleEntry> entries = null)
         {
             entries = entries ?? this.GetHeatResultEntries(hg);
             string title = DisplayLanguage.Instance.ListTitleResults;
             // "Standing" replaces "Results" only for non-run events whose heat is not yet
             // complete, since field events change order after each attempt.
-            if (this._useStateForResultListTitle && hg is object && !EventTypeHelper.isRun(hg.Round.Event.Type) && hg.State < RoundState.Finished)
+            if (this._useStateForResultListTitle && hg is object && !EventTypeHelper.isRun(hg.Round.Event.Type) && hg.State < HeatgroupState.Finished)
             {
                 title = DisplayLanguage.Instance.ListTitleStanding;
             }
@@ -227,7 +227,7 @@ namespace norririo.liveboard.LiveBoardData
         /// maxRank bounds the rank value, not the row count: tied athletes sharing the last rank
         /// all appear, so the title's N is the real row count.
         /// </summary>
-        public LiveBoardListDto CreateTopResults(Round round, HeatGroup hg, int maxRank)
+        public LiveBoardListDto CreateTopResults(Round round, HeatGroup hg, int maxRank = 3)
         {
             // The rank type comes from the heat's round when a heat is given, else from the round,
             // so both paths rank the same way.
@@ -240,7 +240,7 @@ namespace norririo.liveboard.LiveBoardData
                 // The top-N standing title is used only while the heat is at most in qualification
                 // state or the round at most in results state; otherwise the title stays empty.
                 var stateCheck = true;
-                if (hg is object && hg.State > RoundState.InProgress)
+                if (hg is object && hg.State > HeatgroupState.InProgress)
                 {
                     stateCheck = false;
                 }
@@ -286,7 +286,7 @@ namespace norririo.liveboard.LiveBoardData
         /// untilEvent limits a combined event's standing to the subevents up to that one;
         /// showPoints swaps results for points in single events.
         /// </summary>
-        public LiveBoardListDto CreateRoundResults(Round round, List<LiveEntrySelectionHelper> items, Class classOnly, Subevent untilEvent, bool showPoints)
+        public LiveBoardListDto CreateRoundResults(Round round, List<LiveEntrySelectionHelper> items, Class classOnly, Subevent untilEvent, bool showPoints = false)
         {
             var dto = this.CreateRoundListBase("RoundResultlist", round, items, classOnly, untilEvent, showPoints, DisplayLanguage.Instance.ListTitleResults);
             // The title set by the base is replaced here, and EventTitle is built afterwards so it
@@ -305,7 +305,7 @@ namespace norririo.liveboard.LiveBoardData
         /// The award ceremony always marks medals for every row, taken from each item's selected
         /// rank.
         /// </summary>
-        public LiveBoardListDto CreateVictory(Round round, List<LiveEntrySelectionHelper> items, Class classOnly)
+        public LiveBoardListDto CreateVictory(Round round, List<LiveEntrySelectionHelper> items, Class classOnly = null)
         {
             var dto = this.CreateRoundListBase("VictoryCeremony", round, items, classOnly, null, false, DisplayLanguage.Instance.TitleAwardCeremony);
             dto.Texts["ListTitle"] = DisplayLanguage.Instance.TitleAwardCeremony;

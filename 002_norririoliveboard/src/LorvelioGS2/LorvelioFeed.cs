@@ -12,6 +12,7 @@ using norririo.liveboard.InsertData;
 using norririo.liveboard.PreparedInserts;
 using System.Windows;
 using norririo.competition.Helper;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.liveboard.LorvelioGS2
 {
@@ -337,7 +338,7 @@ namespace norririo.liveboard.LorvelioGS2
         public bool ShowMedalStanding(LiveBoardListDto dto)
         {
             // Rows whose Source is not a MedalStanding are dropped.
-            return this.Scenes.MedalStanding.Draw(dto.Competition, dto.Rows.Select(r => r.Source).OfType<MedalStanding>().ToList());
+            return this.Scenes.MedalStanding.Draw(dto.Competition, dto.Rows.Select(r => r.Source).OfType<norririo.competition.Helper.MedalStanding>().ToList());
         }
 
         public bool ShowMedalStandingNext(Competition competition)

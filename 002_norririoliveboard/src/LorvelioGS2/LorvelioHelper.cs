@@ -111,9 +111,9 @@ namespace norririo.liveboard.LorvelioGS2
             if (entry == null) return "";
             // Only a SingleEntry has a heat group; any other entry is named from its round alone.
             if (entry is SingleEntry)
-                return DisplayHelper.GetSingleEventNameWithAdditional((entry as SingleEntry).HeatGroup, entry.Round,
+                return DisplayHelper.GetSingleEventName((entry as SingleEntry).HeatGroup, entry.Round,
                     null, false, true, behaviour.ShowListHeatNameWithCount);
-            return DisplayHelper.GetSingleEventNameWithAdditional(null, entry.Round,
+            return DisplayHelper.GetSingleEventName(null, entry.Round,
                 null, false, true, behaviour.ShowListHeatNameWithCount);
         }
         
@@ -247,7 +247,7 @@ namespace norririo.liveboard.LorvelioGS2
             }
 
             string l1 = list.First().ResolverTracker.PrintCode;
-            string l1val = DisplayHelper.FormartValue(list.First().OutputValue(round.Event.ValueFormat));
+            string l1val = DisplayHelper.FormartValue(list.First().OutputValue(round.Event.ValueFormat), false);
 
             if (list.Count == 1)
             {
@@ -258,7 +258,7 @@ namespace norririo.liveboard.LorvelioGS2
             else if (list.Count == 2)
             {
                 string l2 = list[1].ResolverTracker.PrintCode;
-                string l2val = DisplayHelper.FormartValue(list[1].OutputValue(round.Event.ValueFormat));
+                string l2val = DisplayHelper.FormartValue(list[1].OutputValue(round.Event.ValueFormat), false);
                 
                 // With two records the first goes into slot 2 and the second into slot 1.
                 title.CallSceneAction("set_on_records2");

@@ -305,7 +305,7 @@ namespace norririo.liveboard.PreparedInserts
                 return;
             }
             var su = "";
-            var wd = new resources.Controls.FolderBrowserDialog();
+            var wd = new BRARETEC.WPF.FileDialogs.FolderBrowserDialog();
             if (wd.ShowDialog())
             {
                 su = wd.SelectedPath;

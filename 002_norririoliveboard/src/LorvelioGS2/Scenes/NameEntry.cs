@@ -126,13 +126,13 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                     strSB = ebvc.Convert(Entry.Seasonbest, typeof(string), Entry, null) as string;
                     // This assumes the converter returns a string. A null result would be passed
                     // straight to FormartValue.
-                    strSB = strSB.FormartValue(true);
+                    strSB = DisplayHelper.FormartValue(strSB, true);
                 }
 
                 if (Behaviour.ShowPB)
                 {
                     strPB = ebvc.Convert(Entry.Personalbest, typeof(string), Entry, null) as string;
-                    strPB = strPB.FormartValue(true);
+                    strPB = DisplayHelper.FormartValue(strPB, true);
                 }
             }
             else

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using norririo.competition;
 using norririo.jsondata;
+using Class = norririo.competition.Class;
 using norririo.resources;
 using norririo.resources.Language;
 using BRARETEC.WelleNo;

@@ -5,6 +5,7 @@ using norririo.resources;
 using norririo.resources.Helper;
 using BRARETEC;
 using BRARETEC.WelleNo;
+using Dradetra.Athletics.Enums;
 
 namespace norririo.liveboard.LorvelioGS2.Scenes
 {

@@ -37,9 +37,9 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
             List<Record> ff = new List<Record>();
 
             if (hg != null)
-                ff = round.GetRecordsList(hg.StartDateTime, Ev.SubDivisionParent, false).DistinctBy(r => r.Code).ToList();
+                ff = round.GetRecordsList(hg.StartDateTime, Ev.Gfx, false).DistinctBy(r => r.Code).ToList();
             else
-                ff = round.GetRecordsList(true, Ev.SubDivisionParent, false).DistinctBy(r => r.Code).ToList();
+                ff = round.GetRecordsList(true, Ev.Gfx, false).DistinctBy(r => r.Code).ToList();
 
             if (ff.Count == 0)
                 return false;

@@ -88,7 +88,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
             string lname = "";
             // Field events in a single round that are not yet at result state are titled as a
             // standing; with a parent event and points, the multi-points title is used instead.
-            if (isSingle && this.Behaviour.UseStateForResultListTitle && !Round.Event.Type.isRun() && Round.State < ContestState.Result)
+            if (isSingle && this.Behaviour.UseStateForResultListTitle && !Round.Event.Type.isRun() && Round.State < RoundState.Finished)
             {
                 lname = DisplayLanguage.Instance.ListTitleStanding;
                 if (!Round.Event.HasNoParent && ShowPoints)
