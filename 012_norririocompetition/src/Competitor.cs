@@ -1856,6 +1856,17 @@ namespace norririo.competition
 		}
 
         /// <summary>
+        /// The name without the first name, as DisplayHelper.GetName lays it out: a single athlete's infix and
+        /// last name (upper case with lastNameToUpper), any other competitor's Name (upper case with teamNameToUpper).
+        /// </summary>
+        public string GetDisplayLastName(bool lastNameToUpper, bool teamNameToUpper)
+        {
+            if (Type == CompetitorType.Single)
+                return (lastNameToUpper ? InfixLastname.ToUpper() : InfixLastname)?.Trim();
+            return (teamNameToUpper ? Name?.ToUpper() : Name)?.Trim();
+        }
+
+        /// <summary>
         /// A team appears only once even when this competitor is a member of several of its
         /// entries.
         /// </summary>

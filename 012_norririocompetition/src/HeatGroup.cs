@@ -252,9 +252,28 @@ namespace norririo.competition
         [NotMapped, JsonIgnore]
         public bool AnyAttemptedResultSubmitted => RealCompetingSingleEntries.Any(e => e.AnyAttemptedResultSubmitted);
 
-        /// <summary>The photo finish image of the heat: its finish file with a .jpg, in the competition's image folder.</summary>
+        /// <summary>
+        /// Version of the heat's photo finish image: raised for each new image (the timing client raises it before
+        /// saving one), so the file name changes and viewers and uploads see a new image of the same heat.
+        /// Kept in the generic store, so it is saved and travels with the heat.
+        /// </summary>
         [NotMapped, JsonIgnore]
-        public string PhotoFinishImageFileName => string.IsNullOrWhiteSpace(FotofinishFile) ? null : Path.GetFileNameWithoutExtension(FotofinishFile) + ".jpg";
+        public int PhotoFinishImageVersion
+        {
+            get => RetrieveGenericStoreItem<int>();
+            set
+            {
+                if (UpsertGenericStoreItem(value))
+                {
+                    Notify(nameof(PhotoFinishImageFileName));
+                    Notify(nameof(PhotoFinishImageFilePath));
+                }
+            }
+        }
+
+        /// <summary>The photo finish image of the heat (a PNG, as the timing client saves it): heat id and image version, in the competition's image folder.</summary>
+        [NotMapped, JsonIgnore]
+        public string PhotoFinishImageFileName => ObjId + "_" + PhotoFinishImageVersion + ".png";
 
         [NotMapped, JsonIgnore]
         public string PhotoFinishImageFilePath
@@ -267,8 +286,9 @@ namespace norririo.competition
             }
         }
 
+        /// <summary>Set once an image was saved as the heat's photo finish image (generic store: saved and sent with the heat).</summary>
         [NotMapped, JsonIgnore]
-        public bool HasPhotoFinishImage => PhotoFinishImageFilePath != null && File.Exists(PhotoFinishImageFilePath);
+        public bool HasPhotoFinishImage { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
 
         /// <summary>Heats of the same round, squad and timeslot, this one included.</summary>
         [NotMapped, JsonIgnore]

@@ -28,19 +28,6 @@ namespace norririo.competition
         public int StartlistCheckedEntriesCount => RealCompetingSingleEntries.Count(se => se.StartlistCheck);
 
         /// <summary>
-        /// The squad name when the item is a squad, else the timeslot name, else the round name.
-        /// </summary>
-        public string RoundOrSquadName
-        {
-            get
-            {
-                if (Squad != null) return Round?.Name + " " + Squad.Name;
-                if (Timeslot != null) return Round?.Name + " " + Timeslot.Name;
-                return Round?.Name;
-            }
-        }
-
-        /// <summary>
         /// Short text of the block in the Gantt / pivot schedule: event short name and the round or
         /// squad name.
         /// </summary>

@@ -141,6 +141,19 @@ namespace norririo.competition
         }
 
         /// <summary>
+        /// The squad name when the item is a squad, else the timeslot name, else the round name.
+        /// </summary>
+        public string RoundOrSquadName
+        {
+            get
+            {
+                if (Squad != null) return Round?.Name + " " + Squad.Name;
+                if (Timeslot != null) return Round?.Name + " " + Timeslot.Name;
+                return Round?.Name;
+            }
+        }
+
+        /// <summary>
         /// Official timestamp of the squad, timeslot or round (as State); setting it sets that object's.
         /// </summary>
         public DateTime? OfficialTimestamp

@@ -3,16 +3,28 @@ using System.Drawing;
 namespace norririo.OrisPrints
 {
     /// <summary>
-    /// The fonts every ORIS document uses: column headings, plain text, and the somewhat larger
-    /// result text (names, marks, times), each also in bold; the smallest font is for footnotes.
+    /// Shared, mutable fonts for the printouts. Changing a field here affects every sheet that
+    /// reads it afterwards.
     /// </summary>
     public static class OrisPrintDefaults
     {
-        public static Font HeaderFont = new Font("Arial", 8f, FontStyle.Bold);
-        public static Font TextFont = new Font("Arial", 8f);
-        public static Font TextFontBold = new Font("Arial", 8f, FontStyle.Bold);
-        public static Font TextResultFont = new Font("Arial", 9f);
-        public static Font TextResultFontBold = new Font("Arial", 9f, FontStyle.Bold);
-        public static Font SmallestFont = new Font("Arial", 6f);
+
+        public static int DefaultContentFontSize = 7;
+        public static int DefaultHeaderFontSize = 7;
+
+        /// <summary>
+        /// Only the header font uses the size field. The other fonts set their sizes directly, so
+        /// changing DefaultContentFontSize does not resize them.
+        /// </summary>
+        public static Font HeaderFont = new Font(FontFamily.GenericSansSerif, DefaultHeaderFontSize, FontStyle.Bold);
+
+        public static Font TextFont = new Font(FontFamily.GenericSansSerif, 7.0f, System.Drawing.FontStyle.Regular);
+        public static Font TextFontBold = new Font(FontFamily.GenericSansSerif, 7.0f, System.Drawing.FontStyle.Bold);
+        public static Font TextResultFont = new Font(FontFamily.GenericSansSerif, 7.0f, System.Drawing.FontStyle.Regular);
+        /// <summary>
+        /// The bold result font is one point larger than the regular one.
+        /// </summary>
+        public static Font TextResultFontBold = new Font(FontFamily.GenericSansSerif, 8.0f, System.Drawing.FontStyle.Bold);
+        public static Font SmallestFont = new Font(FontFamily.GenericSansSerif, 5.0f, FontStyle.Regular);
     }
 }
