@@ -193,7 +193,9 @@ namespace norririo.UI {
             this.SetEventItems();
         }
 
+        /// <summary>The events of the current competition that fit the design type; the combo box's own search filters them further.</summary>
         private void SetEventItems() {
+            this.cmbEvent.BaseItemsSource = this.App?.CurrentCompetition?.Events.Where(this.FilterCertificateEvents).ToList();
         }
         
         /// <summary>

@@ -47,6 +47,8 @@ namespace norririo.UI
         public ucWizard()
         {
             InitializeComponent();
+            // Each page loads when it gets its wizard; in step order, so later pages find the lists of earlier ones.
+            foreach (TabItem ti in tc_wizard.Items) ((WizardPage)ti.Content).ParentWizard = this;
             CurrentStep = 0;
             // At construction no tab has been selected yet, so current_page is null here; steps 3
             // and 4 call Load on it, which is why only step 0 is safe to show at this point.
