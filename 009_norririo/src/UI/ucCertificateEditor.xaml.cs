@@ -52,6 +52,7 @@ namespace norririo.UI {
             }
 
             this.App.CurrentCompetitionChanged += CurrentCompetitionChanged;
+            this.Dispatcher.ShutdownStarted += ucNorririoBase_Unload;
         }
         #endregion Constructor
 

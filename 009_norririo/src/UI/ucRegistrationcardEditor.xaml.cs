@@ -48,6 +48,7 @@ namespace norririo.UI
 
 
             App.PropertyChanged += App_PropertyChanged;
+            Dispatcher.ShutdownStarted += Dispatcher_ShutdownStarted;
             rcfis = new List<RegCardFilterItem>();
             // All must stay at index 0: Clear filter resets the competitor filter to index 0.
             rcfis.Add(new RegCardFilterItem { filter = RegCardFilter.All });
