@@ -40,6 +40,12 @@ namespace norririo.liveboard
             // Settings is assigned before InitializeComponent so bindings created while the XAML
             // loads already see it.
             InitializeComponent();
+
+            // The feed settings of each mode, edited in place like wdLiveBoardSettings does.
+            psFeedTV1.PropertyGridObject = Settings.FeedTV1;
+            psFeed1.PropertyGridObject = Settings.Feed1;
+            psFeed2.PropertyGridObject = Settings.Feed2;
+            psFeedStreamingGraphics.PropertyGridObject = Settings.FeedStreamingGraphics;
         }
 
         private void BtnClose_OnClick(object sender, RoutedEventArgs e)

@@ -36,6 +36,7 @@ namespace norririo.liveboard
             // These grids edit the live objects directly, so there is no cancel; Close keeps every
             // change.
             tiLorvelioExpert.PropertyGridObject = Settings.TvBehaviour;
+            tiDisplayExpert.PropertyGridObject = Settings.DisplayBehaviour;
             tiLanguageDisplay.PropertyGridObject = DisplayLanguage.Instance;
             tiCommonExpert.PropertyGridObject = Settings;
         }

@@ -101,7 +101,8 @@ namespace norririo
         public string ChangelogUrl => AutoUpdater?.AutoUpdateConfig?.ChangeLogURL;
         public bool IsLicensed { get; set; }
         public string LicenseName { get; set; }
-        public bool IsDemoLicense => License == null || License.IsDemo();
+        // A licence that is not verified and valid prints as a demo (watermark), like a demo licence.
+        public bool IsDemoLicense => License == null || License.LicenseState != LicenseState.Valid || License.IsDemo();
 
         public NorririoLicense License
         {

@@ -88,6 +88,7 @@ namespace norririo.timingclient
             // The tab list is seeded from the items declared in XAML, so dc_main is the first tab
             // and dc_edit the second.
             OpenTabs.Add(this.ic_tabmenu.Items.Cast<MainContentItem>());
+            OpenTabs.ForEach(ot => ot.ParentWindow = this);
 
             // FirstOrDefault is only safe here because the XAML always declares at least one tab;
             // with none, this throws a NullReferenceException.

@@ -17,7 +17,14 @@ namespace norririo.Helpers
     /// </summary>
     public class RecordsDatabaseCommunicator
     {
-        private string URL_RECORDSETS = "https://perfdb.example/api/external/recordsets";
+        /// <summary>
+        /// Addresses of the records service: public record sets, password-released sets, and the records
+        /// of one set ({0} = set id). The code names none of them, so they start empty and must be set
+        /// before use; with an empty address a request fails and the caller shows the error.
+        /// </summary>
+        public static string RecordSetsUrl { get; set; } = "";
+        public static string ProtectedRecordSetsUrl { get; set; } = "";
+        public static string RecordSetRecordsUrl { get; set; } = "";
         private string API_KEY = "<API_KEY_NATIVE>";
 
         private readonly HttpClient _httpClient = new HttpClient();
@@ -37,7 +44,7 @@ namespace norririo.Helpers
             {
                 query.Add("freetext", freetext);
             }
-            return GetList<RecordSetDto>(URL_RECORDSETS, query);
+            return GetList<RecordSetDto>(RecordSetsUrl, query);
         }
 
         /// <summary>
@@ -45,12 +52,12 @@ namespace norririo.Helpers
         /// </summary>
         public Task<IEnumerable<RecordSetDto>> GetRecordSets(string password)
         {
-            return GetList<RecordSetDto>(URL_RECORDSETS + "/protected", new Dictionary<string, string> { { "password", password } });
+            return GetList<RecordSetDto>(ProtectedRecordSetsUrl, new Dictionary<string, string> { { "password", password } });
         }
 
         public Task<IEnumerable<RecordDto>> PullRecords(Guid recordSetId)
         {
-            return GetList<RecordDto>(URL_RECORDSETS + "/" + recordSetId + "/records", new Dictionary<string, string>());
+            return GetList<RecordDto>(string.Format(RecordSetRecordsUrl, recordSetId), new Dictionary<string, string>());
         }
 
         private async Task<IEnumerable<T>> GetList<T>(string url, Dictionary<string, string> query)

@@ -91,6 +91,14 @@ namespace Statistica
             InitializationFinished?.Invoke();
             wdMain.Show();
             _splash.LoadComplete();
+            CheckForUpdateAsync();
+        }
+
+        /// <summary>Shows the update notice in the main window when a newer version is offered.</summary>
+        private async void CheckForUpdateAsync()
+        {
+            if (await AutoUpdater.CheckForUpdateAsync())
+                wdMain.ucNotifier.Notify(NotificationLevel.Update, new UI.Notifications.ucUpdateNotification());
         }
 
         /// <summary>Shows a new splash screen and keeps it in _splash.</summary>
