@@ -66,7 +66,7 @@ namespace norririo.liveboard
         public norririo.Printing.Printings Printings { get; set; }
         public bool IsLicensed { get; set; }
         public string LicenseName { get; set; }
-        public bool IsDemoLicense => License == null || License.IsDemo();
+        public bool IsDemoLicense => License == null || License.LicenseState != LicenseState.Valid || License.IsDemo();
 
         public IFeed Feed1 { get; private set; }
         public IFeed Feed2 { get; private set; }

@@ -61,7 +61,7 @@ namespace RegistrationManager
         public norririo.Printing.Printings Printings { get; set; }
         public bool IsLicensed { get; set; }
         public string LicenseName { get; set; }
-        public bool IsDemoLicense => License == null || License.IsDemo();
+        public bool IsDemoLicense => License == null || License.LicenseState != LicenseState.Valid || License.IsDemo();
 
         public Competition CurrentCompetition
         {
