@@ -194,7 +194,7 @@ namespace norririo
             _backupTimer.Start();
 
             _splash.SetInfo(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:AppStatus_StartingTimers"));
-            Timer = new System.Timers.Timer(100);
+            Timer = new System.Timers.Timer(100) { SynchronizingObject = SyncInvoke };
             Timer.Start();
 
             ScheduleProvider = new ScheduleProvider();

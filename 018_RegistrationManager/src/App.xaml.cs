@@ -96,7 +96,7 @@ namespace RegistrationManager
             LicenseName = IsLicensed ? License.Organisation : "";
             SyncInvoke = new DispatcherISynchronizeInvoke(Dispatcher);
 
-            Timer = new System.Timers.Timer(100);
+            Timer = new System.Timers.Timer(100) { SynchronizingObject = SyncInvoke };
             Timer.Start();
 
             BrokerClient = new BrokerClient(new BrokerOwnerIdentitifier

@@ -5,7 +5,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Windows;
+using System.Windows.Threading;
+using norririo.competition;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.torrazo;
@@ -77,6 +80,11 @@ namespace Statistica
             if (!string.IsNullOrEmpty(Settings.Culture))
                 LocalizeDictionary.Instance.Culture = new System.Globalization.CultureInfo(Settings.Culture);
 
+            _splash.SetInfo("Loading definitions");
+            // The definition tables and the athlete register that the lists, converters and views read.
+            StaticJsonStore.LoadDefinitions(SettingsPath, Settings.DefinitionCulture);
+            StaticJsonStore.LoadAtlVer(SettingsPath);
+
             // The licence is read as it is; nothing here passes a check the file does not pass.
             License = NorririoLicense.FromFile(LicensePath);
             IsLicensed = License.IsModuleLicensed(NorririoModule.Athletics);
@@ -101,11 +109,24 @@ namespace Statistica
                 wdMain.ucNotifier.Notify(NotificationLevel.Update, new UI.Notifications.ucUpdateNotification());
         }
 
-        /// <summary>Shows a new splash screen and keeps it in _splash.</summary>
+        /// <summary>Shows a new splash screen and keeps it in _splash. It runs on its own STA thread, so it
+        /// repaints while the start or a print blocks this one and its LoadComplete ends only that thread.</summary>
         public void ShowSplashScreen()
         {
-            _splash = new wdSplash();
-            _splash.Show();
+            using (var shown = new ManualResetEvent(false))
+            {
+                var thread = new Thread(() =>
+                {
+                    _splash = new wdSplash();
+                    _splash.Show();
+                    shown.Set();
+                    Dispatcher.Run();
+                });
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.IsBackground = true;
+                thread.Start();
+                shown.WaitOne();
+            }
         }
 
         /// <summary>The published version when installed by ClickOnce, else the assembly version.</summary>

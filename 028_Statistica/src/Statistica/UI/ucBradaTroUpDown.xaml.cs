@@ -647,8 +647,8 @@ namespace Statistica.UI
                 setStatus("Re-Initalizing NORRIRIO Defaults", 3);
 
                 // The JSON store must be reloaded for the chosen culture before the merge, because
-                // every section below reads only from StaticJsonStore.
-                StaticJsonStore.LoadDefinitions(App.SettingsPath, App.Settings.DefinitionCulture);
+                // every section below reads only from StaticJsonStore (forced: the App loaded it at start).
+                StaticJsonStore.LoadDefinitions(App.SettingsPath, App.Settings.DefinitionCulture, true);
 
                 // Start the import
                 setStatus("Download finished, Starting Mover", 5);
