@@ -119,6 +119,11 @@ namespace norririo.UI
             App.Notify(NotificationLevel.Information, "norririo.resources:ui:team_merge_successful".Translate());
         }
 
+        private void TeamsLcv_OnFilter(object sender, System.Windows.Data.FilterEventArgs e)
+        {
+            e.Accepted = e.Item is Competitor c && c.Type == CompetitorType.Team;
+        }
+
         private void cmbClubs_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             var srcTeam = cmbTeams.SelectedItem as Competitor;

@@ -30,7 +30,7 @@ namespace norririo.UI
 
         void cmbEvent_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-           
+            ucsummery.Event1 = cmbEvents.SelectedItem as Event;
         }
 
         private void butSplit_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -89,6 +89,7 @@ namespace norririo.UI
             {
               GlobalListener.Instance.NotifyNetwork("this", _notify.Distinct(), null, null, NetworkChangeHandleType.Instance);
             }
+            ucsummery.Refresh();
         }
     }
 }
