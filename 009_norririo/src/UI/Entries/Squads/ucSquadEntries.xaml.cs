@@ -147,8 +147,15 @@ namespace norririo.UI.Entries.Squads
             return true;
         }
 
+        /// <summary>
+        /// Shows the squads of the chosen event's first round (in number order) and that round's
+        /// multi entries, which are dragged onto a squad or assigned by bib.
+        /// </summary>
         private void cmbMultiEvent_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            var ev = cmbMultiEvent.SelectedItem as Event;
+            lbSquads.ItemsSource = ev?.FirstRound?.RoundSquads.Select(rs => rs.SquadStart).OrderBy(sq => sq.Number).ToList();
+            dgEntries.ItemsSource = ev?.FirstRound?.MultiEntries;
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace norririo.UI.Entries.Squads
     public partial class ucSquadsManagement : ucNorririoBase
     {
         /// <summary>
-        /// Hosts an empty grid and has no logic of its own.
+        /// Hosts the squads (ucSquads) and the squad entries (ucSquadEntries) as two tabs.
         /// </summary>
         public ucSquadsManagement()
         {
