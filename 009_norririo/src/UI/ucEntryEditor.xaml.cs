@@ -63,17 +63,31 @@ namespace norririo.UI
     }
 
     /// <summary>
-    /// Runs twice on each save, once for the null and once for the restored competitor.
+    /// Runs twice on each save, once for the null and once for the restored competitor. The list
+    /// follows the shown competitor's single and multi entries, so an entry made in the new entry
+    /// row appears at once.
     /// </summary>
     private static void CompetitorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      ((ucEntryEditor) d).OnPropertyChanged();
+      var editor = (ucEntryEditor) d;
+      if (e.OldValue is Competitor oldCompetitor)
+      {
+        oldCompetitor.SingleEntries.CollectionChanged -= editor.Entries_CollectionChanged;
+        oldCompetitor.MultiEntries.CollectionChanged -= editor.Entries_CollectionChanged;
+      }
+      if (e.NewValue is Competitor newCompetitor)
+      {
+        newCompetitor.SingleEntries.CollectionChanged += editor.Entries_CollectionChanged;
+        newCompetitor.MultiEntries.CollectionChanged += editor.Entries_CollectionChanged;
+      }
+      editor.OnPropertyChanged();
     }
 
     public event PropertyChangedEventHandler PropertyChanged;
 
     private void Entries_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
+      lbEntries.GetBindingExpression(ItemsControl.ItemsSourceProperty)?.UpdateTarget();
     }
 
     [NotifyPropertyChangedInvocator]
