@@ -49,6 +49,8 @@ namespace norririo.competition
             Nation = "";
             Region = "";
             Code = "";
+            Town = "";
+            Street = "";
         }
 
         public int Id { get; set; }
