@@ -243,7 +243,7 @@ namespace norririo.competition
         public virtual bool HasFailState() => State == EntryState.Dnf || State == EntryState.Dns || State == EntryState.Can || State == EntryState.Dsq;
 
         /// <summary>Sets the start flag and records who changed it when; returns the changed entities (none when unchanged).</summary>
-        public List<EntityBase> SetStartFlag(bool start, EntryEditor editor)
+        public virtual List<EntityBase> SetStartFlag(bool start, EntryEditor editor)
         {
             if (Start == start) return new List<EntityBase>();
             Start = start;

@@ -370,6 +370,15 @@ namespace norririo.competition
                 changed.AddRange(mp.SingleEntry.SetSquad(squad));
             return changed;
         }
+
+        /// <summary>A confirmed (or withdrawn) start holds for the single entries of the combination too.</summary>
+        public override List<EntityBase> SetStartFlag(bool start, EntryEditor editor)
+        {
+            var changed = base.SetStartFlag(start, editor);
+            foreach (var mp in Children.Where(c => c.SingleEntry != null))
+                changed.AddRange(mp.SingleEntry.SetStartFlag(start, editor));
+            return changed;
+        }
         #endregion
 
         #region navigation

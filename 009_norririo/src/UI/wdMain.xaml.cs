@@ -550,6 +550,11 @@ namespace norririo.UI
                 _splash.SetInfo(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:GuiLoader_CamEntry"));
 
             ucCamEntry = new ucCamEntry();
+            // Scans are looked up in the current competition; what they find goes to the registration check.
+            ucCamEntry.SetBinding(ucCamEntry.CompetitionProperty, new System.Windows.Data.Binding(nameof(App.CurrentCompetition)) { Source = _app });
+            ucCamEntry.EntryFound += UcCamEntry_EntryFound;
+            ucCamEntry.CompetitorFound += UcCamEntry_CompetitorFound;
+            ucCamEntry.NoObjectFound += UcCamEntry_NoObjectFound;
 
             if (_splash != null)
                 _splash.SetInfo(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:GuiLoader_SplitAndMerge"));
@@ -905,6 +910,27 @@ namespace norririo.UI
         private void but_RegCheck_Click(object sender, RoutedEventArgs e)
         {
             addToAnchorablePane(ucRegCheck);
+        }
+
+        /// <summary>
+        /// A scanned entry or competitor is shown in the registration check, where the start is
+        /// confirmed (the check-in).
+        /// </summary>
+        private void UcCamEntry_EntryFound(Entry entry)
+        {
+            addToAnchorablePane(ucRegCheck);
+            ucRegCheck.ShowCompetitor(entry.Competitor, entry);
+        }
+
+        private void UcCamEntry_CompetitorFound(Competitor competitor)
+        {
+            addToAnchorablePane(ucRegCheck);
+            ucRegCheck.ShowCompetitor(competitor);
+        }
+
+        private void UcCamEntry_NoObjectFound(string text)
+        {
+            _app.Notify(norririo.resources.Controls.NotificationLevel.Warning, NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:NoRegistrationObjectFound"));
         }
 
 
