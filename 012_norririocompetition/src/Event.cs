@@ -481,8 +481,8 @@ namespace norririo.competition
                 .OrderBy(c => c.End - c.Start).FirstOrDefault();
         }
 
-        /// <summary>WE when a class of the event fits the competitor, else OC (out of competition).</summary>
-        public EntryType GetBestFittingEntryType(Competitor competitor) => GetBestFittingClass(competitor) != null ? EntryType.WE : EntryType.OC;
+        /// <summary>NO when a class of the event fits the competitor (as Competitor.GetEntryTypeForClass), else OC.</summary>
+        public EntryType GetBestFittingEntryType(Competitor competitor) => GetBestFittingClass(competitor) != null ? EntryType.NO : EntryType.OC;
 
         /// <summary>Age group of the event for the TV feed: the classes' age range ("U18", "Senior").</summary>
         public string GetAgegroupClassification()

@@ -380,7 +380,7 @@ namespace norririo.competition
         public void CalculateHeatGroupRanks()
         {
             var all = RealCompetingSingleEntries;
-            var ranked = all.Where(e => !e.IsGroupRankOverridden && e.Best != null && e.Best.Value > 0 && !e.HasFailState()).ToList();
+            var ranked = all.Where(e => !e.IsGroupRankOverridden && e.Type != EntryType.WE && e.Best != null && e.Best.Value > 0 && !e.HasFailState()).ToList();
             IList<SingleEntry> ordered;
             var ev = Round?.Event;
             if (IsRunEvent)

@@ -330,7 +330,7 @@ namespace norririo.competition.ImportExport
                                     case EntryState.Can:
                                         current.Append("DNS");
                                         break;
-                                    case EntryState.Set:
+                                    case EntryState.Dns:
                                         current.Append("DNS");
                                         break;
                                     case EntryState.Dsq:

@@ -62,18 +62,13 @@ namespace norririo.competition.Syvoto
         }
 
         /// <summary>
-        /// The numbers are ids of stored point tables. Systems not listed here map to null.
+        /// The numbers are ids of stored point tables, as JsonRazas and JsonNationalParapoints name them.
+        /// Systems not listed here map to null.
         /// </summary>
         public static int? SyvotoPointtableToLegacyId(this SyvotoPointssystem pt)
         {
             switch(pt)
             {
-                case SyvotoPointssystem.IAAF_Points:
-                    return 1;
-                case SyvotoPointssystem.GER_Points:
-                    return 2;
-                case SyvotoPointssystem.SUI_Table_2010:
-                    return 3;
                 case SyvotoPointssystem.Para_Raza_Youth:
                     return 65;
                 case SyvotoPointssystem.Para_Raza:
