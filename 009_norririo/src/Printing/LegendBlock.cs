@@ -174,9 +174,9 @@ namespace norririo.Printing
                                     }
                                 }
                                 else if (pc.Round.Event.Type == EventType.HorizontalJump ||
-                                         pc.Round.Event.Type == EventType.HorizontalJump)
+                                         pc.Round.Event.Type == EventType.Throw)
                                 {
-                                    // Values -1 and -2 in horizontal jumps mark a failed attempt
+                                    // Values -1 and -2 in horizontal jumps and throws mark a failed attempt
                                     // and a skipped attempt; a skipped one counts as passed only
                                     // when its attempt string is "r".
                                     foreach (Result result in singleEntry.InputResults)

@@ -170,7 +170,7 @@ namespace norririo.Printing
             }
           }
           else if (r.Event.Type == EventType.HorizontalJump
-                || r.Event.Type == EventType.HorizontalJump)
+                || r.Event.Type == EventType.Throw)
           {
             // More than six tries uses the wider layout with extra try columns; six or fewer uses
             // the standard sheet.
@@ -217,7 +217,7 @@ namespace norririo.Printing
               printBlocks.Add(new Printing.Executionlist.ExecutionlistIntermediateTimeBlock(hg));
             }
           }
-          else if (r.Event.Type == EventType.HorizontalJump)
+          else if (r.Event.Type == EventType.Throw)
           {
             if (r.Tries > 6)
             {

@@ -170,11 +170,11 @@ namespace norririo.Printing
                 {
                     IEnumerable<Competitor> members;
 
-                    // With relays on, runner members get the cards; otherwise participant members
+                    // With relays on, relay members get the cards; otherwise single members
                     // do. Both lists are sorted by bib.
                     if (this.printTeamRelays)
                     {
-                        members = RegCardSorter.doSort(RegCardSort.Bib, e.Entry.RelayMembers.Where(rm => rm.Competitor.Type == CompetitorType.Single).Select(c => c.Competitor));
+                        members = RegCardSorter.doSort(RegCardSort.Bib, e.Entry.RelayMembers.Where(rm => rm.Competitor.Type == CompetitorType.Relay).Select(c => c.Competitor));
                     }
                     else
                     {

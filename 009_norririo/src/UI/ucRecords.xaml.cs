@@ -1158,8 +1158,8 @@ namespace norririo.UI {
                         continue;
                     }
 
-                    // Only the first performance of type Final is compared.
-                    var perf = perfGrp.Performances.FirstOrDefault(p => p.Type == CompetitorPerformanceType.EntryValue);
+                    // Only the first performance of type Seasonbest (the year's best) is compared.
+                    var perf = perfGrp.Performances.FirstOrDefault(p => p.Type == CompetitorPerformanceType.Seasonbest);
                     if (perf == null) {
                         continue;
                     }

@@ -231,7 +231,7 @@ namespace norririo.UI
 
                 if (eventfilter == RegCardEventFilter.Throws)
                     list =
-                        list.Where(e => e.Round.Event.Type == EventType.HorizontalJump).ToList();
+                        list.Where(e => e.Round.Event.Type == EventType.Throw).ToList();
             }
 
             

@@ -1997,7 +1997,7 @@ namespace norririo.UI
                 {
                     foreach (var ri in changedRoundsToComplete)
                     {
-                        ri.State = RoundState.StartlistSet;
+                        ri.State = RoundState.StartlistOfficial;
                         try
                         {
                             if (NetApp != null)

@@ -243,14 +243,14 @@ namespace norririo.UI
                 };
 
                 // Explicit event class settings take precedence; otherwise the page's WeightHeight
-                // value is stored as height for shot put and as weight for throws.
+                // value is stored as height for vertical jumps and as weight for throws.
                 if (p.EventClass != null)
                 {
                     p.EventClass.SetNORRIRIOEventClassSettings(ec);
                 }
                 else
                 {
-                    if (e.Type == Dradetra.Athletics.Enums.EventType.Throw)
+                    if (e.Type == Dradetra.Athletics.Enums.EventType.VerticalJump)
                     {
                         ec.HasHeight = true;
                         ec.Height = p.WeightHeight;

@@ -495,7 +495,7 @@ namespace norririo.UI.EnduranceExecution
 
             if (CurrentHeatGroup != null && this.DataContext != CurrentHeatGroup && AnnounceHeatChangeToNetwork)
             {
-                await NetworkApp.SendDataAsync(CurrentHeatGroup, NetworkChangeHandleType.Instance, null).ConfigureAwait(false);
+                await NetworkApp.SendDataAsync(CurrentHeatGroup, NetworkChangeHandleType.OpenHeat, null).ConfigureAwait(false);
             }
 
             if (this.DataContext != null && this.DataContext is HeatGroup)

@@ -140,7 +140,7 @@ namespace norririo.UI.Execution
                                 MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:wind_missing"));
                             }
                         }
-                        else if (Executiongrid.CurrentRoundItem.Round.Event.Type == Dradetra.Athletics.Enums.EventType.Throw && Executiongrid.CurrentRoundItem.Round.Event.Competition.DetailedExecution)
+                        else if (Executiongrid.CurrentRoundItem.Round.Event.Type == Dradetra.Athletics.Enums.EventType.HorizontalJump && Executiongrid.CurrentRoundItem.Round.Event.Competition.DetailedExecution)
                         {
                             bool hasmissing = false;
                             foreach (SingleEntry se in Executiongrid.CurrentRoundItem.HeatGroups.SelectMany(hh => hh.Entries))
@@ -218,7 +218,7 @@ namespace norririo.UI.Execution
                             MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:wind_missing"));
                         }
                     }
-                    else if (Executiongrid.CurrentRoundItem.Round.Event.Type == Dradetra.Athletics.Enums.EventType.Throw && Executiongrid.CurrentRoundItem.Round.Event.Competition.DetailedExecution)
+                    else if (Executiongrid.CurrentRoundItem.Round.Event.Type == Dradetra.Athletics.Enums.EventType.HorizontalJump && Executiongrid.CurrentRoundItem.Round.Event.Competition.DetailedExecution)
                     {
                         bool hasmissing = false;
                         foreach (SingleEntry se in Executiongrid.CurrentRoundItem.HeatGroups.SelectMany(hh => hh.Entries))

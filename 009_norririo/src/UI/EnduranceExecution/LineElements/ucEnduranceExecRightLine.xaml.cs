@@ -21,11 +21,11 @@ namespace norririo.UI.EnduranceExecution.LineElements
                 EntryState st = (EntryState) tag;
                 if (se != null)
                 {
-                    // Choosing GOOD_RESULT when a best value other than zero already exists sets
-                    // DISQUALIFIED instead.
+                    // Choosing Dnf when a best value other than zero already exists sets
+                    // Dsq instead.
                     if (st == EntryState.Dnf && se.Best != null && se.Best.Value != 0)
                     {
-                        se.State = EntryState.Set;
+                        se.State = EntryState.Dsq;
                     }
                     else
                     {
