@@ -12,15 +12,11 @@ namespace norririo.resources
     /// <summary>
     /// The program's list: the framework's list (LoadFrom, Sort, Replace) with a shared DefaultView and a family of
     /// "WithoutNotification" changes that raise nothing until SendGuiRefresh sends one Reset.
-    /// The view is held as object so that the list loads where WPF is absent; only reading
-    /// DefaultView needs WPF.
+    /// Only reading DefaultView needs WPF.
     /// </summary>
     [Serializable]
     public class ObservableList<T> : BRARETEC.Collections.ObservableList<T>
     {
-        [NonSerialized]
-        private object _defaultView;
-
         public ObservableList()
         {
         }
@@ -30,11 +26,11 @@ namespace norririo.resources
         }
 
         /// <summary>
-        /// One view per list, created on first use and shared by everyone who binds to it, so a
-        /// filter or sort set by one user shows for all.
+        /// The view WPF shows for the list (CollectionViewSource.GetDefaultView), so a filter or
+        /// sort set on it reaches every control bound to the list.
         /// </summary>
         [XmlIgnore]
-        public ListCollectionView DefaultView => (ListCollectionView)(_defaultView ?? (_defaultView = new ListCollectionView(this)));
+        public ListCollectionView DefaultView => (ListCollectionView)CollectionViewSource.GetDefaultView(this);
 
         /// <summary>
         /// The number of items. Assigning it changes no item: it announces Count, e.g. after the
