@@ -439,7 +439,7 @@ namespace Statistica
                                                 sb.Append("</td>");
                                             }
 
-                                            if (p.EventsClasses.Event.Type == EventType.MultiTeam && p.EventsClasses.Event.EvalType == EvaluationType.Team_Event_Competition)
+                                            if (p.EventsClasses.Event.Type == EventType.EnduranceTeam && p.EventsClasses.Event.EvalType == EvaluationType.Team_Event_Competition)
                                             {
                                                 sb.Append("<td>");
                                                 string rel = "";

@@ -208,9 +208,9 @@ namespace Statistica.Converter
             string strNewVal = (string)value;
             try
             {
-                // For a Legal_Adjusted entry the typed text is ignored and the points are always
+                // For a disqualified (Dsq) entry the typed text is ignored and the points are always
                 // cleared.
-                if (_sourceElement.EntryState == EntryState.Dns)
+                if (_sourceElement.EntryState == EntryState.Dsq)
                 {
                     _sourceElement.Points = null;
                     result[0] = _sourceElement.Points;

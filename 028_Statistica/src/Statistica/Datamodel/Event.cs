@@ -86,9 +86,9 @@ namespace Statistica.Datamodel {
             {
                 try
                 {
-                    // True only when the type is HM and the evaluation is by value; both must
-                    // hold.
-                    if ( Type == EventType.Endurance && EvalType == EvaluationType.Endurance_Event_Competition )
+                    // True only when the type is Endurance and the evaluation is by team; both
+                    // must hold.
+                    if ( Type == EventType.Endurance && EvalType == EvaluationType.Team_Event_Competition )
                         return true;
 
                     return false;
@@ -105,8 +105,8 @@ namespace Statistica.Datamodel {
         public bool IsAthleteEvent {
             get {
                 // An event is per athlete unless it is a relay, a point or team event, or
-                // evaluated by value; any one of these makes it false.
-                if ( IsRelayEvent || Type == EventType.Cup || Type == EventType.MultiTeam || EvalType == EvaluationType.Endurance_Event_Competition ) {
+                // evaluated by team; any one of these makes it false.
+                if ( IsRelayEvent || Type == EventType.Cup || Type == EventType.MultiTeam || EvalType == EvaluationType.Team_Event_Competition ) {
                     return false;
                 }
 

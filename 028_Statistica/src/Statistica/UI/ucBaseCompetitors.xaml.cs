@@ -158,5 +158,12 @@ namespace Statistica.UI
 				}
 			}
 		}
+
+		/// <summary>A row the user adds belongs to the open list, as in ucClassGroups.</summary>
+		private void DataGrid_OnInitializingNewItem(object sender, InitializingNewItemEventArgs e)
+		{
+			if (e.NewItem is Statistica.Datamodel.Competitor competitor)
+				competitor.Performancelist = this.App.CurrentPerformancelist;
+		}
 	}
 }

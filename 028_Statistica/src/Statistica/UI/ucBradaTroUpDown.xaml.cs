@@ -282,9 +282,9 @@ namespace Statistica.UI
 
             foreach (var x in StaticJsonStore.JEvents.Values)
             {
-                // Stage events are never copied into the performance list. The team-combined pass
+                // Stage events (not measured, points for the finish order only) are never copied into the performance list. The team-combined pass
                 // below skips them too.
-                if (x.Type == EventType.EnduranceTeam)
+                if (x.Type == EventType.NonMeasuredEndurance)
                     continue;
                 Event cur = null;
                 // Events are matched by BradaTro id first. Only if that fails are they matched by
@@ -583,7 +583,7 @@ namespace Statistica.UI
             // no such class stay unlinked.
             foreach (var ev in StaticJsonStore.JEvents.Values.Where(je => je.ParentId != null))
             {
-                if (ev.Type == EventType.EnduranceTeam)
+                if (ev.Type == EventType.NonMeasuredEndurance)
                     continue;
 
                 var child = App.CurrentPerformancelist.Events.FirstOrDefault(evt => evt.BradaTroId == ev.BradaTroId);

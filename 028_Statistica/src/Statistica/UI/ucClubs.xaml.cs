@@ -113,5 +113,12 @@ namespace Statistica.UI
 				}
 			}
 		}
+
+		/// <summary>A row the user adds belongs to the open list, as in ucClassGroups.</summary>
+		private void DataGrid_OnInitializingNewItem(object sender, InitializingNewItemEventArgs e)
+		{
+			if (e.NewItem is Statistica.Datamodel.Club club)
+				club.Performancelist = this.App.CurrentPerformancelist;
+		}
 	}
 }

@@ -49,5 +49,12 @@ namespace Statistica.UI
 				Competitions_View.SortDescriptions.Add(new SortDescription("Name", ListSortDirection.Ascending));
 			}
 		}
+
+		/// <summary>A row the user adds belongs to the open list, as in ucClassGroups.</summary>
+		private void DataGrid_OnInitializingNewItem(object sender, InitializingNewItemEventArgs e)
+		{
+			if (e.NewItem is Statistica.Datamodel.Competition competition)
+				competition.Performancelist = this.App.CurrentPerformancelist;
+		}
 	}
 }

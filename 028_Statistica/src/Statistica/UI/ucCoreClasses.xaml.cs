@@ -67,5 +67,12 @@ namespace Statistica.UI
             }
             return false;
         }
+
+        /// <summary>A row the user adds belongs to the open list, as in ucClassGroups.</summary>
+        private void DataGrid_OnInitializingNewItem(object sender, InitializingNewItemEventArgs e)
+        {
+            if (e.NewItem is Statistica.Datamodel.Class cl)
+                cl.Performancelist = this.App.CurrentPerformancelist;
+        }
     }
 }

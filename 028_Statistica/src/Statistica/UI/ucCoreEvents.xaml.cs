@@ -70,5 +70,12 @@ namespace Statistica.UI
             }
             return false;
         }
+
+        /// <summary>A row the user adds belongs to the open list, as in ucClassGroups.</summary>
+        private void DataGrid_OnInitializingNewItem(object sender, InitializingNewItemEventArgs e)
+        {
+            if (e.NewItem is Statistica.Datamodel.Event ev)
+                ev.Performancelist = this.App.CurrentPerformancelist;
+        }
     }
 }

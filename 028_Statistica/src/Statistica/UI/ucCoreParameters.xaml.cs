@@ -206,9 +206,9 @@ namespace Statistica.UI
                     ShowWeightHeight = true;
                 }
 
-                // Relays reuse the weight/height display flag; mass edit writes EvaluatedMembers
-                // for them.
-                if (et == EventType.MultiTeam)
+                // Relays (IsRelayEvent, as Converter.cs tells them) reuse the weight/height display
+                // flag; mass edit writes EvaluatedMembers for them.
+                if (Events != null && Events.Any(ev => ev.IsRelayEvent))
                 {
                     ShowWind = false;
                     ShowWeightHeight = true;
@@ -255,11 +255,12 @@ namespace Statistica.UI
             if (cmb_EventType.SelectedItem is EventType)
             {
                 var et = (EventType)cmb_EventType.SelectedItem;
+                bool relays = msg_Parameters.Intersections.Any() && msg_Parameters.Intersections.All(i => (i.ResolvedObject as EventsClasses)?.Event?.IsRelayEvent == true);
                 // Wind is toggled for wind-measured types, and for hurdles only while the wind
                 // option is checked.
-                if ((et == EventType.SprintRun || et == EventType.GenericRun ||
+                if (!relays && (et == EventType.SprintRun || et == EventType.GenericRun ||
                      et == EventType.HorizontalJump ||
-                     et == EventType.Endurance) || et == EventType.HurdleRun && rb_Wind.IsChecked == true)
+                     et == EventType.Endurance || et == EventType.HurdleRun && rb_Wind.IsChecked == true))
                 {
                     // Acts as a toggle: if every selected cell already measures wind, all are
                     // cleared; otherwise every event-class cell is set. An empty selection counts
@@ -283,7 +284,7 @@ namespace Statistica.UI
                           ((EventsClasses)i.ResolvedObject).WeightHeight = res;
                     }
                 }
-                else if (et == EventType.MultiTeam)
+                else if (relays)
                 {
                     // The same mass-edit text box sets the number of scored relay members.
                     int res;
