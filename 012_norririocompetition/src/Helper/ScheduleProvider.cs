@@ -107,7 +107,7 @@ namespace norririo.competition.Helper
                         {
                             r.RoundSquads.ToList().ForEach(s =>
                             {
-                                rds.Add(new ScheduleItem()
+                                rds.Add(new RoundItem()
                                 {
                                     Round = s.Round,
                                     Squad = s.SquadStart,
@@ -120,7 +120,7 @@ namespace norririo.competition.Helper
                         {
                             r.Timeslots.ToList().ForEach(ts =>
                             {
-                                rds.Add(new ScheduleItem()
+                                rds.Add(new RoundItem()
                                 {
                                     Round = ts.Round,
                                     Timeslot = ts,
@@ -131,7 +131,7 @@ namespace norririo.competition.Helper
                         }
                         else
                         {
-                            rds.Add(new ScheduleItem()
+                            rds.Add(new RoundItem()
                             {
                                 Round = r,
                                 CalculatedDuration = r.CalculatedDuration,
@@ -166,8 +166,7 @@ namespace norririo.competition.Helper
                             listChanged = true;
                         }
                     }
-                    // Items are removed while this list is being enumerated.
-                    foreach (var item in SchedulerItems)
+                    foreach (var item in SchedulerItems.ToList())
                     {
                         if (!rds.Any(s => s.Round == item.Round &&
                         s.Squad == item.Squad &&
