@@ -399,6 +399,17 @@ namespace norririo.competition
         public bool UseWaitinglist { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
         [NotMapped, JsonIgnore]
         public bool ShowAllBreakableRecords { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        // Settings of the competition settings view (technical and portal tabs) that no code in the tree reads yet.
+        [NotMapped, JsonIgnore]
+        public int GenericLanes { get => RetrieveGenericStoreItem<int>(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool ShowProtestState { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool UseIntermediateTimes { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool UseLapTimetableMode { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public bool UseLapCallroomtimes { get => RetrieveGenericStoreItemBool(); set => UpsertGenericStoreItem(value); }
         #endregion
 
         #region event lists (cached; callers reset a list by setting it to null)
