@@ -206,16 +206,16 @@ namespace norririo.UI
 
                 App.setCurrentDay();
                 // Heats and results are always deleted. Entries are deleted for WithCompetitors
-                // and FullCompetition, and competitors and clubs only for FullCompetition.
+                // and OnlyStructure, and competitors and clubs only for OnlyStructure.
                 App.DataBase.Serie.DeleteHeatsAndResults();
                 App.DataBase.SaveChanges();
-                if (loadMode == TemplateLoadMode.WithEntries ||
+                if (loadMode == TemplateLoadMode.OnlyStructure ||
                     loadMode == TemplateLoadMode.WithCompetitors)
                 {
                     App.DataBase.Serie.DeleteAllEntries();
                     App.DataBase.SaveChanges();
                 }
-                if (loadMode == TemplateLoadMode.WithEntries)
+                if (loadMode == TemplateLoadMode.OnlyStructure)
                 {
                     App.DataBase.Serie.DeleteAllCompetitorsAndClubs();
                     App.DataBase.SaveChanges();

@@ -16,13 +16,13 @@ namespace norririo.UI.Helper
         private bool wasSubmitted = false;
 
         /// <summary>
-        /// Date part only. Throws InvalidOperationException when no date has been picked, so read
-        /// it only after a date is chosen.
+        /// Date part only; the dialog closes with OK only once a mode and a date are chosen.
         /// </summary>
         public DateTime StartDate => this.dpFrom.SelectedDate.Value.Date;
 
         private void btn_Submit_Click(object sender, RoutedEventArgs e)
         {
+            if (this.cmb_Dropdown.SelectedItem == null || this.dpFrom.SelectedDate == null) return;
             this.DialogResult = true;
         }
         private void Window_Closing(object sender, CancelEventArgs e)
