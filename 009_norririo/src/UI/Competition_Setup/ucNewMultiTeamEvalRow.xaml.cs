@@ -37,6 +37,21 @@ namespace norririo.UI.Competition_Setup
         public event EventHandler<AlternativeEvaluation> RowSaved;
 
         /// <summary>
+        /// Offers the combined events of the current competition; the cached lists are reset first
+        /// so events added since are listed. The row starts without a selection.
+        /// </summary>
+        private void UcNewMultiTeamEvalRow_OnLoaded(object sender, RoutedEventArgs e)
+        {
+            var comp = (Application.Current as App)?.CurrentCompetition;
+            if (comp == null) return;
+            comp.MultiEvents = null;
+            comp.MultiEventsWithoutKiLa = null;
+            comp.PossibleMultiTeamEventBaseEvents = null;
+            cmbMultiEvent.BaseItemsSource = comp.PossibleMultiTeamEventBaseEvents;
+            cmbMultiEvent.SetItemNull();
+        }
+
+        /// <summary>
         /// Builds a championship team evaluation from the catalogue match and the chosen combined
         /// event, then resets the row and reports it through RowSaved.
         /// </summary>

@@ -35,7 +35,17 @@ namespace norririo.UI.Competition_Setup.Endurance
                 // Every change of context resets the member count to 3. Both create paths read it
                 // with int.Parse, which throws on empty or non-numeric text.
                 ucNewEnduranceTeamRow.tb_members.Text = @"3";
+                ucNewEnduranceTeamRow.ShowClassesBox();
             }
+        }
+
+        /// <summary>
+        /// With an event the event's classes are offered, otherwise those of the alternative evaluation.
+        /// </summary>
+        private void ShowClassesBox()
+        {
+            mscb_Classes.Visibility = Event != null ? Visibility.Visible : Visibility.Collapsed;
+            mscb_ae_Classes.Visibility = Event != null ? Visibility.Collapsed : Visibility.Visible;
         }
 
         public AlternativeEvaluation AlternativeEvaluation
@@ -59,6 +69,7 @@ namespace norririo.UI.Competition_Setup.Endurance
             if (d is ucNewEnduranceTeamRow ucNewEnduranceTeamRow)
             {
                 ucNewEnduranceTeamRow.tb_members.Text = @"3";
+                ucNewEnduranceTeamRow.ShowClassesBox();
             }
         }
 
