@@ -12,9 +12,13 @@ namespace System.Data.SqlServerCe
         private readonly SQLiteConnection _inner = new SQLiteConnection();
         private string _connectionString = "";
 
-        public SqlCeConnection() { }
+        public SqlCeConnection()
+        {
+            // Entity Framework follows the connection's state through StateChange.
+            _inner.StateChange += (sender, e) => OnStateChange(e);
+        }
 
-        public SqlCeConnection(string connectionString)
+        public SqlCeConnection(string connectionString) : this()
         {
             ConnectionString = connectionString;
         }
