@@ -44,7 +44,6 @@ namespace System.Data.Entity.SqlServerCompact
                     case DropIndexOperation o: DropIndex(IndexName(o.Table, o.Name)); break;
                     case RenameIndexOperation o: Generate(o); break;
                     case HistoryOperation o: Generate(o); break;
-                    case SqlOperation o: _statements.Add(new MigrationStatement { Sql = o.Sql, SuppressTransaction = o.SuppressTransaction }); break;
                     default: throw new NotSupportedException("SQLite migrations do not support " + operation.GetType().Name + ".");
                 }
             }

@@ -7,6 +7,7 @@ namespace Statistica.Datamodel
     /// The Statistica database (one .sdf file per performance list collection). The schema follows
     /// the entities through automatic migrations (MigrationConfig), which also seed a default list.
     /// </summary>
+    [DbConfigurationType(typeof(norririo.competition.DataContextConfiguration))]
     public class DataContext : DbContext
     {
         static DataContext()
