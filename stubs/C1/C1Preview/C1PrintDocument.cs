@@ -1,6 +1,8 @@
 // Stand-in for ComponentOne C1.C1Preview (not served): C1PrintDocument, its page layout and the hyperlink
 // types. The document keeps what the code builds (Body.Children, PageLayout); it is no renderer: the
-// preview shows an empty page sequence, Print has no printer to drive, Export writes the document's text.
+// preview shows an empty page sequence, Print has no printer to drive, Export writes the document's text
+// page by page with the page header, footer and watermark.
+using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.IO;
@@ -77,23 +79,53 @@ namespace C1.C1Preview
             return false;
         }
 
-        /// <summary>The text of every RenderText in the body, in document order.</summary>
-        public IEnumerable<string> GetTexts()
+        /// <summary>
+        /// The body's text lines page by page: a page holds at most linesPerPage lines, and an object
+        /// whose BreakAfter ends the page (Page, PageAfter, BottomOnly) starts a new one when more text follows.
+        /// </summary>
+        public List<List<string>> GetPages(int linesPerPage)
         {
-            return GetTexts(Body);
+            List<List<string>> pages = new List<List<string>> { new List<string>() };
+            bool breakPending = false;
+            Walk(Body, line =>
+            {
+                List<string> page = pages[pages.Count - 1];
+                if ((breakPending && page.Count > 0) || page.Count >= linesPerPage)
+                    pages.Add(page = new List<string>());
+                breakPending = false;
+                page.Add(line);
+            }, () => breakPending = true);
+            return pages;
         }
 
-        private static IEnumerable<string> GetTexts(RenderObject ro)
+        /// <summary>The text lines of a render object (a page header, footer or watermark); none for null.</summary>
+        public static List<string> GetLines(RenderObject ro)
         {
-            if (ro is RenderText rt && !string.IsNullOrEmpty(rt.Text)) yield return rt.Text;
+            List<string> lines = new List<string>();
+            if (ro != null)
+                Walk(ro, lines.Add, () => { });
+            return lines;
+        }
+
+        /// <summary>Texts line by line, a table row as one line of its cells' texts, children in order.</summary>
+        private static void Walk(RenderObject ro, Action<string> line, Action pageBreak)
+        {
+            if (ro is RenderText rt && !string.IsNullOrEmpty(rt.Text))
+                foreach (string l in rt.Text.Replace("\r", "").Split('\n'))
+                    line(l);
             if (ro is RenderTable table)
             {
-                foreach (TableCell cell in table.Cells.All.OrderBy(c => c.Row).ThenBy(c => c.Col))
-                    if (cell.RenderObject != null)
-                        foreach (string s in GetTexts(cell.RenderObject)) yield return s;
+                foreach (IGrouping<int, TableCell> row in table.Cells.All.Where(c => c.RenderObject != null).GroupBy(c => c.Row).OrderBy(g => g.Key))
+                {
+                    string text = string.Join("  ", row.OrderBy(c => c.Col).Select(c => string.Join(" ", GetLines(c.RenderObject))).Where(t => t.Length > 0));
+                    if (text.Length > 0)
+                        line(text);
+                }
             }
             foreach (RenderObject child in ro.Children)
-                foreach (string s in GetTexts(child)) yield return s;
+                Walk(child, line, pageBreak);
+            if (ro.BreakAfter == BreakEnum.Page || ro.BreakAfter == BreakEnum.PageAfter || ro.BreakAfter == BreakEnum.BottomOnly)
+                pageBreak();
         }
     }
 
