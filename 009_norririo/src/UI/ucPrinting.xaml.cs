@@ -67,6 +67,10 @@ namespace norririo.UI
             // HasSingleFromTypes.
             InitializeComponent();
 
+            // The list type box offers the print types of the settings; the other controls are bound
+            // to the chosen one (ucPrinting.xaml).
+            cmb_ListType.ItemsSource = Settings.PrintTypes;
+
             // cmb_ListType sollte schon isSelected sein, aber sie können's nicht zugeben...
             cmb_ListType.SelectedIndex = 1;
             // Setting index 1 and then 0 forces SelectionChanged to fire even if index 0 was

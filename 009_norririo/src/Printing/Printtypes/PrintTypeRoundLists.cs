@@ -62,7 +62,7 @@ namespace norririo.Printing.Printtypes
 
         public bool PageBreak { get; set; }
         public bool ResolveCategories { get; set; }
-        public bool RecordHeader { get; set; }
+        public bool PrintRecordHeader { get; set; }
         public bool ClassColumn { get; set; }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace norririo.Printing.Printtypes
                 PageBreak = PageBreak,
                 RoundSorting = RoundSorting,
                 ResolveCategories = ResolveCategories,
-                RecordHeader = RecordHeader,
+                RecordHeader = PrintRecordHeader,
                 ClassColumn = ClassColumn,
                 Previewer = previewer,
                 SplashWindow = splash
@@ -142,12 +142,16 @@ namespace norririo.Printing.Printtypes
 
         public ValueSelection ValueSelection { get; set; }
         public ListSorting ListSorting { get; set; }
+        public bool PageBreakHeats { get; set; }
+        public bool HeightProgression { get; set; }
 
         public override void Printpreview(Printings print, wdSplash splash = null, ucPrintpreview previewer = null)
         {
             var options = CreateOptions(splash, previewer);
             options.ValueSelection = ValueSelection;
             options.ListSorting = ListSorting;
+            options.PageBreakHeats = PageBreakHeats;
+            options.HeightProgression = HeightProgression;
             print.printStartlist(SelectedItems(), options);
         }
     }
@@ -158,12 +162,34 @@ namespace norririo.Printing.Printtypes
 
         public bool Landscape { get; set; }
         public bool HeightWeightInColumn { get; set; }
+        public bool EmptyLanes { get; set; }
+        public bool EmptyTechPositions { get; set; }
+        public bool Blanko { get; set; }
+        public bool ExplicitWind { get; set; }
+        public bool HipNumber { get; set; }
+        public bool StandLine { get; set; }
+        public bool CallroomTime { get; set; }
+        public bool IntermediateTimes { get; set; }
+        public bool EventExecutionInfo { get; set; }
+        public bool EntryExecutionInfo { get; set; }
+        public bool QrCode { get; set; }
 
         public override void Printpreview(Printings print, wdSplash splash = null, ucPrintpreview previewer = null)
         {
             var options = CreateOptions(splash, previewer);
             options.Landscape = Landscape;
             options.HeightWeightInColumn = HeightWeightInColumn;
+            options.EmptyLanes = EmptyLanes;
+            options.EmptyTechPositions = EmptyTechPositions;
+            options.Blanko = Blanko;
+            options.ExplicitWind = ExplicitWind;
+            options.HipNumber = HipNumber;
+            options.StandLine = StandLine;
+            options.CallroomTimes = CallroomTime;
+            options.IntermediateTimes = IntermediateTimes;
+            options.EventExecutionInfo = EventExecutionInfo;
+            options.EntryExecutionInfo = EntryExecutionInfo;
+            options.QrCode = QrCode;
             print.printExecutionList(SelectedItems(), options);
         }
     }
@@ -182,6 +208,10 @@ namespace norririo.Printing.Printtypes
         public bool PrintPoints { get; set; }
         public bool AppendLegend { get; set; }
         public HeatSplit HeatSplit { get; set; }
+        public bool PageBreakHeats { get; set; }
+        public bool ReactionTimes { get; set; }
+        public bool AttachDropMergeInfo { get; set; }
+        public bool SpeakerComment { get; set; }
 
         public override void Printpreview(Printings print, wdSplash splash = null, ucPrintpreview previewer = null)
         {
@@ -189,6 +219,10 @@ namespace norririo.Printing.Printtypes
             options.Points = PrintPoints;
             options.AppendLegend = AppendLegend;
             options.HeatSplit = HeatSplit;
+            options.PageBreakHeats = PageBreakHeats;
+            options.ReactionTimes = ReactionTimes;
+            options.AttachDropMergeInfo = AttachDropMergeInfo;
+            options.SpeakerComment = SpeakerComment;
             print.printResultList(SelectedItems(), options);
         }
     }
