@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
@@ -84,6 +85,22 @@ namespace norririo.UI
 			// them.
 			SetCurrentValue( ShowRoundSelectorProperty, true );
 			SetCurrentValue( RoundItemsSourceProperty, new ObservableList<RoundItem>() );
+
+			if ( App != null )
+			{
+				App.CurrentCompetitionChanged += e => SetEventItems();
+				SetEventItems();
+			}
+		}
+
+		/// <summary>
+		/// The events of the current competition, in a view of this selector's own, since the
+		/// search box filters the view it is given.
+		/// </summary>
+		private void SetEventItems()
+		{
+			var events = App.CurrentCompetition?.Events;
+			cmbEvent.BaseItemsSource = events == null ? null : new ListCollectionView( events );
 		}
 
 		/// <summary>
@@ -382,16 +399,31 @@ namespace norririo.UI
 		}
 
 		/// <summary>
-		/// Checking and unchecking Protest both run the same recalculate, send and save sequence.
+		/// Checking and unchecking Protest set the round's flag and both run the same recalculate,
+		/// send and save sequence.
 		/// </summary>
 		private async void cb_Protest_Checked( object sender, RoutedEventArgs e )
 		{
-			await TransmitToNetwork().ConfigureAwait( false );
+			if ( SetProtest( true ) )
+				await TransmitToNetwork().ConfigureAwait( false );
 		}
 
 		private async void cb_Protest_UnChecked( object sender, RoutedEventArgs e )
 		{
-			await TransmitToNetwork().ConfigureAwait( false );
+			if ( SetProtest( false ) )
+				await TransmitToNetwork().ConfigureAwait( false );
+		}
+
+		/// <summary>
+		/// The check box only shows the round's protest flag; a click writes it here. False when the
+		/// box only followed another round being chosen.
+		/// </summary>
+		private bool SetProtest( bool protest )
+		{
+			if ( RoundItem?.Round == null || RoundItem.Round.Protest == protest )
+				return false;
+			RoundItem.Round.Protest = protest;
+			return true;
 		}
 	}
 }
