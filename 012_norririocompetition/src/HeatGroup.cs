@@ -71,8 +71,6 @@ namespace norririo.competition
             Name = "";
             Size = 1;
             HeatNr = 1;
-            CurrentTry = 1;
-            NextTry = 1;
         }
 
         public int Id { get; set; }
@@ -100,12 +98,12 @@ namespace norririo.competition
         public Entry CurrentEntry { get => _currentEntry; set => SetProperty(ref _currentEntry, value); }
         [NotMapped, JsonIgnore]
         public Entry NextEntry { get => _nextEntry; set => SetProperty(ref _nextEntry, value); }
-        /// <summary>The attempt now being made (technical execution cursor).</summary>
+        /// <summary>The attempt now being made (technical execution cursor); set by SetNext or from the network.</summary>
         [NotMapped, JsonIgnore]
-        public Result CurrentResult { get => _currentResult; private set => SetProperty(ref _currentResult, value); }
+        public Result CurrentResult { get => _currentResult; internal set => SetProperty(ref _currentResult, value); }
         /// <summary>The attempt that follows CurrentResult.</summary>
         [NotMapped, JsonIgnore]
-        public Result NextResult { get => _nextResult; private set => SetProperty(ref _nextResult, value); }
+        public Result NextResult { get => _nextResult; internal set => SetProperty(ref _nextResult, value); }
         #endregion
 
         #region stored values
@@ -518,13 +516,15 @@ namespace norririo.competition
         #region technical execution cursor
         private List<SingleEntry> ActiveEntries => GetOrderedEntries(false, false).Where(e => !e.HasFailState()).ToList();
 
-        private static Result ResultAt(SingleEntry e, int tryNr) => e?.OrderedResults?.Where(r => r.Order == tryNr || (r.Order == 0 && e.OrderedResults.IndexOf(r) == tryNr - 1)).FirstOrDefault();
+        /// <summary>Tries count from 0, as Result.Order and the execution grid's try headers do.</summary>
+        private static Result ResultAt(SingleEntry e, int tryNr) => e?.OrderedResults?.FirstOrDefault(r => r.Order == tryNr);
 
         /// <summary>
         /// Works out who is next after the current entry and try: the next competing entry in
         /// start order with an open attempt in this try, else the first one in the next try (for
         /// vertical jumps: the next entry still in at the current height, else the next height).
         /// moveCurrent first makes the next attempt the current one; notify sends the heat.
+        /// Tries count from 0 (the first try is 0).
         /// </summary>
         public void SetNext(bool moveCurrent, bool notify)
         {
@@ -546,10 +546,13 @@ namespace norririo.competition
             int tries = Math.Max(1, Round?.Tries ?? 1);
             bool vertical = Round?.Event?.Type == EventType.VerticalJump;
 
+            // Past the last open attempt there is no next one.
+            NextEntry = null;
+            NextResult = null;
             for (int step = 1; step <= active.Count * (tries + 1); step++)
             {
                 int pos = idx + step;
-                int tryNr = Math.Max(1, CurrentTry) + pos / active.Count;
+                int tryNr = Math.Max(0, CurrentTry) + pos / active.Count;
                 var candidate = active[((pos % active.Count) + active.Count) % active.Count];
                 if (vertical)
                 {
@@ -561,7 +564,7 @@ namespace norririo.competition
                     NextResult = height.Results?.FirstOrDefault(r => r.Entry == candidate);
                     break;
                 }
-                if (tryNr > tries) break;
+                if (tryNr >= tries) break;
                 var res = ResultAt(candidate, tryNr);
                 if (res != null && res.IsSubmitted()) continue;
                 NextEntry = candidate;
@@ -597,11 +600,11 @@ namespace norririo.competition
             {
                 int tries = Math.Max(1, Round?.Tries ?? 1);
                 var nextOwn = current.OrderedResults?.FirstOrDefault(r => !r.IsSubmitted());
-                if (nextOwn != null && (stayAllTries || CurrentTry < tries))
+                if (nextOwn != null && (stayAllTries || CurrentTry + 1 < tries))
                 {
                     PreviousResult = CurrentResult;
                     CurrentResult = nextOwn;
-                    CurrentTry = current.OrderedResults.IndexOf(nextOwn) + 1;
+                    CurrentTry = nextOwn.Order;
                     SetNext(false, false);
                     return;
                 }
@@ -621,7 +624,7 @@ namespace norririo.competition
         public void SetNextFreeEntryAndResult()
         {
             CurrentEntry = null;
-            CurrentTry = 1;
+            CurrentTry = 0;
             SetNext(false, false);
             if (NextEntry != null)
                 SetNext(true, false);

@@ -60,8 +60,14 @@ namespace norririo.UI
             set
             {
                 if (_currentHeatGroup == value) return;
-                executionGrid.CurrentRoundItem = value?.GetRoundItem();
+                // The heat is chosen before the round is shown, so the grid's refresh raises the
+                // selection for this heat; a heat of the round already shown is shown afresh.
+                var roundItem = value?.GetRoundItem();
                 executionGrid.CurrentHeatGroup = value;
+                if (executionGrid.CurrentRoundItem == roundItem)
+                    _ = executionGrid.RefreshAsync(false);
+                else
+                    executionGrid.CurrentRoundItem = roundItem;
                 SetHeatGroup(value);
             }
         }

@@ -125,6 +125,10 @@ namespace norririo.competition.NetworkJson
                 hg.NextTry = dto.NextTry.Value;
             if (dto.PreviousResultID != null)
                 hg.PreviousResult = serie.GetResultById(dto.PreviousResultID.Value, false);
+            if (dto.CurrentResultID != null)
+                hg.CurrentResult = serie.GetResultById(dto.CurrentResultID.Value, false);
+            if (dto.NextResultID != null)
+                hg.NextResult = serie.GetResultById(dto.NextResultID.Value, false);
             if (dto.StartweatherID != null)
                 hg.Startweather = serie.GetWeather(dto.StartweatherID.Value);
             if (dto.EndweatherID != null)
