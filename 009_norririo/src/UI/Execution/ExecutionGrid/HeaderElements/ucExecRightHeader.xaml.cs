@@ -8,7 +8,7 @@ namespace norririo.UI.Execution.ExecutionGrid.HeaderElements
     public partial class ucExecRightHeader : UserControl
     {
         /// <summary>
-        /// Has no content of its own.
+        /// Captions of the right line's columns.
         /// </summary>
         public ucExecRightHeader()
         {

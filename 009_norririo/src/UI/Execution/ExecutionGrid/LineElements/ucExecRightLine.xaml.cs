@@ -1,6 +1,9 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
+using norririo.Converter;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
@@ -25,6 +28,38 @@ public partial class ucExecRightLine
         {
             GlobalListener.Instance.NotifyGlobalLog(this, "Error creating NetworkApp in Base " + e, GlobalLogLevel.Error);
         }
+
+        // The result box is bound as the centre line binds its attempt boxes.
+        MultiBinding mb = new() { Converter = new DetailResultValueConverter(), ConverterParameter = tb_Result, UpdateSourceTrigger = UpdateSourceTrigger.LostFocus };
+        mb.Bindings.Add(new Binding("DataContext") { Source = tb_Result, Mode = BindingMode.TwoWay });
+        mb.Bindings.Add(new Binding("DataContext.Value") { Source = tb_Result, Mode = BindingMode.OneWay });
+        mb.Bindings.Add(new Binding("DataContext.Entry.State") { Source = tb_Result, Mode = BindingMode.OneWay });
+        tb_Result.SetBinding(TextBox.TextProperty, mb);
+        // Hooked after the binding, so the typed value is in the result when it is recalculated.
+        tb_Result.LostFocus += tb_Result_LostFocus;
+        DataContextChanged += UcExecRightLine_DataContextChanged;
+    }
+
+    /// <summary>
+    /// Without detailed execution and in single-try rounds (vertical jumps aside) the centre line
+    /// has no attempt boxes: the entry's first result is typed here instead of showing the best.
+    /// </summary>
+    private void UcExecRightLine_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+    {
+        SingleEntry entry = DataContext as SingleEntry;
+        Event ev = entry?.Round?.Event;
+        bool single = ev?.Competition != null && ev.Type != EventType.VerticalJump
+                      && (!ev.Competition.DetailedExecution || entry.Round.Tries <= 1);
+        tb_Result.DataContext = single ? entry.OrderedResults.FirstOrDefault() : null;
+        tb_Result.Visibility = single ? Visibility.Visible : Visibility.Collapsed;
+        tb_Best.Visibility = single ? Visibility.Collapsed : Visibility.Visible;
+    }
+
+    /// <summary>Leaving the box commits the edit, as the centre line's attempt boxes do.</summary>
+    private async void tb_Result_LostFocus(object sender, RoutedEventArgs e)
+    {
+        if (tb_Result.DataContext is Result r)
+            await r.Entry.RecalcResultChange(null, null, true);
     }
 
     private async void mi_pointCorrection_Click(object sender, RoutedEventArgs e)
