@@ -113,8 +113,10 @@ namespace norririo.competition
 
         /// <summary>
         /// Maps what the conventions cannot see: the abstract bases are no entities (their
-        /// properties go into each table), the link tables of the many-to-many lists and the self
-        /// reference of the alternative evaluations, under the names the migrations use.
+        /// properties go into each table), the link tables of the many-to-many lists, the self
+        /// reference of the alternative evaluations, the navigations that have more than one
+        /// candidate partner (a heat's entries, the interview of an entry) and the precision of the
+        /// reaction time, under the names and types the migrations use.
         /// </summary>
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
@@ -135,8 +137,12 @@ namespace norririo.competition
                 .Map(m => m.ToTable("AlternativeEvaluation2AlternativeEvaluation").MapLeftKey("ParentId").MapRightKey("ChildId"));
             modelBuilder.Entity<Event>().HasOptional(e => e.MultiParent).WithMany().Map(m => m.MapKey("MultiParent_Id"));
             modelBuilder.Entity<Round>().HasMany(r => r.HeatGroups).WithOptional(h => h.Round).Map(m => m.MapKey("Round_Id"));
+            modelBuilder.Entity<HeatGroup>().HasMany(h => h.Entries).WithOptional(e => e.HeatGroup).Map(m => m.MapKey("HeatGroup_Id"));
+            modelBuilder.Entity<Communication>().HasOptional(c => c.SingleEntry).WithOptionalDependent(e => e.Interview).Map(m => m.MapKey("SingleEntry_Id"));
+            modelBuilder.Entity<Communication>().HasOptional(c => c.MultiEntry).WithOptionalDependent(e => e.Interview).Map(m => m.MapKey("MultiEntry_Id"));
             modelBuilder.Entity<HeatGroup>().HasOptional(h => h.Startweather).WithMany().Map(m => m.MapKey("Startweather_Id"));
             modelBuilder.Entity<HeatGroup>().HasOptional(h => h.Endweather).WithMany().Map(m => m.MapKey("Endweather_Id"));
+            modelBuilder.Entity<SingleEntry>().Property(e => e.ReactionTime).HasPrecision(18, 10);
             modelBuilder.ComplexType<norririo.resources.Dto.LiveResultsLink.HeatInformation>();
             base.OnModelCreating(modelBuilder);
         }

@@ -51,10 +51,9 @@ namespace norririo.competition
         private int _shortId;
         private int _maxMembers;
         private string _eventCode;
-        private TimeSpan _leadTime;
         private bool _evaluateFirstRound;
         private bool _useParentForRankingPointsCount;
-        private bool? _allowPoolMerge;
+        private bool _allowPoolMerge;
         private int _callroomtime;
         private string _cupPointsRelay;
         private string _cupPointsSingle;
@@ -66,7 +65,6 @@ namespace norririo.competition
         private string _sponsorImagePath;
         private bool _swapRankingPointsDirection;
         private EventEnvironment _environment;
-        private TimeSpan? _estimatedTryDuration;
         private string _secondaryName;
         private bool _wind;
         private string _internationalShort;
@@ -178,10 +176,9 @@ namespace norririo.competition
         public int ShortID { get => _shortId; set => SetProperty(ref _shortId, value); }
         public int MaxMembers { get => _maxMembers; set => SetProperty(ref _maxMembers, value); }
         public string EventCode { get => _eventCode; set => SetProperty(ref _eventCode, value); }
-        public TimeSpan LeadTime { get => _leadTime; set => SetProperty(ref _leadTime, value); }
         public bool EvaluateFirstRound { get => _evaluateFirstRound; set => SetProperty(ref _evaluateFirstRound, value); }
         public bool UseParentForRankingPointsCount { get => _useParentForRankingPointsCount; set => SetProperty(ref _useParentForRankingPointsCount, value); }
-        public bool? AllowPoolMerge { get => _allowPoolMerge; set => SetProperty(ref _allowPoolMerge, value); }
+        public bool AllowPoolMerge { get => _allowPoolMerge; set => SetProperty(ref _allowPoolMerge, value); }
         /// <summary>Minutes before the start that the call room closes.</summary>
         public int Callroomtime { get => _callroomtime; set => SetProperty(ref _callroomtime, value); }
         /// <summary>Cup points per rank, e.g. "10,8,6,5,4,3,2,1".</summary>
@@ -198,7 +195,6 @@ namespace norririo.competition
         public bool SplitCupPoints { get => _splitCupPoints; set => SetProperty(ref _splitCupPoints, value); }
         public bool SwapRankingPointsDirection { get => _swapRankingPointsDirection; set => SetProperty(ref _swapRankingPointsDirection, value); }
         public EventEnvironment Environment { get => _environment; set => SetProperty(ref _environment, value); }
-        public TimeSpan? EstimatedTryDuration { get => _estimatedTryDuration; set => SetProperty(ref _estimatedTryDuration, value); }
         public string SecondaryName { get => _secondaryName; set => SetProperty(ref _secondaryName, value); }
         public bool Wind { get => _wind; set => SetProperty(ref _wind, value); }
         public string InternationalShort { get => _internationalShort; set => SetProperty(ref _internationalShort, value); }
@@ -237,6 +233,11 @@ namespace norririo.competition
         /// <summary>Fixed duration of the event (from the event definitions), if any.</summary>
         [NotMapped, JsonIgnore]
         public TimeSpan? Duration { get => RetrieveGenericStoreItem<TimeSpan?>(); set => UpsertGenericStoreItem(value); }
+        /// <summary>Time before the start that the event needs (warm-up, call room).</summary>
+        [NotMapped, JsonIgnore]
+        public TimeSpan LeadTime { get => RetrieveGenericStoreItem<TimeSpan?>() ?? TimeSpan.Zero; set => UpsertGenericStoreItem(value); }
+        [NotMapped, JsonIgnore]
+        public TimeSpan? EstimatedTryDuration { get => RetrieveGenericStoreItem<TimeSpan?>(); set => UpsertGenericStoreItem(value); }
         [NotMapped, JsonIgnore]
         public int[] TriesOptions { get => RetrieveGenericStoreItem<int[]>(); set => UpsertGenericStoreItem(value); }
         [NotMapped, JsonIgnore]

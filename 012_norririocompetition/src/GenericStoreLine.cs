@@ -5,7 +5,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace norririo.competition
 {
     /// <summary>
-    /// Key/value row for free-form settings; Value is stored as ntext with no length limit.
+    /// Key/value row for free-form settings; Value is stored with no length limit.
     /// </summary>
     [System.Serializable]
     [Table("GenericStoreLines")]
@@ -22,7 +22,6 @@ namespace norririo.competition
         [Required]
         public String Key { get; set; }
 
-        [Column(TypeName = "ntext")]
         [MaxLength]
         public String Value { get; set; }
 
