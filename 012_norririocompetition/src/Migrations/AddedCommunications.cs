@@ -11,24 +11,24 @@ namespace norririo.competition.Migrations
         public override void Up()
         {
             // The four link columns are nullable, so a record may link to none, one or several of
-            // competition, heat and entries. UserId is required but gets no foreign key.
+            // competition, heat and entries.
             CreateTable(
                 "dbo.Communications",
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        UserId = c.Int(nullable: false),
-                        IsEdited = c.Boolean(nullable: false),
-                        AthleteInCar = c.Boolean(nullable: false),
-                        Remark = c.String(maxLength: 4000),
-                        CommunicationTypeName = c.String(maxLength: 4000),
-                        ActionTypeName = c.String(maxLength: 4000),
-                        ActionTypeNotes = c.String(maxLength: 4000),
-                        CommunicationDataTime = c.DateTime(),
-                        Uid = c.String(maxLength: 4000),
-                        JsonFieldKeyValue = c.Guid(nullable: false),
-                        FieldKey = c.String(maxLength: 4000),
-                        FieldValue = c.String(maxLength: 4000),
+                        CommunicationType = c.Int(nullable: false),
+                        AffectsResults = c.Boolean(nullable: false),
+                        AffectsSchedule = c.Boolean(nullable: false),
+                        TitleMain = c.String(maxLength: 4000),
+                        TitleSecondary = c.String(maxLength: 4000),
+                        Issuer = c.String(maxLength: 4000),
+                        Content = c.String(maxLength: 4000),
+                        CreatedOn = c.DateTime(),
+                        GenericJsonStoreContent = c.String(maxLength: 4000),
+                        ObjId = c.Guid(nullable: false),
+                        ImportId = c.String(maxLength: 4000),
+                        BradaTroId = c.String(maxLength: 4000),
                         Competition_Id = c.Int(),
                         MultiEntry_Id = c.Int(),
                         Serie_Id = c.Int(),

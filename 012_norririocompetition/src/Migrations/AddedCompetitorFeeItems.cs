@@ -14,12 +14,12 @@ namespace norririo.competition.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        FeePrice = c.Decimal(nullable: false, precision: 18, scale: 2),
-                        IsPaid = c.Boolean(nullable: false),
-                        Alias = c.String(maxLength: 4000),
-                        GUID_Alias = c.Guid(nullable: false),
-                        Title = c.String(maxLength: 4000),
-                        Description = c.String(maxLength: 4000),
+                        AmountPayed = c.Decimal(nullable: false, precision: 18, scale: 2),
+                        IsPayed = c.Boolean(nullable: false),
+                        GenericJsonStoreContent = c.String(maxLength: 4000),
+                        ObjId = c.Guid(nullable: false),
+                        ImportId = c.String(maxLength: 4000),
+                        BradaTroId = c.String(maxLength: 4000),
                         Competitor_Id = c.Int(),
                         Serie_Id = c.Int(),
                         FeeItem_Id = c.Int(),

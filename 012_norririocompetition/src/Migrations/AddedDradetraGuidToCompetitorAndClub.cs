@@ -14,8 +14,8 @@ public sealed class AddedDradetraGuidToCompetitorAndClub : DbMigration, IMigrati
 
     public override void Up()
     {
-        this.AddColumn("dbo.Clubs", "DradetraGuid", c => c.Guid(false));
-        this.AddColumn("dbo.Competitors", "DradetraGuid", c => c.Guid(false));
+        this.AddColumn("dbo.Clubs", "DradetraGuid", c => c.Guid());
+        this.AddColumn("dbo.Competitors", "DradetraGuid", c => c.Guid());
     }
 
     public override void Down()

@@ -18,12 +18,12 @@ namespace norririo.competition.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        Amount = c.Decimal(nullable: false, precision: 18, scale: 2),
-                        IsConfigured = c.Boolean(nullable: false),
-                        Comment = c.String(maxLength: 4000),
-                        OriginalStateJson = c.Guid(nullable: false),
-                        ItemName = c.String(maxLength: 4000),
-                        ItemId = c.String(maxLength: 4000),
+                        AmountPayed = c.Decimal(nullable: false, precision: 18, scale: 2),
+                        IsPayed = c.Boolean(nullable: false),
+                        GenericJsonStoreContent = c.String(maxLength: 4000),
+                        ObjId = c.Guid(nullable: false),
+                        ImportId = c.String(maxLength: 4000),
+                        BradaTroId = c.String(maxLength: 4000),
                         SingleEntry_Id = c.Int(),
                         MultiEntry_Id = c.Int(),
                         ExtraFee_Id = c.Int(),

@@ -8,20 +8,20 @@ namespace norririo.competition.Migrations
         public override void Up()
         {
             // Both parent links are nullable, so a reduction can belong to a meeting, a series,
-            // both or neither; nothing here requires one. SharingCode needs no default because the
-            // table starts empty. AFeeReduction keeps two decimals, e.g. 12.50.
+            // both or neither; nothing here requires one. ObjId needs no default because the
+            // table starts empty. Absolute keeps two decimals, e.g. 12.50.
             CreateTable(
                 "dbo.FeeReductions",
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        NFeeReduction = c.Int(nullable: false),
-                        MaxUsages = c.Int(nullable: false),
-                        AFeeReduction = c.Decimal(nullable: false, precision: 18, scale: 2),
-                        MailComment = c.String(maxLength: 4000),
-                        SharingCode = c.Guid(nullable: false),
-                        HelpText = c.String(maxLength: 4000),
-                        DisclaimerText = c.String(maxLength: 4000),
+                        EntryCount = c.Int(nullable: false),
+                        Percentage = c.Int(nullable: false),
+                        Absolute = c.Decimal(nullable: false, precision: 18, scale: 2),
+                        GenericJsonStoreContent = c.String(maxLength: 4000),
+                        ObjId = c.Guid(nullable: false),
+                        ImportId = c.String(maxLength: 4000),
+                        BradaTroId = c.String(maxLength: 4000),
                         Competition_Id = c.Int(),
                         Serie_Id = c.Int(),
                     })

@@ -17,13 +17,13 @@ namespace norririo.competition.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        Lane = c.Int(nullable: false),
-                        Timestamp = c.DateTime(nullable: false),
-                        Time = c.Double(nullable: false),
-                        Position = c.Int(nullable: false),
-                        Guid = c.Guid(nullable: false),
-                        MetaInfo1 = c.String(maxLength: 4000),
-                        MetaInfo2 = c.String(maxLength: 4000),
+                        TimelineType = c.Int(nullable: false),
+                        AbsoluteDateTime = c.DateTime(nullable: false),
+                        TimeValue = c.Double(nullable: false),
+                        Order = c.Int(nullable: false),
+                        ObjId = c.Guid(nullable: false),
+                        ImportId = c.String(maxLength: 4000),
+                        BradaTroId = c.String(maxLength: 4000),
                         Serie_Id = c.Int(),
                         SingleEntry_Id = c.Int(),
                     })
@@ -34,17 +34,16 @@ namespace norririo.competition.Migrations
                 .Index(t => t.SingleEntry_Id);
             
             // Every owning reference is optional, so an extra fee can hang off a competition,
-            // event, class, alternative evaluation or series. UsageCount is a double, which allows
-            // fractional usage.
+            // event, class, alternative evaluation or series. Value (the amount) is a double.
             CreateTable(
                 "dbo.ExtraFees",
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        UsageCount = c.Double(nullable: false),
-                        Guid = c.Guid(nullable: false),
-                        MetaInfo1 = c.String(maxLength: 4000),
-                        MetaInfo2 = c.String(maxLength: 4000),
+                        Value = c.Double(nullable: false),
+                        ObjId = c.Guid(nullable: false),
+                        ImportId = c.String(maxLength: 4000),
+                        BradaTroId = c.String(maxLength: 4000),
                         Competition_Id = c.Int(),
                         Event_Id = c.Int(),
                         Class_Id = c.Int(),
@@ -66,19 +65,19 @@ namespace norririo.competition.Migrations
                 .Index(t => t.FeeItem_Id)
                 .Index(t => t.Serie_Id);
             
-            // FeeItemOwner is a non-nullable int with no default. DefaultPrice is stored as a
+            // FeeItemType is a non-nullable int with no default. Value is stored as a
             // double rather than a decimal.
             CreateTable(
                 "dbo.FeeItems",
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        FeeItemOwner = c.Int(nullable: false),
-                        DefaultPrice = c.Double(nullable: false),
+                        FeeItemType = c.Int(nullable: false),
+                        Value = c.Double(nullable: false),
                         Name = c.String(maxLength: 4000),
-                        Guid = c.Guid(nullable: false),
-                        MetaInfo1 = c.String(maxLength: 4000),
-                        MetaInfo2 = c.String(maxLength: 4000),
+                        ObjId = c.Guid(nullable: false),
+                        ImportId = c.String(maxLength: 4000),
+                        BradaTroId = c.String(maxLength: 4000),
                         Competition_Id = c.Int(),
                         Serie_Id = c.Int(),
                     })

@@ -7,19 +7,19 @@ namespace norririo.competition.Migrations
     {
         public override void Up()
         {
-            // ExternalGuid is non-nullable and has no default. That is allowed here only because
+            // ObjId is non-nullable and has no default. That is allowed here only because
             // the table is new and empty.
             CreateTable(
                 "dbo.CompetitionExternalIds",
                 c => new
                     {
                         ID = c.Int(nullable: false, identity: true),
-                        ExternalID = c.Int(nullable: false),
-                        Source = c.String(maxLength: 4000),
-                        SourceType = c.String(maxLength: 4000),
-                        ExternalGuid = c.Guid(nullable: false),
-                        ExternalNameId = c.String(maxLength: 4000),
-                        LocalStringId = c.String(maxLength: 4000),
+                        Provider = c.Int(nullable: false),
+                        ExternalId = c.String(maxLength: 4000),
+                        GenericJsonStoreContent = c.String(maxLength: 4000),
+                        ObjId = c.Guid(nullable: false),
+                        ImportId = c.String(maxLength: 4000),
+                        BradaTroId = c.String(maxLength: 4000),
                         Competition_Id = c.Int(),
                         Serie_Id = c.Int(),
                     })
@@ -36,13 +36,13 @@ namespace norririo.competition.Migrations
                 c => new
                     {
                         Id = c.Int(nullable: false, identity: true),
-                        TimestampTicks = c.Long(nullable: false),
-                        TimestampRound = c.String(maxLength: 4000),
-                        Sorting = c.Int(nullable: false),
-                        ExternalId = c.String(maxLength: 4000),
-                        ExternalGuid = c.Guid(nullable: false),
-                        ExternalNameId = c.String(maxLength: 4000),
-                        LocalStringId = c.String(maxLength: 4000),
+                        Time_Serialize = c.Long(nullable: false),
+                        Name = c.String(maxLength: 4000),
+                        State = c.Int(nullable: false),
+                        GenericJsonStoreContent = c.String(maxLength: 4000),
+                        ObjId = c.Guid(nullable: false),
+                        ImportId = c.String(maxLength: 4000),
+                        BradaTroId = c.String(maxLength: 4000),
                         Round_Id = c.Int(),
                         Serie_Id = c.Int(),
                     })

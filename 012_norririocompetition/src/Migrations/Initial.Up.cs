@@ -7,7 +7,9 @@ namespace norririo.competition.Migrations
     /// Initial.2.cs). Written as the reverse of Down: the same tables, foreign keys and indexes;
     /// each table with the columns the entities give, less those that later migrations add and
     /// plus those that later migrations drop (tables dropped later take the columns that the later
-    /// migration's Down recreates). A file that already exists skips the creation
+    /// migration's Down recreates), each column altered later with the type that migration's Down
+    /// gives back; plus the two links of Subevents to Events (Event_Id, Event_Id1, with key and
+    /// index) that ChangedSubevent drops. A file that already exists skips the creation
     /// (SkipInitialCreate, set by DataBase).
     /// </summary>
     public sealed partial class Initial
@@ -55,7 +57,6 @@ namespace norririo.competition.Migrations
                         Calculation = c.Int(nullable: false),
                         Serie_Id = c.Int(),
                         Competition_Id = c.Int(),
-                        MaxTeams = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
 
@@ -190,7 +191,6 @@ namespace norririo.competition.Migrations
                         Town = c.String(maxLength: 4000),
                         Area = c.String(maxLength: 4000),
                         District = c.String(maxLength: 4000),
-                        DradetraGuid = c.Guid(),
                         Street = c.String(maxLength: 4000),
                         OrganisationPercentage = c.Int(nullable: false),
                         Zip = c.String(maxLength: 4000),
@@ -212,7 +212,6 @@ namespace norririo.competition.Migrations
                         ObjId = c.Guid(nullable: false),
                         ImportId = c.String(maxLength: 4000),
                         BradaTroId = c.String(maxLength: 4000),
-                        DradetraGuid = c.Guid(),
                         ShortID = c.Int(nullable: false),
                         Transpondercode = c.String(maxLength: 4000),
                         Info1 = c.String(maxLength: 4000),
@@ -231,7 +230,6 @@ namespace norririo.competition.Migrations
                         Serie_Id = c.Int(),
                         Competition_Id = c.Int(),
                         Club_Id = c.Int(),
-                        FeeItemsSerialized = c.String(maxLength: 4000),
                     })
                 .PrimaryKey(t => t.Id);
 
@@ -259,8 +257,6 @@ namespace norririo.competition.Migrations
                         Fee = c.Int(nullable: false),
                         RedCard = c.Boolean(nullable: false),
                         Warning = c.Boolean(nullable: false),
-                        PointsCorrectionValue = c.Double(),
-                        PointsOverrideValue = c.Double(),
                         ObjId = c.Guid(nullable: false),
                         ImportId = c.String(maxLength: 4000),
                         BradaTroId = c.String(maxLength: 4000),
@@ -273,9 +269,6 @@ namespace norririo.competition.Migrations
                         Serie_Id = c.Int(),
                         Squad_Id = c.Int(),
                         Round_Id = c.Int(),
-                        ParaGuideFirstname = c.String(maxLength: 4000),
-                        ParaGuideLastname = c.String(maxLength: 4000),
-                        FeeItemsSerialized = c.String(maxLength: 4000),
                     })
                 .PrimaryKey(t => t.Id);
 
@@ -364,8 +357,6 @@ namespace norririo.competition.Migrations
                         Fee = c.Int(nullable: false),
                         RedCard = c.Boolean(nullable: false),
                         Warning = c.Boolean(nullable: false),
-                        PointsCorrectionValue = c.Double(),
-                        PointsOverrideValue = c.Double(),
                         ObjId = c.Guid(nullable: false),
                         ImportId = c.String(maxLength: 4000),
                         BradaTroId = c.String(maxLength: 4000),
@@ -378,7 +369,7 @@ namespace norririo.competition.Migrations
                         Stand = c.Double(nullable: false),
                         Grouprank = c.Int(),
                         IsGroupRankOverridden = c.Boolean(nullable: false),
-                        ReactionTime = c.Decimal(precision: 18, scale: 2),
+                        ReactionTime = c.Decimal(nullable: false, precision: 18, scale: 2),
                         Compunction = c.Boolean(nullable: false),
                         OnlineDiscount = c.Boolean(nullable: false),
                         Record = c.String(maxLength: 4000),
@@ -391,9 +382,6 @@ namespace norririo.competition.Migrations
                         Competitor_Id = c.Int(),
                         Club_Id = c.Int(),
                         Class_Id = c.Int(),
-                        ParaGuideFirstname = c.String(maxLength: 4000),
-                        ParaGuideLastname = c.String(maxLength: 4000),
-                        FeeItemsSerialized = c.String(maxLength: 4000),
                     })
                 .PrimaryKey(t => t.Id);
 
@@ -562,7 +550,6 @@ namespace norririo.competition.Migrations
                         Serie_Id = c.Int(),
                         MultiParent_Id = c.Int(),
                         Competition_Id = c.Int(),
-                        CeremonyDateTime = c.DateTime(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
 
@@ -576,11 +563,11 @@ namespace norririo.competition.Migrations
                         BradaTroId = c.String(maxLength: 4000),
                         Order = c.Int(nullable: false),
                         Serie_Id = c.Int(),
-                        Parent_Id = c.Int(),
+                        Parent_Id = c.Int(nullable: false),
                         Competition_Id = c.Int(),
-                        Child_Id = c.Int(),
-                        Event_Id1 = c.String(maxLength: 4000),
-                        Event_Id = c.String(maxLength: 4000),
+                        Child_Id = c.Int(nullable: false),
+                        Event_Id1 = c.Int(),
+                        Event_Id = c.Int(),
                     })
                 .PrimaryKey(t => t.Id);
 
@@ -681,10 +668,7 @@ namespace norririo.competition.Migrations
                         ObjId = c.Guid(nullable: false),
                         ImportId = c.String(maxLength: 4000),
                         BradaTroId = c.String(maxLength: 4000),
-                        Rank = c.Int(),
-                        RankOrder = c.Int(nullable: false),
                         Order = c.Int(nullable: false),
-                        Counted = c.Boolean(nullable: false),
                         ValidType = c.Int(nullable: false),
                         ValidComment = c.String(maxLength: 4000),
                         Startlist_FreeInnerlane = c.Boolean(),
@@ -803,8 +787,6 @@ namespace norririo.competition.Migrations
                         Order = c.Int(nullable: false),
                         Serie_Id = c.Int(),
                         Competition_Id = c.Int(),
-                        StartDateTime = c.DateTime(nullable: false),
-                        EndDateTime = c.DateTime(nullable: false),
                     })
                 .PrimaryKey(t => t.Id);
 
@@ -831,8 +813,14 @@ namespace norririo.competition.Migrations
                 "dbo.GenericStoreLines",
                 c => new
                     {
+                        Id = c.Int(nullable: false, identity: true),
+                        AllowNetworkSync = c.Boolean(nullable: false),
+                        Key = c.String(nullable: false, maxLength: 4000),
+                        Value = c.String(),
+                        ObjId = c.Guid(nullable: false),
+                        ReferenceObject = c.Guid(nullable: false),
                     })
-                .PrimaryKey(t => new {  });
+                .PrimaryKey(t => t.Id);
 
             CreateTable(
                 "dbo.ClassAlternativeEvaluations",
@@ -963,6 +951,8 @@ namespace norririo.competition.Migrations
             AddForeignKey("dbo.Subevents", "Parent_Id", "dbo.Events", "Id");
             AddForeignKey("dbo.Subevents", "Competition_Id", "dbo.Competitions", "Id");
             AddForeignKey("dbo.Subevents", "Child_Id", "dbo.Events", "Id");
+            AddForeignKey("dbo.Subevents", "Event_Id", "dbo.Events", "Id");
+            AddForeignKey("dbo.Subevents", "Event_Id1", "dbo.Events", "Id");
             AddForeignKey("dbo.EventAlternativeEvaluations", "AlternativeEvaluation_Id", "dbo.AlternativeEvaluation", "Id");
             AddForeignKey("dbo.EventAlternativeEvaluations", "Event_Id", "dbo.Events", "Id");
             AddForeignKey("dbo.IntermediateTimeValues", "HeatGroup_Id", "dbo.Heatgroups", "Id");
@@ -1049,6 +1039,8 @@ namespace norririo.competition.Migrations
             CreateIndex("dbo.Subevents", new[] { "Parent_Id" });
             CreateIndex("dbo.Subevents", new[] { "Competition_Id" });
             CreateIndex("dbo.Subevents", new[] { "Child_Id" });
+            CreateIndex("dbo.Subevents", new[] { "Event_Id" });
+            CreateIndex("dbo.Subevents", new[] { "Event_Id1" });
             CreateIndex("dbo.Events", new[] { "Serie_Id" });
             CreateIndex("dbo.Events", new[] { "MultiParent_Id" });
             CreateIndex("dbo.Events", new[] { "Competition_Id" });
