@@ -29,7 +29,7 @@ namespace norririo.competition
         /// <summary>Raised after a database has been loaded (Load).</summary>
         public static event Action<DataContext> DataBaseInitialized;
 
-        /// <summary>Raised after changes have been saved.</summary>
+        /// <summary>Raised when a database is loaded (start of Load): the windows then wait for its InitializationFinished.</summary>
         public static event Action<DataContext> DataBaseChanged;
 
         /// <summary>Raised when Load has finished.</summary>
@@ -153,12 +153,14 @@ namespace norririo.competition
                 .Select(p => (p, p.PropertyType.GetGenericArguments()[0]));
 
         /// <summary>
-        /// Loads every table into memory (the model works on the Local collections and the
-        /// series' lists), telling the splash window which table is being read, then registers
-        /// each object in its series' lists and raises DataBaseInitialized.
+        /// Raises DataBaseChanged, loads every table into memory (the model works on the Local
+        /// collections and the series' lists), telling the splash window which table is being
+        /// read, then registers each object in its series' lists and raises DataBaseInitialized
+        /// and InitializationFinished.
         /// </summary>
         public void Load(wdSplash splash = null)
         {
+            DataBaseChanged?.Invoke(this);
             foreach (var (property, type) in EntitySets)
             {
                 splash?.SetInfo("Loading " + property.Name.Substring(3));
@@ -195,23 +197,19 @@ namespace norririo.competition
             }
         }
 
-        /// <summary>Detects the changes, deletes detached objects when cleanUp, saves and raises DataBaseChanged.</summary>
+        /// <summary>Detects the changes, deletes detached objects when cleanUp and saves.</summary>
         public int SaveChanges(bool cleanUp)
         {
             ChangeTracker.DetectChanges();
             if (cleanUp) CleanUp();
-            int changes = base.SaveChanges();
-            DataBaseChanged?.Invoke(this);
-            return changes;
+            return base.SaveChanges();
         }
 
         public async Task<int> SaveChangesAsync(bool cleanUp)
         {
             ChangeTracker.DetectChanges();
             if (cleanUp) CleanUp();
-            int changes = await base.SaveChangesAsync().ConfigureAwait(false);
-            DataBaseChanged?.Invoke(this);
-            return changes;
+            return await base.SaveChangesAsync().ConfigureAwait(false);
         }
     }
 }
