@@ -288,8 +288,8 @@ namespace norririo.competition
         #endregion
 
         #region rounds
-        /// <summary>Rounds in the order they are held: date, then time, then order.</summary>
-        public List<Round> GetRoundsOrdered() => Rounds.OrderBy(r => r.Date.Date).ThenBy(r => r.Time).ThenBy(r => r.Order).ToList();
+        /// <summary>Rounds in the order they are held: date, then time (Round.Order is the place in this list).</summary>
+        public List<Round> GetRoundsOrdered() => Rounds.OrderBy(r => r.Date.Date).ThenBy(r => r.Time).ToList();
 
         [NotMapped, JsonIgnore]
         public Round FirstRound => GetRoundsOrdered().FirstOrDefault();
