@@ -29,7 +29,7 @@ namespace norririo.competition
         /// <summary>Raised after a database has been loaded (Load).</summary>
         public static event Action<DataContext> DataBaseInitialized;
 
-        /// <summary>Raised after changes have been saved.</summary>
+        /// <summary>Raised when a database is loaded (start of Load): the windows then wait for its InitializationFinished.</summary>
         public static event Action<DataContext> DataBaseChanged;
 
         /// <summary>Raised when Load has finished.</summary>
@@ -113,8 +113,10 @@ namespace norririo.competition
 
         /// <summary>
         /// Maps what the conventions cannot see: the abstract bases are no entities (their
-        /// properties go into each table), the link tables of the many-to-many lists and the self
-        /// reference of the alternative evaluations, under the names the migrations use.
+        /// properties go into each table), the link tables of the many-to-many lists, the self
+        /// reference of the alternative evaluations, the navigations that have more than one
+        /// candidate partner (a heat's entries, the interview of an entry) and the precision of the
+        /// reaction time, under the names and types the migrations use.
         /// </summary>
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
@@ -135,8 +137,12 @@ namespace norririo.competition
                 .Map(m => m.ToTable("AlternativeEvaluation2AlternativeEvaluation").MapLeftKey("ParentId").MapRightKey("ChildId"));
             modelBuilder.Entity<Event>().HasOptional(e => e.MultiParent).WithMany().Map(m => m.MapKey("MultiParent_Id"));
             modelBuilder.Entity<Round>().HasMany(r => r.HeatGroups).WithOptional(h => h.Round).Map(m => m.MapKey("Round_Id"));
+            modelBuilder.Entity<HeatGroup>().HasMany(h => h.Entries).WithOptional(e => e.HeatGroup).Map(m => m.MapKey("HeatGroup_Id"));
+            modelBuilder.Entity<Communication>().HasOptional(c => c.SingleEntry).WithOptionalDependent(e => e.Interview).Map(m => m.MapKey("SingleEntry_Id"));
+            modelBuilder.Entity<Communication>().HasOptional(c => c.MultiEntry).WithOptionalDependent(e => e.Interview).Map(m => m.MapKey("MultiEntry_Id"));
             modelBuilder.Entity<HeatGroup>().HasOptional(h => h.Startweather).WithMany().Map(m => m.MapKey("Startweather_Id"));
             modelBuilder.Entity<HeatGroup>().HasOptional(h => h.Endweather).WithMany().Map(m => m.MapKey("Endweather_Id"));
+            modelBuilder.Entity<SingleEntry>().Property(e => e.ReactionTime).HasPrecision(18, 10);
             modelBuilder.ComplexType<norririo.resources.Dto.LiveResultsLink.HeatInformation>();
             base.OnModelCreating(modelBuilder);
         }
@@ -147,12 +153,14 @@ namespace norririo.competition
                 .Select(p => (p, p.PropertyType.GetGenericArguments()[0]));
 
         /// <summary>
-        /// Loads every table into memory (the model works on the Local collections and the
-        /// series' lists), telling the splash window which table is being read, then registers
-        /// each object in its series' lists and raises DataBaseInitialized.
+        /// Raises DataBaseChanged, loads every table into memory (the model works on the Local
+        /// collections and the series' lists), telling the splash window which table is being
+        /// read, then registers each object in its series' lists and raises DataBaseInitialized
+        /// and InitializationFinished.
         /// </summary>
         public void Load(wdSplash splash = null)
         {
+            DataBaseChanged?.Invoke(this);
             foreach (var (property, type) in EntitySets)
             {
                 splash?.SetInfo("Loading " + property.Name.Substring(3));
@@ -189,23 +197,19 @@ namespace norririo.competition
             }
         }
 
-        /// <summary>Detects the changes, deletes detached objects when cleanUp, saves and raises DataBaseChanged.</summary>
+        /// <summary>Detects the changes, deletes detached objects when cleanUp and saves.</summary>
         public int SaveChanges(bool cleanUp)
         {
             ChangeTracker.DetectChanges();
             if (cleanUp) CleanUp();
-            int changes = base.SaveChanges();
-            DataBaseChanged?.Invoke(this);
-            return changes;
+            return base.SaveChanges();
         }
 
         public async Task<int> SaveChangesAsync(bool cleanUp)
         {
             ChangeTracker.DetectChanges();
             if (cleanUp) CleanUp();
-            int changes = await base.SaveChangesAsync().ConfigureAwait(false);
-            DataBaseChanged?.Invoke(this);
-            return changes;
+            return await base.SaveChangesAsync().ConfigureAwait(false);
         }
     }
 }
