@@ -161,7 +161,7 @@ namespace norririo.competition
         [NotMapped, JsonIgnore]
         public string FotofinishFile { get => RetrieveGenericStoreItemString(); set => UpsertGenericStoreItem(value); }
         [NotMapped, JsonIgnore]
-        public TimeSpan FotofinishSubmission { get => RetrieveGenericStoreItem<TimeSpan>(); set => UpsertGenericStoreItem(value); }
+        public TimeSpan FotofinishSubmission { get => RetrieveGenericStoreItem<TimeSpan?>() ?? TimeSpan.Zero; set => UpsertGenericStoreItem(value); }
         /// <summary>Results changed in the UI and not yet sent.</summary>
         [NotMapped, JsonIgnore]
         public bool hasDirtyResults { get => _hasDirtyResults; set => SetProperty(ref _hasDirtyResults, value); }
