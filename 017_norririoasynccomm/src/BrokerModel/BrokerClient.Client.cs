@@ -295,9 +295,16 @@ namespace norririo.asynccomm.BrokerModel
             }
         }
 
-        private void Handle(NorririoDatagram datagram)
+        private async Task Handle(NorririoDatagram datagram)
         {
             var database = Database;
+            if (datagram.type == NorririoDatagramType.AckConnectResponse)
+            {
+                // The server numbers its clients; short ids made here then stay apart from theirs.
+                if (int.TryParse(datagram.content as string, out var shortNumber) && System.Windows.Application.Current is INetworkApp app)
+                    app.ClientShortNumber = shortNumber;
+                return;
+            }
             if (datagram.type == NorririoDatagramType.SendSerie)
             {
                 CurrentlyRequestingSerie = false;
@@ -307,8 +314,8 @@ namespace norririo.asynccomm.BrokerModel
                     return;
                 }
                 var serie = database.Serie ?? new Serie();
-                BrokerDatagrams.Apply(datagram, serie, out var received);
-                serie = received.OfType<Serie>().FirstOrDefault() ?? serie;
+                var received = await BrokerDatagrams.ApplyAsync(datagram, serie);
+                serie = received?.OfType<Serie>().FirstOrDefault() ?? serie;
                 if (!database.Context.dbsSeries.Local.Contains(serie))
                     database.Context.dbsSeries.Add(serie);
                 database.Serie = serie;
@@ -318,7 +325,7 @@ namespace norririo.asynccomm.BrokerModel
                 return;
             }
             if (database?.Serie == null) return;
-            if (BrokerDatagrams.Apply(datagram, database.Serie, out _))
+            if (await BrokerDatagrams.ApplyAsync(datagram, database.Serie) != null)
             {
                 database.SaveAllowed = true;
                 database.SaveChangesAsync();

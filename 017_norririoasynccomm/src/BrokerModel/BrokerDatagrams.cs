@@ -57,52 +57,51 @@ namespace norririo.asynccomm.BrokerModel
             return own ?? Application.Current?.Dispatcher;
         }
 
-        /// <summary>Runs the action on the dispatcher (the model is bound to the UI) or inline without one.</summary>
-        public static Task OnDispatcher(Dispatcher dispatcher, Action action)
+        /// <summary>
+        /// Runs the action on the dispatcher (the model is bound to the UI) or inline without one.
+        /// The dispatcher is not held while the action awaits, so listeners that post to it can run.
+        /// </summary>
+        public static Task OnDispatcher(Dispatcher dispatcher, Func<Task> action)
         {
             if (dispatcher == null || dispatcher.CheckAccess())
-            {
-                action();
-                return Task.CompletedTask;
-            }
-            return dispatcher.InvokeAsync(action).Task;
+                return action();
+            return dispatcher.InvokeAsync(action).Task.Unwrap();
         }
 
         /// <summary>
-        /// Applies a received entity, collection or delete datagram to the serie; true if it was one.
-        /// Notifications are off meanwhile so the change is not sent back out.
+        /// Applies a received entity, collection or delete datagram to the serie; null if it was none.
+        /// Notifications are off while the entities are applied so the change is not sent back out;
+        /// the heat-group listeners a collection raises are awaited, not blocked on.
         /// </summary>
-        public static bool Apply(NorririoDatagram datagram, Serie serie, out List<EntityBase> applied)
+        public static async Task<List<EntityBase>> ApplyAsync(NorririoDatagram datagram, Serie serie)
         {
-            applied = new List<EntityBase>();
+            var applied = new List<EntityBase>();
+            Task<List<EntityBase>> collection = null;
             var notificate = GlobalListener.Instance.Notificate;
             GlobalListener.Instance.Notificate = false;
             try
             {
                 if (datagram.type == NorririoDatagramType.SendCollection || datagram.type == NorririoDatagramType.SendSerie)
+                    collection = datagram.GetEntityCollectionAsync(serie);
+                else if (datagram.type.ToString().StartsWith("Delete"))
                 {
-                    applied = datagram.GetEntityCollection(serie) ?? new List<EntityBase>();
-                    return true;
-                }
-                if (datagram.type.ToString().StartsWith("Delete"))
-                {
-                    var lapParent = datagram.DeleteEntity(serie, out var deleted);
+                    var lapParent = datagram.DeleteEntity(serie, out _);
                     if (lapParent != null) applied.Add(lapParent);
-                    return true;
                 }
-                if (datagram.type.ToString().StartsWith("Send"))
+                else if (datagram.type.ToString().StartsWith("Send"))
                 {
                     var entity = datagram.GetEntity(serie);
-                    if (entity == null) return false;
+                    if (entity == null) return null;
                     applied.Add(entity);
-                    return true;
                 }
-                return false;
+                else
+                    return null;
             }
             finally
             {
                 GlobalListener.Instance.Notificate = notificate;
             }
+            return collection == null ? applied : await collection ?? applied;
         }
 
         /// <summary>The datagram for a changed entity as the program announces it.</summary>

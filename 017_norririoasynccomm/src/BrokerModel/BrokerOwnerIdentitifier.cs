@@ -49,6 +49,7 @@ namespace norririo.asynccomm.BrokerModel
         private string _ipAddress;
         private DateTime _lastHeartbeat;
         private bool _isLocal;
+        private int _shortNumber;
         /// <summary>
         /// Open heats and the screenshot are left out of binary serialization and come back null in
         /// a deserialized copy.
@@ -97,6 +98,20 @@ namespace norririo.asynccomm.BrokerModel
             set
             {
                 _isLocal = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Number the server gave this client when it joined (AckConnectResponse); the client
+        /// generates its short ids from that block (INetworkApp.ClientShortNumber).
+        /// </summary>
+        public int ShortNumber
+        {
+            get => _shortNumber;
+            set
+            {
+                _shortNumber = value;
                 OnPropertyChanged();
             }
         }

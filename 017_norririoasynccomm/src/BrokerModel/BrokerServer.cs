@@ -238,7 +238,7 @@ namespace norririo.asynccomm.BrokerModel
             }
         }
 
-        private void Handle(NorririoDatagram datagram, string clientId, AbstractTcpSocketClientHandler handler)
+        private async Task Handle(NorririoDatagram datagram, string clientId, AbstractTcpSocketClientHandler handler)
         {
             var client = ConnectedClients.FirstOrDefault(c => c.ClientId == clientId);
             if (client != null) client.LastHeartbeat = DateTime.Now;
@@ -255,10 +255,12 @@ namespace norririo.asynccomm.BrokerModel
                             IsLocal = handler != null,
                             IpAddress = (handler?.SocketEp as IPEndPoint)?.Address.ToString(),
                             LastHeartbeat = DateTime.Now,
-                            OpenHeats = new ObservableList<HeatGroup>()
+                            OpenHeats = new ObservableList<HeatGroup>(),
+                            // The server generates short ids from block 0, each client from its own.
+                            ShortNumber = Enumerable.Range(1, ConnectedClients.Count + 1).First(n => ConnectedClients.All(c => c.ShortNumber != n))
                         };
                         ConnectedClients.Add(client);
-                        SendTo(clientId, BrokerDatagrams.Make(NorririoDatagramType.AckConnectResponse, Universe ?? Owner.ClientName, Owner.ClientId));
+                        SendTo(clientId, BrokerDatagrams.Make(NorririoDatagramType.AckConnectResponse, client.ShortNumber.ToString(), Owner.ClientId));
                         GlobalListener.Instance.NotifyGlobalLog(this, "Client connected: " + hb?.ClientName, GlobalLogLevel.Network);
                     }
                     if (hb != null)
@@ -315,7 +317,8 @@ namespace norririo.asynccomm.BrokerModel
             }
 
             if (database?.Serie == null) return;
-            if (!BrokerDatagrams.Apply(datagram, database.Serie, out var applied)) return;
+            var applied = await BrokerDatagrams.ApplyAsync(datagram, database.Serie);
+            if (applied == null) return;
             Broadcast(datagram, clientId);
             database.SaveAllowed = true;
             database.SaveChangesAsync();
