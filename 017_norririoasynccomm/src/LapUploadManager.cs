@@ -74,6 +74,7 @@ namespace norririo.asynccomm
 			lu.LapMessageReceived += Lu_LapMessageReceived;
 			lu.LapServer = LapServer.LapLive;
 			LapUploaders.Add(lu);
+			OnPropertyChanged(nameof(MainUploader));
 		}
 
 		private void Lu_LapMessageReceived(LapApiReturn lapreturn)

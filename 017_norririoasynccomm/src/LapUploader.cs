@@ -115,6 +115,13 @@ namespace norririo.asynccomm
 			return Task.Run(() => SendPayloadToLap(payload, serie));
 		}
 
+		/// <summary>Posts the given entities now, not through the queue (which runs only with ActivateLapSender).</summary>
+		public Task<LapApiReturn> SendLapInstant(List<EntityBase> ebs, Serie serie)
+		{
+			var payload = ToPayload(new NorririoDatagram(ebs), null, serie);
+			return Task.Run(() => SendPayloadToLap(payload, serie));
+		}
+
 		/// <summary>
 		/// Posts the serie with its competitions only; the portal answers with the competition's
 		/// remote id and link, which are stored on the current competition.
@@ -132,13 +139,14 @@ namespace norririo.asynccomm
 		/// cancelled or unapproved event may not be published. If the DVD cannot be reached, the
 		/// check does not block.
 		/// </summary>
-		public bool CheckGermanDVD()
+		public async Task<bool> CheckGermanDVD()
 		{
 			if (Serie == null) return true;
-			foreach (var c in Serie.Competitions.Where(c => c.Country == "GER" && !string.IsNullOrWhiteSpace(c.ExternalId)))
+			foreach (var c in Serie.Competitions.Where(c => c.Country == "GER" && !string.IsNullOrWhiteSpace(c.ExternalId)).ToList())
 			{
 				var loader = new DvdXmlLoader(LanvitorSecrets.CreateOptions());
-				var state = loader.PullXml(c.ExternalId).GetAwaiter().GetResult();
+				// Awaited: the caller is the UI thread, which the request's continuation needs.
+				var state = await loader.PullXml(c.ExternalId);
 				if (state != DvdXmlLoader.OK)
 				{
 					GlobalListener.Instance.NotifyGlobalLog(this, "DVD check of " + c.ExternalId + " not possible: " + state, GlobalLogLevel.LapUploadError);

@@ -139,12 +139,16 @@ namespace norririo.UI
         /// </summary>
         private void InitLap()
         {
+            // The portal uploader of the open serie is made with the first server start.
+            if (App.BrokerServer.LapUploadManager.MainUploader == null)
+                App.BrokerServer.LapUploadManager.AddNewUploader(App.CurrentCompetition.Serie, LapUploaderType.Main);
 
             App.BrokerServer.LapUploadManager.MainUploader.LapServer = App.Settings.LapServer;
             App.BrokerServer.LapUploadManager.MainUploader.Serie = App.CurrentCompetition.Serie;
             App.BrokerServer.LapUploadManager.MainUploader.OnLapServerChanged += MainUploader_OnLapServerChanged;
             
-            App.License.IsModuleLicensed(NorririoModule.LAP_SERVER);
+            // The continuous upload runs with a portal licence only.
+            App.BrokerServer.LapUploadManager.MainUploader.ActivateLapSender = App.License.IsModuleLicensed(NorririoModule.LAP_SERVER);
         }
 
         /// <summary>

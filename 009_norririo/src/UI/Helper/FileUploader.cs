@@ -2,54 +2,61 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using norririo.asynccomm;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Controls;
+using norririo.resources.Dto.LiveResultsLink;
 
 namespace norririo.UI.Helper
 {
     /// <summary>
     /// Pushes the lists of a competition (competitors, entries, results, competition report) to the
-    /// results portal. The data goes out through the broker server's LAP uploaders, which queue it
-    /// for every connected portal; the portal builds its lists from these entities.
+    /// results portal, which builds its lists from these entities.
     /// </summary>
     public class FileUploader
     {
         public Task PushCompetitorlist(Competition competition, bool silent)
         {
-            return Push(competition?.Competitors.Cast<EntityBase>(), silent, "Competitor list");
+            return Push(competition, competition?.Competitors.Cast<EntityBase>(), silent, "Competitor list");
         }
 
         public Task PushEntrylist(Competition competition, bool silent)
         {
-            return Push(competition?.Events.SelectMany(ev => ev.Entries).Cast<EntityBase>(), silent, "Entry list");
+            return Push(competition, competition?.Events.SelectMany(ev => ev.Entries).Cast<EntityBase>(), silent, "Entry list");
         }
 
         public Task PushResultlist(Competition competition, bool silent)
         {
-            return Push(competition?.Events.SelectMany(ev => ev.Rounds).SelectMany(r => r.GetRoundDataForNetwork()), silent, "Result list");
+            return Push(competition, competition?.Events.SelectMany(ev => ev.Rounds).SelectMany(r => r.GetRoundDataForNetwork()), silent, "Result list");
         }
 
         public Task PushCompetitionreport(Competition competition, bool silent)
         {
-            return Push(competition == null ? null : new List<EntityBase> { competition }, silent, "Competition report");
+            return Push(competition, competition == null ? null : new List<EntityBase> { competition }, silent, "Competition report");
         }
 
         /// <summary>
-        /// Without a running broker server (no LAP uploader) nothing is sent. Unless silent, the
-        /// user is told whether the list was handed on.
+        /// Posts the list at once through the main portal uploader of the broker server (made for
+        /// the competition's serie if there is none yet). Unless silent, the user is told the
+        /// portal's answer: sent, or not sent and why.
         /// </summary>
-        private static async Task Push(IEnumerable<EntityBase> data, bool silent, string what)
+        private static async Task Push(Competition competition, IEnumerable<EntityBase> data, bool silent, string what)
         {
             var manager = (Application.Current as App)?.BrokerServer?.LapUploadManager;
-            if (data == null || manager == null || manager.MainUploader == null)
+            LapApiReturn result = null;
+            if (data != null && manager != null)
             {
-                GlobalListener.Instance.NotifyGlobalLog(null, what + ": no portal uploader, nothing sent", GlobalLogLevel.LapUploadError);
-                if (!silent) (Application.Current as INotifitcationHost)?.Notify(NotificationLevel.Warning, what + ": not sent");
-                return;
+                if (manager.MainUploader == null)
+                    manager.AddNewUploader(competition.Serie, LapUploaderType.Main);
+                result = await manager.MainUploader.SendLapInstant(data.ToList(), competition.Serie);
             }
-            await manager.SendToSelleLix(data);
-            if (!silent) (Application.Current as INotifitcationHost)?.Notify(NotificationLevel.Information, what + ": sent");
+            var sent = result != null && !result.Error;
+            if (!sent)
+                GlobalListener.Instance.NotifyGlobalLog(null, what + ": not sent " + result?.Message, GlobalLogLevel.LapUploadError);
+            if (!silent)
+                (Application.Current as INotifitcationHost)?.Notify(sent ? NotificationLevel.Information : NotificationLevel.Warning,
+                    what + (sent ? ": sent" : ": not sent " + result?.Message));
         }
     }
 }
