@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -27,6 +28,7 @@ using norririo.resources.Enums;
 using Dradetra.Athletics.Enums;
 using norririo.resources.Internationalization;
 using norririo.resources.Printing;
+using norririo.resources.ExternalInterfaces.GARNEMEX;
 using norririo.torrazo;
 using norririo.UI;
 using norririo.UI.Competition_Settings;
@@ -107,7 +109,13 @@ namespace norririo
         public NorririoLicense License
         {
             get => _license;
-            set { _license = value; OnPropertyChanged(); }
+            set
+            {
+                _license = value;
+                // Portal payloads carry the licence (LapDatagram.LicenceHash).
+                if (BrokerServer != null) BrokerServer.LapUploadManager.NorririoLicense = value;
+                OnPropertyChanged();
+            }
         }
 
         public Competition CurrentCompetition
@@ -159,6 +167,8 @@ namespace norririo
 
             _splash.SetInfo(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:AppStatus_LoadSettings"));
             Settings = XmlSettings.Load<Settings>(Path.Combine(SettingsPath, "Settings.xml"));
+            ApplyServiceAddresses();
+            Settings.PropertyChanged += (s, args) => ApplyServiceAddresses();
 
             _splash.SetInfo(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:AppStatus_SettingLocale"));
             Thread.CurrentThread.CurrentUICulture = Settings.UiCultureInfo;
@@ -202,9 +212,14 @@ namespace norririo
             _splash.SetInfo(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:AppStatus_BindingNetwork"));
             var owner = new BrokerOwnerIdentitifier { ClientId = Settings.ClientGuid.ToString(), ClientName = Settings.Clientname };
             BrokerClient = new BrokerClient(owner);
-            BrokerServer = new BrokerServer(owner);
+            BrokerClient.DatabaseUpdate += BrokerClient_DatabaseUpdate;
+            var nodeVersion = ModuleVersion.FromVersion(Assembly.GetExecutingAssembly().GetName().Version);
+            BrokerServer = new BrokerServer(owner) { NodeVersion = nodeVersion };
+            BrokerServer.LapUploadManager.NodeVersion = nodeVersion;
+            BrokerServer.LapUploadManager.NorririoLicense = License;
             BrivaTo2 = new UI.BrivaTo2();
             Probe = new Probe();
+            Probe.BeaconReceived += Probe_BeaconReceived;
             Probe.Start();
 
             _splash.SetInfo(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:AppStatus_CreateMainwindow"));
@@ -255,7 +270,8 @@ namespace norririo
         /// <summary>Definitions of the chosen federation, the base athlete lists and the hardware catalog.</summary>
         public void loadJSON()
         {
-            StaticJsonStore.LoadDefinitions(SettingsPath, Settings.DefinitionCultureName);
+            // Forced: after a definitions download or import the culture is the same, the files are new.
+            StaticJsonStore.LoadDefinitions(SettingsPath, Settings.DefinitionCultureName, true);
             StaticJsonStore.LoadAtlVer(SettingsPath);
             var hardwareFile = Path.Combine(SettingsPath, "hardware_devices.json");
             HardwareDeviceList = File.Exists(hardwareFile)
@@ -363,12 +379,47 @@ namespace norririo
             await SendDataAsync(changed);
         }
 
+        /// <summary>The serie the server sent has been written into the open database: show its competition.</summary>
+        private void BrokerClient_DatabaseUpdate(Serie serie)
+        {
+            CurrentCompetition = serie.CurrentCompetition ?? serie.Competitions.FirstOrDefault();
+            setCurrentDay();
+            ScheduleProvider.SetSchedulerItems(true);
+        }
+
+        /// <summary>
+        /// A local server's beacon while this program has no database open and no network role:
+        /// wdNetworkClientSetup offers to download its database. One question per arming of the
+        /// probe (RearmProbe asks again).
+        /// </summary>
+        private void Probe_BeaconReceived(IPAddress server, NorririoBeaconData beacon)
+        {
+            Dispatcher.BeginInvoke(new Action(async () =>
+            {
+                if (!Probe.IsRunning || DatabaseIsOpen || IsNetworkMode || wdMain == null || !wdMain.IsLoaded) return;
+                Probe.Stop();
+                var dlg = new wdNetworkClientSetup { Owner = wdMain, IpAddress = server, Port = BrokerClient.LocalPort, BeaconData = beacon };
+                dlg.ShowDialog();
+                if (dlg.NetworkResult != NetworkAction.DownloadDatabase) return;
+                await StartUpToLocal(server.ToString());
+                await wdMain.DownloadFromServer();
+            }));
+        }
+
         public void RearmProbe()
         {
             Probe.Stop();
             Probe.Start();
         }
         #endregion
+
+        /// <summary>Addresses of outside services that come from the settings (empty: not used).</summary>
+        private void ApplyServiceAddresses()
+        {
+            AlabusServerHelper.LiveBaseUrl = Settings.Alabus_Base_Url;
+            AlabusServerHelper.TestBaseUrl = Settings.Alabus_Test_Base_Url;
+            AutoUpdater.ConfigURL = Settings.Update_Config_Url;
+        }
 
         #region Licence
         public bool IsModuleLicensed(NorririoModule module) => License != null && License.IsModuleLicensed(module);

@@ -198,6 +198,29 @@ namespace norririo
 		public string NorteNo_Base_Url { get; set; }
 		public string NorteNo_Volta_Base_Url { get; set; }
 
+		// Alabus federation servers and the update configuration: the code names no address, so
+		// they start empty (App hands them to AlabusServerHelper and AutoUpdater).
+		private string _alabus_Base_Url = "";
+		public string Alabus_Base_Url
+		{
+			get { return _alabus_Base_Url; }
+			set { _alabus_Base_Url = value; OnPropertyChanged(); }
+		}
+
+		private string _alabus_Test_Base_Url = "";
+		public string Alabus_Test_Base_Url
+		{
+			get { return _alabus_Test_Base_Url; }
+			set { _alabus_Test_Base_Url = value; OnPropertyChanged(); }
+		}
+
+		private string _update_Config_Url = "";
+		public string Update_Config_Url
+		{
+			get { return _update_Config_Url; }
+			set { _update_Config_Url = value; OnPropertyChanged(); }
+		}
+
 		public bool DisableNetworkSave { get; set; }
 
 		private string _bradaTroUsername;

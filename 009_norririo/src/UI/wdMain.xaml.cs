@@ -459,6 +459,8 @@ namespace norririo.UI
         private void addToAnchorablePane(System.Windows.Controls.UserControl objectToAdd)
         {
             cc_Maincontent.Content = objectToAdd;
+            // The help pane shows the page of the screen in front (App.GetHelp: Help\<screen>.html).
+            ucHelp.HtmlContent = objectToAdd.GetType().Name;
 
 
             var entries = OpenTabs.FirstOrDefault(ot => ot.NorririoBase == objectToAdd);
@@ -1556,7 +1558,7 @@ namespace norririo.UI
 
             _app.BrokerServer.SetLapServer(LapServer.LapLive);
 
-            if (!_app.BrokerServer.LapUploadManager.MainUploader.CheckGermanDVD())
+            if (!await _app.BrokerServer.LapUploadManager.MainUploader.CheckGermanDVD())
                 return false;
 
             var retVal = await _app.BrokerServer.LapUploadManager.MainUploader.SendLapFullInstant(_app.DataBase.Serie);
@@ -1698,6 +1700,15 @@ namespace norririo.UI
             {
                 return;
             }
+            await DownloadFromServer();
+        }
+
+        /// <summary>
+        /// Waits for the connection the broker client is making, then downloads the server's serie
+        /// into a new database file (direct connect, or a server the probe found).
+        /// </summary>
+        public async Task DownloadFromServer()
+        {
             for (int i = 10; i > 0; i--)
             {
                 await Task.Delay(1000);
@@ -1773,6 +1784,12 @@ namespace norririo.UI
 
         private void butChangelog_Click(object sender, RoutedEventArgs e)
         {
+            // The address comes with the update configuration; without one there is nothing to show.
+            if (string.IsNullOrWhiteSpace(_app.ChangelogUrl))
+            {
+                _app.Notify(norririo.resources.Controls.NotificationLevel.Information, NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:changelog") + ": -");
+                return;
+            }
             wdWebbrowser w = new wdWebbrowser();
             w.wb_Browser.Navigate(_app.ChangelogUrl);
             w.Title = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:ui:changelog_current");
