@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -28,27 +29,38 @@ namespace norririo.competition.BradaTro
     public class BradaTroCommunicator
     {
         /// <summary>
-        /// The definition files; "{file}.json" is also the file name BradaTro3Connector writes.
+        /// The definition files: script name of each on the server and file name (".json") that
+        /// BradaTro3Connector and DownloadDefinitions write and StaticJsonStore.LoadDefinitions reads.
         /// </summary>
-        public enum Requestfiles { Clas, Ev, EvtClas, EvaClas, EvaEvt, Mastersfactors, Nations, Pointtables, Points, Countries, IntermediateTimes }
-
-        /// <summary>
-        /// Script name of each file on the server, which is also the file name (".json") that
-        /// StaticJsonStore.LoadDefinitions reads, and the table that must be able to read it.
-        /// </summary>
-        private static readonly Dictionary<Requestfiles, (string name, Func<JsonSettings> table)> Files = new Dictionary<Requestfiles, (string, Func<JsonSettings>)>
+        public static class Requestfiles
         {
-            { Requestfiles.Clas, ("get_classes_culture", () => new JsonClasses()) },
-            { Requestfiles.Ev, ("get_events_culture", () => new JsonEvents()) },
-            { Requestfiles.EvtClas, ("get_eventsclasses_culture", () => new JsonEventsClasses()) },
-            { Requestfiles.EvaClas, ("get_evaluationclasses_culture", () => new JsonEvaluationClasses()) },
-            { Requestfiles.EvaEvt, ("get_evaluationevents_culture", () => new JsonEvaluationEvents()) },
-            { Requestfiles.Mastersfactors, ("get_mastersfactors", () => new JsonMastersfactors()) },
-            { Requestfiles.Nations, ("get_nations", () => new JsonNations()) },
-            { Requestfiles.Pointtables, ("get_pointtables", () => new JsonPointtables()) },
-            { Requestfiles.Points, ("get_points", () => new JsonPoints()) },
-            { Requestfiles.Countries, ("get_ioc_codes", () => new JsonCountries()) },
-            { Requestfiles.IntermediateTimes, ("get_intermediate_times", () => new JsonIntermediateTimes()) },
+            public const string Clas = "get_classes_culture";
+            public const string Ev = "get_events_culture";
+            public const string EvtClas = "get_eventsclasses_culture";
+            public const string EvaClas = "get_evaluationclasses_culture";
+            public const string EvaEvt = "get_evaluationevents_culture";
+            public const string Mastersfactors = "get_mastersfactors";
+            public const string Nations = "get_nations";
+            public const string Pointtables = "get_pointtables";
+            public const string Points = "get_points";
+            public const string Countries = "get_ioc_codes";
+            public const string IntermediateTimes = "get_intermediate_times";
+        }
+
+        /// <summary>Each file with the table that must be able to read it.</summary>
+        private static readonly (string name, Func<JsonSettings> table)[] Files =
+        {
+            (Requestfiles.Clas, () => new JsonClasses()),
+            (Requestfiles.Ev, () => new JsonEvents()),
+            (Requestfiles.EvtClas, () => new JsonEventsClasses()),
+            (Requestfiles.EvaClas, () => new JsonEvaluationClasses()),
+            (Requestfiles.EvaEvt, () => new JsonEvaluationEvents()),
+            (Requestfiles.Mastersfactors, () => new JsonMastersfactors()),
+            (Requestfiles.Nations, () => new JsonNations()),
+            (Requestfiles.Pointtables, () => new JsonPointtables()),
+            (Requestfiles.Points, () => new JsonPoints()),
+            (Requestfiles.Countries, () => new JsonCountries()),
+            (Requestfiles.IntermediateTimes, () => new JsonIntermediateTimes()),
         };
 
         private const string Software = "Dradetra Track and Field";
@@ -127,6 +139,7 @@ namespace norririo.competition.BradaTro
         /// </summary>
         public void DownloadDefinitions()
         {
+            var caller = SynchronizationContext.Current;
             Task.Run(() =>
             {
                 LastException = null;
@@ -135,9 +148,9 @@ namespace norririo.competition.BradaTro
                     if (string.IsNullOrEmpty(Session))
                         Login(false);
                     var files = new List<(string name, string json)>();
-                    foreach (var file in Files.Values)
+                    foreach (var file in Files)
                     {
-                        setStatus?.Invoke(string.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:defdownload_loadingfile"), file.name), 100 * files.Count / Files.Count);
+                        setStatus?.Invoke(string.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:defdownload_loadingfile"), file.name), 100 * files.Count / Files.Length);
                         string json = Put(file.name, new { Session, Culture, Software, Version }).Groups[2].Value;
                         file.table().BuildObject(JObject.Parse(json));
                         files.Add((file.name, json));
@@ -156,7 +169,7 @@ namespace norririo.competition.BradaTro
                     LastException = ex;
                     setStatus?.Invoke(ex.Message);
                 }
-                OnDefinitionDownloadFinished?.Invoke();
+                Report(caller, () => OnDefinitionDownloadFinished?.Invoke());
             });
         }
 
@@ -168,6 +181,7 @@ namespace norririo.competition.BradaTro
         /// </summary>
         public void DownloadAtlVer(string regionCode)
         {
+            var caller = SynchronizationContext.Current;
             Task.Run(() =>
             {
                 Exception error = null;
@@ -214,8 +228,18 @@ namespace norririo.competition.BradaTro
                     setStatus?.Invoke(ex.Message);
                 }
                 LastException = error;
-                OnAtlVerDownloadFinished?.Invoke(error);
+                Report(caller, () => OnAtlVerDownloadFinished?.Invoke(error));
             });
+        }
+
+        /// <summary>
+        /// The finished reports run on the thread that started the download (the UI thread, whose
+        /// lists the handlers merge into); without a synchronization context, on the worker.
+        /// </summary>
+        private static void Report(SynchronizationContext caller, Action report)
+        {
+            if (caller == null) report();
+            else caller.Post(_ => report(), null);
         }
     }
 }

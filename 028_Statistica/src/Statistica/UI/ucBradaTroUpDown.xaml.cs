@@ -639,8 +639,9 @@ namespace Statistica.UI
         /// </summary>
         private void lna_OnDefinitionDownloadFinished()
         {
-            // If the download failed, nothing is loaded or merged and no message is shown here.
-            if (lna.LastException == null)
+            // If the download failed, nothing is loaded or merged; the failure is shown.
+            Exception error = lna.LastException;
+            if (error == null)
             {
 
 
@@ -652,11 +653,18 @@ namespace Statistica.UI
 
                 // Start the import
                 setStatus("Download finished, Starting Mover", 5);
-                // This runs the whole merge directly inside the download-finished callback, on
-                // whatever thread raised it. The null event args are never read by
-                // DoMoveDefToSystem.
-                DoMoveDefToSystem(this, null);
+                // The communicator reports on the UI thread, which the merged lists are bound to.
+                // The null event args are never read by DoMoveDefToSystem.
+                try
+                {
+                    DoMoveDefToSystem(this, null);
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
             }
+            DoMoveDefToSystem_RunWorkerCompleted(this, new RunWorkerCompletedEventArgs(null, error, false));
         }
 
         #region OnKeyDown
@@ -673,7 +681,25 @@ namespace Statistica.UI
 
         #endregion OnKeyDown
 
+        /// <summary>
+        /// The register download has finished (reported on the UI thread): merge it, or show the
+        /// failure of the download or of the merge.
+        /// </summary>
         private void Lna_OnAtlVerDownloadFinished(Exception error)
+        {
+            try
+            {
+                if (error == null) MergeAtlVer();
+            }
+            catch (Exception ex)
+            {
+                error = ex;
+            }
+            if (error != null)
+                DoMoveDefToSystem_RunWorkerCompleted(this, new RunWorkerCompletedEventArgs(null, error, false));
+        }
+
+        private void MergeAtlVer()
         {
             // Clubs are merged before athletes because athletes find their club by ImportId among
             // the clubs just written.
