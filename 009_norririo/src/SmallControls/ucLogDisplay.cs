@@ -81,9 +81,8 @@ public partial class ucLogDisplay
     {
         var logItem = obj as GlobalLogEventArgs;
 
-        // LogLevel holds either the Filter enum or a GlobalLogLevel; only the Filter.Everything value
-        // means no filtering, any other Filter value fails this cast.
-        if ((resources.Controls.Filter)LogLevel == resources.Controls.Filter.Everything)
+        // LogLevel holds either the Filter enum (Everything: no filtering) or a GlobalLogLevel.
+        if (LogLevel is resources.Controls.Filter)
             return true;
 
         var tmp = (GlobalLogLevel)LogLevel;

@@ -356,6 +356,7 @@ namespace norririo.UI
                     cb_ActivateLiveResultTransfer.IsChecked = true;
                 }
             }
+            App.BrivaTo2.LiveResultTransfer = cb_ActivateLiveResultTransfer.IsChecked == true;
         }
 
         /// <summary>

@@ -28,11 +28,14 @@ namespace norririo.UI
         /// The progress panel is subscribed before TryUpdate starts, so it gets the first progress
         /// events.
         /// </summary>
-        private void btn_UpdateNow_Click(object sender, RoutedEventArgs e)
+        private async void btn_UpdateNow_Click(object sender, RoutedEventArgs e)
         {
             ucUpdateProgress ucUpdateProgress = new ucUpdateProgress(App.AutoUpdater);
             App.Notify(norririo.resources.Controls.NotificationLevel.Warning, ucUpdateProgress);
-            App.AutoUpdater.TryUpdate();
+            await App.AutoUpdater.TryUpdate();
+            // A complete download is installed by a restart.
+            if (App.AutoUpdater.lastDownloadedFile != null)
+                App.Notify(norririo.resources.Controls.NotificationLevel.Update, new ucRestartNotification());
         }
 
         /// <summary>

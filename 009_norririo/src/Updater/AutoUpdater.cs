@@ -61,9 +61,10 @@ namespace norririo.updater
         }
 
         /// <summary>Downloads the installer, reporting progress; lastDownloadedFile is set when it is complete.</summary>
-        public async void TryUpdate()
+        public async Task TryUpdate()
         {
             if (AutoUpdateConfig?.DownloadURL == null) return;
+            lastDownloadedFile = null;
             var target = Path.Combine(UpdateFolder, "update_latest.exe");
             try
             {

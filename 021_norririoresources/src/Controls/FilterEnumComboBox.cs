@@ -176,6 +176,9 @@ namespace norririo.resources.Controls
                         }
                     }
                 }
+                // Filter.Everything heads the list when asked for (no filtering).
+                if (this.ShowEverythingItem)
+                    filteredValues.Insert(0, Filter.Everything);
                 // Replaces the whole list. An exception anywhere above leaves the previous
                 // ItemsSource in place.
                 this.ItemsSource = filteredValues;
