@@ -135,7 +135,7 @@ namespace norririo.timingclient
             License = NorririoLicense.FromFile(LicensePath);
             SyncInvoke = new DispatcherISynchronizeInvoke(Dispatcher);
 
-            Timer = new System.Timers.Timer(100);
+            Timer = new System.Timers.Timer(100) { SynchronizingObject = SyncInvoke };
             Timer.Start();
 
             BrokerClient = new BrokerClient(new BrokerOwnerIdentitifier

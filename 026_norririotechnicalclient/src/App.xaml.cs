@@ -123,7 +123,7 @@ namespace norririo.technicalclient
             License = NorririoLicense.FromFile(LicensePath);
             SyncInvoke = new DispatcherISynchronizeInvoke(Dispatcher);
 
-            Timer = new System.Timers.Timer(100);
+            Timer = new System.Timers.Timer(100) { SynchronizingObject = SyncInvoke };
             Timer.Start();
 
             BrokerClient = new BrokerClient(new BrokerOwnerIdentitifier
