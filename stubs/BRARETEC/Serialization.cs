@@ -59,6 +59,8 @@ namespace BRARETEC.Serialization
         private const string TypeInstruction = "clr-type";
         private const string ExtraTypesInstruction = "clr-extra-types";
 
+        private static readonly object XmlWriteLock = new object();
+
         private static readonly ConcurrentDictionary<string, XmlSerializer> XmlSerializers = new ConcurrentDictionary<string, XmlSerializer>();
 
         private static readonly JsonSerializerSettings JsonSettings = new JsonSerializerSettings
@@ -202,6 +204,9 @@ namespace BRARETEC.Serialization
             var extraTypes = data is System.Collections.IEnumerable items
                 ? items.Cast<object>().Where(i => i != null).Select(i => i.GetType()).Distinct().ToArray()
                 : new Type[0];
+            // One object may go out through several connections at once (a layout sent to preview
+            // and outputs); a DataTable in it cannot write its schema on two threads at a time.
+            lock (XmlWriteLock)
             using (var writer = XmlWriter.Create(stream, settings))
             {
                 writer.WriteProcessingInstruction(TypeInstruction, data.GetType().AssemblyQualifiedName);

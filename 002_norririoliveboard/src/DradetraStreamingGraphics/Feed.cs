@@ -872,7 +872,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
             layout.TransactionEnd();
         }
 
-        private void SetCompetitorName(DisplayBoardClientLayout layout, Competitor competitor)
+        protected void SetCompetitorName(DisplayBoardClientLayout layout, Competitor competitor)
         {
             var isSingle = competitor?.Type == CompetitorType.Single;
             var firstName = isSingle ? competitor?.Firstname ?? "" : "";
@@ -1044,7 +1044,7 @@ namespace norririo.liveboard.DradetraStreamingGraphics
         /// With lesh, the rank comes from the selection; without it, from the group rank or round
         /// rank of the entry.
         /// </summary>
-        private void FillNameResult(DisplayBoardClientLayout layout, Entry entry, Round round, LiveEntrySelectionHelper lesh, Class classOnly, bool showPoints, Subevent untilEvent = null)
+        protected void FillNameResult(DisplayBoardClientLayout layout, Entry entry, Round round, LiveEntrySelectionHelper lesh, Class classOnly, bool showPoints, Subevent untilEvent = null)
         {
             var header = lesh != null ? LorvelioHelper.GetNameEventSingleLine(round, lesh, classOnly) : LorvelioHelper.GetNameEventSingleLine(entry, TvBehaviour);
             var value = "";
