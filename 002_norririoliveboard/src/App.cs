@@ -20,6 +20,7 @@ using norririo.liveboard.PreparedInserts;
 using norririo.resources;
 using norririo.resources.Controls;
 using norririo.resources.Internationalization;
+using norririo.resources.Language;
 using norririo.torrazo;
 using norririo.UI.Helper;
 using WPFLocalizeExtension.Engine;
@@ -223,9 +224,16 @@ namespace norririo.liveboard
         }
         #endregion
 
+        /// <summary>
+        /// Loads the display texts of the chosen display language (Settings/DisplayLanguage_xx.xml;
+        /// defaults when there is none yet). The texts in use until then are saved first, so edits
+        /// made in the settings' display language tab are kept.
+        /// </summary>
         public void LoadDisplayLanguage()
         {
             LocalizeDictionary.Instance.Culture = LanguageHelper.ToCultureInfo(Settings.UiLanguage);
+            DisplayLanguage.Instance.Save();
+            DisplayLanguage.Instance = XmlSettings.Load<DisplayLanguage>(Path.Combine(SettingsPath, "DisplayLanguage_" + Settings.DisplayLanguage + ".xml"));
         }
 
         #region Network
@@ -281,6 +289,7 @@ namespace norririo.liveboard
         {
             Settings.Save();
             PreparedInsertsSettings.Save();
+            DisplayLanguage.Instance.Save();
             Timer?.Stop();
             DisconnectFeeds();
             GfxRemote?.Server.Stop();

@@ -214,6 +214,7 @@ namespace norririo.liveboard
             dlg.ShowDialog();
 
             app.Settings.Save();
+            norririo.resources.Language.DisplayLanguage.Instance.Save();
         }
 
         private void butExit_Click(object sender, RoutedEventArgs e)

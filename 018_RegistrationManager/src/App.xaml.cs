@@ -71,6 +71,8 @@ namespace RegistrationManager
                 if (ReferenceEquals(_currentCompetition, value)) return;
                 var old = _currentCompetition;
                 _currentCompetition = value;
+                if (DataBase != null)
+                    RegLog?.LogCompetitionChanged();
                 CurrentCompetitionChanged?.Invoke(new CurrentCompetitionChangedEventArgs { OldValue = old, NewValue = value });
                 OnPropertyChanged();
             }
@@ -109,6 +111,7 @@ namespace RegistrationManager
             Probe.Start();
 
             RegLog = new RegistrationLog(LogPath);
+            RegLog.LogAppStartup();
             Printings = new norririo.Printing.Printings(SyncInvoke, DocumentPath, ImagePath);
 
             MainWindow = new MainWindow();
@@ -197,6 +200,7 @@ namespace RegistrationManager
 
         public void UnloadApplication()
         {
+            RegLog?.LogAppShutdown();
             Settings.Save();
             Timer?.Stop();
             Probe?.Stop();

@@ -9,7 +9,8 @@ namespace RegistrationManager
   /// <summary>
   /// What the registration desk may do on its own (new entries, late confirmations and
   /// cancellations, automatic confirmation), which checks it makes and which fees it charges.
-  /// Stored in <see cref="RegistrationManagerSettings.Behaviour"/>.
+  /// Stored in <see cref="RegistrationManagerSettings.Behaviour"/>. The category names the tab of
+  /// the settings window that lists a flag; the fee values have their own fields on the Fees tab.
   /// </summary>
   [Serializable]
   public class BehaviourSettings : INotifyPropertyChanged
@@ -45,29 +46,29 @@ namespace RegistrationManager
 
     #region public properties
     // permissions
-    public bool AllowNewEntry { get { return _allowNewEntry; } set { SetField(ref _allowNewEntry, value); } }
-    public bool AllowNewCompetitor { get { return _allowNewCompetitor; } set { SetField(ref _allowNewCompetitor, value); } }
-    public bool AllowNewRelay { get { return _allowNewRelay; } set { SetField(ref _allowNewRelay, value); } }
-    public bool AllowCancelStart { get { return _allowCancelStart; } set { SetField(ref _allowCancelStart, value); } }
-    public bool AllowLateCancelStart { get { return _allowLateCancelStart; } set { SetField(ref _allowLateCancelStart, value); } }
-    public bool AllowLateConfirmStart { get { return _allowLateConfirmStart; } set { SetField(ref _allowLateConfirmStart, value); } }
-    public bool AllowConfirmationWhenStartListSet { get { return _allowConfirmationWhenStartListSet; } set { SetField(ref _allowConfirmationWhenStartListSet, value); } }
+    [Category("New entry")] public bool AllowNewEntry { get { return _allowNewEntry; } set { SetField(ref _allowNewEntry, value); } }
+    [Category("New entry")] public bool AllowNewCompetitor { get { return _allowNewCompetitor; } set { SetField(ref _allowNewCompetitor, value); } }
+    [Category("New entry")] public bool AllowNewRelay { get { return _allowNewRelay; } set { SetField(ref _allowNewRelay, value); } }
+    [Category("Registration")] public bool AllowCancelStart { get { return _allowCancelStart; } set { SetField(ref _allowCancelStart, value); } }
+    [Category("Registration")] public bool AllowLateCancelStart { get { return _allowLateCancelStart; } set { SetField(ref _allowLateCancelStart, value); } }
+    [Category("Registration")] public bool AllowLateConfirmStart { get { return _allowLateConfirmStart; } set { SetField(ref _allowLateConfirmStart, value); } }
+    [Category("Registration")] public bool AllowConfirmationWhenStartListSet { get { return _allowConfirmationWhenStartListSet; } set { SetField(ref _allowConfirmationWhenStartListSet, value); } }
     // automatic actions
-    public bool AutoConfirmNewEntry { get { return _autoConfirmNewEntry; } set { SetField(ref _autoConfirmNewEntry, value); } }
-    public bool AutoOpenNewEntryDialogForTeamAthlete { get { return _autoOpenNewEntryDialogForTeamAthlete; } set { SetField(ref _autoOpenNewEntryDialogForTeamAthlete, value); } }
-    public bool EnableAutoConfirmWhenOK { get { return _enableAutoConfirmWhenOK; } set { SetField(ref _enableAutoConfirmWhenOK, value); } }
+    [Category("New entry")] public bool AutoConfirmNewEntry { get { return _autoConfirmNewEntry; } set { SetField(ref _autoConfirmNewEntry, value); } }
+    [Category("New entry")] public bool AutoOpenNewEntryDialogForTeamAthlete { get { return _autoOpenNewEntryDialogForTeamAthlete; } set { SetField(ref _autoOpenNewEntryDialogForTeamAthlete, value); } }
+    [Category("Registration")] public bool EnableAutoConfirmWhenOK { get { return _enableAutoConfirmWhenOK; } set { SetField(ref _enableAutoConfirmWhenOK, value); } }
     // checks
-    public bool AlwaysOpenRelayMembersDialog { get { return _alwaysOpenRelayMembersDialog; } set { SetField(ref _alwaysOpenRelayMembersDialog, value); } }
-    public bool CheckRelayMembers { get { return _checkRelayMembers; } set { SetField(ref _checkRelayMembers, value); } }
-    public bool CheckTripleJumpBoard { get { return _checkTripleJumpBoard; } set { SetField(ref _checkTripleJumpBoard, value); } }
-    public bool CheckHammerThrowRotation { get { return _checkHammerThrowRotation; } set { SetField(ref _checkHammerThrowRotation, value); } }
-    public bool CheckRegistrationTime { get { return _checkRegistrationTime; } set { SetField(ref _checkRegistrationTime, value); } }
-    public int RegistrationTimeConfirmationTolerance { get { return _registrationTimeConfirmationTolerance; } set { SetField(ref _registrationTimeConfirmationTolerance, value); } }
-    public int RegistrationTimeCancelTolerance { get { return _registrationTimeCancelTolerance; } set { SetField(ref _registrationTimeCancelTolerance, value); } }
+    [Category("Registration")] public bool AlwaysOpenRelayMembersDialog { get { return _alwaysOpenRelayMembersDialog; } set { SetField(ref _alwaysOpenRelayMembersDialog, value); } }
+    [Category("Registration")] public bool CheckRelayMembers { get { return _checkRelayMembers; } set { SetField(ref _checkRelayMembers, value); } }
+    [Category("Registration")] public bool CheckTripleJumpBoard { get { return _checkTripleJumpBoard; } set { SetField(ref _checkTripleJumpBoard, value); } }
+    [Category("Registration")] public bool CheckHammerThrowRotation { get { return _checkHammerThrowRotation; } set { SetField(ref _checkHammerThrowRotation, value); } }
+    [Category("Registration")] public bool CheckRegistrationTime { get { return _checkRegistrationTime; } set { SetField(ref _checkRegistrationTime, value); } }
+    [Category("Registration")] public int RegistrationTimeConfirmationTolerance { get { return _registrationTimeConfirmationTolerance; } set { SetField(ref _registrationTimeConfirmationTolerance, value); } }
+    [Category("Registration")] public int RegistrationTimeCancelTolerance { get { return _registrationTimeCancelTolerance; } set { SetField(ref _registrationTimeCancelTolerance, value); } }
     // fees
-    public bool ChargeEntryFee { get { return _chargeEntryFee; } set { SetField(ref _chargeEntryFee, value); } }
+    [Category("New entry")] public bool ChargeEntryFee { get { return _chargeEntryFee; } set { SetField(ref _chargeEntryFee, value); } }
     public double EntryFee { get { return _entryFee; } set { SetField(ref _entryFee, value); } }
-    public bool ChargeLateConfirmationFee { get { return _chargeLateConfirmationFee; } set { SetField(ref _chargeLateConfirmationFee, value); } }
+    [Category("Registration")] public bool ChargeLateConfirmationFee { get { return _chargeLateConfirmationFee; } set { SetField(ref _chargeLateConfirmationFee, value); } }
     public double LateConfirmationFee { get { return _lateConfirmationFee; } set { SetField(ref _lateConfirmationFee, value); } }
     public string FeeCurrency { get { return _feeCurrency; } set { SetField(ref _feeCurrency, value); } }
     public string FeeRemarkCash { get { return _feeRemarkCash; } set { SetField(ref _feeRemarkCash, value); } }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows;
 using norririo.competition.ExternalDevices.Printer;
 
@@ -29,7 +30,7 @@ namespace RegistrationManager
         private App app;
 
         /// <summary>
-        /// The fee fields bind straight into app.Settings.Behaviour, so edits change the shared
+        /// The fee fields and grids bind straight into app.Settings, so edits change the shared
         /// settings object at once with no save or undo step. wdFees reads these values every time
         /// it is constructed.
         /// </summary>
@@ -42,6 +43,15 @@ namespace RegistrationManager
             Printers = ESCPOSPrinter.GetInstalledPrinters();
 
             InitializeComponent();
+
+            // The grids edit the live settings objects, like the fee fields. The behaviour flags
+            // are split by their category between the Registration and New entry tabs.
+            psCommon.PropertyGridObject = Settings;
+            psPrinter.PropertyGridObject = Settings.Printer;
+            psRegistration.PropertyGrid.BrowsableAttributes = new AttributeCollection(new CategoryAttribute("Registration"));
+            psRegistration.PropertyGridObject = Settings.Behaviour;
+            psNewEntry.PropertyGrid.BrowsableAttributes = new AttributeCollection(new CategoryAttribute("New entry"));
+            psNewEntry.PropertyGridObject = Settings.Behaviour;
         }
 
         private void BtnClose_OnClick(object sender, RoutedEventArgs e)
