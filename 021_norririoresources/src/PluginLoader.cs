@@ -36,7 +36,12 @@ namespace norririo.resources
         public ObservableList<IExternalHardware> PluginList
         {
             get => _pluginList;
-            set => _pluginList = value;
+            set
+            {
+                if (_pluginList != null) _pluginList.CollectionChanged -= _pluginList_CollectionChanged;
+                _pluginList = value;
+                if (_pluginList != null) _pluginList.CollectionChanged += _pluginList_CollectionChanged;
+            }
         }
 
         private void _pluginList_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)

@@ -172,6 +172,13 @@ namespace norririo.timingclient
             if (Settings.Devices == null) Settings.Devices = new ExternalHardwareList();
             TimingPlugins.PluginList = Settings.Devices;
             TimingPlugins.GetPluginsFromFolder();
+            ResetDevices();
+            // A device added or removed in the device setup is announced; the device lists are then collected again.
+            TimingPlugins.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(PluginLoader.LicensedPluginList)) ResetDevices(); };
+        }
+
+        private void ResetDevices()
+        {
             TimingDevices = null;
             ReactionDevices = null;
             LiveWindDevices = null;

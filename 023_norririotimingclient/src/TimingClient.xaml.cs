@@ -617,7 +617,7 @@ namespace norririo.timingclient
             {
                 if (this.Livewind.Wind.HasValue)
                 {
-                    await TransferWind(this.Livewind.Wind.Value);
+                    await TransferWind(this.Livewind.Wind.Value, fromLiveDevice: true);
                 }
             }
         }
@@ -626,7 +626,7 @@ namespace norririo.timingclient
         {
             if (this.Livetime != null)
             {
-                await TransferUnofficialTime(this.Livetime.ToRoundedValue());
+                await TransferUnofficialTime(this.Livetime.ToRoundedValue(), fromLiveDevice: true);
             }
         }
 
@@ -1462,7 +1462,7 @@ namespace norririo.timingclient
 
         /// <summary>
         /// Only a positive time for an InProgress heat is stored; the heat is sent to the network
-        /// only when the time came from a device, since manual changes are sent by the container.
+        /// when the time is a live value (from the device or the transmit button).
         /// </summary>
         private async Task<bool> TransferUnofficialTime(double value, bool fromLiveDevice = false)
         {
@@ -1778,6 +1778,7 @@ namespace norririo.timingclient
             }
             else if(App.Settings.DisplayTimingAutoSwitchTimeToResults & fromExternalData)
             {
+                // A timing info is shown inside the Timing layout (ShowTimingInfo), so Timing covers it.
                 if (mainDevice != null && mainDevice.CurrentContent == TimingDisplayContent.Timing)
                 {
                     if (!LiveHandler.IsRunning)

@@ -162,6 +162,13 @@ namespace norririo.technicalclient
             if (Settings.Devices == null) Settings.Devices = new ExternalHardwareList();
             DevicePlugins.PluginList = Settings.Devices;
             DevicePlugins.GetPluginsFromFolder();
+            ResetDevices();
+            // A device added or removed in the device setup is announced; the device lists are then collected again.
+            DevicePlugins.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(PluginLoader.LicensedPluginList)) ResetDevices(); };
+        }
+
+        private void ResetDevices()
+        {
             SerialDevices = null;
             CommunicationDevices = null;
             CommunicationDevicesWithoutDisplayOutputs = null;

@@ -625,8 +625,15 @@ namespace norririo.technicalclient
 
                
                 VideoOutputDevice.StartListening();
-                var newDesign = norririo.resources.XmlSettings.Load<VideoDesign>(Path.Combine(path, "WEI.xml"));
+                VideoOutputDevice.CurrentDesignFile = Path.Combine(path, "WEI.xml");
             }
+        }
+
+        /// <summary>The chosen design file becomes the video wall's design.</summary>
+        private void cmb_VideoDesign_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (VideoOutputDevice != null && cmb_VideoDesign.SelectedItem is string designFile)
+                VideoOutputDevice.CurrentDesignFile = designFile;
         }
         
 

@@ -10,7 +10,7 @@ namespace norririo.competition.ExternalDevices.LiveDistance
     public partial class ucHeightCorrection : UserControl
     {
         /// <summary>
-        /// Code-behind for an empty height correction view; it only loads the XAML.
+        /// Height correction type and device height of a distance device (its DataContext); it only loads the XAML.
         /// </summary>
         public ucHeightCorrection()
         {

@@ -4,15 +4,15 @@ using System.Globalization;
 namespace norririo.competition.ExternalDevices.Livewind;
 
 /// <summary>
-/// One wind reading of a wind gauge; like LivetimeData it is running (continuous values) until a
-/// device reports a finished measurement with IsRunning false. Wind is null when no value was read.
+/// One wind reading of a wind gauge: a finished measurement unless the device marks it as a
+/// continuous value with IsRunning true. Wind is null when no value was read.
 /// </summary>
 public class LivewindData
 {
     public LivewindData()
     {
         Wind = null;
-        IsRunning = true;
+        IsRunning = false;
         IsReset = false;
         CaptureTimestamp = DateTime.Now;
     }

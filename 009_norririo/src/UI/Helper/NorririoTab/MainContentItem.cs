@@ -10,9 +10,27 @@ namespace norririo.UI.Helper.NorririoTab
     /// </summary>
     public class MainContentItem : INotifyPropertyChanged, IClosableTab
     {
-        private bool _isSelected;
+        private static readonly DependencyPropertyDescriptor TitleDescriptor =
+            DependencyPropertyDescriptor.FromProperty(ucNorririoBase.TitleProperty, typeof(ucNorririoBase));
 
-        public UserControl NorririoBase { get; set; }
+        private bool _isSelected;
+        private UserControl _norririoBase;
+
+        /// <summary>The screen; a change of it or of its Title announces Header.</summary>
+        public UserControl NorririoBase
+        {
+            get => _norririoBase;
+            set
+            {
+                if (_norririoBase is ucNorririoBase oldBase) TitleDescriptor.RemoveValueChanged(oldBase, NorririoBase_TitleChanged);
+                _norririoBase = value;
+                if (_norririoBase is ucNorririoBase newBase) TitleDescriptor.AddValueChanged(newBase, NorririoBase_TitleChanged);
+                OnPropertyChanged();
+                OnPropertyChanged(nameof(Header));
+            }
+        }
+
+        private void NorririoBase_TitleChanged(object sender, System.EventArgs e) => OnPropertyChanged(nameof(Header));
 
         public INorririoTabHost ParentWindow { get; set; }
 
