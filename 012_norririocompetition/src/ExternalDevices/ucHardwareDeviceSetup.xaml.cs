@@ -27,6 +27,8 @@ namespace norririo.competition.ExternalDevices {
 
     public ucHardwareDeviceSetup() {
       InitializeComponent();
+      // A device keeps one settings view; it is let go when the setup closes so the next setup can show it.
+      Unloaded += (s, e) => cp_Settings.Content = null;
     }
 
 
