@@ -45,7 +45,6 @@ namespace RegistrationManager
         public bool IsRestartClosing { get; private set; }
         public System.Timers.Timer Timer { get; private set; }
         public BrokerClient BrokerClient { get; private set; }
-        public Probe Probe { get; private set; }
         public NorririoLicense License { get; private set; }
         public ISynchronizeInvoke SyncInvoke { get; private set; }
         public Dispatcher SyncDispatcher => Dispatcher;
@@ -105,8 +104,6 @@ namespace RegistrationManager
                 ClientName = Settings.Clientname,
                 ClientType = NorririoDatagramSenderType.RegistrationManager
             });
-            Probe = new Probe();
-            Probe.Start();
 
             RegLog = new RegistrationLog(LogPath);
             Printings = new norririo.Printing.Printings(SyncInvoke, DocumentPath, ImagePath);
@@ -199,7 +196,6 @@ namespace RegistrationManager
         {
             Settings.Save();
             Timer?.Stop();
-            Probe?.Stop();
             if (BrokerClient != null && BrokerClient.ShouldBeConnected)
                 BrokerClient.Stop().Wait(5000);
             CloseDatabase();

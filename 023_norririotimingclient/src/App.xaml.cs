@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -147,6 +148,7 @@ namespace norririo.timingclient
             BrokerClient.BrokerDisconnected += BrokerClient_BrokerDisconnected;
             BrokerClient.DatabaseUpdate += BrokerClient_DatabaseUpdate;
             Probe = new Probe();
+            Probe.BeaconReceived += Probe_BeaconReceived;
             Probe.Start();
 
             LoadClient();
@@ -225,6 +227,25 @@ namespace norririo.timingclient
         {
             CurrentCompetition = serie.CurrentCompetition ?? serie.Competitions.FirstOrDefault();
             DataBaseLoaded?.Invoke();
+        }
+
+        /// <summary>
+        /// A local server's beacon while no database is open and no connection is made:
+        /// wdNetworkClientSetup offers to download its database (asked once; the probe stops).
+        /// </summary>
+        private void Probe_BeaconReceived(IPAddress server, NorririoBeaconData beacon)
+        {
+            Dispatcher.BeginInvoke(new Action(async () =>
+            {
+                var window = MainWindow as TimingClient;
+                if (!Probe.IsRunning || DatabaseIsOpen || BrokerClient.IsConnected || BrokerClient.ShouldBeConnected || window == null || !window.IsLoaded) return;
+                Probe.Stop();
+                var dlg = new wdNetworkClientSetup { Owner = window, IpAddress = server, Port = BrokerClient.LocalPort, BeaconData = beacon };
+                dlg.ShowDialog();
+                if (dlg.NetworkResult != NetworkAction.DownloadDatabase) return;
+                await StartUpToLocal(server.ToString());
+                await window.DownloadFromServer();
+            }));
         }
 
         public async Task StartUpToLocal(string ip)

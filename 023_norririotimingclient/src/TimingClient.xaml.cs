@@ -1518,17 +1518,22 @@ namespace norririo.timingclient
             return true;
         }
 
-        /// <summary>
-        /// Waits up to ten seconds, once per second, for the broker to connect after the server IP
-        /// is entered.
-        /// </summary>
         private async void butDirectConnect_Click(object sender, RoutedEventArgs e)
         {
             await App.BrokerClient.Stop();
 
             if (!await DirectNetworkConnect.ShowServerIpDialog(this))
                 return;
+            await DownloadFromServer();
+        }
 
+        /// <summary>
+        /// Waits up to ten seconds, once per second, for the broker to connect after the server IP
+        /// is entered (or the server the probe found is chosen), then downloads its serie into a
+        /// new database file.
+        /// </summary>
+        public async Task DownloadFromServer()
+        {
             for (int i = 10; i > 0; i--)
             {
                 await Task.Delay(1000);

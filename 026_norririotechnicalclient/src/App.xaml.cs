@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -135,6 +136,7 @@ namespace norririo.technicalclient
             BrokerClient.BrokerDisconnected += BrokerClient_BrokerDisconnected;
             BrokerClient.DatabaseUpdate += BrokerClient_DatabaseUpdate;
             Probe = new Probe();
+            Probe.BeaconReceived += Probe_BeaconReceived;
             Probe.Start();
 
             LoadClient();
@@ -208,6 +210,25 @@ namespace norririo.technicalclient
         private void BrokerClient_DatabaseUpdate(Serie serie)
         {
             CurrentCompetition = serie.CurrentCompetition ?? serie.Competitions.FirstOrDefault();
+        }
+
+        /// <summary>
+        /// A local server's beacon while no database is open and no connection is made:
+        /// wdNetworkClientSetup offers to download its database (asked once; the probe stops).
+        /// </summary>
+        private void Probe_BeaconReceived(IPAddress server, NorririoBeaconData beacon)
+        {
+            Dispatcher.BeginInvoke(new Action(async () =>
+            {
+                var window = TechnicalClientWindow;
+                if (!Probe.IsRunning || DatabaseIsOpen || BrokerClient.IsConnected || BrokerClient.ShouldBeConnected || window == null || !window.IsLoaded) return;
+                Probe.Stop();
+                var dlg = new wdNetworkClientSetup { Owner = window, IpAddress = server, Port = BrokerClient.LocalPort, BeaconData = beacon };
+                dlg.ShowDialog();
+                if (dlg.NetworkResult != NetworkAction.DownloadDatabase) return;
+                await StartUpToLocal(server.ToString());
+                await window.DownloadFromServer();
+            }));
         }
 
         public async Task StartUpToLocal(string ip)

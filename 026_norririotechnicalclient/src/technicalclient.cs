@@ -479,14 +479,22 @@ namespace norririo.technicalclient
         }
 
         /// <summary>
-        /// The broker is stopped before the server dialog. The connection is then polled once a
-        /// second for up to 10 seconds.
+        /// The broker is stopped before the server dialog.
         /// </summary>
         private async void butDirectConnect_Click(object sender, RoutedEventArgs e)
         {
             await App.BrokerClient.Stop();
             if (!await DirectNetworkConnect.ShowServerIpDialog(this))
                 return;
+            await DownloadFromServer();
+        }
+
+        /// <summary>
+        /// The connection (direct connect, or the server the probe found) is polled once a second
+        /// for up to 10 seconds, then the server's serie is downloaded into a new database file.
+        /// </summary>
+        public async Task DownloadFromServer()
+        {
             for (var i = 10; i > 0; i--)
             {
                 await Task.Delay(1000);
