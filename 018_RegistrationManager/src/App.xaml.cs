@@ -45,7 +45,6 @@ namespace RegistrationManager
         public bool IsRestartClosing { get; private set; }
         public System.Timers.Timer Timer { get; private set; }
         public BrokerClient BrokerClient { get; private set; }
-        public Probe Probe { get; private set; }
         public NorririoLicense License { get; private set; }
         public ISynchronizeInvoke SyncInvoke { get; private set; }
         public Dispatcher SyncDispatcher => Dispatcher;
@@ -107,8 +106,6 @@ namespace RegistrationManager
                 ClientName = Settings.Clientname,
                 ClientType = NorririoDatagramSenderType.RegistrationManager
             });
-            Probe = new Probe();
-            Probe.Start();
 
             RegLog = new RegistrationLog(LogPath);
             RegLog.LogAppStartup();
@@ -203,7 +200,6 @@ namespace RegistrationManager
             RegLog?.LogAppShutdown();
             Settings.Save();
             Timer?.Stop();
-            Probe?.Stop();
             if (BrokerClient != null && BrokerClient.ShouldBeConnected)
                 BrokerClient.Stop().Wait(5000);
             CloseDatabase();
