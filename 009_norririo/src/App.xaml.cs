@@ -245,20 +245,7 @@ namespace norririo
         /// <summary>The splash runs on its own STA thread so it repaints while the start blocks this one.</summary>
         private void StartSplash()
         {
-            using (var shown = new ManualResetEvent(false))
-            {
-                var thread = new Thread(() =>
-                {
-                    _splash = new wdSplash();
-                    _splash.Show();
-                    shown.Set();
-                    Dispatcher.Run();
-                });
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.IsBackground = true;
-                thread.Start();
-                shown.WaitOne();
-            }
+            _splash = wdSplash.ShowOnOwnThread();
         }
 
         private async void CheckForUpdateAsync()

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
@@ -13,6 +14,28 @@ namespace norririo.resources
         public wdSplash()
         {
             InitializeComponent();
+        }
+
+        /// <summary>Shows a new splash on its own STA thread, so it repaints while the start or a print
+        /// blocks the caller's thread, and its LoadComplete ends only that thread.</summary>
+        public static wdSplash ShowOnOwnThread()
+        {
+            wdSplash splash = null;
+            using (var shown = new ManualResetEvent(false))
+            {
+                var thread = new Thread(() =>
+                {
+                    splash = new wdSplash();
+                    splash.Show();
+                    shown.Set();
+                    Dispatcher.Run();
+                });
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.IsBackground = true;
+                thread.Start();
+                shown.WaitOne();
+            }
+            return splash;
         }
 
         public void SetInfo(string info)

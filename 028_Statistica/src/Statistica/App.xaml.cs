@@ -5,9 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Threading;
 using System.Windows;
-using System.Windows.Threading;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Controls;
@@ -113,20 +111,7 @@ namespace Statistica
         /// repaints while the start or a print blocks this one and its LoadComplete ends only that thread.</summary>
         public void ShowSplashScreen()
         {
-            using (var shown = new ManualResetEvent(false))
-            {
-                var thread = new Thread(() =>
-                {
-                    _splash = new wdSplash();
-                    _splash.Show();
-                    shown.Set();
-                    Dispatcher.Run();
-                });
-                thread.SetApartmentState(ApartmentState.STA);
-                thread.IsBackground = true;
-                thread.Start();
-                shown.WaitOne();
-            }
+            _splash = wdSplash.ShowOnOwnThread();
         }
 
         /// <summary>The published version when installed by ClickOnce, else the assembly version.</summary>
