@@ -90,6 +90,7 @@ namespace Statistica
 
             VersionString = GetRunningVersion();
             AutoUpdater = new AutoUpdater(Path.Combine(DataPath, "Updates"), VersionString);
+            AutoUpdater.ConfigURL = Settings.Update_Config_Url;
             Printings = new Printings(new DispatcherISynchronizeInvoke(Dispatcher), DocumentPath, ImagePath);
 
             wdMain = new wdMain(_splash);

@@ -32,6 +32,7 @@ namespace Statistica {
         private Guid _clientGuid;
         private bool _disableMultiTeamPunching;
         private bool _useOnlineFeatures;
+        private string _update_Config_Url = "";
 
         public BradaTroServer BradaTroServerSelection { get { return _bradaTroServerSelection; } set { _bradaTroServerSelection = value; OnPropertyChanged(); } }
 
@@ -72,6 +73,12 @@ namespace Statistica {
         /// Raises no PropertyChanged. Init sets its default upload address.
         /// </summary>
         public string BradaTro_Base_Url { get; set; }
+
+        /// <summary>
+        /// Where the update configuration is read from (App hands it to AutoUpdater): the code names
+        /// no address, so it starts empty and no update is offered.
+        /// </summary>
+        public string Update_Config_Url { get { return _update_Config_Url; } set { _update_Config_Url = value; OnPropertyChanged(); } }
 
         public string BradaTro_Username { get { return _bradaTroUsername; } set { _bradaTroUsername = value; OnPropertyChanged(); } }
 

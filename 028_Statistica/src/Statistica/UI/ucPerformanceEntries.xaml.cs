@@ -66,6 +66,8 @@ namespace Statistica.UI
             {
                 perf.Section = section;
                 section.Performances.Add(perf);
+                if (!evcl.PerformanceSections.Contains(section))
+                    evcl.PerformanceSections.Add(section);
             }
             _selectedPerformance = perf;
         }
