@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -166,8 +165,7 @@ namespace norririo.liveboard
 			var control = sender as FrameworkElement;
 			if (control != null)
 			{
-				// A row is one athlete's log (newest first); the button shows their latest after-try.
-				var data = (control.DataContext as EntryTechnicalLogData)?.LogData.FirstOrDefault(l => !l.IsBeforeTry);
+				var data = control.DataContext as AthleteTechnicalData;
 				if (data != null)
 				{
 					// After-try graphics are sent only for data not marked as before-try; the
@@ -183,7 +181,7 @@ namespace norririo.liveboard
 			var control = sender as FrameworkElement;
 			if (control != null)
 			{
-				var data = (control.DataContext as EntryTechnicalLogData)?.LogData.FirstOrDefault(l => l.IsBeforeTry);
+				var data = control.DataContext as AthleteTechnicalData;
 				if (data != null)
 				{
 					if (!data.IsBeforeTry) return;
@@ -197,11 +195,11 @@ namespace norririo.liveboard
 			var control = sender as FrameworkElement;
 			if (control != null)
 			{
-				var data = control.DataContext as EntryTechnicalLogData;
-                // Rows without an entry have nothing to show, so the click does nothing.
-                if (data?.Entry == null)
+				var data = control.DataContext as AthleteTechnicalData;
+                // Rows without a result or entry have nothing to show, so the click does nothing.
+                if (data?.Result?.Entry == null)
                     return;
-				App.Feed1.ShowName(data.Entry);
+				App.Feed1.ShowName(data.Result.Entry);
 			}
 		}
 
@@ -210,10 +208,10 @@ namespace norririo.liveboard
 			var control = sender as FrameworkElement;
 			if (control != null)
 			{
-				var data = control.DataContext as EntryTechnicalLogData;
-                if (data?.Entry == null)
+				var data = control.DataContext as AthleteTechnicalData;
+                if (data?.Result?.Entry == null)
                     return;
-                App.Feed1.ShowNameEntry(data.Entry,false);
+                App.Feed1.ShowNameEntry(data.Result.Entry,false);
 			}
 		}
 		private void stbName_OnSearch(object sender, RoutedEventArgs e)

@@ -68,7 +68,7 @@ namespace norririo.liveboard.DradetraDisplayBoard
         public new bool ShowRoundResults(LiveBoardListDto dto)
         {
             base.ShowRoundResults(dto);
-            return Remember(Tuple.Create(dto.Round, dto.ClassOnly));
+            return Remember(Tuple.Create(dto.Round, dto.ClassOnly), dto.Rows.Count);
         }
         public new bool ShowRoundResultsNext(Round round, Class classOnly) => NextPage(Tuple.Create(round, classOnly));
 
@@ -76,7 +76,7 @@ namespace norririo.liveboard.DradetraDisplayBoard
         public new bool ShowSchedule(LiveBoardListDto dto)
         {
             base.ShowSchedule(dto);
-            return Remember(Tuple.Create(dto.Competition, dto.GetText("SessionName")));
+            return Remember(Tuple.Create(dto.Competition, dto.GetText("SessionName")), dto.Rows.Count);
         }
         public new bool ShowScheduleNext(Competition competition, DateTime date) => NextPage(Tuple.Create(competition, DisplayHelper.GetDateFormatted(competition, date)));
         public new bool ShowScheduleNext(Competition competition, Session session) => NextPage(Tuple.Create(competition, session?.Name));
@@ -84,7 +84,7 @@ namespace norririo.liveboard.DradetraDisplayBoard
         public new bool ShowMedalStanding(LiveBoardListDto dto)
         {
             base.ShowMedalStanding(dto);
-            return Remember(dto.Competition);
+            return Remember(dto.Competition, dto.Rows.Count);
         }
         public new bool ShowMedalStandingNext(Competition competition) => NextPage(competition);
 
@@ -123,7 +123,7 @@ namespace norririo.liveboard.DradetraDisplayBoard
             layout.SetProperty("List", "Data", data);
             ShowLayout(layout);
             layout.TransactionEnd();
-            return Remember(Tuple.Create(hg, round));
+            return Remember(Tuple.Create(hg, round), records.Count);
         }
 
         public new void ShowEventTitle(Round round)
@@ -198,7 +198,7 @@ namespace norririo.liveboard.DradetraDisplayBoard
             PrepareListLayout(layout);
             ShowLayout(layout);
             layout.TransactionEnd();
-            return Remember(dto.HeatGroup);
+            return Remember(dto.HeatGroup, dto.Rows.Count);
         }
 
         /// <summary>Refreshes the list on air when it shows the same heat group.</summary>
@@ -214,13 +214,14 @@ namespace norririo.liveboard.DradetraDisplayBoard
 
         /// <summary>
         /// Remembers the list layout just put on air and what it shows (heat group, round and
-        /// class, competition and day or session), so a later Next pages that list only.
+        /// class, competition and day or session), so a later Next pages that list only. Returns
+        /// whether the list has rows: the board, not the feed, knows its page size.
         /// </summary>
-        private bool Remember(object key)
+        private bool Remember(object key, int rows)
         {
             _listLayout = OutputLayout;
             _listKey = key;
-            return HasNextPage();
+            return rows > 0;
         }
 
         /// <summary>Turns the page of the list on air when it still shows the same thing; returns whether more pages follow.</summary>

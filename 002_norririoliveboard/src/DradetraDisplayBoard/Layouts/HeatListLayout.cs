@@ -24,7 +24,7 @@ namespace norririo.liveboard.DradetraDisplayBoard.Layouts
         /// <summary>The row columns of the list besides the competitor columns.</summary>
         protected abstract string[] Columns { get; }
 
-        /// <summary>Shows the list and returns whether it has more than one page.</summary>
+        /// <summary>Shows the list and returns whether it has rows: the board, not the feed, knows its page size.</summary>
         public bool Show(LiveBoardListDto dto)
         {
             HG = dto.HeatGroup;
@@ -36,7 +36,7 @@ namespace norririo.liveboard.DradetraDisplayBoard.Layouts
             Host.PrepareListLayout(this);
             Host.ShowLayout(this);
             TransactionEnd();
-            return HasNextPage();
+            return dto.Rows.Count > 0;
         }
 
         /// <summary>Refreshes texts and rows of the list already shown for the same heat group.</summary>
