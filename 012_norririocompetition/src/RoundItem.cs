@@ -34,6 +34,14 @@ namespace norririo.competition
         public string GantScheduleName => (Round?.Event?.Short + " " + RoundOrSquadName).Trim();
 
         /// <summary>
+        /// Items of the same round, squad and timeslot are the same block, so an item handed in by
+        /// another view selects the print screen's own item (ucPrinting's From box).
+        /// </summary>
+        public override bool Equals(object obj) => obj is RoundItem ri && ri.Round == Round && ri.Squad == Squad && ri.Timeslot == Timeslot;
+
+        public override int GetHashCode() => Round?.GetHashCode() ?? 0;
+
+        /// <summary>
         /// The round with the item's squad/timeslot and the given heat group, for the network.
         /// </summary>
         public List<EntityBase> GetDataForNetwork(HeatGroup hg = null)

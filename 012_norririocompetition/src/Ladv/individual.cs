@@ -102,7 +102,7 @@ namespace norririo.competition.Ladv
             }
             #endregion
             #region Team / Multi
-            if (norririoEv.Type == Dradetra.Athletics.Enums.EventType.Cup)
+            if (norririoEv.Type == Dradetra.Athletics.Enums.EventType.Multi)
             {
                 entry = norririoCompetitor.MultiEntries.FirstOrDefault(me => me.Round == rdEv) as Entry;
                 if (entry == null)
