@@ -44,6 +44,8 @@ namespace norririo.competition
             Serie = serie;
             Serie?.Competitions.AddIfNotExists(this);
             Events = new ObservableList<Event>();
+            // The squad pickers' cached lists are reset, and their change raised, when events come or go.
+            Events.CollectionChanged += (s, e) => { TeamAndMultiEvents = null; PossibleSquadEvents = null; };
             Competitors = new ObservableList<Competitor>();
             Classes = new ObservableList<Class>();
             Clubs = new ObservableList<Club>();
@@ -437,10 +439,10 @@ namespace norririo.competition
         [NotMapped, JsonIgnore]
         public List<Event> TeamEventsWithoutKiLa { get => _teamEventsWithoutKiLa ??= TeamEvents.Where(e => !e.IsKiLaEvent).ToList(); set => _teamEventsWithoutKiLa = value; }
         [NotMapped, JsonIgnore]
-        public List<Event> TeamAndMultiEvents { get => _teamAndMultiEvents ??= Ordered(Events.Where(e => EventTypeHelper.isTeamOrMultiEvent(e.Type))); set => _teamAndMultiEvents = value; }
+        public List<Event> TeamAndMultiEvents { get => _teamAndMultiEvents ??= Ordered(Events.Where(e => EventTypeHelper.isTeamOrMultiEvent(e.Type))); set { _teamAndMultiEvents = value; Notify(); } }
         /// <summary>Events that may be split into squads: combined and team events.</summary>
         [NotMapped, JsonIgnore]
-        public List<Event> PossibleSquadEvents { get => _possibleSquadEvents ??= Ordered(Events.Where(e => e.IsSquadsApplicable)); set => _possibleSquadEvents = value; }
+        public List<Event> PossibleSquadEvents { get => _possibleSquadEvents ??= Ordered(Events.Where(e => e.IsSquadsApplicable)); set { _possibleSquadEvents = value; Notify(); } }
         /// <summary>Combined events that a multi-team evaluation can be built on.</summary>
         [NotMapped, JsonIgnore]
         public List<Event> PossibleMultiTeamEventBaseEvents { get => _possibleMultiTeamEventBaseEvents ??= MultiEventsWithoutKiLa.ToList(); set => _possibleMultiTeamEventBaseEvents = value; }

@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows;
+using System.Windows.Data;
 using norririo.competition;
 using norririo.resources;
 using norririo.UI;
@@ -26,6 +27,20 @@ namespace norririo.UI
             this.dbHost = System.Windows.Application.Current as IDatabaseHost;
             this.nwApp = System.Windows.Application.Current as INetworkApp;
             InitializeComponent();
+            if (App != null)
+            {
+                App.CurrentCompetitionChanged += e => SetEventItems();
+                SetEventItems();
+            }
+        }
+
+        /// <summary>
+        /// The events in a view of this screen's own, since the setup screens filter the default view.
+        /// </summary>
+        private void SetEventItems()
+        {
+            var events = App.CurrentCompetition?.Events;
+            cmbEvents.BaseItemsSource = events == null ? null : new ListCollectionView(events);
         }
 
         void cmbEvent_SelectionChanged(object sender, SelectionChangedEventArgs e)

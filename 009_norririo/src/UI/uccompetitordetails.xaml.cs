@@ -830,6 +830,8 @@ namespace norririo.UI
 		private async void btn_ExtraData_Click(object sender, RoutedEventArgs e)
 		{
 			Competitor comp = this.DataContext as Competitor;
+			// Names are generated first when the competitor has none, so the editor has fields to fill.
+			if (comp.ExtraNames == null) comp.SetExtraNames();
 			wdCompetitorExtras dlg = new wdCompetitorExtras();
 			dlg.Competitor = comp;
 			dlg.Owner = Application.Current.MainWindow;

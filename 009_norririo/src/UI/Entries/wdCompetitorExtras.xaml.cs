@@ -31,11 +31,12 @@ namespace norririo.UI.Entries
 		}
 
 		/// <summary>
-		/// Only closes the window; the bound controls have already written their edits to the
-		/// competitor.
+		/// Writes the edited extra names back to the competitor (its store hands out a copy) and
+		/// closes; the opener sends the competitor.
 		/// </summary>
 		private void btn_SaveAndClose_Click(object sender, RoutedEventArgs e)
 		{
+			Competitor.ExtraNames = ucExtra.ExtraNames;
 			Close();
 		}
 	}
