@@ -9,8 +9,8 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
     public partial class OmegaStarSetting : UserControl
     {
         /// <summary>
-        /// Settings panel for the OmegaStar camera system; its markup declares no content, so the
-        /// constructor only loads the empty XAML.
+        /// Settings panel for the OmegaStar camera system; the device sets its DataContext to the
+        /// OmegaStar instance, so the constructor only loads the XAML.
         /// </summary>
         public OmegaStarSetting()
         {

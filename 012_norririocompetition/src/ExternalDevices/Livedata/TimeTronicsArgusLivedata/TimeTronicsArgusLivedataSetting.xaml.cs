@@ -9,8 +9,7 @@ namespace norririo.competition.ExternalDevices.Livedata.TimeTronicsArgusLivedata
     public partial class TimeTronicsArgusLivedataSetting : UserControl
     {
         /// <summary>
-        /// Has no controls of its own; the device sets it as its settings view with itself as
-        /// DataContext.
+        /// Layout only; the device sets it as its settings view with itself as DataContext.
         /// </summary>
         public TimeTronicsArgusLivedataSetting()
         {
