@@ -194,6 +194,19 @@ namespace norririo.UI {
 			set { SetValue(BaseItemsSourceProperty, value); }
 		}
 
+		/// <summary>
+		/// Lists the current competition's events, now and after each change of competition, in a
+		/// view of this box's own, since the setup screens and the search filter the view they get.
+		/// </summary>
+		public void ListEventsOf(App app) {
+			void set() {
+				var events = app.CurrentCompetition?.Events;
+				BaseItemsSource = events == null ? null : new ListCollectionView(events);
+			}
+			app.CurrentCompetitionChanged += e => set();
+			set();
+		}
+
 		public ListCollectionView ItemsSource {
 			get { return (ListCollectionView)GetValue(ItemsSourceProperty); }
 			set { SetValue(ItemsSourceProperty, value); }

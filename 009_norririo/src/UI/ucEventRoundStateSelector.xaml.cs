@@ -7,7 +7,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
 using norririo.competition;
 using norririo.resources;
 using norririo.resources.Enums;
@@ -87,20 +86,7 @@ namespace norririo.UI
 			SetCurrentValue( RoundItemsSourceProperty, new ObservableList<RoundItem>() );
 
 			if ( App != null )
-			{
-				App.CurrentCompetitionChanged += e => SetEventItems();
-				SetEventItems();
-			}
-		}
-
-		/// <summary>
-		/// The events of the current competition, in a view of this selector's own, since the
-		/// search box filters the view it is given.
-		/// </summary>
-		private void SetEventItems()
-		{
-			var events = App.CurrentCompetition?.Events;
-			cmbEvent.BaseItemsSource = events == null ? null : new ListCollectionView( events );
+				cmbEvent.ListEventsOf( App );
 		}
 
 		/// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
 using System.Windows.Media;
 using norririo.asynccomm.BrokerModel;
 using norririo.competition;
@@ -36,19 +35,7 @@ namespace norririo.UI
             SourceEvents = new ObservableList<EventItemCheck>();
             InitializeComponent();            
             if (App != null)
-            {
-                App.CurrentCompetitionChanged += e => SetEventItems();
-                SetEventItems();
-            }
-        }
-
-        /// <summary>
-        /// The events in a view of this screen's own, since the setup screens filter the default view.
-        /// </summary>
-        private void SetEventItems()
-        {
-            var events = App.CurrentCompetition?.Events;
-            cmb_TargetEvent.BaseItemsSource = events == null ? null : new ListCollectionView(events);
+                cmb_TargetEvent.ListEventsOf(App);
         }
 
         private void cmbEvent_SelectionChanged(object sender, SelectionChangedEventArgs e)

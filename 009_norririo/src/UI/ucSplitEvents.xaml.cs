@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows;
-using System.Windows.Data;
 using norririo.competition;
 using norririo.resources;
 using norririo.UI;
@@ -28,19 +27,7 @@ namespace norririo.UI
             this.nwApp = System.Windows.Application.Current as INetworkApp;
             InitializeComponent();
             if (App != null)
-            {
-                App.CurrentCompetitionChanged += e => SetEventItems();
-                SetEventItems();
-            }
-        }
-
-        /// <summary>
-        /// The events in a view of this screen's own, since the setup screens filter the default view.
-        /// </summary>
-        private void SetEventItems()
-        {
-            var events = App.CurrentCompetition?.Events;
-            cmbEvents.BaseItemsSource = events == null ? null : new ListCollectionView(events);
+                cmbEvents.ListEventsOf(App);
         }
 
         void cmbEvent_SelectionChanged(object sender, SelectionChangedEventArgs e)
