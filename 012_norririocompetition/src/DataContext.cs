@@ -155,7 +155,8 @@ namespace norririo.competition
         /// <summary>
         /// Raises DataBaseChanged, loads every table into memory (the model works on the Local
         /// collections and the series' lists), telling the splash window which table is being
-        /// read, then registers each object in its series' lists and raises DataBaseInitialized
+        /// read, then registers each object in its series' lists, builds each competition's schedule
+        /// (SingleRounds) and raises DataBaseInitialized
         /// and InitializationFinished.
         /// </summary>
         public void Load(wdSplash splash = null)
@@ -174,6 +175,8 @@ namespace norririo.competition
                 foreach (var entity in local.Cast<EntityBase>().ToList())
                     entity.UpdateNavigation();
             }
+            foreach (var competition in dbsCompetitions.Local)
+                competition.GenerateSingleRounds();
             DataBaseInitialized?.Invoke(this);
             InitializationFinished?.Invoke();
         }
