@@ -444,11 +444,13 @@ namespace norririo.competition
 
         /// <summary>
         /// Entries in start order (heat position, sub position). alsoInvisible keeps entries that
-        /// do not start (start flag off), alsoScored the team-scoring helper entries.
+        /// do not start (start flag off while start confirmations are in use, i.e. an entry of the
+        /// round has it on, as in SingleEntry.SetAutomaticStartlistCheck), alsoScored the
+        /// team-scoring helper entries.
         /// </summary>
         public List<SingleEntry> GetOrderedEntries(bool alsoInvisible = true, bool alsoScored = true)
         {
-            return Entries.Where(e => (alsoScored || !e.IsTeamCalcHelper) && (alsoInvisible || e.Start))
+            return Entries.Where(e => (alsoScored || !e.IsTeamCalcHelper) && (alsoInvisible || e.Start || Round?.SingleEntries.Any(s => s.Start) != true))
                 .OrderBy(e => e.HeatPosition).ThenBy(e => e.HeatSubPosition).ToList();
         }
 

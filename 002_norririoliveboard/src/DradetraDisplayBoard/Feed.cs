@@ -60,6 +60,10 @@ namespace norririo.liveboard.DradetraDisplayBoard
         public new bool UpdateReactionTimes(LiveBoardListDto dto) => UpdateList(dto, "Rank", "Reaction", "Position");
         public new bool ShowReactionTimesNext(HeatGroup hg) => NextPage(hg);
 
+        /// <summary>Preview and output hold the same layout on a board, so Next pages the start list or heat results once, on air.</summary>
+        public new bool ShowStartlistNext(HeatGroup hg) => OutputLayout is Layouts.HeatStartList ol && ol.ShowNext(hg);
+        public new bool ShowHeatResultsNext(HeatGroup hg) => OutputLayout is Layouts.HeatResultList ol && ol.ShowNext(hg);
+
         public new bool ShowLiveHeatResults(LiveBoardListDto dto) => ShowList(dto, "LiveHeatResults", "Rank", "Result", "Position", "Qualification", "IRM");
         public new bool UpdateLiveHeatResults(LiveBoardListDto dto) => UpdateList(dto, "Rank", "Result", "Position", "Qualification", "IRM");
 

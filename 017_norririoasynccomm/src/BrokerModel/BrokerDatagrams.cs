@@ -110,12 +110,13 @@ namespace norririo.asynccomm.BrokerModel
             NorririoDatagram datagram;
             switch (handleType)
             {
-                case NetworkChangeHandleType.Delete:
+                case NetworkChangeHandleType.Delete when !(entity is HeatGroup):
                     datagram = new NorririoDatagram {type = DeleteType(entity), content = entity.ObjId.ToString()};
                     break;
                 case NetworkChangeHandleType.OpenHeat:
                     datagram = new NorririoDatagram {type = NorririoDatagramType.SendOpenHeat, content = entity.ObjId.ToString()};
                     break;
+                case NetworkChangeHandleType.Delete: // a client closing a heat's tab releases the heat, it does not delete it
                 case NetworkChangeHandleType.CloseHeat:
                     datagram = new NorririoDatagram {type = NorririoDatagramType.SendCloseHeat, content = entity.ObjId.ToString()};
                     break;

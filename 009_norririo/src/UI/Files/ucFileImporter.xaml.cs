@@ -202,8 +202,8 @@ namespace norririo.UI.Files
         }
 
         /// <summary>
-        /// Reads the first sheet of a spreadsheet into the import grid, one trimmed cell value per
-        /// column, the same way importCsv fills it from a CSV file.
+        /// Reads the first sheet of a spreadsheet into the import grid, one cell value per column as
+        /// the reader gives it (a number cell stays a double, text is trimmed, an empty cell is "").
         /// </summary>
         private void importExcel(string filename)
         {
@@ -218,7 +218,8 @@ namespace norririo.UI.Files
                         List<Object> lst = new List<object>();
                         for (int i = 0; i < reader.FieldCount; i++)
                         {
-                            lst.Add((reader.GetValue(i)?.ToString() ?? "").Trim());
+                            var value = reader.GetValue(i);
+                            lst.Add(value is string text ? text.Trim() : value ?? "");
                         }
                         this.ImportContent.AddWithoutNotification(lst);
                         if (lst.Count > maxListCount)
