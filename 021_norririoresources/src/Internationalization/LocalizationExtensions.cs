@@ -8,7 +8,7 @@ namespace norririo
     /// Resource lookups written on the key itself ("norririo.resources:ui:key".GetLocalizedValue&lt;string&gt;()).
     /// The class sits in the root namespace so every part under norririo reaches it. A key may be
     /// "assembly:dictionary:key", "dictionary:key" (assembly norririo.resources) or a bare key of
-    /// the default dictionary (ui). A key without an entry comes back as the key.
+    /// the default dictionary (ui). A key without an entry comes back as null (default of T).
     /// </summary>
     public static class LocalizationExtensions
     {

@@ -1,6 +1,7 @@
 // Stand-in for WPFLocalizeExtension's LocExtension (not served): the {lex:Loc key} /
 // {LocExtension TextRef=key} markup extension, SetBinding onto a property, and the static
-// GetLocalizedValue<T> lookups the code calls. A key that has no entry comes back as the key itself.
+// GetLocalizedValue<T> lookups the code calls. A key that no resx holds shows as the key itself in
+// markup and bindings, and comes back as null (default(T)) from GetLocalizedValue.
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -67,7 +68,7 @@ namespace WPFLocalizeExtension.Extensions
 
             var dependencyObject = targetObject as DependencyObject;
             var dependencyProperty = provideValueTarget?.TargetProperty as DependencyProperty;
-            var value = ResxLocalizationProvider.GetLocalizedObject(key, dependencyObject, LocalizeDictionary.Instance.SpecificCulture);
+            var value = ResxLocalizationProvider.GetLocalizedObject(key, dependencyObject, LocalizeDictionary.Instance.SpecificCulture) ?? key;
 
             // The default dictionary set on an ancestor is only inherited once the element is in
             // its tree: look again when it has loaded.
@@ -91,7 +92,7 @@ namespace WPFLocalizeExtension.Extensions
             if (key == null || target == null || targetProperty == null)
                 return;
 
-            var value = ResxLocalizationProvider.GetLocalizedObject(key, target as DependencyObject, LocalizeDictionary.Instance.SpecificCulture);
+            var value = ResxLocalizationProvider.GetLocalizedObject(key, target as DependencyObject, LocalizeDictionary.Instance.SpecificCulture) ?? key;
             if (targetProperty is DependencyProperty dependencyProperty && target is DependencyObject dependencyObject)
                 dependencyObject.SetValue(dependencyProperty, Fit(value, dependencyProperty.PropertyType));
             else if (targetProperty is PropertyInfo propertyInfo)

@@ -67,7 +67,7 @@ namespace WPFLocalizeExtension.Providers
             return new FQAssemblyDictionaryKey(key, assembly, dictionary);
         }
 
-        /// <summary>The resource for key in culture, or the key itself when there is none.</summary>
+        /// <summary>The resource for key in culture, or null when there is none.</summary>
         internal static object GetLocalizedObject(string key, DependencyObject target, CultureInfo culture)
         {
             var fqKey = GetFullyQualifiedResourceKey(key, target);
@@ -86,7 +86,7 @@ namespace WPFLocalizeExtension.Providers
                 {
                 }
             }
-            return value ?? key;
+            return value;
         }
 
         private static ResourceManager GetResourceManager(string assemblyName, string dictionary)
