@@ -73,7 +73,7 @@ namespace norririo.Converter
                 // No entry or a non-positive value leaves the tooltip at OK.
                 if (r.Entry == null || r.Value <= 0) return tooltip;
                 if (r.Entry.HasFailState())
-                    tooltip = String.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:athlete_state"), LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_") + r.Entry.State.ToString());
+                    tooltip = String.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:athlete_state"), LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_" + r.Entry.State.ToString()));
 
                 // Deviation messages are applied after the state message and replace it, the last
                 // match winning.

@@ -110,7 +110,7 @@ namespace norririo.Converter
                     if (result.Entry.Round.Event.Type != EventType.VerticalJump)
                     {
                         if (result.Entry.HasFailState())
-                            tooltip = String.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:athlete_state"), LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_") + result.Entry.State.ToString());
+                            tooltip = String.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:athlete_state"), LocExtension.GetLocalizedValue<string>("norririo.resources:ui:EntryState_" + result.Entry.State.ToString()));
 
                         // Deviation messages overwrite the state message, the last match winning.
                         if (result.isOutofRoundAverage() || result.isExtremeOutofRoundAverage())
