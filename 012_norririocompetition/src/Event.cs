@@ -342,7 +342,7 @@ namespace norririo.competition
             if (EventTypeHelper.isTechnicalEvent(Type))
             {
                 round.Tries = DefaultTries > 0 ? DefaultTries : (Type == EventType.VerticalJump ? 3 : 6);
-                round.CountedTries = DefaultCountedTries > 0 ? DefaultCountedTries : round.Tries;
+                if (DefaultCountedTries > 0) round.CountedTries = DefaultCountedTries;
             }
             round.UpdateNavigation();
             Rounds.AddIfNotExists(round);

@@ -354,24 +354,23 @@ namespace norririo.competition
         public string PrintString(CultureInfo culture) => PrintString(true, false, culture);
 
         /// <summary>
-        /// The result as printed: a time, a mark or points in the current (or given) culture.
-        /// withFails prints a foul as "x" and a pass as "-" (else they stay empty); an entry's best
-        /// without any valid mark prints "ogV" (no valid attempt). withMarks adds "*" to a hand
-        /// time.
+        /// The result as printed: a time, a mark or points in the current (or given) culture; a foul
+        /// prints "x" and a pass "-". withFails is true for a best: an entry's best without any
+        /// valid mark then prints "ogV" (no valid attempt); attempts pass false. withMarks adds "*"
+        /// to a hand time.
         /// </summary>
         public string PrintString(bool withFails = true, bool withMarks = false, CultureInfo culture = null)
         {
             culture = culture ?? CultureInfo.CurrentCulture;
             if (Value < 0)
             {
-                if (Entry != null && ReferenceEquals(Entry.Best, this) && !Entry.OrderedResults.Any(r => r.Value > 0))
+                if (withFails && Entry != null && ReferenceEquals(Entry.Best, this) && !Entry.OrderedResults.Any(r => r.Value > 0))
                     return "ogV";
-                if (!withFails) return "";
                 return Value == -2 ? "-" : "x";
             }
             if (Value == 0)
             {
-                return withFails && !string.IsNullOrEmpty(Highjumptries) && Height != null ? Highjumptries : "";
+                return !string.IsNullOrEmpty(Highjumptries) && Height != null ? Highjumptries : "";
             }
 
             string text;
@@ -417,6 +416,7 @@ namespace norririo.competition
             Resolution = resolution;
             Value = ms;
             Type = ResultType.Time;
+            if (Value > 0 && Entry != null) Entry.State = EntryState.Set;
             return hadValue != (Value > 0);
         }
         #endregion

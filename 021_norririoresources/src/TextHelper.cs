@@ -130,12 +130,12 @@ namespace norririo.resources
         /// dots or commas before it taken as ':'). resolution returns the number of decimals typed
         /// (1 marks a hand time) and stays unchanged without decimals. With format "h" bare digits
         /// are read in pairs from the right ("12345" is 1:23:45); otherwise they are seconds.
-        /// Throws FormatException on other characters, more than three units, or minutes or
-        /// seconds of 60 and more below a larger unit.
+        /// An empty or blank time gives 0. Throws FormatException on other characters, more than
+        /// three units, or minutes or seconds of 60 and more below a larger unit.
         /// </summary>
         public static double TimestringToMilliseconds(string time, ref int resolution, string format = null)
         {
-            if (string.IsNullOrWhiteSpace(time)) throw new FormatException("empty time");
+            if (string.IsNullOrWhiteSpace(time)) return 0;
             string s = time.Trim().Replace(',', '.');
             if (s.Any(c => !char.IsDigit(c) && c != ':' && c != '.')) throw new FormatException("invalid time: " + time);
 
@@ -318,14 +318,12 @@ namespace norririo.resources
         }
 
         /// <summary>
-        /// Upper-cases the tries of a vertical jump and reads '0' as 'O' (clear), leaving 'X'
-        /// (failure) and '-' (pass); other characters are dropped.
+        /// Writes 'x' of the tries of a vertical jump as 'X' (failure) and 'o' or '0' as 'O' (clear);
+        /// every other character (a pass '-', a retirement 'r', a status) stays as typed.
         /// </summary>
         public static void ReplaceVerticalJumpTries(StringBuilder tries)
         {
-            string normalised = new string(tries.ToString().ToUpperInvariant().Replace('0', 'O')
-                .Where(c => c == 'O' || c == 'X' || c == '-').ToArray());
-            tries.Clear().Append(normalised);
+            tries.Replace('x', 'X').Replace('o', 'O').Replace('0', 'O');
         }
 
         public static string MultiTextToOneLine(string text)

@@ -34,6 +34,7 @@ namespace norririo.resources.Tests
             Assert.Equal(10300, TextHelper.TimestringToMilliseconds("10.3", ref resolution));
             Assert.Equal(1, resolution);
             Assert.Equal(5025000, TextHelper.TimestringToMilliseconds("12345", ref resolution, "h"));
+            Assert.Equal(0, TextHelper.TimestringToMilliseconds(""));
         }
 
         [Fact]
@@ -51,6 +52,14 @@ namespace norririo.resources.Tests
             Assert.Equal("+2.1", TextHelper.FormatWind(2.03));
             Assert.Equal("-2.0", TextHelper.FormatWind(-2.03));
             Assert.Equal(-0.4m, TextHelper.WindToValue("-0,4"));
+        }
+
+        [Fact]
+        public void VerticalJumpTriesKeepRetirementsAndStatuses()
+        {
+            var tries = new System.Text.StringBuilder("xr DNS");
+            TextHelper.ReplaceVerticalJumpTries(tries);
+            Assert.Equal("Xr DNS", tries.ToString());
         }
     }
 }

@@ -266,7 +266,7 @@ namespace norririo.competition.Syvoto
                         {
                             Wind = result.Wind,
                             Attempt = result.Order + 1,
-                            FormattedPerformance = result.PrintString()
+                            FormattedPerformance = result.PrintString(false)
                         };
                         if (result.Value == -1)
                         {
@@ -619,7 +619,7 @@ namespace norririo.competition.Syvoto
                                     {
                                         Wind = result.Wind,
                                         Attempt = result.Order + 1,
-                                        FormattedPerformance = result.PrintString()
+                                        FormattedPerformance = result.PrintString(false)
                                     };
                                     if (result.Value == -1)
                                     {

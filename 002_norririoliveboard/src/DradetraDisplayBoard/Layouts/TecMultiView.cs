@@ -55,7 +55,7 @@ namespace norririo.liveboard.DradetraDisplayBoard.Layouts
                 row["Name"] = competitor?.Name ?? "";
                 row["Nation"] = competitor?.Nation ?? "";
                 row["Event"] = item?.HG?.ToString() ?? "";
-                row["Result"] = item?.Result?.PrintString() ?? "";
+                row["Result"] = item?.Result?.PrintString(false) ?? "";
                 row["IsAfterTry"] = item?.IsAfterTry ?? false;
                 data.Table.Rows.Add(row);
             }

@@ -29,11 +29,11 @@ namespace norririo.Printing.Resultlist
                     {
                         // Try i fills columns 2i+1 and 2i+2, for example the third try spans
                         // columns 5 and 6.
-                        rt_Data.Cells[enti, 2 * i + 1].RenderObject = new RenderText(currentEntry.OrderedResults[i].PrintString(), PrintBlock.defaultunderlinedfont, C1.C1Preview.AlignHorzEnum.Center);
+                        rt_Data.Cells[enti, 2 * i + 1].RenderObject = new RenderText(currentEntry.OrderedResults[i].PrintString(false), PrintBlock.defaultunderlinedfont, C1.C1Preview.AlignHorzEnum.Center);
                     }
                     else
                     {
-                        rt_Data.Cells[enti, 2 * i + 1].RenderObject = new RenderText(currentEntry.OrderedResults[i].PrintString(), PrintBlock.defaultfont, C1.C1Preview.AlignHorzEnum.Center);
+                        rt_Data.Cells[enti, 2 * i + 1].RenderObject = new RenderText(currentEntry.OrderedResults[i].PrintString(false), PrintBlock.defaultfont, C1.C1Preview.AlignHorzEnum.Center);
                     }
                     rt_Data.Cells[enti, 2 * i + 1].SpanCols = 2;
 
