@@ -1560,22 +1560,22 @@ namespace norririo.UI
             }
 
             _startlist.Clear();
-            if (_rounditem.Round.EffectiveSetMode == SetMode.Single || _rounditem.Round.EffectiveSetMode == SetMode.Mass)
+            if (_rounditem.Round.EffectiveSetMode == SetMode.Single || _rounditem.Round.EffectiveSetMode == SetMode.Mass || (_rounditem.Round.EffectiveSetMode > SetMode.Mass && _rounditem.Round.EffectiveSetMode != SetMode.SimpleMultiSetting))
             {
                 foreach (HeatGroup singleHeatGroup in _rounditem.HeatGroups.OrderBy(h => h.HeatNr))
                 {
-                    // IN and OutIn modes build one row per lane: HeatPosition is the lane and
-                    // HeatSubPosition is always 1. For example, a heat of Size 8 gives rows (1,1)
-                    // to (8,1).
+                    // IN, OutIn and the setting modes after Mass but SimpleMultiSetting build one row
+                    // per lane: HeatPosition is the lane and HeatSubPosition is always 1. For
+                    // example, a heat of Size 8 gives rows (1,1) to (8,1).
                     for (int j = 1; j <= singleHeatGroup.Size; j++)
                     {
                         temphgi.Add(new HeatGroupItem {HeatGroup = singleHeatGroup, HeatPosition = j, HeatSubPosition = 1});
                     }
                 }
             }
-            else if (_rounditem.Round.EffectiveSetMode == SetMode.Double)
+            else if (_rounditem.Round.EffectiveSetMode == SetMode.Double || _rounditem.Round.EffectiveSetMode == SetMode.SimpleMultiSetting)
             {
-                // ParaOI gives each lane two rows.
+                // ParaOI gives each lane two rows, and so does SimpleMultiSetting (its double slots).
                 foreach (HeatGroup singleHeatGroup in _rounditem.HeatGroups.OrderBy(h => h.HeatNr))
                 {
                     for (int j = 1; j <= singleHeatGroup.Size; j++)
@@ -1871,11 +1871,11 @@ namespace norririo.UI
                         return;
                     }
 
-                    // A heat holds AvailableLanes entries in IN mode and twice that in any other
-                    // set mode, which matches the two-row layout built in
+                    // A heat holds AvailableLanes entries in IN mode and the one-row-per-lane modes
+                    // after Mass, and twice that in the other set modes, as the rows built in
                     // SetHeatGroupsItemsSource. For example, 8 lanes in OutIn gives 16 per heat.
                     var modulo = ri.Round.Event.AvailableLanes;
-                    if (ri.Round.EffectiveSetMode != SetMode.Single)
+                    if (ri.Round.EffectiveSetMode != SetMode.Single && (ri.Round.EffectiveSetMode <= SetMode.Mass || ri.Round.EffectiveSetMode == SetMode.SimpleMultiSetting))
                     {
                         modulo *= 2;
                     }

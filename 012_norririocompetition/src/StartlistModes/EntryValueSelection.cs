@@ -16,13 +16,13 @@ namespace norririo.competition.StartlistModes
         PreviousRound = 2,
         /// <summary>The qualification (place, then result) of the previous round.</summary>
         PreviousRoundQualification = 3,
-        /// <summary>The Swiss Athletics best list value.</summary>
-        SwissAthletics = 4,
         /// <summary>The Swiss championship seeding order.</summary>
-        SwissAthleticsChampionshipOrder = 5,
-        /// <summary>The World Athletics ranking.</summary>
-        WorldAthletics = 6,
+        SwissAthletics = 4,
+        /// <summary>Same as SwissAthletics (the spelling the start-list modes use).</summary>
+        SwissAthleticsChampionshipOrder = SwissAthletics,
         /// <summary>The World Athletics qualification order.</summary>
-        WorldAthleticsQualification = 7
+        WorldAthletics = 6,
+        /// <summary>Same as WorldAthletics (the spelling the start-list modes use).</summary>
+        WorldAthleticsQualification = WorldAthletics
     }
 }
