@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
+using C1.C1Preview;
 using Dradetra.Athletics.Enums;
 using norririo.resources.Printing;
 using Statistica.Datamodel;
@@ -30,7 +32,33 @@ namespace Statistica.Printing
                 foreach (var section in evcl.PerformanceSections)
                     blocks.Add(GetContentBlock(evcl.Event.Type, section));
             }
-            print(blocks, null, null, WatermarkText, App._splash, null, null);
+            print(blocks, PageImage(list.HeaderImage), PageImage(list.FooterImage), WatermarkText, App._splash, null, null);
+        }
+
+        /// <summary>
+        /// The image file name names (a full path, or a file in the image folder) as a page-wide
+        /// banner, as norririo's page header and footer print theirs; null without a readable image.
+        /// </summary>
+        private RenderObject PageImage(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return null;
+            System.Drawing.Image image;
+            try
+            {
+                // Decoded through a stream, so the file is released as soon as the decoding is done.
+                using (var stream = new FileStream(Path.Combine(Imagepath, name), FileMode.Open, FileAccess.Read))
+                using (var original = System.Drawing.Image.FromStream(stream))
+                    image = new System.Drawing.Bitmap(original);
+            }
+            catch (System.Exception)
+            {
+                return null;
+            }
+            var banner = new RenderImage(image, new ImageAlign(ImageAlignHorzEnum.Center, ImageAlignVertEnum.Center, true, true, true, false, false));
+            banner.Width = "page.width";
+            banner.Height = new Unit(2, UnitTypeEnum.Inch);
+            return banner;
         }
 
         private static PrintBlock GetContentBlock(EventType type, PerformanceSection section)
