@@ -1037,7 +1037,7 @@ namespace norririo.competition
                         result.Add(new FeelistItem(item.CompetitorFeeItem.FeeItem));
                         break;
                     case PaymentItem.PaymentItemType.FeeItemEntry:
-                        result.Add(new FeelistItem(item.EntryExtraFee.ExtraFee.FeeItem));
+                        result.Add(new FeelistItem(item.EntryExtraFee.ExtraFee));
                         break;
                     default:
                         throw new ArgumentOutOfRangeException();

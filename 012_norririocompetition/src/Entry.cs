@@ -430,7 +430,7 @@ namespace norririo.competition
         public virtual string GetBetterAsSeasonbest() => "";
 
         /// <summary>
-        /// Record marks for a value: each record that applies (Round.GetRecordsList) and that the
+        /// Record marks for a value: each record that applies (GetRecordsBefore) and that the
         /// value beats ("WR") or equals ("=WR"); withBests adds PB and SB.
         /// </summary>
         public List<Tuple<string, Result>> CalculateRecordStringList(double value, Result best, bool withBests = true)
@@ -438,7 +438,7 @@ namespace norririo.competition
             var list = new List<Tuple<string, Result>>();
             if (Round?.Event == null || value <= 0) return list;
             bool isRun = EventTypeHelper.isRun(Round.Event.Type) && !Round.Event.ValueFormatIsMeterOrPoints;
-            foreach (var rec in Round.GetRecordsList(false, RecordTrackCaller.PrintTag).Where(r => r.Entry != this))
+            foreach (var rec in GetRecordsBefore(RecordTrackCaller.PrintTag).Where(r => r.Entry != this))
             {
                 if (rec.Value <= 0) continue;
                 string code = rec.ResolverTracker?.PrintCode ?? rec.Code;
@@ -458,13 +458,24 @@ namespace norririo.competition
             return list;
         }
 
+        /// <summary>
+        /// The records a result of the entry is compared with (Round.GetRecordsList): those that
+        /// stood before it. Once the entry has set records, only those older than its own, so its
+        /// own new record does not hide the one it broke; else all up to the end of the round.
+        /// </summary>
+        private List<Record> GetRecordsBefore(RecordTrackCaller caller)
+        {
+            var own = Records.Where(r => r.Entry == this).ToList();
+            return own.Any() ? Round.GetRecordsList(own.Min(r => r.Date), caller) : Round.GetRecordsList(false, caller);
+        }
+
         /// <summary>Records the value breaks or equals (as CalculateRecordStringList, with the record).</summary>
         public List<BrokenRecord> CalculateBrokenRecords(double value, Result best)
         {
             var list = new List<BrokenRecord>();
             if (Round?.Event == null || value <= 0) return list;
             bool isRun = EventTypeHelper.isRun(Round.Event.Type) && !Round.Event.ValueFormatIsMeterOrPoints;
-            foreach (var rec in Round.GetRecordsList(false, RecordTrackCaller.Other).Where(r => r.Entry != this && r.Value > 0))
+            foreach (var rec in GetRecordsBefore(RecordTrackCaller.Other).Where(r => r.Entry != this && r.Value > 0))
             {
                 if (value == rec.Value) list.Add(new BrokenRecord { Record = rec, Result = best, Code = rec.Code, Equalled = true });
                 else if (isRun ? value < rec.Value : value > rec.Value) list.Add(new BrokenRecord { Record = rec, Result = best, Code = rec.Code });

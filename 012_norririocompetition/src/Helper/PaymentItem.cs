@@ -142,7 +142,7 @@ namespace norririo.competition.Helper
                     if (!EntryExtraFee.IsPayed)
                     {
                         EntryExtraFee.IsPayed = true;
-                        EntryExtraFee.AmountPayed = (decimal) EntryExtraFee.ExtraFee.FeeItem.Value;
+                        EntryExtraFee.AmountPayed = (decimal) EntryExtraFee.ExtraFee.Value;
                         ret.Add(EntryExtraFee);
                     }
 
@@ -333,7 +333,7 @@ namespace norririo.competition.Helper
         {
             // EntryExtraFee is set before IsPayed, so Type is already FeeItemEntry when the setter
             // runs. Entry is also set but does not change the type.
-            return eef == null ? null : new PaymentItem {EntryExtraFee = eef, Entry = eef.Entry, IsPayed = eef.IsPayed, Fee = (decimal) eef.ExtraFee.FeeItem.Value};
+            return eef == null ? null : new PaymentItem {EntryExtraFee = eef, Entry = eef.Entry, IsPayed = eef.IsPayed, Fee = (decimal) eef.ExtraFee.Value};
         }
 
         public static PaymentItem CreateCompetitorFeeItem(CompetitorFeeItem cfi)
