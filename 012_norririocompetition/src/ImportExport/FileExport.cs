@@ -260,7 +260,7 @@ namespace norririo.competition.ImportExport
 				header += ";" + "Event;Class;NotCompetitive;Squad;EntryValue;EntryValueDate;EntryValueLocation;EntryValueEnvironment;SB;PB;Paid;EntryInfo;ExtraInfos;WaId";
 			}
 			// This is a placeholder for the entry columns when a competitor has no entries.
-			string emptyEntryColumns = ";;;;;;;;;;";
+			string emptyEntryColumns = ";;;;;;;;;;;;;";
 			l.Add(header);
 
 			// Teams are left out unless the mode is Teams, and in that mode only teams are

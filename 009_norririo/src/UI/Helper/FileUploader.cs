@@ -28,7 +28,7 @@ namespace norririo.UI.Helper
 
         public Task PushResultlist(Competition competition, bool silent)
         {
-            return Push(competition, competition?.Events.SelectMany(ev => ev.Rounds).SelectMany(r => r.GetRoundDataForNetwork()), silent, "Result list");
+            return Push(competition, competition?.Events.SelectMany(ev => ev.Rounds).SelectMany(r => r.GetRoundDataForNetwork().Concat(r.HeatGroups.SelectMany(hg => hg.GetDataForNetwork(true)))).Distinct(), silent, "Result list");
         }
 
         public Task PushCompetitionreport(Competition competition, bool silent)
@@ -48,7 +48,10 @@ namespace norririo.UI.Helper
             if (data != null && manager != null)
             {
                 if (manager.MainUploader == null)
+                {
                     manager.AddNewUploader(competition.Serie, LapUploaderType.Main);
+                    manager.MainUploader.LapServer = ((App)Application.Current).Settings.LapServer;
+                }
                 result = await manager.MainUploader.SendLapInstant(data.ToList(), competition.Serie);
             }
             var sent = result != null && !result.Error;
