@@ -203,10 +203,12 @@ namespace norririo.competition
         #endregion
 
         #region tries
-        /// <summary>Cleared attempts ("O") in the tries of a height.</summary>
+        /// <summary>Cleared attempts ("O") in the tries of a height; a result with neither height
+        /// nor tries (a time, a measured mark) counts its valid mark as one.</summary>
         [NotMapped]
         [JsonIgnore]
-        public int oCount => (Highjumptries ?? "").Count(c => c == 'o' || c == 'O');
+        public int oCount => Height == null && string.IsNullOrEmpty(Highjumptries) ? (Value > 0 ? 1 : 0)
+            : (Highjumptries ?? "").Count(c => c == 'o' || c == 'O');
 
         /// <summary>Failed attempts ("X") in the tries of a height.</summary>
         [NotMapped]

@@ -67,6 +67,7 @@ namespace SocketServerLib.SocketHandler
         private readonly TcpClient _client;
         private readonly NetworkStream _stream;
         private readonly object _sendLock = new object();
+        private Task _queue = Task.CompletedTask; // this connection's SendAsync calls and Close, in call order
         private int _closed;
 
         protected AbstractTcpSocketClientHandler(TcpClient client)
@@ -145,10 +146,16 @@ namespace SocketServerLib.SocketHandler
 
         public void SendAsync(AbstractMessage message)
         {
-            Task.Run(() => Send(message));
+            lock (_sendLock) _queue = _queue.ContinueWith(_ => Send(message));
         }
 
+        /// <summary>Closes the connection once the messages sent before it are written.</summary>
         public void Close()
+        {
+            lock (_sendLock) _queue = _queue.ContinueWith(_ => CloseNow());
+        }
+
+        private void CloseNow()
         {
             if (Interlocked.Exchange(ref _closed, 1) == 1) return;
             try { _client.Close(); } catch (Exception) { }
