@@ -16,7 +16,7 @@ namespace norririo.competition.Athletex
 
         public AthletexDefinition(Competition c, norririo.resources.Helper.setStatusDelegate setStatus = null) : base(c)
         {
-            setStatus("Creating AthletexDefinition", 5);
+            setStatus?.Invoke("Creating AthletexDefinition", 5);
 
             this.AGEGROUPS = new List<AthletexAgegroup>();
             foreach (Class ca in c.Classes)
@@ -41,7 +41,7 @@ namespace norririo.competition.Athletex
 
         public override resources.EntityBase getEntity(Competition comp, resources.EntityBase eb = null, resources.Helper.setStatusDelegate setStatus = null)
         {
-            setStatus("Importing Agegroups", 10);
+            setStatus?.Invoke("Importing Agegroups", 10);
             // Age groups are imported before events so events can find their classes.
             foreach (AthletexAgegroup ag in this.AGEGROUPS)
             {
@@ -52,7 +52,7 @@ namespace norririo.competition.Athletex
              * We create a NORRIRIO-Event for every SubEvent + A MainEvent
              * Last Subevent will be "Final"
              */
-            setStatus("Importing Events", 10);
+            setStatus?.Invoke("Importing Events", 10);
             // Events without idParent sort first, because false orders before true; parent events
             // then exist before their sub-events.
             foreach (AthletexEvent e in this.EVENTS.OrderBy(e => !string.IsNullOrEmpty(e.idParent)))

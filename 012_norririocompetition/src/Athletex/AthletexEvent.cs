@@ -25,7 +25,7 @@ namespace norririo.competition.Athletex
         /// </summary>
         public AthletexEvent(AlternativeEvaluation e, resources.Helper.setStatusDelegate setStatus = null) : base(e)
         {
-            setStatus("Creating AthletexEvent " + e.Name, 5);
+            setStatus?.Invoke("Creating AthletexEvent " + e.Name, 5);
 
             this.dis = e.Code;
             this.name = e.Name;
@@ -54,7 +54,7 @@ namespace norririo.competition.Athletex
             : base(e)
         {
 
-            setStatus("Creating AthletexEvent " + e.Name, 5);
+            setStatus?.Invoke("Creating AthletexEvent " + e.Name, 5);
 
             this.dis = e.Short;
             this.name = e.Name;
@@ -199,7 +199,7 @@ namespace norririo.competition.Athletex
             athevent.Wind = this.wind.Value;
             athevent.Day = this.day.Value;
 
-            setStatus("Importing Event " + this.name, 20);
+            setStatus?.Invoke("Importing Event " + this.name, 20);
 
 
             // [Para] Competition-Class Associations
