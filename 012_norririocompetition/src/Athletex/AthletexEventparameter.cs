@@ -14,7 +14,7 @@ namespace norririo.competition.Athletex
 
         public AthletexEventparameter(EventsClasses e, resources.Helper.setStatusDelegate setStatus = null) : base(e)
         {
-            setStatus("Creating AthletexEventparameter " + e, 5);
+            if (setStatus != null) setStatus("Creating AthletexEventparameter " + e, 5);
             this.agegroupid = e.Class.ObjId.ToString();
             this.weight = (double)e.Weight;
             this.height = (double)e.Height;
