@@ -44,7 +44,7 @@ namespace norririo.competition.Athletex
 
         public AthletexMeet(Competition c, setStatusDelegate setStatus = null) : base(c)
         {
-            setStatus($"Creating Meeting {c.Name}", 5);
+            setStatus?.Invoke($"Creating Meeting {c.Name}", 5);
             // The exchange format stores the environment as 1 for indoor and 0 for everything
             // else.
             this.indoor = c.Environment == CompetitionEnvironment.Indoor?1:0;
@@ -179,9 +179,9 @@ namespace norririo.competition.Athletex
             }
             // Information and definition are imported before clubs, so classes and events exist
             // when club members and results are resolved.
-            setStatus("Importing INFORMATIONS", 5);
+            setStatus?.Invoke("Importing INFORMATIONS", 5);
             this.INFORMATION.getEntity(comp, comp, setStatus);
-            setStatus("Importing DEFINITION", 15);
+            setStatus?.Invoke("Importing DEFINITION", 15);
             DEFINITION.getEntity(comp, comp, setStatus);
             // The progress value climbs by 5 per club from 20 and wraps back to 5 after 95, so it
             // never passes 100.
@@ -190,7 +190,7 @@ namespace norririo.competition.Athletex
             {
                 if (count == 95)
                     count = 0;
-                setStatus("Importing CLUBS", count += 5);
+                setStatus?.Invoke("Importing CLUBS", count += 5);
                 clu.getEntity(comp, null, setStatus);
             }
             // Single rounds are generated only after all clubs and their entries have been
