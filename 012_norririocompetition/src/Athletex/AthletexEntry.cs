@@ -36,9 +36,9 @@ namespace norririo.competition.Athletex
             this.rid = entry.Round.ObjId.ToString();
             this.eid = entry.Round.Event.ObjId.ToString();
             this.agid = entry.Class.ObjId.ToString();
-            this.value = entry.EntryValue.ToString();
-            this.sb = entry.Seasonbest.ToString();
-            this.pb = entry.Personalbest.ToString();
+            this.value = entry.EntryValue.ToString(defaultNfi);
+            this.sb = entry.Seasonbest.ToString(defaultNfi);
+            this.pb = entry.Personalbest.ToString(defaultNfi);
             this.date = entry.EntryValueMoment;
             this.town = entry.EntryValueLocation;
 

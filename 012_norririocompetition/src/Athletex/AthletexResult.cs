@@ -46,13 +46,13 @@ namespace norririo.competition.Athletex
         /// </summary>
         public AthletexResult(AeTeam e, setStatusDelegate setStatus = null)
         {
-            setStatus($"Creating AthletexResult From AETeam{e}", 5);
+            setStatus?.Invoke($"Creating AthletexResult From AETeam{e}", 5);
             this.ev = e.AlternativeEvaluation.ObjId.ToString();
             if (e.AlternativeEvaluation.Classes.FirstOrDefault() != null)
                 this.cl = e.AlternativeEvaluation.Classes.FirstOrDefault().ObjId.ToString();
             this.club = e.Club.ObjId.ToString();
             this.rk = e.Rank.ToString();
-            this.value = e.Points.ToString("F1");
+            this.value = e.Points.ToString("F1", CultureInfo.InvariantCulture);
             this.subresults = "";
             foreach(var en in e.Entries)
             {
@@ -65,7 +65,7 @@ namespace norririo.competition.Athletex
 
         public AthletexResult(Entry e, setStatusDelegate setStatus = null)
         {
-            setStatus($"Creating AthletexResult {e}", 5);
+            setStatus?.Invoke($"Creating AthletexResult {e}", 5);
             this.rd = e.Round.ObjId.ToString();
             this.ev = e.Round.Event.ObjId.ToString();
             this.cl = e.Class.ObjId.ToString();
@@ -83,14 +83,15 @@ namespace norririo.competition.Athletex
             {
                 var m = e as MultiEntry;
                 var val = m.MultiPoints;
-                this.value = val.ToString("F1");
+                this.value = val.ToString("F1", CultureInfo.InvariantCulture);
                 this.rk = e.Roundrank.ToString();
                 this.subresults = "";
                 foreach (var rp in m.Children)
                 {
                     // For combined events, subresults lists the best performance id of each child
                     // single entry.
-                    this.subresults += rp.SingleEntry.Best.ObjId.ToString() + ",";
+                    if (rp.SingleEntry?.Best != null)
+                        this.subresults += rp.SingleEntry.Best.ObjId.ToString() + ",";
                 }
                 subresults = subresults.TrimEnd(new char[] { ',' });
             }
