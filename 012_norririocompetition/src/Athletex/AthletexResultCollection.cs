@@ -25,7 +25,7 @@ namespace norririo.competition.Athletex
 
         public AthletexResultCollection(Competition c, setStatusDelegate setStatus = null) : base(c)
         {
-            setStatus("Creating AthletexResultsCollection", 5);
+            setStatus?.Invoke("Creating AthletexResultsCollection", 5);
             this.SINGLE = new List<AthletexResult>();
             this.RELAYS = new List<AthletexResult>();
             this.MULTIEVENTS = new List<AthletexResult>();
