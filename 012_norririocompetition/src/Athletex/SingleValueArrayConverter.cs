@@ -22,8 +22,8 @@ namespace norririo.competition.Athletex
 
         public override Object ReadJson(JsonReader reader, Type objectType, Object existingValue, JsonSerializer serializer)
         {
-            // Any other token, such as null, yields a plain object rather than a list.
-            object retVal = new Object();
+            // Any other token, such as null, yields an empty list.
+            object retVal = new List<T>();
             if (reader.TokenType == JsonToken.StartObject)
             {
                 T instance = (T)serializer.Deserialize(reader, typeof(T));
