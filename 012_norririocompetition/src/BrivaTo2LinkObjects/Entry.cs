@@ -118,7 +118,7 @@ namespace norririo.competition.BrivaTo2LinkObjects
                     // Order.
                     if(hgEntry.Round.Event.Type == EventType.VerticalJump)
                     {
-                        hgResult = hgEntry.Results.FirstOrDefault(r => r.Height.ObjId == liveResult.HeightId);
+                        hgResult = hgEntry.Results.FirstOrDefault(r => r.Height != null && r.Height.ObjId == liveResult.HeightId);
                     }
                     else
                     {
