@@ -172,8 +172,8 @@ namespace norririo.competition.Controls
             }
 
             // Caps the polling at about 30 ticks per second: 15 fps gives 66.7 ms, 60 fps still
-            // gives 33 ms. A frame rate of 0 gives an infinite quotient, which Max keeps.
-            var captureInterval = TimeSpan.FromMilliseconds(Math.Max(33.0, 1000.0 / _frameRate));
+            // gives 33 ms. A frame rate of 0 or less also gives 33 ms.
+            var captureInterval = TimeSpan.FromMilliseconds(Math.Max(33.0, _frameRate > 0 ? 1000.0 / _frameRate : 0.0));
             // The timer ticks on the UI thread, so WebcamImage can be set directly in the handler.
             _captureTimer = new DispatcherTimer(DispatcherPriority.Render) { Interval = captureInterval };
             _captureTimer.Tick += CaptureTimer_Tick;
