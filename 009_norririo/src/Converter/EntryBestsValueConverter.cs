@@ -104,8 +104,8 @@ namespace norririo.Converter
             }
             catch (Exception)
             {
-                // Unparsable text becomes 0, unlike the -1 for empty input.
-                res = 0;
+                // Unparsable text is rejected, so the bound best keeps its value.
+                return DependencyProperty.UnsetValue;
             }
             return res;
         }

@@ -55,8 +55,8 @@ namespace norririo.competition.Converter
 				if (fElemnt.DataContext != null && fElemnt.DataContext is Entry) { entry = (Entry)fElemnt.DataContext; }
 			}
 
-			// Returns -1 when no entry, empty text or no round is available, but 0 when parsing
-			// throws.
+			// Returns -1 when no entry, empty text or no round is available, and UnsetValue when
+			// parsing throws.
 			if (entry == null) { return -1; }
 
 			var res = 0.00;
@@ -88,7 +88,7 @@ namespace norririo.competition.Converter
 			}
 			catch (Exception)
 			{
-				res = 0.00;
+				return DependencyProperty.UnsetValue;
 			}
 			return res;
 		}
