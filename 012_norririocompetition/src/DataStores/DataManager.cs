@@ -58,11 +58,12 @@ namespace norririo.competition.DataStores
             }
 
             // The password survives only when the test open failed or threw, and then it is added
-            // to the connection string with database encryption switched on.
+            // to the connection string, with database encryption switched on for SQL Server Compact.
             if (!string.IsNullOrEmpty(settings.Password))
             {
                 DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = connection.ConnectionString };
-                builder["Encrypt Database"] = "True";
+                if (settings.Type == DBType.MSSQLCE35 || settings.Type == DBType.MSSQLCE40)
+                    builder["Encrypt Database"] = "True";
                 builder["Password"] = settings.Password;
                 connection.ConnectionString = builder.ConnectionString;
             }
