@@ -254,6 +254,12 @@ namespace norririo.competition.ExternalDevices
             catch (Exception ex)
             {
                 GlobalListener.Instance.NotifyGlobalLog(this, "Unable to start listening: " + ex?.ToString(), GlobalLogLevel.Error);
+                this.shutdownRequested = true;
+                if (this.thProcess != null && this.thProcess.IsAlive && !this.thProcess.Join(ProcessThreadJoinTimeoutMs))
+                {
+                    GlobalListener.Instance.NotifyGlobalLog(this, "ProcessThread did not exit within " + ProcessThreadJoinTimeoutMs + "ms", GlobalLogLevel.Error);
+                }
+                this.thProcess = null;
                 return false;
             }
 
