@@ -85,11 +85,16 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
 
         private void UcDisplayOutputConnectionInfo_Loaded(object sender, RoutedEventArgs e)
         {
-
+            if (DisplayOutputDevice != null)
+            {
+                DisplayOutputDevice.ConnectionStateChanged -= DisplayOutputDevice_ConnectionStateChanged;
+                DisplayOutputDevice.ConnectionStateChanged += DisplayOutputDevice_ConnectionStateChanged;
+                SetState(DisplayOutputDevice.ConnectionState);
+            }
         }
 
         /// <summary>
-        /// Drops the handler so the device no longer keeps this control alive; the device is not
+        /// Drops the handler so the device no longer keeps this control alive; the device is
         /// resubscribed when loaded again.
         /// </summary>
         private void UcDisplayOutputConnectionInfo_Unloaded(object sender, RoutedEventArgs e)
