@@ -75,9 +75,9 @@ namespace norririo.competition.ExternalDevices.DisplayOutput
             _numChars = numChars;
             if (Lines.Count >= _numLines)
             {
-                // Take is lazy, so it is copied by Add before Clear runs or the result would be
-                // empty; this holds only if ObservableList.Add enumerates at once.
-                var newLines = Lines.Take(_numLines);
+                // Take is lazy, so it is copied with ToList before Clear runs or the result would be
+                // empty.
+                var newLines = Lines.Take(_numLines).ToList();
                 Lines.Clear();
                 Lines.Add(newLines);
             }
