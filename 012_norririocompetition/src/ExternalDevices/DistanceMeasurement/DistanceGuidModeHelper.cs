@@ -7,7 +7,7 @@ namespace norririo.competition.ExternalDevices.DistanceMeasurement
     {
         public static bool IsThrow(this DistanceGuiMode mode)
         {
-            return mode == DistanceGuiMode.Distance
+            return mode == DistanceGuiMode.JT
                    || mode == DistanceGuiMode.SP
                    || mode == DistanceGuiMode.DT
                    || mode == DistanceGuiMode.HT
