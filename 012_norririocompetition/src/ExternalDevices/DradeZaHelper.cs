@@ -135,9 +135,8 @@ namespace norririo.competition.ExternalDevices
                     return false;
                 }
 
-                // Matches the round number the way FillFromRoundSquadTimeslot builds it but
-                // ignores timeslot order, so ids built from a timeslot may not be found.
-                var hg = e.Rounds.SelectMany(r => r.HeatGroups).FirstOrDefault(h => h.HeatNr == this.HeatNr && (h.Squad?.Number ?? h.Round.Order) == this.RoundNr);
+                // Matches the round number the way FillFromRoundSquadTimeslot builds it.
+                var hg = e.Rounds.SelectMany(r => r.HeatGroups).FirstOrDefault(h => h.HeatNr == this.HeatNr && (h.Squad?.Number ?? h.Timeslot?.Order ?? h.Round.Order) == this.RoundNr);
                 this.HeatGroup = hg;
                 return hg != null;
             }
