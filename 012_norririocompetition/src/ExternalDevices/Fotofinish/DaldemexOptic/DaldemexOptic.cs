@@ -292,9 +292,10 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOptic
                     {
                         var singleResult = new FotofinishSingleResult();
                         // Columns read: 0 rank, 1 bib, 2 lane, 7 time or status text. A line with
-                        // fewer than 8 columns throws IndexOutOfRangeException, and a non-numeric
+                        // fewer than 8 columns is skipped, and a non-numeric
                         // lane throws FormatException.
                         var res = line2.Split('\t');
+                        if (res.Length < 8) continue;
                         singleResult.Status = EntryState.None;
                         if (!string.IsNullOrEmpty(res[0]) && Int32.TryParse(res[0], out var rnk))
                         {
