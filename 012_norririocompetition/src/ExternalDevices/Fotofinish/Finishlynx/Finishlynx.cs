@@ -421,16 +421,17 @@ namespace norririo.competition.ExternalDevices.Fotofinish.Finishlynx
                     if (!string.IsNullOrEmpty(arr[4]))
                     {
                         // Keeps only digits, '.', ',', '+' and '-' before parsing; for example
-                        // "+1.2 m/s" becomes "+1.2". Only ArgumentException is caught, so a
-                        // FormatException or OverflowException reaches the outer handler and fails
-                        // the whole file.
+                        // "+1.2 m/s" becomes "+1.2" and "+1,2" becomes "+1.2". A field that does
+                        // not parse, such as a not-measured marker, leaves Wind unset.
                         Regex rgx = new Regex("[^0-9.,+-]");
-                        String sWind = rgx.Replace(arr[4], "");
+                        String sWind = rgx.Replace(arr[4], "").Replace(',', '.');
 
-                        heatResult.Wind = Convert.ToDecimal(sWind, System.Globalization.CultureInfo.InvariantCulture);
+                        if (sWind.Length > 0)
+                            heatResult.Wind = Convert.ToDecimal(sWind, System.Globalization.CultureInfo.InvariantCulture);
                     }
                 }
                 catch (ArgumentException) { }
+                catch (FormatException) { }
 
                 TimeSpan aTime;
                 // The heat start time is optional and sits in field 10; quotes are stripped before
@@ -571,9 +572,8 @@ namespace norririo.competition.ExternalDevices.Fotofinish.Finishlynx
         }
 
         /// <summary>
-        /// Accepts a round number that equals the squad number, the timeslot order or the round
-        /// order, matching the start-list export. The break leaves only the inner loop, so the last
-        /// matching heat over all rounds is returned.
+        /// Accepts a round number that equals the squad number, else the timeslot order, else the
+        /// round order, matching the start-list export. The first matching heat is returned.
         /// </summary>
         public static HeatGroup GetHeatGroup(Serie serie, int eventNr, int roundNr, int heatNr)
         {
@@ -587,10 +587,10 @@ namespace norririo.competition.ExternalDevices.Fotofinish.Finishlynx
                 {
                     foreach (HeatGroup hg in r.HeatGroups)
                     {
-                        if (hg.HeatNr == heatNr && ((hg.Squad != null && hg.Squad.Number == roundNr) || (hg.Timeslot != null && hg.Timeslot.Order == roundNr) || hg.Round.Order == roundNr))
+                        if (hg.HeatNr == heatNr && (hg.Squad != null ? hg.Squad.Number == roundNr : hg.Timeslot != null ? hg.Timeslot.Order == roundNr : hg.Round.Order == roundNr))
                         {
                             findHeatGroup = hg;
-                            break;
+                            return findHeatGroup;
                         }
                     }
                 }
