@@ -12,7 +12,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish {
       /// rows stay blank.
       /// </summary>
       public object Convert(object[] values, System.Type targetType, object parameter, System.Globalization.CultureInfo culture) {
-         _sourceElement = (FotofinishSingleResult)values[0];
+         _sourceElement = values[0] as FotofinishSingleResult;
          if (_sourceElement == null) return "";
          if (_sourceElement.Value == 0.0) return "";
          if (_sourceElement.Value < 0) return "";
