@@ -923,7 +923,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
                     }
 
                     res.Filename = strRaceParts[7].TrimStart(new char[] { '"' }).TrimEnd(new char[] { '"' });
-                    res.Official = strRaceParts[8].ToLower().Contains("official");
+                    res.Official = strRaceParts[8].ToLower().Contains("official") && !strRaceParts[8].ToLower().Contains("unofficial");
                     // Reaction times come from lap-0 rows. Each one is copied onto the lap-9999
                     // row with the same bib, lane, event, round and heat. This runs again for
                     // every race line over the full singleResults list, so the copy is repeated
