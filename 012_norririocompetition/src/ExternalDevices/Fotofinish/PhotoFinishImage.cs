@@ -58,6 +58,9 @@ namespace norririo.competition.ExternalDevices.Fotofinish {
          LastChange = null;
          SizeInMB = null;
          FileInfo= null;
+         BitmapImage = null;
+         FullPath = null;
+         FileName = null;
 
          if (string.IsNullOrWhiteSpace(fullPath))
             return;
