@@ -354,25 +354,26 @@ namespace norririo.competition.ExternalDevices.Fotofinish.SportronicFiles
 									hg = null;
 									foreach (var r in ev.Rounds)
 									{
+										if (hg != null)
+											break;
 										foreach (var h in r.HeatGroups)
 										{
 											if (h.HeatNr == heatResult.Heatnumber)
 											{
-												// Squad, timeslot and round order are tried in the
-												// same priority as the export; break leaves only the
-												// inner loop, so a later round may still overwrite
-												// the match.
+												// Only the value the export wrote is compared: squad
+												// number, else timeslot order, else round order; the
+												// first match ends the search in all rounds.
 												if (h.Squad != null && h.Squad.Number == heatResult.Roundnumber)
 												{
 													hg = h;
 													break;
 												}
-												if (h.Timeslot != null && h.Timeslot.Order == heatResult.Roundnumber)
+												if (h.Squad == null && h.Timeslot != null && h.Timeslot.Order == heatResult.Roundnumber)
 												{
 													hg = h;
 													break;
 												}
-												if (h.Round.Order == heatResult.Roundnumber)
+												if (h.Squad == null && h.Timeslot == null && h.Round.Order == heatResult.Roundnumber)
 												{
 													hg = h;
 													break;
