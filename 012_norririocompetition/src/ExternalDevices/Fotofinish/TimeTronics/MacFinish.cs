@@ -183,24 +183,25 @@ namespace norririo.competition.ExternalDevices.Fotofinish.TimeTronics {
             StreamReader @in = new StreamReader(resultFile, fileEncoding);
             FotofinishHeatResult heatResult = new FotofinishHeatResult();
             string textline = @in.ReadLine();
+            if (textline == null) { @in.Close(); return null; }
             string[] temp = textline.Split(Seperator);
             heatResult.Filename = Path.GetFileName(resultFile);
             heatResult.UseFilenameForOutput = true;
 
             try {
-               if (!string.IsNullOrEmpty(temp[1]) && !temp[1].ToUpper().StartsWith("N/A")) {
+               if (temp.Length > 1 && !string.IsNullOrEmpty(temp[1]) && !temp[1].ToUpper().StartsWith("N/A")) {
                   var windindex = temp[1].IndexOf(':');
                   if (windindex >= 0 && windindex < temp[1].Length - 1) {
                      var windtext = temp[1].Substring(windindex + 1);
                      // Removes everything except digits, separators, signs and '?' before
-                     // invariant decimal parsing.
+                     // invariant decimal parsing; a decimal comma becomes a point.
                      Regex ex = new Regex("[^?0-9.,+-]");
-                     var windtext2 = ex.Replace(windtext, "");
+                     var windtext2 = ex.Replace(windtext, "").Replace(',', '.');
 
                      heatResult.Wind = Convert.ToDecimal(windtext2, CultureInfo.InvariantCulture);
                   }
                }
-            } catch (ArgumentException) { }
+            } catch (ArgumentException) { } catch (FormatException) { }
 
             if (temp.Length > 4 && !string.IsNullOrWhiteSpace(temp[4])) {
                int timeindex = temp[4].IndexOf('-');
@@ -223,7 +224,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.TimeTronics {
                      if (!string.IsNullOrEmpty(heatID)) heatResult.HeatGroup = serie?.HeatGroups?.FirstOrDefault(hg => hg.ObjId.ToString() == heatID);
                   }
                }
-               else if (!temp[0].ToLower().StartsWith("place")) {
+               else if (temp.Length > 3 && !temp[0].ToLower().StartsWith("place")) {
                   FotofinishSingleResult singleResult = new FotofinishSingleResult();
                   singleResult.Status = EntryState.Finished;
                   if (int.TryParse(temp[0], out var rank)) singleResult.Rank = rank;
