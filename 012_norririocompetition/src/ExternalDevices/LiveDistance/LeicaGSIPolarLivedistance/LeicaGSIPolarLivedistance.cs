@@ -71,6 +71,8 @@ namespace norririo.competition.ExternalDevices.LiveDistance.LeicaGSIPolarLivedis
         {
             string currentBytes = Encoding.UTF8.GetString(dataBuffer);
             var result = new LivedistanceData();
+            bool hasAngle = false;
+            bool hasLength = false;
 
             
             // The vertical-angle correction is fixed here and cannot be changed from outside,
@@ -98,12 +100,12 @@ namespace norririo.competition.ExternalDevices.LiveDistance.LeicaGSIPolarLivedis
 
                             var d = Double.Parse(s2[1], CultureInfo.InvariantCulture);
                             // Only unit code '3' is accepted for angles; with any other code the
-                            // angle stays at its default and the distance is computed from it
-                            // anyway.
+                            // angle stays at its default and no distance is computed.
                             if (s2[0][5] == '3') //nachsehen ob die Daten im GON vorliegen - basistelegram sonst nicht korrekt 
                             {
                                 // Raw 10000000 / 100000 gives 100.
                                 result.Angle = d / 100000;
+                                hasAngle = true;
                             }
                             else
                             {
@@ -132,6 +134,7 @@ namespace norririo.competition.ExternalDevices.LiveDistance.LeicaGSIPolarLivedis
                             if (s2[0][5] == '0') // nachsehen ob die daten in Meter vorliegen - basistelegram sonst nicht korrekt
                             {
                                 result.Length = l / 1000;
+                                hasLength = true;
                             }
                             else
                             {
@@ -145,9 +148,8 @@ namespace norririo.competition.ExternalDevices.LiveDistance.LeicaGSIPolarLivedis
                     }
                 }
 
-                // Fields missing from the frame keep their defaults but still go into the
-                // calculation.
-                if (DistanceCalculator.IsCalibrated)
+                // Without a valid angle and length no distance is calculated.
+                if (DistanceCalculator.IsCalibrated && hasAngle && hasLength)
                 {
                     decimal distance = DistanceCalculator.CalculateDistance(new Measurepoint()
                     {
