@@ -176,7 +176,7 @@ namespace norririo.competition.ExternalDevices.LiveDistance
                 sb.Append('!');
 
             if (Distance.HasValue)
-                sb.Append(Distance.Value.ToString("#0.00"));
+                sb.Append(Distance.Value.ToString("#0.00", CultureInfo.InvariantCulture));
             else
                 sb.Append("xxxx");
 
