@@ -61,8 +61,7 @@ namespace norririo.competition.ExternalDevices.LiveDistance
         {
 
 
-            // Frames longer than 4096 bytes overrun the buffer; the exception is thrown outside
-            // the try and ends the loop.
+            // Frames longer than 4096 bytes are discarded and collection starts over.
             byte[] buffer = new byte[4096]; //assume no packet is larger than that
 
             int written = 0;
@@ -78,6 +77,9 @@ namespace norririo.competition.ExternalDevices.LiveDistance
                     Thread.Sleep(CHARACTER_READ_INTERVAL);
                     continue;
                 }
+
+                if (written >= buffer.Length)
+                    written = 0; //discard overlong data, start over
 
                 buffer[written] = item;
                 written++;
