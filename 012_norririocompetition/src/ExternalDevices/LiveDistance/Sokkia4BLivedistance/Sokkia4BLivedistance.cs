@@ -75,7 +75,7 @@ namespace norririo.competition.ExternalDevices.LiveDistance.Sokkia4BLivedistance
 
 			// This check does not guarantee idx+5 is in range; a short message throws in the try
 			// and is logged.
-			if (tokens.Count() < 2) return null;
+			if (idx < 0 || tokens.Count() < 2) return null;
 
 			try
 			{
