@@ -74,8 +74,7 @@ namespace norririo.competition.ExternalDevices.LiveReaction
 
         protected override void DoProcess()
         {
-            // A frame longer than 4096 bytes without a separator overflows buf and ends the loop
-            // with an exception.
+            // Bytes beyond 4096 without a separator are discarded and collection starts over.
             byte[] buf = new byte[4096];
             int counter = 0;
             while (!this.shutdownRequested)
@@ -83,6 +82,8 @@ namespace norririo.competition.ExternalDevices.LiveReaction
                 byte b;
                 if (cbi.TryDequeue(out b))
                 {
+                    if (counter >= buf.Length)
+                        counter = 0;
                     buf[counter] = b;
                     counter++;
                     // The separator byte stays in the frame handed to ProcessProtocol.
