@@ -163,7 +163,7 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
         public override void HandleAfterReceive(DradeZaGatewayLivedata stgld)
         {
             // Only finish lines (Distance 0) update results. Split lines and lines with negative
-            // status distances are ignored here.
+            // status distances store nothing here.
             if (IsFinish) // finish situation not split ?
             {
                 // A live line clears the previous result data before it is stored, so each live
@@ -226,14 +226,14 @@ namespace norririo.competition.ExternalDevices.Livedata.DradeZaGateway.Messages
                 }
 
 
-                // The cache is published once the final line of a batch arrives. Live lines always
-                // count as last.
-                if (IsLast)
-                {
-                    stgld.PublishResultsCache();
-                }
             }
 
+            // The cache is published once the final line of a batch arrives. Live lines always
+            // count as last.
+            if (IsLast)
+            {
+                stgld?.PublishResultsCache();
+            }
         }
 
         public override void PrepareMessage() { }
