@@ -107,11 +107,11 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx
                         string cleanstring = numericRegex.Replace(windstring, "");
                         cleanstring = cleanstring.Replace(",", ".");
                         LivewindData result = new LivewindData();
-                        // A wind field holding no digits or signs is taken as a wind reset rather
+                        // A wind field holding no readable number is taken as a wind reset rather
                         // than a reading.
-                        if (!String.IsNullOrWhiteSpace(cleanstring))
+                        decimal ww;
+                        if (!String.IsNullOrWhiteSpace(cleanstring) && Decimal.TryParse(cleanstring, NumberStyles.Number, CultureInfo.InvariantCulture, out ww))
                         {
-                            var ww = Convert.ToDecimal(cleanstring, CultureInfo.InvariantCulture);
                             result.Wind = ww;
                             result.IsRunning = false;
                             HeatResult.Wind = ww;
@@ -146,9 +146,10 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx
                     string ws = data.Substring(9, 5);
                     string clws = numericRegex.Replace(ws, "");
                     clws = clws.Replace(",", ".");
-                    if (!string.IsNullOrEmpty(clws))
+                    decimal lhWind;
+                    if (!string.IsNullOrEmpty(clws) && Decimal.TryParse(clws, NumberStyles.Number, CultureInfo.InvariantCulture, out lhWind))
                     {
-                        HeatResult.Wind = Convert.ToDecimal(clws, CultureInfo.InvariantCulture);
+                        HeatResult.Wind = lhWind;
                     }
                     else
                     {

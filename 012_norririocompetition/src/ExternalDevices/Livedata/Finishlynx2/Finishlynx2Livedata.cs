@@ -144,9 +144,8 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx2
                         string cleanstring = numericRegex.Replace(windstring, "");
                         cleanstring = cleanstring.Replace(",", ".");
                         LivewindData result = new LivewindData();
-                        if (!String.IsNullOrWhiteSpace(cleanstring))
+                        if (Decimal.TryParse(cleanstring, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal ww))
                         {
-                            var ww = Convert.ToDecimal(cleanstring, CultureInfo.InvariantCulture);
                             result.Wind = ww;
                             result.IsRunning = false;
                             HeatResult.Wind = ww;
@@ -225,9 +224,9 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx2
                             string ws = ecp[4];
                             string clws = numericRegex.Replace(ws, "");
                             clws = clws.Replace(",", ".");
-                            if (!String.IsNullOrEmpty(clws))
+                            if (Decimal.TryParse(clws, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal lhWind))
                             {
-                                HeatResult.Wind = Convert.ToDecimal(clws, CultureInfo.InvariantCulture);
+                                HeatResult.Wind = lhWind;
                             }
                             else
                             {
