@@ -108,9 +108,9 @@ namespace norririo.competition.ExternalDevices.Livedata.DaldemexOptic
                     {
                         string windh = numericRegex.Replace(split[1], "");
                         windh = windh.Replace(",", ".");
-                        if (!String.IsNullOrEmpty(windh))
+                        if (Decimal.TryParse(windh, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal wind))
                         {
-                            HeatResult.Wind = Convert.ToDecimal(windh, CultureInfo.InvariantCulture);
+                            HeatResult.Wind = wind;
                         }
                         else
                         {

@@ -96,10 +96,10 @@ namespace norririo.competition.ExternalDevices.Livedata.OmegaGalacticaLivedata
                     bool windRecognized = (string.IsNullOrWhiteSpace(status)) ? false : status.ToLowerInvariant() == "official";
                     var numsOnly = numericRegex.Replace(windspeed, "");
                     numsOnly = numsOnly.Replace(",", ".");
-                    if (!string.IsNullOrEmpty(numsOnly))
+                    if (decimal.TryParse(numsOnly, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal windValue))
                     {
                         // Danger: Dradetra.Arithmetics.Convert also exists!!!
-                        HeatResult.Wind = Convert.ToDecimal(numsOnly, CultureInfo.InvariantCulture);
+                        HeatResult.Wind = windValue;
                     }
                     else
                     {
