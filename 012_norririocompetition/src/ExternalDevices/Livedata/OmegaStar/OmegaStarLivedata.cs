@@ -149,10 +149,9 @@ namespace norririo.competition.ExternalDevices.Livedata.OmegaStar
                             string winddString = logText.Substring(7 + 1, 5);
                             var numsOnly = numericRegex.Replace(winddString, "");
                             numsOnly = numsOnly.Replace(",", ".");
-                            if (!string.IsNullOrEmpty(numsOnly))
+                            if (decimal.TryParse(numsOnly, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal windValue))
                             {
-                                // Danger: Dradetra.Arithmetics.Convert also exists!!!
-                                HeatResult.Wind = Convert.ToDecimal(numsOnly, CultureInfo.InvariantCulture);
+                                HeatResult.Wind = windValue;
                             }
                             else
                             {
@@ -275,6 +274,7 @@ namespace norririo.competition.ExternalDevices.Livedata.OmegaStar
                                         Fotofinish.FotofinishSingleResult res = SearchOrCreateSingleResult(idText);
 
                                         var numsOnly = numericRegex.Replace(resText, "");
+                                        numsOnly = numsOnly.Replace(",", ".");
 
                                         if (!string.IsNullOrWhiteSpace(numsOnly))
                                         {
