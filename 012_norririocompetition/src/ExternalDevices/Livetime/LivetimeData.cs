@@ -53,18 +53,20 @@ public class LivetimeData
     public override string ToString()
     {
         //If the time is stopped only 2 Digits please!
-        var text = RoundedMilliseconds.ToString("000").Substring(0, IsRunning || IsReset ? 1 : 2);
-        if (Hours > 0)
+        var rounded = ToRoundedTimeSpan();
+        var text = rounded.Milliseconds.ToString("000").Substring(0, IsRunning || IsReset ? 1 : 2);
+        var hours = (int)rounded.TotalHours;
+        if (hours > 0)
         {
-            return string.Format("{0:#0}:{1:00}:{2:00}.{3}", Hours, Minutes, Seconds, text);
+            return string.Format("{0:#0}:{1:00}:{2:00}.{3}", hours, rounded.Minutes, rounded.Seconds, text);
         }
 
-        if (Minutes > 0)
+        if (rounded.Minutes > 0)
         {
-            return string.Format("{0:#0}:{1:00}.{2}", Minutes, Seconds, text);
+            return string.Format("{0:#0}:{1:00}.{2}", rounded.Minutes, rounded.Seconds, text);
         }
 
-        return string.Format("{0:#0}.{1}", Seconds, text);
+        return string.Format("{0:#0}.{1}", rounded.Seconds, text);
     }
 
     public string ToRunningString()
