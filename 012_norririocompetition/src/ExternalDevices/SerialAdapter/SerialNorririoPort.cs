@@ -50,7 +50,15 @@ namespace norririo.competition.ExternalDevices.SerialAdapter {
             t.Start();
             Port.DataReceived += Port_DataReceived;
 
-            Port.Open();
+            try {
+                Port.Open();
+            } catch {
+                Port.DataReceived -= Port_DataReceived;
+                shutdownRequested = true;
+                t.Join();
+                shutdownRequested = false;
+                throw;
+            }
             return true;
         }
 
@@ -71,6 +79,10 @@ namespace norririo.competition.ExternalDevices.SerialAdapter {
                 if (!Buffer.TryDequeue(out b)) {
                     Thread.Sleep(1);
                     continue;
+                }
+                if (i == lineBuffer.Length) {
+                    // Too long to be a frame; drop what was gathered so far.
+                    i = 0;
                 }
                 lineBuffer[i] = b;
                 i++;
