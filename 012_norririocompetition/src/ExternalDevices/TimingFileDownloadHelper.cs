@@ -34,9 +34,9 @@ namespace norririo.competition.ExternalDevices
                 }
                 if (dr == DialogResult.OK)
                 {
-                    // File.Copy without overwrite throws if the target exists; OverwritePrompt is
+                    // File.Copy replaces the target if it exists; OverwritePrompt is
                     // off, so the user is not warned first.
-                    File.Copy(fp, saveDialog.FileName);
+                    File.Copy(fp, saveDialog.FileName, true);
                 }
             }
         }
