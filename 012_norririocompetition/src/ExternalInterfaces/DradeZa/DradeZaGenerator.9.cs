@@ -104,7 +104,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             // Both qualifier marks, "Q" and "q", are listed for the single next-phase entry.
             AdvancePhaseInformation nextPhase = new AdvancePhaseInformation
             {
-                Code = _odfMapper.GetCodePrefixForRound(round),
+                Code = _odfMapper.GetCodePrefixForRound(round.NextRound),
                 QualFlags = new List<string>
                         {
                             "Q",
