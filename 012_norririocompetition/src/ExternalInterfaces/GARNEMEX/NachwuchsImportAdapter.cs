@@ -102,7 +102,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
                     System.Net.NetworkCredential credentials = new System.Net.NetworkCredential(User, Pass);
                     client.Credentials = credentials;
 
-                    string json = client.DownloadString(AlabusServerHelper.ToBaseUrl(Server) + "/rest/Event/NORRIRIO/ExportEventKids?eventId=" + ac.EventId);
+                    string json = await Task.Run(() => client.DownloadString(AlabusServerHelper.ToBaseUrl(Server) + "/rest/Event/NORRIRIO/ExportEventKids?eventId=" + ac.EventId));
 
                     EventKidData data = null;
 
@@ -205,7 +205,7 @@ namespace norririo.competition.ExternalInterfaces.GARNEMEX
 
             // The prefix is removed before mapping to an IOC code. A mapper result of "99" and an
             // empty result both fall back to SUI.
-            string nat = ath.nationality.Replace(@"Lov.Cfm.Nationality.", "");
+            string nat = (ath.nationality ?? "").Replace(@"Lov.Cfm.Nationality.", "");
             athlete.Nation = CountryMapper.ConvertIsoAlpha2ToIOC(nat);
             if (athlete.Nation == "99")
                 athlete.Nation = "";
