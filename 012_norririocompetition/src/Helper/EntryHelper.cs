@@ -432,13 +432,13 @@ namespace norririo.competition.Helper
                         valueEnvironment = paramDisc.Environment;
                         if (type == CompetitorPerformanceType.EntryValue)
                         {
-                            // An outdoor entry mark is reported as indoor when any discipline with
-                            // the same event and class code holds an entry performance of equal
+                            // An outdoor entry mark is reported as indoor when any indoor discipline
+                            // with the same event and class code holds an entry performance of equal
                             // value. With the double.Epsilon tolerance this is in effect an exact
                             // equality check.
                             if (valueEnvironment == Dradetra.Athletics.Enums.CompetitionEnvironment.Outdoor &&
                                     baseAthlete.Disciplines
-                                        .Where(d => d.EventCode == paramDisc.EventCode && d.ClassCode == paramDisc.ClassCode)
+                                        .Where(d => d.EventCode == paramDisc.EventCode && d.ClassCode == paramDisc.ClassCode && d.Environment == Dradetra.Athletics.Enums.CompetitionEnvironment.Indoor)
                                         .Any(a => a.Performances
                                             .Where(p => p.Type == CompetitorPerformanceType.EntryValue)
                                             .Any(se => Math.Abs(se.Value - compperf.Value) < double.Epsilon)))
