@@ -200,8 +200,12 @@ namespace norririo.competition.Helper
 
             // An existing multi entry is reported only when SetSquad changed something;
             // AddIfNotExists avoids listing a new one twice.
-            if (me?.SetSquad(teamEntry.Squad).Any() == true)
+            var squadChanged = me?.SetSquad(teamEntry.Squad);
+            if (squadChanged?.Any() == true)
+            {
                 changedEntities.AddIfNotExists(me);
+                changedEntities.AddIfNotExists(squadChanged);
+            }
 
             return changedEntities;
         }
