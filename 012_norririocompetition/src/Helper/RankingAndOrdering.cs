@@ -455,9 +455,8 @@ namespace norririo.competition.Helper
                 if (EventTypeHelper.isTeamEvent(ev.Type)) {
                     nonRankEntries = fEntries.Where(e => !e.OutputRank.HasValue).ToList();
                 } else {
-                    // Every child must have a SingleEntry here, because se.HeatGroup is read
-                    // without a null check.
-                    nonRankEntries = fEntries.Where(e => !e.OutputRank.HasValue && e.MultiEntry.Children.Select(c => c.SingleEntry).Any(se => se.HeatGroup != null)).ToList();
+                    // Children without a SingleEntry are skipped before se.HeatGroup is read.
+                    nonRankEntries = fEntries.Where(e => !e.OutputRank.HasValue && e.MultiEntry.Children.Select(c => c.SingleEntry).Where(se => se != null).Any(se => se.HeatGroup != null)).ToList();
                 }
                 List<MultiEntry> sortedSE = GetNoRankEntriesOrdered(nonRankEntries.Select(e => e.MultiEntry), ev).ToList();
                 rankingEntries.AddRange(nonRankEntries.OrderBy(e => sortedSE.IndexOf(e.MultiEntry)));
