@@ -377,26 +377,37 @@ namespace IO.Swagger.Model
                 if (this.IsPartOfCombinedEvent != null)
                     hashCode = hashCode * 59 + this.IsPartOfCombinedEvent.GetHashCode();
                 if (this.PreviousPhases != null)
-                    hashCode = hashCode * 59 + this.PreviousPhases.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.PreviousPhases);
                 if (this.NextPhases != null)
-                    hashCode = hashCode * 59 + this.NextPhases.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.NextPhases);
                 if (this.OdfQualificationCode != null)
                     hashCode = hashCode * 59 + this.OdfQualificationCode.GetHashCode();
                 if (this.LastCompetitor != null)
-                    hashCode = hashCode * 59 + this.LastCompetitor.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.LastCompetitor);
                 if (this.CurrentCompetitor != null)
-                    hashCode = hashCode * 59 + this.CurrentCompetitor.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.CurrentCompetitor);
                 if (this.NextCompetitor != null)
-                    hashCode = hashCode * 59 + this.NextCompetitor.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.NextCompetitor);
                 if (this.NoRounds != null)
                     hashCode = hashCode * 59 + this.NoRounds.GetHashCode();
                 if (this.HeightTable != null)
-                    hashCode = hashCode * 59 + this.HeightTable.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.HeightTable);
                 if (this.QualificationPerformance != null)
                     hashCode = hashCode * 59 + this.QualificationPerformance.GetHashCode();
                 if (this.NoQualifiers != null)
                     hashCode = hashCode * 59 + this.NoQualifiers.GetHashCode();
                 return hashCode;
+            }
+        }
+
+        private static int ListHash<T>(List<T> list)
+        {
+            unchecked
+            {
+                int h = 41;
+                foreach (var item in list)
+                    h = h * 59 + (item == null ? 0 : item.GetHashCode());
+                return h;
             }
         }
 

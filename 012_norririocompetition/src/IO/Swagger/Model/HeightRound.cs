@@ -347,19 +347,19 @@ namespace IO.Swagger.Model
                 if (this.ResultAfterRound != null)
                     hashCode = hashCode * 59 + this.ResultAfterRound.GetHashCode();
                 if (this.RankBeforeAttempt != null)
-                    hashCode = hashCode * 59 + this.RankBeforeAttempt.GetHashCode();
+                    hashCode = hashCode * 59 + this.RankBeforeAttempt.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.TieRankBeforeAttempt != null)
-                    hashCode = hashCode * 59 + this.TieRankBeforeAttempt.GetHashCode();
+                    hashCode = hashCode * 59 + this.TieRankBeforeAttempt.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.RankAfterAttempt != null)
-                    hashCode = hashCode * 59 + this.RankAfterAttempt.GetHashCode();
+                    hashCode = hashCode * 59 + this.RankAfterAttempt.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.TieRankAfterAttempt != null)
-                    hashCode = hashCode * 59 + this.TieRankAfterAttempt.GetHashCode();
+                    hashCode = hashCode * 59 + this.TieRankAfterAttempt.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.RecordFlagsRound != null)
                     hashCode = hashCode * 59 + this.RecordFlagsRound.GetHashCode();
                 if (this.RecordFlagsBeforeAttempt != null)
-                    hashCode = hashCode * 59 + this.RecordFlagsBeforeAttempt.GetHashCode();
+                    hashCode = hashCode * 59 + this.RecordFlagsBeforeAttempt.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.RecordFlagsAfterAttempt != null)
-                    hashCode = hashCode * 59 + this.RecordFlagsAfterAttempt.GetHashCode();
+                    hashCode = hashCode * 59 + this.RecordFlagsAfterAttempt.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 return hashCode;
             }
         }
