@@ -293,7 +293,7 @@ namespace IO.Swagger.Model
                 if (this.ResultStatus != null)
                     hashCode = hashCode * 59 + this.ResultStatus.GetHashCode();
                 if (this.RelatedUnits != null)
-                    hashCode = hashCode * 59 + this.RelatedUnits.GetHashCode();
+                    hashCode = hashCode * 59 + this.RelatedUnits.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.RaceInformation != null)
                     hashCode = hashCode * 59 + this.RaceInformation.GetHashCode();
                 if (this.ThrowLongInformation != null)
@@ -303,13 +303,13 @@ namespace IO.Swagger.Model
                 if (this.CombinedInformation != null)
                     hashCode = hashCode * 59 + this.CombinedInformation.GetHashCode();
                 if (this.RaceResults != null)
-                    hashCode = hashCode * 59 + this.RaceResults.GetHashCode();
+                    hashCode = hashCode * 59 + this.RaceResults.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.ThrowLongResults != null)
-                    hashCode = hashCode * 59 + this.ThrowLongResults.GetHashCode();
+                    hashCode = hashCode * 59 + this.ThrowLongResults.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.HeightResults != null)
-                    hashCode = hashCode * 59 + this.HeightResults.GetHashCode();
+                    hashCode = hashCode * 59 + this.HeightResults.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.CombinedResults != null)
-                    hashCode = hashCode * 59 + this.CombinedResults.GetHashCode();
+                    hashCode = hashCode * 59 + this.CombinedResults.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 return hashCode;
             }
         }
