@@ -129,7 +129,12 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model {
                 if (this.Of != null)
                     hashCode = hashCode * 59 + this.Of.GetHashCode();
                 if (this.Details != null)
-                    hashCode = hashCode * 59 + this.Details.GetHashCode();
+                    foreach (var pair in this.Details)
+                    {
+                        hashCode = hashCode * 59 + pair.Key.GetHashCode();
+                        if (pair.Value != null)
+                            hashCode = hashCode * 59 + pair.Value.GetHashCode();
+                    }
                 return hashCode;
             }
         }
