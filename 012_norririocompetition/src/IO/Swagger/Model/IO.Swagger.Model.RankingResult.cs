@@ -359,7 +359,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model {
                 if (this.SportClass != null)
                     hashCode = hashCode * 59 + this.SportClass.GetHashCode();
                 if (this.GuideParticipantIds != null)
-                    hashCode = hashCode * 59 + this.GuideParticipantIds.GetHashCode();
+                    hashCode = hashCode * 59 + this.GuideParticipantIds.Aggregate(0, (h, s) => h * 59 + (s == null ? 0 : s.GetHashCode()));
                 if (this.Rank != null)
                     hashCode = hashCode * 59 + this.Rank.GetHashCode();
                 // False still changes the hash: the running value is multiplied by 59 before
@@ -369,7 +369,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model {
                 if (this.RankOrder != null)
                     hashCode = hashCode * 59 + this.RankOrder.GetHashCode();
                 if (this.OtherRankOrder != null)
-                    hashCode = hashCode * 59 + this.OtherRankOrder.GetHashCode();
+                    hashCode = hashCode * 59 + this.OtherRankOrder.Aggregate(0, (h, p) => (h * 59 + p.Key.GetHashCode()) * 59 + p.Value.GetHashCode());
                 hashCode = hashCode * 59 + this.Medal.GetHashCode();
                 if (this.Result != null)
                     hashCode = hashCode * 59 + this.Result.GetHashCode();
@@ -386,7 +386,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model {
                 if (this.Move != null)
                     hashCode = hashCode * 59 + this.Move.GetHashCode();
                 if (this.Details != null)
-                    hashCode = hashCode * 59 + this.Details.GetHashCode();
+                    hashCode = hashCode * 59 + this.Details.Aggregate(0, (h, p) => (h * 59 + p.Key.GetHashCode()) * 59 + (p.Value == null ? 0 : p.Value.GetHashCode()));
                 return hashCode;
             }
         }
