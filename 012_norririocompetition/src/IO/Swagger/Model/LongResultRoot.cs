@@ -276,7 +276,7 @@ namespace IO.Swagger.Model
                 hashCode = hashCode * 59 + this.EventType.GetHashCode();
                 hashCode = hashCode * 59 + this.ResultStatus.GetHashCode();
                 if (this.RelatedUnits != null)
-                    hashCode = hashCode * 59 + this.RelatedUnits.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.RelatedUnits);
                 if (this.RaceInformation != null)
                     hashCode = hashCode * 59 + this.RaceInformation.GetHashCode();
                 if (this.ThrowLongInformation != null)
@@ -286,14 +286,25 @@ namespace IO.Swagger.Model
                 if (this.CombinedInformation != null)
                     hashCode = hashCode * 59 + this.CombinedInformation.GetHashCode();
                 if (this.RaceResults != null)
-                    hashCode = hashCode * 59 + this.RaceResults.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.RaceResults);
                 if (this.ThrowLongResults != null)
-                    hashCode = hashCode * 59 + this.ThrowLongResults.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.ThrowLongResults);
                 if (this.HeightResults != null)
-                    hashCode = hashCode * 59 + this.HeightResults.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.HeightResults);
                 if (this.CombinedResults != null)
-                    hashCode = hashCode * 59 + this.CombinedResults.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.CombinedResults);
                 return hashCode;
+            }
+        }
+
+        private static int ListHash<T>(List<T> list)
+        {
+            unchecked
+            {
+                int hash = 41;
+                foreach (var item in list)
+                    hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
+                return hash;
             }
         }
 
