@@ -190,11 +190,11 @@ namespace IO.Swagger.Model
                     hashCode = hashCode * 59 + this.RankingCode.GetHashCode();
                 hashCode = hashCode * 59 + this.ResultStatus.GetHashCode();
                 if (this.RelatedNodes != null)
-                    hashCode = hashCode * 59 + this.RelatedNodes.GetHashCode();
+                    hashCode = hashCode * 59 + this.RelatedNodes.Aggregate(17, (h, n) => h * 59 + (n != null ? n.GetHashCode() : 0));
                 if (this.RankingInformation != null)
                     hashCode = hashCode * 59 + this.RankingInformation.GetHashCode();
                 if (this.RankingResults != null)
-                    hashCode = hashCode * 59 + this.RankingResults.GetHashCode();
+                    hashCode = hashCode * 59 + this.RankingResults.Aggregate(17, (h, r) => h * 59 + (r != null ? r.GetHashCode() : 0));
                 return hashCode;
             }
         }

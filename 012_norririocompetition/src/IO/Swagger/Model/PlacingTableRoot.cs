@@ -200,11 +200,11 @@ namespace IO.Swagger.Model
                 if (this.ResultStatus != null)
                     hashCode = hashCode * 59 + this.ResultStatus.GetHashCode();
                 if (this.RelatedNodes != null)
-                    hashCode = hashCode * 59 + this.RelatedNodes.GetHashCode();
+                    hashCode = hashCode * 59 + this.RelatedNodes.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.RankingInformation != null)
                     hashCode = hashCode * 59 + this.RankingInformation.GetHashCode();
                 if (this.RankingResults != null)
-                    hashCode = hashCode * 59 + this.RankingResults.GetHashCode();
+                    hashCode = hashCode * 59 + this.RankingResults.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 return hashCode;
             }
         }
