@@ -191,11 +191,11 @@ namespace IO.Swagger.Model
                     hashCode = hashCode * 59 + this.RankingCode.GetHashCode();
                 hashCode = hashCode * 59 + this.ResultStatus.GetHashCode();
                 if (this.RelatedNodes != null)
-                    hashCode = hashCode * 59 + this.RelatedNodes.GetHashCode();
+                    hashCode = hashCode * 59 + this.RelatedNodes.Aggregate(17, (h, e) => h * 31 + (e == null ? 0 : e.GetHashCode()));
                 if (this.RankingInformation != null)
                     hashCode = hashCode * 59 + this.RankingInformation.GetHashCode();
                 if (this.RankingResults != null)
-                    hashCode = hashCode * 59 + this.RankingResults.GetHashCode();
+                    hashCode = hashCode * 59 + this.RankingResults.Aggregate(17, (h, e) => h * 31 + (e == null ? 0 : e.GetHashCode()));
                 return hashCode;
             }
         }
