@@ -135,7 +135,8 @@ namespace IO.Swagger.Model
                 if (this.DocumentKeyType != null)
                     hashCode = hashCode * 59 + this.DocumentKeyType.GetHashCode();
                 if (this.Communications != null)
-                    hashCode = hashCode * 59 + this.Communications.GetHashCode();
+                    foreach (var communication in this.Communications)
+                        hashCode = hashCode * 59 + (communication == null ? 0 : communication.GetHashCode());
                 return hashCode;
             }
         }
