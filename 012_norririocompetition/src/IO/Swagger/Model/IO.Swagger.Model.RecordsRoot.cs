@@ -169,11 +169,11 @@ namespace IO.Swagger.Model
                 if (this.DocumentKeyType != null)
                     hashCode = hashCode * 59 + this.DocumentKeyType.GetHashCode();
                 if (this.HistoricalAthletes != null)
-                    hashCode = hashCode * 59 + this.HistoricalAthletes.GetHashCode();
+                    hashCode = hashCode * 59 + this.HistoricalAthletes.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.HistoricalTeams != null)
-                    hashCode = hashCode * 59 + this.HistoricalTeams.GetHashCode();
+                    hashCode = hashCode * 59 + this.HistoricalTeams.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.Records != null)
-                    hashCode = hashCode * 59 + this.Records.GetHashCode();
+                    hashCode = hashCode * 59 + this.Records.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 return hashCode;
             }
         }

@@ -167,11 +167,11 @@ namespace IO.Swagger.Model
                 if (this.DocumentKeyType != null)
                     hashCode = hashCode * 59 + this.DocumentKeyType.GetHashCode();
                 if (this.Athletes != null)
-                    hashCode = hashCode * 59 + this.Athletes.GetHashCode();
+                    hashCode = hashCode * 59 + this.Athletes.Aggregate(0, (h, x) => h * 59 + (x == null ? 0 : x.GetHashCode()));
                 if (this.Teams != null)
-                    hashCode = hashCode * 59 + this.Teams.GetHashCode();
+                    hashCode = hashCode * 59 + this.Teams.Aggregate(0, (h, x) => h * 59 + (x == null ? 0 : x.GetHashCode()));
                 if (this.Guides != null)
-                    hashCode = hashCode * 59 + this.Guides.GetHashCode();
+                    hashCode = hashCode * 59 + this.Guides.Aggregate(0, (h, x) => h * 59 + (x == null ? 0 : x.GetHashCode()));
                 return hashCode;
             }
         }
