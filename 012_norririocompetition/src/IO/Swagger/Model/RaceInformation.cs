@@ -493,9 +493,9 @@ namespace IO.Swagger.Model
                 if (this.IsPartOfCombinedEvent != null)
                     hashCode = hashCode * 59 + this.IsPartOfCombinedEvent.GetHashCode();
                 if (this.PreviousPhases != null)
-                    hashCode = hashCode * 59 + this.PreviousPhases.GetHashCode();
+                    hashCode = hashCode * 59 + this.PreviousPhases.Aggregate(0, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.NextPhases != null)
-                    hashCode = hashCode * 59 + this.NextPhases.GetHashCode();
+                    hashCode = hashCode * 59 + this.NextPhases.Aggregate(0, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.OdfQualificationCode != null)
                     hashCode = hashCode * 59 + this.OdfQualificationCode.GetHashCode();
                 if (this.LastCompetitor != null)
@@ -527,7 +527,7 @@ namespace IO.Swagger.Model
                 if (this.NoIntermediates != null)
                     hashCode = hashCode * 59 + this.NoIntermediates.GetHashCode();
                 if (this.Intermediates != null)
-                    hashCode = hashCode * 59 + this.Intermediates.GetHashCode();
+                    hashCode = hashCode * 59 + this.Intermediates.Aggregate(0, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 // Every property has a public setter. Changing one after the instance is stored as
                 // a dictionary key or set member changes this value, and later lookups then miss
                 // the entry. A field added to Equals needs a matching step here.
