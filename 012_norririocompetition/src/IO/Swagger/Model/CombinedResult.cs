@@ -601,7 +601,7 @@ namespace IO.Swagger.Model
                 if (this.SportClass != null)
                     hashCode = (hashCode * 59) + this.SportClass.GetHashCode();
                 if (this.GuideParticipantIds != null)
-                    hashCode = (hashCode * 59) + this.GuideParticipantIds.GetHashCode();
+                    hashCode = (hashCode * 59) + this.GuideParticipantIds.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.StartPosition != null)
                     hashCode = (hashCode * 59) + this.StartPosition.GetHashCode();
                 if (this.StartOrder != null)
@@ -620,7 +620,7 @@ namespace IO.Swagger.Model
                 if (this.UnitRankIsEqual != null)
                     hashCode = (hashCode * 59) + this.UnitRankIsEqual.GetHashCode();
                 if (this.OtherRankOrder != null)
-                    hashCode = (hashCode * 59) + this.OtherRankOrder.GetHashCode();
+                    hashCode = (hashCode * 59) + this.OtherRankOrder.Aggregate(41, (h, e) => (h * 59 + e.Key.GetHashCode()) * 59 + e.Value.GetHashCode());
                 hashCode = (hashCode * 59) + this.Medal.GetHashCode();
                 if (this.Result != null)
                     hashCode = (hashCode * 59) + this.Result.GetHashCode();
@@ -646,7 +646,7 @@ namespace IO.Swagger.Model
                 if (this.RecordFlags != null)
                     hashCode = (hashCode * 59) + this.RecordFlags.GetHashCode();
                 if (this.RecordData != null)
-                    hashCode = (hashCode * 59) + this.RecordData.GetHashCode();
+                    hashCode = (hashCode * 59) + this.RecordData.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.PreviousPhase != null)
                     hashCode = (hashCode * 59) + this.PreviousPhase.GetHashCode();
                 if (this.PreviousPersonalBest != null)
@@ -656,7 +656,7 @@ namespace IO.Swagger.Model
                 if (this.WorldRank != null)
                     hashCode = (hashCode * 59) + this.WorldRank.GetHashCode();
                 if (this.SubEventResults != null)
-                    hashCode = (hashCode * 59) + this.SubEventResults.GetHashCode();
+                    hashCode = (hashCode * 59) + this.SubEventResults.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 // After wrapping the result can be any int, negative included. Callers must not
                 // assume it is positive or unique.
                 return hashCode;

@@ -627,7 +627,7 @@ namespace IO.Swagger.Model
                 if (this.SportClass != null)
                     hashCode = hashCode * 59 + this.SportClass.GetHashCode();
                 if (this.GuideParticipantIds != null)
-                    hashCode = hashCode * 59 + this.GuideParticipantIds.GetHashCode();
+                    hashCode = hashCode * 59 + this.GuideParticipantIds.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.StartPosition != null)
                     hashCode = hashCode * 59 + this.StartPosition.GetHashCode();
                 if (this.StartOrder != null)
@@ -647,7 +647,7 @@ namespace IO.Swagger.Model
                 if (this.UnitRankIsEqual != null)
                     hashCode = hashCode * 59 + this.UnitRankIsEqual.GetHashCode();
                 if (this.OtherRankOrder != null)
-                    hashCode = hashCode * 59 + this.OtherRankOrder.GetHashCode();
+                    hashCode = hashCode * 59 + this.OtherRankOrder.Aggregate(41, (h, e) => (h * 59 + e.Key.GetHashCode()) * 59 + e.Value.GetHashCode());
                 if (this.Medal != null)
                     hashCode = hashCode * 59 + this.Medal.GetHashCode();
                 if (this.Result != null)
@@ -675,7 +675,7 @@ namespace IO.Swagger.Model
                 if (this.RecordFlags != null)
                     hashCode = hashCode * 59 + this.RecordFlags.GetHashCode();
                 if (this.RecordData != null)
-                    hashCode = hashCode * 59 + this.RecordData.GetHashCode();
+                    hashCode = hashCode * 59 + this.RecordData.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.PreviousPhase != null)
                     hashCode = hashCode * 59 + this.PreviousPhase.GetHashCode();
                 if (this.PreviousPersonalBest != null)
@@ -685,7 +685,7 @@ namespace IO.Swagger.Model
                 if (this.WorldRank != null)
                     hashCode = hashCode * 59 + this.WorldRank.GetHashCode();
                 if (this.Rounds != null)
-                    hashCode = hashCode * 59 + this.Rounds.GetHashCode();
+                    hashCode = hashCode * 59 + this.Rounds.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 return hashCode;
             }
         }

@@ -855,7 +855,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
                 if (this.SportClass != null)
                     hashCode = hashCode * 59 + this.SportClass.GetHashCode();
                 if (this.GuideParticipantIds != null)
-                    hashCode = hashCode * 59 + this.GuideParticipantIds.GetHashCode();
+                    hashCode = hashCode * 59 + SequenceHash(this.GuideParticipantIds);
                 if (this.StartPosition != null)
                     hashCode = hashCode * 59 + this.StartPosition.GetHashCode();
                 if (this.StartOrder != null)
@@ -875,7 +875,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
                 if (this.UnitRankIsEqual != null)
                     hashCode = hashCode * 59 + this.UnitRankIsEqual.GetHashCode();
                 if (this.OtherRankOrder != null)
-                    hashCode = hashCode * 59 + this.OtherRankOrder.GetHashCode();
+                    hashCode = hashCode * 59 + SequenceHash(this.OtherRankOrder);
                 if (this.Medal != null)
                     hashCode = hashCode * 59 + this.Medal.GetHashCode();
                 if (this.Result != null)
@@ -903,7 +903,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
                 if (this.RecordFlags != null)
                     hashCode = hashCode * 59 + this.RecordFlags.GetHashCode();
                 if (this.RecordData != null)
-                    hashCode = hashCode * 59 + this.RecordData.GetHashCode();
+                    hashCode = hashCode * 59 + SequenceHash(this.RecordData);
                 if (this.PreviousPhase != null)
                     hashCode = hashCode * 59 + this.PreviousPhase.GetHashCode();
                 if (this.PreviousPersonalBest != null)
@@ -933,11 +933,22 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
                 if (this.PreviousLaneInfringement != null)
                     hashCode = hashCode * 59 + this.PreviousLaneInfringement.GetHashCode();
                 if (this.RaceMembers != null)
-                    hashCode = hashCode * 59 + this.RaceMembers.GetHashCode();
+                    hashCode = hashCode * 59 + SequenceHash(this.RaceMembers);
                 if (this.Intermediates != null)
-                    hashCode = hashCode * 59 + this.Intermediates.GetHashCode();
+                    hashCode = hashCode * 59 + SequenceHash(this.Intermediates);
                 // When every property is null, no step runs and the hash is the bare seed, 41.
                 return hashCode;
+            }
+        }
+
+        private static int SequenceHash<T>(IEnumerable<T> items)
+        {
+            unchecked
+            {
+                int hash = 41;
+                foreach (var item in items)
+                    hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
+                return hash;
             }
         }
 

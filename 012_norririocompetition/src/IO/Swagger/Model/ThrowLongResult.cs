@@ -682,7 +682,7 @@ namespace IO.Swagger.Model
                 if (this.SportClass != null)
                     hashCode = hashCode * 59 + this.SportClass.GetHashCode();
                 if (this.GuideParticipantIds != null)
-                    hashCode = hashCode * 59 + this.GuideParticipantIds.GetHashCode();
+                    hashCode = hashCode * 59 + this.GuideParticipantIds.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.StartPosition != null)
                     hashCode = hashCode * 59 + this.StartPosition.GetHashCode();
                 // For a non-null int? the hash is the int itself. A StartOrder of 3 turns a
@@ -704,7 +704,7 @@ namespace IO.Swagger.Model
                 if (this.UnitRankIsEqual != null)
                     hashCode = hashCode * 59 + this.UnitRankIsEqual.GetHashCode();
                 if (this.OtherRankOrder != null)
-                    hashCode = hashCode * 59 + this.OtherRankOrder.GetHashCode();
+                    hashCode = hashCode * 59 + this.OtherRankOrder.Aggregate(41, (h, e) => (h * 59 + e.Key.GetHashCode()) * 59 + e.Value.GetHashCode());
                     // Medal is an enum, so it is always folded in and has no null check.
                     hashCode = hashCode * 59 + this.Medal.GetHashCode();
                 if (this.Result != null)
@@ -733,7 +733,7 @@ namespace IO.Swagger.Model
                 if (this.RecordFlags != null)
                     hashCode = hashCode * 59 + this.RecordFlags.GetHashCode();
                 if (this.RecordData != null)
-                    hashCode = hashCode * 59 + this.RecordData.GetHashCode();
+                    hashCode = hashCode * 59 + this.RecordData.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 if (this.PreviousPhase != null)
                     hashCode = hashCode * 59 + this.PreviousPhase.GetHashCode();
                 if (this.PreviousPersonalBest != null)
@@ -755,7 +755,7 @@ namespace IO.Swagger.Model
                 if (this.ResultImperial != null)
                     hashCode = hashCode * 59 + this.ResultImperial.GetHashCode();
                 if (this.Rounds != null)
-                    hashCode = hashCode * 59 + this.Rounds.GetHashCode();
+                    hashCode = hashCode * 59 + this.Rounds.Aggregate(41, (h, e) => h * 59 + (e == null ? 0 : e.GetHashCode()));
                 // If a field is added to Equals, add it here in a matching position, and add it to
                 // ToString and the constructor as well.
                 return hashCode;
