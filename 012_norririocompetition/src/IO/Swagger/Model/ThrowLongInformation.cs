@@ -387,21 +387,20 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
                     hashCode = hashCode * 59 + this.IsPreFinal.GetHashCode();
                 if (this.IsPartOfCombinedEvent != null)
                     hashCode = hashCode * 59 + this.IsPartOfCombinedEvent.GetHashCode();
-                // The lists are hashed with their own GetHashCode, not element by element as
-                // Equals compares them. Reordering their elements does not feed into this sum
-                // through any per-element step.
+                // The lists are hashed element by element, in order, as Equals compares them.
+                // Reordering their elements changes this sum through the per-element step.
                 if (this.PreviousPhases != null)
-                    hashCode = hashCode * 59 + this.PreviousPhases.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.PreviousPhases);
                 if (this.NextPhases != null)
-                    hashCode = hashCode * 59 + this.NextPhases.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.NextPhases);
                 if (this.OdfQualificationCode != null)
                     hashCode = hashCode * 59 + this.OdfQualificationCode.GetHashCode();
                 if (this.LastCompetitor != null)
-                    hashCode = hashCode * 59 + this.LastCompetitor.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.LastCompetitor);
                 if (this.CurrentCompetitor != null)
-                    hashCode = hashCode * 59 + this.CurrentCompetitor.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.CurrentCompetitor);
                 if (this.NextCompetitor != null)
-                    hashCode = hashCode * 59 + this.NextCompetitor.GetHashCode();
+                    hashCode = hashCode * 59 + ListHash(this.NextCompetitor);
                 if (this.NoRounds != null)
                     hashCode = hashCode * 59 + this.NoRounds.GetHashCode();
                 if (this.QualificationPerformance != null)
@@ -411,6 +410,17 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
                 if (this.StartInPools != null)
                     hashCode = hashCode * 59 + this.StartInPools.GetHashCode();
                 return hashCode;
+            }
+        }
+
+        private static int ListHash<T>(List<T> list)
+        {
+            unchecked
+            {
+                int hash = 41;
+                foreach (var item in list)
+                    hash = hash * 59 + (item == null ? 0 : item.GetHashCode());
+                return hash;
             }
         }
 
