@@ -529,7 +529,8 @@ namespace IO.Swagger.Model
             // otherwise throw OverflowException.
             unchecked // Overflow is fine, just wrap
             {
-                // The seed is 41, and each non-null member multiplies the running value by 59
+                // The seed is 41, and each non-null member (for OtherId and NextPhases, each entry)
+                // multiplies the running value by 59
                 // before adding its own hash. With nothing set the result is 41. With only Id set
                 // it is 41 * 59 + Id.GetHashCode(), which is 2419 plus that hash. Null members are
                 // skipped, not hashed as zero, and the position of each step shapes the result, so
@@ -540,7 +541,8 @@ namespace IO.Swagger.Model
                 if (this.Id != null)
                     hashCode = hashCode * 59 + this.Id.GetHashCode();
                 if (this.OtherId != null)
-                    hashCode = hashCode * 59 + this.OtherId.GetHashCode();
+                    foreach (var pair in this.OtherId)
+                        hashCode = hashCode * 59 + pair.Key.GetHashCode() * 31 + (pair.Value != null ? pair.Value.GetHashCode() : 0);
                 if (this.Type != null)
                     hashCode = hashCode * 59 + this.Type.GetHashCode();
                 if (this.RelatedId != null)
@@ -598,7 +600,8 @@ namespace IO.Swagger.Model
                 if (this.WorldAthleticsOrder != null)
                     hashCode = hashCode * 59 + this.WorldAthleticsOrder.GetHashCode();
                 if (this.NextPhases != null)
-                    hashCode = hashCode * 59 + this.NextPhases.GetHashCode();
+                    foreach (var phase in this.NextPhases)
+                        hashCode = hashCode * 59 + (phase != null ? phase.GetHashCode() : 0);
                 if (this.RecordHeaderConfig != null)
                     hashCode = hashCode * 59 + this.RecordHeaderConfig.GetHashCode();
                 return hashCode;
