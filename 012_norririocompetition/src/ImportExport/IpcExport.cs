@@ -367,16 +367,18 @@ namespace norririo.competition.ImportExport
                             // instead.
                             if (EventTypeHelper.isRun(ev.Type) && sen.Best != null)
                             {
-                                // With resolution 1 the plain time string is appended and then the
-                                // two-decimal string as well, so both end up in the same field.
+                                // With resolution 1 the plain time string is appended; otherwise
+                                // the two-decimal string is used.
                                 if (sen.Best.Resolution == 1)
                                 {
-                                    current.Append(sen.Best.GetTimeString(false));
+                                    current.Append(sen.Best.GetTimeString(false).Replace(",", "."));
                                 }
-
-                                // Commas are replaced because the decimal comma of some cultures
-                                // would split the field.
-                                current.Append(sen.Best.GetTimeString(false, 2).Replace(",", "."));
+                                else
+                                {
+                                    // Commas are replaced because the decimal comma of some cultures
+                                    // would split the field.
+                                    current.Append(sen.Best.GetTimeString(false, 2).Replace(",", "."));
+                                }
                             }
 
                             current.Append(mark);
