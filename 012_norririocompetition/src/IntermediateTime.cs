@@ -220,6 +220,14 @@ namespace norririo.competition
             Channel = source.Channel;
             LapsToGoText = source.LapsToGoText;
             InfoText = source.InfoText;
+            Distance = source.Distance;
+            IsLap = source.IsLap;
+            IsFinish = source.IsFinish;
+            IsKilometer = source.IsKilometer;
+            DecoderChannel = source.DecoderChannel;
+            PrintRaceAnalysis = source.PrintRaceAnalysis;
+            IsOfficial = source.IsOfficial;
+            Timelines = new ObservableList<Timeline>();
         }
 
         public void SetDefaultFlagsFromType()
