@@ -18,6 +18,11 @@ namespace norririo.competition.JsonContractResolver
         public DataBase DataBase { get; set; }
         public bool SuppressNotifyOnCreation { get; set; }
 
+        public override bool CanWrite
+        {
+            get { return true; }
+        }
+
         /// <summary>
         /// The output is always {"ObjId": ...}. A value that is not an EntityBase is written as
         /// {"ObjId": null}, and no other properties are written here.
