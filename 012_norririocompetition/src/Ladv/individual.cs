@@ -37,6 +37,10 @@ namespace norririo.competition.Ladv
 
             // event, athlete and alliance are IDREFs that are resolved against the lists of the
             // parent registration.
+            if (parentRegistration == null)
+            {
+                return null;
+            }
             var eventO = parentRegistration.events.FirstOrDefault(e => e.id == this.@event);
             if (eventO == null)
             {
@@ -178,7 +182,7 @@ namespace norririo.competition.Ladv
                         targetCompetitor.Gender = norririoEv.Gender;
                         targetCompetitor.Club = norririoCompetitor.Club;
                         // A new relay team is named after its club.
-                        targetCompetitor.Lastname = targetCompetitor.Club.Name;
+                        targetCompetitor.Lastname = targetCompetitor.Club != null ? targetCompetitor.Club.Name : string.Empty;
                         targetCompetitor.Competition = comp;
 
                         targetCompetitor.Yob = targetYob;
