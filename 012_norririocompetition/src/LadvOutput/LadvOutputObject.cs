@@ -156,9 +156,8 @@ namespace norririo.competition.LadvOutput
     				    if (string.IsNullOrEmpty(ageclass))
                         {
                             setStatus("Klassencode für LADV unbekannt: " + cls.Short, 0);
-                            // break, not continue: an unknown class code skips this class and
-                            // every class after it in this round.
-                            break;
+                            // An unknown class code skips only this class.
+                            continue;
                         }
                         r.ageclass = ageclass;
 						r.@event = EVENT_PREFIX + rd.Event.ObjId.ToString();
@@ -193,10 +192,9 @@ namespace norririo.competition.LadvOutput
 				        if (string.IsNullOrEmpty(ageclass))
 				        {
 				            setStatus("Klassencode für LADV unbekannt: " + cls, 0);
-				            // break leaves the whole foreach over rounds. Every round after this
-				            // one, and every single-event round not yet reached, is left out of
-				            // the export.
-				            break;
+				            // continue skips only this round; the rounds after it are still
+				            // exported.
+				            continue;
                         }
 				        r.ageclass = ageclass;
 					    r.@event = EVENT_PREFIX + rd.Event.ObjId.ToString();
@@ -391,8 +389,8 @@ namespace norririo.competition.LadvOutput
 				if (string.IsNullOrEmpty(ageclass))
 				{
 					setStatus("Klassencode für LADV unbekannt: " + cls, 0);
-					// break ends the loop, so the evaluations that follow are skipped as well.
-					break;
+					// continue skips only this evaluation; the ones that follow are still built.
+					continue;
 				}
 				r.ageclass = ageclass;
 				r.@event = MKM_PREFIX + ae.ObjId.ToString();
@@ -424,9 +422,9 @@ namespace norririo.competition.LadvOutput
 			    var combinedeventteam = new combinedeventteam();
 			    combinedeventteam.id = AE_RESULT_PREFIX + team.ObjId.ToString();
 			    combinedeventteam.club = CLUB_PREFIX + team.Club.ObjId.ToString();
-			    // Up to two decimals with group separators, formatted in the current culture. For
-			    // example, 12345.5 gives "12,345.5" under an English culture.
-			    combinedeventteam.result = String.Format( "{0:#,0.##}", team.Points);
+			    // Up to two decimals without group separators, formatted in the current culture. For
+			    // example, 12345.5 gives "12345.5" under an English culture.
+			    combinedeventteam.result = String.Format( "{0:0.##}", team.Points);
 			    combinedeventteam.place = team.Rank;
 			    combinedeventteam.noncompetitive = false;
 			    combinedeventteam.combinedeventreference = new List<combinedeventreference>();
@@ -599,7 +597,7 @@ namespace norririo.competition.LadvOutput
 				{
 					// A performance with no heat group was never exported, so it is not
 					// referenced.
-					if (child.SingleEntry.HeatGroup != null) //  nur! wenn die Leistung auch von einer HG durchgeführt wurde
+					if (child.SingleEntry?.HeatGroup != null) //  nur! wenn die Leistung auch von einer HG durchgeführt wurde
 					{
 						individualreference reference = new individualreference();
 						string refId = ENTRY_PREFIX + child.SingleEntry.ObjId.ToString();
