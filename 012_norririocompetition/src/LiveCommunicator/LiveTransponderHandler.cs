@@ -483,8 +483,7 @@ namespace norririo.competition.LiveCommunicator
 				// Only reacts when the id differs from the current heat's; the heat is then looked
 				// up in the open competition, or cleared if none can be found.
 				if (SetProperty(ref _CurrentHeatID, value)
-					&& CurrentHeat != null
-					&& CurrentHeat.ObjId != _CurrentHeatID
+					&& CurrentHeat?.ObjId != _CurrentHeatID
 				) {
 					if (_CurrentHeatID != null)
 					{
