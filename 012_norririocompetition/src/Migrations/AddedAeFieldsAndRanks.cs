@@ -104,8 +104,8 @@ namespace norririo.competition.Migrations
                     })
                 .PrimaryKey(t => t.Id);
             
-            // Unlike its single-entry counterpart, this table has no MultiEntry_Id column, yet an
-            // index and a foreign key on MultiEntry_Id are created below.
+            // Like its single-entry counterpart, this table ends with its entry column,
+            // MultiEntry_Id, which the index and foreign key below refer to.
             CreateTable(
                 "dbo.AlternativeEvaluationMultiEntries",
                 c => new
@@ -119,6 +119,7 @@ namespace norririo.competition.Migrations
                         Record_Nr = c.Int(),
                         Record_Year = c.Int(),
                         Record_Points = c.Int(),
+                        MultiEntry_Id = c.Int(),
                     })
                 .PrimaryKey(t => t.Id);
             
