@@ -73,7 +73,7 @@ namespace norririo.competition.Migrations
                         CompetitionId = c.Guid(nullable: false),
                     })
                 .PrimaryKey(t => t.Id)
-                .ForeignKey("dbo.Horizontal", t => t.CompetitionId)
+                .ForeignKey("dbo.Competition", t => t.CompetitionId)
                 .Index(t => t.CompetitionId);
             
             CreateTable(
@@ -438,7 +438,7 @@ namespace norririo.competition.Migrations
             DropForeignKey("dbo.Attemptvertical", "Id", "dbo.Attempt");
             DropForeignKey("dbo.Attempthorizontal", "Id", "dbo.Attempt");
             DropForeignKey("dbo.Attempt", "CompetitionResult_Id", "dbo.Competitionresult");
-            DropForeignKey("dbo.Bid", "CompetitionId", "dbo.Horizontal");
+            DropForeignKey("dbo.Bid", "CompetitionId", "dbo.Competition");
             DropIndex("dbo.Rulingapplied", new[] { "Id" });
             DropIndex("dbo.Ruling", new[] { "PreliminaryGroup_Id" });
             DropIndex("dbo.TeamEntry", new[] { "Team_Id" });
