@@ -126,7 +126,7 @@ namespace norririo.competition.NetworkJson
                 BradatroId = c.BradaTroId,
                 GenericJsonStoreContent = c.GenericJsonStoreContent,
 
-                CompetitionID = c.Competition.ObjId,
+                CompetitionID = c.Competition?.ObjId,
                 Code = c.Code,
                 Name = c.Name,
                 Townstart = c.Townstart,
