@@ -169,6 +169,8 @@ namespace norririo.competition.NetworkJson
 
 			//Rounds-Rekalk
 			var rounds = entities.OfType<Round>().Concat(entities.OfType<HeatGroup>().Select(hg => hg.Round)).Distinct().ToList();
+			foreach (var round in rounds)
+				round?.RecalcOnSingleUpdate(false);
 
 			//GenerateSingleRounds-Regen
 			if (coll.NetworkJsonEntities.Any(ne => ne is NetworkJsonRound jr && jr.triggerGenerateSingleRounds))
