@@ -95,6 +95,7 @@ namespace norririo.competition.NetworkJsonCompetition
             // Captured before GenerateSingleRounds runs, so rounds created by that call are not
             // included.
             var listOfAffectedRounds = list.OfType<Round>().Concat(list.OfType<HeatGroup>().Select(hg => hg.Round)).Distinct().ToList();
+            listOfAffectedRounds.ForEach(r => r?.RecalcOnSingleUpdate(false));
 
 
             // case that a class has been inserted in the middle
