@@ -179,12 +179,12 @@ namespace norririo.competition.NetworkJson
                 c?.NotifyRoundDatesChange();
             }
 
-            // Every other child list is brought in step with its id list. SquadStarts is sent out
-            // but has no sync step here.
+            // Every other child list is brought in step with its id list.
             c.Classes.SyncChildCollection(dto.Classes);
             c.EventsClasses.SyncChildCollection(dto.EventsClasses);
             c.Competitors.SyncChildCollection(dto.Competitors);
             c.Clubs.SyncChildCollection(dto.Clubs);
+            c.SquadStarts.SyncChildCollection(dto.SquadStarts);
             c.AlternativeEvaluations.SyncChildCollection(dto.AlternativeEvaluations);
             c.FeeItems.SyncChildCollection(dto.FeeItems);
             c.ExtraFees.SyncChildCollection(dto.ExtraFees);

@@ -704,6 +704,17 @@ namespace norririo.competition.NetworkJsonCompetition
         }
       }
 
+      if (SquadStarts != null)
+      {
+        foreach (SquadStart sq in entity.SquadStarts.Reverse())
+        {
+          if (!SquadStarts.Contains(sq.ObjId))
+          {
+            sq.DeleteNavigations();
+          }
+        }
+      }
+
       if (AlternativeEvaluations != null)
       {
         foreach (AlternativeEvaluation aev in entity.AlternativeEvaluations.Reverse())
