@@ -56,10 +56,10 @@ namespace norririo.competition.NetworkJson
                     multiEntry.StartChangedEditor = dto.StartChangedEditor.Value; 
                 }
                 if (dto.Start != null) { multiEntry.Start= dto.Start.Value; }
+                // The change time is stored after the comparison above and only with the start, so
+                // the local time never goes back.
+                if (dto.StartChangedDateTime != null) { multiEntry.StartChangedDateTime = dto.StartChangedDateTime.Value; }
             }
-            // The change time is stored after the comparison above. Setting it first would make
-            // the incoming time win every comparison.
-            if (dto.StartChangedDateTime != null) { multiEntry.StartChangedDateTime = dto.StartChangedDateTime.Value; }
 
             if (dto.Seasonbest != null) { multiEntry.Seasonbest = dto.Seasonbest.Value; }
             if (dto.Personalbest != null) { multiEntry.Personalbest = dto.Personalbest.Value; }

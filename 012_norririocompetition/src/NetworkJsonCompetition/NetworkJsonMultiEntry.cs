@@ -283,7 +283,7 @@ namespace norririo.competition.NetworkJsonCompetition
             }
             // The timestamp is written after that check and outside it. Writing it first would
             // make the incoming data compare as not newer and skip the Start update.
-            if (this.StartChangedDateTime.HasValue)
+            if (this.StartChangedDateTime.HasValue && (!E.StartChangedDateTime.HasValue || this.StartChangedDateTime > E.StartChangedDateTime))
                 E.StartChangedDateTime = this.StartChangedDateTime.Value;
             if (this.Seasonbest.HasValue)
                 E.Seasonbest = this.Seasonbest.Value;
