@@ -49,10 +49,10 @@ namespace norririo.competition.NetworkJson
             {
                 if (dto.StartChangedEditor != null) e_SingleEntry.StartChangedEditor = dto.StartChangedEditor.Value;
                 if (dto.Start != null) e_SingleEntry.Start = dto.Start.Value;
+                // The timestamp is stored after the comparison above and only with the start, so
+                // the local time never goes back.
+                if (dto.StartChangedDateTime != null) { e_SingleEntry.StartChangedDateTime = dto.StartChangedDateTime.Value; }
             }
-            // The timestamp is stored after the comparison above, even when the start itself was
-            // not applied.
-            if (dto.StartChangedDateTime != null) { e_SingleEntry.StartChangedDateTime = dto.StartChangedDateTime.Value; }
             if (dto.StartlistCheck != null) { e_SingleEntry.StartlistCheck = dto.StartlistCheck.Value; }
             if (dto.Seasonbest != null) { e_SingleEntry.Seasonbest = dto.Seasonbest.Value; }
             if (dto.Personalbest != null) { e_SingleEntry.Personalbest = dto.Personalbest.Value; }

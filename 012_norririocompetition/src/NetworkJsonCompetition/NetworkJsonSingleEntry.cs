@@ -372,11 +372,10 @@ namespace norririo.competition.NetworkJsonCompetition
 
                 if (Start != null)
                     se.Start = (bool) Start;
+                // The timestamp is copied together with Start, so the local time never goes back.
+                if (StartChangedDateTime != null)
+                    se.StartChangedDateTime = (DateTime) StartChangedDateTime;
             }
-            // The timestamp is copied even when the incoming one is older, so after an older
-            // update the local time can go back while Start keeps the newer value.
-            if (StartChangedDateTime != null)
-                se.StartChangedDateTime = (DateTime) StartChangedDateTime;
 
             if (StartlistCheck != null)
                 se.StartlistCheck = (bool)StartlistCheck;
@@ -420,6 +419,15 @@ namespace norririo.competition.NetworkJsonCompetition
                 {
                     if (!(RelayMembers.Contains(rm.ObjId)))
                         rm.DeleteNavigations();
+                }
+            }
+
+            if (Results != null)
+            {
+                foreach (Result result in se.Results.Reverse<Result>())
+                {
+                    if (!(Results.Contains(result.ObjId)))
+                        result.DeleteNavigations();
                 }
             }
 
