@@ -150,9 +150,9 @@ namespace norririo.competition
 				{
 					List<MultiPoint> list = this.Parents.Where<MultiPoint>(p =>
 					{
-						// Unlike the getter, this filter does not check for a missing points
+						// Like the getter, this filter checks for a missing points
 						// table.
-						if (p.MultiEntry != null)
+						if (p.MultiEntry != null && p.MultiEntry.Round.Event.PointsTable != null)
 							return p.MultiEntry.Round.Event.PointsTable.intType == 5;
 						return false;
 					}).ToList<MultiPoint>();
@@ -182,7 +182,7 @@ namespace norririo.competition
 					return -1.0;
 				// Uses the parent whose multi event has the most child events. Returns -1 when
 				// there are no parents.
-				MultiEntry multiEntry = this.Parents.OrderByDescending<MultiPoint, int>(p => p.MultiEntry.Round.Event.Children.Count).Select<MultiPoint, MultiEntry>(mp => mp.MultiEntry).FirstOrDefault<MultiEntry>();
+				MultiEntry multiEntry = this.Parents.Where<MultiPoint>(p => p.MultiEntry != null).OrderByDescending<MultiPoint, int>(p => p.MultiEntry.Round.Event.Children.Count).Select<MultiPoint, MultiEntry>(mp => mp.MultiEntry).FirstOrDefault<MultiEntry>();
 				if (multiEntry != null)
 					return multiEntry.getMultiPoints(100);
 				return -1.0;
