@@ -205,14 +205,14 @@ namespace norririo.competition
             {
                 if (entryUsedForResult.HasDirectQualification)
                 {
-                    return entryUsedForResult.Grouprank == null ? new Tuple<int, double, string>(999, entryUsedForResult.Best.ResolutionValue, "") : new Tuple<int, double, string>(entryUsedForResult.Grouprank.Value, entryUsedForResult.Best.ResolutionValue, "");
+                    return entryUsedForResult.Grouprank == null ? new Tuple<int, double, string>(999, entryUsedForResult.Best?.ResolutionValue ?? 0, "") : new Tuple<int, double, string>(entryUsedForResult.Grouprank.Value, entryUsedForResult.Best?.ResolutionValue ?? 0, "");
                 }
 
                 if (entryUsedForResult.HasPerformanceQualification)
                 {
-                    return new Tuple<int, double, string>(1000, entryUsedForResult.Best.ResolutionValue, "");
+                    return new Tuple<int, double, string>(1000, entryUsedForResult.Best?.ResolutionValue ?? 0, "");
                 }
-                return new Tuple<int, double, string>(10000, entryUsedForResult.Best.ResolutionValue, "");
+                return new Tuple<int, double, string>(10000, entryUsedForResult.Best?.ResolutionValue ?? 0, "");
             }
             else
             {
@@ -274,15 +274,15 @@ namespace norririo.competition
             }
             else if (value.Item1 < 1000)
             {
-                prefix = $"Q{resultSplitSign}{entryUsedForResult.Grouprank.ToString()} ({entryUsedForResult.Best.PrintString(true, false, null)})";
+                prefix = $"Q{resultSplitSign}{entryUsedForResult.Grouprank.ToString()} ({entryUsedForResult.Best?.PrintString(true, false, null)})";
             }
             else if (value.Item1 == 1000)
             {
-                prefix = $"q{resultSplitSign}{entryUsedForResult.Best.PrintString(true, false, null)}";
+                prefix = $"q{resultSplitSign}{entryUsedForResult.Best?.PrintString(true, false, null)}";
             }
             else if (value.Item1 == 10000)
             {
-                prefix = entryUsedForResult.Best.PrintString(true, false, null);
+                prefix = entryUsedForResult.Best?.PrintString(true, false, null) ?? "";
             }
             else if (value.Item1 == 100000)
             {
@@ -369,7 +369,7 @@ namespace norririo.competition
                         return "";
                     }
 
-                    prefix = Best.PrintString(true, false, null);
+                    prefix = Best?.PrintString(true, false, null) ?? "";
                 }
 
                 return prefix.Trim();
