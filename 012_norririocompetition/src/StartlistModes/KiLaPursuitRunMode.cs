@@ -134,8 +134,8 @@ namespace norririo.competition.StartlistModes {
                 var multiPointsFirst = multiEntries.First().MultiPoints;
                 // The baseline is the point spread divided across (relays - 1) × (teams - 1)
                 // steps. With 2 relays, 5 teams and points 100 to 60, it is -40 / 4 = -10. One
-                // relay or one team divides by zero.
-                var multiPointsBaseline = (multiEntries.Last().MultiPoints - multiPointsFirst) / ((minRelays - 1) * (min - 1));
+                // relay or one team gives a baseline of zero.
+                var multiPointsBaseline = (minRelays > 1 && min > 1) ? (multiEntries.Last().MultiPoints - multiPointsFirst) / ((minRelays - 1) * (min - 1)) : 0;
 
                 foreach (var se in entries)
                 {
