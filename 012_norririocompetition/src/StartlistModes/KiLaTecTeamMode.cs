@@ -126,8 +126,8 @@ namespace norririo.competition.StartlistModes
                 // Teams map to heats by position: the largest team goes to heat 1. The loop uses
                 // the heat count, which the step above has cut to the team count.
                 var teamEntries = entriesByTeam[i];
-                // A null-keyed group, holding entries with no matching team, would throw here.
-                hg.Name = teamEntries.Key.Competitor.Name;
+                // A null-keyed group, holding entries with no matching team, gets no team name.
+                hg.Name = teamEntries.Key?.Competitor?.Name;
                 int lane = 1;
                 foreach (var se in teamEntries.OrderBy(e => e.Competitor?.NumericBib).ThenBy(e => e.Competitor?.Name))
                 {
