@@ -420,7 +420,7 @@ namespace norririo.competition.StartlistModes
             // This second list holds every unblocked lane. It is used to book the lane of each
             // guided athlete and of their guide, and what remains is handed to the unguided
             // entries.
-            while (shuffledGuide.Count < (heatGroup.Entries.Count + heatGroup.Entries.Where(r => r.HasParaGuides).Count()) && i <= heatGroup.Size)
+            while (i <= heatGroup.Size)
             {
                 shuffledGuide.AddSlotIfNotBlocked(heatGroup, i);
                 i++;
