@@ -117,6 +117,7 @@ namespace norririo.competition.StartlistModes
                 groups.ForEach(g =>
                 {
                     g.Size = g.RealCompetingSingleEntries.Count + 1;
+                    _sortPerformance(g);
                 });
             }
         }
