@@ -587,8 +587,8 @@ namespace norririo.competition.Syvoto
                     if (hg.IntermediateTimeValues != null && hg.IntermediateTimeValues.Count > 0)
                     {
                         lah.IntermediateTimes = new List<LiveSyvotoIntermediateTime>();
-                        // Values whose intermediate time is null sort first by order. They then
-                        // throw when their Name is read on the following lines.
+                        // Values whose intermediate time is null sort first by order. They are
+                        // then sent without a name.
                         foreach (var iv in hg.IntermediateTimeValues.OrderBy(h => h.IntermediateTime?.Order))
                         {
                             LiveSyvotoIntermediateTime lait = new LiveSyvotoIntermediateTime();
@@ -599,7 +599,7 @@ namespace norririo.competition.Syvoto
                             }
 
                             lait.Time = TimeSpan.FromMilliseconds(iv.TimeValue);
-                            lait.Name = iv.IntermediateTime.Name;
+                            lait.Name = iv.IntermediateTime?.Name;
                         }
                     }
 
