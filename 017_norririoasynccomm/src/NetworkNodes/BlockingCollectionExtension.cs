@@ -24,10 +24,10 @@ namespace norririo.asynccomm.NetworkNodes
             // from other threads can still interleave.
             lock (self)
             {
+                var itemList = new List<T>();
                 try
                 {
                     T item;
-                   var itemList = new List<T>();
                     // Items are taken until the first one equal to itemToRemove. Later duplicates
                     // stay in the collection.
                     do
@@ -39,18 +39,23 @@ namespace norririo.asynccomm.NetworkNodes
                             Parallel.ForEach(itemList, (t => self.Add(t)));
                             return false;
                         }
-                        if (!(item.Equals(itemToRemove)))
+                        if (!(Equals(item, itemToRemove)))
                         {
                             itemList.Add(item);
                         }
                         
                     }
-                    while (!item.Equals(itemToRemove));
+                    while (!Equals(item, itemToRemove));
                     Parallel.ForEach(itemList, (t => self.Add(t)));
 
                 }
                 catch (Exception)
                 {
+                    if (!self.IsAddingCompleted)
+                    {
+                        foreach (var t in itemList) self.Add(t);
+                    }
+                    throw;
                 }
                 return true;
             }
