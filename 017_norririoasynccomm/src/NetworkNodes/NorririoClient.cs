@@ -743,6 +743,9 @@ namespace norririo.asynccomm.NetworkNodes
             {
                 Dispatcher.Invoke(() => {
                     TcpClient = new BasicSocketClient();
+                    TcpClient.ConnectionEvent += TcpClient_ConnectionEvent;
+                    TcpClient.ReceiveMessageEvent += TcpClient_ReceiveMessageEvent;
+                    TcpClient.CloseConnectionEvent += TcpClient_CloseConnectionEvent;
                 }, DispatcherPriority.Normal);
             }
         }
