@@ -61,7 +61,7 @@ namespace norririo.asynccomm
 
         public NorririoClientIdentifier()
         {
-            Sender_guid = new Guid();
+            Sender_guid = Guid.NewGuid();
             Sender_type = NorririoDatagramSenderType.Other;
             Sender_lastSeen = DateTime.Now;
             Sender_ident = "Unknown";
@@ -71,7 +71,7 @@ namespace norririo.asynccomm
         public NorririoClientIdentifier(NorririoDatagramSenderType type, string ident)
         {
             Sender_type = type;
-            Sender_guid = new Guid();
+            Sender_guid = Guid.NewGuid();
             Sender_lastSeen = DateTime.Now;
             Sender_ident = ident;
             OpenHeats = new ObservableList<HeatGroup>();
@@ -155,6 +155,7 @@ namespace norririo.asynccomm
 
         #region Events
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         #endregion
