@@ -528,7 +528,7 @@ namespace RegistrationManager
 
         /// <summary>
         /// Prints one receipt per club, and again per club when printCopy is set. Items without a
-        /// club group under a null key, and club.Name then throws.
+        /// club group under a null key and print with an empty club name.
         /// </summary>
         public PrinterStatus PrintPaymentItems(List<PaymentItem> list, string feeCurrency, bool printCopy)
         {
@@ -545,11 +545,11 @@ namespace RegistrationManager
                 foreach (Club club in list.Select(pi => pi.Competitor?.Club).Distinct().ToList())
                 {
                     int titleNr = 1;
-                    string printItemTitle = t + " " + club.Name;
+                    string printItemTitle = t + " " + club?.Name;
                     Printer.StartPrint(pSettings.PrinterName, printItemTitle + " [" + titleNr.ToString() + "]");
                     PrintHeader(t);
 
-                    Printer.PrintCenterLine(ESCPOSPrinter.GetBold(club.Name));
+                    Printer.PrintCenterLine(ESCPOSPrinter.GetBold(club?.Name ?? ""));
 
                     int printItemCount = 0;
 
@@ -558,8 +558,8 @@ namespace RegistrationManager
                     // keeps each competitor's lines together so the header below prints once per
                     // competitor.
                     List<PaymentItem> items = list.Where(pi => pi.Competitor?.Club == club)
-                        .OrderBy(pi => pi.Competitor.Type)
-                        .ThenBy(pi => pi.Competitor.Name)
+                        .OrderBy(pi => pi.Competitor?.Type)
+                        .ThenBy(pi => pi.Competitor?.Name)
                         .ThenBy(pi => pi.CompetitorFeeItem == null)
                         .ThenBy(pi => pi.Entry?.Round.Event.Order)
                         .ThenBy(pi => pi.Entry?.ObjId)
