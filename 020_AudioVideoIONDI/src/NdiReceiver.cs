@@ -30,6 +30,7 @@ namespace AudioVideo.IO.NDI
         private int _reconnectCount;
         private int _nextReconnectDelayMs;
         private string _connectedSourceName;
+        private readonly object _connectionLock = new object();
 
         public NdiReceiver() : this(new NdiReceiverSettings()) { }
         public NdiReceiver(NdiReceiverSettings settings)
@@ -441,87 +442,113 @@ namespace AudioVideo.IO.NDI
         /// </summary>
         private void Connect()
         {
-            var sourceName = Settings?.SourceName;
-            if (ConnectedSourceName == sourceName)
-                return;
-
-            Disconnect();
-
-            // An empty source name leaves the receiver disconnected while still started, which is
-            // how a source is cleared.
-            if (string.IsNullOrEmpty(sourceName))
-                return;
-
-            // This can throw from any caller of Connect, including the settings handlers and the
-            // reconnect worker.
-            if (string.IsNullOrEmpty(Settings?.ReceiverName))
-                throw new ArgumentException($"{nameof(Settings.ReceiverName)} can not be null or empty.", nameof(Settings.ReceiverName));
-
-            var source = new NDIlib.source_t
+            lock (_connectionLock)
             {
-                p_ndi_name = NewTek.NDI.UTF.StringToUtf8(sourceName)
-            };
+                var sourceName = Settings?.SourceName;
+                if (ConnectedSourceName == sourceName)
+                    return;
 
-            var recvCreateSettings = new NDIlib.recv_create_v3_t
-            {
-                source_to_connect_to = source,
-                color_format = NDIlib.recv_color_format_e.recv_color_format_BGRX_BGRA,
-                bandwidth = NDIlib.recv_bandwidth_e.recv_bandwidth_highest,
-                allow_video_fields = false,
-                p_ndi_recv_name = NewTek.NDI.UTF.StringToUtf8(Settings!.ReceiverName!)
-            };
+                Disconnect();
 
-            _recvInstancePtr = NDIlib.recv_create_v3(ref recvCreateSettings);
+                // An empty source name leaves the receiver disconnected while still started, which is
+                // how a source is cleared.
+                if (string.IsNullOrEmpty(sourceName))
+                    return;
 
-            // Both UTF-8 buffers are freed whether or not creation succeeded.
-            Marshal.FreeHGlobal(source.p_ndi_name);
-            Marshal.FreeHGlobal(recvCreateSettings.p_ndi_recv_name);
+                // This can throw from any caller of Connect, including the settings handlers and the
+                // reconnect worker.
+                if (string.IsNullOrEmpty(Settings?.ReceiverName))
+                    throw new ArgumentException($"{nameof(Settings.ReceiverName)} can not be null or empty.", nameof(Settings.ReceiverName));
 
-            if (_recvInstancePtr != IntPtr.Zero)
-            {
-                _receiveThread = new Thread(ReceiveThreadProc) { IsBackground = true, Name = "NdiReceiveThread" };
-                _receiveThread.Start();
-                ConnectedSourceName = sourceName;
-                IsConnected = true;
-                LastError = string.Empty;
-                // The reconnect flag and backoff are reset only after a successful create.
-                // Reconnected is raised on every successful connect, including the first.
-                Interlocked.Exchange(ref _reconnectScheduled, 0);
-                ResetReconnectDelay();
-                Reconnected?.Invoke();
-            }
-            else
-            {
-                IsConnected = false;
-                LastError = "Failed to create NDI receive instance.";
+                var source = new NDIlib.source_t
+                {
+                    p_ndi_name = NewTek.NDI.UTF.StringToUtf8(sourceName)
+                };
+
+                var recvCreateSettings = new NDIlib.recv_create_v3_t
+                {
+                    source_to_connect_to = source,
+                    color_format = NDIlib.recv_color_format_e.recv_color_format_BGRX_BGRA,
+                    bandwidth = NDIlib.recv_bandwidth_e.recv_bandwidth_highest,
+                    allow_video_fields = false,
+                    p_ndi_recv_name = NewTek.NDI.UTF.StringToUtf8(Settings!.ReceiverName!)
+                };
+
+                _recvInstancePtr = NDIlib.recv_create_v3(ref recvCreateSettings);
+
+                // Both UTF-8 buffers are freed whether or not creation succeeded.
+                Marshal.FreeHGlobal(source.p_ndi_name);
+                Marshal.FreeHGlobal(recvCreateSettings.p_ndi_recv_name);
+
+                if (_recvInstancePtr != IntPtr.Zero)
+                {
+                    _receiveThread = new Thread(ReceiveThreadProc) { IsBackground = true, Name = "NdiReceiveThread" };
+                    _receiveThread.Start();
+                    ConnectedSourceName = sourceName;
+                    IsConnected = true;
+                    LastError = string.Empty;
+                    // The reconnect flag and backoff are reset only after a successful create.
+                    // Reconnected is raised on every successful connect, including the first.
+                    Interlocked.Exchange(ref _reconnectScheduled, 0);
+                    ResetReconnectDelay();
+                    Reconnected?.Invoke();
+                }
+                else
+                {
+                    IsConnected = false;
+                    LastError = "Failed to create NDI receive instance.";
+                }
             }
         }
 
         private void Disconnect()
         {
-            // Tally is cleared while the handle is still valid, before it is destroyed further
-            // down.
-            SetTallyIndicators(false, false);
-            if (_receiveThread != null)
+            // The receive thread stops waiting for the lock once the holder asks it to exit,
+            // because that holder is joining it and tears everything down itself.
+            if (ReferenceEquals(Thread.CurrentThread, _receiveThread))
             {
-                _exitThread = true;
-                // When called from the receive thread itself, through HandleReceiveError, joining
-                // would deadlock, so the thread is left to return on its own.
-                if (!ReferenceEquals(Thread.CurrentThread, _receiveThread))
-                    _receiveThread.Join();
+                while (!Monitor.TryEnter(_connectionLock))
+                {
+                    if (Volatile.Read(ref _exitThread))
+                        return;
+                    Thread.Yield();
+                }
             }
-            _receiveThread = null;
-            _exitThread = false;
+            else
+            {
+                Monitor.Enter(_connectionLock);
+            }
 
-            if (_recvInstancePtr != IntPtr.Zero)
-                NDIlib.recv_destroy(_recvInstancePtr);
+            try
+            {
+                // Tally is cleared while the handle is still valid, before it is destroyed further
+                // down.
+                SetTallyIndicators(false, false);
+                if (_receiveThread != null)
+                {
+                    _exitThread = true;
+                    // When called from the receive thread itself, through HandleReceiveError, joining
+                    // would deadlock, so the thread is left to return on its own.
+                    if (!ReferenceEquals(Thread.CurrentThread, _receiveThread))
+                        _receiveThread.Join();
+                }
+                _receiveThread = null;
+                _exitThread = false;
 
-            _recvInstancePtr = IntPtr.Zero;
-            IsConnected = false;
-            IsPtz = false;
-            IsRecordingSupported = false;
-            WebControlUrl = string.Empty;
-            ConnectedSourceName = string.Empty;
+                if (_recvInstancePtr != IntPtr.Zero)
+                    NDIlib.recv_destroy(_recvInstancePtr);
+
+                _recvInstancePtr = IntPtr.Zero;
+                IsConnected = false;
+                IsPtz = false;
+                IsRecordingSupported = false;
+                WebControlUrl = string.Empty;
+                ConnectedSourceName = string.Empty;
+            }
+            finally
+            {
+                Monitor.Exit(_connectionLock);
+            }
         }
 
         private void SetTallyIndicators(bool onProgram, bool onPreview)
@@ -659,25 +686,35 @@ namespace AudioVideo.IO.NDI
                 // This waits on a pool thread, so the receive thread that failed is free to exit.
                 Thread.Sleep(delayMs);
 
-                if (!IsStarted || string.IsNullOrWhiteSpace(Settings?.SourceName))
+                lock (_connectionLock)
                 {
+                    if (!IsStarted || string.IsNullOrWhiteSpace(Settings?.SourceName))
+                    {
+                        Interlocked.Exchange(ref _reconnectScheduled, 0);
+                        return;
+                    }
+
+                    // The count includes failed attempts, not only successful ones.
+                    ReconnectCount++;
+                    // The flag is cleared before Connect so that a failed attempt can schedule the
+                    // next one below.
                     Interlocked.Exchange(ref _reconnectScheduled, 0);
-                    return;
-                }
+                    try
+                    {
+                        Connect();
+                    }
+                    catch (Exception ex)
+                    {
+                        LastError = ex.Message;
+                    }
 
-                // The count includes failed attempts, not only successful ones.
-                ReconnectCount++;
-                // The flag is cleared before Connect so that a failed attempt can schedule the
-                // next one below.
-                Interlocked.Exchange(ref _reconnectScheduled, 0);
-                Connect();
-
-                if (!IsConnected && IsStarted && !string.IsNullOrWhiteSpace(Settings?.SourceName))
-                {
-                    // With the defaults, the delays grow 500, 1000, 2000, 4000, then stay at 5000
-                    // ms. A success resets them to the initial value.
-                    IncreaseReconnectDelay();
-                    ScheduleReconnect();
+                    if (!IsConnected && IsStarted && !string.IsNullOrWhiteSpace(Settings?.SourceName))
+                    {
+                        // With the defaults, the delays grow 500, 1000, 2000, 4000, then stay at 5000
+                        // ms. A success resets them to the initial value.
+                        IncreaseReconnectDelay();
+                        ScheduleReconnect();
+                    }
                 }
             });
         }
