@@ -393,7 +393,14 @@ public sealed class NdiVideoFrameHub : IDisposable
 
 		protected void SignalWorker()
 		{
-			_frameAvailable.Set();
+			try
+			{
+				_frameAvailable.Set();
+			}
+			catch (ObjectDisposedException)
+			{
+				// The registration was disposed concurrently; there is no worker left to wake.
+			}
 		}
 
 		protected override void DisposeCore()
@@ -464,6 +471,13 @@ public sealed class NdiVideoFrameHub : IDisposable
 			// Swapping in the new lease and disposing the old one keeps at most one pending frame,
 			// dropping the stale one.
 			Interlocked.Exchange(ref _latestFrameLease, lease)?.Dispose();
+
+			if (IsDisposed)
+			{
+				Interlocked.Exchange(ref _latestFrameLease, null)?.Dispose();
+				return;
+			}
+
 			SignalWorker();
 		}
 
@@ -484,6 +498,7 @@ public sealed class NdiVideoFrameHub : IDisposable
 	{
 		private readonly int _capacity;
 		private readonly BlockingCollection<VideoFrameContent.VideoFrameContentLease> _queue = new();
+		private readonly object _queueLock = new();
 
 		public QueuedConsumerRegistration(NdiVideoFrameHub hub, INdiVideoFrameConsumer consumer, int capacity) : base(hub, consumer)
 		{
@@ -499,25 +514,34 @@ public sealed class NdiVideoFrameHub : IDisposable
 
 			VideoFrameContent.VideoFrameContentLease lease = frame.Retain();
 
-			if (IsDisposed)
+			lock (_queueLock)
 			{
-				lease.Dispose();
-				return;
+				if (IsDisposed)
+				{
+					lease.Dispose();
+					return;
+				}
+
+				// Drops the oldest pending frames until there is room. For example, with capacity 2
+				// and two queued, one frame is dropped before the new one is added.
+				while (_queue.Count >= _capacity && _queue.TryTake(out VideoFrameContent.VideoFrameContentLease? overwritten))
+				{
+					overwritten.Dispose();
+				}
+
+				_queue.Add(lease);
 			}
 
-			// Drops the oldest pending frames until there is room. For example, with capacity 2
-			// and two queued, one frame is dropped before the new one is added.
-			while (_queue.Count >= _capacity && _queue.TryTake(out VideoFrameContent.VideoFrameContentLease? overwritten))
-			{
-				overwritten.Dispose();
-			}
-
-			_queue.Add(lease);
 			SignalWorker();
 		}
 
 		protected override VideoFrameContent.VideoFrameContentLease? TakeFrame()
 		{
+			if (IsDisposed)
+			{
+				return null;
+			}
+
 			return _queue.TryTake(out VideoFrameContent.VideoFrameContentLease? lease) ? lease : null;
 		}
 
@@ -525,12 +549,15 @@ public sealed class NdiVideoFrameHub : IDisposable
 		{
 			base.DisposeCore();
 
-			while (_queue.TryTake(out VideoFrameContent.VideoFrameContentLease? lease))
+			lock (_queueLock)
 			{
-				lease.Dispose();
-			}
+				while (_queue.TryTake(out VideoFrameContent.VideoFrameContentLease? lease))
+				{
+					lease.Dispose();
+				}
 
-			_queue.Dispose();
+				_queue.Dispose();
+			}
 		}
 	}
 }
