@@ -26,9 +26,11 @@ namespace norririo.resources.Controls
             {
                 if ( !val )
                 {
-                    // Source is rebuilt from its URI string. Gray32Float has no alpha, so the
+                    // Source is used as the colour bitmap. Gray32Float has no alpha, so the
                     // colour bitmap used as OpacityMask keeps the transparent areas transparent.
-                    BitmapImage src = new BitmapImage( new Uri( imgObj.Source.ToString() ) );
+                    BitmapSource src = imgObj.Source as BitmapSource;
+                    if ( src == null )
+                        return;
                     FormatConvertedBitmap bitMap = new FormatConvertedBitmap();
                     bitMap.BeginInit();
                     bitMap.Source = src;
@@ -39,9 +41,11 @@ namespace norririo.resources.Controls
                 }
                 else
                 {
-                    // Re-enabling expects Source to still be the converted bitmap set above and
-                    // takes its colour source back.
-                    imgObj.Source = ( ( FormatConvertedBitmap )imgObj.Source ).Source;
+                    // Re-enabling takes the colour source back when Source is still the
+                    // converted bitmap set above.
+                    FormatConvertedBitmap converted = imgObj.Source as FormatConvertedBitmap;
+                    if ( converted != null )
+                        imgObj.Source = converted.Source;
                     imgObj.OpacityMask = null;
                 }
             }
