@@ -213,6 +213,9 @@ namespace norririo.resources.Controls.MultiSelectGrid
             // grid. Intersections and the selected lists keep their previous values.
             if (Rows == null || Columns == null)
             {
+                gd_Columns.EndInit();
+                gd_Rows.EndInit();
+                gd_ParameterGrid.EndInit();
                 return;
             }
 
@@ -361,7 +364,7 @@ namespace norririo.resources.Controls.MultiSelectGrid
                 }
                 else if (SelectedColumns.Count == 0 && SelectedRows.Count > 0)
                 {
-                    if (SelectedRows.Any(e => e == x.RowObject))
+                    if (SelectedRows.Contains(x.RowObject))
                     {
                         b.Background = IntersectedBrush;
                         inters.Add(x);
@@ -370,12 +373,12 @@ namespace norririo.resources.Controls.MultiSelectGrid
                 }
                 else if (SelectedColumns.Count > 0 && SelectedRows.Count > 0)
                 {
-                    if (SelectedRows.Any(e => e == x.RowObject) && SelectedColumns.Contains(x.ColumnObject))
+                    if (SelectedRows.Contains(x.RowObject) && SelectedColumns.Contains(x.ColumnObject))
                     {
                         b.Background = IntersectedBrush;
                         inters.Add(x);
                     }
-                    else if (SelectedRows.Any(e => e == x.RowObject) || SelectedColumns.Contains(x.ColumnObject))
+                    else if (SelectedRows.Contains(x.RowObject) || SelectedColumns.Contains(x.ColumnObject))
                     {
                         b.Background = MarkedBrush;
                     }
