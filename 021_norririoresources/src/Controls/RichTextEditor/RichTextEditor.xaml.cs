@@ -158,7 +158,7 @@ namespace norririo.resources.Controls.RichTextEditor
       private void btnStrikeout_Click(object sender, RoutedEventArgs e)
       {
          TextRange selectedText = new TextRange(RichTextControl.Selection.Start, RichTextControl.Selection.End);
-         var currentValue = (TextDecorationCollection)RichTextControl.Selection.GetPropertyValue(Inline.TextDecorationsProperty);
+         var currentValue = RichTextControl.Selection.GetPropertyValue(Inline.TextDecorationsProperty) as TextDecorationCollection;
          TextDecorationCollection newValue;
          if (currentValue == null || !currentValue.Equals(TextDecorations.Strikethrough))
             newValue = TextDecorations.Strikethrough;
@@ -216,13 +216,13 @@ namespace norririo.resources.Controls.RichTextEditor
 
       private void btnSubscript_Click(object sender, RoutedEventArgs e)
       {
-         BaselineAlignment tmp = ((BaselineAlignment)RichTextControl.Selection.GetPropertyValue(Inline.BaselineAlignmentProperty)) == BaselineAlignment.Subscript ? BaselineAlignment.Baseline : BaselineAlignment.Subscript;
+         BaselineAlignment tmp = (RichTextControl.Selection.GetPropertyValue(Inline.BaselineAlignmentProperty) as BaselineAlignment?) == BaselineAlignment.Subscript ? BaselineAlignment.Baseline : BaselineAlignment.Subscript;
          RichTextControl.Selection.ApplyPropertyValue(Inline.BaselineAlignmentProperty, tmp);
       }
 
       private void btnSuperscript_Click(object sender, RoutedEventArgs e)
       {
-         BaselineAlignment tmp = ((BaselineAlignment)RichTextControl.Selection.GetPropertyValue(Inline.BaselineAlignmentProperty)) == BaselineAlignment.Superscript ? BaselineAlignment.Baseline : BaselineAlignment.Superscript;
+         BaselineAlignment tmp = (RichTextControl.Selection.GetPropertyValue(Inline.BaselineAlignmentProperty) as BaselineAlignment?) == BaselineAlignment.Superscript ? BaselineAlignment.Baseline : BaselineAlignment.Superscript;
          RichTextControl.Selection.ApplyPropertyValue(Inline.BaselineAlignmentProperty, tmp);
       }
 
@@ -250,7 +250,7 @@ namespace norririo.resources.Controls.RichTextEditor
             return;
 
          //Strip away all but float digits.
-         value = Regex.Replace(value.Trim(), @"[^0-9,]", "");
+         value = Regex.Replace(value.Trim(), @"[^0-9,.]", "");
 
          //Truncate to six characters.
          if (value.Length > 6)
@@ -327,12 +327,12 @@ namespace norririo.resources.Controls.RichTextEditor
          else
             btnItalic.IsChecked = false;
 
-         if ((TextDecorationCollection)selectedText.GetPropertyValue(Inline.TextDecorationsProperty) == TextDecorations.Underline)
+         if ((selectedText.GetPropertyValue(Inline.TextDecorationsProperty) as TextDecorationCollection) == TextDecorations.Underline)
             btnUnderline.IsChecked = true;
          else
             btnUnderline.IsChecked = false;
 
-         if ((TextDecorationCollection)selectedText.GetPropertyValue(Inline.TextDecorationsProperty) == TextDecorations.Strikethrough)
+         if ((selectedText.GetPropertyValue(Inline.TextDecorationsProperty) as TextDecorationCollection) == TextDecorations.Strikethrough)
             btnStrikeout.IsChecked = true;
          else
             btnStrikeout.IsChecked = false;
@@ -423,7 +423,8 @@ namespace norririo.resources.Controls.RichTextEditor
 
          TextRange selectedText = new TextRange(RichTextControl.Selection.Start, RichTextControl.Selection.End);
          selectedText.ApplyPropertyValue(TextElement.FontFamilyProperty, selectedFontFamily);
-         selectedText.ApplyPropertyValue(TextElement.FontSizeProperty, selectedFontHeight);
+         if (!string.IsNullOrWhiteSpace(selectedFontHeight))
+            selectedText.ApplyPropertyValue(TextElement.FontSizeProperty, selectedFontHeight);
       }
 
       /// <summary>
@@ -472,7 +473,7 @@ namespace norririo.resources.Controls.RichTextEditor
          int ln = 1;
          int p;
 
-         while (curCaret.CompareTo(lineStart) >= 0)
+         while (curCaret.CompareTo(lineStart) > 0)
          {
             lineStart = lineStart.GetLineStartPosition(1, out p);
             if (p == 0)
