@@ -58,7 +58,7 @@ namespace norririo.resources.Controls
             // Null, empty or missing paths fail File.Exists and fall back to the bundled file
             // icon, so each change leaves an image set.
             if ( System.IO.File.Exists( self.ImagePath ) )
-                self.ImageSource = new BitmapImage( new Uri( self.ImagePath ) );
+                self.ImageSource = new BitmapImage( new Uri( System.IO.Path.GetFullPath( self.ImagePath ) ) );
             else
                 self.ImageSource = new BitmapImage(
                     new Uri( "pack://application:,,,/norririo.resources;component/Resources/32/light/file.png" ) );
