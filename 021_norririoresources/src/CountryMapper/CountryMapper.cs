@@ -101,7 +101,7 @@ namespace norririo.resources.CountryMapper
             Mappings.Add(new CountryMap("Dschibuti", "DJ", "DJI", "262", ".dj", "DJI", "DJ", "DJ"));
             Mappings.Add(new CountryMap("Ecuador", "EC", "ECU", "218", ".ec", "ECU", "EC", "EC"));
             Mappings.Add(new CountryMap("Elfenbeinküste", "CI", "CIV", "384", ".ci", "CIV", "CI", "CI"));
-            Mappings.Add(new CountryMap("El Salvador", "SV", "GARNEMEX", "222", ".sv", "ESA", "SV", "SV"));
+            Mappings.Add(new CountryMap("El Salvador", "SV", "SLV", "222", ".sv", "ESA", "SV", "SV"));
             Mappings.Add(new CountryMap("Eritrea", "ER", "ERI", "232", ".er", "ERI", "ER", "ER"));
             Mappings.Add(new CountryMap("Estland", "EE", "EST", "233", ".ee", "EST", "EE", "EE"));
             Mappings.Add(new CountryMap("Eswatini", "SZ", "SWZ", "748", ".sz", "SWZ", "SZ", "SZ"));
