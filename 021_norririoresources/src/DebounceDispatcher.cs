@@ -121,14 +121,14 @@ namespace norririo.resources
 				interval -= (int)now.Subtract(timerStarted).TotalMilliseconds;
 			}
 
-			timer = new DispatcherTimer(TimeSpan.FromMilliseconds(interval), priority, (s, e) =>
+			timer = new DispatcherTimer(TimeSpan.FromMilliseconds(interval), priority, async (s, e) =>
 			{
 				if (timer == null)
 				{ return; }
 
 				timer?.Stop();
 				timer = null;
-				action.Invoke(param).RunSynchronously();
+				await action.Invoke(param);
 			}, disp);
 			timer.Start();
 			timerStarted = now;
