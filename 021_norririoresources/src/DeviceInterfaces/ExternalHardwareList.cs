@@ -22,9 +22,12 @@ namespace norririo.resources.DeviceInterfaces
 
         public void ReadXml(XmlReader reader)
         {
-            // A self-closed Devices element holds no devices, so there is nothing to read.
+            // A self-closed Devices element holds no devices, so only the element itself is consumed.
             if (reader.Name == "Devices" && reader.IsEmptyElement)
+            {
+                reader.Read();
                 return;
+            }
 
             reader.ReadStartElement("Devices");
 
