@@ -327,8 +327,8 @@ namespace norririo.resources
 				}
 				else // NonNullable Section
 				{
-					// For non-nullable T only enum lookups and Convert.ChangeType are tried. For
-					// example, a stored long 3 read as int gives 3.
+					// For non-nullable T only enum lookups, the Guid converter and Convert.ChangeType
+					// are tried. For example, a stored long 3 read as int gives 3.
 					var tType = typeof(T);
 
 					if (tType.IsEnum)
@@ -356,6 +356,9 @@ namespace norririo.resources
 						}
 
 					}
+
+					if (tType == typeof(Guid))
+						return (T)TypeDescriptor.GetConverter(tType).ConvertFrom(result);
 
 					var convertedValue = Convert.ChangeType(result, typeof(T));
 					if (convertedValue != null)
