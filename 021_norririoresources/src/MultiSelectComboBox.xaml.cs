@@ -113,8 +113,7 @@ namespace norririo.resources
             {
             }
 
-            // Rebuilt nodes all start unselected. The selection is not reapplied from
-            // SelectedItems here.
+            // Rebuilt nodes take their selection from the current SelectedItems.
             obj.DisplayInControl();
         }
 
@@ -309,6 +308,19 @@ namespace norririo.resources
                 {
                     var node = new Node(obj);
                     _nodeList.Add(node);
+                }
+
+                if (SelectedItems != null)
+                {
+                    foreach (var si in SelectedItems.Cast<object>())
+                    {
+                        var match = _nodeList.FirstOrDefault(i => Equals(i.Data, si));
+
+                        if (match != null)
+                        {
+                            match.IsSelected = true;
+                        }
+                    }
                 }
             }
 
