@@ -50,6 +50,10 @@ namespace norririo.resources
                 {
                     dvPreview.Orientation = PageOrientation.Landscape;
                 }
+                else
+                {
+                    dvPreview.Orientation = PageOrientation.Portrait;
+                }
                 // The PDF button is enabled only while a document is set, so Clear disables it.
                 butPDF.IsEnabled = _document != null;
             }
