@@ -2162,7 +2162,7 @@ namespace norririo.timingclient
                     &&
                     App.BrokerClient.DegradedMode == false)
                 {
-                    await App.SendDataAsync(docContent.CurrentHeatGroup.GetDataForNetwork(true)).ConfigureAwait(false);
+                    await App.SendDataAsync(docContent.CurrentHeatGroup.GetDataForNetwork(true));
                 }
                 docContent.CurrentHeatGroup = null;
             }
