@@ -90,16 +90,24 @@ namespace Dradetra.ExternalCommunication.LanvitorDvd
 
         public async Task<Guid?> UploadFileAndDeletePrevious(string filecontent, string filename, DvdFileType filetype, string eventId)
         {
-            // Deletion runs before the upload, so if the upload then fails the event is left
-            // without any file of this name and type.
-            await DeleteAllFilesFromTypeAndFilename(filename, filetype, eventId, null);
-            return await UploadFile(filecontent, filename, filetype, eventId);
+            // Previous files are listed before the upload and deleted only once the upload has
+            // returned a guid, so a failed upload leaves them in place.
+            var previous = (await ListFiles(eventId)).Where(af => af.type == filetype.ToDvdName() && af.name == filename && af.system == _options.DradetraSystem).ToList();
+            var uploaded = await UploadFile(filecontent, filename, filetype, eventId);
+            if (uploaded.HasValue)
+                foreach (var f in previous)
+                    await DeleteFile(eventId, f.guid);
+            return uploaded;
         }
 
         public async Task<Guid?> UploadFileAndDeletePrevious(Stream filestream, string filename, DvdFileType filetype, string eventId)
         {
-            await DeleteAllFilesFromTypeAndFilename(filename, filetype, eventId, null);
-            return await UploadFile(filestream, filename, filetype, eventId);
+            var previous = (await ListFiles(eventId)).Where(af => af.type == filetype.ToDvdName() && af.name == filename && af.system == _options.DradetraSystem).ToList();
+            var uploaded = await UploadFile(filestream, filename, filetype, eventId);
+            if (uploaded.HasValue)
+                foreach (var f in previous)
+                    await DeleteFile(eventId, f.guid);
+            return uploaded;
         }
 
         /// <summary>

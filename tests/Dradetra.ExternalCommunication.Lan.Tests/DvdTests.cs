@@ -35,12 +35,24 @@ namespace Dradetra.ExternalCommunication.Lan.Tests
                 var guid = await dvd.UploadFileAndDeletePrevious("<r/>", DvdCommunicator.XML_RESULT, DvdFileType.XML, "E7");
 
                 Assert.Equal(newGuid, guid);
-                Assert.Equal(new[] { "GET /results/E7?Format=format2023", "DELETE /results/E7/a1", "POST /results/E7" },
+                Assert.Equal(new[] { "GET /results/E7?Format=format2023", "POST /results/E7", "DELETE /results/E7/a1" },
                     s.Requests.Select(r => r.Method + " " + r.Path));
                 Assert.All(s.Requests, r => Assert.Equal("tok", r.Token));
-                var upload = s.Requests[2].Body;
+                var upload = s.Requests[1].Body;
                 Assert.Contains("Ergebnisliste.xml", upload);
                 Assert.Contains("<r/>", upload);
+            }
+        }
+
+        [Fact]
+        public async Task RejectedUploadKeepsThePreviousFile()
+        {
+            const string listing = "[{\"guid\":\"a1\",\"type\":\"XML\",\"name\":\"Ergebnisliste\",\"system\":\"DRADETRA\"}]";
+            using (var s = new LoopbackServer((m, p) => m == "GET" ? (200, listing) : m == "POST" ? (500, "rejected") : (200, "")))
+            {
+                var dvd = new DvdCommunicator(new HttpClient(), Options(s));
+                Assert.Null(await dvd.UploadFileAndDeletePrevious("<r/>", DvdCommunicator.XML_RESULT, DvdFileType.XML, "E7"));
+                Assert.DoesNotContain(s.Requests, r => r.Method == "DELETE");
             }
         }
 
