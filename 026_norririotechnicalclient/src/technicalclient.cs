@@ -1261,8 +1261,9 @@ namespace norririo.technicalclient
             // to that entry.
             if (CurrentResult.Entry.Round.Event.Type == EventType.Multi)
                 CurrentResult.Entry.HeatGroup.SetNextEntry();
-            CurrentResult = CurrentResult.Entry.HeatGroup.CurrentResult;
-            NextResult = CurrentResult.Entry.HeatGroup.NextResult;
+            var heatGroup = CurrentResult.Entry.HeatGroup;
+            CurrentResult = heatGroup.CurrentResult;
+            NextResult = heatGroup.NextResult;
             btn_SetCurrentAthlete.Focus();
         }
 
