@@ -91,9 +91,8 @@ namespace Statistica.Converter
             // When no point tables are loaded, the selection converts back to null.
             if (StaticJsonStore.JPointtables == null || StaticJsonStore.JPointtables.Values == null || StaticJsonStore.JPointtables.Values.Count == 0)
                 return null;
-            // The id is compared as a boxed object with ==, which checks reference identity, not
-            // the number.
-            return StaticJsonStore.JPointtables.Values.FirstOrDefault(jp => (object)jp.id == value);
+            // The id is compared by value with object.Equals, not by reference identity.
+            return StaticJsonStore.JPointtables.Values.FirstOrDefault(jp => object.Equals(jp.id, value));
         }
     }
 
