@@ -27,7 +27,7 @@ namespace Statistica.Converter
                 // entry instead of an empty selection.
                 if (pm == null)
                     return "Keine";
-                return pm;
+                return pm.Marking;
 
             }
             catch (Exception)
