@@ -340,7 +340,7 @@ namespace norririo.competition
 					}
 				}
 			}
-			return 0.0;
+			return sortedPoints.Count > 0 ? sortedPoints[sortedPoints.Count - 1].intPoints : 0.0;
 		}
 
 		/// <summary>

@@ -606,7 +606,7 @@ namespace Statistica.Datamodel
                     }
                 }
             }
-            return 0;
+            return l.Count > 0 ? l[l.Count - 1].intPoints : 0;
         }
 
         /// <summary>
