@@ -74,7 +74,7 @@ namespace Statistica.Printing
                 // anything is placed while less than the available height is free.
                 double needed = performances.Count() * LineHeight;
                 // Starting is refused when fewer than 4 rows (15.2) are left.
-                if ((floatheight < needed && floatheight < availableHeight) || floatheight < 4 * LineHeight)
+                if (idx == 0 && ((floatheight < needed && floatheight < availableHeight) || floatheight < 4 * LineHeight))
                 {
                     RemoveLastHeader = true;
                     return ret;
