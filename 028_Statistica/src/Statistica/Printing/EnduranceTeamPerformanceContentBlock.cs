@@ -59,6 +59,7 @@ namespace Statistica.Printing
         public override RenderArea getContentWithHeight(double height, double availableHeight)
         {
             double heightNeeded = 0;
+            RemoveLastHeader = false;
             RenderArea ret = new RenderArea();
 
             if (performances.Count == 0)
@@ -86,13 +87,12 @@ namespace Statistica.Printing
             for (int i = lastindex; i < performances.Count; i++)
             {
                 double floatheight = height - heightNeeded;
-                // The check uses the whole list, not only the remaining entries, so with 10 teams
-                // at 8 per line it wants 80 before starting while less than the available height
-                // is free.
-                double needed = performances.Count() * LineHeight;
+                // The check uses only the remaining entries, so with 10 teams left at 8 per line it
+                // wants 80 before starting while less than the available height is free.
+                double needed = (performances.Count - i) * LineHeight;
                 // A block is never started with room for fewer than 4 lines (32 at LineHeight 8);
                 // the caller is told to drop the header it already placed.
-                if ((floatheight < needed && floatheight < availableHeight) || floatheight < 4 * LineHeight)
+                if (idx == 0 && ((floatheight < needed && floatheight < availableHeight) || floatheight < 4 * LineHeight))
                 {
                     RemoveLastHeader = true;
                     return ret;
