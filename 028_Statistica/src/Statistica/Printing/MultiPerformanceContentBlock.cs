@@ -67,7 +67,7 @@ namespace Statistica.Printing
                 double floatheight = height - heightNeeded;
                 // Unlike the other blocks, the need is based on the remaining entries only.
                 double needed = Height();
-                if ((floatheight < needed && floatheight < availableHeight) || floatheight < 4 * LineHeight)
+                if (idx == 0 && ((floatheight < needed && floatheight < availableHeight) || floatheight < 4 * LineHeight))
                 {
                     RemoveLastHeader = true;
                     // If nothing fits, an empty area is returned instead of a table with no rows.

@@ -62,8 +62,8 @@ namespace Statistica.Printing
             for (int i = lastindex; i < performances.Count; i++)
             {
                 double floatheight = height - heightNeeded;
-                double needed = performances.Count() * LineHeight;
-                if ((floatheight < needed && floatheight < availableHeight) || floatheight < 4 * LineHeight)
+                double needed = (performances.Count - i) * LineHeight;
+                if (idx == 0 && ((floatheight < needed && floatheight < availableHeight) || floatheight < 4 * LineHeight))
                 {
                     RemoveLastHeader = true;
                     if (idx == 0)
