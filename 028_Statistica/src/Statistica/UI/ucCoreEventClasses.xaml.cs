@@ -160,8 +160,8 @@ namespace Statistica.UI
 			}
 			else
 			{
-				// A cell that never had a link holds an array here, and this cast throws.
-				EventsClasses pEvCl = (EventsClasses)cb.DataContext;
+				// A cell that never had a link holds an array here and has nothing to disable.
+				EventsClasses pEvCl = cb.DataContext as EventsClasses;
 				if(pEvCl != null)
 				{
 					pEvCl.Disabled = true;
