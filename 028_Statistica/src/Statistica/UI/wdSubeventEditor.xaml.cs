@@ -145,6 +145,10 @@ namespace Statistica.UI
                 // item), so it is clamped. With 3 items and index 3, the move goes to index 2.
                 int oldIndex = SelectedEvents.IndexOf(e);
                 int newIndex = dropInfo.InsertIndex;
+                if (newIndex > oldIndex)
+                {
+                    newIndex--;
+                }
                 if (newIndex >= SelectedEvents.Count)
                 {
                     newIndex = SelectedEvents.Count - 1;
