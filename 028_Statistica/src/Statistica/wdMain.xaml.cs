@@ -367,8 +367,8 @@ namespace Statistica
                                     foreach (var p in ps)
                                     {
                                         // Rows without a value or without a club are left out. The
-                                        // CSV export checks only the value, so it expects every
-                                        // row with a value to also have a club.
+                                        // CSV export checks only the value and leaves the club
+                                        // empty when none is set.
                                         if (p.Value.HasValue && p.Club != null)
                                         {
                                             sb.Append("<tr>");
@@ -607,7 +607,7 @@ namespace Statistica
                                         }
 
                                         sb.Append(";");
-                                        sb.Append(p.Club.Name);
+                                        sb.Append(p.Club?.Name);
                                         sb.Append(";");
                                         sb.Append(p.Day);
                                         sb.Append(";");
@@ -751,9 +751,8 @@ namespace Statistica
                 MessageBoxResult.Yes)
             {
                 ret.Add("*** Tote Einträge (Fehlender Athlet) werden gesucht ***");
-                // Performances is indexed while items are removed from it, so after a removal the
-                // next element shifts into slot i and is skipped on this pass; running the step
-                // again picks up what it missed.
+                // Performances is indexed while items are removed from it, so after a removal i is
+                // stepped back to check the element that shifts into slot i.
                 for (int i = 0; i < _app.CurrentPerformancelist.Performances.Count; i++)
                 {
                     var p = _app.CurrentPerformancelist.Performances[i];
@@ -767,12 +766,14 @@ namespace Statistica
                         p.EventsClasses?.Performances.Remove(p);
                         p.Section?.Performances.Remove(p);
                         p.DeleteNavigations();
+                        i--;
                     }else if (p.EventsClasses.Event.IsAthleteEvent && p.Competitor == null)
                     {
                         ret.Add("Kein Athlet: " + p.ToString());
                         _app.CurrentPerformancelist.Performances.Remove(p);
                         p.Section.Performances.Remove(p);
                         p.DeleteNavigations();
+                        i--;
                     }
                 }
             }
