@@ -108,7 +108,7 @@ namespace norririo.competition.Athletex
             setStatus?.Invoke("Importing Relays for Club " + name, 20);
             // Relays with the same name are ordered by descending entry count, so the relay with
             // the most entries is imported first.
-            foreach (AthletexRelay ar in (this.RELAYS ?? new List<AthletexRelay>()).OrderBy(r => r.lastname).ThenByDescending(r => r.ENTRIES.Count).ToList())
+            foreach (AthletexRelay ar in (this.RELAYS ?? new List<AthletexRelay>()).OrderBy(r => r.lastname).ThenByDescending(r => r.ENTRIES?.Count ?? 0).ToList())
             {
                 ar.getEntity(comp, c, setStatus);
             }

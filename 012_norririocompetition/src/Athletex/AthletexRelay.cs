@@ -93,8 +93,8 @@ namespace norririo.competition.Athletex
             // Navigation is updated before entries are imported, so they can reach the team
             // through its links.
             comp.UpdateNavigation();
-            // ENTRIES must be present; a null list throws here.
-            foreach (var en in ENTRIES)
+            // ENTRIES may be absent; a null list imports no entries.
+            foreach (var en in ENTRIES ?? new List<AthletexEntry>())
             {
                 en.getEntity(competition, comp, setStatus);
             }
