@@ -1,5 +1,5 @@
 // Stand-in for AsyncClientServerLib (not served): BasicMessage, BasicSocketServer and
-// BasicSocketClient as 017's NorririoServer/NorririoClient call them, on the SocketServerLib stand-in.
+// BasicSocketClient as norririo.asynccomm's NorririoServer/NorririoClient call them, on the SocketServerLib stand-in.
 using System;
 using System.Net;
 using System.Net.Sockets;

@@ -1,5 +1,5 @@
 // Stand-in for DirectShowLib (not served): DsDevice.GetDevicesOfCat and FilterCategory.VideoInputDevice, as
-// 012 Controls/Webcam calls them. There is no DirectShow here: the video input devices are the system's
+// norririo.competition Controls/Webcam calls them. There is no DirectShow here: the video input devices are the system's
 // video4linux devices (/sys/class/video4linux/videoN), listed in index order; elsewhere the list is empty.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for DisplayBoard.Communication.Definitions of the display-board packet library:
-// the marker that ends every XML packet on the TCP stream (011 frames packets with it).
+// the marker that ends every XML packet on the TCP stream (DisplayBoard.Client frames packets with it).
 namespace DisplayBoard.Communication
 {
     public static class Definitions

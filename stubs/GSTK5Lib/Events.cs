@@ -1,5 +1,5 @@
 // Stand-in for the event delegates of the COM type library GSTK5Lib (IGSCmdEvents); same names
-// and signatures as the embedded copies in 004 src/GSTK5Lib.
+// and signatures as the embedded copies in BRARETEC.WelleNo src/GSTK5Lib.
 using System.Runtime.InteropServices;
 
 namespace GSTK5Lib

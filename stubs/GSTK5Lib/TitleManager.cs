@@ -1,6 +1,6 @@
 // Stand-in for GSTK5Lib.TitleManager of the COM graphics-server toolkit. The toolkit (and the
 // render server it commands) is a host program that does not exist here: this plain stand-in
-// keeps one client and creates titles on it, so the code of 004 runs; nothing is rendered.
+// keeps one client and creates titles on it, so the code of BRARETEC.WelleNo runs; nothing is rendered.
 namespace GSTK5Lib
 {
     public class TitleManager

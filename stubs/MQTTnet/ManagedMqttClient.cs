@@ -1,7 +1,7 @@
 // Stand-in for MQTTnet 4's managed client (MQTTnet.Extensions.ManagedClient), which the served
 // MQTTnet 5 (net8.0+) cannot provide on net48. A small MQTT 3.1.1 client over TCP: CONNECT,
 // SUBSCRIBE, PUBLISH at QoS 0, PINGREQ keep-alive; it reconnects by itself, re-subscribes and
-// sends publishes queued while it was offline. Written for the calls of 017's broker classes.
+// sends publishes queued while it was offline. Written for the calls of norririo.asynccomm's broker classes.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for OpenCvSharp4.Extensions (not served): BitmapConverter.ToBitmap, which 012 Controls/Webcam
+// Stand-in for OpenCvSharp4.Extensions (not served): BitmapConverter.ToBitmap, which norririo.competition Controls/Webcam
 // calls on each captured frame. Copies an 8-bit Mat of 1, 3 or 4 channels (grey, BGR, BGRA) into a Bitmap.
 using System;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // Stand-in for SocketServerLib (not served): the message base, the TCP client handler and the
-// server base that 017's NorririoServer/NorririoClient use. Written from those callers.
+// server base that norririo.asynccomm's NorririoServer/NorririoClient use. Written from those callers.
 // Wire format of one message: [int32 length of the rest][16 bytes client GUID][36 ASCII chars message UID][body].
 using System;
 using System.Collections.Generic;

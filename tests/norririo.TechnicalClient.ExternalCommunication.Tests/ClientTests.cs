@@ -37,7 +37,7 @@ namespace ExternalCommunicationTests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
 
-            // The technical client's side, built the way it builds its server: 027's framing,
+            // The technical client's side, built the way it builds its server: norririo.TechnicalClient.ExternalCommunication's framing,
             // serialisation and MessageHelper.
             var decoded = new List<object>();
             var server = new TcpServer(new TcpServerSettings

@@ -1,5 +1,5 @@
 // Stand-in for ComponentOne C1.C1Preview (not served): Unit, UnitTypeEnum, LengthBase, Offsets, LineDef,
-// written from the calls of the printing code (009 Printing/OrisPrints, 021, 028).
+// written from the calls of the printing code (norririo Printing/OrisPrints, norririo.resources, Statistica).
 using System;
 using System.Globalization;
 using System.Windows.Media;

@@ -1,5 +1,5 @@
 // Stand-in for ComponentOne C1.WPF.DataGrid (not served): C1DataGrid, built on WPF's DataGrid, with the
-// CurrentCell.Value the converters of 009 read.
+// CurrentCell.Value the converters of norririo read.
 using System.Windows.Controls;
 
 namespace C1.WPF.DataGrid

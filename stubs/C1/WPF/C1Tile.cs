@@ -1,5 +1,5 @@
 // Stand-in for ComponentOne C1.WPF.Tile (not served): C1Tile, a content control whose content animation
-// a subclass can override (021 NorririoTile turns it off).
+// a subclass can override (norririo.resources NorririoTile turns it off).
 using System.Windows.Controls;
 
 namespace C1.WPF.Tile
