@@ -59,7 +59,7 @@ namespace Dradetra.Athletics.Enums
         Can,
         Dns,
         Dsq,
-        // seeding states that 012 Competitor.RelaySeeding/RelaySeedingTooltip look for
+        // seeding states that norririo.competition's Competitor.RelaySeeding/RelaySeedingTooltip look for
         NETRaceSeeding,
         NETTimeSeeding
     }
@@ -179,11 +179,11 @@ namespace Dradetra.Athletics.Enums
         /// </summary>
         SelleLix_EXR = 18,
         /// <summary>
-        /// Event id on the result sharing portal (009 ResultQRContentBlock prints its link as QR code).
+        /// Event id on the result sharing portal (norririo's ResultQRContentBlock prints its link as QR code).
         /// </summary>
         NORRIRIO_SHARE = 19,
         /// <summary>
-        /// Competitions with this id get their extra names ensured before broker clients connect (009 ucBrokerserver).
+        /// Competitions with this id get their extra names ensured before broker clients connect (norririo's ucBrokerserver).
         /// </summary>
         AW = 20,
     }
@@ -270,7 +270,7 @@ namespace Dradetra.Athletics.Enums
         , Other,
 
         PAR,//Paralympics
-        AreaCalc // continental by World Athletics areas, NACAC and CONSUDATLE counted as one (012 TrackingRecordItem)
+        AreaCalc // continental by World Athletics areas, NACAC and CONSUDATLE counted as one (norririo.competition's TrackingRecordItem)
     }
 
     public enum Regulations

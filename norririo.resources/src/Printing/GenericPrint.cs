@@ -1,7 +1,7 @@
 namespace norririo.resources.Printing
 {
     /// <summary>
-    /// The print layer's static copy of program settings; 009's Settings.MaximumRbc keeps
+    /// The print layer's static copy of program settings; norririo's Settings.MaximumRbc keeps
     /// RBCMaximum in step.
     /// </summary>
     public static class GenericPrint
