@@ -9,30 +9,30 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX
         public static List<AlabusEventMapping> eventcodeMap;
         static AlabusEventMappingTable()
         {
-            int wind0 = 838;
-            int wind1 = 762;
-            int wind2 = 1067;
-            int wind3 = 991;
-            int wind4 = 914;
-            int wind5 = 686;
-            int wind6 = 200;
-            int wind7 = 80;
-            int wind8 = 2000;
-            int wind9 = 1750;
-            int wind10 = 1500;
-            int wind11 = 1000;
-            int wind12 = 750;
-            int wind13 = 7260;
-            int wind14 = 6000;
-            int wind15 = 5000;
-            int wind16 = 4000;
-            int wind17 = 3000;
-            int wind18 = 2500;
-            int wind19 = 800;
-            int wind20 = 700;
-            int wind21 = 600;
-            int wind22 = 400;
-            int wind23 = 500;
+            int hurdleHeight838 = 838;
+            int hurdleHeight762 = 762;
+            int hurdleHeight1067 = 1067;
+            int hurdleHeight991 = 991;
+            int hurdleHeight914 = 914;
+            int hurdleHeight686 = 686;
+            int implementWeight200 = 200;
+            int implementWeight80 = 80;
+            int implementWeight2000 = 2000;
+            int implementWeight1750 = 1750;
+            int implementWeight1500 = 1500;
+            int implementWeight1000 = 1000;
+            int implementWeight750 = 750;
+            int implementWeight7260 = 7260;
+            int implementWeight6000 = 6000;
+            int implementWeight5000 = 5000;
+            int implementWeight4000 = 4000;
+            int implementWeight3000 = 3000;
+            int implementWeight2500 = 2500;
+            int implementWeight800 = 800;
+            int implementWeight700 = 700;
+            int implementWeight600 = 600;
+            int implementWeight400 = 400;
+            int implementWeight500 = 500;
 
             eventcodeMap = new List<AlabusEventMapping>
             {
@@ -52,13 +52,13 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX
                 new AlabusEventMapping(disc: "414", EventCode: "10-K", discipline: "MASM"),
                 new AlabusEventMapping(disc: "559", EventCode: "100KG"),
                 new AlabusEventMapping(disc: "440", EventCode: "10G"),
-                new AlabusEventMapping(disc: "261", EventCode: "10H", HorizontalMeasurePoint: wind0),
-                new AlabusEventMapping(disc: "259", EventCode: "10H", HorizontalMeasurePoint: wind1),
+                new AlabusEventMapping(disc: "261", EventCode: "10H", HorizontalMeasurePoint: hurdleHeight838),
+                new AlabusEventMapping(disc: "259", EventCode: "10H", HorizontalMeasurePoint: hurdleHeight762),
                 new AlabusEventMapping(disc: "170", EventCode: "10K"),
                 new AlabusEventMapping(disc: "490", EventCode: "10KG"),
-                new AlabusEventMapping(disc: "271", EventCode: "11H", HorizontalMeasurePoint: wind2),
-                new AlabusEventMapping(disc: "269", EventCode: "11H", HorizontalMeasurePoint: wind3),
-                new AlabusEventMapping(disc: "268", EventCode: "11H", HorizontalMeasurePoint: wind4),
+                new AlabusEventMapping(disc: "271", EventCode: "11H", HorizontalMeasurePoint: hurdleHeight1067),
+                new AlabusEventMapping(disc: "269", EventCode: "11H", HorizontalMeasurePoint: hurdleHeight991),
+                new AlabusEventMapping(disc: "268", EventCode: "11H", HorizontalMeasurePoint: hurdleHeight914),
                 new AlabusEventMapping(disc: "209", EventCode: "15H", HorizontalMeasurePoint: null),
                 new AlabusEventMapping(disc: "100", EventCode: "1K0"),
                 new AlabusEventMapping(disc: "110", EventCode: "1K5"),
@@ -68,22 +68,22 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX
                 new AlabusEventMapping(disc: "500", EventCode: "20KG"),
                 new AlabusEventMapping(disc: "419", EventCode: "2G"),
                 new AlabusEventMapping(disc: "130", EventCode: "2K0"),
-                new AlabusEventMapping(disc: "210", EventCode: "2KH", HorizontalMeasurePoint: wind4),
-                new AlabusEventMapping(disc: "212", EventCode: "2KH", HorizontalMeasurePoint: wind0),
-                new AlabusEventMapping(disc: "210", EventCode: "2KH", HorizontalMeasurePoint: wind1),
-                new AlabusEventMapping(disc: "290", EventCode: "30H", HorizontalMeasurePoint: wind0),
-                new AlabusEventMapping(disc: "291", EventCode: "30H", HorizontalMeasurePoint: wind1),
-                new AlabusEventMapping(disc: "289", EventCode: "30H", HorizontalMeasurePoint: wind4),
-                new AlabusEventMapping(disc: "295", EventCode: "30H", HorizontalMeasurePoint: wind5),
+                new AlabusEventMapping(disc: "210", EventCode: "2KH", HorizontalMeasurePoint: hurdleHeight914),
+                new AlabusEventMapping(disc: "212", EventCode: "2KH", HorizontalMeasurePoint: hurdleHeight838),
+                new AlabusEventMapping(disc: "210", EventCode: "2KH", HorizontalMeasurePoint: hurdleHeight762),
+                new AlabusEventMapping(disc: "290", EventCode: "30H", HorizontalMeasurePoint: hurdleHeight838),
+                new AlabusEventMapping(disc: "291", EventCode: "30H", HorizontalMeasurePoint: hurdleHeight762),
+                new AlabusEventMapping(disc: "289", EventCode: "30H", HorizontalMeasurePoint: hurdleHeight914),
+                new AlabusEventMapping(disc: "295", EventCode: "30H", HorizontalMeasurePoint: hurdleHeight686),
                 new AlabusEventMapping(disc: "420", EventCode: "3G"),
                 new AlabusEventMapping(disc: "140", EventCode: "3K0"),
                 new AlabusEventMapping(disc: "470", EventCode: "3KG"),
                 new AlabusEventMapping(disc: "220", EventCode: "3KH", HorizontalMeasurePoint: null),
                 new AlabusEventMapping(disc: "595", EventCode: "3X1"),
                 new AlabusEventMapping(disc: "589", EventCode: "3X8"),
-                new AlabusEventMapping(disc: "301", EventCode: "40H", HorizontalMeasurePoint: wind4),
-                new AlabusEventMapping(disc: "298", EventCode: "40H", HorizontalMeasurePoint: wind1),
-                new AlabusEventMapping(disc: "820", EventCode: "40H", HorizontalMeasurePoint: wind0),
+                new AlabusEventMapping(disc: "301", EventCode: "40H", HorizontalMeasurePoint: hurdleHeight914),
+                new AlabusEventMapping(disc: "298", EventCode: "40H", HorizontalMeasurePoint: hurdleHeight762),
+                new AlabusEventMapping(disc: "820", EventCode: "40H", HorizontalMeasurePoint: hurdleHeight838),
                 new AlabusEventMapping(disc: "600", EventCode: "4X0"),
                 new AlabusEventMapping(disc: "560", EventCode: "4X1"),
                 new AlabusEventMapping(disc: "570", EventCode: "4X2"),
@@ -107,18 +107,18 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX
                 new AlabusEventMapping(disc: "426", EventCode: "5-KH", discipline: "U16W", MappingEnvironment: MappingEnvironment.Indoor),
                 new AlabusEventMapping(disc: "428", EventCode: "5-K", discipline: "U16W"),
                 new AlabusEventMapping(disc: "460", EventCode: "50G"),
-                new AlabusEventMapping(disc: "232", EventCode: "50H", HorizontalMeasurePoint: wind2),
-                new AlabusEventMapping(disc: "233", EventCode: "50H", HorizontalMeasurePoint: wind3),
-                new AlabusEventMapping(disc: "234", EventCode: "50H", HorizontalMeasurePoint: wind4),
-                new AlabusEventMapping(disc: "235", EventCode: "50H", HorizontalMeasurePoint: wind0),
-                new AlabusEventMapping(disc: "236", EventCode: "50H", HorizontalMeasurePoint: wind1, discipline: "U18W"),
-                new AlabusEventMapping(disc: "237", EventCode: "50H", HorizontalMeasurePoint: wind5),
-                new AlabusEventMapping(disc: "246", EventCode: "50H", HorizontalMeasurePoint: wind1, discipline: "U16W"),
-                new AlabusEventMapping(disc: "246", EventCode: "50H", HorizontalMeasurePoint: wind1, discipline: "U14M"),
-                new AlabusEventMapping(disc: "247", EventCode: "50H", HorizontalMeasurePoint: wind1, discipline: "U14W", MappingEnvironment: MappingEnvironment.Indoor),
-                new AlabusEventMapping(disc: "248", EventCode: "50H", HorizontalMeasurePoint: wind1, discipline: "U12M", MappingEnvironment: MappingEnvironment.Indoor),
-                new AlabusEventMapping(disc: "248", EventCode: "50H", HorizontalMeasurePoint: wind1, discipline: "U12W", MappingEnvironment: MappingEnvironment.Indoor),
-                new AlabusEventMapping(disc: "248", EventCode: "50H", HorizontalMeasurePoint: wind1, discipline: "U12", MappingEnvironment: MappingEnvironment.Indoor),
+                new AlabusEventMapping(disc: "232", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight1067),
+                new AlabusEventMapping(disc: "233", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight991),
+                new AlabusEventMapping(disc: "234", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight914),
+                new AlabusEventMapping(disc: "235", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight838),
+                new AlabusEventMapping(disc: "236", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U18W"),
+                new AlabusEventMapping(disc: "237", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight686),
+                new AlabusEventMapping(disc: "246", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U16W"),
+                new AlabusEventMapping(disc: "246", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U14M"),
+                new AlabusEventMapping(disc: "247", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U14W", MappingEnvironment: MappingEnvironment.Indoor),
+                new AlabusEventMapping(disc: "248", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U12M", MappingEnvironment: MappingEnvironment.Indoor),
+                new AlabusEventMapping(disc: "248", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U12W", MappingEnvironment: MappingEnvironment.Indoor),
+                new AlabusEventMapping(disc: "248", EventCode: "50H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U12", MappingEnvironment: MappingEnvironment.Indoor),
                 new AlabusEventMapping(disc: "550", EventCode: "50KG"),
                 new AlabusEventMapping(disc: "10", EventCode: "50M"),
                 new AlabusEventMapping(disc: "430", EventCode: "5G"),
@@ -127,22 +127,22 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX
                 new AlabusEventMapping(disc: "498", EventCode: "5X8"),
                 new AlabusEventMapping(disc: "497", EventCode: "5XF"),
                 new AlabusEventMapping(disc: "402", EventCode: "6-K", discipline: "U16M"),
-                new AlabusEventMapping(disc: "252", EventCode: "60H", HorizontalMeasurePoint: wind2),
-                new AlabusEventMapping(disc: "253", EventCode: "60H", HorizontalMeasurePoint: wind3),
-                new AlabusEventMapping(disc: "254", EventCode: "60H", HorizontalMeasurePoint: wind4),
-                new AlabusEventMapping(disc: "255", EventCode: "60H", HorizontalMeasurePoint: wind0),
-                new AlabusEventMapping(disc: "256", EventCode: "60H", HorizontalMeasurePoint: wind1, discipline: "U18W"),
-                new AlabusEventMapping(disc: "257", EventCode: "60H", HorizontalMeasurePoint: wind5),
-                new AlabusEventMapping(disc: "275", EventCode: "60H", HorizontalMeasurePoint: wind1, discipline: "U16W"),
-                new AlabusEventMapping(disc: "275", EventCode: "60H", HorizontalMeasurePoint: wind1, discipline: "U14M"),
-                new AlabusEventMapping(disc: "276", EventCode: "60H", HorizontalMeasurePoint: wind1, discipline: "U14W", MappingEnvironment: MappingEnvironment.Indoor),
-                new AlabusEventMapping(disc: "277", EventCode: "60H", HorizontalMeasurePoint: wind1, discipline: "U12M", MappingEnvironment: MappingEnvironment.Indoor),
-                new AlabusEventMapping(disc: "277", EventCode: "60H", HorizontalMeasurePoint: wind1, discipline: "U12W", MappingEnvironment: MappingEnvironment.Indoor),
-                new AlabusEventMapping(disc: "277", EventCode: "60H", HorizontalMeasurePoint: wind1, discipline: "U12", MappingEnvironment: MappingEnvironment.Indoor),
-                new AlabusEventMapping(disc: "278", EventCode: "60H", HorizontalMeasurePoint: wind1, discipline: "U14W", MappingEnvironment: MappingEnvironment.Outdoor),
-                new AlabusEventMapping(disc: "279", EventCode: "60H", HorizontalMeasurePoint: wind1, discipline: "U12M", MappingEnvironment: MappingEnvironment.Outdoor),
-                new AlabusEventMapping(disc: "279", EventCode: "60H", HorizontalMeasurePoint: wind1, discipline: "U12W", MappingEnvironment: MappingEnvironment.Outdoor),
-                new AlabusEventMapping(disc: "279", EventCode: "60H", HorizontalMeasurePoint: wind1, discipline: "U12", MappingEnvironment: MappingEnvironment.Outdoor),
+                new AlabusEventMapping(disc: "252", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight1067),
+                new AlabusEventMapping(disc: "253", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight991),
+                new AlabusEventMapping(disc: "254", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight914),
+                new AlabusEventMapping(disc: "255", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight838),
+                new AlabusEventMapping(disc: "256", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U18W"),
+                new AlabusEventMapping(disc: "257", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight686),
+                new AlabusEventMapping(disc: "275", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U16W"),
+                new AlabusEventMapping(disc: "275", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U14M"),
+                new AlabusEventMapping(disc: "276", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U14W", MappingEnvironment: MappingEnvironment.Indoor),
+                new AlabusEventMapping(disc: "277", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U12M", MappingEnvironment: MappingEnvironment.Indoor),
+                new AlabusEventMapping(disc: "277", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U12W", MappingEnvironment: MappingEnvironment.Indoor),
+                new AlabusEventMapping(disc: "277", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U12", MappingEnvironment: MappingEnvironment.Indoor),
+                new AlabusEventMapping(disc: "278", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U14W", MappingEnvironment: MappingEnvironment.Outdoor),
+                new AlabusEventMapping(disc: "279", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U12M", MappingEnvironment: MappingEnvironment.Outdoor),
+                new AlabusEventMapping(disc: "279", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U12W", MappingEnvironment: MappingEnvironment.Outdoor),
+                new AlabusEventMapping(disc: "279", EventCode: "60H", HorizontalMeasurePoint: hurdleHeight762, discipline: "U12", MappingEnvironment: MappingEnvironment.Outdoor),
                 new AlabusEventMapping(disc: "30", EventCode: "60M"),
                 new AlabusEventMapping(disc: "499", EventCode: "6XF"),
                 new AlabusEventMapping(disc: "396", EventCode: "7-KH", discipline: "MAN", MappingEnvironment: MappingEnvironment.Indoor),
@@ -152,41 +152,41 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX
                 new AlabusEventMapping(disc: "401", EventCode: "7-K", discipline: "U18W"),
                 new AlabusEventMapping(disc: "31", EventCode: "75M"),
                 new AlabusEventMapping(disc: "427", EventCode: "8-K", discipline: "U18M"),
-                new AlabusEventMapping(disc: "258", EventCode: "80H", HorizontalMeasurePoint: wind1),
-                new AlabusEventMapping(disc: "260", EventCode: "80H", HorizontalMeasurePoint: wind0),
-                new AlabusEventMapping(disc: "262", EventCode: "80H", HorizontalMeasurePoint: wind5),
+                new AlabusEventMapping(disc: "258", EventCode: "80H", HorizontalMeasurePoint: hurdleHeight762),
+                new AlabusEventMapping(disc: "260", EventCode: "80H", HorizontalMeasurePoint: hurdleHeight838),
+                new AlabusEventMapping(disc: "262", EventCode: "80H", HorizontalMeasurePoint: hurdleHeight686),
                 new AlabusEventMapping(disc: "35", EventCode: "80M"),
-                new AlabusEventMapping(disc: "386", EventCode: "BAL", HorizontalMeasurePoint: wind6),
-                new AlabusEventMapping(disc: "385", EventCode: "BAL", HorizontalMeasurePoint: wind7),
-                new AlabusEventMapping(disc: "361", EventCode: "DIS", HorizontalMeasurePoint: wind8),
-                new AlabusEventMapping(disc: "359", EventCode: "DIS", HorizontalMeasurePoint: wind9),
-                new AlabusEventMapping(disc: "358", EventCode: "DIS", HorizontalMeasurePoint: wind10),
-                new AlabusEventMapping(disc: "357", EventCode: "DIS", HorizontalMeasurePoint: wind11),
-                new AlabusEventMapping(disc: "356", EventCode: "DIS", HorizontalMeasurePoint: wind12),
+                new AlabusEventMapping(disc: "386", EventCode: "BAL", HorizontalMeasurePoint: implementWeight200),
+                new AlabusEventMapping(disc: "385", EventCode: "BAL", HorizontalMeasurePoint: implementWeight80),
+                new AlabusEventMapping(disc: "361", EventCode: "DIS", HorizontalMeasurePoint: implementWeight2000),
+                new AlabusEventMapping(disc: "359", EventCode: "DIS", HorizontalMeasurePoint: implementWeight1750),
+                new AlabusEventMapping(disc: "358", EventCode: "DIS", HorizontalMeasurePoint: implementWeight1500),
+                new AlabusEventMapping(disc: "357", EventCode: "DIS", HorizontalMeasurePoint: implementWeight1000),
+                new AlabusEventMapping(disc: "356", EventCode: "DIS", HorizontalMeasurePoint: implementWeight750),
                 new AlabusEventMapping(disc: "340", EventCode: "DRE"),
                 new AlabusEventMapping(disc: "190", EventCode: "HAM"),
-                new AlabusEventMapping(disc: "381", EventCode: "HAM", HorizontalMeasurePoint: wind13),
-                new AlabusEventMapping(disc: "378", EventCode: "HAM", HorizontalMeasurePoint: wind14),
-                new AlabusEventMapping(disc: "377", EventCode: "HAM", HorizontalMeasurePoint: wind15),
-                new AlabusEventMapping(disc: "376", EventCode: "HAM", HorizontalMeasurePoint: wind16),
-                new AlabusEventMapping(disc: "375", EventCode: "HAM", HorizontalMeasurePoint: wind17),
-                new AlabusEventMapping(disc: "374", EventCode: "HAM", HorizontalMeasurePoint: wind8),
+                new AlabusEventMapping(disc: "381", EventCode: "HAM", HorizontalMeasurePoint: implementWeight7260),
+                new AlabusEventMapping(disc: "378", EventCode: "HAM", HorizontalMeasurePoint: implementWeight6000),
+                new AlabusEventMapping(disc: "377", EventCode: "HAM", HorizontalMeasurePoint: implementWeight5000),
+                new AlabusEventMapping(disc: "376", EventCode: "HAM", HorizontalMeasurePoint: implementWeight4000),
+                new AlabusEventMapping(disc: "375", EventCode: "HAM", HorizontalMeasurePoint: implementWeight3000),
+                new AlabusEventMapping(disc: "374", EventCode: "HAM", HorizontalMeasurePoint: implementWeight2000),
                 new AlabusEventMapping(disc: "310", EventCode: "HOC"),
-                new AlabusEventMapping(disc: "351", EventCode: "KUG", HorizontalMeasurePoint: wind13),
-                new AlabusEventMapping(disc: "348", EventCode: "KUG", HorizontalMeasurePoint: wind14),
-                new AlabusEventMapping(disc: "347", EventCode: "KUG", HorizontalMeasurePoint: wind15),
-                new AlabusEventMapping(disc: "349", EventCode: "KUG", HorizontalMeasurePoint: wind16),
-                new AlabusEventMapping(disc: "352", EventCode: "KUG", HorizontalMeasurePoint: wind17),
-                new AlabusEventMapping(disc: "353", EventCode: "KUG", HorizontalMeasurePoint: wind18),
-                new AlabusEventMapping(disc: "355", EventCode: "KUG", HorizontalMeasurePoint: wind8),
+                new AlabusEventMapping(disc: "351", EventCode: "KUG", HorizontalMeasurePoint: implementWeight7260),
+                new AlabusEventMapping(disc: "348", EventCode: "KUG", HorizontalMeasurePoint: implementWeight6000),
+                new AlabusEventMapping(disc: "347", EventCode: "KUG", HorizontalMeasurePoint: implementWeight5000),
+                new AlabusEventMapping(disc: "349", EventCode: "KUG", HorizontalMeasurePoint: implementWeight4000),
+                new AlabusEventMapping(disc: "352", EventCode: "KUG", HorizontalMeasurePoint: implementWeight3000),
+                new AlabusEventMapping(disc: "353", EventCode: "KUG", HorizontalMeasurePoint: implementWeight2500),
+                new AlabusEventMapping(disc: "355", EventCode: "KUG", HorizontalMeasurePoint: implementWeight2000),
                 new AlabusEventMapping(disc: "200", EventCode: "MAT"),
                 new AlabusEventMapping(disc: "120", EventCode: "MEI"),
-                new AlabusEventMapping(disc: "391", EventCode: "SPE", HorizontalMeasurePoint: wind19),
-                new AlabusEventMapping(disc: "384", EventCode: "SPE", HorizontalMeasurePoint: wind20),
-                new AlabusEventMapping(disc: "389", EventCode: "SPE", HorizontalMeasurePoint: wind20),
-                new AlabusEventMapping(disc: "388", EventCode: "SPE", HorizontalMeasurePoint: wind21),
-                new AlabusEventMapping(disc: "387", EventCode: "SPE", HorizontalMeasurePoint: wind22),
-                new AlabusEventMapping(disc: "390", EventCode: "SPE", HorizontalMeasurePoint: wind23),
+                new AlabusEventMapping(disc: "391", EventCode: "SPE", HorizontalMeasurePoint: implementWeight800),
+                new AlabusEventMapping(disc: "384", EventCode: "SPE", HorizontalMeasurePoint: implementWeight700),
+                new AlabusEventMapping(disc: "389", EventCode: "SPE", HorizontalMeasurePoint: implementWeight700),
+                new AlabusEventMapping(disc: "388", EventCode: "SPE", HorizontalMeasurePoint: implementWeight600),
+                new AlabusEventMapping(disc: "387", EventCode: "SPE", HorizontalMeasurePoint: implementWeight400),
+                new AlabusEventMapping(disc: "390", EventCode: "SPE", HorizontalMeasurePoint: implementWeight500),
                 new AlabusEventMapping(disc: "320", EventCode: "STA"),
                 new AlabusEventMapping(disc: "182", EventCode: "STL"),
                 new AlabusEventMapping(disc: "603", EventCode: "SWE"),
@@ -219,8 +219,8 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX
                 new AlabusEventMapping(disc: "555", EventCode: "STL"),
                 new AlabusEventMapping(disc: "510", EventCode: "30KG"),
                 new AlabusEventMapping(disc: "530", EventCode: "35KG"),
-                new AlabusEventMapping(disc: "264", EventCode: "10H", HorizontalMeasurePoint: wind4),
-                new AlabusEventMapping(disc: "264", EventCode: "15KG", HorizontalMeasurePoint: wind4),
+                new AlabusEventMapping(disc: "264", EventCode: "10H", HorizontalMeasurePoint: hurdleHeight914),
+                new AlabusEventMapping(disc: "264", EventCode: "15KG", HorizontalMeasurePoint: hurdleHeight914),
                 new AlabusEventMapping(disc: "799", EventCode: "MK"),
                 new AlabusEventMapping(disc: "585", EventCode: "3X6"),
                 new AlabusEventMapping(disc: "797", EventCode: "SPRH"),
