@@ -14,7 +14,7 @@ namespace norririo.resources
         #region Popup Content Property
         public object PopupContent
         {
-            get { return (object)GetValue(PopupContentProperty); }
+            get { return GetValue(PopupContentProperty); }
             set { SetValue(PopupContentProperty, value); }
         }
 

@@ -192,8 +192,7 @@ namespace norririo.resources
 				// If TypeOf Result is T -> no need for converting
 				if (result is T)
 				{
-					var tResult = (T)result;
-					return tResult;
+					return (T)result;
 				}
 
 				// If item is JObject -> convert

@@ -33,13 +33,13 @@ namespace norririo.resources.Controls.Settings
 
         public object PropertyGridObject
         {
-            get { return (object)this.GetValue(PropertyGridObjectProperty); }
+            get { return this.GetValue(PropertyGridObjectProperty); }
             set { this.SetValue(PropertyGridObjectProperty, value); }
         }
 
         public object SelectedObject
         {
-            get { return (object)this.GetValue(SelectedObjectProperty); }
+            get { return this.GetValue(SelectedObjectProperty); }
             set { this.SetValue(SelectedObjectProperty, value); }
         }
 
@@ -59,7 +59,7 @@ namespace norririo.resources.Controls.Settings
         private static void OnPropertyGridObjectPropertyChanged(
          DependencyObject source, DependencyPropertyChangedEventArgs e)
         {
-            ucSettings ucProjectManager = (ucSettings)(object)source;
+            ucSettings ucProjectManager = (ucSettings)source;
             ucProjectManager.PropertyGrid.SelectedObject = e.NewValue;
         }
 
