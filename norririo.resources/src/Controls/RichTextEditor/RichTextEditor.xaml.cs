@@ -216,14 +216,14 @@ namespace norririo.resources.Controls.RichTextEditor
 
       private void btnSubscript_Click(object sender, RoutedEventArgs e)
       {
-         BaselineAlignment tmp = (RichTextControl.Selection.GetPropertyValue(Inline.BaselineAlignmentProperty) as BaselineAlignment?) == BaselineAlignment.Subscript ? BaselineAlignment.Baseline : BaselineAlignment.Subscript;
-         RichTextControl.Selection.ApplyPropertyValue(Inline.BaselineAlignmentProperty, tmp);
+         BaselineAlignment newAlignment = (RichTextControl.Selection.GetPropertyValue(Inline.BaselineAlignmentProperty) as BaselineAlignment?) == BaselineAlignment.Subscript ? BaselineAlignment.Baseline : BaselineAlignment.Subscript;
+         RichTextControl.Selection.ApplyPropertyValue(Inline.BaselineAlignmentProperty, newAlignment);
       }
 
       private void btnSuperscript_Click(object sender, RoutedEventArgs e)
       {
-         BaselineAlignment tmp = (RichTextControl.Selection.GetPropertyValue(Inline.BaselineAlignmentProperty) as BaselineAlignment?) == BaselineAlignment.Superscript ? BaselineAlignment.Baseline : BaselineAlignment.Superscript;
-         RichTextControl.Selection.ApplyPropertyValue(Inline.BaselineAlignmentProperty, tmp);
+         BaselineAlignment newAlignment = (RichTextControl.Selection.GetPropertyValue(Inline.BaselineAlignmentProperty) as BaselineAlignment?) == BaselineAlignment.Superscript ? BaselineAlignment.Baseline : BaselineAlignment.Superscript;
+         RichTextControl.Selection.ApplyPropertyValue(Inline.BaselineAlignmentProperty, newAlignment);
       }
 
       private void Fontheight_DropDownClosed(object sender, EventArgs e)

@@ -149,14 +149,14 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX.BaseData
                     client.Credentials = cre;
                     _worker.Invoke(1, LocExtension.GetLocalizedValue<string>("norririo.resources:ui:alabus_loading_data"));
 
-                    var tempFileName = Path.Combine(tempFolder, "AlabusBase.gz");
-                    var tempFileName2 = Path.Combine(tempFolder, "AlabusBase.xml");
+                    var gzipFileName = Path.Combine(tempFolder, "AlabusBase.gz");
+                    var xmlFileName = Path.Combine(tempFolder, "AlabusBase.xml");
 
-                    client.DownloadFile(AlabusServerHelper.ToBaseUrl(server) + "/rest/License/Athletica/ExportStammDataFull", tempFileName);
+                    client.DownloadFile(AlabusServerHelper.ToBaseUrl(server) + "/rest/License/Athletica/ExportStammDataFull", gzipFileName);
                     _worker.Invoke(5, LocExtension.GetLocalizedValue<string>("norririo.resources:ui:alabus_decompression"));
-                    using (FileStream originalFileStream = new FileInfo(tempFileName).OpenRead())
+                    using (FileStream originalFileStream = new FileInfo(gzipFileName).OpenRead())
                     {
-                        using (FileStream decompressedFileStream = File.Create(tempFileName2))
+                        using (FileStream decompressedFileStream = File.Create(xmlFileName))
                         {
                             using (GZipStream decompressionStream = new GZipStream(originalFileStream, CompressionMode.Decompress))
                             {
@@ -183,7 +183,7 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX.BaseData
                     System.Xml.Serialization.XmlSerializer xmlSerializer = new System.Xml.Serialization.XmlSerializer(typeof(WatDataset));
                     // Read as ISO-8859-1, but with byte-order detection on, so a BOM in the file
                     // overrides that encoding.
-                    using (StreamReader reader = new StreamReader(tempFileName2, Encoding.GetEncoding("iso-8859-1"), true))
+                    using (StreamReader reader = new StreamReader(xmlFileName, Encoding.GetEncoding("iso-8859-1"), true))
                     {
                         _watDataset = (WatDataset)xmlSerializer.Deserialize(reader);
                     }
@@ -391,18 +391,18 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX.BaseData
         private CompetitorDiscipline _createCompDis(Performance wathPerformance)
         {
             var comp = new CompetitorDiscipline();
-            var norririo = AlabusEventMappingTable.eventcodeMap.FirstOrDefault(f => f.Alabus == wathPerformance.SportDiscipline);
-            if (norririo != null)
+            var mapping = AlabusEventMappingTable.eventcodeMap.FirstOrDefault(f => f.Alabus == wathPerformance.SportDiscipline);
+            if (mapping != null)
             {
-                comp.EventCode = norririo.Norririo;
+                comp.EventCode = mapping.Norririo;
 
 
-                if (norririo.HeightWeight != null)
+                if (mapping.HeightWeight != null)
                 {
 
-                    if (norririo.HeightWeight > 0)
+                    if (mapping.HeightWeight > 0)
                     {
-                        comp.HeightWeight = norririo.HeightWeight.Value;
+                        comp.HeightWeight = mapping.HeightWeight.Value;
                     }
 
                 }
@@ -425,18 +425,18 @@ namespace norririo.resources.ExternalInterfaces.GARNEMEX.BaseData
             }
             if (wathPerformance.SeasonEffort != null)
             {
-                var pb = _effortToPerformance(wathPerformance.SeasonEffort, CompetitorPerformanceType.Seasonbest);
-                if (pb != null)
+                var seasonBest = _effortToPerformance(wathPerformance.SeasonEffort, CompetitorPerformanceType.Seasonbest);
+                if (seasonBest != null)
                 {
-                    comp.Performances.Add(pb);
+                    comp.Performances.Add(seasonBest);
                 }
             }
             if (wathPerformance.NotificationEffort != null)
             {
-                var pb = _effortToPerformance(wathPerformance.NotificationEffort, CompetitorPerformanceType.EntryValue);
-                if (pb != null)
+                var entryValue = _effortToPerformance(wathPerformance.NotificationEffort, CompetitorPerformanceType.EntryValue);
+                if (entryValue != null)
                 {
-                    comp.Performances.Add(pb);
+                    comp.Performances.Add(entryValue);
                 }
             }
 
