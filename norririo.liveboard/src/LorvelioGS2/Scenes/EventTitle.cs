@@ -24,11 +24,11 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
         /// <summary>
         /// Setting one target clears the other so OnInitialize picks the right source.
         /// </summary>
-        public void Draw(Round r)
+        public void Draw(Round round)
         {
-            Round = r;
+            Round = round;
             HG = null;
-            if (r == null) return;
+            if (round == null) return;
             base.Draw();
         }
 

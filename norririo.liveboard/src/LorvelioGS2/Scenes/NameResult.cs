@@ -73,7 +73,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
             var nameEvent = "";
             var mark = "";
             var irm = "";
-			var showWinner = false;
+			var isStanding = false;
             
             
             if (LESH != null)
@@ -115,10 +115,10 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                     // winner mark is then suppressed below.
                     if (!Round.Event.Type.isSingleEvent() && UntilEvent != null)
                     {
-                        var ser = Round.Event.Children.OrderBy(sub => sub.Order).ToList();
-                        if (UntilEvent != ser.LastOrDefault())
+                        var subevents = Round.Event.Children.OrderBy(sub => sub.Order).ToList();
+                        if (UntilEvent != subevents.LastOrDefault())
                         {
-							showWinner = true;
+							isStanding = true;
                         }
                     }
                 }
@@ -191,10 +191,10 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
 
                 if (!Round.Event.Type.isSingleEvent() && UntilEvent != null)
                 {
-                    var ser = Round.Event.Children.OrderBy(sub => sub.Order).ToList();
-                    if (UntilEvent != ser.LastOrDefault())
+                    var subevents = Round.Event.Children.OrderBy(sub => sub.Order).ToList();
+                    if (UntilEvent != subevents.LastOrDefault())
                     {
-                        showWinner = true;
+                        isStanding = true;
                     }
                 }
 
@@ -281,7 +281,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
             
             // The winner mark needs a winner label and must not be an intermediate multi-event
             // standing.
-            if (!string.IsNullOrWhiteSpace(winnerText) && !showWinner)
+            if (!string.IsNullOrWhiteSpace(winnerText) && !isStanding)
             {
                 title.CallSceneAction("set_on_winner_mark");
             }

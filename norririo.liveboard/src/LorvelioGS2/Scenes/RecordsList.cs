@@ -6,7 +6,7 @@ using norririo.competition;
 using norririo.competition.ExternalDevices.DisplayOutput;
 using norririo.resources;
 using norririo.resources.Language;
-using Ev = norririo.resources.Enums.RecordTrackCaller;
+using norririo.resources.Enums;
 using BRARETEC;
 using BRARETEC.WelleNo;
 
@@ -34,17 +34,17 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
             Round = round;
             Competition = round?.Event?.Competition;
 
-            List<Record> ff = new List<Record>();
+            List<Record> records = new List<Record>();
 
             if (hg != null)
-                ff = round.GetRecordsList(hg.StartDateTime, Ev.Gfx, false).DistinctBy(r => r.Code).ToList();
+                records = round.GetRecordsList(hg.StartDateTime, RecordTrackCaller.Gfx, false).DistinctBy(r => r.Code).ToList();
             else
-                ff = round.GetRecordsList(true, Ev.Gfx, false).DistinctBy(r => r.Code).ToList();
+                records = round.GetRecordsList(true, RecordTrackCaller.Gfx, false).DistinctBy(r => r.Code).ToList();
 
-            if (ff.Count == 0)
+            if (records.Count == 0)
                 return false;
 
-            return Draw(ff.OfType<object>().ToList());
+            return Draw(records.OfType<object>().ToList());
         }
 
         public override void SetHeader(Title title)

@@ -51,15 +51,15 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
             string header2 = "";
             // The first row decides whether this is a team list and supplies the second header
             // line.
-            var fff = ResultItemss.FirstOrDefault();
+            var firstEntry = ResultItemss.FirstOrDefault();
             bool isAeTeam = false;
-            if (fff != null && fff.AeTeam != null)
+            if (firstEntry != null && firstEntry.AeTeam != null)
             {
                 isAeTeam = true;
-                header2 = fff.AeTeam.AlternativeEvaluation.Name;
+                header2 = firstEntry.AeTeam.AlternativeEvaluation.Name;
             }
-            else if (fff != null && fff.AlternativeEvaluation != null)
-                header2 += fff.AlternativeEvaluation.Name;
+            else if (firstEntry != null && firstEntry.AlternativeEvaluation != null)
+                header2 += firstEntry.AlternativeEvaluation.Name;
             else if (isSingle)
                 header2 += Round.Name;
 
@@ -100,13 +100,13 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
 
                 if (!isSingle && UntilEvent != null)
                 {
-                    List<Subevent> seevents = Round.Event.Children.OrderBy(se => se.Order).ToList();
+                    List<Subevent> subevents = Round.Event.Children.OrderBy(se => se.Order).ToList();
                     // A combined-event list ending before the last subevent is a standing. For
                     // example, after subevent 3 of 10 the values 3 and 10 go into the title
                     // format.
-                    if (UntilEvent != seevents.LastOrDefault())
+                    if (UntilEvent != subevents.LastOrDefault())
                     {
-                        lname = String.Format(DisplayLanguage.Instance.ListTitleMultiStanding, seevents.IndexOf(UntilEvent) + 1, seevents.Count);
+                        lname = String.Format(DisplayLanguage.Instance.ListTitleMultiStanding, subevents.IndexOf(UntilEvent) + 1, subevents.Count);
                     }
                 }
             }
@@ -126,11 +126,11 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
         public override void FillAndCopyLine(Title title, int lineNr, object listEntry)
         {
             string prefix = "group_templates/group_results/";
-            LiveEntrySelectionHelper dba = listEntry as LiveEntrySelectionHelper;
-            if (dba != null)
+            LiveEntrySelectionHelper selection = listEntry as LiveEntrySelectionHelper;
+            if (selection != null)
             {
                 bool isSingle = EventTypeHelper.isSingleEvent(this.Round.Event.Type);
-                string r = "";
+                string rank = "";
                 string nation = "";
                 string name = "";
                 string club = "";
@@ -138,32 +138,32 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                 string irm = "";
                 bool showQual = true;
 
-                if (dba.Entry != null)
+                if (selection.Entry != null)
                 {
-                    r = DisplayHelper.GetRankText(dba.Entry, dba.SelectedRank, this.Behaviour.ShowRankWithPoint);
-                    nation = DisplayHelper.GetNation(dba.Entry.Competitor);
-                    name = DisplayHelper.GetName(dba.Entry.Competitor, Behaviour.ShowLastNameInUpper, Behaviour.ShowTeamNameInUpper);
-                    club = DisplayHelper.GetClubName(dba.Entry.Competitor);
-                    value = DisplayHelper.GetValue(dba.Entry);
+                    rank = DisplayHelper.GetRankText(selection.Entry, selection.SelectedRank, this.Behaviour.ShowRankWithPoint);
+                    nation = DisplayHelper.GetNation(selection.Entry.Competitor);
+                    name = DisplayHelper.GetName(selection.Entry.Competitor, Behaviour.ShowLastNameInUpper, Behaviour.ShowTeamNameInUpper);
+                    club = DisplayHelper.GetClubName(selection.Entry.Competitor);
+                    value = DisplayHelper.GetValue(selection.Entry);
 
                     // In a single event with a parent, points replace the result. Zero or missing
                     // points show empty, and records are hidden.
                     if (isSingle && !Round.Event.HasNoParent && ShowPoints)
                     {
-                        var see = dba.Entry as SingleEntry;
-                        if (see != null)
+                        var singleEntry = selection.Entry as SingleEntry;
+                        if (singleEntry != null)
                         {
-                            if (see.FirstParentPoints != null && see.FirstParentPoints > 0)
-                                value = see.FirstParentPoints.ToString();
+                            if (singleEntry.FirstParentPoints != null && singleEntry.FirstParentPoints > 0)
+                                value = singleEntry.FirstParentPoints.ToString();
                             else
                                 value = "";
                             showQual = false;
                         }
                     }
 
-                    if (this.Behaviour.ShowQualificationInRound && !String.IsNullOrWhiteSpace(dba.Qualification))
+                    if (this.Behaviour.ShowQualificationInRound && !String.IsNullOrWhiteSpace(selection.Qualification))
                     {
-                        title.SetText(prefix + "text_qualification", dba.Qualification);
+                        title.SetText(prefix + "text_qualification", selection.Qualification);
                         title.SetVisible(prefix + "group_qualification", true);
                         title.CallSceneAction("set_qualification_on");
                     }
@@ -176,11 +176,11 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                     if (this.Behaviour.ShowRecordInResultListLines && showQual)
                     {
                         // Only the first record string is shown.
-                        var rr = dba.Entry.GetRecordStringList(true);
-                        if (rr.Any())
+                        var records = selection.Entry.GetRecordStringList(true);
+                        if (records.Any())
                         {
-                            var ttt = rr.First();
-                            title.SetText(prefix + "text_record", ttt.Item1);
+                            var firstRecord = records.First();
+                            title.SetText(prefix + "text_record", firstRecord.Item1);
                             title.SetVisible(prefix + "group_record", true);
                         }
                         else
@@ -189,31 +189,31 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                     else
                         title.SetVisible(prefix + "group_record", false);
 
-                    if (dba.Entry.HasFailState())
-                        irm = DisplayLanguage.Instance.GetFailState(dba.Entry.State);
-                    else if (dba.Entry.Round.Event.Type == EventType.Multi)
+                    if (selection.Entry.HasFailState())
+                        irm = DisplayLanguage.Instance.GetFailState(selection.Entry.State);
+                    else if (selection.Entry.Round.Event.Type == EventType.Multi)
                     {
-                        var me = dba.Entry as MultiEntry;
+                        var me = selection.Entry as MultiEntry;
                         if (me != null)
                         {
-                            Dradetra.Athletics.Enums.EntryState ets =
+                            Dradetra.Athletics.Enums.EntryState dynamicState =
                                 (UntilEvent == null) ? me.GetDynamicState(100) : me.GetDynamicState(UntilEvent.Order);
 
-                            if (ets.IsFailState())
-                                irm = DisplayLanguage.Instance.GetFailState(ets);
+                            if (dynamicState.IsFailState())
+                                irm = DisplayLanguage.Instance.GetFailState(dynamicState);
                         }
                     }
                 }
-                else if (dba.AeTeam != null)
+                else if (selection.AeTeam != null)
                 {
                     // Team rows never show qualification or records, and the club stays empty.
                     title.SetVisible(prefix + "group_qualification", false);
                     title.SetVisible(prefix + "group_record", false);
 
-                    name = norririo.competition.ExternalDevices.DisplayOutput.DisplayHelper.GetName(dba.AeTeam, Behaviour.ShowTeamNameInUpper);
-                    nation = DisplayHelper.GetNation(dba.AeTeam);
-                    r = DisplayHelper.GetRankText(null, dba.AeTeam.Rank, this.Behaviour.ShowRankWithPoint);
-                    value = DisplayHelper.GetValue(dba.AeTeam);
+                    name = norririo.competition.ExternalDevices.DisplayOutput.DisplayHelper.GetName(selection.AeTeam, Behaviour.ShowTeamNameInUpper);
+                    nation = DisplayHelper.GetNation(selection.AeTeam);
+                    rank = DisplayHelper.GetRankText(null, selection.AeTeam.Rank, this.Behaviour.ShowRankWithPoint);
+                    value = DisplayHelper.GetValue(selection.AeTeam);
                 }
 
                 title.SetText(prefix + "text_nation", nation);
@@ -221,7 +221,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
                 title.SetFileName(prefix + "image_nation", LorvelioHelper.GetFlagImageFile(nation));
                 title.SetText(prefix + "text_name", name);
                 title.SetText(prefix + "text_club", club);
-                title.SetText(prefix + "text_rank", r);
+                title.SetText(prefix + "text_rank", rank);
                 title.SetText(prefix + "text_value", value);
 
                 if (!String.IsNullOrWhiteSpace(irm))

@@ -44,13 +44,13 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
             this.SetHeader(title);
             // At most eight lines fit the template; e.g. five kept entries give "set_lines5", none
             // gives "set_lines0".
-            int cou = Math.Min(8, this.ResultItemss.Count);
-            for (int i = 0; i < cou; i++)
+            int lineCount = Math.Min(8, this.ResultItemss.Count);
+            for (int i = 0; i < lineCount; i++)
             {
                 // Line numbers in the scene start at 1, so index i fills line i+1.
                 this.FillAndCopyLine(title, i+1, this.ResultItemss[i]);
             }
-            title.CallSceneAction("set_lines" + cou.ToString());
+            title.CallSceneAction("set_lines" + lineCount.ToString());
             base.OnInitialize(title);
         }
 
