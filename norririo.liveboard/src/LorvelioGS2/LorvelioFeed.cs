@@ -209,7 +209,7 @@ namespace norririo.liveboard.LorvelioGS2
             if(!(pi is ILorvelioPreparedInsert))
                 return;
 
-            this.Scenes.UnfidiedPreparedInsert.Draw(pi);
+            this.Scenes.UnifiedPreparedInsert.Draw(pi);
         }
 
         public void ShowPreparedInsertPlaylist(PreparedInsertPlaylist preparedPlaylist)

@@ -32,7 +32,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
         public EventTitle EventTitle;
         public Schedule Schedule;
         public MedalStanding MedalStanding;
-        public UnifiedPreparedInsert UnfidiedPreparedInsert;
+        public UnifiedPreparedInsert UnifiedPreparedInsert;
 
         /// <summary>
         /// Scenes are created in RegisterScenes, not here, so their fields are null until it runs.
@@ -65,7 +65,7 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
             EventTitle = new EventTitle(gstudio, Behaviour);
             Schedule = new Schedule(gstudio, Behaviour);
             MedalStanding = new MedalStanding(gstudio, Behaviour);
-            UnfidiedPreparedInsert = new UnifiedPreparedInsert(gstudio, Behaviour);
+            UnifiedPreparedInsert = new UnifiedPreparedInsert(gstudio, Behaviour);
 
             // Called after all scenes exist so the base registration sees them.
             base.RegisterScenes();
