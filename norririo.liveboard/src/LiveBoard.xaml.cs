@@ -1341,24 +1341,24 @@ namespace norririo.liveboard
 
         private void btnResultDataNameResult_OnClick(object sender, RoutedEventArgs e)
         {
-            var en = sender as FrameworkElement;
-            if (en == null)
+            var element = sender as FrameworkElement;
+            if (element == null)
             {
                 return;
             }
-            var ce = en.DataContext as LiveEntrySelectionHelper;
-            if (ce == null)
+            var selection = element.DataContext as LiveEntrySelectionHelper;
+            if (selection == null)
             {
                 return;
             }
 
             if ((SelectedClass == null) || (SelectedClass.Name == LocExtension.GetLocalizedValue<string>("norririo.resources:ui:all_classes")))
             {
-                app.Feed1.ShowResult(SelectedRound, ce, null, UntilEvent);
+                app.Feed1.ShowResult(SelectedRound, selection, null, UntilEvent);
             }
             else
             {
-                app.Feed1.ShowResult(SelectedRound, ce, SelectedClass, UntilEvent);
+                app.Feed1.ShowResult(SelectedRound, selection, SelectedClass, UntilEvent);
             }
         }
 
@@ -1661,78 +1661,78 @@ namespace norririo.liveboard
 
         private void btnNameResultLive_OnClick(object sender, RoutedEventArgs e)
         {
-            var en = sender as FrameworkElement;
-            if (en == null)
+            var element = sender as FrameworkElement;
+            if (element == null)
             {
                 return;
             }
-            var ce = en.DataContext as SingleEntry;
-            if (ce == null)
+            var entry = element.DataContext as SingleEntry;
+            if (entry == null)
             {
                 return;
             }
 
-            app.Feed1.ShowResult(ce);
+            app.Feed1.ShowResult(entry);
         }
 
         private void btnNamePosLive_OnClick(object sender, RoutedEventArgs e)
         {
-            var en = sender as FrameworkElement;
-            if (en == null)
+            var element = sender as FrameworkElement;
+            if (element == null)
             {
                 return;
             }
-            var ce = en.DataContext as SingleEntry;
-            if (ce == null)
+            var entry = element.DataContext as SingleEntry;
+            if (entry == null)
             {
                 return;
             }
 
-            app.Feed1.ShowNameEntry(ce);
+            app.Feed1.ShowNameEntry(entry);
         }
 
         private void btnNameRelay_OnClick(object sender, RoutedEventArgs e)
         {
-            var en = sender as FrameworkElement;
-            if (en == null)
+            var element = sender as FrameworkElement;
+            if (element == null)
             {
                 return;
             }
-            var ce = en.DataContext as SingleEntry;
-            if (ce == null)
+            var entry = element.DataContext as SingleEntry;
+            if (entry == null)
             {
                 return;
             }
 
-            app.Feed1.ShowNameEntry(ce, true);
+            app.Feed1.ShowNameEntry(entry, true);
         }
 
         private void btnNameLive_OnClick(object sender, RoutedEventArgs e)
         {
-            var en = sender as FrameworkElement;
-            if (en == null)
+            var element = sender as FrameworkElement;
+            if (element == null)
             {
                 return;
             }
-            var ce = en.DataContext as SingleEntry;
-            if (ce == null)
+            var entry = element.DataContext as SingleEntry;
+            if (entry == null)
             {
                 return;
             }
 
-            app.Feed1.ShowName(ce);
+            app.Feed1.ShowName(entry);
         }
 
         private void btnStartListHighlight(object sender, RoutedEventArgs e)
         {
-            FrameworkElement en = sender as FrameworkElement;
+            FrameworkElement element = sender as FrameworkElement;
 
-            if (en == null)
+            if (element == null)
             {
                 return;
             }
 
-            SingleEntry se = en.DataContext as SingleEntry;
+            SingleEntry se = element.DataContext as SingleEntry;
 
             if (se == null)
             {
@@ -1754,14 +1754,14 @@ namespace norririo.liveboard
 
         private void btnStartListUnHighlight(object sender, RoutedEventArgs e)
         {
-            FrameworkElement en = sender as FrameworkElement;
+            FrameworkElement element = sender as FrameworkElement;
 
-            if (en == null)
+            if (element == null)
             {
                 return;
             }
 
-            SingleEntry se = en.DataContext as SingleEntry;
+            SingleEntry se = element.DataContext as SingleEntry;
 
             if (se == null)
             {
@@ -1798,24 +1798,24 @@ namespace norririo.liveboard
 
         private void btnResultDataNameVictory_OnClick(object sender, RoutedEventArgs e)
         {
-            var en = sender as FrameworkElement;
-            if (en == null)
+            var element = sender as FrameworkElement;
+            if (element == null)
             {
                 return;
             }
-            var ce = en.DataContext as LiveEntrySelectionHelper;
-            if (ce == null)
+            var selection = element.DataContext as LiveEntrySelectionHelper;
+            if (selection == null)
             {
                 return;
             }
 
             if ((SelectedClass == null) || (SelectedClass.Name == LocExtension.GetLocalizedValue<string>("norririo.resources:ui:all_classes")))
             {
-                app.Feed1.ShowNameVictory(SelectedRound, ce);
+                app.Feed1.ShowNameVictory(SelectedRound, selection);
             }
             else
             {
-                app.Feed1.ShowNameVictory(SelectedRound, ce, SelectedClass);
+                app.Feed1.ShowNameVictory(SelectedRound, selection, SelectedClass);
             }
         }
 
