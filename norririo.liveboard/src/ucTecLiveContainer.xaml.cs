@@ -226,17 +226,17 @@ namespace norririo.liveboard
         /// Does nothing when the grid is null, which happens when this runs before the template is
         /// loaded.
         /// </summary>
-        public void VisualizeUpdate(Grid c)
+        public void VisualizeUpdate(Grid grid)
         {
-            if (c == null) return;
+            if (grid == null) return;
 
             // A background is created when none is set, because a null brush has no colour to
             // animate.
-            if (c.Background == null)
-                c.Background = new SolidColorBrush(Colors.Transparent);
+            if (grid.Background == null)
+                grid.Background = new SolidColorBrush(Colors.Transparent);
             // SnapshotAndReplace restarts the blink from the current colour, so rapid updates do
             // not stack animations.
-            c.Background.BeginAnimation(
+            grid.Background.BeginAnimation(
                 SolidColorBrush.ColorProperty, 
                 UpdateBlink, 
                 HandoffBehavior.SnapshotAndReplace);

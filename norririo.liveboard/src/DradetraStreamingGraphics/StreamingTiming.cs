@@ -430,30 +430,30 @@ namespace norririo.liveboard.DradetraStreamingGraphics
 			RecordsEnabled = enable;
 			// Records show only when enabled and at least one exists; the display property is sent
 			// only on change.
-			bool flag = enable && Records.Count > 0;
-			if (flag)
+			bool showRecords = enable && Records.Count > 0;
+			if (showRecords)
 			{
 				SetRecordsText();
 			}
-			if (RecordsIn != flag)
+			if (RecordsIn != showRecords)
 			{
-				RecordsIn = flag;
-				SetDisplay("Records", flag);
+				RecordsIn = showRecords;
+				SetDisplay("Records", showRecords);
 			}
 		}
 
 		private void SetTimeToBeatVisible(bool enable)
 		{
 			TimeToBeatEnabled = enable;
-			bool flag = enable && !string.IsNullOrWhiteSpace(TimeToBeatValue);
-			if (flag)
+			bool showTimeToBeat = enable && !string.IsNullOrWhiteSpace(TimeToBeatValue);
+			if (showTimeToBeat)
 			{
 				SetTimeToBeatText();
 			}
-			if (TimeToBeatIn != flag)
+			if (TimeToBeatIn != showTimeToBeat)
 			{
-				TimeToBeatIn = flag;
-				SetDisplay("TimeToBeat", flag);
+				TimeToBeatIn = showTimeToBeat;
+				SetDisplay("TimeToBeat", showTimeToBeat);
 			}
 		}
 
