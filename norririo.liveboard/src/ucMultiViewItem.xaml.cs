@@ -215,8 +215,7 @@ namespace norririo.liveboard
     /// </summary>
     public TecMultiViewItem GetItem()
     {
-      var item = new TecMultiViewItem(MultiViewerID, HG, CurrentResult, IsAfterTry);
-      return item;
+      return new TecMultiViewItem(MultiViewerID, HG, CurrentResult, IsAfterTry);
     }
 
     private void SendItem(TecMultiViewItem item)
