@@ -415,7 +415,7 @@ namespace vMixConnector
         {
             // Set only when Number or Name changes; other properties change silently as far as the
             // return value goes.
-            bool b = false;
+            bool numberOrNameChanged = false;
 
             // Number
             int oldNumber = Number;
@@ -423,7 +423,7 @@ namespace vMixConnector
             // A missing or unparsable number becomes 0.
             int.TryParse(inputElement.Attributes().FirstOrDefault(a => a.Name.LocalName == "number")?.Value, out newNumber);
             Number = newNumber;
-            if (oldNumber != newNumber) b = true;
+            if (oldNumber != newNumber) numberOrNameChanged = true;
 
             // Name
             string newName = "";
@@ -436,7 +436,7 @@ namespace vMixConnector
             if (newName != Name)
             {
                 Name = newName;
-                b = true;
+                numberOrNameChanged = true;
             }
 
             // ShortTitle
@@ -527,7 +527,7 @@ namespace vMixConnector
                 }
             }
 
-            return b;
+            return numberOrNameChanged;
         }
 
         #endregion
