@@ -252,7 +252,7 @@ namespace BRARETEC.WelleNo
 			Scene.OnShow(this);
 
 			// Animation names are separated by "|"; "in|fade" calls "in" then "fade" in order.
-			if (Scene.State >= 0 && Scene.State < SceneState.OnAir)
+			if (Scene.State >= SceneState.Empty && Scene.State < SceneState.OnAir)
 			{
 				string[] animationIns = Scene.AnimationIn.Split("|".ToCharArray());
 
@@ -376,7 +376,7 @@ namespace BRARETEC.WelleNo
 
 			_gsTitle.transactionBegin(Zone);
 
-			if (Scene.State >= 0 && Scene.State < SceneState.OnAir)
+			if (Scene.State >= SceneState.Empty && Scene.State < SceneState.OnAir)
 			{
 				string[] animationIns = Scene.AnimationIn.Split("|".ToCharArray());
 
