@@ -180,9 +180,9 @@ namespace norririo.liveboard.DradetraStreamingGraphics
         {
             string channels = "";
             // channels is built from the server's channel list and then not used further.
-            foreach (var sc in client.ServerChannels)
+            foreach (var channel in client.ServerChannels)
             {
-                channels += $" | {sc.Item1}: {sc.Item2}";
+                channels += $" | {channel.Item1}: {channel.Item2}";
             }
 
             if (!string.IsNullOrWhiteSpace(client.ServerVersion))
@@ -985,15 +985,15 @@ namespace norririo.liveboard.DradetraStreamingGraphics
             var convertedPreviousRoundResult = entry.Round?.PreviousRound?.SingleEntries?.FirstOrDefault(s => s.Competitor == entry.Competitor);
             if (convertedPreviousRoundResult == null)
             {
-                var cc = new EntryBestsValueConverter();
+                var bestsConverter = new EntryBestsValueConverter();
                 if (TvBehaviour.ShowSB)
                 {
-                    sb = (string)cc.Convert(entry.Seasonbest, typeof(string), entry, null);
+                    sb = (string)bestsConverter.Convert(entry.Seasonbest, typeof(string), entry, null);
                     sb = DisplayHelper.FormartValue(sb, true);
                 }
                 if (TvBehaviour.ShowPB)
                 {
-                    pb = (string)cc.Convert(entry.Personalbest, typeof(string), entry, null);
+                    pb = (string)bestsConverter.Convert(entry.Personalbest, typeof(string), entry, null);
                     pb = DisplayHelper.FormartValue(pb, true);
                 }
             }

@@ -107,10 +107,10 @@ namespace norririo.liveboard.PreparedInserts
             wd.MinLength = 3;
             if (wd.ShowDialog().GetValueOrDefault())
             {
-                var pig = new PreparedInsertGroup();
-                pig.Name = wd.InputText;
-                app.PreparedInsertsSettings.Groups.Add(pig);
-                SelectedGroup = pig;
+                var newGroup = new PreparedInsertGroup();
+                newGroup.Name = wd.InputText;
+                app.PreparedInsertsSettings.Groups.Add(newGroup);
+                SelectedGroup = newGroup;
             }
             // Saves on cancel as well; a group is added only when the dialog returns true.
             app.PreparedInsertsSettings.Save();
@@ -304,20 +304,20 @@ namespace norririo.liveboard.PreparedInserts
             {
                 return;
             }
-            var su = "";
+            var folderPath = "";
             var wd = new BRARETEC.WPF.FileDialogs.FolderBrowserDialog();
             if (wd.ShowDialog())
             {
-                su = wd.SelectedPath;
+                folderPath = wd.SelectedPath;
             }
-            if (string.IsNullOrWhiteSpace(su) || !System.IO.Directory.Exists(su))
+            if (string.IsNullOrWhiteSpace(folderPath) || !System.IO.Directory.Exists(folderPath))
             {
                 return;
             }
 
             // Sorting by full path keeps the inserts in the file-name order of the folder, for
             // example "01.png" before "02.mp4".
-            var files = System.IO.Directory.EnumerateFiles(su)
+            var files = System.IO.Directory.EnumerateFiles(folderPath)
                 .OrderBy(f => f)
                 .ToList();
 
