@@ -151,10 +151,8 @@ namespace norririo.liveboard.LorvelioGS2.Scenes
 
                 string eventName = selectableItem.RoundItem.Round.Event.Name + " " + classesString;
 
-                string round = roundName;
-
                 title.SetText(path + "text_event", eventName);
-                title.SetText(path + "text_round", round);
+                title.SetText(path + "text_round", roundName);
 
                 string longName = norririo.competition.ExternalDevices.DisplayOutput.DisplayHelper.GetSingleEventNameWithAdditional(null, selectableItem.RoundItem.Round, null, false, true, Behaviour.ShowListHeatNameWithCount, false, null);
                 title.SetText(path + "text_eventClassRound", longName);

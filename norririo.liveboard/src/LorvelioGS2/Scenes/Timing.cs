@@ -136,12 +136,12 @@ namespace norririo.liveboard.LorvelioGS2.Scenes {
             {
                 // The previous state is captured before setting the flag, so repeated counts (for
                 // example 5 and then 4) change the text without replaying the in-animation.
-                bool actionIn = LapsToGoIn;
+                bool wasLapsToGoIn = LapsToGoIn;
                 LapsToGoIn = true;
                 if (!isHidden && (State == SceneState.OnAir || State == SceneState.Drawn))
                 {
                     SetLapsToGoInTitle(null, lapsToGo);
-                    if (!actionIn)
+                    if (!wasLapsToGoIn)
                     {
                         CallSceneAction(ActionInLapsToGo);
                     }
