@@ -86,8 +86,7 @@ namespace norririo.liveboard
         {
             // Resetting first stops the previous competition's day from surviving. Each assignment
             // refilters.
-            var dt = DateTime.MinValue;
-            SelectedDate = dt.Date;
+            SelectedDate = DateTime.MinValue.Date;
                 if (app.CurrentCompetition != null)
                 {
                     List<DateTime> roundDates = app.CurrentCompetition.RoundDates;
