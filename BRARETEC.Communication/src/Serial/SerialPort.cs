@@ -61,10 +61,10 @@ namespace BRARETEC.Communication.Serial {
             get { return Settings.MaxOpenAttempts; }
             set
             {
-                var value2 = Math.Max(1, value);
-                if (Settings.MaxOpenAttempts != value2)
+                var clamped = Math.Max(1, value);
+                if (Settings.MaxOpenAttempts != clamped)
                 {
-                    Settings.MaxOpenAttempts = value2;
+                    Settings.MaxOpenAttempts = clamped;
                     Notify("MaxOpenAttempts");
                 }
             }
@@ -77,10 +77,10 @@ namespace BRARETEC.Communication.Serial {
             get { return Settings.ReconnectDelayMS; }
             set
             {
-                var value2 = Math.Max(0, value);
-                if (Settings.ReconnectDelayMS != value2)
+                var clamped = Math.Max(0, value);
+                if (Settings.ReconnectDelayMS != clamped)
                 {
-                    Settings.ReconnectDelayMS = value2;
+                    Settings.ReconnectDelayMS = clamped;
                     Notify("ReconnectDelayMS");
                 }
             }

@@ -47,10 +47,10 @@ namespace norririo.competition.ExternalDevices {
       // or the binding updates are ignored, so they never overwrite the stored port.
       if ( cbSerialPort.IsDropDownOpen || cbSerialPort.IsKeyboardFocused ) {
         if ( cbSerialPort.SelectedValue != null ) {
-          string test = cbSerialPort.SelectedValue.ToString();
+          string portName = cbSerialPort.SelectedValue.ToString();
           // Writes through the Settings property, so Settings and its Serial must be set before
           // the user picks a port.
-          Settings.Serial.Port = test;
+          Settings.Serial.Port = portName;
         }
       }
     }

@@ -58,8 +58,8 @@ namespace norririo.competition.ExternalDevices {
 
       if ( testdevice != null ) {
         string msgtext = String.Format(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:remove_device_text", null, null), testdevice.Name, testdevice.GivenName);
-        MessageBoxResult result2 = MessageBox.Show(msgtext, LocExtension.GetLocalizedValue<string>("norririo.resources:ui:remove_device_caption", null, null), MessageBoxButton.YesNo);
-        if ( result2 == MessageBoxResult.Yes ) {
+        MessageBoxResult answer = MessageBox.Show(msgtext, LocExtension.GetLocalizedValue<string>("norririo.resources:ui:remove_device_caption", null, null), MessageBoxButton.YesNo);
+        if ( answer == MessageBoxResult.Yes ) {
 
           // Live devices are stopped and timing devices closed before removal, so no port or file
           // stays in use after the device leaves the list.

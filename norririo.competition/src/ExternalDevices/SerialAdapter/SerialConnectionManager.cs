@@ -59,15 +59,15 @@ namespace norririo.competition.ExternalDevices.SerialAdapter {
         public SerialNorririoPort RequestPort(String portName, Byte separator, Int32 baudRate = 9600, Parity parity = Parity.None, Int32 dataBits = 8, StopBits stopBits = StopBits.One) {
             
             //Find already attached port
-            var t = internalPorts.FirstOrDefault(p => p.PortName == portName);
+            var attachedPort = internalPorts.FirstOrDefault(p => p.PortName == portName);
             // Reusing an open port adds another entry, so each RequestPort needs its own
             // DetachPort.
-            if (t != null) {
-                internalPorts.Add(t);
+            if (attachedPort != null) {
+                internalPorts.Add(attachedPort);
                 // Every user of a shared port must ask for the same separator, because framing is
                 // done once per port.
-                if (t.Separator != separator) { throw new Exception("Separators do not match!"); }
-                return t;
+                if (attachedPort.Separator != separator) { throw new Exception("Separators do not match!"); }
+                return attachedPort;
             }
 
             //Create new port

@@ -135,28 +135,28 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DaldemexDLine
         /// </summary>
         public void SendLapsToGo(int ltg)
         {
-            string empty = "";
+            string lapsText = "";
 
             if (ltg > 0)
             {
-                empty = ltg.ToString();
+                lapsText = ltg.ToString();
             }
 
-            string cmd = empty.PadLeft(22);
+            string cmd = lapsText.PadLeft(22);
             SendToSCB(cmd);
-            string str1;
+            string previewText;
 
             if (ltg > 0)
             {
-                str1 = ltg.ToString();
+                previewText = ltg.ToString();
             }
             else
             {
-                str1 = "";
+                previewText = "";
             }
 
             // The preview shows the digits without padding.
-            preview.Text(new List<string> { str1 });
+            preview.Text(new List<string> { previewText });
         }
     }
 }

@@ -287,14 +287,14 @@ namespace norririo.competition.ExternalDevices.Fotofinish.DaldemexOptic
                         }
                         rd.Close();
                     }
-                    string line2;
-                    while ((line2 = reader.ReadLine()) != null)
+                    string resultLine;
+                    while ((resultLine = reader.ReadLine()) != null)
                     {
                         var singleResult = new FotofinishSingleResult();
                         // Columns read: 0 rank, 1 bib, 2 lane, 7 time or status text. A line with
                         // fewer than 8 columns is skipped, and a non-numeric
                         // lane throws FormatException.
-                        var res = line2.Split('\t');
+                        var res = resultLine.Split('\t');
                         if (res.Length < 8) continue;
                         singleResult.Status = EntryState.None;
                         if (!string.IsNullOrEmpty(res[0]) && Int32.TryParse(res[0], out var rnk))

@@ -698,9 +698,9 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
             }
 
             fileName = "LSTRslt.txt";
-            string filePath2 = Path.Combine(InputFolder, fileName);
+            string singleFilePath = Path.Combine(InputFolder, fileName);
 
-            if (!PathExistsHelper.FileExists(filePath2))
+            if (!PathExistsHelper.FileExists(singleFilePath))
             {
                 throw new DataFileNotFoundException(this, InputFolder, fileName, "Single Results");
             }
@@ -709,7 +709,7 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
             // thrown later, the list stays empty or only partly filled.
             Results.Clear();
             var singleResults = new List<FotofinishSingleResult>();
-            var srSingle = new StreamReader(filePath2);
+            var srSingle = new StreamReader(singleFilePath);
             string strSingleLine;
             while ((strSingleLine = srSingle.ReadLine()) != null)
             {
@@ -823,14 +823,14 @@ namespace norririo.competition.ExternalDevices.Fotofinish.OmegaStar
             // The race file is required, like the single results file. Without it no heat results
             // can be built, so a missing file throws rather than returning false.
             fileName = "LSTRRSLT.txt";
-            var filePath3 = Path.Combine(InputFolder, fileName);
+            var raceFilePath = Path.Combine(InputFolder, fileName);
 
-            if (!PathExistsHelper.FileExists(filePath3))
+            if (!PathExistsHelper.FileExists(raceFilePath))
             {
                 throw new DataFileNotFoundException(this, InputFolder, fileName, "Race Results");
             }
 
-            var srRace = new StreamReader(filePath3);
+            var srRace = new StreamReader(raceFilePath);
             string strRaceLine;
 
             while ((strRaceLine = srRace.ReadLine()) != null)

@@ -196,9 +196,9 @@ namespace norririo.competition.ExternalDevices.Fotofinish.TimeTronics {
                      // Removes everything except digits, separators, signs and '?' before
                      // invariant decimal parsing; a decimal comma becomes a point.
                      Regex ex = new Regex("[^?0-9.,+-]");
-                     var windtext2 = ex.Replace(windtext, "").Replace(',', '.');
+                     var cleanedWindText = ex.Replace(windtext, "").Replace(',', '.');
 
-                     heatResult.Wind = Convert.ToDecimal(windtext2, CultureInfo.InvariantCulture);
+                     heatResult.Wind = Convert.ToDecimal(cleanedWindText, CultureInfo.InvariantCulture);
                   }
                }
             } catch (ArgumentException) { } catch (FormatException) { }

@@ -88,20 +88,20 @@ namespace norririo.competition.ExternalDevices.LiveDistance.LeicaGSIPolarLivedis
                 // or a negative value ('-') never sets a field.
                 foreach (var s in strs)
                 {
-                    string[] s2 = s.Split('+');
+                    string[] wordParts = s.Split('+');
 
-                    if (s2.Length == 2) //prüfen ob es sich um ein standardtelegramm handelt, sonst überspringen. 
+                    if (wordParts.Length == 2) //prüfen ob es sich um ein standardtelegramm handelt, sonst überspringen. 
                     {
                         // Character 5 of the word header gives the unit; a header shorter than six
                         // characters throws, and the rest of the frame is then lost to the catch
                         // below.
-                        if (s2[0].StartsWith("21")) //Winkel
+                        if (wordParts[0].StartsWith("21")) //Winkel
                         {
 
-                            var d = Double.Parse(s2[1], CultureInfo.InvariantCulture);
+                            var d = Double.Parse(wordParts[1], CultureInfo.InvariantCulture);
                             // Only unit code '3' is accepted for angles; with any other code the
                             // angle stays at its default and no distance is computed.
-                            if (s2[0][5] == '3') //nachsehen ob die Daten im GON vorliegen - basistelegram sonst nicht korrekt 
+                            if (wordParts[0][5] == '3') //nachsehen ob die Daten im GON vorliegen - basistelegram sonst nicht korrekt 
                             {
                                 // Raw 10000000 / 100000 gives 100.
                                 result.Angle = d / 100000;
@@ -113,10 +113,10 @@ namespace norririo.competition.ExternalDevices.LiveDistance.LeicaGSIPolarLivedis
                             }
                         }
 
-                        if (s2[0].StartsWith("22")) //VerticalWinkel
+                        if (wordParts[0].StartsWith("22")) //VerticalWinkel
                         {
-                            var vw = Double.Parse(s2[1], CultureInfo.InvariantCulture);
-                            if (s2[0][5] == '3')  //nachsehen ob die Daten im GON vorliegen - basistelegram sonst nicht korrekt 
+                            var vw = Double.Parse(wordParts[1], CultureInfo.InvariantCulture);
+                            if (wordParts[0][5] == '3')  //nachsehen ob die Daten im GON vorliegen - basistelegram sonst nicht korrekt 
                             {
                                 result.VerticalAngle = vw / 100000;
                             }
@@ -128,10 +128,10 @@ namespace norririo.competition.ExternalDevices.LiveDistance.LeicaGSIPolarLivedis
 
                         // Only unit code '0' is accepted for lengths; raw 25340 / 1000 gives 25.34
                         // m.
-                        if (s2[0].StartsWith("31")) //distanz
+                        if (wordParts[0].StartsWith("31")) //distanz
                         {
-                            var l = Double.Parse(s2[1], CultureInfo.InvariantCulture);
-                            if (s2[0][5] == '0') // nachsehen ob die daten in Meter vorliegen - basistelegram sonst nicht korrekt
+                            var l = Double.Parse(wordParts[1], CultureInfo.InvariantCulture);
+                            if (wordParts[0][5] == '0') // nachsehen ob die daten in Meter vorliegen - basistelegram sonst nicht korrekt
                             {
                                 result.Length = l / 1000;
                                 hasLength = true;

@@ -97,15 +97,15 @@ namespace norririo.competition.ExternalDevices.LiveDistance.Sokkia4BLivedistance
 
 				if (this.DistanceCalculator.IsCalibrated)
 				{
-					decimal distance1 = this.DistanceCalculator.CalculateDistance(new Measurepoint()
+					decimal calculatedDistance = this.DistanceCalculator.CalculateDistance(new Measurepoint()
 					{
 						Angle = receivedData.Angle,
 						MeasureLength = receivedData.Length,
 						VerticalAngle = receivedData.VerticalAngle,
 						HeightCorrectionType = HeightCorrectionType
 					});
-					receivedData.DistanceHighPrecision = this.DistanceCalculator.RoundDistanceForHighPrecision(distance1);
-					receivedData.Distance = this.DistanceCalculator.RoundDistance(distance1);
+					receivedData.DistanceHighPrecision = this.DistanceCalculator.RoundDistanceForHighPrecision(calculatedDistance);
+					receivedData.Distance = this.DistanceCalculator.RoundDistance(calculatedDistance);
 				}
 				else
 				{

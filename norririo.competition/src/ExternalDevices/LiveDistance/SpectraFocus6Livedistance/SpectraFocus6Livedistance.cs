@@ -78,7 +78,7 @@ namespace norririo.competition.ExternalDevices.LiveDistance.SpectraFocus6Livedis
 
 				if (this.DistanceCalculator.IsCalibrated)
 				{
-					decimal distance1 = this.DistanceCalculator.CalculateDistance(new Measurepoint()
+					decimal calculatedDistance = this.DistanceCalculator.CalculateDistance(new Measurepoint()
 					{
 						Angle = receivedData.Angle,
 						MeasureLength = receivedData.Length,
@@ -86,8 +86,8 @@ namespace norririo.competition.ExternalDevices.LiveDistance.SpectraFocus6Livedis
 						VerticalAngle = receivedData.VerticalAngle,
 						HeightCorrectionType = HeightCorrectionType
 					});
-					receivedData.DistanceHighPrecision = this.DistanceCalculator.RoundDistanceForHighPrecision(distance1);
-					receivedData.Distance = this.DistanceCalculator.RoundDistance(distance1);
+					receivedData.DistanceHighPrecision = this.DistanceCalculator.RoundDistanceForHighPrecision(calculatedDistance);
+					receivedData.Distance = this.DistanceCalculator.RoundDistance(calculatedDistance);
 				}
 				else
 				{

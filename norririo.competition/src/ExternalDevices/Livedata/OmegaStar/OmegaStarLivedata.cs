@@ -222,25 +222,25 @@ namespace norririo.competition.ExternalDevices.Livedata.OmegaStar
                         if (resText.Length == 5)
                         {
                             Fotofinish.FotofinishSingleResult res = SearchOrCreateSingleResult(idText);
-                            var value1 = res.Value;
+                            var storedValue = res.Value;
                             double secondaryTime = 0.0;
                             // Refinement only applies once a time is stored, so RCF must follow
                             // the RCC or RTC message for the same athlete.
-                            if (double.TryParse(resText, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out secondaryTime) && value1 > 0)
+                            if (double.TryParse(resText, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out secondaryTime) && storedValue > 0)
                             {
                                 // Removes the part of the stored value below one millisecond and
                                 // adds the refined digits; for example a stored 10230 with 4 below
                                 // the unit gives 10226, and ".004" adds 4, giving 10230. A value
                                 // already on a whole unit is first reduced by one unit.
-                                double imp1 = value1 % TimeSpan.TicksPerMillisecond;
+                                double subMillisecondPart = storedValue % TimeSpan.TicksPerMillisecond;
                                 double impTime = 0;
-                                if (imp1 > 0)
+                                if (subMillisecondPart > 0)
                                 {
-                                    impTime = value1 - imp1;
+                                    impTime = storedValue - subMillisecondPart;
                                 }
                                 else // Could not be!
                                 {
-                                    impTime = value1 - TimeSpan.TicksPerMillisecond;
+                                    impTime = storedValue - TimeSpan.TicksPerMillisecond;
                                 }
                                 long secondaryTicks = (long)Math.Round(secondaryTime * 1000);
                                 double finalTime = (impTime + secondaryTicks);

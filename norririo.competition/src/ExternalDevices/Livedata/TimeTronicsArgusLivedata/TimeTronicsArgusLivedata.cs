@@ -122,12 +122,12 @@ namespace norririo.competition.ExternalDevices.Livedata.TimeTronicsArgusLivedata
         /// </summary>
         protected override void Communicator_ObjectReceived(object sender, object from, object o)
         {
-            string obj = o.ToString();
+            string datagram = o.ToString();
 
             //Remove start-of-text and end-of-transmission characters from Argus
-            obj = obj.Replace('\u0002'.ToString(), "").Replace('\u0004'.ToString(), "");
+            datagram = datagram.Replace('\u0002'.ToString(), "").Replace('\u0004'.ToString(), "");
 
-            var msg = this.ProcessArgusJson(obj);
+            var msg = this.ProcessArgusJson(datagram);
 
             this.HandleLiveData(msg);
 
@@ -136,7 +136,7 @@ namespace norririo.competition.ExternalDevices.Livedata.TimeTronicsArgusLivedata
             val.Append("-");
             val.Append(this.ConnectionInfo);
             val.Append(": ");
-            val.Append(obj);
+            val.Append(datagram);
 
             GlobalListener.Instance.NotifyGlobalLog(this, val.ToString(), GlobalLogLevel.Info);
         }

@@ -33,10 +33,10 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
             SetText("Position", entry.PositionForDisplay);
 
             string labels = "";
-            string boundle1 = "";
-            string boundle1Label = "";
-            string boundle2 = "";
-            string boundle2Label = "";
+            string record1 = "";
+            string record1Label = "";
+            string record2 = "";
+            string record2Label = "";
 
             // SB and PB are always converted and formatted the same way. A blank result hides the
             // value and its label.
@@ -58,32 +58,32 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
             // = PB label with 10.12, and Record2 empty.
             if (!string.IsNullOrWhiteSpace(sb))
             {
-                boundle1 = sb;
-                boundle1Label = sbLabel;
+                record1 = sb;
+                record1Label = sbLabel;
                 // Combined single line for layouts with one text field, for example "SB: 10.20
                 // PB: 10.12", with three spaces between the parts.
-                labels += boundle1Label + ": " + boundle1;
+                labels += record1Label + ": " + record1;
                 if (!string.IsNullOrWhiteSpace(pb))
                 {
-                    boundle2 = pb;
-                    boundle2Label = pbLabel;
-                    labels += "   " + boundle2Label + ": " + boundle2;
+                    record2 = pb;
+                    record2Label = pbLabel;
+                    labels += "   " + record2Label + ": " + record2;
                 }
             }
             else if (!string.IsNullOrWhiteSpace(pb))
             {
-                boundle1 = pb;
-                boundle1Label = pbLabel;
-                labels += boundle1Label + ": " + boundle1;
+                record1 = pb;
+                record1Label = pbLabel;
+                labels += record1Label + ": " + record1;
             }
 
-            SetText("RecordLabel1", boundle1Label);
-            SetText("Record1", boundle1);
-            SetProperty("HasRecord1", "Value", !string.IsNullOrWhiteSpace(boundle1));
+            SetText("RecordLabel1", record1Label);
+            SetText("Record1", record1);
+            SetProperty("HasRecord1", "Value", !string.IsNullOrWhiteSpace(record1));
 
-            SetText("RecordLabel2", boundle2Label);
-            SetText("Record2", boundle2);
-            SetProperty("HasRecord2", "Value", !string.IsNullOrWhiteSpace(boundle2));
+            SetText("RecordLabel2", record2Label);
+            SetText("Record2", record2);
+            SetProperty("HasRecord2", "Value", !string.IsNullOrWhiteSpace(record2));
 
             SetText("Records", labels);
             SetProperty("HasRecords", "Value", !string.IsNullOrWhiteSpace(labels));
