@@ -36,8 +36,7 @@ namespace Dradetra.Timing.Dradetra.FisTicker
 
         protected static string GetJsonContent(IFisTickerMessage msg)
         {
-            string result = JsonConvert.SerializeObject(msg, JsonSettings);
-            return result;
+            return JsonConvert.SerializeObject(msg, JsonSettings);
         }
 
         /// <summary>
