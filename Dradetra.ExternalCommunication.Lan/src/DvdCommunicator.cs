@@ -119,15 +119,15 @@ namespace Dradetra.ExternalCommunication.LanvitorDvd
             _logger.LogInformation("Sending report to Dradetra Support");
             try
             {
-                var l = new MailMessage();
-                l.From = new MailAddress(_options.ErrorNotificationFrom);
-                l.To.Add(_options.ErrorNotificationTo);
-                l.Subject = "Push an DVD Fehler für " + competition;
-                l.Body = "Die DVD hat einen upload abgelehnt. HTTP " + servermessage + Environment.NewLine
+                var mail = new MailMessage();
+                mail.From = new MailAddress(_options.ErrorNotificationFrom);
+                mail.To.Add(_options.ErrorNotificationTo);
+                mail.Subject = "Push an DVD Fehler für " + competition;
+                mail.Body = "Die DVD hat einen upload abgelehnt. HTTP " + servermessage + Environment.NewLine
                     + "Link: https://ergebnisse.leichtathletik.de/Competitions/external/LANVITOR_DVD/" + competition;
                 using (var smtp = new SmtpClient())
                 {
-                    await smtp.SendMailAsync(l);
+                    await smtp.SendMailAsync(mail);
                 }
             }
             catch (Exception af)

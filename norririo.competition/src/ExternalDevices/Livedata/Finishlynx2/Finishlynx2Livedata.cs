@@ -180,10 +180,10 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx2
                         if (ecp.Length >= 3)
                         {
                             SingleResultCache.Clear();
-                            Int32.TryParse(ecp[0], out var evenNum);
-                            HeatResult.Eventnumber = evenNum;
-                            Int32.TryParse(ecp[1], out var heatNus);
-                            HeatResult.Roundnumber = heatNus;
+                            Int32.TryParse(ecp[0], out var eventNum);
+                            HeatResult.Eventnumber = eventNum;
+                            Int32.TryParse(ecp[1], out var roundNum);
+                            HeatResult.Roundnumber = roundNum;
                             Int32.TryParse(ecp[2], out var heatNum);
                             HeatResult.Heatnumber = heatNum;
                             HeatResult.Wind = null;
@@ -207,10 +207,10 @@ namespace norririo.competition.ExternalDevices.Livedata.Finishlynx2
                         // headers clear the cache but change nothing else.
                         if (ecp.Length >= 5)
                         {
-                            Int32.TryParse(ecp[0], out var evenNum);
-                            HeatResult.Eventnumber = evenNum;
-                            Int32.TryParse(ecp[1], out var heatNus);
-                            HeatResult.Roundnumber = heatNus;
+                            Int32.TryParse(ecp[0], out var eventNum);
+                            HeatResult.Eventnumber = eventNum;
+                            Int32.TryParse(ecp[1], out var roundNum);
+                            HeatResult.Roundnumber = roundNum;
                             Int32.TryParse(ecp[2], out var heatNum);
                             HeatResult.Heatnumber = heatNum;
 
