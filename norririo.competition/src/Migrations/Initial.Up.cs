@@ -4,7 +4,7 @@ namespace norririo.competition.Migrations
 
     /// <summary>
     /// Up of the first migration of the competition file (its metadata and Down stand in
-    /// Initial.2.cs). Written as the reverse of Down: the same tables, foreign keys and indexes;
+    /// Initial.MetadataAndDown.cs). Written as the reverse of Down: the same tables, foreign keys and indexes;
     /// each table with the columns the entities give, less those that later migrations add and
     /// plus those that later migrations drop (tables dropped later take the columns that the later
     /// migration's Down recreates), each column altered later with the type that migration's Down
