@@ -2,7 +2,7 @@ namespace norririo.competition.StartlistModes
 {
     /// <summary>
     /// Which value a results label prints for each participant, and which value a start-list mode
-    /// seeds by (moved here from 009's norririo.UI so the start-list modes of 012 can use it).
+    /// seeds by (moved here from norririo's norririo.UI so the start-list modes of norririo.competition can use it).
     /// </summary>
     public enum EntryValueSelection
     {
