@@ -2103,8 +2103,8 @@ namespace norririo.competition
 
             if (this.Event.PointsTable != null)
             {
-                // Points tables of intType 7 or 9 are ranked lowest first.
-                if (this.Event.PointsTable.intType == 7||this.Event.PointsTable.intType==9)
+                // Reversed-addition and ranking-points tables are ranked lowest first.
+                if (this.Event.PointsTable.intType == (int)PointTableType.ReversedAddition||this.Event.PointsTable.intType==(int)PointTableType.RankingPoints)
                     rankResults.Reverse();
             }
 

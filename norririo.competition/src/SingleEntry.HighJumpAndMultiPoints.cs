@@ -834,8 +834,8 @@ namespace norririo.competition
             if (!string.IsNullOrEmpty(Round?.Event?.PointtableId))
             {
 
-                // Tables of type 8 get no standalone link with a null MultiEntry.
-                if (Round?.Event?.PointsTable?.intType != 8)
+                // Tables of type None get no standalone link with a null MultiEntry.
+                if (Round?.Event?.PointsTable?.intType != (int)PointTableType.None)
                 {
                     // A link with a null MultiEntry holds this entry's own point-table score.
                     MultiPoint ptEvent = Parents.FirstOrDefault(p => p.SingleEntry == this && p.MultiEntry == null);

@@ -62,10 +62,10 @@ namespace norririo.competition
 		{
 			if (Competitor == null) return 0;
 
-			// Failed entries score nothing, except when the parent's table has intType 9, which
+			// Failed entries score nothing, except when the parent's table is RankingPoints, which
 			// still scores them. For a single event the parent is null, so the comparison is
 			// always unequal and a fail state always returns 0.
-			if (HasFailState() && parent?.Round?.Event?.PointsTable?.intType != 9)
+			if (HasFailState() && parent?.Round?.Event?.PointsTable?.intType != (int)PointtableType.RankingPoints)
 			{
 				return 0.0;
 
@@ -76,7 +76,7 @@ namespace norririo.competition
 			{
 				#region Null Parent and PointtableId -> Point Calculation with different Pointtables
 				// Single event: the event's own table decides the points. Ids are checked in this
-				// order; a PointsTable of intType 1 or 2 is used only if no named id matched, and
+				// order; a PointsTable of type Formula or Table is used only if no named id matched, and
 				// any other intType falls through to return 0.
 				if (!string.IsNullOrEmpty(Round?.Event.PointtableId))
 				{
@@ -148,13 +148,13 @@ namespace norririo.competition
 					}
 					else if (Round.Event.PointsTable != null)
 					{
-						if (Round.Event.PointsTable.intType == 1)
+						if (Round.Event.PointsTable.intType == (int)PointtableType.Formula)
 						{
 
 							return getPointtablePoints(Round, bestResolutionValue);
 							
 						}
-						if (Round.Event.PointsTable.intType == 2)
+						if (Round.Event.PointsTable.intType == (int)PointtableType.Table)
 
 						{
 							return lookupTablePoints(Round, bestResolutionValue);

@@ -126,12 +126,12 @@ namespace norririo.competition
 					return new double?();
 				if (this.Parents.Any<MultiPoint>())
 				{
-					// Parents whose multi event uses points table type 5 are preferred, and
+					// Parents whose multi event uses a Manual points table are preferred, and
 					// otherwise the first parent is used.
 					MultiPoint multiPoint = this.Parents.FirstOrDefault<MultiPoint>(p =>
 					{
 						if (p.MultiEntry != null && p.MultiEntry.Round.Event.PointsTable != null)
-							return p.MultiEntry.Round.Event.PointsTable.intType == 5;
+							return p.MultiEntry.Round.Event.PointsTable.intType == (int)PointTableType.Manual;
 						return false;
 					});
 					if (multiPoint != null)
@@ -153,7 +153,7 @@ namespace norririo.competition
 						// Like the getter, this filter checks for a missing points
 						// table.
 						if (p.MultiEntry != null && p.MultiEntry.Round.Event.PointsTable != null)
-							return p.MultiEntry.Round.Event.PointsTable.intType == 5;
+							return p.MultiEntry.Round.Event.PointsTable.intType == (int)PointTableType.Manual;
 						return false;
 					}).ToList<MultiPoint>();
 					if (list.Any<MultiPoint>())

@@ -379,7 +379,7 @@ namespace norririo.competition.Helper
 
             // For these points table types fewer points rank higher, so the sorts are ascending.
             // All other types rank more points higher.
-            if (ev.PointsTable.intType == 7 || ev.PointsTable.intType == 9)
+            if (ev.PointsTable.intType == (int)PointTableType.ReversedAddition || ev.PointsTable.intType == (int)PointTableType.RankingPoints)
             {
                 outputEntries.AddRange(succEntries.OrderBy(e => e.MultiPoints));
                 outputEntries.AddRange(failEntries.Where(e => stateDict[e] == EntryState.Can).OrderBy(e => e.Type == EntryType.WE).ThenBy(e => e.MultiPoints));

@@ -31,8 +31,8 @@ namespace norririo.competition.Helper
             {
                 ebl = new List<EntityBase>();
             }
-            // Points table type 8 is the only one allowed on a child of a non-team event.
-            if (!parent.IsTeamEvent && child.PointsTable != null && child.PointsTable.intType != 8)
+            // Points table type None is the only one allowed on a child of a non-team event.
+            if (!parent.IsTeamEvent && child.PointsTable != null && child.PointsTable.intType != (int)Dradetra.Athletics.Enums.PointTableType.None)
             {
                 MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:addSubevent_failed_alreadyPointtable"));
                 return null;
