@@ -547,7 +547,7 @@ namespace norririo.competition
                     return null;
                 }
 
-                timeline.TimeValue = (int)TimeLineDateInMiliSeconds;
+                timeline.TimeValue = TimeLineDateInMiliSeconds;
                 // The absolute moment of the passing is kept alongside the relative TimeValue.
                 timeline.PrecisionDateTime = passing.Date.Add(passing.Time);
 

@@ -590,8 +590,7 @@ namespace norririo.competition.NetworkJson
 
 		internal static Serie GetSerie(DataBase db, Guid ID)
 		{
-			var obj = db.Context.dbsSeries.Local.FirstOrDefault();
-			return obj;
+			return db.Context.dbsSeries.Local.FirstOrDefault();
 		}
 
 		internal static RelayMember GetRelayMember(this Serie serie, Guid ID, bool allowCreate = true)
