@@ -1648,14 +1648,14 @@ namespace norririo.competition
             foreach (var entry in jumpOffEnts)
             {
                 var val = entry.HighestJumpOffO();
-                var val2 = prevEnt.HighestJumpOffO();
+                var prevVal = prevEnt.HighestJumpOffO();
                 // The previous entry cleared a higher jump-off bar, so this entry takes the
                 // current counter value.
-                if (val2 > val)
+                if (prevVal > val)
                 {
                     entry.Roundrank = rank;
                 }
-                else if (val2 < val)
+                else if (prevVal < val)
                 {
                     // This entry beat the previous one in the jump-off, so the two ranks are
                     // swapped.

@@ -500,7 +500,7 @@ namespace norririo.competition
             // This is the time since the real start, in milliseconds. For example, a start at
             // 10:00:00 and a passing at 10:01:02.500 give 62500. The cast to int truncates any
             // fraction of a millisecond.
-            int TimeLineDateInMiliSeconds = (int)passing.Time.Subtract((TimeSpan)this.HeatGroup.RealStarttime).TotalMilliseconds;
+            int timeSinceStartMs = (int)passing.Time.Subtract((TimeSpan)this.HeatGroup.RealStarttime).TotalMilliseconds;
 
             if (!IntermediateTimelines.Any())
             {
@@ -514,7 +514,7 @@ namespace norririo.competition
             if (IntermediateTimelines.LastOrDefault(l => l.TimeValue > 0) != null)
             {
                 var lastTimeline = IntermediateTimelines.Last(l => l.TimeValue > 0);
-                var diffToLastPassing = TimeLineDateInMiliSeconds - lastTimeline.TimeValue;
+                var diffToLastPassing = timeSinceStartMs - lastTimeline.TimeValue;
                 if (lastTimeline.IntermediateTime.DecoderChannel == channel) //Same intermediate time
                 {
 
@@ -547,7 +547,7 @@ namespace norririo.competition
                     return null;
                 }
 
-                timeline.TimeValue = TimeLineDateInMiliSeconds;
+                timeline.TimeValue = timeSinceStartMs;
                 // The absolute moment of the passing is kept alongside the relative TimeValue.
                 timeline.PrecisionDateTime = passing.Date.Add(passing.Time);
 
