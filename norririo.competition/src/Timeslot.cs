@@ -97,7 +97,7 @@ namespace norririo.competition {
 					foreach (var heat in Round?.HeatGroups?.Where(h => h.Timeslot == this).ToList() ?? new System.Collections.Generic.List<HeatGroup>())
 					{
 						// wenn neuer Status mindestens OP und bisheriger Status bei HG noch nicht OP war, dann neu OP setzen
-						if ((_state >= RoundState.StartlistOfficial) && heat.State == 0)  {
+						if ((_state >= RoundState.StartlistOfficial) && heat.State == HeatgroupState.HeatSet)  {
 							heat.State = HeatgroupState.StartlistOfficial;
 						}
 

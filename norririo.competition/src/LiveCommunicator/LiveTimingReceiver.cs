@@ -176,7 +176,7 @@ namespace norririo.competition.LiveCommunicator
 
                 // "Wind" is not in LiveTimePacketIDs. "ResetWind" is not handled here and is
                 // dropped.
-                case "Wind":
+                case LiveWindPacketIDs.Wind:
                     if (decimal.TryParse(content, NumberStyles.Any, CultureInfo.InvariantCulture, out decimal val))
                         this.Wind?.Invoke(val);
                     break;

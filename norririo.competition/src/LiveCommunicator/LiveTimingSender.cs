@@ -154,7 +154,7 @@ namespace norririo.competition.LiveCommunicator
         {
             // Always signed with one decimal, invariant culture: 1.25 gives "+1.3", -0.4 gives
             // "-0.4", 0 gives "0.0".
-            this.Send("Wind", value.ToString("+0.0;-0.0;0.0", CultureInfo.InvariantCulture));
+            this.Send(LiveWindPacketIDs.Wind, value.ToString("+0.0;-0.0;0.0", CultureInfo.InvariantCulture));
             this.ReceiveEvents.OnWindResult(value);
         }
 
