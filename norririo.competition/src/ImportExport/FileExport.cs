@@ -25,7 +25,7 @@ namespace norririo.competition.ImportExport
 		{
 			if (inputlist == null) return;
 			for (int i = 0; i < inputlist.Count; i++)
-				inputlist[i] = ((string)inputlist[i]).ToCsvColumn(Delimiter, false);
+				inputlist[i] = inputlist[i].ToCsvColumn(Delimiter, false);
 		}
 
 		/// <summary>

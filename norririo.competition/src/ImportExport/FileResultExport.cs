@@ -27,7 +27,7 @@ namespace norririo.competition.ImportExport
 			if (inputlist == null) return;
 			for (int i = 0; i < inputlist.Count; i++)
 			{
-				inputlist[i] = ((string)inputlist[i]).ToCsvColumn(stripchar, false);
+				inputlist[i] = inputlist[i].ToCsvColumn(stripchar, false);
 			}
 		}
 

@@ -108,7 +108,7 @@ namespace norririo.competition.Ladv
             #region Team / Multi
             if (norririoEv.Type == Dradetra.Athletics.Enums.EventType.Multi)
             {
-                entry = norririoCompetitor.MultiEntries.FirstOrDefault(me => me.Round == rdEv) as Entry;
+                entry = norririoCompetitor.MultiEntries.FirstOrDefault(me => me.Round == rdEv);
                 if (entry == null)
                 {
                     entry = new MultiEntry(comp.Serie);
@@ -213,7 +213,7 @@ namespace norririo.competition.Ladv
                 #endregion
 
                 // treated like a single entry
-                entry = norririoCompetitor.SingleEntries.FirstOrDefault(me => me.Round == rdEv) as Entry;
+                entry = norririoCompetitor.SingleEntries.FirstOrDefault(me => me.Round == rdEv);
                 if (entry == null)
                 { 
                     entry = new SingleEntry(comp.Serie);

@@ -131,7 +131,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
 
             var result = value == null ? default : CardTypeValueConverter.FromStringOrDefault(value);
             if (result != null)
-                return (CardType?) result;
+                return result;
 
             throw new JsonException();
         }

@@ -221,18 +221,18 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
           // Reading each property goes through the Option. An absent field and a field set to null
           // both print as empty here, so this text cannot tell the two apart.
           sb.Append("  DocumentKey: ").Append(DocumentKey).Append("\n");
-          sb.Append("  DocumentKeyType: ").Append((object)DocumentKeyType).Append("\n");
-          sb.Append("  EventType: ").Append((object)EventType).Append("\n");
-          sb.Append("  ResultStatus: ").Append((object)ResultStatus).Append("\n");
-          sb.Append("  RelatedUnits: ").Append((object)RelatedUnits).Append("\n");
-          sb.Append("  RaceInformation: ").Append((object)RaceInformation).Append("\n");
-          sb.Append("  ThrowLongInformation: ").Append((object)ThrowLongInformation).Append("\n");
-          sb.Append("  HeightInformation: ").Append((object)HeightInformation).Append("\n");
-          sb.Append("  CombinedInformation: ").Append((object)CombinedInformation).Append("\n");
-          sb.Append("  RaceResults: ").Append((object)RaceResults).Append("\n");
-          sb.Append("  ThrowLongResults: ").Append((object)ThrowLongResults).Append("\n");
-          sb.Append("  HeightResults: ").Append((object)HeightResults).Append("\n");
-          sb.Append("  CombinedResults: ").Append((object)CombinedResults).Append("\n");
+          sb.Append("  DocumentKeyType: ").Append(DocumentKeyType).Append("\n");
+          sb.Append("  EventType: ").Append(EventType).Append("\n");
+          sb.Append("  ResultStatus: ").Append(ResultStatus).Append("\n");
+          sb.Append("  RelatedUnits: ").Append(RelatedUnits).Append("\n");
+          sb.Append("  RaceInformation: ").Append(RaceInformation).Append("\n");
+          sb.Append("  ThrowLongInformation: ").Append(ThrowLongInformation).Append("\n");
+          sb.Append("  HeightInformation: ").Append(HeightInformation).Append("\n");
+          sb.Append("  CombinedInformation: ").Append(CombinedInformation).Append("\n");
+          sb.Append("  RaceResults: ").Append(RaceResults).Append("\n");
+          sb.Append("  ThrowLongResults: ").Append(ThrowLongResults).Append("\n");
+          sb.Append("  HeightResults: ").Append(HeightResults).Append("\n");
+          sb.Append("  CombinedResults: ").Append(CombinedResults).Append("\n");
           sb.Append("}\n");
           return sb.ToString();
         }

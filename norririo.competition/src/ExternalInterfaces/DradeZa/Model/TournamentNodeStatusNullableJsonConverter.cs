@@ -27,7 +27,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
 
 				// Any string not recognised by the value converter also becomes null and is
 				// rejected.
-				var result = enumString == null ? (TournamentNodeStatus?)null : TournamentNodeStatusValueConverter.FromStringOrDefault(enumString);
+				var result = enumString == null ? null : TournamentNodeStatusValueConverter.FromStringOrDefault(enumString);
 
 				if (result == null)
 					throw new JsonException();

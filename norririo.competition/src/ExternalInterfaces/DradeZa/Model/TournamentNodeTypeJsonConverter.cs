@@ -142,7 +142,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
             // values are not accepted.
             var enumString = reader.GetString();
 
-            var result = enumString == null ? (TournamentNodeType?)null : TournamentNodeTypeValueConverter.FromStringOrDefault(enumString);
+            var result = enumString == null ? null : TournamentNodeTypeValueConverter.FromStringOrDefault(enumString);
             
             // Both a JSON null and an unknown name end here, so this converter never yields a
             // default value.
@@ -185,7 +185,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa.Model
             // to null.
             var enumString = reader.GetString();
 
-            var result = enumString == null ? (TournamentNodeType?)null : TournamentNodeTypeValueConverter.FromStringOrDefault(enumString);
+            var result = enumString == null ? null : TournamentNodeTypeValueConverter.FromStringOrDefault(enumString);
 
             if (result == null)
                 throw new JsonException();
