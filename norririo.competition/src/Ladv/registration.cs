@@ -532,35 +532,35 @@ namespace norririo.competition.Ladv
             var se = norririoEvent.SingleEntries.FirstOrDefault(c => c.Competitor.Type == Dradetra.Athletics.Enums.CompetitorType.Team && c.Competitor?.Club == norririoClub && c.Competitor.Firstname == relayNumber.ToString() );
             if (se == null)
             {
-                var comp1 = new Competitor(comp.Serie);
-                comp1.Type = Dradetra.Athletics.Enums.CompetitorType.Team;
-                comp1.Competition = comp;
-                comp.Competitors.AddIfNotExists(comp1);
-                comp1.Firstname = relayNumber.ToString();
-                comp1.Club = norririoClub;
+                var relayCompetitor = new Competitor(comp.Serie);
+                relayCompetitor.Type = Dradetra.Athletics.Enums.CompetitorType.Team;
+                relayCompetitor.Competition = comp;
+                comp.Competitors.AddIfNotExists(relayCompetitor);
+                relayCompetitor.Firstname = relayNumber.ToString();
+                relayCompetitor.Club = norririoClub;
                 if (relayNumber == 1 && tmpRelays.Count == 1)
                 {
-                    comp1.Lastname = comp1.Club.Name;
+                    relayCompetitor.Lastname = relayCompetitor.Club.Name;
                 }
                 else
                 {
-                    comp1.Lastname = comp1.Club.Name + " " + relayNumber.ToString();
+                    relayCompetitor.Lastname = relayCompetitor.Club.Name + " " + relayNumber.ToString();
                 }
-                comp1.Nation = comp1.Club.Nation;
-                comp1.Gender = norririoEvent.Gender;
-                comp1.UpdateNavigation();
+                relayCompetitor.Nation = relayCompetitor.Club.Nation;
+                relayCompetitor.Gender = norririoEvent.Gender;
+                relayCompetitor.UpdateNavigation();
                 se = new SingleEntry(comp.Serie);
-                se.Competitor = comp1;
+                se.Competitor = relayCompetitor;
                 se.Type = EntryType.NO;
                 se.Round = round;
                 var c = round.Classes.FirstOrDefault();
                 var agec = norririo.resources.ExternalInterfaces.Ladv.LadvClassMappingTable.GetNORRIRIOCode(ev.agecode);
                 if (agec != null)
                 {
-                    var cl1 = round.Classes.FirstOrDefault(d => d.Short == agec);
-                    if (cl1 != null)
+                    var mappedClass = round.Classes.FirstOrDefault(d => d.Short == agec);
+                    if (mappedClass != null)
                     {
-                        c = cl1;
+                        c = mappedClass;
                     }
                 }
                 se.Class = c;

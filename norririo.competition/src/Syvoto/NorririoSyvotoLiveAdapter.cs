@@ -505,42 +505,42 @@ namespace norririo.competition.Syvoto
                 return null;
             }
 
-            LiveSyvotoRound list2 = new LiveSyvotoRound();
-            list2.AgegroupName = rd.ClassesString;
-            list2.EventName = rd.Event.NameWithInfo;
+            LiveSyvotoRound liveRound = new LiveSyvotoRound();
+            liveRound.AgegroupName = rd.ClassesString;
+            liveRound.EventName = rd.Event.NameWithInfo;
             // With UseGMSCode the EventId is the event code and stays empty when that code is
             // null. Otherwise it is the internal id.
             if (UseGMSCode)
             {
                 if (rd.Event.EventCode != null)
                 {
-                    list2.EventId = rd.Event.EventCode;
+                    liveRound.EventId = rd.Event.EventCode;
                 }
             }
             else
             {
-                list2.EventId = rd.Event.Id.ToString();
+                liveRound.EventId = rd.Event.Id.ToString();
             }
 
-            list2.Id = rd.Id.ToString();
-            list2._Dradetra_Guid = rd.ObjId;
-            list2.QualifiedByRight = rd.BestofHeat;
-            list2.QualifiedByTime = rd.Fastest;
-            list2.RoundState = rd.State;
-            list2.EventType = rd.Event.Type;
-            list2.RoundDateTime = new System.DateTime(rd.Date.Year, rd.Date.Month, rd.Date.Day, rd.Time.Hours,
+            liveRound.Id = rd.Id.ToString();
+            liveRound._Dradetra_Guid = rd.ObjId;
+            liveRound.QualifiedByRight = rd.BestofHeat;
+            liveRound.QualifiedByTime = rd.Fastest;
+            liveRound.RoundState = rd.State;
+            liveRound.EventType = rd.Event.Type;
+            liveRound.RoundDateTime = new System.DateTime(rd.Date.Year, rd.Date.Month, rd.Date.Day, rd.Time.Hours,
                 rd.Time.Minutes,
                 rd.Time.Seconds);
-            list2.RoundNumber = rd.Order;
+            liveRound.RoundNumber = rd.Order;
 
-            list2.LiveSyvotoHeats = new List<LiveSyvotoHeat>();
+            liveRound.LiveSyvotoHeats = new List<LiveSyvotoHeat>();
             if (EventTypeHelper.isSingleEvent(rd.Event.Type) && rd.HeatGroups != null && rd.HeatGroups.Any())
             {
                 foreach (var hg in rd.HeatGroups)
                 {
                     LiveSyvotoHeat lah = new LiveSyvotoHeat();
                     lah.Entries = new List<LiveSyvotoEntry>();
-                    list2.LiveSyvotoHeats.Add(lah);
+                    liveRound.LiveSyvotoHeats.Add(lah);
                     lah.HeatName = hg.Name;
                     lah.HeatNumber = hg.HeatNr;
                     lah.HeatState = hg.State;
@@ -623,7 +623,7 @@ namespace norririo.competition.Syvoto
             jsonSettings.NullValueHandling = NullValueHandling.Ignore;
             jsonSettings.ReferenceLoopHandling = ReferenceLoopHandling.Ignore;
 
-            return Newtonsoft.Json.JsonConvert.SerializeObject(list2, Newtonsoft.Json.Formatting.None, jsonSettings);
+            return Newtonsoft.Json.JsonConvert.SerializeObject(liveRound, Newtonsoft.Json.Formatting.None, jsonSettings);
         }
     }
 }

@@ -35,10 +35,10 @@ namespace norririo.competition.ExternalInterfaces.ODF
                 settings.Encoding = encoding;
                 settings.Indent = true;
 
-                XmlWriter writer1 = XmlWriter.Create(memStream, settings);
+                XmlWriter xmlWriter = XmlWriter.Create(memStream, settings);
                 // The writer is never flushed or disposed, so buffered output may still be missing
                 // when the stream is read back.
-                serializer.Serialize(writer1, body);
+                serializer.Serialize(xmlWriter, body);
 
                 //HACK Um korrektes XML mit der richtigen Kodierung zu schreiben
 
@@ -126,24 +126,24 @@ namespace norririo.competition.ExternalInterfaces.ODF
             var concerns = comm.GetConcernedObject();
             if (concerns != null)
             {
-                if (concerns is Event event1)
+                if (concerns is Event concernedEvent)
                 {
 
-                    var eventID = mapper.GetCodeForEvent(event1);
+                    var eventID = mapper.GetCodeForEvent(concernedEvent);
 
                     body.DocumentCode = eventID;
-                    body.Competition.ExtendedInfos.SportDescription.EventName = event1.ExtraNames.Print.LongName;
+                    body.Competition.ExtendedInfos.SportDescription.EventName = concernedEvent.ExtraNames.Print.LongName;
                     // Any gender other than male, including none, is written as "W".
-                    body.Competition.ExtendedInfos.SportDescription.Gender = event1.Gender == Dradetra.Athletics.Enums.Gender.Male ? "M" : "W";
+                    body.Competition.ExtendedInfos.SportDescription.Gender = concernedEvent.Gender == Dradetra.Athletics.Enums.Gender.Male ? "M" : "W";
                 }
-                else if (concerns is Round round1)
+                else if (concerns is Round concernedRound)
                 {
-                    var roundID = mapper.GetCodeForRound(round1);
+                    var roundID = mapper.GetCodeForRound(concernedRound);
 
                     body.DocumentCode = roundID;
-                    body.Competition.ExtendedInfos.SportDescription.EventName = round1.Event.ExtraNames.Print.LongName;
-                    body.Competition.ExtendedInfos.SportDescription.SubEventName = round1.ExtraNames.Print.LongName;
-                    body.Competition.ExtendedInfos.SportDescription.Gender = round1.Event.Gender == Dradetra.Athletics.Enums.Gender.Male ? "M" : "W";
+                    body.Competition.ExtendedInfos.SportDescription.EventName = concernedRound.Event.ExtraNames.Print.LongName;
+                    body.Competition.ExtendedInfos.SportDescription.SubEventName = concernedRound.ExtraNames.Print.LongName;
+                    body.Competition.ExtendedInfos.SportDescription.Gender = concernedRound.Event.Gender == Dradetra.Athletics.Enums.Gender.Male ? "M" : "W";
                 }
                 else if (concerns is HeatGroup heat)
                 {
