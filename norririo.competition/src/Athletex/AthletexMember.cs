@@ -24,8 +24,7 @@ namespace norririo.competition.Athletex
             }
             if (!String.IsNullOrEmpty(this.aid))
             {
-                var comp2 = comp.Competitors.FirstOrDefault(c => c.BradaTroIds.Contains(this.aid));
-                rm.Competitor = comp2;
+                rm.Competitor = comp.Competitors.FirstOrDefault(c => c.BradaTroIds.Contains(this.aid));
             }
             if (!String.IsNullOrEmpty(this.pos))
             {

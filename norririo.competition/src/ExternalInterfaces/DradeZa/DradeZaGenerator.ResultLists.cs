@@ -241,8 +241,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 
             if (diff != null)
             {
-                var temp = TextHelper.GetTimeSecondsString(diff.Value, 2, -1, ".");
-                result.Diff = temp.Replace(",", ".");
+                result.Diff = TextHelper.GetTimeSecondsString(diff.Value, 2, -1, ".").Replace(",", ".");
             }
 
             // Relay legs are only written for team entries that have relay members; a member
