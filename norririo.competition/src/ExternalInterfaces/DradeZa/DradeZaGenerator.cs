@@ -87,10 +87,10 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             {
 
                 var entry = item.Value;
-                var x = new RankingResult();
-                x.ParticipantType = ParticipantType.Organization;
-                x.ParticipantId = entry.Competitor.Club?.Nation;
-                x.Details = new Dictionary<string, string>();
+                var rankingResult = new RankingResult();
+                rankingResult.ParticipantType = ParticipantType.Organization;
+                rankingResult.ParticipantId = entry.Competitor.Club?.Nation;
+                rankingResult.Details = new Dictionary<string, string>();
 
                 List<Entry> countedEntries = new List<Entry>();
                 List<Entry> rejectedEntries = new List<Entry>();
@@ -102,15 +102,15 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 // the list.
                 if (entry.Roundrank != null && entry.Roundrank.Value > 0 && pointsCounted > 0)
                 {
-                    x.Rank = entry.Roundrank.ToString();
+                    rankingResult.Rank = entry.Roundrank.ToString();
                 }
                 else
                 {
-                    x.Rank = "";
+                    rankingResult.Rank = "";
                 }
 
-                x.RankOrder = item.Key + 1;
-                x.Result = pointsCounted.ToString(CultureInfo.InvariantCulture);
+                rankingResult.RankOrder = item.Key + 1;
+                rankingResult.Result = pointsCounted.ToString(CultureInfo.InvariantCulture);
 
                 // The detail suffix is the 1-based position of the child event, not a running
                 // counter. If the second event has no counted entry, keys jump from _1 to _3.
@@ -123,9 +123,9 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                     {
 
                         var i = child.Key + 1;
-                        x.Details.Add("ParticipantId_" + i, counted.ChildEntry.Competitor.ObjId.ToString());
-                        x.Details.Add("ParticipantType_" + i, "Athlete");
-                        x.Details.Add("Points_" + i, counted.Points.ToString(CultureInfo.InvariantCulture));
+                        rankingResult.Details.Add("ParticipantId_" + i, counted.ChildEntry.Competitor.ObjId.ToString());
+                        rankingResult.Details.Add("ParticipantType_" + i, "Athlete");
+                        rankingResult.Details.Add("Points_" + i, counted.Points.ToString(CultureInfo.InvariantCulture));
                         // Fail states other than NoStart, Retired and Scratched add no Performance
                         // key for this event. The Rank key is still added.
                         if (counted.SingleEntry.HasFailState())
@@ -133,13 +133,13 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                             switch (counted.SingleEntry.State)
                             {
                                 case EntryState.Dns:
-                                    x.Details.Add("Performance_" + i, "DQ");
+                                    rankingResult.Details.Add("Performance_" + i, "DQ");
                                     break;
                                 case EntryState.Dnf:
-                                    x.Details.Add("Performance_" + i, "DNF");
+                                    rankingResult.Details.Add("Performance_" + i, "DNF");
                                     break;
                                 case EntryState.Can:
-                                    x.Details.Add("Performance_" + i, "DNS");
+                                    rankingResult.Details.Add("Performance_" + i, "DNS");
                                     break;
                             }
                         }
@@ -147,21 +147,21 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                         {
                             // Decimal commas are turned into points so the value reads the same as
                             // the invariant-culture numbers elsewhere.
-                            x.Details.Add("Performance_" + i, counted.SingleEntry.GetPrintValue().Replace(",", "."));
+                            rankingResult.Details.Add("Performance_" + i, counted.SingleEntry.GetPrintValue().Replace(",", "."));
                         }
 
                         if (counted.SingleEntry.Roundrank.HasValue)
                         {
-                            x.Details.Add("Rank_" + i, counted.SingleEntry.Roundrank.ToString());
+                            rankingResult.Details.Add("Rank_" + i, counted.SingleEntry.Roundrank.ToString());
                         }
                         else
                         {
-                            x.Details.Add("Rank_" + i, "");
+                            rankingResult.Details.Add("Rank_" + i, "");
                         }
                     }
                 }
 
-                rankingDoc.RankingResults.Add(x);
+                rankingDoc.RankingResults.Add(rankingResult);
             }
             return rankingDoc;
         }
@@ -257,23 +257,23 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                     while (entryItem.MoveNext())
                     {
                         Entry entry = entryItem.Current;
-                        var x = new RankingResult();
-                        x.OrganizationId = entry.Competitor.Club?.Nation;
-                        x.ParticipantType = ParticipantType.Athlete;
-                        x.ParticipantId = entry.Competitor.ObjId.ToString();
-                        x.Rank = entry.Roundrank.ToString();
+                        var rankingResult = new RankingResult();
+                        rankingResult.OrganizationId = entry.Competitor.Club?.Nation;
+                        rankingResult.ParticipantType = ParticipantType.Athlete;
+                        rankingResult.ParticipantId = entry.Competitor.ObjId.ToString();
+                        rankingResult.Rank = entry.Roundrank.ToString();
                         // A rank counts as equal when another entry in the same round holds the
                         // same rank.
-                        x.RankIsEqual = entry.Round.Entries.Count(er => er.Roundrank == entry.Roundrank) > 1;
-                        x.RankOrder = entry.GetRoundRankOrder();
+                        rankingResult.RankIsEqual = entry.Round.Entries.Count(er => er.Roundrank == entry.Roundrank) > 1;
+                        rankingResult.RankOrder = entry.GetRoundRankOrder();
 
-                        x.Details = new Dictionary<string, string>()
+                        rankingResult.Details = new Dictionary<string, string>()
                     {
                         {"EVENT", _odfMapper.GetCodeForEvent(entry.Round.Event)},
                         {"DATE", entry.Round.Date.ToString("yyy-MM-dd")}
                     };
 
-                        r.RankingResults.Add(x);
+                        r.RankingResults.Add(rankingResult);
                     }
                 }
             }
@@ -311,31 +311,31 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 .Where(s => s.Rank.HasValue).OrderByDescending(s => s.Rank.HasValue).ThenBy(s => s.Rank).ThenBy(s => s.Club.Name).Index())
             {
                 PlacingTableEntry entry = entryItem.Value;
-                var x = new RankingResult();
-                x.ParticipantId = entry.Club.Nation;
-                x.ParticipantType = ParticipantType.Organization;
+                var rankingResult = new RankingResult();
+                rankingResult.ParticipantId = entry.Club.Nation;
+                rankingResult.ParticipantType = ParticipantType.Organization;
                 if (entry.Rank != null)
                 {
-                    x.Rank = entry.Rank.ToString();
+                    rankingResult.Rank = entry.Rank.ToString();
                 }
                 // Equality is checked against the whole table, including unranked entries. Since
                 // ranked entries are never null, this finds only true ties.
-                x.RankIsEqual = ptOriginal.PlacingTableEntries.Count(c => c.Rank == entry.Rank) != 1;
+                rankingResult.RankIsEqual = ptOriginal.PlacingTableEntries.Count(c => c.Rank == entry.Rank) != 1;
 
-                x.RankOrder = entryItem.Key + 1;
-                x.Result = entry.Points.ToString(CultureInfo.InvariantCulture);
+                rankingResult.RankOrder = entryItem.Key + 1;
+                rankingResult.Result = entry.Points.ToString(CultureInfo.InvariantCulture);
 
-                x.Details = new Dictionary<string, string>();
+                rankingResult.Details = new Dictionary<string, string>();
 
                 // Each nation gets 2 × numRanks detail keys, for example 16 when numRanks is 8,
                 // holding the count and points per place.
                 for (int i = 1; i <= numRanks; i++)
                 {
-                    x.Details.Add("Count_Rank_" + i, entry.PlacingTableRanks[i].Count.ToString(CultureInfo.InvariantCulture));
-                    x.Details.Add("Points_Rank_" + i, entry.PlacingTableRanks[i].Points.ToString(CultureInfo.InvariantCulture));
+                    rankingResult.Details.Add("Count_Rank_" + i, entry.PlacingTableRanks[i].Count.ToString(CultureInfo.InvariantCulture));
+                    rankingResult.Details.Add("Points_Rank_" + i, entry.PlacingTableRanks[i].Points.ToString(CultureInfo.InvariantCulture));
                 }
 
-                r.RankingResults.Add(x);
+                r.RankingResults.Add(rankingResult);
             }
 
             return r;
