@@ -177,8 +177,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
 				// other formats use the printed mark.
 				if (singleEntry.Round.Event.ValueFormat == "h")
 				{
-					var res = TextHelper.GetTimeHoursString(singleEntry.Best.Value, 2, 4, ".",false);
-					rr.Result = res;
+					rr.Result = TextHelper.GetTimeHoursString(singleEntry.Best.Value, 2, 4, ".",false);
 				}
 				else
 					rr.Result = singleEntry.Best?.PrintString(CultureInfo.InvariantCulture).Replace("ogV", "NM");
