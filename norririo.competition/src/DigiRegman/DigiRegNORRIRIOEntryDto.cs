@@ -53,23 +53,23 @@ namespace norririo.competition.DigiRegman
 
                 List<EntityBase> affectedEntities = new List<EntityBase>();
 
-                foreach (var dirient in startlist)
+                foreach (var startlistEntry in startlist)
                 {
                     // Backend entries that match no local entry are ignored without notice.
-                    var entry = comp.Serie.SingleEntries.FirstOrDefault(s=>s.ObjId == dirient.LapEntryGuid);
+                    var entry = comp.Serie.SingleEntries.FirstOrDefault(s=>s.ObjId == startlistEntry.LapEntryGuid);
                     if(entry != null)
                     {
                         // A backend flag wins only if it is strictly newer than the local change.
                         // Equal timestamps, or a null backend timestamp, keep the local value,
                         // while entries never changed locally always take the backend flag.
-                        if (entry.StartChangedDateTime != null && !(entry.StartChangedDateTime < dirient.StartChanged))
+                        if (entry.StartChangedDateTime != null && !(entry.StartChangedDateTime < startlistEntry.StartChanged))
                         {
                             continue;
                         }
 
                         // One flag change can touch several entities, and the method returns every
                         // one of them.
-                        affectedEntities.AddRange(entry.SetStartFlag(dirient.Start, EntryEditor.NORRIRIO));
+                        affectedEntities.AddRange(entry.SetStartFlag(startlistEntry.Start, EntryEditor.NORRIRIO));
                     }
                 }
                 return affectedEntities;

@@ -54,16 +54,16 @@ namespace norririo.competition.Ladv
                 return null;
             }
 
-            var aTHLETE = parentRegistration.athletes.FirstOrDefault(c => c.id == this.athlete);
-            if (aTHLETE == null)
+            var ladvAthlete = parentRegistration.athletes.FirstOrDefault(c => c.id == this.athlete);
+            if (ladvAthlete == null)
             {
                 setStatus("Unable to find LADV-Athlete for Individual with id: " + this.athlete, 1);
                 return null;
             }
-            Competitor norririoCompetitor = aTHLETE.getEntity(comp, eb, setStatus, parentRegistration) as Competitor;
+            Competitor norririoCompetitor = ladvAthlete.getEntity(comp, eb, setStatus, parentRegistration) as Competitor;
             if (norririoCompetitor == null)
             {
-                setStatus("Unable to find NORRIRIO-Competitor for Individual with id: " + id + " and LADV Athlete " + aTHLETE.forename + " " + aTHLETE.lastname, 1);
+                setStatus("Unable to find NORRIRIO-Competitor for Individual with id: " + id + " and LADV Athlete " + ladvAthlete.forename + " " + ladvAthlete.lastname, 1);
                 return null;
             }
 

@@ -489,10 +489,10 @@ public class @event : LadvObject
 
 		}
 		var eventMap = resources.ExternalInterfaces.Ladv.LadvEventMappingTable.eventcodeMap.FirstOrDefault(map => map.Ladv.ToLower() == discode);
-		var tafdis = "";
+		var norririoEventCode = "";
 		if (eventMap != null)
 		{
-			tafdis = eventMap.Norririo;
+			norririoEventCode = eventMap.Norririo;
 		}
 		else
 		{
@@ -503,7 +503,7 @@ public class @event : LadvObject
 
 		// Event anlegen oder finden
 		var ladvevent = comp.Events
-							.FirstOrDefault( e => string.Equals(e.Short, tafdis, System.StringComparison.OrdinalIgnoreCase)
+							.FirstOrDefault( e => string.Equals(e.Short, norririoEventCode, System.StringComparison.OrdinalIgnoreCase)
 												&& e.Classes.Any(c => c.Short == norririoAgeCode));
 		if( ladvevent == null )
 		{
@@ -518,14 +518,14 @@ public class @event : LadvObject
 			// Join zu JsonData
 			var jEvent = StaticJsonStore.JEvents
 				.Values
-				.FirstOrDefault(j => string.Equals(j.Shortname, tafdis, System.StringComparison.OrdinalIgnoreCase));
+				.FirstOrDefault(j => string.Equals(j.Shortname, norririoEventCode, System.StringComparison.OrdinalIgnoreCase));
 			if (jEvent != null)
 			{
 				jEvent.Copy(ladvevent);
 			}
 			else
 			{
-				setStatus("Unable to map Ladv Event. DIS: " + standardevent.disciplinecode +" NORRIRIO: " + tafdis);
+				setStatus("Unable to map Ladv Event. DIS: " + standardevent.disciplinecode +" NORRIRIO: " + norririoEventCode);
 				ladvevent.DeleteNavigations();
 				return null;
 			}

@@ -259,10 +259,10 @@ namespace norririo.competition.Ladv
                 setStatus("Loading Events from LADV", 50);
                 foreach (var ev in events)
                 {
-                    var vz = ev.getEntity(comp, eb, setStatus, this);
-                    if (vz != null && vz.Item2)
+                    var eventEntity = ev.getEntity(comp, eb, setStatus, this);
+                    if (eventEntity != null && eventEntity.Item2)
                     {
-                        multis.Add(vz.Item1);
+                        multis.Add(eventEntity.Item1);
                     }
                 }
             }

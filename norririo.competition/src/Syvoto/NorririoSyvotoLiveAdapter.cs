@@ -417,7 +417,7 @@ namespace norririo.competition.Syvoto
         /// </summary>
         public async Task Output(string content, bool? isTrack, string identifier)
         {
-            var tlA = System.DateTime.Now.ToString("HH:mm:ss.fff");
+            var outputStartTime = System.DateTime.Now.ToString("HH:mm:ss.fff");
             try
             {
                 if (!string.IsNullOrWhiteSpace(Output_FilePath))
@@ -432,7 +432,7 @@ namespace norririo.competition.Syvoto
             catch (System.Exception ex)
             {
                 GlobalListener.Instance.NotifyGlobalLog(this,
-                    tlA + " " + System.DateTime.Now.ToString("HH:mm:ss.fff") + " " + ex,
+                    outputStartTime + " " + System.DateTime.Now.ToString("HH:mm:ss.fff") + " " + ex,
                     GlobalLogLevel.Error);
             }
 
@@ -449,7 +449,7 @@ namespace norririo.competition.Syvoto
             catch (System.Exception ex)
             {
                 GlobalListener.Instance.NotifyGlobalLog(this,
-                    tlA + " " + System.DateTime.Now.ToString("HH:mm:ss.fff") + " " + ex,
+                    outputStartTime + " " + System.DateTime.Now.ToString("HH:mm:ss.fff") + " " + ex,
                     GlobalLogLevel.Error);
             }
 
@@ -466,7 +466,7 @@ namespace norririo.competition.Syvoto
             catch (System.Exception ex)
             {
                 GlobalListener.Instance.NotifyGlobalLog(this,
-                    tlA + " " + System.DateTime.Now.ToString("HH:mm:ss.fff") + " " + ex,
+                    outputStartTime + " " + System.DateTime.Now.ToString("HH:mm:ss.fff") + " " + ex,
                     GlobalLogLevel.Error);
             }
         }

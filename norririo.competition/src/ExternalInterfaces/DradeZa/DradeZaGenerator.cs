@@ -177,29 +177,29 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             foreach (var item in comp.GetInterviews().Where(i => i.Entry != null).Index())
             {
                 var i = item.Value;
-                var newX = new Model.Communication();
-                newX.IssuedBy = i.Entry.Competitor.ExtraNames.Print.Name + " (" + i.Entry.Competitor.Club?.Nation + ")";
+                var communication = new Model.Communication();
+                communication.IssuedBy = i.Entry.Competitor.ExtraNames.Print.Name + " (" + i.Entry.Competitor.Club?.Nation + ")";
                 // CreatedOn is read through .Value, so an interview with no creation time makes
                 // this method throw.
-                newX.IssueTime = i.CreatedOn.Value.ToString(API_DATE_FORMAT, CultureInfo.InvariantCulture);
-                newX.ItemNo = item.Key + 1;
-                newX.ParticipantId = i.Entry.Competitor.ObjId.ToString();
-                newX.Summary = i.Content;
-                newX.VarTimeZone = comp.Timezone;
-                newX.Title2 = i.GetRankText(CultureInfo.InvariantCulture);
+                communication.IssueTime = i.CreatedOn.Value.ToString(API_DATE_FORMAT, CultureInfo.InvariantCulture);
+                communication.ItemNo = item.Key + 1;
+                communication.ParticipantId = i.Entry.Competitor.ObjId.ToString();
+                communication.Summary = i.Content;
+                communication.VarTimeZone = comp.Timezone;
+                communication.Title2 = i.GetRankText(CultureInfo.InvariantCulture);
                 // A single-entry interview links to its heat group, otherwise a multi-entry
                 // interview links to its event. When both are null, TournamentNodeId is left
                 // unset.
                 if (i.SingleEntry != null)
                 {
-                    newX.TournamentNodeId = _odfMapper.GetCodeForHeatgroup(i.SingleEntry.HeatGroup);
+                    communication.TournamentNodeId = _odfMapper.GetCodeForHeatgroup(i.SingleEntry.HeatGroup);
                 }
                 else if (i.MultiEntry != null)
                 {
-                    newX.TournamentNodeId = _odfMapper.GetCodeForEvent(i.MultiEntry.Round.Event);
+                    communication.TournamentNodeId = _odfMapper.GetCodeForEvent(i.MultiEntry.Round.Event);
                 }
 
-                r.Communications.Add(newX);
+                r.Communications.Add(communication);
             }
 
             return r;
@@ -214,24 +214,24 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             foreach (var item in comp.Communications.Where(c => c.CommunicationType == Dradetra.Athletics.Enums.CommunicationType.OfficialCommunication).Index())
             {
                 var c = item.Value;
-                var newX = new Model.Communication();
-                newX.IssuedBy = c.Issuer;
-                newX.IssueTime = c.CreatedOn.Value.ToString(API_DATE_FORMAT, CultureInfo.InvariantCulture);
+                var communication = new Model.Communication();
+                communication.IssuedBy = c.Issuer;
+                communication.IssueTime = c.CreatedOn.Value.ToString(API_DATE_FORMAT, CultureInfo.InvariantCulture);
                 // Unlike flash quotes, ItemNo comes from the stored item number rather than the
                 // position in this list, so gaps or duplicates pass through as stored.
-                newX.ItemNo = c.ItemNumber;
-                newX.Title1 = c.TitleMain;
-                newX.Title2 = c.TitleSecondary;
-                newX.Summary = c.Content;
-                newX.VarTimeZone = comp.Timezone;
-                newX.ReportCode = "C67";
-                newX.AffectsResults = c.AffectsResults;
-                newX.AffectsSchedule = c.AffectsSchedule;
+                communication.ItemNo = c.ItemNumber;
+                communication.Title1 = c.TitleMain;
+                communication.Title2 = c.TitleSecondary;
+                communication.Summary = c.Content;
+                communication.VarTimeZone = comp.Timezone;
+                communication.ReportCode = "C67";
+                communication.AffectsResults = c.AffectsResults;
+                communication.AffectsSchedule = c.AffectsSchedule;
                 // When a notice affects neither results nor schedule, it is flagged as affecting
                 // something else.
                 if(c.AffectsResults == false && c.AffectsSchedule == false)
-                    newX.AffectsOther = true;
-                r.Communications.Add(newX);
+                    communication.AffectsOther = true;
+                r.Communications.Add(communication);
             }
 
             return r;
