@@ -21,7 +21,7 @@ using Club = Statistica.Datamodel.Club;
 using Event = Statistica.Datamodel.Event;
 using MeasurementType = norririo.resources.Enums.MeasurementType;
 using Region = norririo.jsondata.Region;
-// StaticJsonStore holds the register as 021's base-data records (JsonData.BaseData lists).
+// StaticJsonStore holds the register as norririo.resources' base-data records (JsonData.BaseData lists).
 using JsonBaseAthlete = norririo.resources.ExternalInterfaces.InternalFormats.BaseData.Competitor;
 using JsonBaseClub = norririo.resources.ExternalInterfaces.InternalFormats.BaseData.Club;
 using Competitor = Statistica.Datamodel.Competitor;
