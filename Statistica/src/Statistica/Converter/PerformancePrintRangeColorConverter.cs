@@ -76,12 +76,12 @@ namespace Statistica.Converter
                 {
                     // Parses with the current culture; invalid text falls to the message box and
                     // null is returned.
-                    double d = Double.Parse(mmValue);
-                    double d2 = _sourceElement.CalculatePoints();
-                    _sourceElement.Points = d;
+                    double typedPoints = Double.Parse(mmValue);
+                    double calculatedPoints = _sourceElement.CalculatePoints();
+                    _sourceElement.Points = typedPoints;
                     // Marked overridden only when the typed value differs from the calculated one
                     // by more than 0.0001. Retyping the computed number keeps it automatic.
-                    if (Math.Abs(d - d2) > 0.0001)
+                    if (Math.Abs(typedPoints - calculatedPoints) > 0.0001)
                         _sourceElement.IsPointsOverridden = true;
                     result[0] = _sourceElement.Points;
                     if (_sourceElement.Parent != null)

@@ -372,16 +372,16 @@ namespace Statistica.Datamodel
                 if (days.Count() == 2)
                 {
                     result = DateTime.Value.ToString("dd.");
-                    DateTime dt2 = DateTime.Value.AddDays(1);
-                    if (dt2.Month != DateTime.Value.Month)
+                    DateTime lastDay = DateTime.Value.AddDays(1);
+                    if (lastDay.Month != DateTime.Value.Month)
                     {
                         result += DateTime.Value.ToString("MM.");
                         result += "/";
-                        result += dt2.ToString("dd.MM.");
+                        result += lastDay.ToString("dd.MM.");
                     }
                     else
                     {
-                        result += "/" + dt2.ToString("dd.");
+                        result += "/" + lastDay.ToString("dd.");
                         result += DateTime.Value.ToString("MM.");
                     }
 
@@ -390,16 +390,16 @@ namespace Statistica.Datamodel
                 {
                     var maxDate = days.OrderBy(d => d).LastOrDefault();
                     result = DateTime.Value.ToString("dd.");
-                    DateTime dt2 = DateTime.Value.AddDays(maxDate - 1);
-                    if (dt2.Month != DateTime.Value.Month)
+                    DateTime lastDay = DateTime.Value.AddDays(maxDate - 1);
+                    if (lastDay.Month != DateTime.Value.Month)
                     {
                         result += DateTime.Value.ToString("M.");
                         result += "-";
-                        result += dt2.ToString("dd.M.");
+                        result += lastDay.ToString("dd.M.");
                     }
                     else
                     {
-                        result += "-" + dt2.ToString("dd.");
+                        result += "-" + lastDay.ToString("dd.");
                         result += DateTime.Value.ToString("M.");
                     }
                 }

@@ -126,8 +126,8 @@ namespace Statistica.Printing
                 {
                     s += relayMember?.Competitor?.NameSeperated + " (" + relayMember?.Competitor?.Yob + ") - ";
                     // The converter receives the same member twice in the array.
-                    object t2 = relayMemberValueConverter.Convert(new RelayMember[] { relayMember, relayMember }, typeof(string), null, System.Globalization.CultureInfo.InvariantCulture);
-                    s += t2 + "; ";
+                    object memberValue = relayMemberValueConverter.Convert(new RelayMember[] { relayMember, relayMember }, typeof(string), null, System.Globalization.CultureInfo.InvariantCulture);
+                    s += memberValue + "; ";
                 }
                 // Removes the trailing "; " left by the last member; the spaces are trimmed first
                 // because the semicolon sits before the final space.

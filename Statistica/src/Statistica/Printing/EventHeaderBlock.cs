@@ -30,8 +30,8 @@ namespace Statistica.Printing
             rt.Cols[2].Width = new Unit(4, UnitTypeEnum.Cm);
             rt.Rows[0].Style.TextAlignVert = AlignVertEnum.Center;
             rt.Name = "rtData";
-            string text1 = evcl.Event.Name;
-            string text2 = "";
+            string eventName = evcl.Event.Name;
+            string disciplines = "";
             if (evcl.Event.Type == EventType.Multi || evcl.Event.Type == EventType.MultiTeam || evcl.Event.Type == EventType.MultiCup)
             {
                 int day = 1;
@@ -39,36 +39,36 @@ namespace Statistica.Printing
                 {
                     // The first discipline gets no separator; a change of Day starts a new group
                     // with " || ", otherwise " - " joins them.
-                    if (se.Order > 0 && !String.IsNullOrEmpty(text2))
+                    if (se.Order > 0 && !String.IsNullOrEmpty(disciplines))
                     {
                         if (se.Day != day)
                         {
                             day = se.Day;
-                            text2 += " || ";
+                            disciplines += " || ";
                         }
                         else
                         {
-                            text2 += " - ";
+                            disciplines += " - ";
                         }
                     }
-                    text2 += se.Child.Event.Discipline;
+                    disciplines += se.Child.Event.Discipline;
                     if (se.Child.HasWeightHeight)
                     {
-                        text2 = text2 + " (" + se.Child.getWeightHeightFormatted() + ")";
+                        disciplines = disciplines + " (" + se.Child.getWeightHeightFormatted() + ")";
                     }
                 }
                 // Trims trailing spaces and dashes left by the separators.
-                text2 = text2.TrimEnd(' ');
-                text2 = text2.TrimEnd('-');
-                text2 = text2.TrimEnd(' ');
-                RenderText rt2 = new RenderText(text2, smallerFont);
+                disciplines = disciplines.TrimEnd(' ');
+                disciplines = disciplines.TrimEnd('-');
+                disciplines = disciplines.TrimEnd(' ');
+                RenderText rt2 = new RenderText(disciplines, smallerFont);
                 rt.Cells[0, 1].RenderObject = rt2;
             } else if(evcl.HasWeightHeight)
             {
-                text1 = text1 + " (" + evcl.getWeightHeightFormatted() + ")";
+                eventName = eventName + " (" + evcl.getWeightHeightFormatted() + ")";
             }
 
-            RenderText rte = new RenderText(text1, boldFont9);
+            RenderText rte = new RenderText(eventName, boldFont9);
             rte.Name = "evtname";
             rt.Cells[0,0].RenderObject = rte;
             RenderText rte2 = new RenderText(evcl.Class.Name, boldFont9, AlignHorzEnum.Right);

@@ -402,7 +402,7 @@ namespace Statistica.UI
 
                 if (cur == null)
                 {
-                    var temp = App.CurrentPerformancelist.EventsClasses
+                    var matches = App.CurrentPerformancelist.EventsClasses
                                   .Where(cl =>
                                       cl.Event != null
                                       && cl.Class != null
@@ -410,13 +410,13 @@ namespace Statistica.UI
                                       && cl.Class.Short.ToUpperInvariant() == x.ClassCode.ToUpperInvariant()).ToList();
                     // When more than one existing link matches the same event and class code, the
                     // entry is skipped rather than guessing, and only a log line is written.
-                    if (temp.Count > 1)
+                    if (matches.Count > 1)
                     {
                         setStatus("Too much finds for " + x, 30);
                         continue;
                     }
 
-                    cur = temp.FirstOrDefault();
+                    cur = matches.FirstOrDefault();
 
                     if (cur != null)
                     {
