@@ -363,8 +363,7 @@ namespace ExternalInterfaces.WorldAthletics
                 var response = await GetWaTokenService($"v2/wa/athlete/{waId.ToString()}");
                 if (response != null)
                 {
-                    var json = JsonConvert.DeserializeObject<WorldAthleticsAthlete>(response);
-                    return json;
+                    return JsonConvert.DeserializeObject<WorldAthleticsAthlete>(response);
                 }
             }
             catch (Exception e)

@@ -241,8 +241,7 @@ namespace norririo.interop
         {
             try
             {
-                bool result = await this._hubConnection.InvokeAsync<bool>("SendHeatgroup", hg);
-                return result;
+                return await this._hubConnection.InvokeAsync<bool>("SendHeatgroup", hg);
             }
             catch (Exception ex)
             {
@@ -276,8 +275,7 @@ namespace norririo.interop
         {
             try
             {
-                DateTime result = await this._hubConnection.InvokeAsync<DateTime>("GetServertime");
-                return result;
+                return await this._hubConnection.InvokeAsync<DateTime>("GetServertime");
             }
             catch (Exception ex)
             {
@@ -371,8 +369,7 @@ namespace norririo.interop
         {
             try
             {
-                var result = await this._hubConnection.InvokeAsync<HeatGroup>("RequestImmediatelyHeatgroup", hgId);
-                return result;
+                return await this._hubConnection.InvokeAsync<HeatGroup>("RequestImmediatelyHeatgroup", hgId);
             }
             catch (Exception ex)
             {
