@@ -2051,19 +2051,19 @@ namespace norririo.timingclient
             FakeTimer.Stop();
             // The fake stop time is 90 ms after the last tick so it differs from the running
             // display.
-            LivetimeData temp = LivetimeData.FromTimeSpan(FakeTime.ToFullPrecisionTimeSpan());
-            temp.Milliseconds += 90;
-            temp.IsRunning = false;
-            FakeTime = temp;
-            livetimedevice_OnLivetimeReceived(temp);
+            LivetimeData stopTime = LivetimeData.FromTimeSpan(FakeTime.ToFullPrecisionTimeSpan());
+            stopTime.Milliseconds += 90;
+            stopTime.IsRunning = false;
+            FakeTime = stopTime;
+            livetimedevice_OnLivetimeReceived(stopTime);
         }
 
         private void btnFakeReset_OnClick(object sender, RoutedEventArgs e)
         {
             FakeTimer.Stop();
             FakeTime = null;
-            LivetimeData temp = new LivetimeData { IsReset = true };
-            livetimedevice_OnLivetimeReceived(temp);
+            LivetimeData resetData = new LivetimeData { IsReset = true };
+            livetimedevice_OnLivetimeReceived(resetData);
         }
 
         private void btnFakeWind_OnClick(object sender, RoutedEventArgs e)
