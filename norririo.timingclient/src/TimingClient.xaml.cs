@@ -2170,8 +2170,7 @@ namespace norririo.timingclient
 
         private ucExecutionDropContainer findContainer(HeatGroup hg)
         {
-            var tpar = OpenTabs.FirstOrDefault(c => c.NorririoBase is ucExecutionDropContainer && ((ucExecutionDropContainer)c.NorririoBase).CurrentHeatGroup == hg)?.NorririoBase as ucExecutionDropContainer;
-            return tpar;
+            return OpenTabs.FirstOrDefault(c => c.NorririoBase is ucExecutionDropContainer && ((ucExecutionDropContainer)c.NorririoBase).CurrentHeatGroup == hg)?.NorririoBase as ucExecutionDropContainer;
         }
 
 
