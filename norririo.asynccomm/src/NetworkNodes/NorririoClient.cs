@@ -222,13 +222,13 @@ namespace norririo.asynccomm.NetworkNodes
                                         GlobalListener.Instance.NotifyGlobalLog(this, "Received Single Network Packet, but no DB or Serie loaded, skipping");
                                         continue;
                                     }
-                                    var en = command.GetEntityCollection(Database.Serie);
+                                    var entities = command.GetEntityCollection(Database.Serie);
                                     Database.SaveAllowed = true;
                                     Database.SaveChanges(true);
 
                                     if (DatabaseUpdate != null)
                                     {
-                                        var serie = en.FirstOrDefault(s => s.GetType() == typeof(Serie)) as Serie;
+                                        var serie = entities.FirstOrDefault(s => s.GetType() == typeof(Serie)) as Serie;
                                         Database.Serie = serie;
 
                                         if (!Database.Context.dbsSeries.Select(s => s.ObjId).Contains(serie.ObjId))
@@ -277,7 +277,7 @@ namespace norririo.asynccomm.NetworkNodes
                                     GlobalListener.Instance.NotifyGlobalLog(this, "Received Single Network Packet, but no DB or Serie loaded, skipping");
                                     continue;
                                 }
-                                var en1 = command.GetEntity(Database.Serie);
+                                command.GetEntity(Database.Serie);
                                 dbReload = true;
                                 continue;
 
@@ -287,7 +287,7 @@ namespace norririo.asynccomm.NetworkNodes
                                     GlobalListener.Instance.NotifyGlobalLog(this, "Received Collection Network Packet, but no DB or Serie loaded, skipping");
                                     continue;
                                 }
-                                var en2 = command.GetEntityCollection(Database.Serie);
+                                command.GetEntityCollection(Database.Serie);
                                 dbReload = true;
                                 continue;
 
@@ -308,7 +308,7 @@ namespace norririo.asynccomm.NetworkNodes
                                     GlobalListener.Instance.NotifyGlobalLog(this, "Received Delete Network Packet, but no DB or Serie loaded, skipping");
                                     continue;
                                 }
-                                var en3 = command.DeleteEntity(Database.Serie);
+                                command.DeleteEntity(Database.Serie);
                                 dbReload = true;
                                 continue;
 
