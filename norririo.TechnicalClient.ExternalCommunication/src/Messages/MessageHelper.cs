@@ -78,31 +78,31 @@ namespace norririo.TechnicalClient.ExternalCommunication.Messages
                 {
                     SeparatorArray = new string[1] { Separator };
                 }
-                string[] array = message.Split(SeparatorArray, StringSplitOptions.None);
+                string[] parts = message.Split(SeparatorArray, StringSplitOptions.None);
                 // Only the first two parts are used, so any later separator cuts the JSON short.
                 // An empty name or empty content rejects the message.
-                if (array.Length < 2 || string.IsNullOrWhiteSpace(array[0]) || string.IsNullOrWhiteSpace(array[1]))
+                if (parts.Length < 2 || string.IsNullOrWhiteSpace(parts[0]) || string.IsNullOrWhiteSpace(parts[1]))
                 {
                     return null;
                 }
-                name = array[0];
-                jsonContent = array[1];
+                name = parts[0];
+                jsonContent = parts[1];
             }
             else
             {
                 name = message;
             }
-            Type messageTypeByName = GetMessageTypeByName(name, isFromTechnicalClient);
-            if (messageTypeByName == null)
+            Type messageType = GetMessageTypeByName(name, isFromTechnicalClient);
+            if (messageType == null)
             {
                 return null;
             }
             if (string.IsNullOrWhiteSpace(jsonContent))
             {
                 // Requires a public parameterless constructor on the message type.
-                return Activator.CreateInstance(messageTypeByName);
+                return Activator.CreateInstance(messageType);
             }
-            return JsonConvert.DeserializeObject(jsonContent, messageTypeByName, JsonSettings);
+            return JsonConvert.DeserializeObject(jsonContent, messageType, JsonSettings);
             
         }
     }
