@@ -425,34 +425,34 @@ namespace norririo.technicalclient
             var resultBinding = new MultiBinding() {Converter = new Converter.MultiResultTECConverter()};
             resultBinding.ConverterParameter = tb_ResultValue;
 
-            var bin1 = new Binding()
+            var currentResultBinding = new Binding()
             {
                 Path = new PropertyPath("CurrentResult"),
                 Source = this,
                 Mode = BindingMode.TwoWay
             };
-            resultBinding.Bindings.Add(bin1);
-            var bin2 = new Binding()
+            resultBinding.Bindings.Add(currentResultBinding);
+            var valueBinding = new Binding()
             {
                 Path = new PropertyPath("CurrentResult.Value"),
                 Source = this,
                 Mode = BindingMode.OneWay
             };
-            resultBinding.Bindings.Add(bin2);
-            var bin3 = new Binding()
+            resultBinding.Bindings.Add(valueBinding);
+            var highjumpTriesBinding = new Binding()
             {
                 Path = new PropertyPath("CurrentResult.Highjumptries"),
                 Source = this,
                 Mode = BindingMode.OneWay
             };
-            resultBinding.Bindings.Add(bin3);
-            var bin4 = new Binding()
+            resultBinding.Bindings.Add(highjumpTriesBinding);
+            var resultWindBinding = new Binding()
             {
                 Path = new PropertyPath("CurrentResult.Wind"),
                 Source = this,
                 Mode = BindingMode.OneWay
             };
-            resultBinding.Bindings.Add(bin4);
+            resultBinding.Bindings.Add(resultWindBinding);
             // Explicit: typed text is not written back until code calls UpdateSource. Every submit
             // path does this first.
             resultBinding.UpdateSourceTrigger = UpdateSourceTrigger.Explicit;
