@@ -208,11 +208,11 @@ namespace RegistrationManager
 
     private void printLog()
     {
-      var z = EntryLog.ToList();
+      var logItems = EntryLog.ToList();
       // An empty list is still written to RegLog as a print attempt, but nothing is printed.
       if (EntryLog.Count <= 0)
       {
-        app.RegLog.LogEntryLogPrint(z, "");
+        app.RegLog.LogEntryLogPrint(logItems, "");
         return;
       }
 
@@ -223,11 +223,11 @@ namespace RegistrationManager
       {
         if (app.Settings.UsePosPrinter)
         {
-          status = RegPrinter.PrintEntryLog(z);
+          status = RegPrinter.PrintEntryLog(logItems);
         }
         else
         {
-          app.Printings.PrintEntryLog(app.CurrentCompetition, z, app.Settings.PrintReceiptCopyForCanceledStarts);
+          app.Printings.PrintEntryLog(app.CurrentCompetition, logItems, app.Settings.PrintReceiptCopyForCanceledStarts);
         }
       }
 
@@ -235,13 +235,13 @@ namespace RegistrationManager
       // kept so the receipt can be printed again.
       if (!status.IsError())
       {
-        app.RegLog.LogEntryLogPrint(z, "");
+        app.RegLog.LogEntryLogPrint(logItems, "");
         EntryLog.Clear();
       }
       else
       {
         var errormessage = NotifyPosPrinterError(status);
-        app.RegLog.LogEntryLogPrint(z, errormessage);
+        app.RegLog.LogEntryLogPrint(logItems, errormessage);
       }
     }
 

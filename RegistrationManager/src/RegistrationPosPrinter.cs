@@ -105,14 +105,14 @@ namespace RegistrationManager
             string laterStartConfirmed = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:late_start_confirmed");
             List<string> titles = new List<string>() { title };
             if (eli.PrintCopy) { titles.Add(title + " (" + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:copy") + ")"); };
-            foreach (string t in titles)
+            foreach (string printTitle in titles)
             {
                 // The job name is built from eli.Entry.Competitor.Name without a null check, so a
                 // missing competitor throws here, before anything is printed.
-                Printer.StartPrint(pSettings.PrinterName, t + " " + laterStartConfirmed + " (" + eli.Entry.Competitor.Name + " | "
+                Printer.StartPrint(pSettings.PrinterName, printTitle + " " + laterStartConfirmed + " (" + eli.Entry.Competitor.Name + " | "
                     + eli.Entry.Round?.Event?.NameWithInfo + " - " + eli.Entry.Class?.Short + ")");
 
-                PrintHeader(t);
+                PrintHeader(printTitle);
                 Printer.PrintCenterLine(ESCPOSPrinter.GetBold(laterStartConfirmed));
                 Printer.FeedLines(1);
                 PrintEntryBody(eli.Entry, pSettings.PrintEntryValue);
@@ -163,12 +163,12 @@ namespace RegistrationManager
             string lateSubmit = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:late_submit");
             List<string> titles = new List<string>() { title };
             if (eli.PrintCopy) { titles.Add(title + " (" + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:copy") + ")"); };
-            foreach (string t in titles)
+            foreach (string printTitle in titles)
             {
-                Printer.StartPrint(pSettings.PrinterName, lateSubmit + " " + t + " (" + eli.Entry.Competitor?.Name + " | "
+                Printer.StartPrint(pSettings.PrinterName, lateSubmit + " " + printTitle + " (" + eli.Entry.Competitor?.Name + " | "
                     + eli.Entry.Round?.Event?.NameWithInfo + " - " + eli.Entry.Class?.Short + ")");
 
-                PrintHeader(t);
+                PrintHeader(printTitle);
                 Printer.PrintCenterLine(ESCPOSPrinter.GetBold(lateSubmit));
                 Printer.FeedLines(1);
                 PrintEntryBody(eli.Entry, pSettings.PrintEntryValue);
@@ -266,16 +266,16 @@ namespace RegistrationManager
             // One timestamp is taken for all jobs, so the original and the copy carry the same
             // time in their job names.
             string dt = DateTime.Now.ToString("dd.MM.yyyy HH:mm");
-            foreach(Tuple<string, List<EntryLogItem>> tt in titles)
+            foreach(Tuple<string, List<EntryLogItem>> titledItems in titles)
             {
-                string t = tt.Item1;
-                List<EntryLogItem> items = tt.Item2;
+                string printTitle = titledItems.Item1;
+                List<EntryLogItem> items = titledItems.Item2;
                 // The job name holds the item count of this title's list, so the copy's count can
                 // be smaller than the original's.
-                string printItemTitle = t + " (" + items.Count.ToString() + " Logs) " + dt ;
+                string printItemTitle = printTitle + " (" + items.Count.ToString() + " Logs) " + dt ;
                 int titleNr = 1;
                 Printer.StartPrint(pSettings.PrinterName, printItemTitle + " [" + titleNr.ToString() + "]");
-                PrintHeader(t);
+                PrintHeader(printTitle);
                 int eliCount = 0;
                 foreach (EntryLogItem eli in items)
                 {
@@ -540,14 +540,14 @@ namespace RegistrationManager
             string title = NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:receipt");
             List<string> titles = new List<string>() { title };
             if (printCopy) { titles.Add(title + " (" + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:copy") + ")"); };
-            foreach (string t in titles)
+            foreach (string printTitle in titles)
             {
                 foreach (Club club in list.Select(pi => pi.Competitor?.Club).Distinct().ToList())
                 {
                     int titleNr = 1;
-                    string printItemTitle = t + " " + club?.Name;
+                    string printItemTitle = printTitle + " " + club?.Name;
                     Printer.StartPrint(pSettings.PrinterName, printItemTitle + " [" + titleNr.ToString() + "]");
-                    PrintHeader(t);
+                    PrintHeader(printTitle);
 
                     Printer.PrintCenterLine(ESCPOSPrinter.GetBold(club?.Name ?? ""));
 
