@@ -202,12 +202,12 @@ namespace norririo.asynccomm.NetworkNodes
                             case NorririoDatagramType.HeartbeatFromServer:
                                 // Send Heartbeat
                                 GlobalListener.Instance.NotifyGlobalLog(this, "Current Queue state:" + OutputMessageQueue.Count, GlobalLogLevel.Error);
-                                var qzz = new NorririoDatagram
+                                var heartbeat = new NorririoDatagram
                                 {
                                     type = NorririoDatagramType.HeartbeatFromClient,
                                     content = Owner
                                 };
-                                SendDatagram(qzz, false, false);
+                                SendDatagram(heartbeat, false, false);
 
                                 continue;
 
@@ -457,59 +457,59 @@ namespace norririo.asynccomm.NetworkNodes
                                     var entity = broadcast.Entity;
                                     if (broadcast.HandlerType == NetworkChangeHandleType.OpenHeat)
                                     {
-                                        var qdf = new NorririoDatagram
+                                        var datagram = new NorririoDatagram
                                         {
                                             type = NorririoDatagramType.SendOpenHeat,
                                             content = entity.ObjId.ToString()
                                         };
-                                        var msg = new BasicMessage(Owner.Sender_guid, qdf.ToBytes());
+                                        var msg = new BasicMessage(Owner.Sender_guid, datagram.ToBytes());
                                         Send(TcpClient, msg);
                                     }
                                     else if (broadcast.HandlerType ==  NetworkChangeHandleType.CloseHeat)
                                     {
-                                        var qdf = new NorririoDatagram
+                                        var datagram = new NorririoDatagram
                                         {
                                             type = NorririoDatagramType.SendCloseHeat,
                                             content = entity.ObjId.ToString()
                                         };
-                                        var msg = new BasicMessage(Owner.Sender_guid, qdf.ToBytes());
+                                        var msg = new BasicMessage(Owner.Sender_guid, datagram.ToBytes());
                                         Send(TcpClient, msg);
                                     }
                                     else if (broadcast.HandlerType == NetworkChangeHandleType.ReopenRound)
                                     {
-                                        var qdf = new NorririoDatagram
+                                        var datagram = new NorririoDatagram
                                         {
                                             type = NorririoDatagramType.ReopenRound,
                                             content = entity.ObjId.ToString() 
                                         };
-                                        var msg = new BasicMessage(Owner.Sender_guid, qdf.ToBytes());
+                                        var msg = new BasicMessage(Owner.Sender_guid, datagram.ToBytes());
                                         Send(TcpClient, msg);
                                     }
                                     else if (broadcast.HandlerType == NetworkChangeHandleType.Delete)
                                     {
-                                        var qdf = new NorririoDatagram();
+                                        var datagram = new NorririoDatagram();
 
                                         if (entity is Competitor)
-                                            qdf.type = NorririoDatagramType.DeleteCompetitor;
+                                            datagram.type = NorririoDatagramType.DeleteCompetitor;
                                         else if (entity is Club)
-                                            qdf.type = NorririoDatagramType.DeleteClub;
+                                            datagram.type = NorririoDatagramType.DeleteClub;
                                         else if (entity is SingleEntry)
-                                            qdf.type = NorririoDatagramType.DeleteSingleEntry;
+                                            datagram.type = NorririoDatagramType.DeleteSingleEntry;
                                         else if (entity is MultiEntry)
-                                            qdf.type = NorririoDatagramType.DeleteMultiEntry;
+                                            datagram.type = NorririoDatagramType.DeleteMultiEntry;
                                         else if (entity is HeatGroup)
-                                            qdf.type = NorririoDatagramType.DeleteHeatGroup;
+                                            datagram.type = NorririoDatagramType.DeleteHeatGroup;
                                         else if (entity is RelayMember)
-                                            qdf.type = NorririoDatagramType.DeleteRelayMember;
+                                            datagram.type = NorririoDatagramType.DeleteRelayMember;
                                         else if (entity is Height)
-                                            qdf.type = NorririoDatagramType.DeleteHeight;
+                                            datagram.type = NorririoDatagramType.DeleteHeight;
                                         else if (entity is Round)
-                                            qdf.type = NorririoDatagramType.DeleteRound;
+                                            datagram.type = NorririoDatagramType.DeleteRound;
                                         else if (entity is Event)
-                                            qdf.type = NorririoDatagramType.DeleteEvent;
+                                            datagram.type = NorririoDatagramType.DeleteEvent;
 
-                                        qdf.content = entity.ObjId.ToString();
-                                        var msg = new BasicMessage(Owner.Sender_guid, qdf.ToBytes());
+                                        datagram.content = entity.ObjId.ToString();
+                                        var msg = new BasicMessage(Owner.Sender_guid, datagram.ToBytes());
                                         Send(TcpClient, msg);
                                     }
                                     else
@@ -521,8 +521,8 @@ namespace norririo.asynccomm.NetworkNodes
                                 else if (broadcast.EntityList != null)
                                 {
                                     //Collection
-                                    var qdf = new NorririoDatagram(broadcast.EntityList);
-                                    var msg = new BasicMessage(Owner.Sender_guid, qdf.ToBytes());
+                                    var datagram = new NorririoDatagram(broadcast.EntityList);
+                                    var msg = new BasicMessage(Owner.Sender_guid, datagram.ToBytes());
                                     Send(TcpClient, msg);
                                 }
                             }
@@ -593,13 +593,13 @@ namespace norririo.asynccomm.NetworkNodes
                 inEndPoint = new IPEndPoint(IPAddress.Any, 0);
                 GlobalListener.Instance.NotifyGlobalLog(this, "Heartbeat missing since " + diff);
                 IsConnected = false;
-                var qzz = new NorririoDatagram
+                var heartbeat = new NorririoDatagram
                 {
                     type = NorririoDatagramType.HeartbeatFromClient,
                     content = Owner
                 };
-                var jsg = new BasicMessage(Owner.Sender_guid, qzz.ToBytes());
-                Send(TcpClient, jsg, false, false);
+                var heartbeatMessage = new BasicMessage(Owner.Sender_guid, heartbeat.ToBytes());
+                Send(TcpClient, heartbeatMessage, false, false);
                 return;
             }
             IsConnected = true;
@@ -773,12 +773,12 @@ namespace norririo.asynccomm.NetworkNodes
                 {
                     try
                     {
-                        var qzz = new NorririoDatagram
+                        var heartbeat = new NorririoDatagram
                         {
                             type = NorririoDatagramType.HeartbeatFromClient,
                             content = Owner
                         };
-                        var msg = new BasicMessage(Owner.Sender_guid, qzz.ToBytes());
+                        var msg = new BasicMessage(Owner.Sender_guid, heartbeat.ToBytes());
                     }
                     catch (Exception ex)
                     {
