@@ -306,7 +306,7 @@ namespace Statistica
                                         sb.Append(evt.Name);
                                         sb.Append("</h2>");
 
-                                        string wind = "";
+                                        string subLine = "";
                                         if (evc.Event.Type == EventType.Multi)
                                         {
                                             // Builds the line of sub-disciplines. Disciplines on
@@ -315,39 +315,39 @@ namespace Statistica
                                             // day 1 and two on day 2 give "A - B - C || D - E".
                                             // The separator is skipped while the text is still
                                             // empty, so the line never starts with one.
-                                            var was = 1;
+                                            var day = 1;
                                             foreach (var c in evc.Children.OrderBy(c => c.Order))
                                             {
-                                                if (c.Order > 0 && !string.IsNullOrEmpty(wind))
+                                                if (c.Order > 0 && !string.IsNullOrEmpty(subLine))
                                                 {
-                                                    if (c.Day != was)
+                                                    if (c.Day != day)
                                                     {
-                                                        was = c.Day;
-                                                        wind += " || ";
+                                                        day = c.Day;
+                                                        subLine += " || ";
                                                     }
                                                     else
-                                                        wind += " - ";
+                                                        subLine += " - ";
                                                 }
 
-                                                wind += c.Child.Event.Discipline;
+                                                subLine += c.Child.Event.Discipline;
                                                 if (c.Child.HasWeightHeight)
-                                                    wind += " (" + c.Child.getWeightHeightFormatted() + ")";
+                                                    subLine += " (" + c.Child.getWeightHeightFormatted() + ")";
                                             }
 
                                             // The trims remove a trailing separator. "||" is not
                                             // trimmed, because only spaces and '-' are stripped.
-                                            wind = wind.TrimEnd(' ');
-                                            wind = wind.TrimEnd('-');
-                                            wind = wind.TrimEnd(' ');
+                                            subLine = subLine.TrimEnd(' ');
+                                            subLine = subLine.TrimEnd('-');
+                                            subLine = subLine.TrimEnd(' ');
                                             sb.Append("<p>");
-                                            sb.Append(wind);
+                                            sb.Append(subLine);
                                             sb.Append("</p>");
 
                                         }else if (evc.HasWeightHeight)
                                         {
-                                            wind += evc.getWeightHeightFormatted().ToString();
+                                            subLine += evc.getWeightHeightFormatted().ToString();
                                             sb.Append("<p>");
-                                            sb.Append(wind);
+                                            sb.Append(subLine);
                                             sb.Append("</p>");
                                         }
                                     }
@@ -476,36 +476,36 @@ namespace Statistica
                                             if (p.EventsClasses.Event.Type == EventType.Multi)
                                             {
                                                 sb.Append("<td>");
-                                                string wind = "";
-                                                var was = 1;
+                                                string subLine = "";
+                                                var day = 1;
                                                 // Same day-separator scheme as the event header
                                                 // above, but driven by each child's Subevent order
                                                 // and day, with each child's value and, where its
                                                 // event-class records wind, its wind.
                                                 foreach (var c in p.Children.OrderBy(c => c.Subevent.Order))
                                                 {
-                                                    if (c.Subevent.Order > 0 && !string.IsNullOrEmpty(wind))
+                                                    if (c.Subevent.Order > 0 && !string.IsNullOrEmpty(subLine))
                                                     {
-                                                        if (c.Subevent.Day != was)
+                                                        if (c.Subevent.Day != day)
                                                         {
-                                                            was = c.Subevent.Day;
-                                                            wind += " || ";
+                                                            day = c.Subevent.Day;
+                                                            subLine += " || ";
                                                         }
                                                         else
-                                                            wind += " - ";
+                                                            subLine += " - ";
                                                     }
 
                                                     var pv = ppv.Convert(new Performance[] { c }, typeof(string), null, CultureInfo.InvariantCulture);
-                                                    wind += pv;
+                                                    subLine += pv;
                                                     if (c.EventsClasses.Wind)
-                                                        wind += " " + TextHelper.FormatWind(c.Wind, true);
+                                                        subLine += " " + TextHelper.FormatWind(c.Wind, true);
 
                                                 }
-                                                wind = wind.TrimEnd(' ');
-                                                wind = wind.TrimEnd('-');
-                                                wind = wind.TrimEnd(' ');
+                                                subLine = subLine.TrimEnd(' ');
+                                                subLine = subLine.TrimEnd('-');
+                                                subLine = subLine.TrimEnd(' ');
 
-                                                sb.Append(wind);
+                                                sb.Append(subLine);
                                                 sb.Append("</td>");
                                             }
 
@@ -635,32 +635,32 @@ namespace Statistica
 
                                         if (p.EventsClasses.Event.Type == EventType.Multi)
                                         {
-                                            string wind = "";
-                                            var was = 1;
+                                            string subLine = "";
+                                            var day = 1;
                                             foreach (var c in p.Children.OrderBy(c => c.Subevent.Order))
                                             {
-                                                if (c.Subevent.Order > 0 && !string.IsNullOrEmpty(wind))
+                                                if (c.Subevent.Order > 0 && !string.IsNullOrEmpty(subLine))
                                                 {
-                                                    if (c.Subevent.Day != was)
+                                                    if (c.Subevent.Day != day)
                                                     {
-                                                        was = c.Subevent.Day;
-                                                        wind += " || ";
+                                                        day = c.Subevent.Day;
+                                                        subLine += " || ";
                                                     }
                                                     else
-                                                        wind += " - ";
+                                                        subLine += " - ";
                                                 }
 
                                                 var pv = ppv.Convert(new Performance[] { c }, typeof(string), null, CultureInfo.InvariantCulture);
-                                                wind += pv;
+                                                subLine += pv;
                                                 if (c.EventsClasses.Wind)
-                                                    wind += " " + TextHelper.FormatWind(c.Wind, true);
+                                                    subLine += " " + TextHelper.FormatWind(c.Wind, true);
 
                                             }
-                                            wind = wind.TrimEnd(' ');
-                                            wind = wind.TrimEnd('-');
-                                            wind = wind.TrimEnd(' ');
+                                            subLine = subLine.TrimEnd(' ');
+                                            subLine = subLine.TrimEnd('-');
+                                            subLine = subLine.TrimEnd(' ');
 
-                                            sb.Append(wind);
+                                            sb.Append(subLine);
                                             sb.Append(";");
                                         }
 

@@ -112,13 +112,13 @@ namespace Statistica.Converter
                             else
                                 mmValue = mmValue.Insert(mmValue.Length - 1, CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                         }
-                        double d = Double.Parse(mmValue);
-                        _sourceElement.PrintMinumumValue = d;
+                        double distance = Double.Parse(mmValue);
+                        _sourceElement.PrintMinumumValue = distance;
                         break;
 
                     case MeasurementType.Points:
-                        double a = Double.Parse(mmValue);
-                        _sourceElement.PrintMinumumValue = a;
+                        double points = Double.Parse(mmValue);
+                        _sourceElement.PrintMinumumValue = points;
                         break;
                 }
                 result[0] = _sourceElement.PrintMinumumValue;

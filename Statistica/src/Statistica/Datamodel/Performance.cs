@@ -641,32 +641,32 @@ namespace Statistica.Datamodel
             {
                 throw new Exception("Unable to find Pointsformula!");
             }
-            var e = new Expression(jp.strFormula);
+            var formula = new Expression(jp.strFormula);
             if (jp.intUnit == PointTableUnit.M)
             {
                 bestValue = bestValue*100;
             }
 
-            e.Parameters.Add("a", jp.A);
-            e.Parameters.Add("b", jp.B);
-            e.Parameters.Add("c", jp.C);
-            e.Parameters.Add("M", bestValue);
-            if (e.HasErrors())
+            formula.Parameters.Add("a", jp.A);
+            formula.Parameters.Add("b", jp.B);
+            formula.Parameters.Add("c", jp.C);
+            formula.Parameters.Add("M", bestValue);
+            if (formula.HasErrors())
             {
-                throw new Exception("Formula Evaluation Error: " + e.Error);
+                throw new Exception("Formula Evaluation Error: " + formula.Error);
             }
-            var result = e.Evaluate();
-            var r = (double) result;
-            if (double.IsInfinity(r) || double.IsNaN(r))
-            {
-                return 0;
-            }
-            r = Math.Floor(r);
-            if (r < 0)
+            var result = formula.Evaluate();
+            var points = (double) result;
+            if (double.IsInfinity(points) || double.IsNaN(points))
             {
                 return 0;
             }
-            return (int) r;
+            points = Math.Floor(points);
+            if (points < 0)
+            {
+                return 0;
+            }
+            return (int) points;
         }
 
         public override string ToString()
