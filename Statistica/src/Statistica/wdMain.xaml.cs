@@ -90,8 +90,6 @@ namespace Statistica
                 lobjAnchorable.Title = objectToAdd.Title;
                 lobjAnchorable.Content = objectToAdd;
 
-                var d = objectToAdd.Icon;
-
                 mainPanel.Children.Add(lobjAnchorable);
                 mainPanel.SelectedContentIndex = mainPanel.Children.IndexOf(lobjAnchorable);
             }
@@ -240,7 +238,6 @@ namespace Statistica
         {
             // UnloadApplication runs on every close; the close is never cancelled here.
             _app.UnloadApplication();
-            var x = _app.DatabaseIsOpen;
         }
 
         private void butExportHtml_Click(object sender, RoutedEventArgs e)
