@@ -21,7 +21,7 @@ namespace norririo.Converter
 
             // Any non-null, non-string value must be a BrivaTo2ConnectionState or the cast throws.
             var temp = (BrivaTo2ConnectionState)value;
-            switch ((BrivaTo2ConnectionState)temp)
+            switch (temp)
             {
                 case BrivaTo2ConnectionState.Connected:
                     return new SolidColorBrush(Colors.LawnGreen);

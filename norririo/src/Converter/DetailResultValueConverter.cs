@@ -57,10 +57,10 @@ namespace norririo.Converter
 
             #region Hoehensprung techn. Darstellung
             // High jump shows the raw tries string, cut to the round's number of tries.
-            if (((Entry)res.Entry)?.Round?.Event != null && ((Entry)res.Entry).Round.Event.Type == EventType.VerticalJump)
+            if (res.Entry?.Round?.Event != null && res.Entry.Round.Event.Type == EventType.VerticalJump)
             {
                 valuestring = res.Highjumptries;
-                if (valuestring.Length > ((Entry)res.Entry).Round.Tries) { valuestring = valuestring.Substring(0, ((Entry)res.Entry).Round.Tries); }
+                if (valuestring.Length > res.Entry.Round.Tries) { valuestring = valuestring.Substring(0, res.Entry.Round.Tries); }
                 return valuestring;
             }
             #endregion Hojo tech Darstellung
@@ -68,9 +68,9 @@ namespace norririo.Converter
             #region Horizontal OX
             // O/X counting jumps map 1 to "O", -1 to "X" and 0 to empty; any other value falls
             // through to the normal formatting below.
-            if (((Entry)res.Entry)?.Round != null && competition.Helper.EventAndEvaluationTypeHelper.IsOxCountHorizontalJump(((Entry)res.Entry).Round))
+            if (res.Entry?.Round != null && competition.Helper.EventAndEvaluationTypeHelper.IsOxCountHorizontalJump(res.Entry.Round))
             {
-                if (((Entry)res.Entry).HasFailState()) { return ""; }
+                if (res.Entry.HasFailState()) { return ""; }
                 if (res.Value == 1) { return "O"; }
                 if (res.Value == -1) { return "X"; }
                 if (res.Value == 0) { return ""; }
@@ -81,7 +81,7 @@ namespace norririo.Converter
 
             #region NonSeriesValues
             // A failed entry state hides every value, including valid marks.
-            if (res.Entry != null && ((Entry)res.Entry).HasFailState()) { return ""; }
+            if (res.Entry != null && res.Entry.HasFailState()) { return ""; }
             if (res.Value == 0) { return ""; }
             if (res.Value == -1) { return "x"; }
             if (res.Value == -2)
@@ -94,12 +94,12 @@ namespace norririo.Converter
             #endregion
 
             #region Changes for Timerun and others
-            if (((Entry)res.Entry)?.Round?.Event != null)
+            if (res.Entry?.Round?.Event != null)
             {
-                if (((Entry)res.Entry).Round.Event.Type.isRun() && !((Entry)res.Entry).Round.Event.ValueFormatIsMeterOrPoints)
+                if (res.Entry.Round.Event.Type.isRun() && !res.Entry.Round.Event.ValueFormatIsMeterOrPoints)
                 {
                     // Format "h" shows the time with hours, passing 4 to the hours formatter.
-                    if (((Entry)res.Entry).Round.Event.ValueFormat == "h")  // Stundenendlauf
+                    if (res.Entry.Round.Event.ValueFormat == "h")  // Stundenendlauf
                     {
                         return res.GetTimeHoursString(4); 
                     }
@@ -107,8 +107,8 @@ namespace norririo.Converter
                     return res.GetTimeString();
                 }
 
-                if (((Entry)res.Entry).Round.Event.Type == EventType.VerticalJump) { return valuestring; }
-                if (((Entry)res.Entry).Round.Event.ValueFormatIsPoints) { return valuestring; }
+                if (res.Entry.Round.Event.Type == EventType.VerticalJump) { return valuestring; }
+                if (res.Entry.Round.Event.ValueFormatIsPoints) { return valuestring; }
             }
             #endregion
 
@@ -146,20 +146,20 @@ namespace norririo.Converter
             // best value so its displayed wind refreshes.
             if (ShowWind == WindPerformance.Wind)
             {
-                res.Wind = (decimal?)TextHelper.WindToValue(newinput);
+                res.Wind = TextHelper.WindToValue(newinput);
                 if (res?.Entry?.Best != null)
                 {
                     if (res.Value == res.Entry.Best.Value)
                     {
-                        ((Entry)res.Entry).Notify(nameof(SingleEntry.Best));
+                        res.Entry.Notify(nameof(SingleEntry.Best));
                     }
                 }
-                ((SingleEntry)res.Entry).HeatGroup.hasDirtyResults = true;
+                res.Entry.HeatGroup.hasDirtyResults = true;
                 return results;
             }
 
             // High jump attempts are not edited through this path.
-            if (((Entry)res.Entry).Round.Event.Type == EventType.VerticalJump) { return results; }
+            if (res.Entry.Round.Event.Type == EventType.VerticalJump) { return results; }
 
             if (string.IsNullOrWhiteSpace(newinput))
             {
@@ -174,38 +174,38 @@ namespace norririo.Converter
                 {
                     res.Highjumptries = "";
                     res.Value = 0;
-                    if (((Entry)res.Entry).State == EntryState.Dsq) { new norririo.UI.Execution.wdApplyRule() { Entry = res.Entry }.ShowDialog(); }
+                    if (res.Entry.State == EntryState.Dsq) { new norririo.UI.Execution.wdApplyRule() { Entry = res.Entry }.ShowDialog(); }
                 }
                 else
                 {
                     // For O/X jumps both "o" and "0" count as a valid attempt.
-                    if (competition.Helper.EventAndEvaluationTypeHelper.IsOxCountHorizontalJump(((Entry)res.Entry).Round) && (newinput == "o" || newinput == "0"))
+                    if (competition.Helper.EventAndEvaluationTypeHelper.IsOxCountHorizontalJump(res.Entry.Round) && (newinput == "o" || newinput == "0"))
                     {
                         res.Highjumptries = "";
                         res.Value = 1;
-                        ((Entry)res.Entry).State = EntryState.Finished;
+                        res.Entry.State = EntryState.Finished;
                     }
                     else if (newinput.Contains("*") || newinput.Contains("x") || newinput.Contains("+"))
                     {
                         res.Highjumptries = "";
                         res.Value = -1;
-                        ((Entry)res.Entry).State = EntryState.Finished;
+                        res.Entry.State = EntryState.Finished;
                     }
                     else if (newinput.Contains("-"))
                     {
                         res.Highjumptries = "";
                         res.Value = -2;
-                        ((Entry)res.Entry).State = EntryState.Finished;
+                        res.Entry.State = EntryState.Finished;
                     }
                     else if (newinput.Contains("r"))
                     {
                         // A retirement is pushed to the network right away, unlike other edits.
                         res.Value = -2;
                         res.Highjumptries = "r";
-                        ((Entry)res.Entry).State = EntryState.Finished;
+                        res.Entry.State = EntryState.Finished;
 
                         var network = Application.Current as INetworkApp;
-                        network?.SendDataAsync(((Entry)res.Entry).GetDataForNetwork(true));
+                        network?.SendDataAsync(res.Entry.GetDataForNetwork(true));
                     }
                     else
                     {
@@ -215,19 +215,19 @@ namespace norririo.Converter
                         double newval = 0;
                         // Running times are stored by SetTimeResult itself, so newval stays 0 and
                         // the block below is skipped.
-                        if (((Entry)res.Entry).Round.Event.Type.isRun() && !((Entry)res.Entry).Round.Event.ValueFormatIsMeterOrPoints)
+                        if (res.Entry.Round.Event.Type.isRun() && !res.Entry.Round.Event.ValueFormatIsMeterOrPoints)
                         {
                             res.SetTimeResult(newinput);
                         }
                         else
                         {
-                            newval = TextHelper.TechStringToValue(newinput, ((Entry)res.Entry).Round.Event.ValueFormat);
+                            newval = TextHelper.TechStringToValue(newinput, res.Entry.Round.Event.ValueFormat);
                         }
 
                         // Unparseable or zero input leaves Value and State unchanged.
                         if (newval > 0)
                         {
-                            ((Entry)res.Entry).State = EntryState.Finished;
+                            res.Entry.State = EntryState.Finished;
                             res.Value = newval;
                             if (oldval != res.Value && res != res.Entry.Best)
                             {

@@ -40,7 +40,7 @@ namespace norririo.Converter
                     hgr.Wind = null;
                     foreach (var e in hgr.RealCompetingSingleEntries)
                     {
-                        ((Entry)e).ReCalcRecords();
+                        e.ReCalcRecords();
                     }
                 }
                 return null;
@@ -71,7 +71,7 @@ namespace norririo.Converter
                 hgr.Wind = newval;
                 foreach (var e in hgr.RealCompetingSingleEntries)
                 {
-                    ((Entry)e).ReCalcRecords();
+                    e.ReCalcRecords();
                 }
             }
             return newval;

@@ -44,15 +44,15 @@ namespace norririo.Converter
                     // through to the team check and then to an empty string.
                     if((string) values[1] == "Roundrank")
                     {
-                        return ((Entry)sEntry).Roundrank.ToString() + @".";
+                        return sEntry.Roundrank.ToString() + @".";
                     }
                     else if ((string)values[1] == "Classrank")
                     {
-                        return ((Entry)sEntry).Classrank.ToString() + @".";
+                        return sEntry.Classrank.ToString() + @".";
                     }
                     else if ((string)values[1] == "Alternativerank")
                     {
-                        return ((Entry)sEntry).Alternativerank.ToString() + @".";
+                        return sEntry.Alternativerank.ToString() + @".";
                     }
                 }
                 
@@ -67,15 +67,15 @@ namespace norririo.Converter
                 {
                     if ((string)values[1] == "Roundrank")
                     {
-                        return ((Entry)mEntry).Roundrank.ToString() + @".";
+                        return mEntry.Roundrank.ToString() + @".";
                     }
                     else if ((string)values[1] == "Classrank")
                     {
-                        return ((Entry)mEntry).Classrank.ToString() + @".";
+                        return mEntry.Classrank.ToString() + @".";
                     }
                     else if ((string)values[1] == "Alternativerank")
                     {
-                        return ((Entry)mEntry).Alternativerank.ToString() + @".";
+                        return mEntry.Alternativerank.ToString() + @".";
                     }
                 }
             }

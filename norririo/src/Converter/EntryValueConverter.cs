@@ -92,13 +92,13 @@ namespace norririo.Converter
                     }
                     else
                     {
-                        result = TextHelper.TechStringToValue((string)value as string, ent.Round.Event.ValueFormat);
+                        result = TextHelper.TechStringToValue((string)value, ent.Round.Event.ValueFormat);
                     }
 
                 }
                 else
                 {
-                    result = TextHelper.PointsToValue((string)value as string);
+                    result = TextHelper.PointsToValue((string)value);
                 }
             }
             catch (Exception)

@@ -127,7 +127,7 @@ namespace norririo.Converter
             // best is recomputed because wind can affect which result is best.
             if (ShowWind == WindPerformance.Wind)
             {
-                tempResult.Wind = (decimal?)TextHelper.WindToValue(meterString);
+                tempResult.Wind = TextHelper.WindToValue(meterString);
 
                 if (tempResult?.Entry?.Best != null && tempResult.Value == tempResult.Entry.Best.Value)
                 {

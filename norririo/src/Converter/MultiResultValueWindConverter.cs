@@ -48,7 +48,7 @@ namespace norririo.Converter
             string meterString = ((string)value);
             // The parsed wind is written straight to the located result, which is also returned as
             // the bound value.
-            res.Wind = (decimal?)resources.TextHelper.WindToValue(meterString);
+            res.Wind = resources.TextHelper.WindToValue(meterString);
 
             return new object[] { res };
         }

@@ -59,7 +59,7 @@ namespace norririo.Converter
 
             string windValue = (string)value;
 
-            res.Wind = (decimal?)TextHelper.WindToValue(windValue);
+            res.Wind = TextHelper.WindToValue(windValue);
 
 
             // When the edited result's value equals the current best, the best is recalculated and

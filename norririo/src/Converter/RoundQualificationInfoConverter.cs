@@ -21,24 +21,24 @@ namespace norririo.Converter
             // unused.
             if (round.Fastest > 0)
             {
-                ret += String.Format((string)WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:QualificationInfo_fastest"), round.Fastest) + System.Environment.NewLine;
+                ret += String.Format(WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:QualificationInfo_fastest"), round.Fastest) + System.Environment.NewLine;
             }
             if (round.BestofHeat > 0)
             {
-                ret += String.Format((string)WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:QualificationInfo_best_of_heat"), round.BestofHeat) + System.Environment.NewLine;
+                ret += String.Format(WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:QualificationInfo_best_of_heat"), round.BestofHeat) + System.Environment.NewLine;
             }
             if (round.MinCompetitors > 0)
             {
-                ret += String.Format((string)WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:QualificationInfo_min_competitors"), round.MinCompetitors) + System.Environment.NewLine;
+                ret += String.Format(WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:QualificationInfo_min_competitors"), round.MinCompetitors) + System.Environment.NewLine;
             }
             if (round.MinValue > 0)
             {
-                ret += String.Format((string)WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:QualificationInfo_min_value"), round.MinValue) + System.Environment.NewLine;
+                ret += String.Format(WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:QualificationInfo_min_value"), round.MinValue) + System.Environment.NewLine;
             }
 
             if (ret == "")
             {
-                ret = (string)WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:QualificationInfo_nothing_set");
+                ret = WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:ui:QualificationInfo_nothing_set");
             }
 
             // Trim removes the newline after the last rule.
