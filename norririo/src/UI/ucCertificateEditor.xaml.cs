@@ -395,7 +395,7 @@ namespace norririo.UI {
                     if (multiEntries != null) {
                         foreach (var item in multiEntries) {
                             EntrySelectionHelper h = new EntrySelectionHelper() {
-                                Entry = (Entry)item.MultiEntry,
+                                Entry = item.MultiEntry,
                                 Selected = false,
                                 RankSelection = rankSelection,
                                 Rank = item.OutputRank,
@@ -457,7 +457,7 @@ namespace norririo.UI {
                     if (singleEntries != null) {
                         foreach (var item in singleEntries) {
                             EntrySelectionHelper h = new EntrySelectionHelper() {
-                                Entry = (Entry)item.SingleEntry,
+                                Entry = item.SingleEntry,
                                 Selected = false,
                                 RankSelection = rankSelection,
                                 Rank = item.OutputRank,

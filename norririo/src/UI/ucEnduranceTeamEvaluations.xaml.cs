@@ -161,7 +161,7 @@ namespace norririo.UI
 						{
 							if (((AlternativeEvaluation)this.dgAlternatives.SelectedItem).Classes.Where(cc => cc == c).Count() == 0)
 							{
-								((AlternativeEvaluation)this.dgAlternatives.SelectedItem).Classes.Add((Class)c);
+								((AlternativeEvaluation)this.dgAlternatives.SelectedItem).Classes.Add(c);
 							}
 						}
 					}

@@ -71,7 +71,7 @@ namespace norririo.UI
         {
             foreach (Competitor c in fi.Competition.Competitors)
             {
-                CompetitorFeeItem cFi = c.CompetitorFeeItems.FirstOrDefault(f => f.FeeItem == fi) as CompetitorFeeItem;
+                CompetitorFeeItem cFi = c.CompetitorFeeItems.FirstOrDefault(f => f.FeeItem == fi);
                 if (cFi != null) cFi.DeleteNavigations();
             }
 

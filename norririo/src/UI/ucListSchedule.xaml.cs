@@ -511,7 +511,7 @@ namespace norririo.UI
                     // later state opens results.
                     if (SI.State <= RoundState.StartlistOfficial)
                     {
-                        EditStartlists(SI as RoundItem);
+                        EditStartlists(SI);
                     }
                     else
                     {

@@ -288,7 +288,7 @@ namespace norririo.UI
 
                 if (EventTypeHelper.isEndurance(ev.Type))
                 {
-                    new wdEnduranceEventSettings((norririo.competition.Event)ev)
+                    new wdEnduranceEventSettings(ev)
                     {
                         Owner = Application.Current.MainWindow,
                         WindowStartupLocation = WindowStartupLocation.CenterOwner
@@ -296,7 +296,7 @@ namespace norririo.UI
                 }
                 else if (ev.IsKiLaSingleEvent)
                 {
-                    new norririo.UI.Competition_Setup.KiLa.wdKiLaSingleEventSettings((norririo.competition.Event)ev)
+                    new norririo.UI.Competition_Setup.KiLa.wdKiLaSingleEventSettings(ev)
                     {
                         Owner = App.MainWindow,
                         WindowStartupLocation = WindowStartupLocation.CenterOwner
@@ -304,7 +304,7 @@ namespace norririo.UI
                 }
                 else
                 {
-                    new wdEventSettings((norririo.competition.Event)ev)
+                    new wdEventSettings(ev)
                     {
                         Owner = Application.Current.MainWindow,
                         WindowStartupLocation = WindowStartupLocation.CenterOwner

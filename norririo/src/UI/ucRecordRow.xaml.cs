@@ -49,7 +49,7 @@ namespace norririo.UI
 
             // Pushes the chosen value to the record at once instead of waiting for the binding's
             // own update trigger.
-            BindingExpression bindingExpression = ((FrameworkElement)box).GetBindingExpression(Selector.SelectedItemProperty);
+            BindingExpression bindingExpression = box.GetBindingExpression(Selector.SelectedItemProperty);
             bindingExpression?.UpdateSource();
         }
 

@@ -40,7 +40,7 @@ namespace norririo.UI
         }
 
         // Using a DependencyProperty as the backing store for NewItemStartTime.  This enables animation, styling, binding, etc...
-        public static readonly DependencyProperty NewItemStartTimeProperty = DependencyProperty.Register("NewItemStartTime", typeof(TimeSpan), typeof(ucSessions), new PropertyMetadata((TimeSpan)TimeSpan.Zero));
+        public static readonly DependencyProperty NewItemStartTimeProperty = DependencyProperty.Register("NewItemStartTime", typeof(TimeSpan), typeof(ucSessions), new PropertyMetadata(TimeSpan.Zero));
 
         public TimeSpan NewItemEndTime
         {
@@ -49,7 +49,7 @@ namespace norririo.UI
         }
 
         // Using a DependencyProperty as the backing store for NewItemEndTime.  This enables animation, styling, binding, etc...
-        public static readonly DependencyProperty NewItemEndTimeProperty = DependencyProperty.Register("NewItemEndTime", typeof(TimeSpan), typeof(ucSessions), new PropertyMetadata((TimeSpan)TimeSpan.Zero));
+        public static readonly DependencyProperty NewItemEndTimeProperty = DependencyProperty.Register("NewItemEndTime", typeof(TimeSpan), typeof(ucSessions), new PropertyMetadata(TimeSpan.Zero));
 
 
         /// <summary>

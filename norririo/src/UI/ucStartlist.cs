@@ -566,7 +566,7 @@ namespace norririo.UI
             }
 
             // Changes raised by this control are ignored, because it has already refreshed.
-            if (sender == (object)this)
+            if (sender == this)
             {
                 return;
             }

@@ -34,7 +34,7 @@ namespace norririo.UI {
         {
             // Each load replaces the wizard's event list with a fresh one, so earlier ticks are
             // dropped and the filter resets to single events.
-            ucWizard wiz = (ucWizard)base.ParentWizard;
+            ucWizard wiz = base.ParentWizard;
             _globalevents = new ObservableList<JsonEventItem>();
             wiz.Events = _globalevents;
             EventType = WizardEventType.SingleEvent;

@@ -261,8 +261,8 @@ namespace norririo.UI
                 MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:height_interval_zero_error", null, null));
                 return;
             }
-            decimal startheight = (decimal)Startheight;
-            decimal endheight = (decimal)Endheight;
+            decimal startheight = Startheight;
+            decimal endheight = Endheight;
             // The interval field is in centimetres and the heights are in metres. For example, 5
             // becomes 0.05, so a start of 1.50 and an end of 1.70 give 1.50, 1.55, …, 1.70. Using
             // decimal keeps the steps exact, so the end height is reached and included.

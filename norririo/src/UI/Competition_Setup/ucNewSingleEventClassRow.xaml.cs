@@ -123,7 +123,7 @@ namespace norririo.UI.Competition_Setup
             }
             if (CatClass.isClass)
             {
-                GenerateNewEventsClass((competition.Class) CatClass.cls);
+                GenerateNewEventsClass(CatClass.cls);
             }
             else if (CatClass.isCategory)
             {

@@ -715,7 +715,7 @@ namespace norririo.UI.EnduranceExecution
                 {
                     // After a fail key makes the entry disqualified, focus jumps to its comment
                     // field.
-                    var rightPanel = container.FirstOrDefault(c => c.Tag == (object)currentEntry && c.Name == "Right") as StackPanel;
+                    var rightPanel = container.FirstOrDefault(c => c.Tag == currentEntry && c.Name == "Right") as StackPanel;
                     var commentBorder = rightPanel.Children.OfType<FrameworkElement>().FirstOrDefault(child => child.Name == "Comment") as Border;
                     commentBorder.Child.Focus();
                     e.Handled = true;
@@ -744,7 +744,7 @@ namespace norririo.UI.EnduranceExecution
                     // "Best" field. Shift moves upward.
                     if (EventTypeHelper.isRun(currentEntry.Round.Event.Type) && textBox.Name == "Best")
                     {
-                        var nextPanel = container.FirstOrDefault(c => c.Tag == (object)nextEntry && c.Name == "Right") as StackPanel;
+                        var nextPanel = container.FirstOrDefault(c => c.Tag == nextEntry && c.Name == "Right") as StackPanel;
                         if (nextPanel != null)
                         {
                             var bestBorder = nextPanel.Children.OfType<FrameworkElement>().FirstOrDefault(child => child.Name == "Best") as Border;
@@ -1830,7 +1830,7 @@ namespace norririo.UI.EnduranceExecution
             }
 
 
-            sendSlipToHeat(CurrentHeatGroup, (List<TimeSlipLine>)linesAvailable);
+            sendSlipToHeat(CurrentHeatGroup, linesAvailable);
         }
 
         bool SaveSlip(string filename)

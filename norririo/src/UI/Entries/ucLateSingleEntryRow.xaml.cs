@@ -552,7 +552,7 @@ namespace norririo.UI.Entries
             se.HeatSubPosition = hp.HeatSubPosition;
             se.SetSquad(hp.HeatGroup.Squad);
             se.SetHeatGroup(hp.HeatGroup);
-           ((EntityBase) se).UpdateNavigation();
+           se.UpdateNavigation();
 
             if (!EventTypeHelper.isRun(Round.Event.Type))
             {

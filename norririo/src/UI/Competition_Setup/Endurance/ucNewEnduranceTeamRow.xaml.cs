@@ -227,30 +227,30 @@ namespace norririo.UI.Competition_Setup.Endurance
                 {
                     // The selection is replaced, not extended. ItemsSource must be non-null and
                     // hold only Class items, or Cast throws InvalidCastException.
-                    mscb_Classes.SelectedItems = ((IEnumerable) mscb_Classes.ItemsSource).Cast<Class>().ToList();
+                    mscb_Classes.SelectedItems = mscb_Classes.ItemsSource.Cast<Class>().ToList();
                 }
                 else if (method == QuickselectMethod.AllMale)
                 {
-                    mscb_Classes.SelectedItems = ((IEnumerable)mscb_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.Male).ToList();
+                    mscb_Classes.SelectedItems = mscb_Classes.ItemsSource.Cast<Class>().Where(c => c.Gender == Gender.Male).ToList();
                 }
                 else if (method == QuickselectMethod.AllFemale)
                 {
-                    mscb_Classes.SelectedItems = ((IEnumerable)mscb_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.Female).ToList();
+                    mscb_Classes.SelectedItems = mscb_Classes.ItemsSource.Cast<Class>().Where(c => c.Gender == Gender.Female).ToList();
                 }
             }
             else
             {
                 if (method == QuickselectMethod.AllClasses)
                 {
-                    mscb_ae_Classes.SelectedItems = ((IEnumerable)mscb_ae_Classes.ItemsSource).Cast<Class>().ToList();
+                    mscb_ae_Classes.SelectedItems = mscb_ae_Classes.ItemsSource.Cast<Class>().ToList();
                 }
                 else if (method == QuickselectMethod.AllMale)
                 {
-                    mscb_ae_Classes.SelectedItems = ((IEnumerable)mscb_ae_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.Male).ToList();
+                    mscb_ae_Classes.SelectedItems = mscb_ae_Classes.ItemsSource.Cast<Class>().Where(c => c.Gender == Gender.Male).ToList();
                 }
                 else if (method == QuickselectMethod.AllFemale)
                 {
-                    mscb_ae_Classes.SelectedItems = ((IEnumerable)mscb_ae_Classes.ItemsSource).Cast<Class>().Where(c => c.Gender == Gender.Female).ToList();
+                    mscb_ae_Classes.SelectedItems = mscb_ae_Classes.ItemsSource.Cast<Class>().Where(c => c.Gender == Gender.Female).ToList();
                 }
             }
 

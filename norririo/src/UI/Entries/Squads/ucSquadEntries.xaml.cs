@@ -112,7 +112,7 @@ namespace norririo.UI.Entries.Squads
             }
             // After a move, every squad numbered above zero recounts its entries and is sent, so
             // other clients see the new counts. Squads with a number of zero or below are skipped.
-            foreach (var sq in ((IEnumerable)lbSquads.Items).Cast<SquadStart>().Where(ss => ss.Number > 0))
+            foreach (var sq in lbSquads.Items.Cast<SquadStart>().Where(ss => ss.Number > 0))
             {
                 // An exception from one squad's count update is swallowed, so the remaining squads
                 // are still recounted.
@@ -181,7 +181,7 @@ namespace norririo.UI.Entries.Squads
                 ChangedEntities.AddIfNotExists(item.SetSquad(((SquadStart)cmbSquadManual.SelectedItem).Number));
                 txtAssignManual.Text = "";
             }
-            foreach (var sq in ((IEnumerable)lbSquads.Items).Cast<SquadStart>().Where(ss => ss.Number > 0))
+            foreach (var sq in lbSquads.Items.Cast<SquadStart>().Where(ss => ss.Number > 0))
             {
                 try
                 {

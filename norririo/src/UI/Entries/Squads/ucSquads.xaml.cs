@@ -171,7 +171,7 @@ namespace norririo.UI.Entries.Squads
                 return;
             }
 
-            if (rs.Round.MultiEntries.SelectMany(c => c.Children).Select(ce => (SingleEntry)ce.SingleEntry).Where(se => ((Entry)se).Squad == rs.SquadStart).Count() > 0)
+            if (rs.Round.MultiEntries.SelectMany(c => c.Children).Select(ce => ce.SingleEntry).Where(se => se.Squad == rs.SquadStart).Count() > 0)
             {
                 // don't allow removing from startlist with entries.
                 MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:entries_children_for_squad_exisiting"));
@@ -197,9 +197,9 @@ namespace norririo.UI.Entries.Squads
                         ret.Add(multiev);
                         // Reverse buffers the filtered sequence before yielding, so clearing Squad
                         // inside the loop doesn't change which entries the Where selects.
-                        foreach (var me in multiev.MultiEntries.Where(me => ((Entry)me).Squad == multiRS.SquadStart).Reverse())
+                        foreach (var me in multiev.MultiEntries.Where(me => me.Squad == multiRS.SquadStart).Reverse())
                         {
-                            ((Entry)me).Squad = null;
+                            me.Squad = null;
                             multiRS.SquadStart.MultiEntries.Remove(me);
                             ret.Add(me);
                         }
