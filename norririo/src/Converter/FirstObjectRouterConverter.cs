@@ -6,7 +6,7 @@ using System.Windows.Data;
 namespace norririo.Converter
 {
     /// <summary>
-    /// Copy of 028 Statistica.Converter.FirstObjectRouterConverter, which 009 also uses. Passes through only the first bound value. An unset dependency value becomes null so the
+    /// Copy of Statistica.Converter.FirstObjectRouterConverter. Passes through only the first bound value. An unset dependency value becomes null so the
     /// target falls back to its default.
     /// </summary>
     public class FirstObjectRouterConverter : IMultiValueConverter

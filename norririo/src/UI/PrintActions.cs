@@ -14,4 +14,4 @@ namespace norririo.UI
 }
 
 // CompetitorSorting, ClubSorting, ListSorting, RoundSorting and ValueSelection stood here as a smaller repeat of
-// 021 norririo.resources.Printing (PrintDispatching.cs), whose copies PrintOptions uses: one copy is built.
+// norririo.resources.Printing (PrintDispatching.cs), whose copies PrintOptions uses: one copy is built.
