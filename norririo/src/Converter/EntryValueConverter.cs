@@ -86,9 +86,9 @@ namespace norririo.Converter
                     {
                         // Passed by reference; a value of 1 afterwards marks the time as manually
                         // entered.
-                        int bla = 2;
-                        result = TextHelper.TimestringToMilliseconds((string)value, ref bla, ent.Round.Event.ValueFormat);
-                        ent.EntryValueIsManual = bla == 1;
+                        int resolution = 2;
+                        result = TextHelper.TimestringToMilliseconds((string)value, ref resolution, ent.Round.Event.ValueFormat);
+                        ent.EntryValueIsManual = resolution == 1;
                     }
                     else
                     {

@@ -317,18 +317,18 @@ namespace norririo.UI
                 select es;
 
             // check if all classes of a multi have the same amount of children -> necessary for Mehrkampf mode
-            var test = evms.GroupBy(x => x.Event);
+            var rowsByEvent = evms.GroupBy(x => x.Event);
             // Rejects auto-new when the evaluation rows don't split evenly into one row per class
             // for each child event. Example: 2 classes and 10 rows grouped into 5 events gives 10
             // / 2 = 5, which passes; 9 rows over 5 events gives 4, which fails. Integer division
             // drops the remainder. It throws if the multi event has no classes and the groups are
             // not empty.
-            if (test.Count() != 0 && evms.Count() / ((Event) dgMultiEvents.SelectedItem).Classes.Count != test.Count())
+            if (rowsByEvent.Count() != 0 && evms.Count() / ((Event) dgMultiEvents.SelectedItem).Classes.Count != rowsByEvent.Count())
                 return false;
 
             // check if all events are only events in their category, meaning not two events at once because of different age ranges, this would wrongly calculate points
             // covers all possible cases, but not without false positives
-            foreach (var child in test)
+            foreach (var child in rowsByEvent)
             {
                 // For each child event, look up the catalogue rows for the classes that use it.
                 // Rows with a positive WeightHeight count; if they have more than one distinct
