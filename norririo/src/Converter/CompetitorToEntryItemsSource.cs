@@ -33,8 +33,7 @@ namespace norririo.Converter
                         object val2 = values[1];
                         if (val2 is bool)
                         {
-                            bool isPseudoAthlete2 = (bool)val2;
-                            isPseudoAthlete = isPseudoAthlete2;
+                            isPseudoAthlete = (bool)val2;
                         }
                     }
 
@@ -45,8 +44,7 @@ namespace norririo.Converter
                         object val3 = values[2];
                         if (val3 is bool)
                         {
-                            bool showTeamEntries3 = (bool)val3;
-                            showTeamEntries = showTeamEntries3;
+                            showTeamEntries = (bool)val3;
                         }
                     }
                     

@@ -22,8 +22,7 @@ namespace norririo.Converter
             // Only a FeeItemType parameter filters; any other parameter returns every fee item.
             if (parameter is FeeItemType)
             {
-                FeeItemType p = (FeeItemType)parameter;
-                fit = p;
+                fit = (FeeItemType)parameter;
             }
 
             IEnumerable<FeeItem> feeitems = values[0] as IEnumerable<FeeItem>;

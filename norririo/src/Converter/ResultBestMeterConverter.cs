@@ -115,8 +115,7 @@ namespace norririo.Converter
                
             res.Entry.State = EntryState.Set;
             // Parses with the current culture; text that is still not a number throws here.
-            double fMeter = double.Parse(meters);
-            res.Value = fMeter;
+            res.Value = double.Parse(meters);
             return res;
         }
     }

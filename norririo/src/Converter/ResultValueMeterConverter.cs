@@ -100,8 +100,7 @@ namespace norririo.Converter
                
             res.Entry.State = EntryState.Set;
             // Parses with the current culture and throws on text that is still not numeric.
-            double fMeter = double.Parse(meters);
-            res.Value = fMeter;
+            res.Value = double.Parse(meters);
             return res;
         }
     }

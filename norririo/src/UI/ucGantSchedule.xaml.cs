@@ -708,8 +708,7 @@ namespace norririo.UI
                 else minutesLead = 0;
             }
           
-            var ret = ((r.StartTime.TotalMinutes - minutesLead) * PxPerMin) - _from.Hours * 60 * PxPerMin;
-            return ret;
+            return ((r.StartTime.TotalMinutes - minutesLead) * PxPerMin) - _from.Hours * 60 * PxPerMin;
         }
 
         private double GetYForAward(Competition.ScheduleItem r)

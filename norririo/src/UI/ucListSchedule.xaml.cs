@@ -296,8 +296,7 @@ namespace norririo.UI
 
             // The target state comes from the menu item's Tag, set in XAML to a RoundState value.
             // The change is sent to network clients only when the item has a round.
-            RoundState newState = (RoundState)((MenuItem)sender).Tag;
-            SI.State = newState;
+            SI.State = (RoundState)((MenuItem)sender).Tag;
             if (SI.Round != null)
                 await NetworkApp.SendDataAsync(SI.Round.GetRoundDataForNetwork(null, SI.Timeslot, SI.Squad)).ConfigureAwait(false);
         }

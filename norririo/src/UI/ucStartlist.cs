@@ -746,8 +746,7 @@ namespace norririo.UI
             // Later rounds take their available entries from the previous round.
             if (r.PreviousRound != null)
             {
-                var prevr = r.PreviousRound;
-                r = prevr;
+                r = r.PreviousRound;
             }
 
             List<EntryItem> tempEnts = new List<EntryItem>();

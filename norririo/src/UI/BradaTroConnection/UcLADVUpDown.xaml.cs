@@ -98,8 +98,7 @@ namespace norririo.UI.BradaTroConnection
             {
                 // The import result replaces the current competition and may be null. Short IDs,
                 // rounds and the current day are only set up when it belongs to a series.
-                var cmp = ladvcom.import_result;
-                this.App.CurrentCompetition = cmp;
+                this.App.CurrentCompetition = ladvcom.import_result;
                 
                 this.App.DataBase.SaveChanges(true, false);
                 // The combo box is re-pointed at the competition list after saving, so the

@@ -64,8 +64,7 @@ namespace norririo.UI.Competition_Settings
         {
 
             // Matches the country code ignoring case. A null ioc throws here.
-            var m = StaticJsonStore.JCountries.Values.FirstOrDefault(v => v.strCode.ToLower() == ioc.ToLower());
-            cb_countries.SelectedItem = m;
+            cb_countries.SelectedItem = StaticJsonStore.JCountries.Values.FirstOrDefault(v => v.strCode.ToLower() == ioc.ToLower());
             tb_searchstring.Text = search;
         }
 

@@ -47,8 +47,7 @@ namespace norririo.UI.Competition_Settings {
             cb_countries.ItemsSource = StaticJsonStore.JCountries.Values;
             // If no country has code "SUI", nothing is preselected, and a search does nothing
             // until the user chooses a country.
-            var werSchweiz = StaticJsonStore.JCountries.Values.FirstOrDefault(v => v.strCode == "SUI");
-            cb_countries.SelectedItem = werSchweiz;
+            cb_countries.SelectedItem = StaticJsonStore.JCountries.Values.FirstOrDefault(v => v.strCode == "SUI");
         }
 
         /// <summary>
