@@ -664,11 +664,11 @@ namespace norririo.UI
                 {
                     // A round whose event has several classes appears in each of those class cells
                     // at its time.
-                    var p2 = rounds.Where(rr => rr.StartTime == t && rr.Round.Event.Classes.Any(cl => cl == c)).ToList();
+                    var classRounds = rounds.Where(rr => rr.StartTime == t && rr.Round.Event.Classes.Any(cl => cl == c)).ToList();
 
                     // Data holds one list per class in the same order as classes, so column i
                     // binds to Data[i]; this order must match the column loop below.
-                    r.Data.Add(p2);
+                    r.Data.Add(classRounds);
                 }
 
                 pivot.Add(r);

@@ -785,10 +785,10 @@ namespace norririo.UI
 			// Existing competitors count as the same person when one of their external IDs
 			// contains the base record's ID, or when the other GUID matches. The user may still go
 			// ahead after seeing their bibs.
-			var foundCompetitors1 = competitor.Competition.Competitors.Where(c => (jba.ExternalId != null && c.BradaTroIds.Contains(jba.ExternalId)) || (jba.DradetraGuid != null && c.DradetraGuid == jba.DradetraGuid)).ToList();
-			if (foundCompetitors1.Any())
+			var foundCompetitors = competitor.Competition.Competitors.Where(c => (jba.ExternalId != null && c.BradaTroIds.Contains(jba.ExternalId)) || (jba.DradetraGuid != null && c.DradetraGuid == jba.DradetraGuid)).ToList();
+			if (foundCompetitors.Any())
 			{
-				string foundComp = foundCompetitors1.Select(d => d.Bib).ToDelimitedString(",");
+				string foundComp = foundCompetitors.Select(d => d.Bib).ToDelimitedString(",");
 				if (MessageBox.Show(
 					    string.Format(LocExtension.GetLocalizedValue<string>(
 						    "norririo.resources:ui:duplicate_competitor_text_bibs"), foundComp),

@@ -571,15 +571,15 @@ namespace norririo.UI.Entries
             {
                 // The relay member dialog is told not to send on close. Its changes are collected
                 // here and sent in one batch with the entry.
-                var ne2 = new wdRelayMembers(se) { FinalizeChangesAndSendToNetworkWhenClosed = false };
+                var relayMembersWindow = new wdRelayMembers(se) { FinalizeChangesAndSendToNetworkWhenClosed = false };
                 Window wd = Parent as Window;
                 if (wd != null)
                 {
-                    ne2.Owner = wd;
+                    relayMembersWindow.Owner = wd;
                 }
 
-                ne2.ShowDialog();
-                additionalData.AddRange(ne2.FinalizeChanges());
+                relayMembersWindow.ShowDialog();
+                additionalData.AddRange(relayMembersWindow.FinalizeChanges());
 
                 //add entry to next round but do not change and send yet, as the ui of the athlete may not be ready
                 Round nextRound = se.Round.NextRound;
