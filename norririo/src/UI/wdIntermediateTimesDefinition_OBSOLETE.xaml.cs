@@ -151,50 +151,50 @@ namespace norririo.UI
             Event.IntermediateTimes.ForEach(i => i.DeleteNavigations());
 
 
-            const int f = 100; // step
-            var s = (int) Event.CourseLength;
+            const int step = 100;
+            var courseLength = (int) Event.CourseLength;
 
             // The lap length sets how often the decoder channel wraps: 400 m outdoors, 200 m
             // indoors.
-            var v = 400;
-            if (Event.DynamicCompetitionEnvironment == CompetitionEnvironment.Indoor) v = 200;
+            var lapLength = 400;
+            if (Event.DynamicCompetitionEnvironment == CompetitionEnvironment.Indoor) lapLength = 200;
 
 
-            // c is the distance from the finish within the current lap. It becomes the decoder
+            // lapDistance is the distance from the finish within the current lap. It becomes the decoder
             // channel and wraps back to 0 at each full lap. For example, 400 m indoors gives
             // channels 0,100,0,100 at 400,300,200,100 m. Outdoors it gives 0,100,200,300.
-            var c = 0;
-            for (var n = s; n > 0; n -= f)
+            var lapDistance = 0;
+            for (var distance = courseLength; distance > 0; distance -= step)
             {
-                var z = new IntermediateTime(Event.Serie);
-                z.Event = Event;
-                z.Distance = n;
-                z.Name = z.Distance + "m";
-                z.TimeStops = false;
-                z.DecoderChannel = c.ToString();
+                var intermediate = new IntermediateTime(Event.Serie);
+                intermediate.Event = Event;
+                intermediate.Distance = distance;
+                intermediate.Name = intermediate.Distance + "m";
+                intermediate.TimeStops = false;
+                intermediate.DecoderChannel = lapDistance.ToString();
                 // Points a whole lap away from the finish, including the finish itself, stop the
                 // time on channel 1 and count as official.
-                if (c == 0)
+                if (lapDistance == 0)
                 {
-                    z.TimeStops = true;
-                    z.Channel = "1";
-                    z.IsOfficial = true;
+                    intermediate.TimeStops = true;
+                    intermediate.Channel = "1";
+                    intermediate.IsOfficial = true;
                 }
 
-                c += f;
-                if (c == v) c = 0;
+                lapDistance += step;
+                if (lapDistance == lapLength) lapDistance = 0;
 
 
-                z.Type = IntermediateType.Round;
+                intermediate.Type = IntermediateType.Round;
                 // Only the first point created, the finish at the full course length, is coupled
                 // without a split and flagged as finish.
-                if (n == s)
+                if (distance == courseLength)
                 {
-                    z.Type = IntermediateType.Finish;
-                    z.IsFinish = true;
+                    intermediate.Type = IntermediateType.Finish;
+                    intermediate.IsFinish = true;
                 }
 
-                z.UpdateNavigation();
+                intermediate.UpdateNavigation();
             }
 
 
