@@ -700,7 +700,7 @@ namespace norririo.UI {
                 designToAdd.Name = dlg.InputText;
                 var designType = dlg.DropdownValue as DropdownItem;
                 // A missing or wrong tag falls back to the enum value 0.
-                DesignType type = (designType?.Tag is DesignType ? (DesignType)(designType?.Tag) : 0);
+                DesignType type = (designType?.Tag is DesignType ? (DesignType)(designType?.Tag) : DesignType.Single);
                 designToAdd.Type = type;
                 designToAdd.IsCertificateType = true;
                 this.PrintFile?.PrintDesigns?.Add(designToAdd);
@@ -844,7 +844,7 @@ namespace norririo.UI {
                 if (dlg.DialogResult.Value) {
                     designToAdd.Name = dlg.InputText;
                     var designType = dlg.DropdownValue as DropdownItem;
-                    DesignType type = (designType?.Tag is DesignType ? (DesignType)(designType?.Tag) : 0);
+                    DesignType type = (designType?.Tag is DesignType ? (DesignType)(designType?.Tag) : DesignType.Single);
                     designToAdd.Type = type;
                     designToAdd.IsCertificateType = true;
                     this.PrintFile?.PrintDesigns?.Add(designToAdd);
