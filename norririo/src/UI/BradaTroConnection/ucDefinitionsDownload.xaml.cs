@@ -571,11 +571,11 @@ namespace norririo.UI.BradaTroConnection
                 try { 
                     // An IOC code missing from BaseDataFederations throws KeyNotFoundException,
                     // which the catch below reports as a general error.
-                    var (item1, item2) = await norteNo.GetBaseData(BaseDataFederations[nat.IOCCode], nat.IOCCode, sregion, productcode, ProgressUpdate);
+                    var (competitors, clubs) = await norteNo.GetBaseData(BaseDataFederations[nat.IOCCode], nat.IOCCode, sregion, productcode, ProgressUpdate);
 
                     // This path brings only athletes and clubs. Relays and teams are passed as
                     // null, so their stores stay as they were.
-                    UpdateLocalBasedata(item1, item2, null, null, ProgressUpdate);
+                    UpdateLocalBasedata(competitors, clubs, null, null, ProgressUpdate);
 
                     ProgressUpdate(100, LocExtension.GetLocalizedValue<string>("norririo.resources:ui:basedownload_finished"));
 

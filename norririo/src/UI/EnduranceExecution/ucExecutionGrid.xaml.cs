@@ -985,8 +985,8 @@ namespace norririo.UI.EnduranceExecution
             ucp.rb_Range_Single.IsChecked = true;
             // The source follows the item as UiPrintHelper.OpenPrint sets it, so the From box holds the item.
             var chosensource = CurrentRoundItem.Squad != null || CurrentRoundItem.Timeslot != null;
-            foreach (var p1 in ucp.Settings.PrintTypes)
-                p1.SourceMode = chosensource ? PrintSourceMode.RoundItem : PrintSourceMode.Round;
+            foreach (var printType in ucp.Settings.PrintTypes)
+                printType.SourceMode = chosensource ? PrintSourceMode.RoundItem : PrintSourceMode.Round;
             ucp.cmb_From.SelectedItem = CurrentRoundItem;
             ucp.LoadPreview();
 

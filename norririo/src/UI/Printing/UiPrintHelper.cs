@@ -104,9 +104,9 @@ namespace norririo.UI.Printing
 
             // change chosen printlists
             var chosensource = ri.Squad != null || ri.Timeslot != null;
-            foreach (var p1 in p.Settings.PrintTypes)
+            foreach (var printType in p.Settings.PrintTypes)
             {
-                p1.SourceMode = chosensource
+                printType.SourceMode = chosensource
                     ? PrintSourceMode.RoundItem
                     : PrintSourceMode.Round;
             }
