@@ -25,7 +25,6 @@ namespace norririo.Printing
   {
     /// <summary>
     /// Druckt Zählkarten
-    /// <remarks>TC-599</remarks>
     /// <remarks>Alles was mit B-Wechsel zu tun haben wird hier nicht gedruckt</remarks>
     /// </summary>
     public void printRoundCounter(List<RoundItem> items, PrintOptions options)
@@ -137,7 +136,7 @@ namespace norririo.Printing
           printBlocks.Add(new EmptyBlock(emptyHeight: 1));
         }
 
-        //TC-1591 bei abstrakter Runde wird nach Startzeit sortiert
+        //bei abstrakter Runde wird nach Startzeit sortiert
         IOrderedEnumerable<HeatGroup> hgs;
         // An abstract round is ordered by start time inside each squad, other rounds by heat
         // number; entries without a squad count as squad 0 and come first.

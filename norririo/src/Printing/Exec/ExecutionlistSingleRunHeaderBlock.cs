@@ -122,7 +122,6 @@ namespace norririo.Printing.Exec
             }
             else if (EventTypeHelper.isRun(round.Event.Type))
             {
-                //optimierung #3451
                 if (round.Event.IsRelayEvent)
                 {
                     if (round.Event.CourseLength > 1600)

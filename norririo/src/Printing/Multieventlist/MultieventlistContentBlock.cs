@@ -432,7 +432,6 @@ namespace norririo.Printing.Multieventlist
                             // Field events take the wind from the best mark; no mark or a negative
                             // mark value prints no wind.
                             val = (string)rvwc.Convert(multiEntryChild.Best, typeof(String), null, null);
-                            //#3348
                             if (multiEntryChild.Best == null || multiEntryChild.Best.Value < 0)
                             {
                                 val = "";
