@@ -128,11 +128,11 @@ namespace norririo.Printing
             lpc = getPrintContainers(items, classes, options.Points, ListSorting.Class, options.RoundSorting, true, false, aeItem);
             var totalResults = lpc.Count;
             List<Round> sponsors = new List<Round>();
-            foreach (var loc in lpc.Index())
+            foreach (var indexedContainer in lpc.Index())
             {
-                PrintContainer pc = loc.Value;
+                PrintContainer pc = indexedContainer.Value;
                 // The counter is 1-based: the third of ten containers shows "3/10".
-                options.SplashWindow?.SetInfo("Lade Druckelement " + (loc.Key + 1) + "/" + totalResults);
+                options.SplashWindow?.SetInfo("Lade Druckelement " + (indexedContainer.Key + 1) + "/" + totalResults);
                 pc.PrintReactionTimes = options.ReactionTimes;
                 pc.PrintClassColumn = options.ClassColumn;
                 pc.WithoutDetails = options.WithoutDetails;
@@ -321,9 +321,9 @@ namespace norririo.Printing
                             pbg.Add(new RecordContentBlock(r, true, pc));
                             pbg.Add(new EmptyBlock(BreakEnum.None));
                         }
-                        foreach (var loc2 in r.HeatGroups.OrderBy(h => h.HeatNr).Index())
+                        foreach (var indexedHeatGroup in r.HeatGroups.OrderBy(h => h.HeatNr).Index())
                         {
-                            var hg = loc2.Value;
+                            var hg = indexedHeatGroup.Value;
                             // Squad berücksichtigen
                             if (pc.Squad == null || hg.Squad == pc.Squad)
                             {
@@ -367,7 +367,7 @@ namespace norririo.Printing
                                 // The first heat's header goes into the group together with the
                                 // sponsor and record header, so they stay together. Later heat
                                 // headers are added directly to the block list.
-                                if (loc2.Key == 0)
+                                if (indexedHeatGroup.Key == 0)
                                     pbg.Add(header);
                                 else
                                     printBlocks.Add(header);

@@ -77,7 +77,7 @@ namespace norririo.Printing.EnduranceResultlist
             PrintBlock.SetBorderLinings(resultTable.Rows[0]);
 
             //header
-            bool dategf4 = round?.Event?.Competition != null && round.Event.Competition.IsInternationalPrintout;
+            bool isInternational = round?.Event?.Competition != null && round.Event.Competition.IsInternationalPrintout;
             string columnHeader = round?.Event != null ? PrintHelper.ToSelectedNationTextHeader(round.Event.Competition) : null;
 
             resultTable.Cells[0, 0].RenderObject = new RenderText(NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:rank"), PrintBlock.boldFont, AlignHorzEnum.Right);
@@ -89,7 +89,7 @@ namespace norririo.Printing.EnduranceResultlist
 
             // In international layout, the date of birth spans 6 columns (12 to 17), nation sits
             // at 18, and there is no separate club title.
-            if (dategf4)
+            if (isInternational)
             {
                 resultTable.Cells[0, 12].RenderObject = new RenderText(PrintHelper.GetDateOfBirthOrYearHeaderText(round.Event), PrintBlock.boldFont, AlignHorzEnum.Center);
                 resultTable.Cells[0, 12].SpanCols = 6;
@@ -110,7 +110,7 @@ namespace norririo.Printing.EnduranceResultlist
             }
             if (PrintContainer.PrintClassColumn)
             {
-                if (dategf4)
+                if (isInternational)
                 {
                     resultTable.Cells[0, 20].SpanCols = 2;
                 }

@@ -316,11 +316,11 @@ namespace norririo.Printing.Multieventlist
                         // Renumbers the event children 0, 1, 2... in list order so that the Order
                         // lookup by loop index can succeed on the retry. This rewrites Order on
                         // the shared Subevent objects, not only for this printout.
-                        int i2 = 0;
+                        int childOrder = 0;
                         foreach (Subevent a in round.Event.Children)
                         {
-                            a.Order = i2;
-                            i2++;
+                            a.Order = childOrder;
+                            childOrder++;
                         }
                     }
 

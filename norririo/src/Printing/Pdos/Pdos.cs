@@ -254,7 +254,7 @@ namespace norririo.Printing.Pdos
                     }
                     break;
             }
-            string text2 = "";
+            string combinedText = "";
 
             // Each helper yields one block of the template followed by a line break; if no entries
             // match the selected list, or the list value is not one of the handled cases, the
@@ -276,10 +276,10 @@ namespace norririo.Printing.Pdos
                         text = text.Replace(DBFields.baselist[i], DBFields.getData(item, DBFields.baselist[i], comp, cpo));
                     }
                 }
-                text2 += text + Environment.NewLine;
+                combinedText += text + Environment.NewLine;
             }
 
-            var txt = new RenderText(text2);
+            var txt = new RenderText(combinedText);
 
             txt.Style.FontSize = (float)Font.Size;
             txt.Style.FontName = Font.Family.ToString();
