@@ -85,7 +85,7 @@ namespace norririo.Printing
                         {
                             //if athlete had no heat assigned to him (not even a relay), the athlete will not be printed
                             if (relaymember.Competitor.SingleEntries.All(se => se.HeatGroup == null) && //has no heatgroup
-                                !relaymember.Competitor.getRelayParticipations().Any(r => ((Entry)r).Parents.FirstOrDefault(p => p.MultiEntry == ent.Entry) != null ) ) //is not part of the team
+                                !relaymember.Competitor.getRelayParticipations().Any(r => r.Parents.FirstOrDefault(p => p.MultiEntry == ent.Entry) != null ) ) //is not part of the team
                             { //Don't print
                                 continue;
                             }

@@ -57,8 +57,8 @@ namespace norririo.Printing.EnduranceResultlist
                     filteredAes = aes.ToList();
                 }
 
-                filteredAes = filteredAes.Where(e => ((Entry)e.SingleEntry).State == EntryState.Set
-                    || ((Entry)e.SingleEntry).State == EntryState.Finished).ToList();
+                filteredAes = filteredAes.Where(e => e.SingleEntry.State == EntryState.Set
+                    || e.SingleEntry.State == EntryState.Finished).ToList();
 
                 alternativeEntries = RankingAndOrdering.GetRanking(filteredAes, round.Event, null, true).ToList();
                 // LineCount drives how often GetCurrentLine is called, so it must equal the length
@@ -100,8 +100,8 @@ namespace norririo.Printing.EnduranceResultlist
 
 
 
-                alternativeEntries = filteredAes.Where(e => ((Entry)e.SingleEntry).State == EntryState.Set
-                    || ((Entry)e.SingleEntry).State == EntryState.Finished).ToList();
+                alternativeEntries = filteredAes.Where(e => e.SingleEntry.State == EntryState.Set
+                    || e.SingleEntry.State == EntryState.Finished).ToList();
 
                 alternativeEntries = RankingAndOrdering.GetRanking(alternativeEntries, round.Event, null, true).ToList();
                 // A count that differs from the constructor means CurrentLineIndex could point at

@@ -421,10 +421,10 @@ namespace norririo.Printing.Pdos {
                         // Entries are ranked by best value descending and then name, while
                         // SingleEntries below are ranked by best value ascending, so position 1 is
                         // the highest value in one case and the lowest in the other.
-                        element = ent.AeTeam.Entries.OrderByDescending(rm => ((Entry)rm).BestValue).ThenBy(rm => ((Entry)rm).Competitor.Name).ElementAtOrDefault(ppzt2);
+                        element = ent.AeTeam.Entries.OrderByDescending(rm => rm.BestValue).ThenBy(rm => rm.Competitor.Name).ElementAtOrDefault(ppzt2);
                     } else if (ent.AeTeam.SingleEntries != null && ent.AeTeam.SingleEntries.Any()) {
                         if (ent.AeTeam.SingleEntries.Count < (ppzt2 + 1)) return "";
-                        element = ent.AeTeam.SingleEntries.OrderBy(rm => ((Entry)rm).BestValue).ThenBy(rm => ((Entry)rm).Competitor.Name).ElementAtOrDefault(ppzt2);
+                        element = ent.AeTeam.SingleEntries.OrderBy(rm => rm.BestValue).ThenBy(rm => rm.Competitor.Name).ElementAtOrDefault(ppzt2);
                     }
 
                     if (element == null) return "";
@@ -478,7 +478,7 @@ namespace norririo.Printing.Pdos {
                 if (ent.AeTeam != null) {
                     if (ent.AeTeam.Entries != null && ent.AeTeam.Entries.Any()) {
                         if (ent.AeTeam.Entries.Count < (ppzt2+1)) return "";
-                        var element = ent.AeTeam.Entries.OrderByDescending(rm => ((Entry)rm).BestValue).ThenBy(rm => ((Entry)rm).Competitor.Name).ElementAtOrDefault(ppzt2);
+                        var element = ent.AeTeam.Entries.OrderByDescending(rm => rm.BestValue).ThenBy(rm => rm.Competitor.Name).ElementAtOrDefault(ppzt2);
                         if (element == null) return "";
                         // Multi entries print their points with thousands separators and at most
                         // one decimal, e.g. 1234.56 becomes "1,234.6" under a culture that uses
@@ -486,7 +486,7 @@ namespace norririo.Printing.Pdos {
                         return element.getMultiPoints().ToString("#,0.#");
                     } else if (ent.AeTeam.SingleEntries != null && ent.AeTeam.SingleEntries.Any()) {
                         if (ent.AeTeam.SingleEntries.Count < (ppzt2 + 1)) return "";
-                        var element = ent.AeTeam.SingleEntries.OrderBy(rm => ((Entry)rm).BestValue).ThenBy(rm => ((Entry)rm).Competitor.Name).ElementAtOrDefault(ppzt2);
+                        var element = ent.AeTeam.SingleEntries.OrderBy(rm => rm.BestValue).ThenBy(rm => rm.Competitor.Name).ElementAtOrDefault(ppzt2);
                         if (element == null) return "";
                         string kk = ""; ;
                         // A net finish time takes precedence over the best result; asterisks from
@@ -516,12 +516,12 @@ namespace norririo.Printing.Pdos {
                 if (ent.AeTeam != null) {
                     if (ent.AeTeam.Entries != null && ent.AeTeam.Entries.Any()) {
                         if (ent.AeTeam.Entries.Count < (ppzt2 + 1)) return "";
-                        var element = ent.AeTeam.Entries.OrderByDescending(rm => ((Entry)rm).BestValue).ThenBy(rm => ((Entry)rm).Competitor.Name).ElementAtOrDefault(ppzt2);
+                        var element = ent.AeTeam.Entries.OrderByDescending(rm => rm.BestValue).ThenBy(rm => rm.Competitor.Name).ElementAtOrDefault(ppzt2);
                         if (element == null) return "";
                         return element.getMultiPoints().ToString("#,0.#") + " " + norririo.resources.Internationalization.NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:points");
                     } else if (ent.AeTeam.SingleEntries != null && ent.AeTeam.SingleEntries.Any()) {
                         if (ent.AeTeam.SingleEntries.Count < (ppzt2 + 1)) return "";
-                        var element = ent.AeTeam.SingleEntries.OrderBy(rm => ((Entry)rm).BestValue).ThenBy(rm => ((Entry)rm).Competitor.Name).ElementAtOrDefault(ppzt2);
+                        var element = ent.AeTeam.SingleEntries.OrderBy(rm => rm.BestValue).ThenBy(rm => rm.Competitor.Name).ElementAtOrDefault(ppzt2);
                         if (element == null) return "";
                         string kk = ""; ;
                         if (element.NettoFinishtime.HasValue) {

@@ -170,7 +170,7 @@ namespace norririo.Printing.Pdos
         {
             if (e.PropertyName == nameof(Alignment))
             {
-                tb.HorizontalAlignment = ((HorizontalAlignment)Alignment);
+                tb.HorizontalAlignment = Alignment;
             }
         }
 

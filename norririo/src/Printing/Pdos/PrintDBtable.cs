@@ -57,7 +57,7 @@ namespace norririo.Printing.Pdos {
             Parameters = new List<KeyValuePair<string, object>>();
             SerializationInfoEnumerator en = info.GetEnumerator();
             while (en.MoveNext()) {
-                SerializationEntry e = (SerializationEntry)en.Current;
+                SerializationEntry e = en.Current;
                 switch(e.Name) {
                     case "Content":
                         // The Content setter also stores the localized text. The label text is set

@@ -263,11 +263,11 @@ namespace norririo.Printing.Pdos
         /// </summary>
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.AddValue("X", (object) X, typeof(double));
-            info.AddValue("Y", (object) Y, typeof(double));
-            info.AddValue("Width", (object) Width, typeof(double));
-            info.AddValue("Height", (object) Height, typeof(double));
-            info.AddValue("Level", (object) Level, typeof(int));
+            info.AddValue("X", X, typeof(double));
+            info.AddValue("Y", Y, typeof(double));
+            info.AddValue("Width", Width, typeof(double));
+            info.AddValue("Height", Height, typeof(double));
+            info.AddValue("Level", Level, typeof(int));
         }
 
         public PrintDrawObject(SerializationInfo info, StreamingContext context)

@@ -35,7 +35,7 @@ namespace norririo.Printing.Presslist
             this.heatgroup = hg;
             this.rankType = rt;
             this.Type = norririo.resources.Printing.PrintBlockType.Content;
-            if (hg != null) this.Name = ((object)hg).ToString();
+            if (hg != null) this.Name = hg.ToString();
             else this.Name = printContainer.Round.Name;
 
             // If we have an alternative eval, we must print in that rank

@@ -66,7 +66,7 @@ namespace norririo.Printing.Resultlist
                 // headers.
                 var tries = Math.Min(round.Tries, 6);
                 int i = 1;
-                PrintBlock.SetBorderLinings(rt_top.Rows[1] as TableVector);
+                PrintBlock.SetBorderLinings(rt_top.Rows[1]);
                 for (int k = 1; k <= tries; k++)
                 {
                     // Header captions come from keys try_1 to try_6, placed in row 1 at columns 1,

@@ -86,7 +86,7 @@ namespace norririo.Printing.Squadlist
             }
             // The entry is cast to Entry here so the competitor is read through the Entry type.
             rt_Data.Cells[row, 3 + offset].RenderObject = new RenderText(
-                norririo.competition.Helper.NationText.ToSelectedNationText(((Entry)item).Competitor), PrintBlock.defaultfont, AlignHorzEnum.Center);
+                norririo.competition.Helper.NationText.ToSelectedNationText(item.Competitor), PrintBlock.defaultfont, AlignHorzEnum.Center);
             rt_Data.Cells[row, 4 + offset].RenderObject = new RenderText(item.GetClubOrTeamNameWithSuffix(isTeamAvailable)
                 , PrintBlock.defaultfont);
             // If the entry has no squad, the squad cell is left as it is.

@@ -44,7 +44,7 @@ namespace norririo.Printing.Startlist
 
             // The class comes from the first entry; this assumes all entries in the round share
             // it.
-            RenderText cell = new RenderText(this.round.Event.Name + ", " + ((Entry)this.round.SingleEntries[0]).Class.Name + " - " + this.round.Name, PrintBlock.bigBoldFont);
+            RenderText cell = new RenderText(this.round.Event.Name + ", " + this.round.SingleEntries[0].Class.Name + " - " + this.round.Name, PrintBlock.bigBoldFont);
             ra.Children.Add(cell);
 
             cell = new RenderText("Date: " + this.round.Date + " Begin: " + this.round.Time);

@@ -105,7 +105,7 @@ namespace norririo.Printing.Startlist
             }
 
             //Result
-            ((RenderArea)rt_top.Cells[0, 17].Area).Children.Add(new RenderText(" ", PrintBlock.boldFont));
+            rt_top.Cells[0, 17].Area.Children.Add(new RenderText(" ", PrintBlock.boldFont));
             string resultField = "";
             // The qualification flag is left out under alternative evaluation because the content
             // block prints no qualification then.
