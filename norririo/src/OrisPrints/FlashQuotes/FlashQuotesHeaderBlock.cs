@@ -17,8 +17,7 @@ namespace norririo.OrisPrints.FlashQuotes {
 
         public override RenderObject getContentBlock()
         {
-            RenderArea ra = new RenderArea();
-            return ra;
+            return new RenderArea();
         }
     }
 }
