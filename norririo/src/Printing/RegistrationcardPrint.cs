@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using C1.C1Preview;
-using Euro = C1.C1Preview.Unit;
 using Printdocument = norririo.resources.Printing.Printdocument;
 using norririo.competition;
 using norririo.Converter;
@@ -230,13 +229,13 @@ namespace norririo.Printing
                                             }
                                     }
 
-                                    ro.Width = new Euro(pdo.Width, UnitTypeEnum.Millimeter);
-                                    ro.Height = new Euro(pdo.Height, UnitTypeEnum.Millimeter);
-                                    ro.X = new Euro(pdo.X + offsetX, UnitTypeEnum.Millimeter);
+                                    ro.Width = new Unit(pdo.Width, UnitTypeEnum.Millimeter);
+                                    ro.Height = new Unit(pdo.Height, UnitTypeEnum.Millimeter);
+                                    ro.X = new Unit(pdo.X + offsetX, UnitTypeEnum.Millimeter);
                                     // Y adds the page offset, so on the third page (offsetY = 2 ×
                                     // page height) a card keeps the same position it has on page
                                     // one.
-                                    ro.Y = new Euro(pdo.Y + offsetY + offsetYX, UnitTypeEnum.Millimeter);
+                                    ro.Y = new Unit(pdo.Y + offsetY + offsetYX, UnitTypeEnum.Millimeter);
                                     renderArea.Children.Add(ro);
                                 }
 
@@ -342,10 +341,10 @@ namespace norririo.Printing
                                 }
                         }
 
-                        ro.Width = new Euro(pdo.Width, UnitTypeEnum.Millimeter);
-                        ro.Height = new Euro(pdo.Height, UnitTypeEnum.Millimeter);
-                        ro.X = new Euro(pdo.X + offsetX, UnitTypeEnum.Millimeter);
-                        ro.Y = new Euro(pdo.Y + offsetY + offsetYX, UnitTypeEnum.Millimeter);
+                        ro.Width = new Unit(pdo.Width, UnitTypeEnum.Millimeter);
+                        ro.Height = new Unit(pdo.Height, UnitTypeEnum.Millimeter);
+                        ro.X = new Unit(pdo.X + offsetX, UnitTypeEnum.Millimeter);
+                        ro.Y = new Unit(pdo.Y + offsetY + offsetYX, UnitTypeEnum.Millimeter);
                         renderArea.Children.Add(ro);
                     }
 

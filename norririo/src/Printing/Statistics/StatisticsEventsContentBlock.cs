@@ -1,10 +1,9 @@
 using C1.C1Preview;
 using competition = norririo.competition;
-using r6 = norririo.resources.Printing;
-using r = norririo.resources;
-using r3 = norririo.resources.Helper;
+using ResourcesPrinting = norririo.resources.Printing;
+using ResourcesHelper = norririo.resources.Helper;
 using MoreLinq;
-using r2 = Dradetra.Athletics.Enums;
+using AthleticsEnums = Dradetra.Athletics.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +15,7 @@ namespace norririo.Printing.Statistics
 	/// Statistics block with one column per class, ordered by Class.Order. Its state carries over
 	/// between calls, so each page resumes where the previous one stopped.
 	/// </summary>
-	public class StatisticsEventsContentBlock : r6.PrintBlock
+	public class StatisticsEventsContentBlock : ResourcesPrinting.PrintBlock
 	{
 		private readonly List<competition.Class> classes;
 		private readonly List<competition.Event> singleEvents;
@@ -34,17 +33,17 @@ namespace norririo.Printing.Statistics
 			this.competition = competition;
 			LineHeight = normalLineHeight;
 			Landscape = true;
-			Type = r6.PrintBlockType.Content;
+			Type = ResourcesPrinting.PrintBlockType.Content;
 			// Single events sharing a Name, e.g. one per age class, collapse to the first by
 			// Order.
 			this.singleEvents = (from e in competition.Events
-			where r3.EventTypeHelper.isSingleEvent (e.Type)
+			where ResourcesHelper.EventTypeHelper.isSingleEvent (e.Type)
 			orderby e.Order
 			select e).DistinctBy (e => e.Name).ToList ();
 			// Multi events collapse by Short; the counting query matches on Short for the same
 			// reason.
 			this.multiEvents = (from e in competition.Events
-			where e.Type == r2.EventType.Multi
+			where e.Type == AthleticsEnums.EventType.Multi
 			orderby e.Order
 			select e).DistinctBy (e => e.Short).ToList ();
 			this.classes = new List<competition.Class> (from c in competition.Classes
@@ -96,7 +95,7 @@ namespace norririo.Printing.Statistics
 					from en in e.SingleEntries
 					where en.Round == en.Round.Event.FirstRound && en.Class == cls
 					select en))
-					where !(en.Competitor.Type == r2.CompetitorType.Relay)
+					where !(en.Competitor.Type == AthleticsEnums.CompetitorType.Relay)
 					select en.Competitor.Club).Distinct ()).Count ();
 					lineSum += clubs;
 					tblData.Cells [r, i].RenderObject = new RenderText (clubs.ToString (), defaultfont, AlignHorzEnum.Right);
@@ -116,7 +115,7 @@ namespace norririo.Printing.Statistics
 					from en in e.SingleEntries
 					where en.Round == en.Round.Event.FirstRound && en.HeatGroup != null && en.Class == cls
 					select en))
-					where !(en.Competitor.Type == r2.CompetitorType.Relay)
+					where !(en.Competitor.Type == AthleticsEnums.CompetitorType.Relay)
 					select en.Competitor.Club).Distinct ()).Count ();
 					lineSum += clubs;
 					tblData.Cells [r, i].RenderObject = new RenderText (clubs.ToString (), defaultfont, AlignHorzEnum.Right);
@@ -135,7 +134,7 @@ namespace norririo.Printing.Statistics
 					from en in e.SingleEntries
 					where en.Round == en.Round.Event.FirstRound && en.Class == cls
 					select en))
-					where en.Competitor.Type == r2.CompetitorType.Single
+					where en.Competitor.Type == AthleticsEnums.CompetitorType.Single
 					select en.Competitor).DistinctBy(e => e.ObjId).Count();
 					lineSum += c;
 					tblData.Cells [r, i].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
@@ -153,7 +152,7 @@ namespace norririo.Printing.Statistics
 					from en in e.SingleEntries
 					where en.Round == en.Round.Event.FirstRound && en.HeatGroup != null && en.Class == cls
 					select en))
-					where en.Competitor.Type == r2.CompetitorType.Single
+					where en.Competitor.Type == AthleticsEnums.CompetitorType.Single
 					select en.Competitor).DistinctBy(e => e.ObjId).Count();
 					lineSum += c;
 					tblData.Cells [r, i].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
@@ -171,7 +170,7 @@ namespace norririo.Printing.Statistics
 					from en in e.SingleEntries
 					where en.Round == en.Round.Event.FirstRound && en.Class == cls
 					select en))
-					where en.Competitor.Type == r2.CompetitorType.Team
+					where en.Competitor.Type == AthleticsEnums.CompetitorType.Team
 					select en.Competitor).DistinctBy(e => e.ObjId).Count();
 					lineSum += c;
 					tblData.Cells [r, i].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
@@ -189,7 +188,7 @@ namespace norririo.Printing.Statistics
 					from en in e.SingleEntries 
 					where en.Round == en.Round.Event.FirstRound && en.HeatGroup != null && en.Class == cls
 					select en))
-					where en.Competitor.Type == r2.CompetitorType.Team
+					where en.Competitor.Type == AthleticsEnums.CompetitorType.Team
 					select en.Competitor).DistinctBy(e => e.ObjId).Count();
 					lineSum += c;
 					tblData.Cells [r, i].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
@@ -218,7 +217,7 @@ namespace norririo.Printing.Statistics
 						from en in e.MultiEntries
 						where en.Round == en.Round.Event.FirstRound && en.Class == cls
 						select en))
-						where !(en.Competitor.Type == r2.CompetitorType.Relay)
+						where !(en.Competitor.Type == AthleticsEnums.CompetitorType.Relay)
 						select en.Competitor).DistinctBy(e => e.ObjId).Count();
 						lineSum += c;
 						tblData.Cells [r, j].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
@@ -252,7 +251,7 @@ namespace norririo.Printing.Statistics
 						int c = (from e in cls.Events 
 						         from en in e.MultiEntries
 						         where en.Round == en.Round.Event.FirstRound && en.Class == cls
-						         where !(en.Competitor.Type == r2.CompetitorType.Relay)
+						         where !(en.Competitor.Type == AthleticsEnums.CompetitorType.Relay)
 						         select en).Count ();
 						lineSum += c;
 						tblData.Cells [r, j].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
@@ -281,7 +280,7 @@ namespace norririo.Printing.Statistics
 						from en in e.SingleEntries
 						where en.Round == en.Round.Event.FirstRound && en.Class == cls
 						select en))
-						where !(en.Competitor.Type == r2.CompetitorType.Relay)
+						where !(en.Competitor.Type == AthleticsEnums.CompetitorType.Relay)
 						select en.Competitor).DistinctBy(e => e.ObjId).Count();
 						lineSum += c;
 						tblData.Cells [r, j].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
@@ -315,7 +314,7 @@ namespace norririo.Printing.Statistics
 					int c = (from e in cls.Events 
 					from en in e.SingleEntries
 					where en.Round == en.Round.Event.FirstRound && en.Class == cls
-					where !(en.Competitor.Type == r2.CompetitorType.Relay)
+					where !(en.Competitor.Type == AthleticsEnums.CompetitorType.Relay)
 					select en).Count ();
 					lineSum += c;
 					tblData.Cells [r, j].RenderObject = new RenderText (c.ToString (), defaultfont, AlignHorzEnum.Right);
