@@ -34,8 +34,8 @@ namespace norririo.competition.NetworkJsonCompetition
         /// Kept so payloads that still carry these fields deserialise; the non-nullable type means
         /// they read as 0 when absent.
         /// </summary>
-        public int Callroomtime_hurdle { get; set; } // obsolete since only one callroom time for all events exists (ticket#59174)
-        public int Callroomtime_pole { get; set; } // obsolete since only one callroom time for all events exists (ticket#59174)
+        public int Callroomtime_hurdle { get; set; } // obsolete since only one callroom time for all events exists
+        public int Callroomtime_pole { get; set; } // obsolete since only one callroom time for all events exists
         /// <summary>
         /// Registration times are whole numbers; their unit is not stated here.
         /// </summary>
