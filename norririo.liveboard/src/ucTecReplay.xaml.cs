@@ -47,7 +47,7 @@ namespace norririo.liveboard
 	            {
 		            // A new view is built for each heat, so a filter set on the previous heat's
 		            // view does not carry over; it is applied again just below.
-		            control.SelectedLcv = new ListCollectionView((IList)control.SelectedHeatGroupTechnicalLogData.LogData);
+		            control.SelectedLcv = new ListCollectionView(control.SelectedHeatGroupTechnicalLogData.LogData);
 		            // The view is assigned before search is turned back on, so a search that fires
 		            // in between always has a view to filter.
 		            control.EnableSearch = true;

@@ -393,7 +393,7 @@ namespace norririo.technicalclient
 
             if (DisplayOutputDevices != null)
             {
-                foreach (var displayOutputDevice in DisplayOutputDevices) (displayOutputDevice as IDisplayOutputDevice).StopListening();
+                foreach (var displayOutputDevice in DisplayOutputDevices) displayOutputDevice.StopListening();
             }
 
             App.Settings.WindowHeight = Height;
@@ -625,7 +625,7 @@ namespace norririo.technicalclient
 
                 //Read Design Files from Directory and Fill Dropbox
 
-                var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "NORRIRIO", "VideoDesigns", (VideoOutputDevice as IExternalHardware).Name);
+                var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "NORRIRIO", "VideoDesigns", VideoOutputDevice.Name);
                 if (Directory.Exists(path))
                 {
                     cmb_VideoDesign.ItemsSource = Directory.EnumerateFiles(path, "*.xml");
@@ -1510,7 +1510,7 @@ namespace norririo.technicalclient
             {
                 foreach (var disp in DisplayOutputDevices)
                 {
-                    (disp as IDisplayOutputDevice).StopListening();
+                    disp.StopListening();
                 }
 
                 DisplayOutputDevices.Clear();
@@ -1525,8 +1525,8 @@ namespace norririo.technicalclient
 
                 foreach (var disp in DisplayOutputDevices)
                 {
-                    (disp as IDisplayOutputDevice).StopListening();
-                    (disp as IDisplayOutputDevice).StartListening();
+                    disp.StopListening();
+                    disp.StartListening();
                 }
             }
 
@@ -1594,7 +1594,7 @@ namespace norririo.technicalclient
 
             foreach (var device in DisplayOutputDevices)
             {
-                (device as IDisplayOutputDevice).ShowFreetext(text);
+                device.ShowFreetext(text);
             }
         }
 
@@ -1608,7 +1608,7 @@ namespace norririo.technicalclient
 
             foreach (var device in DisplayOutputDevices)
             {
-                (device as IDisplayOutputDevice).ShowMedia(ID);
+                device.ShowMedia(ID);
             }
         }
 
@@ -1616,7 +1616,7 @@ namespace norririo.technicalclient
         {
             foreach (var device in DisplayOutputDevices)
             {
-                (device as IDisplayOutputDevice).Clear();
+                device.Clear();
             }
         }
 

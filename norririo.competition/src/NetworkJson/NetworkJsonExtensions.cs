@@ -616,7 +616,7 @@ namespace norririo.competition.NetworkJson
 		/// </summary>
 		internal static Result GetResult(this Serie serie, NetworkJsonResult result)
 		{
-			var obj = serie.Results.FirstOrDefault(o => o.ObjId == (result as NetworkJsonEntity).ObjID);
+			var obj = serie.Results.FirstOrDefault(o => o.ObjId == result.ObjID);
 			if (obj == null)
 			{
 				if (result.EntryID != null)
@@ -651,7 +651,7 @@ namespace norririo.competition.NetworkJson
 						{
 							// The matched local result takes the sender's id, so later updates
 							// find it by id directly instead of matching again.
-							obj.ObjId = (result as NetworkJsonEntity).ObjID;
+							obj.ObjId = result.ObjID;
 						}
 						else
 						{
@@ -659,7 +659,7 @@ namespace norririo.competition.NetworkJson
 							{
 								// Only reached once a known entry exists, so a new result is never
 								// created for an unknown entry.
-								obj = new Result(serie) { ObjId = (result as NetworkJsonEntity).ObjID };
+								obj = new Result(serie) { ObjId = result.ObjID };
 								obj.UpdateNavigation();
 							}, DispatcherPriority.Normal);
 						}

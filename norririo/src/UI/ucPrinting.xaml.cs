@@ -226,7 +226,7 @@ namespace norririo.UI
             cmb_Classfilter.SelectedIndex = 0;
             cmb_AlternativeEvaluation.SelectedIndex = 0;
 
-            if (cmb_ListType.SelectedItem != null && ((IEnumerable<object>) HasFromTypes).Contains(cmb_ListType.SelectedItem))
+            if (cmb_ListType.SelectedItem != null && HasFromTypes.Contains(cmb_ListType.SelectedItem))
             {
                 IHasFrom ihf = (IHasFrom) cmb_ListType.SelectedItem;
                 // Keeps the type's own From when the current combo selection belongs to its

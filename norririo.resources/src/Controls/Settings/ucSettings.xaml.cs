@@ -50,7 +50,7 @@ namespace norririo.resources.Controls.Settings
             // A Windows Forms PropertyGrid hosted in winformhost. Created after
             // InitializeComponent because winformhost exists only from then on.
             this.PropertyGrid = new System.Windows.Forms.PropertyGrid();
-            this.winformhost.Child = (System.Windows.Forms.Control)this.PropertyGrid;
+            this.winformhost.Child = this.PropertyGrid;
         }
 
         /// <summary>
