@@ -131,7 +131,7 @@ namespace norririo.Printing.KiLaTeamResults
             var IO2D = "{0:#,0.###}";
             // Point table types 3 and 7 always show two decimals, e.g. 12.5 prints as "12.50";
             // other types drop trailing zeros.
-            if (mpe.Round.Event.PointsTable.intType == 3 || mpe.Round.Event.PointsTable.intType == 7) IO2D = "{0:#,0.00#}";
+            if (mpe.Round.Event.PointsTable.intType == (int)PointTableType.Addition || mpe.Round.Event.PointsTable.intType == (int)PointTableType.ReversedAddition) IO2D = "{0:#,0.00#}";
             var rankString = "";
             // Excluded, failed and not yet point-earning entries get no rank; the rank source
             // depends on squad, class or alternative evaluation.
@@ -196,7 +196,7 @@ namespace norririo.Printing.KiLaTeamResults
                 {
                     diffString = " (-" + string.Format(IO2D, diff) + ")";
                 }
-                else if (round.Event.PointsTable.intType == 7 || round.Event.PointsTable.intType == 9)
+                else if (round.Event.PointsTable.intType == (int)PointTableType.ReversedAddition || round.Event.PointsTable.intType == (int)PointTableType.RankingPoints)
                 {
                     if (Math.Abs(diff) > double.Epsilon)
                     {

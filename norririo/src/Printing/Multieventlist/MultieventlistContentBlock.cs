@@ -134,7 +134,7 @@ namespace norririo.Printing.Multieventlist
             string multiDecFormatString = "{0:#,0.###}";
             // Points tables 3 and 7 always show two decimals, e.g. 1234.5 becomes "1,234.50"; the
             // others show up to three decimals and none when whole.
-            if (multiEntry.Round.Event.PointsTable.intType == 3 || multiEntry.Round.Event.PointsTable.intType == 7)
+            if (multiEntry.Round.Event.PointsTable.intType == (int)PointTableType.Addition || multiEntry.Round.Event.PointsTable.intType == (int)PointTableType.ReversedAddition)
             {
                 multiDecFormatString = "{0:#,0.00#}";
             }
@@ -234,7 +234,7 @@ namespace norririo.Printing.Multieventlist
                 {
                     difString = " (-" + string.Format(multiDecFormatString, dif) + ")";
                 }
-                else if (round.Event.PointsTable.intType == 7 || round.Event.PointsTable.intType == 9)
+                else if (round.Event.PointsTable.intType == (int)PointTableType.ReversedAddition || round.Event.PointsTable.intType == (int)PointTableType.RankingPoints)
                 {
                     // Skips a zero gap so equal points print no "(+0)".
                     if (Math.Abs(dif) > double.Epsilon)

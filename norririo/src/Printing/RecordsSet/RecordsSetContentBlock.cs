@@ -177,7 +177,7 @@ namespace norririo.Printing.RecordsSet
 				// Points tables of type 3 or 7 show at least two decimals, for example 1234.5
 				// prints as "1,234.50". Other tables drop trailing zeros, so it prints as
 				// "1,234.5".
-				if (rec.MultiEntry.Round.Event.PointsTable?.intType == 3 || rec.MultiEntry.Round.Event.PointsTable?.intType == 7)
+				if (rec.MultiEntry.Round.Event.PointsTable?.intType == (int)PointTableType.Addition || rec.MultiEntry.Round.Event.PointsTable?.intType == (int)PointTableType.ReversedAddition)
 				{
 					resultFormat = "{0:#,0.00#}";
 				}
