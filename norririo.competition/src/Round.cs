@@ -1648,14 +1648,14 @@ namespace norririo.competition
             foreach (var entry in jumpOffEnts)
             {
                 var val = entry.HighestJumpOffO();
-                var val2 = prevEnt.HighestJumpOffO();
+                var prevVal = prevEnt.HighestJumpOffO();
                 // The previous entry cleared a higher jump-off bar, so this entry takes the
                 // current counter value.
-                if (val2 > val)
+                if (prevVal > val)
                 {
                     entry.Roundrank = rank;
                 }
-                else if (val2 < val)
+                else if (prevVal < val)
                 {
                     // This entry beat the previous one in the jump-off, so the two ranks are
                     // swapped.
@@ -2103,8 +2103,8 @@ namespace norririo.competition
 
             if (this.Event.PointsTable != null)
             {
-                // Points tables of intType 7 or 9 are ranked lowest first.
-                if (this.Event.PointsTable.intType == 7||this.Event.PointsTable.intType==9)
+                // Reversed-addition and ranking-points tables are ranked lowest first.
+                if (this.Event.PointsTable.intType == (int)PointTableType.ReversedAddition||this.Event.PointsTable.intType==(int)PointTableType.RankingPoints)
                     rankResults.Reverse();
             }
 

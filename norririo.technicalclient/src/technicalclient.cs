@@ -393,7 +393,7 @@ namespace norririo.technicalclient
 
             if (DisplayOutputDevices != null)
             {
-                foreach (var displayOutputDevice in DisplayOutputDevices) (displayOutputDevice as IDisplayOutputDevice).StopListening();
+                foreach (var displayOutputDevice in DisplayOutputDevices) displayOutputDevice.StopListening();
             }
 
             App.Settings.WindowHeight = Height;
@@ -425,34 +425,34 @@ namespace norririo.technicalclient
             var resultBinding = new MultiBinding() {Converter = new Converter.MultiResultTECConverter()};
             resultBinding.ConverterParameter = tb_ResultValue;
 
-            var bin1 = new Binding()
+            var currentResultBinding = new Binding()
             {
                 Path = new PropertyPath("CurrentResult"),
                 Source = this,
                 Mode = BindingMode.TwoWay
             };
-            resultBinding.Bindings.Add(bin1);
-            var bin2 = new Binding()
+            resultBinding.Bindings.Add(currentResultBinding);
+            var valueBinding = new Binding()
             {
                 Path = new PropertyPath("CurrentResult.Value"),
                 Source = this,
                 Mode = BindingMode.OneWay
             };
-            resultBinding.Bindings.Add(bin2);
-            var bin3 = new Binding()
+            resultBinding.Bindings.Add(valueBinding);
+            var highjumpTriesBinding = new Binding()
             {
                 Path = new PropertyPath("CurrentResult.Highjumptries"),
                 Source = this,
                 Mode = BindingMode.OneWay
             };
-            resultBinding.Bindings.Add(bin3);
-            var bin4 = new Binding()
+            resultBinding.Bindings.Add(highjumpTriesBinding);
+            var resultWindBinding = new Binding()
             {
                 Path = new PropertyPath("CurrentResult.Wind"),
                 Source = this,
                 Mode = BindingMode.OneWay
             };
-            resultBinding.Bindings.Add(bin4);
+            resultBinding.Bindings.Add(resultWindBinding);
             // Explicit: typed text is not written back until code calls UpdateSource. Every submit
             // path does this first.
             resultBinding.UpdateSourceTrigger = UpdateSourceTrigger.Explicit;
@@ -625,7 +625,7 @@ namespace norririo.technicalclient
 
                 //Read Design Files from Directory and Fill Dropbox
 
-                var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "NORRIRIO", "VideoDesigns", (VideoOutputDevice as IExternalHardware).Name);
+                var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "NORRIRIO", "VideoDesigns", VideoOutputDevice.Name);
                 if (Directory.Exists(path))
                 {
                     cmb_VideoDesign.ItemsSource = Directory.EnumerateFiles(path, "*.xml");
@@ -1510,7 +1510,7 @@ namespace norririo.technicalclient
             {
                 foreach (var disp in DisplayOutputDevices)
                 {
-                    (disp as IDisplayOutputDevice).StopListening();
+                    disp.StopListening();
                 }
 
                 DisplayOutputDevices.Clear();
@@ -1525,8 +1525,8 @@ namespace norririo.technicalclient
 
                 foreach (var disp in DisplayOutputDevices)
                 {
-                    (disp as IDisplayOutputDevice).StopListening();
-                    (disp as IDisplayOutputDevice).StartListening();
+                    disp.StopListening();
+                    disp.StartListening();
                 }
             }
 
@@ -1594,7 +1594,7 @@ namespace norririo.technicalclient
 
             foreach (var device in DisplayOutputDevices)
             {
-                (device as IDisplayOutputDevice).ShowFreetext(text);
+                device.ShowFreetext(text);
             }
         }
 
@@ -1608,7 +1608,7 @@ namespace norririo.technicalclient
 
             foreach (var device in DisplayOutputDevices)
             {
-                (device as IDisplayOutputDevice).ShowMedia(ID);
+                device.ShowMedia(ID);
             }
         }
 
@@ -1616,7 +1616,7 @@ namespace norririo.technicalclient
         {
             foreach (var device in DisplayOutputDevices)
             {
-                (device as IDisplayOutputDevice).Clear();
+                device.Clear();
             }
         }
 

@@ -54,16 +54,16 @@ namespace norririo.competition.Ladv
                 return null;
             }
 
-            var aTHLETE = parentRegistration.athletes.FirstOrDefault(c => c.id == this.athlete);
-            if (aTHLETE == null)
+            var ladvAthlete = parentRegistration.athletes.FirstOrDefault(c => c.id == this.athlete);
+            if (ladvAthlete == null)
             {
                 setStatus("Unable to find LADV-Athlete for Individual with id: " + this.athlete, 1);
                 return null;
             }
-            Competitor norririoCompetitor = aTHLETE.getEntity(comp, eb, setStatus, parentRegistration) as Competitor;
+            Competitor norririoCompetitor = ladvAthlete.getEntity(comp, eb, setStatus, parentRegistration) as Competitor;
             if (norririoCompetitor == null)
             {
-                setStatus("Unable to find NORRIRIO-Competitor for Individual with id: " + id + " and LADV Athlete " + aTHLETE.forename + " " + aTHLETE.lastname, 1);
+                setStatus("Unable to find NORRIRIO-Competitor for Individual with id: " + id + " and LADV Athlete " + ladvAthlete.forename + " " + ladvAthlete.lastname, 1);
                 return null;
             }
 
@@ -108,7 +108,7 @@ namespace norririo.competition.Ladv
             #region Team / Multi
             if (norririoEv.Type == Dradetra.Athletics.Enums.EventType.Multi)
             {
-                entry = norririoCompetitor.MultiEntries.FirstOrDefault(me => me.Round == rdEv) as Entry;
+                entry = norririoCompetitor.MultiEntries.FirstOrDefault(me => me.Round == rdEv);
                 if (entry == null)
                 {
                     entry = new MultiEntry(comp.Serie);
@@ -213,7 +213,7 @@ namespace norririo.competition.Ladv
                 #endregion
 
                 // treated like a single entry
-                entry = norririoCompetitor.SingleEntries.FirstOrDefault(me => me.Round == rdEv) as Entry;
+                entry = norririoCompetitor.SingleEntries.FirstOrDefault(me => me.Round == rdEv);
                 if (entry == null)
                 { 
                     entry = new SingleEntry(comp.Serie);

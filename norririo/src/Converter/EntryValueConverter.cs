@@ -86,19 +86,19 @@ namespace norririo.Converter
                     {
                         // Passed by reference; a value of 1 afterwards marks the time as manually
                         // entered.
-                        int bla = 2;
-                        result = TextHelper.TimestringToMilliseconds((string)value, ref bla, ent.Round.Event.ValueFormat);
-                        ent.EntryValueIsManual = bla == 1;
+                        int resolution = 2;
+                        result = TextHelper.TimestringToMilliseconds((string)value, ref resolution, ent.Round.Event.ValueFormat);
+                        ent.EntryValueIsManual = resolution == 1;
                     }
                     else
                     {
-                        result = TextHelper.TechStringToValue((string)value as string, ent.Round.Event.ValueFormat);
+                        result = TextHelper.TechStringToValue((string)value, ent.Round.Event.ValueFormat);
                     }
 
                 }
                 else
                 {
-                    result = TextHelper.PointsToValue((string)value as string);
+                    result = TextHelper.PointsToValue((string)value);
                 }
             }
             catch (Exception)

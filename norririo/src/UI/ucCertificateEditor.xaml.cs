@@ -395,7 +395,7 @@ namespace norririo.UI {
                     if (multiEntries != null) {
                         foreach (var item in multiEntries) {
                             EntrySelectionHelper h = new EntrySelectionHelper() {
-                                Entry = (Entry)item.MultiEntry,
+                                Entry = item.MultiEntry,
                                 Selected = false,
                                 RankSelection = rankSelection,
                                 Rank = item.OutputRank,
@@ -457,7 +457,7 @@ namespace norririo.UI {
                     if (singleEntries != null) {
                         foreach (var item in singleEntries) {
                             EntrySelectionHelper h = new EntrySelectionHelper() {
-                                Entry = (Entry)item.SingleEntry,
+                                Entry = item.SingleEntry,
                                 Selected = false,
                                 RankSelection = rankSelection,
                                 Rank = item.OutputRank,
@@ -700,7 +700,7 @@ namespace norririo.UI {
                 designToAdd.Name = dlg.InputText;
                 var designType = dlg.DropdownValue as DropdownItem;
                 // A missing or wrong tag falls back to the enum value 0.
-                DesignType type = (designType?.Tag is DesignType ? (DesignType)(designType?.Tag) : 0);
+                DesignType type = (designType?.Tag is DesignType ? (DesignType)(designType?.Tag) : DesignType.Single);
                 designToAdd.Type = type;
                 designToAdd.IsCertificateType = true;
                 this.PrintFile?.PrintDesigns?.Add(designToAdd);
@@ -844,7 +844,7 @@ namespace norririo.UI {
                 if (dlg.DialogResult.Value) {
                     designToAdd.Name = dlg.InputText;
                     var designType = dlg.DropdownValue as DropdownItem;
-                    DesignType type = (designType?.Tag is DesignType ? (DesignType)(designType?.Tag) : 0);
+                    DesignType type = (designType?.Tag is DesignType ? (DesignType)(designType?.Tag) : DesignType.Single);
                     designToAdd.Type = type;
                     designToAdd.IsCertificateType = true;
                     this.PrintFile?.PrintDesigns?.Add(designToAdd);

@@ -288,7 +288,7 @@ namespace norririo.UI
 
                 if (EventTypeHelper.isEndurance(ev.Type))
                 {
-                    new wdEnduranceEventSettings((norririo.competition.Event)ev)
+                    new wdEnduranceEventSettings(ev)
                     {
                         Owner = Application.Current.MainWindow,
                         WindowStartupLocation = WindowStartupLocation.CenterOwner
@@ -296,7 +296,7 @@ namespace norririo.UI
                 }
                 else if (ev.IsKiLaSingleEvent)
                 {
-                    new norririo.UI.Competition_Setup.KiLa.wdKiLaSingleEventSettings((norririo.competition.Event)ev)
+                    new norririo.UI.Competition_Setup.KiLa.wdKiLaSingleEventSettings(ev)
                     {
                         Owner = App.MainWindow,
                         WindowStartupLocation = WindowStartupLocation.CenterOwner
@@ -304,7 +304,7 @@ namespace norririo.UI
                 }
                 else
                 {
-                    new wdEventSettings((norririo.competition.Event)ev)
+                    new wdEventSettings(ev)
                     {
                         Owner = Application.Current.MainWindow,
                         WindowStartupLocation = WindowStartupLocation.CenterOwner
@@ -664,11 +664,11 @@ namespace norririo.UI
                 {
                     // A round whose event has several classes appears in each of those class cells
                     // at its time.
-                    var p2 = rounds.Where(rr => rr.StartTime == t && rr.Round.Event.Classes.Any(cl => cl == c)).ToList();
+                    var classRounds = rounds.Where(rr => rr.StartTime == t && rr.Round.Event.Classes.Any(cl => cl == c)).ToList();
 
                     // Data holds one list per class in the same order as classes, so column i
                     // binds to Data[i]; this order must match the column loop below.
-                    r.Data.Add(p2);
+                    r.Data.Add(classRounds);
                 }
 
                 pivot.Add(r);

@@ -372,16 +372,16 @@ namespace Statistica.Datamodel
                 if (days.Count() == 2)
                 {
                     result = DateTime.Value.ToString("dd.");
-                    DateTime dt2 = DateTime.Value.AddDays(1);
-                    if (dt2.Month != DateTime.Value.Month)
+                    DateTime lastDay = DateTime.Value.AddDays(1);
+                    if (lastDay.Month != DateTime.Value.Month)
                     {
                         result += DateTime.Value.ToString("MM.");
                         result += "/";
-                        result += dt2.ToString("dd.MM.");
+                        result += lastDay.ToString("dd.MM.");
                     }
                     else
                     {
-                        result += "/" + dt2.ToString("dd.");
+                        result += "/" + lastDay.ToString("dd.");
                         result += DateTime.Value.ToString("MM.");
                     }
 
@@ -390,16 +390,16 @@ namespace Statistica.Datamodel
                 {
                     var maxDate = days.OrderBy(d => d).LastOrDefault();
                     result = DateTime.Value.ToString("dd.");
-                    DateTime dt2 = DateTime.Value.AddDays(maxDate - 1);
-                    if (dt2.Month != DateTime.Value.Month)
+                    DateTime lastDay = DateTime.Value.AddDays(maxDate - 1);
+                    if (lastDay.Month != DateTime.Value.Month)
                     {
                         result += DateTime.Value.ToString("M.");
                         result += "-";
-                        result += dt2.ToString("dd.M.");
+                        result += lastDay.ToString("dd.M.");
                     }
                     else
                     {
-                        result += "-" + dt2.ToString("dd.");
+                        result += "-" + lastDay.ToString("dd.");
                         result += DateTime.Value.ToString("M.");
                     }
                 }
@@ -641,32 +641,32 @@ namespace Statistica.Datamodel
             {
                 throw new Exception("Unable to find Pointsformula!");
             }
-            var e = new Expression(jp.strFormula);
+            var formula = new Expression(jp.strFormula);
             if (jp.intUnit == PointTableUnit.M)
             {
                 bestValue = bestValue*100;
             }
 
-            e.Parameters.Add("a", jp.A);
-            e.Parameters.Add("b", jp.B);
-            e.Parameters.Add("c", jp.C);
-            e.Parameters.Add("M", bestValue);
-            if (e.HasErrors())
+            formula.Parameters.Add("a", jp.A);
+            formula.Parameters.Add("b", jp.B);
+            formula.Parameters.Add("c", jp.C);
+            formula.Parameters.Add("M", bestValue);
+            if (formula.HasErrors())
             {
-                throw new Exception("Formula Evaluation Error: " + e.Error);
+                throw new Exception("Formula Evaluation Error: " + formula.Error);
             }
-            var result = e.Evaluate();
-            var r = (double) result;
-            if (double.IsInfinity(r) || double.IsNaN(r))
-            {
-                return 0;
-            }
-            r = Math.Floor(r);
-            if (r < 0)
+            var result = formula.Evaluate();
+            var points = (double) result;
+            if (double.IsInfinity(points) || double.IsNaN(points))
             {
                 return 0;
             }
-            return (int) r;
+            points = Math.Floor(points);
+            if (points < 0)
+            {
+                return 0;
+            }
+            return (int) points;
         }
 
         public override string ToString()

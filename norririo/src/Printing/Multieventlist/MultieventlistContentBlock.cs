@@ -134,7 +134,7 @@ namespace norririo.Printing.Multieventlist
             string multiDecFormatString = "{0:#,0.###}";
             // Points tables 3 and 7 always show two decimals, e.g. 1234.5 becomes "1,234.50"; the
             // others show up to three decimals and none when whole.
-            if (multiEntry.Round.Event.PointsTable.intType == 3 || multiEntry.Round.Event.PointsTable.intType == 7)
+            if (multiEntry.Round.Event.PointsTable.intType == (int)PointTableType.Addition || multiEntry.Round.Event.PointsTable.intType == (int)PointTableType.ReversedAddition)
             {
                 multiDecFormatString = "{0:#,0.00#}";
             }
@@ -234,7 +234,7 @@ namespace norririo.Printing.Multieventlist
                 {
                     difString = " (-" + string.Format(multiDecFormatString, dif) + ")";
                 }
-                else if (round.Event.PointsTable.intType == 7 || round.Event.PointsTable.intType == 9)
+                else if (round.Event.PointsTable.intType == (int)PointTableType.ReversedAddition || round.Event.PointsTable.intType == (int)PointTableType.RankingPoints)
                 {
                     // Skips a zero gap so equal points print no "(+0)".
                     if (Math.Abs(dif) > double.Epsilon)
@@ -316,11 +316,11 @@ namespace norririo.Printing.Multieventlist
                         // Renumbers the event children 0, 1, 2... in list order so that the Order
                         // lookup by loop index can succeed on the retry. This rewrites Order on
                         // the shared Subevent objects, not only for this printout.
-                        int i2 = 0;
+                        int childOrder = 0;
                         foreach (Subevent a in round.Event.Children)
                         {
-                            a.Order = i2;
-                            i2++;
+                            a.Order = childOrder;
+                            childOrder++;
                         }
                     }
 
@@ -432,7 +432,6 @@ namespace norririo.Printing.Multieventlist
                             // Field events take the wind from the best mark; no mark or a negative
                             // mark value prints no wind.
                             val = (string)rvwc.Convert(multiEntryChild.Best, typeof(String), null, null);
-                            //#3348
                             if (multiEntryChild.Best == null || multiEntryChild.Best.Value < 0)
                             {
                                 val = "";
