@@ -109,9 +109,9 @@ namespace norririo.liveboard.LorvelioGS2
         /// </summary>
         private void GStudio_DrawnOnAirChanged(bool drawn, bool onair)
         {
+            this.OnAirOrPreviewed = onair || drawn;
             this.OnAir = onair;
             this.Previewed = drawn;
-            this.OnAirOrPreviewed = onair || drawn;
         }
         #region Connection / Disconnect
 
