@@ -26,7 +26,7 @@ public class OmegaGalacticaLiveTime : SerialLivetimeDevice
         Parity = System.IO.Ports.Parity.None;
         StopBits = System.IO.Ports.StopBits.One;
         Handshake = System.IO.Ports.Handshake.None;
-        CommunicatorSettings.Layer = CommunicationLayer.TcpClient;
+        CommunicatorSettings.Layer = CommunicationLayer.Serial;
         CommunicatorSettings.Serial.BaudRate = 9600;
         CommunicatorSettings.Serial.DataBits = 8;
         CommunicatorSettings.Serial.Parity = System.IO.Ports.Parity.None;
