@@ -108,7 +108,7 @@ namespace norririo.competition.ExternalDevices.DisplayOutput.DradetraDisplayBoar
                 if (entry?.HeatGroup?.Round?.Event?.Type == EventType.VerticalJump)
                 {
                     isVerticalJump = true;
-                    // On neutral events a height is shown only when oCount is above 0; otherwise
+                    // On vertical jumps a height is shown only when oCount is above 0; otherwise
                     // the no-mark result remains.
                     if (entry.Best.oCount > 0)
                     {
