@@ -139,7 +139,7 @@ namespace norririo.competition.Athletex
                     }
                 }
             }
-            else if (eventTarget.Type == EventType.Cup)
+            else if (roundTarget.Event.Type == EventType.Cup)
             {
                 e = competition.Serie.MultiEntries.FirstOrDefault(en => en.BradaTroIds.Contains(id));
                 if (e == null)
