@@ -37,21 +37,21 @@ namespace norririo.Printing.Entrylist
             this.orderedEntries = printContainer.Entries.ToList();
 
             this.rt_Template = new RenderTable();
-            this.rt_Template.Cols[0].Width = new Unit(1.5, UnitTypeEnum.Percent);
-            this.rt_Template.Cols[1].Width = new Unit(5, UnitTypeEnum.Percent);
-            this.rt_Template.Cols[2].Width = this.round.Event.Competition.IsInternationalPrintout ? new Unit(3, UnitTypeEnum.Percent) : new Unit(1.5, UnitTypeEnum.Percent);
+            this.rt_Template.Cols[0].Width = new Unit(1.5, UnitTypeEnum.GridMM);
+            this.rt_Template.Cols[1].Width = new Unit(5, UnitTypeEnum.GridMM);
+            this.rt_Template.Cols[2].Width = this.round.Event.Competition.IsInternationalPrintout ? new Unit(3, UnitTypeEnum.GridMM) : new Unit(1.5, UnitTypeEnum.GridMM);
             // Despite its name, this is the column offset for the optional class column (0 or 1),
             // not the block type.
             int Type = 0;
             if (_options.ClassColumn)
             {
                 Type = 1;
-                this.rt_Template.Cols[3].Width = new Unit(1.5, UnitTypeEnum.Percent);
+                this.rt_Template.Cols[3].Width = new Unit(1.5, UnitTypeEnum.GridMM);
             }
-            this.rt_Template.Cols[3 + Type].Width = new Unit(1.5, UnitTypeEnum.Percent);
-            this.rt_Template.Cols[4 + Type].Width = this.round.Event.Competition.IsInternationalPrintout ? new Unit(1, UnitTypeEnum.Percent) : new Unit(5, UnitTypeEnum.Percent);
-            this.rt_Template.Cols[5 + Type].Width = new Unit(2, UnitTypeEnum.Percent);
-            this.rt_Template.Cols[6 + Type].Width = new Unit(4, UnitTypeEnum.Percent);
+            this.rt_Template.Cols[3 + Type].Width = new Unit(1.5, UnitTypeEnum.GridMM);
+            this.rt_Template.Cols[4 + Type].Width = this.round.Event.Competition.IsInternationalPrintout ? new Unit(1, UnitTypeEnum.GridMM) : new Unit(5, UnitTypeEnum.GridMM);
+            this.rt_Template.Cols[5 + Type].Width = new Unit(2, UnitTypeEnum.GridMM);
+            this.rt_Template.Cols[6 + Type].Width = new Unit(4, UnitTypeEnum.GridMM);
             // No page break after the table, so entries print one after another.
             this.rt_Template.BreakAfter = BreakEnum.None;
             this.LineCount = orderedEntries.Count;
