@@ -70,13 +70,13 @@ namespace norririo.Printing.Statistics
 
                 // Counts entries, not distinct people. An athlete entered in three first-round
                 // events adds 3.
-                counted = club.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = club.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
                     // The unfiltered count above is replaced, not narrowed, when a day is set. The
                     // time of day in _dt is dropped, so a Round.Date only matches if it also has
                     // no time part.
-                    counted = club.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = club.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 // The club total in column 8 adds columns 1, 2, 4, 5 and 6. Columns 3 and 7 are
                 // shown but not added in.
@@ -153,10 +153,10 @@ namespace norririo.Printing.Statistics
 
                 // Summary figures are counted from competition.Competitors directly, not by adding
                 // up the club rows above.
-                counted = competition.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = competition.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = competition.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = competition.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Single).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 rt_Data.Cells[i, 1].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
