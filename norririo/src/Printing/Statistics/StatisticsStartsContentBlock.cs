@@ -100,10 +100,10 @@ namespace norririo.Printing.Statistics
                 }
                 rt_Data.Cells[i, 3].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
-                counted = club.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = club.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = club.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = club.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 lineSum += counted;
                 rt_Data.Cells[i, 4].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
@@ -116,10 +116,10 @@ namespace norririo.Printing.Statistics
                 lineSum += counted;
                 rt_Data.Cells[i, 5].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
-                counted = club.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = club.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = club.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = club.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 lineSum += counted;
                 rt_Data.Cells[i, 6].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
@@ -176,10 +176,10 @@ namespace norririo.Printing.Statistics
                 lineSum += counted;
                 rt_Data.Cells[i, 3].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
-                counted = competition.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = competition.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = competition.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = competition.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 rt_Data.Cells[i, 4].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
@@ -190,10 +190,10 @@ namespace norririo.Printing.Statistics
                 }
                 rt_Data.Cells[i, 5].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
-                counted = competition.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
+                counted = competition.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound);
                 if (_dt != null)
                 {
-                    counted = competition.Competitors.Where(c => c.Gender == Gender.Female && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
+                    counted = competition.Competitors.Where(c => c.Gender == Gender.Mixed && c.Type == CompetitorType.Team).SelectMany(e => e.SingleEntries).Count(e => e.HeatGroup != null && e.Round == e.Round.Event.FirstRound && e.Round.Date == ((DateTime)_dt).Date);
                 }
                 rt_Data.Cells[i, 6].RenderObject = new RenderText(counted.ToString(), defaultfont, AlignHorzEnum.Right);
 
