@@ -41,8 +41,8 @@ namespace norririo.Printing.EnduranceResultlist
             if (this.useAlternative)
             {
 
-                // Alternative entries are kept only when their entry is Computed or
-                // ComputedCorrected, and then ranked; GetCurrentLine repeats the same filtering,
+                // Alternative entries are kept only when their entry is Set or
+                // Finished, and then ranked; GetCurrentLine repeats the same filtering,
                 // so both places must change together.
                 var aes = printContainer.AlternativeEvaluation.getSingleEntryList(round);
                 var filteredAes = new List<AlternativeEvaluationSingleEntry>();

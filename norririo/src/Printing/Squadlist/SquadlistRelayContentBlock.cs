@@ -77,7 +77,7 @@ namespace norririo.Printing.Squadlist
 
             if (entry.Type == EntryType.WE)
             {
-                // Entries of type Relay get a localized suffix after the team name.
+                // Entries without evaluation (WE) get a localized suffix after the team name.
                 rt_Data.Cells[currentLine, 1].RenderObject = new RenderText(entry.Competitor.Name + " (" + LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation") + ")", boldFont);
             }
             else

@@ -141,7 +141,7 @@ namespace norririo.Printing.Startlist {
             rt_Data.Cells[row, 13].Style.Borders.All = resources.Printing.PrintBlock.thinLine;
             rt_Data.Cells[row, 13].Style.BackColor = System.Windows.Media.Colors.LightGray;
 
-            // Entries of type Foul get the localized "without evaluation" text in the grey box
+            // Entries without evaluation (WE) get the localized "without evaluation" text in the grey box
             // instead of a blank.
             if (entry != null  && entry.Type == Dradetra.Athletics.Enums.EntryType.WE) {
                 rt_Data.Cells[row, 13].RenderObject = new RenderText(WPFLocalizeExtension.Extensions.LocExtension.GetLocalizedValue<string>("norririo.resources:printing:without_evaluation"), AlignHorzEnum.Center);
