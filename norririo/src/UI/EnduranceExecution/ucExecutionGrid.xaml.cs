@@ -495,7 +495,7 @@ namespace norririo.UI.EnduranceExecution
 
             if (CurrentHeatGroup != null && this.DataContext != CurrentHeatGroup && AnnounceHeatChangeToNetwork)
             {
-                await NetworkApp.SendDataAsync(CurrentHeatGroup, NetworkChangeHandleType.OpenHeat, null).ConfigureAwait(false);
+                await NetworkApp.SendDataAsync(CurrentHeatGroup, NetworkChangeHandleType.OpenHeat, null);
             }
 
             if (this.DataContext != null && this.DataContext is HeatGroup)
@@ -1003,7 +1003,7 @@ namespace norririo.UI.EnduranceExecution
                         }
                     }
                 }
-                await NetworkApp.SendDataAsync(CurrentRoundItem.GetDataForNetwork(CurrentHeatGroup)).ConfigureAwait(false);
+                await NetworkApp.SendDataAsync(CurrentRoundItem.GetDataForNetwork(CurrentHeatGroup));
             }
 
             var display = new wdGenericDisplay(ucp);

@@ -170,7 +170,7 @@ namespace norririo.UI.Execution
 
                 // Sent for every round below results_ok, whether or not the state was raised
                 // above.
-                await NetworkApp.SendDataAsync(Executiongrid.CurrentRoundItem.GetDataForNetwork(Executiongrid.CurrentHeatGroup)).ConfigureAwait(false);
+                await NetworkApp.SendDataAsync(Executiongrid.CurrentRoundItem.GetDataForNetwork(Executiongrid.CurrentHeatGroup));
             }
 
             Printing.UiPrintHelper.OpenPrint(this.App, Executiongrid.CurrentRoundItem, Printing.PrintSelection.Results);
