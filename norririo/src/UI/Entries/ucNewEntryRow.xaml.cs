@@ -72,6 +72,9 @@ namespace norririo.UI.Entries
 			{
 				GlobalListener.Instance.NotifyGlobalLog(this, "Error creating App or DC in Base " + e, GlobalLogLevel.Critical);
 			}
+			// The competitor goes first, as changing it resets the row and clears the entry.
+			Competitor = comp;
+			Entry = ent;
 		}
 
 		public ucNewEntryRow()
