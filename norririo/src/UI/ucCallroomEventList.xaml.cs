@@ -302,7 +302,7 @@ namespace norririo.UI
 
         /// <summary>
         /// Steps a heat and its round squad back below Finished, then sends the round data for that
-        /// heat's timeslot and squad.
+        /// heat's timeslot and squad when there is a network app.
         /// </summary>
         private async void ReopenRound_MenuClick(object sender, RoutedEventArgs e)
         {
@@ -324,7 +324,8 @@ namespace norririo.UI
                 heatDataContext.RoundSquadState = RoundState.InProgress;
             }
 
-            await this.NetworkApp.SendDataAsync(heatDataContext.Round.GetRoundDataForNetwork(ts: heatDataContext.Timeslot, sq: heatDataContext.Squad)).ConfigureAwait(false);
+            if (this.NetworkApp != null)
+                await this.NetworkApp.SendDataAsync(heatDataContext.Round.GetRoundDataForNetwork(ts: heatDataContext.Timeslot, sq: heatDataContext.Squad)).ConfigureAwait(false);
 
         }
 
@@ -459,8 +460,8 @@ namespace norririo.UI
 
             // The new state is applied locally whatever the current state is.
             heatDataContext.RoundSquadState = state;
-            // Without a Round the state changes locally but nothing is sent.
-            if (heatDataContext.Round != null)
+            // Without a Round or a network app the state changes locally but nothing is sent.
+            if (heatDataContext.Round != null && this.NetworkApp != null)
                 await this.NetworkApp.SendDataAsync(heatDataContext.Round.GetRoundDataForNetwork(ts: heatDataContext.Timeslot, sq: heatDataContext.Squad)).ConfigureAwait(false);
         }
 
