@@ -214,14 +214,15 @@ namespace norririo.UI
 
         /// <summary>
         /// When this runs, the checkbox has already toggled DetailedExecution through its binding.
-        /// Answering No toggles it back. Answering Yes rebuilds every single entry's results to
-        /// match the new mode.
+        /// A refusal in network mode or answering No toggles it back. Answering Yes rebuilds every
+        /// single entry's results to match the new mode.
         /// </summary>
         private void cmb_DetailedExecution_Click(object sender, RoutedEventArgs e)
         {
             if (App.BrokerServer.RunState != BrokerServerRunState.NotRunning || App.BrokerClient.ShouldBeConnected)
             {
                 MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:change_not_allowed_in_network"));
+                App.CurrentCompetition.DetailedExecution = !App.CurrentCompetition.DetailedExecution;
                 return;
             }
 
