@@ -190,7 +190,7 @@ namespace norririo.UI
 		{
 			((AlternativeEvaluation)e.NewItem).Competition = this.App.CurrentCompetition;
 			((AlternativeEvaluation)e.NewItem).Type = Dradetra.Athletics.Enums.EvaluationType.Endurance_Event_Competition;   
-			((AlternativeEvaluation)e.NewItem).Key = Dradetra.Athletics.Enums.EvaluationKeyType.FreeEval;
+			((AlternativeEvaluation)e.NewItem).Key = Dradetra.Athletics.Enums.EvaluationKeyType.Team;
 		}
 
 		#endregion
