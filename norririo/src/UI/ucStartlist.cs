@@ -1822,7 +1822,7 @@ namespace norririo.UI
                     // In later rounds, qualified entries become entries for this round through
                     // CreateEntryForNextRound. AddIfNotExists keeps each of them once.
                     seLst.AddRange(_entries.Where(en => en.Entry.HasQualification).Select(enn => enn.Entry));
-                    _sortEntriesBySelection(seLst);
+                    seLst = _sortEntriesBySelection(seLst);
                     foreach (SingleEntry en in seLst)
                     {
                         tempEnts.AddIfNotExists(en.CreateEntryForNextRound(ri.Round));
