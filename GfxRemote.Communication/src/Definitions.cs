@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.Serialization;
 using BRARETEC.Buffer;
 using BRARETEC.Serialization;
 
@@ -16,5 +18,22 @@ namespace GfxRemote.Communication
                                                                    };
 
         public static readonly SerializationMode SerializationMode = SerializationMode.BinaryFormatter;
+
+        /// <summary>
+        /// Messages travel as strings (see RemoteMessageHelper); the binary formatter reads no other type.
+        /// </summary>
+        public static readonly SerializationBinder Binder = new MessageStringBinder();
+
+        private class MessageStringBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(string).FullName)
+                {
+                    return typeof(string);
+                }
+                throw new SerializationException("GfxRemote messages are strings, not " + typeName);
+            }
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace GfxRemote.GfxServer
                 Serialisation = Definitions.SerializationMode
             };
 
-            Server = new TcpServer(serverSettings);
+            Server = new TcpServer(serverSettings) { Binder = Definitions.Binder };
             Server.ObjectReceived += Server_ObjectReceived;
             Server.ClientConnected += Server_ClientConnected;
         }

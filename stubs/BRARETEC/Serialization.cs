@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization.Formatters.Soap;
 using System.Text;
@@ -70,6 +71,9 @@ namespace BRARETEC.Serialization
 
         private readonly OrderedQueue _queue = new OrderedQueue();
 
+        /// <summary>Resolves the types the binary formatter reads; null reads every type.</summary>
+        public SerializationBinder Binder { get; set; }
+
         public void Serialize(MemoryStream stream, object data, SerializationMode mode)
         {
             switch (Effective(mode))
@@ -101,7 +105,7 @@ namespace BRARETEC.Serialization
             switch (Effective(mode))
             {
                 case SerializationMode.Binary:
-                    return new BinaryFormatter().Deserialize(stream);
+                    return new BinaryFormatter { Binder = Binder }.Deserialize(stream);
                 case SerializationMode.Xml:
                     return DeserializeXml(stream);
                 case SerializationMode.SoapXML:

@@ -73,5 +73,43 @@ namespace GfxRemote.GfxServer.Tests
                 gfx.Server.Stop();
             }
         }
+
+        [Fact]
+        public void ServerReadsOnlyMessageStrings()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            var gfx = new RecordingServer();
+            gfx.Server.Settings.LocalEndPoint = new NetEndPoint(IPAddress.Loopback, port);
+            var objects = new BlockingCollection<object>();
+            gfx.Server.ObjectReceived += (h, o) => objects.Add(o);
+            gfx.Server.Start();
+
+            var client = new TcpClient(new TcpClientSettings
+            {
+                ServerAddress = new NetEndPoint("127.0.0.1", port),
+                Buffer = Definitions.BufferSettings,
+                Serialisation = Definitions.SerializationMode
+            });
+            client.Connect();
+            try
+            {
+                // a message object sent as it is, not as its message string, is not read
+                client.Send(new ContentIndex());
+                client.Send(RemoteMessageHelper.GetMessageString(new Show()));
+                Assert.True(objects.TryTake(out var first, Wait));
+                Assert.IsType<string>(first);
+                Assert.True(gfx.Requests.TryTake(out var request, Wait));
+                Assert.IsType<Show>(request);
+            }
+            finally
+            {
+                client.Disconnect(false);
+                gfx.Server.Stop();
+            }
+        }
     }
 }

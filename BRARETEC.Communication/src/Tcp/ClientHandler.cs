@@ -30,7 +30,7 @@ namespace BRARETEC.Communication.Tcp
             _receivequeue = new ConcurrentQueue<byte[]>();
             _isdeserializing = false;
             _remoteendpoint = new NetEndPoint((IPEndPoint)_tcpsocket.RemoteEndPoint);
-            _serializer = new Serializer();
+            _serializer = new Serializer { Binder = server.Binder };
             _compression = new Compression();
             Name = ((IPEndPoint)tcpsocket.RemoteEndPoint).Address.ToString();
 

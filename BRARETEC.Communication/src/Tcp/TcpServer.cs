@@ -515,6 +515,15 @@ namespace BRARETEC.Communication.Tcp
         {
             get { return _shuttingdown; }
         }
+
+        /// <summary>
+        /// Resolves the types read from clients with the binary formatter; null reads every type.
+        /// Each ClientHandler takes it when its client connects.
+        /// </summary>
+        [Browsable(false)]
+        [XmlIgnore]
+        public System.Runtime.Serialization.SerializationBinder Binder { get; set; }
+
         public TcpServerSettings Settings
         {
             get { return _settings; }
