@@ -27,9 +27,9 @@ namespace norririo.Converter
             }
             if (r != null)
             {
-                // r.Event and its Competition are dereferenced here before the null check on Event
-                // further down.
-                if (r.Event.Competition.ExternalIds.Any(p => p.Provider == ExternalIdProvider.GARNEMEX_Nachwuchssprint || p.Provider == ExternalIdProvider.GARNEMEX_Nachwuchs1000))
+                // A round without an event or competition skips this exception; the null check on
+                // Event further down then applies.
+                if (r.Event?.Competition != null && r.Event.Competition.ExternalIds.Any(p => p.Provider == ExternalIdProvider.GARNEMEX_Nachwuchssprint || p.Provider == ExternalIdProvider.GARNEMEX_Nachwuchs1000))
                 {
                     if (r.Event.IsVisanaSprint || r.Event.IsMilleGruyere)
                     {
