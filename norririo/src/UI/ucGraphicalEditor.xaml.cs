@@ -1,11 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows;
 using System.Windows.Controls;
@@ -599,38 +597,6 @@ namespace norririo.UI
         private void cv_Paper_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             lst_Items.Items.Refresh();
-        }
-
-        /// <summary>
-        /// Admits only the types a saved draw object list holds: the draw objects, their fonts and
-        /// replacements, lists and pairs of these, enums and primitives.
-        /// </summary>
-        private class PdoListBinder : SerializationBinder
-        {
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                var type = Type.GetType(typeName + ", " + assemblyName);
-                if (type != null && IsAdmitted(type))
-                {
-                    return type;
-                }
-                throw new SerializationException("No type of a draw object list: " + typeName);
-            }
-
-            private static bool IsAdmitted(Type type)
-            {
-                if (type.IsArray)
-                {
-                    return IsAdmitted(type.GetElementType());
-                }
-                if (type.IsGenericType)
-                {
-                    var definition = type.GetGenericTypeDefinition();
-                    return (definition == typeof(List<>) || definition == typeof(KeyValuePair<,>)) && type.GetGenericArguments().All(IsAdmitted);
-                }
-                return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(object)
-                       || typeof(PrintDrawObject).IsAssignableFrom(type) || type == typeof(ColorFont.FontInfo) || type == typeof(ucReplace.Replacement);
-            }
         }
     }
 }

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using norririo.resources;
 using norririo.resources.Annotations;
@@ -174,7 +176,7 @@ namespace norririo.Printing.Pdos
                 System.Collections.Generic.List<PrintDesign> designs;
                 using (var fs = new FileStream(dlg.FileName, FileMode.Open, FileAccess.Read))
                 {
-                    designs = (System.Collections.Generic.List<PrintDesign>)new BinaryFormatter().Deserialize(fs);
+                    designs = (System.Collections.Generic.List<PrintDesign>)new BinaryFormatter { Binder = new PdoListBinder() }.Deserialize(fs);
                 }
                 PrintDesigns.Clear();
                 foreach (var pd in designs)
@@ -188,6 +190,42 @@ namespace norririo.Printing.Pdos
                 GlobalListener.Instance.NotifyGlobalLog("PrintFile", "Unable to load designs: " + e, GlobalLogLevel.Error);
                 return false;
             }
+        }
+    }
+
+    /// <summary>
+    /// Admits only the types saved designs and draw object lists hold: the designs, the draw
+    /// objects, their fonts and replacements, lists, observable collections and pairs of these,
+    /// enums and primitives.
+    /// </summary>
+    internal class PdoListBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            var type = Type.GetType(typeName + ", " + assemblyName);
+            if (type != null && IsAdmitted(type))
+            {
+                return type;
+            }
+            throw new SerializationException("No type of a design or draw object list: " + typeName);
+        }
+
+        private static bool IsAdmitted(Type type)
+        {
+            if (type.IsArray)
+            {
+                return IsAdmitted(type.GetElementType());
+            }
+            if (type.IsGenericType)
+            {
+                var definition = type.GetGenericTypeDefinition();
+                // an ObservableCollection also writes its private nested SimpleMonitor
+                return (definition == typeof(List<>) || definition == typeof(KeyValuePair<,>) || definition == typeof(ObservableCollection<>)
+                        || definition.DeclaringType == typeof(ObservableCollection<>) && definition.Name == "SimpleMonitor")
+                       && type.GetGenericArguments().All(IsAdmitted);
+            }
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(object) || type == typeof(PrintDesign)
+                   || typeof(PrintDrawObject).IsAssignableFrom(type) || type == typeof(global::ColorFont.FontInfo) || type == typeof(ucReplace.Replacement);
         }
     }
 }
