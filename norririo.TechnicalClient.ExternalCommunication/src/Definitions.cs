@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using BRARETEC.Buffer;
 using BRARETEC.Serialization;
 
@@ -28,7 +29,24 @@ namespace norririo.TechnicalClient.ExternalCommunication
 
         public static readonly SerializationMode SerializationMode = SerializationMode.SoapXML;
 
+        /// <summary>
+        /// Messages travel as strings (see MessageHelper); the SOAP formatter reads no other type.
+        /// </summary>
+        public static readonly SerializationBinder Binder = new MessageStringBinder();
+
         #endregion
+
+        private class MessageStringBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(string).FullName)
+                {
+                    return typeof(string);
+                }
+                throw new SerializationException("Technical client messages are strings, not " + typeName);
+            }
+        }
 
     }
 }

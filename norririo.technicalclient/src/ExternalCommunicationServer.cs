@@ -27,7 +27,7 @@ namespace norririo.technicalclient
                 Buffer = Definitions.BufferSettings,
                 Serialisation = Definitions.SerializationMode
             };
-            TcpServer = new TcpServer(tcpServerSettings);
+            TcpServer = new TcpServer(tcpServerSettings) { Binder = Definitions.Binder };
             TcpServer.ObjectReceived += TcpServer_ObjectReceived;
             TcpServer.ClientConnected += TcpServer_ClientConnected;
         }

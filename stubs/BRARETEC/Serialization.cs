@@ -71,7 +71,7 @@ namespace BRARETEC.Serialization
 
         private readonly OrderedQueue _queue = new OrderedQueue();
 
-        /// <summary>Resolves the types the binary formatter reads; null reads every type.</summary>
+        /// <summary>Resolves the types the binary and SOAP formatters read; null reads every type.</summary>
         public SerializationBinder Binder { get; set; }
 
         public void Serialize(MemoryStream stream, object data, SerializationMode mode)
@@ -109,7 +109,7 @@ namespace BRARETEC.Serialization
                 case SerializationMode.Xml:
                     return DeserializeXml(stream);
                 case SerializationMode.SoapXML:
-                    return new SoapFormatter().Deserialize(stream);
+                    return new SoapFormatter { Binder = Binder }.Deserialize(stream);
                 case SerializationMode.Json:
                     return JsonConvert.DeserializeObject<object>(Encoding.UTF8.GetString(stream.ToArray()), JsonSettings);
                 case SerializationMode.StringAscii:

@@ -84,6 +84,45 @@ namespace ExternalCommunicationTests
         }
 
         [Fact]
+        public void The_server_reads_only_message_strings()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            // Built the way the technical client's ExternalCommunicationServer builds its server.
+            var received = new List<object>();
+            var server = new TcpServer(new TcpServerSettings
+            {
+                LocalEndPoint = new NetEndPoint("127.0.0.1", port),
+                Buffer = Definitions.BufferSettings,
+                Serialisation = Definitions.SerializationMode
+            }) { Binder = Definitions.Binder };
+            server.ObjectReceived += (handler, o) => { lock (received) received.Add(o); };
+            server.Start();
+
+            var client = new RecordingClient();
+            client.TcpClient.RemoteEndPoint.Port = port;
+            try
+            {
+                client.Connect();
+                WaitFor(() => client.IsConnected);
+                // A message object sent as it is, not as its message string, is not read; the
+                // connection's messages are read in the order they were sent.
+                client.TcpClient.Send(new SetCurrentValidity { IsValid = true });
+                client.Send(new StageNextAthlete());
+                WaitFor(() => { lock (received) return received.Count > 0; });
+                lock (received) Assert.IsType<string>(Assert.Single(received));
+            }
+            finally
+            {
+                client.Disconnect();
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void Unknown_or_empty_messages_are_rejected()
         {
             Assert.Null(MessageHelper.GetRemoteObject("NoSuchMessage\x02{}", true));

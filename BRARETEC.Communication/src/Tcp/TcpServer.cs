@@ -517,7 +517,7 @@ namespace BRARETEC.Communication.Tcp
         }
 
         /// <summary>
-        /// Resolves the types read from clients with the binary formatter; null reads every type.
+        /// Resolves the types read from clients with the binary or SOAP formatter; null reads every type.
         /// Each ClientHandler takes it when its client connects.
         /// </summary>
         [Browsable(false)]
