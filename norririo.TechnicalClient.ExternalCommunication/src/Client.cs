@@ -40,7 +40,7 @@ namespace norririo.TechnicalClient.ExternalCommunication
                 ServerAddress = new NetEndPoint("127.0.0.1", Definitions.ServerPort)
             };
 
-            TcpClient = new TcpClient(tcpClientSettings);
+            TcpClient = new TcpClient(tcpClientSettings) { Binder = Definitions.Binder };
             TcpClient.ObjectReceived += TcpClient_ObjectReceived;
             TcpClient.ConnectionChanged += TcpClient_ConnectionChanged;
 

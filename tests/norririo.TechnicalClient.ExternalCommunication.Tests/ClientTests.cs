@@ -84,7 +84,7 @@ namespace ExternalCommunicationTests
         }
 
         [Fact]
-        public void The_server_reads_only_message_strings()
+        public void Only_message_strings_are_read_at_either_end()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -112,8 +112,15 @@ namespace ExternalCommunicationTests
                 // connection's messages are read in the order they were sent.
                 client.TcpClient.Send(new SetCurrentValidity { IsValid = true });
                 client.Send(new StageNextAthlete());
-                WaitFor(() => { lock (received) return received.Count > 0; });
+                WaitFor(() => { lock (received) return received.OfType<string>().Any(); });
                 lock (received) Assert.IsType<string>(Assert.Single(received));
+
+                var clientReceived = new List<object>();
+                client.TcpClient.ObjectReceived += (c, o) => { if (o != null) lock (clientReceived) clientReceived.Add(o); };
+                server.Send(new CurrentCompetitor { Name = "Muster" });
+                server.Send(MessageHelper.GetMessageString(new CurrentCompetitor { Name = "Muster" }));
+                WaitFor(() => { lock (clientReceived) return clientReceived.OfType<string>().Any(); });
+                lock (clientReceived) Assert.IsType<string>(Assert.Single(clientReceived));
             }
             finally
             {

@@ -94,6 +94,17 @@ namespace BRARETEC.Communication.Tcp
             set { _sync = value; }
         }
 
+        /// <summary>
+        /// Resolves the types read from the server with the binary or SOAP formatter; null reads every type.
+        /// </summary>
+        [XmlIgnore]
+        [Browsable(false)]
+        public System.Runtime.Serialization.SerializationBinder Binder
+        {
+            get { return _serializer.Binder; }
+            set { _serializer.Binder = value; }
+        }
+
         #endregion
         private Compression _compression;
 
