@@ -305,7 +305,7 @@ namespace norririo.UI
         private void btn_Load_Click(object sender, RoutedEventArgs e)
         {
             FileStream s = new FileStream("test.dat", FileMode.Open);
-            BinaryFormatter formatter = new BinaryFormatter();
+            BinaryFormatter formatter = new BinaryFormatter { Binder = new PdoListBinder() };
             List<PrintDrawObject> pdoList = (List<PrintDrawObject>)formatter.Deserialize(s);
             s.Close();
             if (currentDesign == null)
