@@ -42,6 +42,8 @@ namespace GfxRemote.GfxServer.Tests
             var gfx = new RecordingServer();
             gfx.Server.Settings.LocalEndPoint = new NetEndPoint(IPAddress.Loopback, port);
             gfx.PublishContent(new Content { Id = "scoreboard", DisplayName = "Scoreboard" });
+            var objects = new BlockingCollection<object>();
+            gfx.Server.ObjectReceived += (h, o) => objects.Add(o);
             gfx.Server.Start();
 
             var received = new BlockingCollection<object>();
@@ -60,50 +62,15 @@ namespace GfxRemote.GfxServer.Tests
                 Assert.True(received.TryTake(out var content, Wait));
                 Assert.Equal("Scoreboard", ((Content)content).DisplayName);
 
+                // a message object sent as it is, not as its message string, is not read
+                client.Send(new ContentIndex());
                 client.Send(RemoteMessageHelper.GetMessageString(new Show()));
                 client.Send(RemoteMessageHelper.GetMessageString(new ExecuteCommand { ContentId = "scoreboard", Name = "Next" }));
                 Assert.True(gfx.Requests.TryTake(out var show, Wait));
                 Assert.IsType<Show>(show);
                 Assert.True(gfx.Requests.TryTake(out var command, Wait));
                 Assert.Equal("Next", ((ExecuteCommand)command).Name);
-            }
-            finally
-            {
-                client.Disconnect(false);
-                gfx.Server.Stop();
-            }
-        }
-
-        [Fact]
-        public void ServerReadsOnlyMessageStrings()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-
-            var gfx = new RecordingServer();
-            gfx.Server.Settings.LocalEndPoint = new NetEndPoint(IPAddress.Loopback, port);
-            var objects = new BlockingCollection<object>();
-            gfx.Server.ObjectReceived += (h, o) => objects.Add(o);
-            gfx.Server.Start();
-
-            var client = new TcpClient(new TcpClientSettings
-            {
-                ServerAddress = new NetEndPoint("127.0.0.1", port),
-                Buffer = Definitions.BufferSettings,
-                Serialisation = Definitions.SerializationMode
-            });
-            client.Connect();
-            try
-            {
-                // a message object sent as it is, not as its message string, is not read
-                client.Send(new ContentIndex());
-                client.Send(RemoteMessageHelper.GetMessageString(new Show()));
-                Assert.True(objects.TryTake(out var first, Wait));
-                Assert.IsType<string>(first);
-                Assert.True(gfx.Requests.TryTake(out var request, Wait));
-                Assert.IsType<Show>(request);
+                Assert.All(objects, o => Assert.IsType<string>(o));
             }
             finally
             {

@@ -45,8 +45,9 @@ namespace ExternalCommunicationTests
                 LocalEndPoint = new NetEndPoint("127.0.0.1", port),
                 Buffer = Definitions.BufferSettings,
                 Serialisation = Definitions.SerializationMode
-            });
-            server.ObjectReceived += (handler, o) => { lock (decoded) decoded.Add(MessageHelper.GetRemoteObject((string)o, false)); };
+            }) { Binder = Definitions.Binder };
+            var received = new List<object>();
+            server.ObjectReceived += (handler, o) => { lock (received) received.Add(o); lock (decoded) decoded.Add(MessageHelper.GetRemoteObject(o as string, false)); };
             server.Start();
 
             var client = new RecordingClient();
@@ -57,6 +58,8 @@ namespace ExternalCommunicationTests
                 WaitFor(() => client.IsConnected);
                 Assert.True(client.IsConnected);
 
+                // A message object sent as it is, not as its message string, is not read at either end.
+                client.TcpClient.Send(new SetCurrentValidity { IsValid = false });
                 client.Send(new SetCurrentValidity { IsValid = true });
                 client.Send(new StageNextAthlete());
                 client.Send(new ToggleConcentrationTime());
@@ -68,58 +71,17 @@ namespace ExternalCommunicationTests
                 Assert.Single(decoded.OfType<StageNextAthlete>());
                 Assert.Single(decoded.OfType<ToggleConcentrationTime>());
                 Assert.Single(decoded.OfType<StartWindMeasurement>());
+                lock (received) Assert.All(received, o => Assert.IsType<string>(o));
 
+                var clientReceived = new List<object>();
+                client.TcpClient.ObjectReceived += (c, o) => { if (o != null) lock (clientReceived) clientReceived.Add(o); };
+                server.Send(new CurrentCompetitor { Name = "Raw" });
                 server.Send(MessageHelper.GetMessageString(new CurrentCompetitor { Name = "Muster", Bib = "12", Try = "2", ResultId = "7" }));
                 WaitFor(() => client.Received.Count > 0);
                 var c = Assert.Single(client.Received);
                 Assert.Equal("Muster", c.Name);
                 Assert.Equal("12", c.Bib);
                 Assert.Equal("2", c.Try);
-            }
-            finally
-            {
-                client.Disconnect();
-                server.Stop();
-            }
-        }
-
-        [Fact]
-        public void Only_message_strings_are_read_at_either_end()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            // Built the way the technical client's ExternalCommunicationServer builds its server.
-            var received = new List<object>();
-            var server = new TcpServer(new TcpServerSettings
-            {
-                LocalEndPoint = new NetEndPoint("127.0.0.1", port),
-                Buffer = Definitions.BufferSettings,
-                Serialisation = Definitions.SerializationMode
-            }) { Binder = Definitions.Binder };
-            server.ObjectReceived += (handler, o) => { lock (received) received.Add(o); };
-            server.Start();
-
-            var client = new RecordingClient();
-            client.TcpClient.RemoteEndPoint.Port = port;
-            try
-            {
-                client.Connect();
-                WaitFor(() => client.IsConnected);
-                // A message object sent as it is, not as its message string, is not read; the
-                // connection's messages are read in the order they were sent.
-                client.TcpClient.Send(new SetCurrentValidity { IsValid = true });
-                client.Send(new StageNextAthlete());
-                WaitFor(() => { lock (received) return received.OfType<string>().Any(); });
-                lock (received) Assert.IsType<string>(Assert.Single(received));
-
-                var clientReceived = new List<object>();
-                client.TcpClient.ObjectReceived += (c, o) => { if (o != null) lock (clientReceived) clientReceived.Add(o); };
-                server.Send(new CurrentCompetitor { Name = "Muster" });
-                server.Send(MessageHelper.GetMessageString(new CurrentCompetitor { Name = "Muster" }));
-                WaitFor(() => { lock (clientReceived) return clientReceived.OfType<string>().Any(); });
                 lock (clientReceived) Assert.IsType<string>(Assert.Single(clientReceived));
             }
             finally
