@@ -397,8 +397,11 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             {
                 try
                 {
-                    await OutputPlacings(medalEvents.FirstOrDefault()?.Competition);
-                    await OutputPlacingTable(medalEvents.FirstOrDefault()?.Competition);
+                    // Placings cover every single event, so the competition comes from any closed
+                    // last round in the batch, not only from a medal event.
+                    Competition placingComp = roundStateUpdates.FirstOrDefault(r => r.State >= RoundState.Finished && r.IsLastRound)?.Event.Competition;
+                    await OutputPlacings(placingComp);
+                    await OutputPlacingTable(placingComp);
                 }
                 catch (Exception ex)
                 {
