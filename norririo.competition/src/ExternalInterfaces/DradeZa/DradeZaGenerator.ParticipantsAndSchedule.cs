@@ -81,7 +81,7 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                 {
                     team.Entries.Add(EventRegistrationFromEntry(entry));
                 }
-                team.GenderId = c.Gender == Gender.Male ? "M" : "W";
+                team.GenderId = c.Gender == Gender.Male ? "M" : c.Gender == Gender.Mixed ? "X" : "W";
                 team.Id = c.ObjId.ToString();
                 // Relay teams keep their team name in Lastname, so the same value fills both Name
                 // and LocalLastName.
