@@ -126,18 +126,19 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                         rankingResult.Details.Add("ParticipantId_" + i, counted.ChildEntry.Competitor.ObjId.ToString());
                         rankingResult.Details.Add("ParticipantType_" + i, "Athlete");
                         rankingResult.Details.Add("Points_" + i, counted.Points.ToString(CultureInfo.InvariantCulture));
-                        // Fail states other than NoStart, Retired and Scratched add no Performance
-                        // key for this event. The Rank key is still added.
+                        // A fail state gives DQ, DNF or DNS as Performance, with both Dns and Can
+                        // written as DNS. The Rank key is still added.
                         if (counted.SingleEntry.HasFailState())
                         {
                             switch (counted.SingleEntry.State)
                             {
-                                case EntryState.Dns:
+                                case EntryState.Dsq:
                                     rankingResult.Details.Add("Performance_" + i, "DQ");
                                     break;
                                 case EntryState.Dnf:
                                     rankingResult.Details.Add("Performance_" + i, "DNF");
                                     break;
+                                case EntryState.Dns:
                                 case EntryState.Can:
                                     rankingResult.Details.Add("Performance_" + i, "DNS");
                                     break;
