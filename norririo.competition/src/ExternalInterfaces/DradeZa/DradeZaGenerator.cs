@@ -294,12 +294,12 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             r.DocumentKeyType = DocumentKeyType.StaticCode;
             r.RankingInformation = new RankingInformation();
 
-            // Only single events whose last round has reached Report count here. Because of this
-            // filter, After always equals Of.
-            List<Event> AllFinishedEvents = comp.Events.Where(e => EventTypeHelper.isSingleEvent(e.Type) && e.LastRound.State >= RoundState.ResultsOfficial).ToList();
+            // Of counts every single event, After only those whose last round has reached
+            // ResultsOfficial.
+            List<Event> AllSingleEvents = comp.Events.Where(e => EventTypeHelper.isSingleEvent(e.Type)).ToList();
 
-            r.RankingInformation.Of = AllFinishedEvents.Count;
-            r.RankingInformation.After = AllFinishedEvents.Count(m => m.LastRound.State >= RoundState.ResultsOfficial);
+            r.RankingInformation.Of = AllSingleEvents.Count;
+            r.RankingInformation.After = AllSingleEvents.Count(m => m.LastRound.State >= RoundState.ResultsOfficial);
 
             r.RankingResults = new List<RankingResult>();
 
