@@ -67,13 +67,14 @@ namespace norririo.competition.LadvOutput
                 eventcodeMap.Add (new LadvEventMapping ("GS50",	"50GS",	""));
                 eventcodeMap.Add (new LadvEventMapping ("GS50M",	"50GM",	""));
                 eventcodeMap.Add (new LadvEventMapping ("GS5M",	"5GM",	""));
-                // The H moves behind the number: H50 gives 50H, H1K5 gives 1K5H.
+                // The H moves behind the number: H50 gives 50H, H1K5 gives 1K5H. H30 gives 30MH,
+                // as 30H is H300.
                 eventcodeMap.Add (new LadvEventMapping ("H100",	"10H",	""));
                 eventcodeMap.Add (new LadvEventMapping ("H110",	"11H",	""));
                 eventcodeMap.Add (new LadvEventMapping ("H1K5",	"1K5H",	""));
                 eventcodeMap.Add (new LadvEventMapping ("H200",	"20H",	""));
                 eventcodeMap.Add (new LadvEventMapping ("H2K0",	"2K0H",	""));
-                eventcodeMap.Add (new LadvEventMapping ("H30",	"30H",	""));
+                eventcodeMap.Add (new LadvEventMapping ("H30",	"30MH",	""));
                 eventcodeMap.Add (new LadvEventMapping ("H300",	"30H",	""));
                 eventcodeMap.Add (new LadvEventMapping ("H3K0",	"3K0H",	""));
                 eventcodeMap.Add (new LadvEventMapping ("H400",	"40H",	""));
