@@ -6,15 +6,15 @@ namespace norririo.resources.Helper
     {
         /// <summary>
         /// Only UnauthorizedAccessException gives false, so a missing folder or a bad path throws.
-        /// True only means the security descriptor was readable; nothing is written.
+        /// True means a probe file could be created there; it is deleted again when closed.
         /// </summary>
         public static bool hasWriteAccessToFolder(string folderPath)
         {
             try
             {
-                // Attempt to get a list of security permissions from the folder.
-                // This will raise an exception if the path is read only or do not have access to view the permissions.
-                System.IO.Directory.GetAccessControl(folderPath);
+                // Attempt to create a file in the folder.
+                // This will raise an exception if the path is read only or writing to it is denied.
+                using (System.IO.File.Create(System.IO.Path.Combine(folderPath, System.IO.Path.GetRandomFileName()), 1, System.IO.FileOptions.DeleteOnClose)) { }
                 return true;
             }
             catch (UnauthorizedAccessException)
