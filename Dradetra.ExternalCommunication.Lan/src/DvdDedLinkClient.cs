@@ -37,8 +37,8 @@ namespace Dradetra.ExternalCommunication.LanvitorDvd
 
         public async Task<bool> PushDedLink(string eventId, DateTime compStartDate, string liveUrl, string resultUrl)
         {
-            // The loader gets no HttpClient, so each call creates its own new one.
-            var loader = new DvdXmlLoader(_options, _logger);
+            // The loader shares this client's HttpClient, so repeated pushes open no new ones.
+            var loader = new DvdXmlLoader(_options, _logger, _client);
             var res    = await loader.PullXml(eventId);
             // All four checks must pass; the first failure stops before anything is posted.
             if (res != DvdXmlLoader.OK)

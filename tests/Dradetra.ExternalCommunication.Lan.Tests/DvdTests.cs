@@ -61,12 +61,26 @@ namespace Dradetra.ExternalCommunication.Lan.Tests
         {
             using (var s = new LoopbackServer((m, p) => m == "GET" ? (200, EventXml("false")) : (200, "ok")))
             {
-                var client = new DvdDedLinkClient(new HttpClient(), Options(s));
+                var counting = new CountingHandler();
+                var client = new DvdDedLinkClient(new HttpClient(counting), Options(s));
                 Assert.True(await client.PushDedLink("E7", new DateTime(2024, 6, 1, 9, 0, 0), "http://live", "http://res"));
+                // The event check goes through the shared client too, not a new one per push.
+                Assert.Equal(2, counting.Calls);
 
                 Assert.Equal("GET /events/E7?Format=format2023", s.Requests[0].Method + " " + s.Requests[0].Path);
                 Assert.Equal("POST /dedlink/E7", s.Requests[1].Method + " " + s.Requests[1].Path);
                 Assert.Equal("{\"ded_live_result_url\":\"http://live\",\"ded_result_url\":\"http://res\"}", s.Requests[1].Body);
+            }
+        }
+
+        private sealed class CountingHandler : DelegatingHandler
+        {
+            public int Calls;
+            public CountingHandler() : base(new HttpClientHandler()) { }
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, System.Threading.CancellationToken token)
+            {
+                Calls++;
+                return base.SendAsync(request, token);
             }
         }
 
