@@ -25,7 +25,7 @@ namespace norririo.competition.ExternalDevices.LiveDistance.Leica206Livedistance
             GivenName = "Leica206 Livedistance";
 
             SettingsControl = new Leica206LivedistanceSetting();
-            HeightCorrectionType = HeightCorrectionType.VerticalAngle;
+            HeightCorrectionType = HeightCorrectionType.DeviceHeight;
             #region defaults
             SettingsControl.DataContext = this;
 
