@@ -26,7 +26,7 @@ namespace norririo.competition.ExternalDevices.LiveDistance.Leica505Livedistance
             GivenName = "Leica505 Livedistance";
             // This property is only stored on each result; the calculation below always uses the
             // device height instead.
-            this.HeightCorrectionType = norririo.competition.ExternalDevices.DistanceMeasurement.HeightCorrectionType.VerticalAngle; 
+            this.HeightCorrectionType = norririo.competition.ExternalDevices.DistanceMeasurement.HeightCorrectionType.DeviceHeight; 
             this.SettingsControl = new Leica505LivedistanceSetting();
             this.SettingsControl.DataContext = this;
             this.PortName = "COM1";
