@@ -38,11 +38,11 @@ namespace norririo.Converter
 			{
 				return NorririoBrushes.Warning_Yellow;
 			}
-			else if (broker != null && broker.RunState == BrokerServerRunState.NotRunning && !client.ShouldBeConnected)
+			else if (broker != null && broker.RunState == BrokerServerRunState.NotRunning && (client == null || !client.ShouldBeConnected))
 			{
 				return LocExtension.GetLocalizedValue<String>("norririo.resources:ui:network_stand_alone");
 			}
-			else if (client.ShouldBeConnected)
+			else if (client != null && client.ShouldBeConnected)
 			{
 				if (client.IsConnected)
 				{
