@@ -63,11 +63,15 @@ namespace norririo.OrisPrints.FlashQuotes {
             RenderText rtquote = new RenderText(_communication.Content, PrintBlock.defaultfont9);
             ra.Children.Add(rtquote);
 
-            // CreatedOn must have a value here. "%d" gives the day without padding and "hh" is the
-            // 12-hour clock with no AM/PM marker, so 2 PM prints as 02.
-            RenderText rtcreateddate = new RenderText(_communication.CreatedOn.Value.ToString("%d MMM yyyy hh:mm", CultureInfo.InvariantCulture), PrintBlock.smallerFont);
-            rtcreateddate.Style.Spacing = new Offsets("1mm");
-            ra.Children.Add(rtcreateddate);
+            // The creation time is optional; without it the quote ends after its text. "%d" gives
+            // the day without padding and "hh" is the 12-hour clock with no AM/PM marker, so 2 PM
+            // prints as 02.
+            if (_communication.CreatedOn.HasValue)
+            {
+                RenderText rtcreateddate = new RenderText(_communication.CreatedOn.Value.ToString("%d MMM yyyy hh:mm", CultureInfo.InvariantCulture), PrintBlock.smallerFont);
+                rtcreateddate.Style.Spacing = new Offsets("1mm");
+                ra.Children.Add(rtcreateddate);
+            }
             return ra;
         }
     }
