@@ -841,9 +841,9 @@ namespace norririo.Printing.Pdos {
                 } else if (field == DBFields.ValueWithUnit.ToLower()) {
 
                     if (ent.AeTeam != null) {
-                        // Here the hours format and unit depend only on the evaluation type,
-                        // unlike Value, which also checks the calculation.
-                        if(ent.AlternativeEvaluation.Type == EvaluationType.Team_Event_Competition) {
+                        // Hours with the hour unit follow the same rule as Value; everything
+                        // else is points with the points unit.
+                        if(ent.AlternativeEvaluation.Type == EvaluationType.Team_Event_Competition && ent.AlternativeEvaluation.Calculation == EvaluationCalculation.Rank) {
                             wert = ent.AeTeam.Points.GetTimeHoursString();
                             wert = wert + " " + NorririoLocExtension.GetLocalizedValue<string>("norririo.resources:printing:hour_short");
                         } else {
