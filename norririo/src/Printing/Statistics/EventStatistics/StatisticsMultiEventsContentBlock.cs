@@ -40,13 +40,13 @@ namespace norririo.Printing.Statistics.EventStatistics
             // Column 0 holds the event name, columns 1 to classes.Count the per-class counts,
             // column classes.Count + 2 the row total; with three classes the total lands in column
             // 5 and column 4 stays empty.
-            rt_Template.Cols[0].Width = new Unit(4, UnitTypeEnum.Inch);
+            rt_Template.Cols[0].Width = new Unit(4, UnitTypeEnum.Percent);
             for (int i = 1; i <= classes.Count; i++)
             {
-                rt_Template.Cols[i].Width = new Unit(1.3, UnitTypeEnum.Inch);
+                rt_Template.Cols[i].Width = new Unit(1.3, UnitTypeEnum.Percent);
             }
-            rt_Template.Cols[classes.Count + 2].Width = new Unit(2, UnitTypeEnum.Inch);
-            rt_Template.Cols[classes.Count + 3].Width = new Unit(0.5, UnitTypeEnum.Inch);
+            rt_Template.Cols[classes.Count + 2].Width = new Unit(2, UnitTypeEnum.Percent);
+            rt_Template.Cols[classes.Count + 3].Width = new Unit(0.5, UnitTypeEnum.Percent);
             // One line per combined event plus one trailing line for the separator and sum rows;
             // with no combined events the block prints nothing.
             LineCount = multiEvents.Count;
