@@ -32,13 +32,13 @@ namespace norririo.Printing.Statistics.EventStatistics
             classes = cls;
 
             rt_Template = new RenderTable();
-            rt_Template.Cols[0].Width = new Unit(4, UnitTypeEnum.Inch);
+            rt_Template.Cols[0].Width = new Unit(4, UnitTypeEnum.Percent);
             for (int i = 1; i <= classes.Count; i++)
             {
-                rt_Template.Cols[i].Width = new Unit(1.3, UnitTypeEnum.Inch);
+                rt_Template.Cols[i].Width = new Unit(1.3, UnitTypeEnum.Percent);
             }
-            rt_Template.Cols[classes.Count + 2].Width = new Unit(2, UnitTypeEnum.Inch);
-            rt_Template.Cols[classes.Count + 3].Width = new Unit(0.5, UnitTypeEnum.Inch);
+            rt_Template.Cols[classes.Count + 2].Width = new Unit(2, UnitTypeEnum.Percent);
+            rt_Template.Cols[classes.Count + 3].Width = new Unit(0.5, UnitTypeEnum.Percent);
             // The extra line beyond the events produces the separator and the sum row; unlike the
             // combined block it is added even when there are no single events.
             LineCount = singleEvents.Count + 1;
