@@ -44,16 +44,16 @@ namespace norririo.Printing.Statistics.EventStatistics
         public override RenderObject getContentBlock()
         {
             var result = new RenderTable();
-            result.Cols[0].Width = new Unit(4, UnitTypeEnum.Cm);
+            result.Cols[0].Width = new Unit(4, UnitTypeEnum.Percent);
 
             for (int col = 1; col <= classes.Count; col++)
-                result.Cols[col].Width = new Unit(1.3, UnitTypeEnum.Cm);
+                result.Cols[col].Width = new Unit(1.3, UnitTypeEnum.Percent);
 
             // Column classes.Count+1 gets no explicit width, leaving a gap between the class
             // columns and the total. With 5 classes the total sits in column 7 and the narrow
             // column in 8.
-            result.Cols[classes.Count + 2].Width = new Unit(2, UnitTypeEnum.Cm);
-            result.Cols[classes.Count + 3].Width = new Unit(0.5, UnitTypeEnum.Cm);
+            result.Cols[classes.Count + 2].Width = new Unit(2, UnitTypeEnum.Percent);
+            result.Cols[classes.Count + 3].Width = new Unit(0.5, UnitTypeEnum.Percent);
 
             int row = 0;
 
