@@ -43,8 +43,8 @@ namespace norririo.UI
         /// <summary>
         /// Safe to call repeatedly: a mode is added only if no entry with the same InternalName
         /// exists, and every mode that no longer applies to the current competition is removed.
-        /// This runs again whenever the competition's Types, Environment or ContainsParaAthletics
-        /// change.
+        /// This runs again whenever the current competition is switched and whenever its Types,
+        /// Environment or ContainsParaAthletics change.
         /// </summary>
         protected void GenerateAvailableStartlistModes()
         {
@@ -114,6 +114,11 @@ namespace norririo.UI
         /// </summary>
         private void App_CurrentCompetitionChanged(CurrentCompetitionChangedEventArgs e)
         {
+            // The lists are rebuilt only after App has raised its own change of CurrentCompetition,
+            // so the mode boxes are already bound to the new competition and taking a mode out of
+            // the list cannot clear the default of the competition left behind.
+            Dispatcher.BeginInvoke(new Action(GenerateAvailableStartlistModes));
+
             // With no current competition there is nothing to subscribe to. Subscriptions on an
             // earlier competition are left in place.
             if (App.CurrentCompetition == null) return;
