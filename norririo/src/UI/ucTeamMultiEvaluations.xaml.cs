@@ -38,7 +38,7 @@ namespace norririo.UI {
             // The search box is cleared so the saved row is not hidden by an earlier filter before
             // it is scrolled to and selected.
             this.txtmultiteamFilter.Text = "";
-            this.App.CurrentCompetition.Events.DefaultView.Filter = FilterTeamEvaluationsDetail;
+            this.App.CurrentCompetition.AlternativeEvaluations.DefaultView.Filter = FilterTeamEvaluationsDetail;
             this.dgAlternatives.ScrollIntoView(e);
             this.dgAlternatives.SelectedItem = e;
         }
