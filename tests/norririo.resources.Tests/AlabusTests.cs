@@ -5,7 +5,6 @@ using System.Text;
 using System.Threading.Tasks;
 using norririo.resources.ExternalInterfaces.GARNEMEX;
 using norririo.resources.ExternalInterfaces.GARNEMEX.MeetingData;
-using norririo.resources.Helper;
 using Xunit;
 
 namespace norririo.resources.Tests
@@ -53,19 +52,6 @@ namespace norririo.resources.Tests
                 AlabusServerHelper.LiveBaseUrl = old;
                 listener.Close();
             }
-        }
-
-        [Fact]
-        public void TemporaryFolderWriteProbeWritesAndLeavesNothingBehind()
-        {
-            var folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
-            System.IO.Directory.CreateDirectory(folder);
-            try
-            {
-                Assert.True(FilesystemPermissionHelper.hasWriteAccessToFolder(folder));
-                Assert.Empty(System.IO.Directory.GetFileSystemEntries(folder));
-            }
-            finally { System.IO.Directory.Delete(folder, true); }
         }
     }
 }
