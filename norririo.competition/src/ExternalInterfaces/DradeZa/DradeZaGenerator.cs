@@ -126,18 +126,19 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                         rankingResult.Details.Add("ParticipantId_" + i, counted.ChildEntry.Competitor.ObjId.ToString());
                         rankingResult.Details.Add("ParticipantType_" + i, "Athlete");
                         rankingResult.Details.Add("Points_" + i, counted.Points.ToString(CultureInfo.InvariantCulture));
-                        // Fail states other than NoStart, Retired and Scratched add no Performance
-                        // key for this event. The Rank key is still added.
+                        // A fail state gives DQ, DNF or DNS as Performance, with both Dns and Can
+                        // written as DNS. The Rank key is still added.
                         if (counted.SingleEntry.HasFailState())
                         {
                             switch (counted.SingleEntry.State)
                             {
-                                case EntryState.Dns:
+                                case EntryState.Dsq:
                                     rankingResult.Details.Add("Performance_" + i, "DQ");
                                     break;
                                 case EntryState.Dnf:
                                     rankingResult.Details.Add("Performance_" + i, "DNF");
                                     break;
+                                case EntryState.Dns:
                                 case EntryState.Can:
                                     rankingResult.Details.Add("Performance_" + i, "DNS");
                                     break;
@@ -293,12 +294,12 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             r.DocumentKeyType = DocumentKeyType.StaticCode;
             r.RankingInformation = new RankingInformation();
 
-            // Only single events whose last round has reached Report count here. Because of this
-            // filter, After always equals Of.
-            List<Event> AllFinishedEvents = comp.Events.Where(e => EventTypeHelper.isSingleEvent(e.Type) && e.LastRound.State >= RoundState.ResultsOfficial).ToList();
+            // Of counts every single event, After only those whose last round has reached
+            // ResultsOfficial.
+            List<Event> AllSingleEvents = comp.Events.Where(e => EventTypeHelper.isSingleEvent(e.Type)).ToList();
 
-            r.RankingInformation.Of = AllFinishedEvents.Count;
-            r.RankingInformation.After = AllFinishedEvents.Count(m => m.LastRound.State >= RoundState.ResultsOfficial);
+            r.RankingInformation.Of = AllSingleEvents.Count;
+            r.RankingInformation.After = AllSingleEvents.Count(m => m.LastRound.State >= RoundState.ResultsOfficial);
 
             r.RankingResults = new List<RankingResult>();
 
