@@ -418,7 +418,6 @@ namespace norririo.competition.Migrations
         public override void Down()
         {
             DropForeignKey("dbo.Competition", "SportEventType_Id", "dbo.Sporteventtype");
-            DropForeignKey("dbo.Rulingapplied", "Id", "dbo.Ruling");
             DropForeignKey("dbo.Competitionresult", "AdjustedByRuling_Id", "dbo.Ruling");
             DropForeignKey("dbo.Preliminarygroup", "Id", "dbo.Ruling");
             DropForeignKey("dbo.Ruling", "PreliminaryGroup_Id", "dbo.Preliminarygroup");
@@ -439,7 +438,6 @@ namespace norririo.competition.Migrations
             DropForeignKey("dbo.Attempthorizontal", "Id", "dbo.Attempt");
             DropForeignKey("dbo.Attempt", "CompetitionResult_Id", "dbo.Competitionresult");
             DropForeignKey("dbo.Bid", "CompetitionId", "dbo.Competition");
-            DropIndex("dbo.Rulingapplied", new[] { "Id" });
             DropIndex("dbo.Ruling", new[] { "PreliminaryGroup_Id" });
             DropIndex("dbo.TeamEntry", new[] { "Team_Id" });
             DropIndex("dbo.TeamEntry", new[] { "Athlete_Id" });
