@@ -419,7 +419,6 @@ namespace norririo.competition.Migrations
         {
             DropForeignKey("dbo.Competition", "SportEventType_Id", "dbo.Sporteventtype");
             DropForeignKey("dbo.Competitionresult", "AdjustedByRuling_Id", "dbo.Ruling");
-            DropForeignKey("dbo.Preliminarygroup", "Id", "dbo.Ruling");
             DropForeignKey("dbo.Ruling", "PreliminaryGroup_Id", "dbo.Preliminarygroup");
             DropForeignKey("dbo.Competitionresult", "PreliminaryGroup_Id", "dbo.Preliminarygroup");
             DropForeignKey("dbo.Competitionentry", "Team_Id", "dbo.TeamEntry");
