@@ -63,10 +63,10 @@ namespace norririo.competition.ExternalDevices.SerialAdapter {
             // Reusing an open port adds another entry, so each RequestPort needs its own
             // DetachPort.
             if (attachedPort != null) {
-                internalPorts.Add(attachedPort);
                 // Every user of a shared port must ask for the same separator, because framing is
                 // done once per port.
                 if (attachedPort.Separator != separator) { throw new Exception("Separators do not match!"); }
+                internalPorts.Add(attachedPort);
                 return attachedPort;
             }
 
