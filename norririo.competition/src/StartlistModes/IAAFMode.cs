@@ -225,17 +225,19 @@ namespace norririo.competition.StartlistModes
 
             var heats = heatGroup.Size;
             var entries = heatGroup.RealCompetingSingleEntries;
+            // Blocked lanes are gathered like free ones and removed after the blocks are built.
+            var laneCount = entries.Count + heatGroup.Round.Event.BlockedLanes.Count(l => l >= 1 && l <= heats);
 
             // For a size of 6 with 6 entries: the first block is lanes 3 to 5. Lane 6 is the only
             // outer lane, and lanes 2 and 1 are added as inner lanes. The inner and outer lanes
             // are then shuffled together as a second block.
             var firstPackSize = (int)Math.Ceiling(heats / 2.0);
             var firstPackStart = (int)Math.Ceiling((heats - firstPackSize) / 2.0) + 1;
-            // With fewer entries than half the lanes, the first block shrinks to the number of
-            // entries.
-            if (firstPackSize > entries.Count)
+            // With fewer entries and blocked lanes than half the lanes, the first block shrinks to
+            // their number.
+            if (firstPackSize > laneCount)
             {
-                firstPackSize = entries.Count;
+                firstPackSize = laneCount;
             }
 
             for (var i = firstPackStart; i < firstPackStart + firstPackSize; i++)
@@ -245,7 +247,7 @@ namespace norririo.competition.StartlistModes
 
             range.AddRange(spareBlock.Shuffle(randomizer));
 
-            var lastPackSize = entries.Count - firstPackSize;
+            var lastPackSize = laneCount - firstPackSize;
             var lastPackStart = firstPackStart + firstPackSize;
             for (var i = lastPackStart; i < lastPackStart + lastPackSize; i++)
             {
@@ -259,8 +261,8 @@ namespace norririo.competition.StartlistModes
                 for (var i = secondPackStart; i > 0; i--)
                 {
                     // Inner lanes are taken only while the lanes gathered so far are fewer than
-                    // the entries.
-                    if (range.Count + lastBlock.Count + firstBlock.Count >= entries.Count) break;
+                    // the entries and blocked lanes.
+                    if (range.Count + lastBlock.Count + firstBlock.Count >= laneCount) break;
                     firstBlock.Add(i);
                 }
             }
@@ -269,6 +271,13 @@ namespace norririo.competition.StartlistModes
             firstBlock.AddRange(lastBlock);
 
             range.AddRange(firstBlock.Shuffle(randomizer));
+            foreach (var item in range.AsEnumerable().Reverse())
+            {
+                if (heatGroup.Round.Event.BlockedLanes.Contains(item))
+                {
+                    range.Remove(item);
+                }
+            }
 
             var j = 0;
             foreach (var entry in entries)
