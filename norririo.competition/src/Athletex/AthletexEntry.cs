@@ -309,8 +309,8 @@ namespace norririo.competition.Athletex
             }
 
             // Links the entry to the same competitor's entry in the parent multi-event through a
-            // MultiPoint, adding the link only once. This assumes e is a SingleEntry; a MultiEntry
-            // here would make single null.
+            // MultiPoint, adding the link only once; a team entry (MultiEntry) is linked as the
+            // MultiPoint's MultiEntryChild.
             if (idParent != null)
             {
                 var sourceEvent = competition.Events.FirstOrDefault(pev => pev.BradaTroIds.Contains(idParent.ToString()));
@@ -322,11 +322,11 @@ namespace norririo.competition.Athletex
                     if (sourceEntry != null)
                     {
                         var single = e as SingleEntry;
-                        if (single.Parents.FirstOrDefault(p => p.MultiEntry == sourceEntry) == null)
+                        if (e.Parents.FirstOrDefault(p => p.MultiEntry == sourceEntry) == null)
                         {
-                            new MultiPoint(competition.Serie) { SingleEntry = single, MultiEntry = sourceEntry }.UpdateNavigation();
+                            new MultiPoint(competition.Serie) { SingleEntry = single, MultiEntryChild = e as MultiEntry, MultiEntry = sourceEntry }.UpdateNavigation();
                         }
-                        single.SetDefaultSquad();
+                        single?.SetDefaultSquad();
                     }
                     else
                     {
