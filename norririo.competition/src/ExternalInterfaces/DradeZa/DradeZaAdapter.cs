@@ -123,12 +123,12 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
                         // The document key comes from the ODF mapper, and the competition code is
                         // the WorldAthletics external id; Output falls back to UNKNWNCC when that
                         // id is blank.
-                        await OutputImageFile(hgToCheck.PhotoFinishImageFilePath, "PHOTOFINISH", _odfMapper.GetCodeForHeatgroup(hgToCheck), hgToCheck.Round.Event.Competition.GetExternalId(ExternalIdProvider.WorldAthletics));
-                        // The cache is updated only after the upload call returns, so an exception
-                        // leaves the old name and the group is uploaded again the next time it is
-                        // queued. The result of OutputImageFile is not checked, so a failed HTTP
-                        // status or a missing file still marks the name as sent.
-                        photoFinishImageFileNameCache[hgToCheck] = hgToCheck.PhotoFinishImageFileName;
+                        var uploadLog = await OutputImageFile(hgToCheck.PhotoFinishImageFilePath, "PHOTOFINISH", _odfMapper.GetCodeForHeatgroup(hgToCheck), hgToCheck.Round.Event.Competition.GetExternalId(ExternalIdProvider.WorldAthletics));
+                        // The name is cached as sent only after a successful upload, so an
+                        // exception, a missing file or a failed HTTP status leaves the old name and
+                        // the group is uploaded again the next time it is queued.
+                        if (uploadLog != null && uploadLog.IsSuccess)
+                            photoFinishImageFileNameCache[hgToCheck] = hgToCheck.PhotoFinishImageFileName;
                     }
                     catch (Exception ex)
                     {
