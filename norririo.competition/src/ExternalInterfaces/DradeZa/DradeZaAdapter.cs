@@ -170,7 +170,10 @@ namespace norririo.competition.ExternalInterfaces.DradeZa
             // heatUpdates
             foreach (var tl in entries.Where(se => se is Timeline).Cast<Timeline>())
             {
-                heatUpdates.AddIfNotExists(tl.SingleEntry.HeatGroup);
+                if (tl.SingleEntry.HeatGroup != null)
+                {
+                    heatUpdates.AddIfNotExists(tl.SingleEntry.HeatGroup);
+                }
             }
 
             // heat/round
