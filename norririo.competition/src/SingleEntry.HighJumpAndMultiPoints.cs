@@ -745,10 +745,10 @@ namespace norririo.competition
 	        }
 	        catch (Exception)
 	        {
-		        // Any failure while walking the relations yields an empty list. Note that
-		        // RebuildTeamConnections then deletes the team links that are not protected by the
-		        // Kila exception.
-		        return new List<MultiEntry>();
+		        // Any failure while walking the relations yields the team entries this entry is
+		        // already linked to, so RebuildTeamConnections keeps the existing team links rather
+		        // than deleting them.
+		        return base.getTeamRelations();
 	        }
 
 	       
