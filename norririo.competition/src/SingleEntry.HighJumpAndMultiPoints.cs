@@ -801,6 +801,10 @@ namespace norririo.competition
         public List<EntityBase> RebuildMultiConnections()
         {
             List<EntityBase> result = new List<EntityBase>();
+            if (Competitor == null)
+            {
+                return result;
+            }
 
 
             //Navigate all multi I'm a part from
