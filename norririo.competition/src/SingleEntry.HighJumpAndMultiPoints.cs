@@ -759,7 +759,7 @@ namespace norririo.competition
             List<EntityBase> result = new List<EntityBase>();
             var teamEntries = getTeamRelations();
 	        
-            foreach (var t in Parents.Where(t => t.MultiEntry.Round.Event.Type.isTeamEvent()))
+            foreach (var t in Parents.Where(t => t.MultiEntry != null && t.MultiEntry.Round.Event.Type.isTeamEvent()).ToList())
             {
                 if (IsTeamCalcHelper || Round.Event.IsKiLaSingleTeamEvent)
                 {

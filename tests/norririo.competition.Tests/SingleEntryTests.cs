@@ -11,5 +11,16 @@ namespace norririo.competition.Tests
 
             Assert.Empty(entry.getMultiPointsStringList(true));
         }
+
+        [Fact]
+        public void RebuildingTheLinksOfAnEntryKeepsItsPointTableLink()
+        {
+            var entry = new SingleEntry { Competitor = new Competitor() };
+            var pointTableLink = new MultiPoint { SingleEntry = entry };
+            pointTableLink.UpdateNavigation();
+
+            Assert.Empty(entry.RebuildParentConnections());
+            Assert.Same(pointTableLink, Assert.Single(entry.Parents));
+        }
     }
 }
