@@ -503,6 +503,8 @@ namespace norririo.asynccomm.NetworkNodes
                                             datagram.type = NorririoDatagramType.DeleteRelayMember;
                                         else if (entity is Height)
                                             datagram.type = NorririoDatagramType.DeleteHeight;
+                                        else if (entity is SquadStart)
+                                            datagram.type = NorririoDatagramType.DeleteSquadStart;
                                         else if (entity is Round)
                                             datagram.type = NorririoDatagramType.DeleteRound;
                                         else if (entity is Event)

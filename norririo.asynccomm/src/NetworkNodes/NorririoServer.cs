@@ -144,6 +144,7 @@ namespace norririo.asynccomm.NetworkNodes
                                     if (entity is HeatGroup) deletegram.type = NorririoDatagramType.DeleteHeatGroup;
                                     if (entity is RelayMember) deletegram.type = NorririoDatagramType.DeleteRelayMember;
                                     if (entity is Height) deletegram.type = NorririoDatagramType.DeleteHeight;
+                                    if (entity is SquadStart) deletegram.type = NorririoDatagramType.DeleteSquadStart;
                                     if (entity is Event) deletegram.type = NorririoDatagramType.DeleteEvent;
                                     if (entity is Round) deletegram.type = NorririoDatagramType.DeleteRound;
                                     deletegram.content = entity.ObjId.ToString();
