@@ -21,11 +21,11 @@ namespace norririo.UI.EnduranceExecution.LineElements
                 EntryState st = (EntryState) tag;
                 if (se != null)
                 {
-                    // Choosing Dnf when a best value other than zero already exists sets
-                    // Dsq instead.
+                    // Choosing Dnf when a best value other than zero already exists keeps
+                    // state Set, so that time still counts.
                     if (st == EntryState.Dnf && se.Best != null && se.Best.Value != 0)
                     {
-                        se.State = EntryState.Dsq;
+                        se.State = EntryState.Set;
                     }
                     else
                     {
