@@ -1958,8 +1958,8 @@ namespace norririo.UI.EnduranceExecution
             foreach (var hg in this.CurrentHeatGroup.Round.Event.Competition.EnduranceEvents.SelectMany(ev => ev.Rounds).SelectMany(r => r.HeatGroups).Where(h => h.RoundSquadState >= RoundState.StartlistOfficial))
             {
                 sendStartToHeat(hg);
-                hg.RoundSquadState = RoundState.Finished;
-                hg.State = HeatgroupState.Finished;
+                hg.RoundSquadState = RoundState.InProgress;
+                hg.State = HeatgroupState.InProgress;
             }
         }
 
