@@ -158,8 +158,8 @@ namespace norririo.UI.EnduranceExecution
                 bool newValue = (bool)basevalue;
                 // Switching modes while times exist needs confirmation, because day times and net
                 // times cannot be mixed on one slip. Returning the inverted value keeps the old
-                // setting when the operator declines.
-                if (ucee.TimeSlipLines.Any())
+                // setting when the operator declines; setting the current value again asks nothing.
+                if (newValue != ucee.UseDayTimeForSlip && ucee.TimeSlipLines.Any())
                 {
                     if (MessageBox.Show("Umschalten zwischen Tageszeit und Nettozeit Erfassung erfordert ein löschen der bisherigen Zeiten. Sicher umschalten?",
                         "Zeiten löschen", MessageBoxButton.YesNo) == MessageBoxResult.No)
