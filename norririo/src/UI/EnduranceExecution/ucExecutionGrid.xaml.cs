@@ -1761,13 +1761,12 @@ namespace norririo.UI.EnduranceExecution
             }
 
             var linesAvailable = new List<TimeSlipLine>();
-            // Only rows beyond the current summary length are filled, and they use import indices
-            // from 0. Those lines are sent to the heat directly without being added to the
-            // summary.
+            // One line per imported row, filled from the import index of the same row. Those lines
+            // are sent to the heat directly without being added to the summary.
             var rowNum = dlg.BibLines.Count > dlg.TimeSlipLines.Count ? dlg.BibLines.Count : dlg.TimeSlipLines.Count;
-            if (rowNum > this.SummarySlipLines.Count)
+            if (rowNum > linesAvailable.Count)
             {
-                for (int i = SummarySlipLines.Count; i < rowNum; i++)
+                for (int i = linesAvailable.Count; i < rowNum; i++)
                 {
                     linesAvailable.Add(new TimeSlipLine());
                 }
