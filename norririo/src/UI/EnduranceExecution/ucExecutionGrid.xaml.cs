@@ -1457,6 +1457,10 @@ namespace norririo.UI.EnduranceExecution
                 var tl = this.TimeSlipLines.ElementAtOrDefault(i);
                 if (this.UseDayTimeForSlip)
                 {
+                    // A row without a day time, or in a heat without a start time, keeps no time
+                    // from an earlier pass.
+                    ssl.AbsoluteTime = tl?.AbsoluteTime;
+                    ssl.TimeValue = null;
                     if (tl != null)
                     {
                         if (tl.AbsoluteTime.HasValue)
