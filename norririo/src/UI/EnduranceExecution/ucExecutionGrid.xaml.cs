@@ -1887,7 +1887,11 @@ namespace norririo.UI.EnduranceExecution
             if (sfd.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                 return;
 
-            SaveSlip(sfd.FileName);
+            if (!SaveSlip(sfd.FileName))
+            {
+                MessageBox.Show("Fehler beim Speichern: " + sfd.FileName, LocExtension.GetLocalizedValue<string>("norririo.resources:ui:export_file"));
+                return;
+            }
             MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:export_file_saved"), LocExtension.GetLocalizedValue<string>("norririo.resources:ui:export_file"));
         }
 
