@@ -1601,6 +1601,8 @@ namespace norririo.UI.EnduranceExecution
 
         private async void btn_SendSlipToAllHeats(object sender, RoutedEventArgs e)
         {
+            if (CurrentHeatGroup == null)
+                return;
             if (MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:send_slip_to_all_text"),
                                 LocExtension.GetLocalizedValue<string>("norririo.resources:ui:send_slip_to_all_caption"),
                                 MessageBoxButton.YesNo) == MessageBoxResult.No)
@@ -1700,6 +1702,8 @@ namespace norririo.UI.EnduranceExecution
 
         private async void btn_ClearCurrentHeat(object sender, RoutedEventArgs e)
         {
+            if (CurrentHeatGroup == null)
+                return;
             foreach (var ee in this.CurrentHeatGroup.Entries)
             {
                 // Resets every entry of the current heat to no time and state NotValid, then
@@ -1958,6 +1962,8 @@ namespace norririo.UI.EnduranceExecution
 
         private void btn_SendStartToAllHeats(object sender, RoutedEventArgs e)
         {
+            if (CurrentHeatGroup == null)
+                return;
             if (MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:set_starttime_to_all_text"),
                 LocExtension.GetLocalizedValue<string>("norririo.resources:ui:set_starttime_to_all_caption"),
                 MessageBoxButton.YesNo) == MessageBoxResult.No)
