@@ -381,6 +381,10 @@ namespace norririo.UI
 
         private void txtAssignedEventsFilter_TextChanged(object sender, TextChangedEventArgs e)
         {
+            if (!(this.dgMultiTeamEvents.SelectedItem is Event))
+            {
+                return;
+            }
 
             if (!((Event)dgMultiTeamEvents.SelectedItem).Children.DefaultView.IsAddingNew && !((Event)dgMultiTeamEvents.SelectedItem).Children.DefaultView.IsEditingItem)
             {
