@@ -1615,7 +1615,7 @@ namespace norririo.UI
                     hgi.Entry = en;
                 }
 
-                if (en.ParaGuides != null && en.ParaGuides.Any())
+                if (hgi != null && en.ParaGuides != null && en.ParaGuides.Any())
                 {
                     // The guide takes the row next to the athlete, one position up or down
                     // depending on GuidePositionRight. CheckGuidesAvailable later looks for this
