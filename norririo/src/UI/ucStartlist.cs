@@ -2004,7 +2004,7 @@ namespace norririo.UI
                                 ri.Round?.Serie?.GenerateSingleEntryIDs(NetApp.ClientShortNumber);
                             }
 
-                            ri.Round?.RecalcOnUpdate(true);
+                            await ri.Round.RecalcOnUpdate(true);
                         }
                         catch (Exception exc)
                         {
