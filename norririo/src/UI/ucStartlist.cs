@@ -2030,7 +2030,7 @@ namespace norririo.UI
 
         private void dg_OnMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            if (!_rounditem.Round.Event.IsRelayEvent) return;
+            if (_rounditem == null || !_rounditem.Round.Event.IsRelayEvent) return;
             SingleEntry en = null;
             if (sender is System.Windows.Controls.DataGrid)
             {
@@ -2045,7 +2045,7 @@ namespace norririo.UI
             }
             else if (sender is C1.WPF.DataGrid.C1DataGrid dg)
             {
-                en = (dg.SelectedItem as EntryItem).Entry;
+                en = (dg.SelectedItem as EntryItem)?.Entry;
             }
 
             if (en != null)
