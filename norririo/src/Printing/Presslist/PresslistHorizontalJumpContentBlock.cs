@@ -39,9 +39,10 @@ namespace norririo.Printing.Presslist
             else this.Name = printContainer.Round.Name;
 
             // If we have an alternative eval, we must print in that rank
-            if (printContainer.AlternativeEvaluation != null)
+            if (useAlternative && printContainer.AlternativeEvaluation != null)
             {
-                // An alternative evaluation forces byRank, overriding the rank type passed in.
+                // With useAlternative, an alternative evaluation forces byRank, overriding the
+                // rank type passed in.
                 this.rankType = RankType.AlternativeRank;
             }
             this.useAlternative = useAlternative;

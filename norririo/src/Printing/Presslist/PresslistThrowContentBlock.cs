@@ -31,15 +31,15 @@ namespace norririo.Printing.Presslist
         private readonly bool useAlternative;
 
         /// <summary>
-        /// Any alternative evaluation on the container forces alternative ranks, whatever rt says.
-        /// useAlternative separately decides which list the lines are read from.
+        /// With useAlternative, which decides that the lines are read from the alternative list,
+        /// an alternative evaluation on the container forces alternative ranks, whatever rt says.
         /// </summary>
         public PresslistThrowContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer, RankType rt = RankType.GroupRank, bool useAlternative = false)
         {
             this.printContainer = printContainer;
             this.heatgroup = hg;
             this.rankType = rt;
-            if (printContainer.AlternativeEvaluation != null)
+            if (useAlternative && printContainer.AlternativeEvaluation != null)
             {
                 this.rankType = RankType.AlternativeRank;
             }

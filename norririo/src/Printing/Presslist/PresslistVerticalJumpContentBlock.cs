@@ -24,8 +24,8 @@ namespace norririo.Printing.Presslist
         private readonly bool useAlternative;
 
         /// <summary>
-        /// When the container has an alternative evaluation, rankType is forced to OutputRank
-        /// regardless of rt.
+        /// With useAlternative, when the container has an alternative evaluation, rankType is
+        /// forced to OutputRank regardless of rt.
         /// </summary>
         public PresslistVerticalJumpContentBlock(HeatGroup hg, List<SingleEntry> entries, PrintContainer printContainer, RankType rt = RankType.GroupRank, bool useAlternative = false)
         {
@@ -33,7 +33,7 @@ namespace norririo.Printing.Presslist
             heatgroup = hg;
             rankType = rt;
             Type = PrintBlockType.Content;
-            if (printContainer.AlternativeEvaluation != null)
+            if (useAlternative && printContainer.AlternativeEvaluation != null)
             {
                 rankType = RankType.AlternativeRank;
             }

@@ -64,10 +64,10 @@ namespace norririo.Printing.Startlist
             {
                 Name = printContainer.Round.Name;
             }
-            // An alternative evaluation overrides the rank type given by the caller, so the rank
-            // column is then filled from the alternative entry's OutputRank, not from the group,
-            // class or round rank.
-            if (printContainer.AlternativeEvaluation != null)
+            // With useAlternative, an alternative evaluation overrides the rank type given by the
+            // caller, so the rank column is then filled from the alternative entry's OutputRank,
+            // not from the group, class or round rank.
+            if (useAlternative && printContainer.AlternativeEvaluation != null)
             {
                 rankType = RankType.AlternativeRank;
             }

@@ -56,9 +56,10 @@ namespace norririo.Printing.Startlist
                 this.Name = printContainer.Round.Name;
             }
 
-            // Any alternative evaluation on the container forces the alternative rank column, even
-            // when useAlternative is false and the lines come from orderedEntries.
-            if (printContainer.AlternativeEvaluation != null) this.rankType = RankType.AlternativeRank;
+            // An alternative evaluation on the container forces the alternative rank column when
+            // the lines come from alternativeEntries; from orderedEntries there is no alternative
+            // entry to read that rank from, so rt stays.
+            if (useAlternative && printContainer.AlternativeEvaluation != null) this.rankType = RankType.AlternativeRank;
 
             this.useAlternative = useAlternative;
 

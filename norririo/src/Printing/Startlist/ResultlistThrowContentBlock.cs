@@ -50,10 +50,9 @@ namespace norririo.Printing.Startlist
             this.rankType = rt;
             _options = options;
 
-            // An alternative evaluation on the container overrides the requested rank type, even
-            // when useAlternative is false, so the rank cell then reads from the alternative
-            // entry.
-            if (printContainer.AlternativeEvaluation != null)
+            // With useAlternative, an alternative evaluation on the container overrides the
+            // requested rank type, so the rank cell then reads from the alternative entry.
+            if (useAlternative && printContainer.AlternativeEvaluation != null)
             {
                 this.rankType = RankType.AlternativeRank;
             }

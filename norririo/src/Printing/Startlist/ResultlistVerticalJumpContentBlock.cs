@@ -32,8 +32,8 @@ namespace norririo.Printing.Startlist
         private PrintOptions _options;
 
         /// <summary>
-        /// rt is ignored once the container has an alternative evaluation, which forces
-        /// EvaluationGroup ranking.
+        /// rt is ignored when useAlternative is set and the container has an alternative
+        /// evaluation, which forces EvaluationGroup ranking.
         /// </summary>
         public ResultlistVerticalJumpContentBlock(HeatGroup hg, List<SingleEntry> entries, Printings.PrintContainer printContainer,
             PrintOptions options, RankType rt = RankType.GroupRank, bool useAlternative = false)
@@ -43,7 +43,7 @@ namespace norririo.Printing.Startlist
             rankType = rt;
             this._options = options;
             Type = PrintBlockType.Content;
-            if (printContainer.AlternativeEvaluation != null)
+            if (useAlternative && printContainer.AlternativeEvaluation != null)
             {
                 rankType = RankType.AlternativeRank;
             }
