@@ -535,7 +535,9 @@ namespace norririo.Printing.Pdos {
 
                 }
 
-            } else if (selItem == DBFields.RelayMembers.ToLower()) {
+            } else if (selItem == DBFields.RelayMembers.ToLower() && ent.Entry != null) {
+                // An alternative-evaluation team has no entry and so no relay members; it falls
+                // through to the field-name overload, which prints nothing for this field.
                 // Unchecked and indeterminate check boxes both count as off.
                 bool printbib = ft.cb_printBib.IsChecked.HasValue && ft.cb_printBib.IsChecked.Value;
                 bool printorder = ft.cb_printOrder.IsChecked.HasValue && ft.cb_printOrder.IsChecked.Value;
