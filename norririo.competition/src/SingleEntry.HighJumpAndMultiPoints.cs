@@ -745,10 +745,10 @@ namespace norririo.competition
 	        }
 	        catch (Exception)
 	        {
-		        // Any failure while walking the relations yields an empty list. Note that
-		        // RebuildTeamConnections then deletes the team links that are not protected by the
-		        // Kila exception.
-		        return new List<MultiEntry>();
+		        // Any failure while walking the relations yields the team entries this entry is
+		        // already linked to, so RebuildTeamConnections keeps the existing team links rather
+		        // than deleting them.
+		        return base.getTeamRelations();
 	        }
 
 	       
@@ -759,7 +759,7 @@ namespace norririo.competition
             List<EntityBase> result = new List<EntityBase>();
             var teamEntries = getTeamRelations();
 	        
-            foreach (var t in Parents.Where(t => t.MultiEntry.Round.Event.Type.isTeamEvent()))
+            foreach (var t in Parents.Where(t => t.MultiEntry != null && t.MultiEntry.Round.Event.Type.isTeamEvent()).ToList())
             {
                 if (IsTeamCalcHelper || Round.Event.IsKiLaSingleTeamEvent)
                 {
@@ -801,6 +801,10 @@ namespace norririo.competition
         public List<EntityBase> RebuildMultiConnections()
         {
             List<EntityBase> result = new List<EntityBase>();
+            if (Competitor == null)
+            {
+                return result;
+            }
 
 
             //Navigate all multi I'm a part from

@@ -158,8 +158,8 @@ namespace norririo.UI.EnduranceExecution
                 bool newValue = (bool)basevalue;
                 // Switching modes while times exist needs confirmation, because day times and net
                 // times cannot be mixed on one slip. Returning the inverted value keeps the old
-                // setting when the operator declines.
-                if (ucee.TimeSlipLines.Any())
+                // setting when the operator declines; setting the current value again asks nothing.
+                if (newValue != ucee.UseDayTimeForSlip && ucee.TimeSlipLines.Any())
                 {
                     if (MessageBox.Show("Umschalten zwischen Tageszeit und Nettozeit Erfassung erfordert ein löschen der bisherigen Zeiten. Sicher umschalten?",
                         "Zeiten löschen", MessageBoxButton.YesNo) == MessageBoxResult.No)
@@ -1457,6 +1457,10 @@ namespace norririo.UI.EnduranceExecution
                 var tl = this.TimeSlipLines.ElementAtOrDefault(i);
                 if (this.UseDayTimeForSlip)
                 {
+                    // A row without a day time, or in a heat without a start time, keeps no time
+                    // from an earlier pass.
+                    ssl.AbsoluteTime = tl?.AbsoluteTime;
+                    ssl.TimeValue = null;
                     if (tl != null)
                     {
                         if (tl.AbsoluteTime.HasValue)
@@ -1597,6 +1601,8 @@ namespace norririo.UI.EnduranceExecution
 
         private async void btn_SendSlipToAllHeats(object sender, RoutedEventArgs e)
         {
+            if (CurrentHeatGroup == null)
+                return;
             if (MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:send_slip_to_all_text"),
                                 LocExtension.GetLocalizedValue<string>("norririo.resources:ui:send_slip_to_all_caption"),
                                 MessageBoxButton.YesNo) == MessageBoxResult.No)
@@ -1696,6 +1702,8 @@ namespace norririo.UI.EnduranceExecution
 
         private async void btn_ClearCurrentHeat(object sender, RoutedEventArgs e)
         {
+            if (CurrentHeatGroup == null)
+                return;
             foreach (var ee in this.CurrentHeatGroup.Entries)
             {
                 // Resets every entry of the current heat to no time and state NotValid, then
@@ -1761,13 +1769,12 @@ namespace norririo.UI.EnduranceExecution
             }
 
             var linesAvailable = new List<TimeSlipLine>();
-            // Only rows beyond the current summary length are filled, and they use import indices
-            // from 0. Those lines are sent to the heat directly without being added to the
-            // summary.
+            // One line per imported row, filled from the import index of the same row. Those lines
+            // are sent to the heat directly without being added to the summary.
             var rowNum = dlg.BibLines.Count > dlg.TimeSlipLines.Count ? dlg.BibLines.Count : dlg.TimeSlipLines.Count;
-            if (rowNum > this.SummarySlipLines.Count)
+            if (rowNum > linesAvailable.Count)
             {
-                for (int i = SummarySlipLines.Count; i < rowNum; i++)
+                for (int i = linesAvailable.Count; i < rowNum; i++)
                 {
                     linesAvailable.Add(new TimeSlipLine());
                 }
@@ -1884,7 +1891,11 @@ namespace norririo.UI.EnduranceExecution
             if (sfd.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                 return;
 
-            SaveSlip(sfd.FileName);
+            if (!SaveSlip(sfd.FileName))
+            {
+                MessageBox.Show("Fehler beim Speichern: " + sfd.FileName, LocExtension.GetLocalizedValue<string>("norririo.resources:ui:export_file"));
+                return;
+            }
             MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:export_file_saved"), LocExtension.GetLocalizedValue<string>("norririo.resources:ui:export_file"));
         }
 
@@ -1951,6 +1962,8 @@ namespace norririo.UI.EnduranceExecution
 
         private void btn_SendStartToAllHeats(object sender, RoutedEventArgs e)
         {
+            if (CurrentHeatGroup == null)
+                return;
             if (MessageBox.Show(LocExtension.GetLocalizedValue<string>("norririo.resources:ui:set_starttime_to_all_text"),
                 LocExtension.GetLocalizedValue<string>("norririo.resources:ui:set_starttime_to_all_caption"),
                 MessageBoxButton.YesNo) == MessageBoxResult.No)
@@ -1958,8 +1971,8 @@ namespace norririo.UI.EnduranceExecution
             foreach (var hg in this.CurrentHeatGroup.Round.Event.Competition.EnduranceEvents.SelectMany(ev => ev.Rounds).SelectMany(r => r.HeatGroups).Where(h => h.RoundSquadState >= RoundState.StartlistOfficial))
             {
                 sendStartToHeat(hg);
-                hg.RoundSquadState = RoundState.Finished;
-                hg.State = HeatgroupState.Finished;
+                hg.RoundSquadState = RoundState.InProgress;
+                hg.State = HeatgroupState.InProgress;
             }
         }
 
